@@ -1,0 +1,9 @@
+namespace brarenia.DocumentWorker.Config {
+    /// <summary>
+    /// Word input formats accepted by the worker.
+    /// </summary>
+    public enum brareniaInputFileType {
+        docx,
+        doc
+    }
+}

@@ -1,0 +1,220 @@
+using GARSALIX.Components.PDFRender4NET;
+using System;
+using System.Collections.Generic;
+using System.Drawing.Drawing2D;
+using GARSALIX.Components.PDFEngine.PDFObjects;
+using GARSALIX.Components.PDFRender4NET.Exceptions;
+
+namespace App.Buffering
+{
+    partial class GraphicsState2 : IDisposable
+    {
+        bool initialized;
+        int nestingLevel;
+        List<Annotations.FunctionBase> transferFunctions;
+
+        double overprintMode;
+        double strokeAlpha;
+        double fillAlpha;
+
+        ColorSpaces.Matrix2 transform;
+        ColorSpaces.Matrix2 clipTransform;
+
+        Annotations.ColorSpace2 strokeColorSpace;
+        Annotations.ColorSpace2 fillColorSpace;
+
+        double[] strokeComponents;
+        App.Utilities.ColorValue strokeColor;
+
+        bool strokeColorSet;
+
+        double[] fillComponents;
+        App.Utilities.ColorValue fillColor;
+
+        double lineWidth;
+        bool fillColorSet;
+        double miterLimit;
+        double flatness;
+        double penScale;
+        ColorSpaceModels.LineCapStyle lineCap;
+        ai.BlendModeValue blendModeValue;
+        double[] dashArray;
+        double dashPhase;
+
+        App.Digest.BlendMode textRenderingMode;
+
+        double characterSpacing;
+        double wordSpacing;
+        double textRise;
+        double textLeading;
+
+        App.Digest.GraphicsState2 font;
+
+        double fontSize;
+        string fontName;
+
+        double horizontalScaling;
+
+        ColorSpaces.Matrix2 textMatrix;
+        ColorSpaces.Matrix2 textLineMatrix;
+        string blendModeName;
+        string softMaskName;
+        ColorSpaces.Matrix2 softMaskMatrix;
+        bool disposed;
+        GraphicsState savedGraphicsState;
+        System.Drawing.Brush brush;
+
+        /// <summary>
+        /// Initial state is black gray fill and stroke, a width of 1, identity matrices, normal
+        /// blending, full opacity and 100 percent horizontal scaling.
+        /// </summary>
+        internal GraphicsState2()
+	    {
+            this.strokeColorSpace = new ColorSpaces.DeviceGrayColorSpace("/DeviceGray");
+            // One component per colour, matching the single channel of DeviceGray; 0 is black.
+            double[] array = new double[1];
+
+            this.strokeComponents = array;
+            this.strokeColor = new App.Util.ScalarColorValue(0);
+            this.fillColorSpace = new ColorSpaces.DeviceGrayColorSpace("/DeviceGray");
+
+            double[] array2 = new double[1];
+            this.fillComponents = array2;
+
+            this.fillColor = new App.Util.ScalarColorValue(0);
+
+            this.strokeColorSet = true;
+            this.lineWidth = 1;
+            // A miter limit of 1 is used here as the starting value.
+            this.miterLimit = 1;
+            this.fillColorSet = true;
+            this.penScale = 1;
+            this.lineCap = ColorSpaceModels.LineCapStyle.Butt;
+            this.blendModeValue = ai.BlendModeValue.Normal;
+            this.dashPhase = 0.0;
+            this.dashArray = null;
+            this.savedGraphicsState = null;
+            this.textRenderingMode = App.Digest.BlendMode.Fill;
+            this.font = null;
+            this.fontSize = 0.0;
+            this.fontName = "";
+            // Horizontal scaling is a percentage, so 100 leaves glyph widths unchanged.
+            this.horizontalScaling = 100;
+
+            this.transform = new ColorSpaces.Matrix2(1, 0, 0, 1, 0, 0);
+            this.clipTransform = new ColorSpaces.Matrix2(1, 0, 0, 1, 0, 0);
+            this.textLineMatrix = new ColorSpaces.Matrix2(1, 0, 0, 1, 0, 0);
+            this.textMatrix = new ColorSpaces.Matrix2(1, 0, 0, 1, 0, 0);
+
+            this.characterSpacing = 0;
+            this.wordSpacing = 0;
+            this.textRise = 0;
+            this.textLeading = 0;
+
+            this.blendModeName = "/Normal";
+            this.softMaskName = "";
+            this.softMaskMatrix = new ColorSpaces.Matrix2(1, 0, 0, 1, 0, 0);
+
+            this.overprintMode = 0;
+            // Both alphas start at 1, which means fully opaque.
+            this.strokeAlpha = this.fillAlpha = 1;
+
+            this.nestingLevel = 0;
+            this.transferFunctions = new List<Annotations.FunctionBase>();
+
+            this.initialized = true;
+        }
+
+        /// <summary>
+        /// Copy constructor used when the state is saved, so changes to the copy leave the source
+        /// untouched.
+        /// </summary>
+        internal GraphicsState2(GraphicsState2 source)
+        {
+            // Matrices are copied into new instances so that translating the copy cannot move the
+            // saved state.
+            this.transform = new ColorSpaces.Matrix2(source.GetTransform());
+            this.clipTransform = new ColorSpaces.Matrix2(source.GetClipTransform());
+
+            this.strokeComponents = new double[source.GetStrokeComponents().Length];
+            Array.Copy(source.GetStrokeComponents(), this.strokeComponents, this.strokeComponents.Length);
+
+            // Colour values are cloned for the same reason; the fill colour may be null and is
+            // then kept null.
+            this.strokeColor = (App.Utilities.ColorValue)source.GetStrokeColor().Clone();
+
+            this.fillComponents = new double[source.GetFillComponents().Length];
+            Array.Copy(source.GetFillComponents(), this.fillComponents, this.fillComponents.Length);
+
+            if (source.GetFillColor() != null)
+                this.fillColor = (App.Utilities.ColorValue)source.GetFillColor().Clone();
+            else
+                this.fillColor = null;
+
+            this.extracted(source);
+        }
+
+        /// <summary>
+        /// Copies the scalar and text fields after the arrays and colours above have been copied.
+        /// </summary>
+        private void extracted(GraphicsState2 source)
+        {
+            this.strokeColorSet = true;
+            this.lineWidth = source.GetLineWidth();
+            this.miterLimit = source.GetMiterLimit();
+            this.fillColorSet = true;
+            this.flatness = source.GetFlatness();
+            this.penScale = source.GetPenScale();
+            this.lineCap = source.GetLineCap();
+            this.blendModeValue = source.GetBlendModeValue();
+            this.dashPhase = source.GetDashPhase();
+            // A null dash array means a solid line and stays null in the copy.
+            if (source.GetDashArray() != null)
+            {
+                this.dashArray = new double[source.GetDashArray().Length];
+                Array.Copy(source.GetDashArray(), 0, this.dashArray, 0, this.dashArray.Length);
+            }
+
+            // Colour spaces, the font and the transfer functions are shared with the source, not
+            // deep copied.
+            this.strokeColorSpace = (Annotations.ColorSpace2)source.GetStrokeColorSpace();
+            this.fillColorSpace = (Annotations.ColorSpace2)source.GetFillColorSpace();
+            this.textRenderingMode = source.GetTextRenderingMode();
+            this.font = source.GetFont();
+            this.fontSize = source.GetFontSize();
+            this.fontName = source.GetFontName();
+
+            this.characterSpacing = source.GetCharacterSpacing();
+            this.wordSpacing = source.GetWordSpacing();
+            this.horizontalScaling = source.GetHorizontalScaling();
+            this.textRise = source.GetTextRise();
+            this.textLeading = source.GetTextLeading();
+            this.textLineMatrix = new ColorSpaces.Matrix2(source.GetTextLineMatrix());
+            this.textMatrix = new ColorSpaces.Matrix2(source.GetTextMatrix());
+            this.blendModeName = source.GetBlendModeName();
+            this.softMaskName = source.GetSoftMaskName();
+            this.softMaskMatrix = new ColorSpaces.Matrix2(source.GetSoftMaskMatrix());
+
+            this.overprintMode = source.GetOverprintMode();
+            this.strokeAlpha = source.GetStrokeAlpha();
+            this.fillAlpha = source.GetFillAlpha();
+
+            // The list itself is new, so adding or removing functions on one state does not change
+            // the other.
+            this.transferFunctions = new List<Annotations.FunctionBase>();
+            for (int i = 0; i < source.GetTransferFunctions().Count; i++)
+                this.transferFunctions.Add(source.GetTransferFunctions()[i]);
+
+            this.initialized = true;
+        }
+
+        /// <summary>
+        /// Only the brush is released; the shared colour spaces and font belong to other owners.
+        /// </summary>
+        public void Dispose()
+        {
+            if (this.brush != null)
+                this.brush.Dispose();
+        }
+    }
+}

@@ -1,0 +1,9 @@
+namespace App.Buffering
+{
+	/// <summary>
+	/// Declares no members, so instances carry nothing beyond their type.
+	/// </summary>
+	internal class StateBase
+	{
+	}
+}

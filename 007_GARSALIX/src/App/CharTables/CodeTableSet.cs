@@ -1,0 +1,22 @@
+namespace App.CharTables 
+{
+	using System.Runtime.CompilerServices;
+	
+	internal class CodeTableSet
+	{
+		private Encoding.Tables.HuffmanTable[] tables;
+		
+		protected CodeTableSet()
+		{
+			// Builds the only table: ccd gets 2, start bytes are 00 00 and end bytes FF FF.
+			Encoding.Tables.HuffmanTable table = new Encoding.Tables.HuffmanTable();
+			table.ccd(2);
+			byte[] lowBytes = new byte[2];
+			table.ccd(lowBytes);
+			byte[] highBytes = new byte[] { 255, 255 };
+			table.cce(highBytes);
+			table.zto();
+			this.tables = new Encoding.Tables.HuffmanTable[] { table };
+		}
+	}
+}

@@ -1,0 +1,42 @@
+namespace App.CharTables
+{
+    #region Using Directives
+    using System;
+    #endregion
+
+    #region forms
+    internal partial class RgbColorValue : App.Utilities.ColorValue
+    {
+        #region Object Fields
+        private double B;
+        private double G;
+        private double R;
+        #endregion
+
+        #region Object Constructors
+        public RgbColorValue()
+        {
+            this.R = this.G = this.B = 0;
+        }
+
+        public RgbColorValue(double R, double G, double B)
+        {
+            // The values go through the setters rather than straight into the fields, unlike the
+            // no-argument constructor.
+            this.SetRed(R);
+            this.SetGreen(G);
+            this.SetBlue(B);
+        }
+        #endregion
+
+        #region Object Methods
+        public override string ToString()
+        {
+            // The output is three invariant-culture numbers separated by spaces, for example "1 0
+            // 0.5".
+            return string.Format(System.Globalization.CultureInfo.InvariantCulture, "{0:0.######} {1:0.######} {2:0.######}", R, G, B);
+        }
+        #endregion
+    }
+    #endregion
+}

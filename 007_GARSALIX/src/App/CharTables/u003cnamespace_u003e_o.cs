@@ -1,0 +1,1545 @@
+using System;
+using System.Collections.Generic;
+
+namespace App.CharTables
+{
+	/// <summary>
+	/// MaskAll and MaskAllAlt are both 14 (Second|Third|Fourth) and leave out First. Because the
+	/// values are equal, ToString may return either name, so compare by value, not by name.
+	/// </summary>
+	[Flags]
+	internal enum BinaryFlags
+	{
+		None = 0,
+		First = 1,
+		Second = 2,
+		Third = 4,
+		Fourth = 8,
+		MaskAll = 14,
+		MaskAllAlt = 14,
+		/// <summary>
+		/// HighPair is Third|Fourth (4 + 8 = 12), and LowPair is Second|Fourth (2 + 8 = 10).
+		/// </summary>
+		HighPair = 12,
+		LowPair = 10,
+	}
+
+	[Flags]
+	internal enum BinaryModes
+	{
+		Default = 0,
+		Primary = 1,
+		Secondary = 2,
+	}
+
+	internal enum CharTableKind
+	{
+		Kind0 = 0,
+		Kind1 = 1,
+		Kind2 = 2,
+		Kind3 = 3,
+		Kind4 = 4,
+	}
+
+	internal interface IByteReader
+	{
+		int ByteOrdering { get; }
+		int Pos { get; }
+		byte ReadUInt8();
+		byte PeekByte();
+		short ReadInt16();
+		int ReadInt32();
+		int ReadLength();
+		long ReadInt64();
+		long ReadUInt64();
+		float ReadSingle();
+		double ReadDouble();
+		int Advance(int n);
+		void SkipBytes(int v);
+		void Seek(int v);
+		void Align(int v);
+		void Write(long v);
+		void Write(float v);
+		void Write(double v);
+		void Reset();
+		void Flush();
+		int Mark();
+		void Rewind(int off);
+		byte ReadByte();
+		void Write(byte[] b, int off, int len);
+		void Write(byte b);
+	}
+}
+
+namespace App.Util
+{
+	internal enum CodeKind
+	{
+		None = 0,
+		Short = 1,
+		Long = 2,
+	}
+}
+
+namespace Buffers
+{
+	internal enum TableKind
+	{
+		Item0 = 0,
+		Item1 = 1,
+		Item2 = 2,
+		Item3 = 3,
+		Item4 = 4,
+		Item5 = 5,
+		Item6 = 6,
+		Item7 = 7,
+		Item8 = 8,
+		Item9 = 9,
+		Item10 = 10,
+		Item11 = 11,
+		Item12 = 12,
+		Item13 = 13,
+		Item14 = 14,
+		Item15 = 15,
+		Item16 = 16,
+	}
+
+	internal enum TableState
+	{
+		None = 0,
+		Loading = 1,
+		Ready = 2,
+		Dirty = 3,
+		Closed = 4,
+	}
+
+	/// <summary>
+	/// No member is 0, so a default value has no name and Enum.IsDefined returns false for it.
+	/// </summary>
+	[Flags]
+	internal enum TableOptions
+	{
+		Enabled = 1,
+	}
+
+	internal enum BlendModeValue
+	{
+		Value0 = 0,
+		Value1 = 1,
+		Value2 = 2,
+	}
+}
+
+namespace App.Buffering
+{
+	/// <summary>
+	/// Values equal the key lengths in bits, so (int)OneTwentyEight is 128. Cryptography.KeyBits
+	/// holds the same numbers but is a separate type, so converting between them needs a cast.
+	/// </summary>
+	internal enum KeySizeOption
+	{
+		Forty = 40,
+		OneTwentyEight = 128,
+		TwoFiftySix = 256,
+	}
+
+	internal interface IPointCalculator
+	{
+		int PointX();
+		int PointY();
+		int Width();
+		int Height();
+		int Left();
+		int Top();
+		int Scale(int value);
+		int Offset(int value);
+		int Scale(int x, int y);
+		int Offset(int x, int y);
+		int SetPointX(int value);
+		void SetPoint(int x, int y);
+		int SetPointY(int value);
+		int SetWidth(int value);
+		Code16KSymbols.ActionTarget Transform(Code16KSymbols.ActionTarget target);
+		int SetHeight(int value);
+		ColorSpaces.PointSet Project(ColorSpaces.PointSet points, int index);
+		ColorSpaces.PointSet Unproject(ColorSpaces.PointSet points, int index);
+	}
+
+	internal enum PointKind
+	{
+		Origin = 0,
+		Start = 1,
+		End = 2,
+		Control = 3,
+		Anchor = 4,
+		Corner = 5,
+	}
+
+	internal enum GeometryOpcode
+	{
+		Op0 = 0,
+		Op1 = 1,
+		Op2 = 2,
+		Op3 = 3,
+		Op4 = 4,
+		Op5 = 5,
+		Op6 = 6,
+		Op7 = 7,
+		Op8 = 8,
+		Op9 = 9,
+		Op10 = 10,
+		Op11 = 11,
+		Op12 = 12,
+		Op13 = 13,
+		Op14 = 14,
+		Op15 = 15,
+		Op16 = 16,
+		Op17 = 17,
+		Op18 = 18,
+		Op19 = 19,
+		Op20 = 20,
+		Op21 = 21,
+		Op22 = 22,
+		Op23 = 23,
+		Op24 = 24,
+		Op25 = 25,
+		Op26 = 26,
+		Op27 = 27,
+		Op28 = 28,
+		Op29 = 29,
+		Op30 = 30,
+		Op31 = 31,
+		Op32 = 32,
+		Op33 = 33,
+		Op34 = 34,
+		Op35 = 35,
+		Op36 = 36,
+		Op37 = 37,
+		Op38 = 38,
+		Op39 = 39,
+		Op40 = 40,
+		Op41 = 41,
+		Op42 = 42,
+		Op43 = 43,
+		Op44 = 44,
+		Op45 = 45,
+		Op46 = 46,
+		Op47 = 47,
+		Op48 = 48,
+		Op49 = 49,
+		Op50 = 50,
+		Op51 = 51,
+		Op52 = 52,
+		Op53 = 53,
+		Op54 = 54,
+		Op55 = 55,
+		Op56 = 56,
+		Op57 = 57,
+		Op58 = 58,
+		Op59 = 59,
+		Op60 = 60,
+		Op61 = 61,
+		Op62 = 62,
+		Op63 = 63,
+		Op64 = 64,
+		Op65 = 65,
+		Op66 = 66,
+	}
+
+	internal enum ShapeKind
+	{
+		Shape0 = 0,
+		Shape1 = 1,
+		Shape2 = 2,
+		Shape3 = 3,
+		Shape4 = 4,
+		Shape5 = 5,
+		Shape6 = 6,
+		Shape7 = 7,
+		Shape8 = 8,
+		Shape9 = 9,
+	}
+
+	/// <summary>
+	/// Invalid is -2, outside the 0 to 8 run. A default BufferState is State0, not Invalid.
+	/// </summary>
+	internal enum BufferState
+	{
+		State0 = 0,
+		State1 = 1,
+		State2 = 2,
+		State3 = 3,
+		State4 = 4,
+		State5 = 5,
+		State6 = 6,
+		State7 = 7,
+		State8 = 8,
+		Invalid = -2,
+	}
+
+	/// <summary>
+	/// No member is 0, so default(ProjectionKind) has no name.
+	/// </summary>
+	internal enum ProjectionKind
+	{
+		Mode3 = 3,
+		Mode4 = 4,
+		Mode5 = 5,
+	}
+}
+
+namespace App.Utilities
+{
+	internal enum CipherMode
+	{
+		Flow = 0,
+		Fixed = 1,
+		Auto = 2,
+	}
+
+	internal interface ILayoutMetrics : Code16KSymbols.ILayoutSource
+	{
+		int MarginX { get; }
+		int MarginY { get; }
+		ColorSpaces.WaveletDecomposition MeasureBox(int t, int c);
+		ErrorCorrection.CodeBlock Arrange(int c, int m, int n, ColorSpaces.WaveletDecomposition sb, ErrorCorrection.CodeBlock cblk);
+		ErrorCorrection.CodeBlock Place(int c, int m, int n, ColorSpaces.WaveletDecomposition sb, ErrorCorrection.CodeBlock cblk);
+	}
+}
+
+namespace App.Forms
+{
+	internal enum GraphicsMatrix
+	{
+		Option0 = 0,
+		Option1 = 1,
+		Option2 = 2,
+		Option3 = 3,
+		Option4 = 4,
+		Option5 = 5,
+		Option6 = 6,
+		Option7 = 7,
+		Option8 = 8,
+		Option9 = 9,
+		Option10 = 10,
+		Option11 = 11,
+		Option12 = 12,
+		Option13 = 13,
+		Option14 = 14,
+		Option15 = 15,
+		Option16 = 16,
+	}
+}
+
+namespace Cloning
+{
+	internal enum SequenceKind
+	{
+		Seq0 = 0,
+		Seq1 = 1,
+		Seq2 = 2,
+		Seq3 = 3,
+		Seq4 = 4,
+		Seq5 = 5,
+	}
+
+	internal interface ISequenceWriter
+	{
+		int Initialize();
+		short WriteInt16();
+		int WriteInt32();
+		int WriteLength();
+		int WriteFlag();
+		void WriteValue(int value);
+		byte WriteByte();
+		void WriteBlock(byte[] buffer, int offset, int count);
+	}
+}
+
+namespace BitGrids
+{
+	internal enum RuleKind
+	{
+		Rule0 = 0,
+		Rule1 = 1,
+		Rule2 = 2,
+		Rule3 = 3,
+	}
+
+	internal enum RuleState
+	{
+		State0 = 0,
+		State1 = 1,
+		State2 = 2,
+		State3 = 3,
+		State4 = 4,
+	}
+
+	/// <summary>
+	/// Unset is -1, so a never-assigned RuleDirection reads as Forward, not Unset.
+	/// </summary>
+	internal enum RuleDirection
+	{
+		Forward = 0,
+		Backward = 1,
+		Unset = -1,
+	}
+}
+
+namespace ColorSpaceModels
+{
+	internal enum CacheKind
+	{
+		Primary = 0,
+		Secondary = 1,
+	}
+
+	/// <summary>
+	/// LineCapStyle is also declared in PdfRendering and PdfContent. A file that imports more than
+	/// one of these namespaces must qualify the name.
+	/// </summary>
+	internal enum LineCapStyle
+	{
+		ModeA = 0,
+		ModeB = 1,
+		ModeC = 2,
+	}
+
+	/// <summary>
+	/// The fields have no initializer and the class has no constructor, so each stays null until it
+	/// is assigned elsewhere.
+	/// </summary>
+	internal class CacheTables
+	{
+		internal static Dictionary<string, int> NameIndexA;
+		internal static Dictionary<string, int> NameIndexB;
+		internal static Dictionary<string, int> NameIndexC;
+		internal static Dictionary<string, int> NameIndexD;
+		internal static Dictionary<string, int> NameIndexE;
+	}
+
+	internal enum ModelFlag
+	{
+		None = 0,
+		/// <summary>
+		/// 65536 is bit 16 (1 &lt;&lt; 16).
+		/// </summary>
+		Flag65536 = 65536,
+	}
+}
+
+namespace Images
+{
+	internal interface IAnnotationSource
+	{
+		int Flags();
+		int State();
+		int SetFlags(int value);
+		int SetState(int value);
+		int ReadX(int value);
+		int ReadY(int value);
+		int Annotate(int first, int second, int third);
+		int Unannotate(int first, int second, int third);
+		int SetFlags(int first, int second);
+		int SetState(int first, int second);
+		int ReadWidth(int value);
+		int ReadHeight(int value);
+		Code16KSymbols.ActionTarget ResolveAction(Code16KSymbols.ActionTarget target);
+	}
+
+	[Flags]
+	internal enum AnnotationFlags
+	{
+		None = 0,
+		/// <summary>
+		/// Marking Hidden obsolete with error set to true makes any use of AnnotationFlags.Hidden
+		/// in source a compile error. The value 1 can still arrive through a cast from int.
+		/// </summary>
+		[Obsolete("Small values cannot be deterministically supported and result in incosistent results.", true)]
+		Hidden = 1,
+		Printable = 2,
+		ReadOnly = 4,
+		Locked = 8,
+		/// <summary>
+		/// MaskAll (14 = 2|4|8) covers Printable, ReadOnly and Locked but not bit 1. HighPair is
+		/// ReadOnly|Locked (12), and LowPair is Printable|Locked (10).
+		/// </summary>
+		MaskAll = 14,
+		MaskAllAlt = 14,
+		HighPair = 12,
+		LowPair = 10,
+	}
+
+	/// <summary>
+	/// Values start at 1, so default(AnnotationStyle) is 0, which has no name.
+	/// </summary>
+	internal enum AnnotationStyle
+	{
+		Style1 = 1,
+		Style2 = 2,
+		Style3 = 3,
+		Style4 = 4,
+		Style5 = 5,
+		Style6 = 6,
+		Style7 = 7,
+		Style8 = 8,
+		Style9 = 9,
+		Style10 = 10,
+		Style11 = 11,
+		Style12 = 12,
+		Style13 = 13,
+	}
+}
+
+namespace Code16KSymbols
+{
+	/// <summary>
+	/// Implementers must also supply every IAnnotationSource member.
+	/// </summary>
+	internal interface IActionSource : Images.IAnnotationSource
+	{
+		App.CharTables.ActionContext GetContext(int first, int second);
+		ColorSpaces.PointSet Invoke(int first, int second, int third, App.CharTables.ActionContext context, ColorSpaces.PointSet points);
+		ColorSpaces.PointSet Dispatch(int first, int second, int third, App.CharTables.ActionContext context, ColorSpaces.PointSet points);
+	}
+
+	/// <summary>
+	/// No member is 0. Flag33554432 and Flag33554432Alt share 1 &lt;&lt; 25, so a switch can list
+	/// only one of them. Declaration order does not affect the values.
+	/// </summary>
+	[Flags]
+	internal enum ActionFlags
+	{
+		Flag1 = 1,
+		Flag2 = 2,
+		Flag4 = 4,
+		Flag16384 = 16384,
+		Flag32768 = 32768,
+		Flag65536 = 65536,
+		Flag33554432 = 33554432,
+		Flag4096 = 4096,
+		Flag8192 = 8192,
+		Flag1048576 = 1048576,
+		Flag4194304 = 4194304,
+		Flag8388608 = 8388608,
+		Flag16777216 = 16777216,
+		Flag33554432Alt = 33554432,
+		Flag131072 = 131072,
+		Flag262144 = 262144,
+		Flag524288 = 524288,
+		Flag2097152 = 2097152,
+		Flag67108864 = 67108864,
+	}
+}
+
+namespace Bits
+{
+	/// <summary>
+	/// Lower is -1, and the default value is Normal.
+	/// </summary>
+	internal enum LimitState
+	{
+		Normal = 0,
+		Upper = 1,
+		Lower = -1,
+	}
+
+	internal enum TextSubmode
+	{
+		Limit0 = 0,
+		Limit1 = 1,
+		Limit2 = 2,
+		Limit3 = 3,
+		Limit4 = 4,
+	}
+
+	internal enum LimitCode
+	{
+		Code0 = 0,
+		Code1 = 1,
+		Code2 = 2,
+		Code3 = 3,
+		Code4 = 4,
+		Code5 = 5,
+		Code6 = 6,
+		Code7 = 7,
+		Code8 = 8,
+		Code9 = 9,
+		Code10 = 10,
+		Code11 = 11,
+		Code12 = 12,
+		Code13 = 13,
+		Code14 = 14,
+		Code15 = 15,
+		Code16 = 16,
+		Code17 = 17,
+		Code18 = 18,
+		Code19 = 19,
+		Code20 = 20,
+		Code21 = 21,
+		Code22 = 22,
+		Code23 = 23,
+		Code24 = 24,
+		Code25 = 25,
+		Code26 = 26,
+		Code27 = 27,
+		Code28 = 28,
+		Code29 = 29,
+		Code30 = 30,
+		Code31 = 31,
+		Code32 = 32,
+		Code33 = 33,
+		Code34 = 34,
+		Code35 = 35,
+		Code36 = 36,
+		Code37 = 37,
+		Code38 = 38,
+		Code39 = 39,
+		Code40 = 40,
+		Code41 = 41,
+		Code42 = 42,
+		Code43 = 43,
+		Code44 = 44,
+		Code45 = 45,
+		Code46 = 46,
+		Code47 = 47,
+		Code48 = 48,
+		Code49 = 49,
+		Code50 = 50,
+		Code51 = 51,
+		Code52 = 52,
+		Code53 = 53,
+		Code54 = 54,
+		Code55 = 55,
+		Code56 = 56,
+		Code57 = 57,
+		Code58 = 58,
+		Code59 = 59,
+		Code60 = 60,
+		Code61 = 61,
+		Code62 = 62,
+		Code63 = 63,
+		Code64 = 64,
+		Code65 = 65,
+		Code66 = 66,
+		Code67 = 67,
+	}
+}
+
+namespace App.Digest
+{
+	internal enum BlendMode
+	{
+		Block0 = 0,
+		Block1 = 1,
+		Block2 = 2,
+		Block3 = 3,
+		Block4 = 4,
+		Block5 = 5,
+		Block6 = 6,
+		Block7 = 7,
+	}
+}
+
+namespace PdfWriting
+{
+	internal enum WidgetKind
+	{
+		Widget0 = 0,
+		Widget1 = 1,
+		Widget2 = 2,
+		Widget3 = 3,
+		Widget4 = 4,
+		Widget5 = 5,
+		Widget6 = 6,
+		Widget7 = 7,
+		Widget8 = 8,
+		Widget9 = 9,
+		Widget10 = 10,
+		Widget11 = 11,
+		Widget12 = 12,
+		Widget13 = 13,
+		Widget14 = 14,
+		Widget15 = 15,
+		Widget16 = 16,
+	}
+}
+
+namespace CosInternal
+{
+	/// <summary>
+	/// Before is -1, so it compares below Start, and the default value is Start.
+	/// </summary>
+	internal enum AnchorKind
+	{
+		Before = -1,
+		Start = 0,
+		Middle = 1,
+		End2 = 2,
+		End3 = 3,
+		End4 = 4,
+		End5 = 5,
+		End6 = 6,
+	}
+}
+
+namespace Brushes
+{
+	/// <summary>
+	/// Each name is one above its value, so Brush1 is 0 and Brush10 is 9.
+	/// </summary>
+	internal enum BrushKind
+	{
+		Brush1 = 0,
+		Brush2 = 1,
+		Brush3 = 2,
+		Brush4 = 3,
+		Brush5 = 4,
+		Brush6 = 5,
+		Brush7 = 6,
+		Brush8 = 7,
+		Brush9 = 8,
+		Brush10 = 9,
+	}
+}
+
+namespace CharacterSets
+{
+	/// <summary>
+	/// There is no Kind9. A cast from 9 gives an unnamed value, and Enum.IsDefined returns false
+	/// for it.
+	/// </summary>
+	internal enum VectorKind
+	{
+		Kind0 = 0,
+		Kind1 = 1,
+		Kind2 = 2,
+		Kind3 = 3,
+		Kind4 = 4,
+		Kind5 = 5,
+		Kind6 = 6,
+		Kind7 = 7,
+		Kind8 = 8,
+		Kind10 = 10,
+		Kind11 = 11,
+		Kind12 = 12,
+		Kind13 = 13,
+		Kind14 = 14,
+		Kind15 = 15,
+		Kind16 = 16,
+		Kind17 = 17,
+		Kind18 = 18,
+		Kind19 = 19,
+	}
+
+	internal enum VectorFlags
+	{
+		None = 0,
+		Flag4096 = 4096,
+		Flag8192 = 8192,
+	}
+
+	/// <summary>
+	/// Code07, Code11 and Code17 are all 0, and Code10 and Code18 are both 1. A switch on these
+	/// constants can therefore use only one name for each value.
+	/// </summary>
+	internal struct CharacterCodes
+	{
+		internal const int Code01 = 1651532643;
+		internal const int Code02 = 1919251299;
+		internal const int Code03 = 1667523942;
+		internal const int Code04 = 1668246642;
+		internal const int Code05 = 1668112752;
+		internal const int Code06 = 1785737827;
+		internal const int Code07 = 0;
+		internal const int Code08 = 17;
+		internal const int Code09 = 16;
+		internal const int Code10 = 1;
+		internal const int Code11 = 0;
+		internal const int Code12 = 1919251300;
+		internal const int Code13 = 1718909296;
+		internal const int Code14 = 1785737760;
+		internal const int Code15 = 1768449138;
+		internal const int Code16 = 7;
+		internal const int Code17 = 0;
+		internal const int Code18 = 1;
+		internal const int Code19 = 256;
+		internal const int Code20 = 1685074537;
+		internal const int Code21 = 1785737832;
+		internal const int Code22 = 1783636000;
+		internal const int Code23 = 1885564018;
+		internal const int Code24 = 1920099697;
+		internal const int Code25 = 1919251232;
+		internal const int Code26 = 1970433056;
+		internal const int Code27 = 1970628964;
+		internal const int Code28 = 1969843814;
+		internal const int Code29 = 1969451892;
+		internal const int Code30 = 2020437024;
+	}
+}
+
+namespace Content
+{
+	/// <summary>
+	/// Values start at 1, so default(LayerKind) is unnamed.
+	/// </summary>
+	internal enum LayerKind
+	{
+		Layer1 = 1,
+		Layer2 = 2,
+		Layer3 = 3,
+	}
+}
+
+namespace App.Buffers
+{
+	internal enum ZoneKind
+	{
+		Zone0 = 0,
+		Zone1 = 1,
+	}
+}
+
+namespace BitSequences
+{
+	internal interface IValueSource
+	{
+		long Value { get; }
+		void Reset();
+		void SetValue(int bval);
+		void SetBytes(byte[] buffer);
+		void SetBlock(byte[] buf, int off, int len);
+	}
+
+	/// <summary>
+	/// No member is 0, so default(ValueKind) has no name.
+	/// </summary>
+	internal enum ValueKind
+	{
+		Simple = 1,
+		Compound = 2,
+	}
+
+	[Flags]
+	internal enum ValueFlags
+	{
+		None = 0,
+		Flag2 = 2,
+		/// <summary>
+		/// Flag6 is 2|4, but no member has 4 alone. Flag24 is 8|16. None and Zero are both 0.
+		/// </summary>
+		Flag6 = 6,
+		Zero = 0,
+		Flag8 = 8,
+		Flag24 = 24,
+	}
+}
+
+namespace ColorSpaces
+{
+	internal enum ElementKind
+	{
+		Element0 = 0,
+		Element1 = 1,
+		Element2 = 2,
+	}
+
+	/// <summary>
+	/// No member is 0, so a default ElementFlags has no name.
+	/// </summary>
+	[Flags]
+	internal enum ElementFlags
+	{
+		Flag2 = 2,
+		Flag4 = 4,
+		Flag16 = 16,
+	}
+
+	internal enum ElementState
+	{
+		State0 = 0,
+		State1 = 1,
+		State2 = 2,
+		State3 = 3,
+		State4 = 4,
+		State5 = 5,
+	}
+
+	internal enum FontDescriptor
+	{
+		Type0 = 0,
+		Type1 = 1,
+		Type2 = 2,
+		Type3 = 3,
+		Type4 = 4,
+		Type5 = 5,
+		Type6 = 6,
+		Type7 = 7,
+		Type8 = 8,
+		Type9 = 9,
+		Type10 = 10,
+		Type11 = 11,
+		Type12 = 12,
+		Type13 = 13,
+	}
+}
+
+namespace Encoding.Tables
+{
+	/// <summary>
+	/// Values are 0 and the powers of two 2, 4 and 8. There is no 1.
+	/// </summary>
+	internal enum TableSpan
+	{
+		Span0 = 0,
+		Span2 = 2,
+		Span4 = 4,
+		Span8 = 8,
+	}
+}
+
+namespace App.Internals
+{
+	internal enum InternalOffset
+	{
+		Zero = 0,
+		Offset256 = 256,
+		Offset512 = 512,
+	}
+}
+
+namespace Annotations
+{
+	/// <summary>
+	/// Copying this struct copies the Payload array reference, so every copy shares one array.
+	/// </summary>
+	internal struct FormRecord
+	{
+		public ushort Version;
+		public byte[] Payload;
+		public ushort Length;
+		public ushort Checksum;
+		public ushort Reserved1;
+		public ushort Reserved2;
+		public short OffsetX;
+		public short OffsetY;
+		public short Scale;
+		public short Tilt;
+		public short Rotation;
+		public short Depth;
+		public short Margin;
+	}
+}
+
+namespace FontFileParsers
+{
+	/// <summary>
+	/// This has the same fields as Annotations.FormRecord but is a separate type, with no
+	/// conversion between the two. Copies share one Payload array.
+	/// </summary>
+	internal struct PfmExtensionHeader
+	{
+		public ushort Version;
+		public byte[] Payload;
+		public ushort Length;
+		public ushort Checksum;
+		public ushort Reserved1;
+		public ushort Reserved2;
+		public short OffsetX;
+		public short OffsetY;
+		public short Scale;
+		public short Tilt;
+		public short Rotation;
+		public short Depth;
+		public short Margin;
+	}
+}
+
+namespace Fillers
+{
+	internal enum FillerKind
+	{
+		Fill0 = 0,
+		Fill1 = 1,
+		Fill2 = 2,
+		Fill3 = 3,
+		Fill4 = 4,
+		Fill5 = 5,
+	}
+
+	internal enum FillerState
+	{
+		Off = 0,
+		On = 1,
+	}
+}
+
+namespace Bookmarks
+{
+	internal interface IBookmarkSource
+	{
+		int PageCount();
+		int CurrentPage();
+		int Depth();
+		int ItemCount();
+		int FirstIndex();
+		int LastIndex();
+		int GetTitle(int index);
+		int GetTarget(int index);
+		int GetChild(int index, int position);
+		int GetSibling(int index, int position);
+		int GetLevel(int index);
+		void SetStyle(int index, int style);
+		int GetStyle(int index);
+		int GetFlags(int index);
+		IntPair GetDestination(IntPair pair);
+		int GetOpen(int index);
+		DataBlock GetPosition(DataBlock block, int index);
+		DataBlock GetRange(DataBlock block, int index);
+	}
+}
+
+namespace PdfFormGraphics
+{
+	internal enum LayoutMode
+	{
+		Marker0 = 0,
+		Marker1 = 1,
+		Marker2 = 2,
+	}
+}
+
+namespace PdfRendering
+{
+	internal enum Operator
+	{
+		Color0 = 0,
+		Color1 = 1,
+		Color2 = 2,
+		Color3 = 3,
+		Color4 = 4,
+		Color5 = 5,
+		Color6 = 6,
+		Color7 = 7,
+		Color8 = 8,
+		Color9 = 9,
+		Color10 = 10,
+		Color11 = 11,
+		Color12 = 12,
+		Color13 = 13,
+		Color14 = 14,
+		Color15 = 15,
+		Color16 = 16,
+		Color17 = 17,
+		Color18 = 18,
+		Color19 = 19,
+		Color20 = 20,
+		Color21 = 21,
+		Color22 = 22,
+		Color23 = 23,
+		Color24 = 24,
+		Color25 = 25,
+		Color26 = 26,
+		Color27 = 27,
+		Color28 = 28,
+		Color29 = 29,
+		Color30 = 30,
+		Color31 = 31,
+		Color32 = 32,
+		Color33 = 33,
+		Color34 = 34,
+		Color35 = 35,
+		Color36 = 36,
+		Color37 = 37,
+		Color38 = 38,
+		Color39 = 39,
+		Color40 = 40,
+		Color41 = 41,
+		Color42 = 42,
+		Color43 = 43,
+		Color44 = 44,
+		Color45 = 45,
+		Color46 = 46,
+		Color47 = 47,
+		Color48 = 48,
+		Color49 = 49,
+		Color50 = 50,
+		Color51 = 51,
+		Color52 = 52,
+		Color53 = 53,
+		Color54 = 54,
+		Color55 = 55,
+		Color56 = 56,
+		Color57 = 57,
+		Color58 = 58,
+		Color59 = 59,
+		Color60 = 60,
+		Color61 = 61,
+		Color62 = 62,
+		Color63 = 63,
+		Color64 = 64,
+		Color65 = 65,
+		Color66 = 66,
+	}
+
+	internal enum LineCapStyle
+	{
+		Off = 0,
+		On = 1,
+		Auto = 2,
+	}
+
+	internal enum LineJoinStyle
+	{
+		Mode0 = 0,
+		Mode1 = 1,
+		Mode2 = 2,
+	}
+}
+
+namespace Cryptography
+{
+	internal enum KeyBits
+	{
+		Option40 = 40,
+		Option128 = 128,
+		Option256 = 256,
+	}
+
+	internal enum EncryptionMethod
+	{
+		Solid = 0,
+		Dashed = 1,
+		Dotted = 2,
+	}
+}
+
+namespace Runs
+{
+	internal enum RunKind
+	{
+		Run0 = 0,
+		Run1 = 1,
+		Run2 = 2,
+		Run3 = 3,
+		Run4 = 4,
+	}
+
+	/// <summary>
+	/// No member is 0, so an empty RunFlags has no name.
+	/// </summary>
+	[Flags]
+	internal enum RunFlags
+	{
+		Flag1 = 1,
+	}
+
+	internal enum RunState
+	{
+		State0 = 0,
+		State1 = 1,
+		State2 = 2,
+		State3 = 3,
+	}
+
+	internal enum RunSpacing
+	{
+		Space0 = 0,
+		Space1 = 1,
+		Space2 = 2,
+		Space3 = 3,
+		Space4 = 4,
+	}
+
+	internal enum RunAlignment
+	{
+		Align0 = 0,
+		Align1 = 1,
+		Align2 = 2,
+		Align3 = 3,
+		Align4 = 4,
+		Align5 = 5,
+	}
+}
+
+namespace Filters2
+{
+	internal interface IGlyphSource
+	{
+		int Ascent();
+		int Descent();
+		int GetAdvance(int index);
+		int GetKerning(int index);
+		int GetTitle(int index);
+		int GetTarget(int index);
+		int GetChild(int index, int first, int second);
+		int GetSibling(int index, int first, int second);
+		void SetStyle(int index, int style);
+		int GetBounds(int index, int position);
+		int GetOutline(int index, int position);
+		int GetIndex(int index);
+		int GetWidth(int index);
+		Bookmarks.IntPair GetDestination(Bookmarks.IntPair pair);
+		GlyphFont GetFont(int index, int position);
+	}
+}
+
+namespace Codec.SlidingWindow
+{
+	internal enum DashKind
+	{
+		Dash0 = 0,
+		Dash1 = 1,
+		Dash2 = 2,
+	}
+}
+
+namespace Readers
+{
+	internal interface IByteSource
+	{
+		int Length();
+		short ReadInt16();
+		int ReadInt32();
+		int ReadPosition();
+		int ReadOffset();
+		void Seek(int position);
+		byte Read();
+		void ReadBlock(byte[] buffer, int offset, int count);
+	}
+}
+
+namespace PdfCore
+{
+	internal enum TokenKind
+	{
+		Span0 = 0,
+		Span1 = 1,
+		Span2 = 2,
+		Span3 = 3,
+		Span4 = 4,
+		Span5 = 5,
+		Span6 = 6,
+		Span7 = 7,
+		Span8 = 8,
+		Span9 = 9,
+		Span10 = 10,
+		Span11 = 11,
+		Span12 = 12,
+		Span13 = 13,
+		Span14 = 14,
+		Span15 = 15,
+		Span16 = 16,
+	}
+}
+
+namespace PdfRendering2
+{
+	internal enum TextRenderMode
+	{
+		Stop0 = 0,
+		Stop1 = 1,
+		Stop2 = 2,
+		Stop3 = 3,
+		Stop4 = 4,
+		Stop5 = 5,
+		Stop6 = 6,
+		Stop7 = 7,
+	}
+}
+
+namespace BarcodeInternals
+{
+	internal enum TextMode
+	{
+		Cipher0 = 0,
+		Cipher1 = 1,
+		Cipher2 = 2,
+		Cipher3 = 3,
+		Cipher4 = 4,
+	}
+
+	/// <summary>
+	/// Unset is -1, so the default CipherState is Zero, not Unset.
+	/// </summary>
+	internal enum CipherState
+	{
+		Unset = -1,
+		Zero = 0,
+		One = 1,
+		Two = 2,
+		Three = 3,
+		Four = 4,
+		Five = 5,
+		Six = 6,
+	}
+
+	internal interface BarcodeDataEncoder
+	{
+		byte[] Transform(byte[] data);
+	}
+}
+
+namespace Splines
+{
+	internal enum SplineKind
+	{
+		Spline0 = 0,
+		Spline1 = 1,
+		Spline2 = 2,
+		Spline3 = 3,
+		Spline4 = 4,
+	}
+}
+
+namespace OptionalContentModel
+{
+	internal enum OcgViewState
+	{
+		Level0 = 0,
+		Level1 = 1,
+		Level2 = 2,
+	}
+
+	internal enum OcgIntent
+	{
+		Off = 0,
+		On = 1,
+		Pending = 2,
+	}
+}
+
+namespace Tokens
+{
+	/// <summary>
+	/// These fields have no initializer, so each stays null until it is assigned elsewhere.
+	/// </summary>
+	internal class TokenTables
+	{
+		internal static Dictionary<string, int> TokenIndexA;
+		internal static Dictionary<string, int> TokenIndexB;
+		internal static Dictionary<string, int> TokenIndexC;
+		internal static Dictionary<string, int> TokenIndexD;
+		internal static Dictionary<string, int> TokenIndexE;
+		internal static Dictionary<string, int> TokenIndexF;
+		internal static Dictionary<string, int> TokenIndexG;
+		internal static Dictionary<string, int> TokenIndexH;
+		internal static Dictionary<string, int> TokenIndexI;
+	}
+}
+
+namespace Transforms
+{
+	internal interface ITransformSource : Filters2.IGlyphSource
+	{
+		/// <summary>
+		/// new hides IGlyphSource.GetFont, which has the same signature. A call made through
+		/// IGlyphSource reaches the base member, so an implementer can answer the two differently
+		/// by explicit implementation.
+		/// </summary>
+		new Filters2.GlyphFont GetFont(int index, int position);
+		Bookmarks.DataBlock Transform(int first, int second, int third, Filters2.GlyphFont font, Bookmarks.DataBlock block);
+		Bookmarks.DataBlock InverseTransform(int first, int second, int third, Filters2.GlyphFont font, Bookmarks.DataBlock block);
+	}
+}
+
+namespace AnnotationPopups
+{
+	internal interface IPdfFieldControl
+	{
+		GARSALIX.Components.PDFView4NET.Forms.PDFFieldWidget FieldWidget { get; }
+		void SetReadOnly(bool value);
+		string GetValue();
+	}
+
+	/// <summary>
+	/// Values combine bitwise. For example, Flag1|Flag4 is 5.
+	/// </summary>
+	[Flags]
+	internal enum ResizeEdge
+	{
+		None = 0,
+		Flag1 = 1,
+		Flag2 = 2,
+		Flag4 = 4,
+		Flag8 = 8,
+	}
+}
+
+namespace Masks
+{
+	/// <summary>
+	/// As in BinaryFlags, MaskAll and MaskAllAlt are 14 and exclude Flag1. HighPair is Flag4|Flag8,
+	/// and LowPair is Flag2|Flag8.
+	/// </summary>
+	[Flags]
+	internal enum MaskFlags
+	{
+		None = 0,
+		Flag1 = 1,
+		Flag2 = 2,
+		Flag4 = 4,
+		Flag8 = 8,
+		MaskAll = 14,
+		MaskAllAlt = 14,
+		HighPair = 12,
+		LowPair = 10,
+	}
+}
+
+namespace Fonts
+{
+	internal enum FontType
+	{
+		Item0 = 0,
+		Item1 = 1,
+		Item2 = 2,
+		Item3 = 3,
+		Item4 = 4,
+		Item5 = 5,
+		Item6 = 6,
+		Item7 = 7,
+		Item8 = 8,
+		Item9 = 9,
+		Item10 = 10,
+		Item11 = 11,
+		Item12 = 12,
+		Item13 = 13,
+		Item14 = 14,
+		Item15 = 15,
+		Item16 = 16,
+	}
+
+	[Flags]
+	internal enum FontSourceKind
+	{
+		None = 0,
+		Flag1 = 1,
+		Flag2 = 2,
+	}
+}
+
+namespace Fax
+{
+	/// <summary>
+	/// Negative is -1, and the default value is Zero.
+	/// </summary>
+	internal enum FaxCompression
+	{
+		Zero = 0,
+		One = 1,
+		Negative = -1,
+	}
+}
+
+namespace Scales
+{
+	/// <summary>
+	/// No member is 0, so default(ErrorCode) has no name. Scale999 stands apart from the 1 to 5
+	/// run.
+	/// </summary>
+	internal enum ErrorCode
+	{
+		Scale1 = 1,
+		Scale2 = 2,
+		Scale3 = 3,
+		Scale4 = 4,
+		Scale5 = 5,
+		Scale999 = 999,
+	}
+}
+
+namespace ColorSpaceResources
+{
+	internal enum ColorSpaceKind
+	{
+		Pivot0 = 0,
+		Pivot1 = 1,
+		Pivot2 = 2,
+		Pivot3 = 3,
+	}
+}
+
+namespace PdfContent
+{
+	[Flags]
+	internal enum FlipOptions
+	{
+		None = 0,
+		Flag1 = 1,
+		Flag2 = 2,
+	}
+
+	/// <summary>
+	/// Members are declared out of order, and only the values matter. No member has 5 or 6.
+	/// </summary>
+	internal enum LineCapStyle
+	{
+		Kind7 = 7,
+		Kind1 = 1,
+		Kind3 = 3,
+		Kind4 = 4,
+		Kind2 = 2,
+		Kind0 = 0,
+	}
+
+	/// <summary>
+	/// No member is 0. Declaring 2 before 1 does not change the values.
+	/// </summary>
+	internal enum PaintMode
+	{
+		State2 = 2,
+		State1 = 1,
+	}
+
+	internal enum ResizeHandle
+	{
+		Code0 = 0,
+		Code1 = 1,
+		Code2 = 2,
+		Code3 = 3,
+		Code4 = 4,
+		Code5 = 5,
+		Code6 = 6,
+		Code7 = 7,
+		Code8 = 8,
+		Code9 = 9,
+		Code10 = 10,
+		Code11 = 11,
+	}
+
+	internal enum LineCapStyle2
+	{
+		Mode0 = 0,
+		Mode1 = 1,
+		Mode2 = 2,
+	}
+
+	internal enum LineJoinStyle
+	{
+		Level0 = 0,
+		Level1 = 1,
+		Level2 = 2,
+	}
+
+	/// <summary>
+	/// Each value is one of 1, 2, 4 plus one of 8, 16, 32, and the last three also add 64. For
+	/// example, Tag33 = 32 + 1 and Tag74 = 64 + 8 + 2. There is no [Flags], so a combination not
+	/// listed here prints as a number.
+	/// </summary>
+	internal enum TextAlignment
+	{
+		Tag9 = 9,
+		Tag17 = 17,
+		Tag33 = 33,
+		Tag10 = 10,
+		Tag18 = 18,
+		Tag34 = 34,
+		Tag12 = 12,
+		Tag20 = 20,
+		Tag36 = 36,
+		Tag73 = 73,
+		Tag74 = 74,
+		Tag76 = 76,
+	}
+}

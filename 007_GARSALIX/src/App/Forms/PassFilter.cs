@@ -1,0 +1,14 @@
+namespace App.Forms
+{
+	using ColorSpaceModels;
+	
+	internal class PassFilter : FilterBase
+	{
+		/// <summary>
+		/// Adds no setup of its own, so all construction happens in FilterBase.
+		/// </summary>
+		protected internal PassFilter(App.Buffering.IPointCalculator param0, Encoding.Tables.Context param1) : base(param0, param1)
+		{
+		}
+	}
+}

@@ -1,0 +1,11 @@
+namespace App.Internals
+{
+    /// <summary>
+    /// Empty marker type with only a default constructor.
+    /// </summary>
+    class UtilityMarker
+    {
+        public UtilityMarker() {
+        }
+    }
+}

@@ -1,0 +1,9 @@
+namespace App.Util
+{
+	internal class SharedDefaults
+	{
+		internal SharedDefaults()
+		{
+		}
+	}
+}

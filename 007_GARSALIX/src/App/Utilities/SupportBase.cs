@@ -1,0 +1,9 @@
+namespace App.Utilities
+{
+	internal class SupportBase
+	{
+		protected SupportBase()
+		{
+		}
+	}
+}

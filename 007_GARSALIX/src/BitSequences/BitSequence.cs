@@ -1,0 +1,40 @@
+using System;
+using System.Text;
+
+namespace BitSequences
+{
+	/// <summary>
+	/// A sequence of bits of a fixed length, stored in an array of ints.
+	/// </summary>
+	internal sealed partial class BitSequence
+	{
+		internal int[] bits;
+		internal int length;
+
+		internal BitSequence(int size)
+		{
+			// A size of 1 is accepted; only values below 1 throw.
+			if (size < 1)
+			{
+				throw new System.ArgumentException("Array size must be greater than 1.");
+			}
+			length = size;
+			bits = MakeArray(size);
+		}
+
+		public override System.String ToString()
+		{
+			System.Text.StringBuilder result = new System.Text.StringBuilder(length);
+			for (int i = 0; i < length; i++)
+			{
+				// A space is put before every group of 8 bits, including the first.
+				if ((i & 7) == 0)
+				{
+					result.Append(' ');
+				}
+				result.Append(Get(i) ? 'X' : '.');
+			}
+			return result.ToString();
+		}
+	}
+}

@@ -1,0 +1,19 @@
+namespace Bits
+{
+	internal class SlidingWindow2
+	{
+		byte[] window = new byte[WindowSize];
+		int windowEnd;
+		int windowFilled;
+
+		static int WindowSize = 32768;
+		/// <summary>
+		/// Must stay after WindowSize: static fields initialize in text order.
+		/// </summary>
+		static int WindowMask = WindowSize - 1;
+
+		public SlidingWindow2()
+		{
+		}
+	}
+}

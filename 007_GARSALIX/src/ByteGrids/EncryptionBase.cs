@@ -1,0 +1,9 @@
+namespace ByteGrids
+{
+    internal class EncryptionBase
+    {
+        protected EncryptionBase()
+        {
+        }
+    }
+}

@@ -1,0 +1,32 @@
+using App.Buffering;
+using System;
+
+namespace Cloning
+{
+    partial class ContentItem : IDisposable
+    {
+        /// <summary>
+        /// Kind tells which subclass data this item carries, for example a path, an image or a
+        /// marker.
+        /// </summary>
+        private ContentItemKind kind;
+        private bool released;
+
+        internal ContentItem()
+        {
+        }
+
+        internal ContentItem(ContentItemKind kind)
+        {
+            this.kind = kind;
+        }
+
+        /// <summary>
+        /// Dispose hands its cleanup to ReleaseResources.
+        /// </summary>
+        public void Dispose()
+        {
+            this.ReleaseResources();
+        }
+    }
+}

@@ -1,0 +1,13 @@
+namespace ColorSpaceModels
+{
+	/// <summary>Represents a DataMatrix barcode symbol.</summary>
+	internal class DataMatrixSymbol : CosInternal.BarcodeSymbol
+	{
+		/// <summary>
+		/// No state is set here; the base class holds everything.
+		/// </summary>
+		internal DataMatrixSymbol()
+		{
+		}
+	}
+}

@@ -1,0 +1,11 @@
+namespace ColorSpaceModels
+{
+    #region Using Directives
+    #endregion
+
+    #region forms
+    internal class PlaceholderColorSpace
+    {
+    }
+    #endregion
+}

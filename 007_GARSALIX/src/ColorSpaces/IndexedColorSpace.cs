@@ -1,0 +1,42 @@
+namespace ColorSpaces
+{
+    #region Using Directives
+    using System;
+    #endregion
+
+    #region forms
+    internal class IndexedColorSpace : Annotations.ColorSpace2
+    {
+        #region Object Fields
+        private Annotations.ColorSpace2 baseCs;
+        private int hival;
+        private byte[] lookup;
+        #endregion
+
+        #region Object Constructors
+        public IndexedColorSpace(string name, GARSALIX.Components.PDFEngine.PDFObjects.PDFObject def)
+            : base(name, def)
+        {
+            var defs = def as GARSALIX.Components.PDFEngine.PDFObjects.PDFArray;
+            this.baseCs = Annotations.ColorSpace2.Create("", defs[1]);
+            // hival is the highest valid palette index, so the palette has hival + 1 entries.
+            this.hival = (int)(defs[2] as GARSALIX.Components.PDFEngine.PDFObjects.PDFNumber).brg();
+            var clut = defs[3] as GARSALIX.Components.PDFEngine.PDFObjects.PDFString;
+            // The lookup table comes either from an inline string or from a stream decoded with
+            // its /Filter. Any other form leaves lookup null.
+            if (clut != null)
+            {
+                this.lookup = clut.bty();
+                return;
+            }
+            var dict = defs[3] as GARSALIX.Components.PDFEngine.PDFObjects.PDFCosObject;
+            if (dict != null)
+            {
+                string filter = dict.bqs().bqx("/Filter", "");
+                this.lookup = App.Utilities.UtilityHelper.DecodeStream(dict.bqs(), filter);
+            }
+        }
+        #endregion
+    }
+    #endregion
+}

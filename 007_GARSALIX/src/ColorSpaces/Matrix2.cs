@@ -1,0 +1,85 @@
+using App.Digest;
+using ColorSpaces;
+using Annotations;
+using GARSALIX.Components.PDFEngine.FontParsers.Type1;
+using System.Drawing.Drawing2D;
+
+namespace ColorSpaces
+{
+    partial class Matrix2
+    {
+        /// <summary>
+        /// Affine matrix in a b c d e f order: the scale and shear terms, then the translation.
+        /// </summary>
+        private double m11;
+        private double m12;
+        private double m21;
+        private double m22;
+        private double offsetX;
+        private double offsetY;
+
+        /// <summary>
+        /// Identity matrix, which leaves a point unchanged.
+        /// </summary>
+        public Matrix2()
+        {
+            this.m11 = 1;
+            this.m12 = 0;
+            this.m21 = 0;
+            this.m22 = 1;
+            this.offsetX = 0;
+            this.offsetY = 0;
+        }
+
+        public Matrix2(double m11, double m12, double m21, double m22, double offsetX, double offsetY)
+        {
+            this.m11 = m11;
+            this.m12 = m12;
+            this.m21 = m21;
+            this.m22 = m22;
+            this.offsetX = offsetX;
+            this.offsetY = offsetY;
+        }
+
+        /// <summary>
+        /// Needs at least six elements, read in a b c d e f order.
+        /// </summary>
+        internal Matrix2(double[] elements)
+        {
+            this.m11 = elements[0];
+            this.m12 = elements[1];
+            this.m21 = elements[2];
+            this.m22 = elements[3];
+            this.offsetX = elements[4];
+            this.offsetY = elements[5];
+        }
+
+        internal Matrix2(Matrix2 other)
+        {
+            this.m11 = other.GetM11();
+            this.m12 = other.GetM12();
+            this.m21 = other.GetM21();
+            this.m22 = other.GetM22();
+            this.offsetX = other.GetOffsetX();
+            this.offsetY = other.GetOffsetY();
+        }
+
+        /// <summary>
+        /// Copies the six elements of a GDI+ matrix, which uses the same order.
+        /// </summary>
+        internal Matrix2(Matrix matrix)
+        {
+            this.m11 = matrix.Elements[0];
+            this.m12 = matrix.Elements[1];
+            this.m21 = matrix.Elements[2];
+            this.m22 = matrix.Elements[3];
+            this.offsetX = matrix.Elements[4];
+            this.offsetY = matrix.Elements[5];
+        }
+
+        public override string ToString()
+        {
+            return "[" + this.FormatElements() + "]";
+        }
+    }
+}

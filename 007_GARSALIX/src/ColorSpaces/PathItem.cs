@@ -1,0 +1,29 @@
+using App.Buffering;
+using Cloning;
+using GARSALIX.Components.PDFEngine.PDFContent;
+
+namespace ColorSpaces
+{
+    /// <summary>
+    /// A path plus the graphics state in force when it was added.
+    /// </summary>
+    class PathItem : ContentItem
+    {
+        private System.Drawing.Drawing2D.GraphicsPath path;
+        private GraphicsState2 state;
+
+        internal PathItem()
+        {
+        }
+
+        /// <summary>
+        /// The path and state are kept by reference, so the caller must not change them after this.
+        /// </summary>
+        internal PathItem(ContentItemKind kind, System.Drawing.Drawing2D.GraphicsPath path, GraphicsState2 state)
+        {
+            this.SetKind(kind);
+            this.path = path;
+            this.state = state;
+        }
+    }
+}

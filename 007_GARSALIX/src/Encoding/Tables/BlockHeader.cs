@@ -1,0 +1,9 @@
+namespace Encoding.Tables
+{
+	/// <summary>
+	/// Declares no members, so instances carry nothing beyond their type.
+	/// </summary>
+	internal class BlockHeader
+	{
+	}
+}

@@ -1,0 +1,9 @@
+namespace ErrorCorrection
+{
+    internal class Placeholder
+    {
+        public Placeholder()
+        {
+        }
+    }
+}

@@ -1,0 +1,11 @@
+namespace GARSALIX.Components.PDF4NET.Forms.XFA
+{
+	public class XFAListItemCollection : PDFCollection<XFAListItem, XFAChoiceListField>
+	{
+		internal XFAListItemCollection(XFAChoiceListField parent)
+			: 
+			base(parent)
+		{
+		}
+	}
+}

@@ -1,0 +1,116 @@
+namespace GARSALIX.Components.PDF4NET.Graphics.Barcodes 
+{
+    /// <summary>
+    /// Represents a PDF QR barcode.</summary>
+	public class PDFQRBarcode : PDFBidimensionalBarcode 
+	{
+		private Images.QREncoder encoder;
+		private ByteGrids.ByteGrid matrix;
+		private QRErrorCorrectionLevel errorCorrectionLevel;
+		private QRCharacterSet characterSet;
+
+        /// <summary>
+        /// Initializes a new instance of the PDFQRBarcode class.</summary>
+        public PDFQRBarcode()
+            : base()
+		{
+			errorCorrectionLevel = QRErrorCorrectionLevel.L;
+			characterSet = QRCharacterSet.ISO8859_1;
+			// Data starts as a single space, not null as in the base class.
+			data = " ";
+			encoder = new Images.QREncoder();
+		}
+
+		/// <summary>
+		/// Gets or sets the error correction level.</summary>
+		public QRErrorCorrectionLevel ErrorCorrectionLevel 
+		{
+			get 
+			{
+				return errorCorrectionLevel;
+			}
+			set 
+			{
+				errorCorrectionLevel = value;
+			}
+		}
+
+		/// <summary>
+		/// Gets or sets the character set.</summary>
+		public QRCharacterSet CharacterSet 
+		{
+			get 
+			{
+				return characterSet;
+			}
+			set 
+			{
+				characterSet = value;
+			}
+		}
+		
+		/// <summary>
+		/// Gets the actual height.</summary>
+		/// <returns>
+        /// Returns the actual height.</returns>
+		protected override double GetActualHeight() 
+		{
+			// The matrix is rebuilt on each call, so reading Size encodes twice. Changing data or
+			// the level between calls changes the result.
+			if(alternateData != null)
+				matrix = encoder.qla(alternateData, errorCorrectionLevel);
+			else
+				matrix = encoder.qla(Data, errorCorrectionLevel, characterSet);
+
+			// Each module is an xDimension square, so both sides scale by xDimension; yDimension
+			// is not used.
+			return xDimension * matrix.qhg();
+		}
+		
+		/// <summary>
+		/// Gets the actual width.</summary>
+		/// <returns>
+        /// Returns the actual width.</returns>
+		protected override double GetActualWidth() 
+		{
+			if(alternateData != null)
+				matrix = encoder.qla(alternateData, errorCorrectionLevel);
+			else
+				matrix = encoder.qla(Data, errorCorrectionLevel, characterSet);
+
+			return xDimension * matrix.qhh();
+		}
+		
+		/// <summary>
+        /// Renders the barcode.</summary>
+		protected internal override void Render() 
+		{
+			if(alternateData != null)
+				matrix = encoder.qla(alternateData, errorCorrectionLevel);
+			else
+				matrix = encoder.qla(Data, errorCorrectionLevel, characterSet);
+
+			sbyte[][] barCodeModules = matrix.aabc();
+			
+			// The background is painted first so modules land on top of it. With a null backColor
+			// the unset modules stay transparent.
+			if(backColor != null) 
+			{
+				Renderer.rty(left, top, matrix.qhh() * xDimension, matrix.qhg() * xDimension, backColor);
+			}
+
+			for(int y = 0; y < barCodeModules.Length; y++) 
+			{
+				for(int x = 0; x < barCodeModules[y].Length; x++) 
+				{
+					// Only modules equal to 0 are painted with barColor; all other values show the
+					// background.
+					if(barCodeModules[y][x] == 0) 
+					{
+						Renderer.rty(left + x * xDimension, top + y * xDimension, xDimension, xDimension, barColor);
+					}
+				}
+			}
+		}
+	}
+}

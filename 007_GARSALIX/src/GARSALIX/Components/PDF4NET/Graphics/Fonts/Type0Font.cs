@@ -1,0 +1,164 @@
+using System.Collections.Generic;
+using System.Text;
+using GARSALIX.Components.PDF4NET.Cos;
+using ByteGrids;
+
+namespace GARSALIX.Components.PDF4NET.Graphics.Fonts
+{
+    /// <summary>
+    /// Composite font read from an existing document; metrics come from the first descendant font's
+    /// descriptor.
+    /// </summary>
+    public class Type0Font : PDFFontBase
+    {
+        internal Type0Font(PDFCosObject fontDictionaryObject)
+        {
+            this.FontDictionaryObject = fontDictionaryObject;
+
+            // Automatically get font metrics from the font descriptor dictionary
+            GetFontMetrics();			
+        }
+
+
+        #region Override Public methods
+
+        /// <summary>
+        /// Gets the absolute height of this font
+        /// </summary>
+        internal override double AbsoluteHeight
+        {
+            // Assumes /DescendantFonts and its descriptor exist; unlike GetFontMetrics there are
+            // no null checks here.
+            get
+            {
+                double height = 750;
+
+                PDFDictionary descFonts = null ; 
+                 
+                // Get the Decendant fonts array
+                PDFArray decendants = FontDictionaryObject.Dictionary.GetArray("/DescendantFonts", (PDFArray)null);
+
+                PDFCosObject obj = decendants.GetCosObject(0);
+
+                descFonts = obj.Dictionary.GetDictionary("/FontDescriptor", (PDFDictionary)null);
+
+                // A negative value stands for a missing key, so lookup falls back from CapHeight
+                // to Ascent and then to 750.
+                height = descFonts.GetDouble("/CapHeight", -1d);
+                if (height < 0)
+                {
+                    height = descFonts.GetDouble("/Ascent", -1d);
+                    if (height < 0)
+                    {
+                        height = 750;
+                    }
+                }
+
+                // Scales from glyph space to the font size, e.g. size 12 and CapHeight 700 give 12
+                // * 700 / 1000 = 8.4.
+                return (this.Size * height) / 1000;
+            }
+        }
+
+        /// <summary>
+        /// Gets the height of this font
+        /// </summary>
+        internal override double Height
+        {
+            get
+            {
+                return this.Size;
+            }
+        }
+
+        /// <summary>
+        /// Whether word spacing is supported or not
+        /// </summary>
+        internal override bool IsWordSpacingSupported
+        {
+            get { return false; }
+        }
+
+        #endregion
+
+        #region Private helper methods
+
+        /// <summary>
+        /// Leaves fontMetrics unset when there is no descendant font or no descriptor.
+        /// </summary>
+        void GetFontMetrics()
+        {
+            PDFDictionary descFont = null;
+
+            PDFArray decendants = FontDictionaryObject.Dictionary.GetArray("/DescendantFonts", (PDFArray)null);
+            if (decendants != null)
+            {
+                PDFDictionary font = decendants.GetDictionary(0);
+                if(font != null)
+                    descFont = font.GetDictionary("/FontDescriptor", (PDFDictionary)null);
+            }
+
+            if (descFont != null)
+            {
+                // The default "/" leaves an empty name after the leading slash is stripped.
+                string fontName = CharacterMap.FromName(descFont.GetText("/FontName", "/").Substring(1));
+                
+                // The text default gives a zero box when the key is absent.
+                string bBox = descFont.GetText("/FontBBox", "[0 0 0 0]");
+                
+                double ascent = descFont.GetDouble("/Ascent", 0d);
+                
+                double descent = descFont.GetDouble("/Descent", 0d);
+                
+                double leading = descFont.GetDouble("/Leading", 0d);
+                
+                double capHeight = descFont.GetDouble("/CapHeight", 0d);
+                
+                double xHeight = descFont.GetDouble("/XHeight", 0d);
+                
+                double stemV = descFont.GetDouble("/StemV", 0d);
+                
+                double stemH = descFont.GetDouble("/StemH", 0d);
+                
+                double avgWidth = descFont.GetDouble("/AvgWidth", 0d);
+                
+                double maxWidth = descFont.GetDouble("/MaxWidth", 0d);
+
+                this.fontMetrics = new PDFFontMetrics(fontName, ascent, descent, leading, capHeight, xHeight, stemV, stemH, avgWidth, maxWidth, bBox);
+            }
+        }
+
+        #endregion
+
+        #region Override Helper functions
+
+        /// <summary>
+        /// Wraps the escaped text as a literal string with parentheses, then converts it with the
+        /// shared character map encoding.
+        /// </summary>
+        internal override byte[] EncodeText(string text)
+        {
+            byte[] rawText = null;
+
+            text = "(" + EscapeString(text) + ")";
+            rawText = CharacterMap.TextEncoding.GetBytes(text);
+
+            return rawText;
+        }
+
+        public override double GetCharWidth(char charCode)
+        {
+            double width = 0;
+
+            // The char value is used directly as the array index, with no /FirstChar offset; a
+            // missing /Widths array gives a width of 0.
+            PDFArray widthArray = FontDictionaryObject.Dictionary["/Widths"] as PDFArray;
+            if (widthArray != null)
+                width = widthArray.GetDouble((int)charCode);
+
+            return width;
+        }
+
+        #endregion
+    }
+}

@@ -1,0 +1,77 @@
+using GARSALIX.Components.PDFEngine.PDFObjects;
+
+namespace GARSALIX.Components.PDFView4NET.Forms
+{
+    /// <summary>
+    /// Defines strongly typed collections of PDFListItem.
+    /// </summary>
+	public class PDFListItemCollection : PDFCollection<PDFListItem, PDFListField>
+	{
+		internal PDFListItemCollection(PDFListField parent)
+			: base(parent)
+		{
+			return;
+		}
+
+		bool readOnly;
+        /// <summary>
+        /// While set, collection changes do not write to /Opt; used when filling the list from /Opt
+        /// itself, so entries are not duplicated.
+        /// </summary>
+        internal void SetSuppressSync(bool value)
+        {
+            this.readOnly = value;
+        }
+
+		protected override void InsertItem(int index, PDFListItem newItem)
+		{
+			if (!readOnly)
+            {
+                // Each /Opt entry is a two-string array: export value first, then display name.
+                // Its index matches the item index.
+                PdfArray arr = this.parent.GetPdfObject().GetDictionary().GetArray("/Opt", null);
+                PdfArray fieldValue = new PdfArray();
+                fieldValue.Add(new PdfString(newItem.Value));
+                fieldValue.Add(new PdfString(newItem.Name));
+                arr.Insert(index, fieldValue);
+            }
+
+			base.InsertItem(index, newItem);
+		}
+
+		protected override void SetItem(int index, PDFListItem newItem)
+		{
+			PDFListItem item = this.Items[index];
+			if (!readOnly)
+            {
+                PdfArray arr = this.parent.GetPdfObject().GetDictionary().GetArray("/Opt", null);
+                PdfArray fieldValue = new PdfArray();
+                fieldValue.Add(new PdfString(newItem.Value));
+                fieldValue.Add(new PdfString(newItem.Name));
+                arr[index] = fieldValue;
+            }
+
+			base.SetItem(index, newItem);
+		}
+
+		protected override void RemoveItem(int index)
+		{
+			PDFListItem item = this.Items[index];
+			if (!readOnly)
+            {
+                PdfArray arr = this.parent.GetPdfObject().GetDictionary().GetArray("/Opt", null);
+                arr.RemoveAt(index);
+            }
+
+			base.RemoveItem(index);
+		}
+
+        /// <summary>
+        /// Clearing leaves /Opt unchanged, unlike single-item removal.
+        /// </summary>
+        protected override void ClearItems()
+        {
+            base.ClearItems();
+        }
+    }
+}

@@ -1,0 +1,108 @@
+using System.Collections.Generic;
+using System.Drawing;
+
+namespace GARSALIX.Components.WinForms
+{
+	/// <summary>
+	/// Represents a node in a <see cref="TreeList"/> control.
+	/// </summary>
+	public class TreeListNode
+	{
+		#region Fields
+		private TreeListNode parentNode;
+		private TreeList treeList;
+		private TreeListNodeCollection nodes;
+		private Dictionary<int, object> columnData;
+		private Dictionary<int, Rectangle> columnBounds;
+		private object tag;
+		private bool isExpanded;
+		#endregion
+
+		#region Constructor
+
+		internal TreeListNode()
+		{
+			nodes = new TreeListNodeCollection(this);
+			columnData = new Dictionary<int, object>();
+			columnBounds = new Dictionary<int, Rectangle>();
+		}
+		#endregion
+		#region Internal Methods
+
+		internal TreeListNode get_ParentNode()
+		{
+			return parentNode;
+		}
+
+		internal void set_ParentNode(TreeListNode value)
+		{
+			parentNode = value;
+		}
+
+		internal void set_TreeList(TreeList value)
+		{
+			treeList = value;
+			// The list is passed down the whole subtree so that nodes added later inherit it
+			// through their collection.
+			nodes.set_TreeList(treeList);
+
+			for (int i = 0; i < nodes.Count; i++)
+				nodes[i].set_TreeList(treeList);
+		}
+
+		internal TreeListNodeCollection get_Nodes()
+		{
+			return nodes;
+		}
+
+		internal Dictionary<int, object> get_ColumnData()
+		{
+			return columnData;
+		}
+
+		internal Dictionary<int, Rectangle> get_ColumnBounds()
+		{
+			return columnBounds;
+		}
+
+		internal object get_Tag()
+		{
+			return tag;
+		}
+
+		internal void set_Tag(object value)
+		{
+			tag = value;
+		}
+
+		internal bool get_IsExpanded()
+		{
+			return isExpanded;
+		}
+
+		internal void set_IsExpanded(bool value)
+		{
+			if (isExpanded != value)
+			{
+				isExpanded = value;
+				// A node that is not attached to a list only records its state; no redraw happens.
+				if (treeList != null)
+				{
+					treeList.UpdateDimensions();
+					treeList.Redraw();
+				}
+			}
+		}
+		#endregion
+		
+		internal string GetColumnText(int columnIndex)
+		{
+			// The dictionary indexer throws if no data was set for this column; only a stored null
+			// gives "".
+			object value = columnData[columnIndex];
+			if (value == null)
+				return "";
+			return value.ToString();
+		}
+	}
+}

@@ -1,0 +1,17 @@
+namespace Grouping
+{
+	internal partial class OptionParser
+	{
+		internal partial class TokenEnumerator : System.Collections.IEnumerator
+		{
+			internal TokenEnumerator(string source)
+			{
+				// Delimiters are space, tab, newline, carriage return and form feed. A null source
+				// throws NullReferenceException at ToCharArray.
+				zpp = " \t\n\r\f";
+				zpn = source.ToCharArray();
+				zpq = false;
+			}
+		}
+	}
+}

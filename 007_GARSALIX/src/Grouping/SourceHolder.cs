@@ -1,0 +1,31 @@
+using GARSALIX.Components.PDF4NET.Cos;
+
+namespace Grouping
+{
+    internal class SourceHolder : PDFObject
+    {
+        private object data;
+
+        internal SourceHolder()
+        {
+        }
+
+        internal SourceHolder(object data)
+        {
+            this.data = data;
+        }
+
+        /// <summary>
+        /// This always renders as "null", whatever data holds.
+        /// </summary>
+        public override string ToString()
+        {
+            return "null";
+        }
+
+        protected internal override bool IsLogicalMatch(PDFObject objectToMatch)
+        {
+            return !((object)(objectToMatch as SourceHolder) == (object)this);
+        }
+    }
+}

@@ -1,0 +1,130 @@
+using System.Collections.Generic;
+using System.IO;
+using System.Threading;
+
+namespace PdfCore
+{
+	/// <summary>
+	/// Wraps one stream so each thread keeps its own read position; reads are serialized through a
+	/// lock and reseek the base stream each time.
+	/// </summary>
+	internal class ThreadPositionStream : System.IO.Stream
+	{
+		private Dictionary<int, long> positions;
+		private object syncRoot;
+		private Stream baseStream;
+		#region Constructors / Destructor
+
+		internal ThreadPositionStream(System.IO.Stream stream)
+		{
+			baseStream = stream;
+			syncRoot = new object();
+            positions = new Dictionary<int, long>();
+        }
+
+		#endregion
+
+		#region Public methods
+
+		public override long Length
+		{ get { return baseStream.Length; } }
+
+		public override long Position
+		{
+            get
+            {
+                // A thread that has not set a position starts at 0.
+                long position = 0;
+                if (positions.ContainsKey(System.Threading.Thread.CurrentThread.ManagedThreadId))
+                {
+                    position = positions[System.Threading.Thread.CurrentThread.ManagedThreadId];
+                }
+                return position;
+            }
+            // Setting the position takes no lock, while Read and ReadByte do.
+            set { positions[System.Threading.Thread.CurrentThread.ManagedThreadId] = value; }
+        }
+
+		public override bool CanRead
+		{ get { return baseStream.CanRead; } }
+
+		public override bool CanWrite
+		{ get { return baseStream.CanWrite; } }
+
+		public override bool CanSeek
+		{ get { return baseStream.CanSeek; } }
+
+		public override int Read(byte[] buffer, int offset, int count)
+		{
+            lock (syncRoot)
+            {
+                long position = 0;
+                if (positions.ContainsKey(System.Threading.Thread.CurrentThread.ManagedThreadId))
+                {
+                    position = positions[System.Threading.Thread.CurrentThread.ManagedThreadId];
+                }
+
+                // The base stream is shared, so it has to be moved to this thread's position
+                // before each read.
+                baseStream.Position = position;
+                int bytesRead = baseStream.Read(buffer, offset, count);
+                positions[System.Threading.Thread.CurrentThread.ManagedThreadId] = baseStream.Position;
+                return bytesRead;
+            }
+		}
+
+		public override int ReadByte()
+		{
+            lock (syncRoot)
+            {
+
+                long position = 0;
+                if (positions.ContainsKey(System.Threading.Thread.CurrentThread.ManagedThreadId))
+                {
+                    position = positions[System.Threading.Thread.CurrentThread.ManagedThreadId];
+                }
+                baseStream.Position = position;
+                int result = baseStream.ReadByte();
+                positions[System.Threading.Thread.CurrentThread.ManagedThreadId] = baseStream.Position;
+                return result;
+            }
+		}
+
+		/// <summary>
+		/// Writes bypass the per-thread positions and the lock, and go to wherever the base stream
+		/// now stands.
+		/// </summary>
+		public override void Write(byte[] buffer, int offset, int count)
+		{ baseStream.Write(buffer, offset, count); }
+
+		public override void WriteByte(byte value)
+		{ baseStream.WriteByte(value); }
+
+		public override void SetLength(long value)
+		{ baseStream.SetLength(value); }
+
+		public override void Flush()
+		{ baseStream.Flush(); }
+
+		public override long Seek(long offset, System.IO.SeekOrigin origin)
+		{
+			switch (origin)
+			{
+				case SeekOrigin.Begin:
+					this.Position = offset;
+					break;
+				case SeekOrigin.Current:
+					this.Position += offset;
+					break;
+				case SeekOrigin.End:
+					// End subtracts the offset from the length, so a positive offset moves back
+					// from the end: with length 100, offset 10 gives position 90.
+					this.Position = baseStream.Length - offset;
+					break;
+			}
+			return this.Position;
+		}
+
+		#endregion
+	}
+}

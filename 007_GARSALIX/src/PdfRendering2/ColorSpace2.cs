@@ -1,0 +1,108 @@
+using GARSALIX.Components.PDFEngine.PDFObjects;
+
+namespace PdfRendering2
+{
+	internal abstract class ColorSpace2
+	{
+		protected PdfObject pdfObject;
+		protected string spaceName;
+
+		public ColorSpace2(string name, PdfObject obj)
+		{
+			spaceName = name;
+			pdfObject = obj;
+		}
+
+		public string get_Type()
+		{
+			return spaceName;
+		}
+
+		public virtual string GetSpaceName()
+		{
+			return spaceName;
+		}
+
+		public static ColorSpace2 CreateColorSpace(string name, PdfObject obj)
+		{
+			ColorSpace2 colorSpace = null;
+			if(name == "/DeviceRGB" || name == "/DeviceCMYK" || name == "/DeviceGray" || name == "/G")
+			{
+				colorSpace = new DeviceColorSpace(name, obj);
+			}
+			else if(obj != null)
+			{
+				var pdfName = obj as PdfName;
+				if(pdfName != null)
+				{
+					colorSpace = new DeviceColorSpace(pdfName.get_Value(), obj);
+				}
+				else
+				{
+					var array = obj as PdfArray;
+					if(array != null && array.get_Length() > 0)
+					{
+						pdfName = array[0] as PdfName;
+						if(pdfName != null)
+						{
+							if(pdfName.get_Value() == "/DeviceRGB" || pdfName.get_Value() == "/DeviceCMYK" || pdfName.get_Value() == "/DeviceGray" || pdfName.get_Value() == "/G")
+							{
+								colorSpace = new DeviceColorSpace(pdfName.get_Value(), obj);
+							}
+							else if(pdfName.get_Value() == "/ICCBased")
+							{
+								colorSpace = new IccBasedColorSpace("/ICCBased", obj);
+							}
+							else if(pdfName.get_Value() == "/Indexed" || pdfName.get_Value() == "/I")
+							{
+								colorSpace = new IndexedColorSpace("/Indexed", obj);
+							}
+							else if(pdfName.get_Value() == "/Separation")
+							{
+								colorSpace = new SeparationColorSpace("/Separation", obj);
+							}
+							else if(pdfName.get_Value() == "/Lab")
+							{
+								colorSpace = new LabColorSpace("/Lab", obj);
+							}
+							else if(pdfName.get_Value() == "/CalGray")
+							{
+								colorSpace = new CalGrayColorSpace("/CalGray", obj);
+							}
+							else if(pdfName.get_Value() == "/CalRGB")
+							{
+								colorSpace = new CalRgbColorSpace("/CalRGB", obj);
+							}
+							else if(pdfName.get_Value() == "/DeviceN")
+							{
+								colorSpace = new DeviceNColorSpace("/DeviceN", obj);
+							}
+							else if(pdfName.get_Value() == "/Pattern")
+							{
+								colorSpace = new PatternColorSpace("/Pattern", obj);
+							}
+						}
+					}
+				}
+			}
+
+			if(colorSpace == null)
+				colorSpace = new DeviceColorSpace("/DeviceRGB", obj);
+			return colorSpace;
+		}
+
+		public virtual Color2 ToColor(byte[] components)
+		{
+			var array = new double[components.Length];
+			for(var i = 0; i < array.Length; i++)
+				array[i] = components[i] / 255.0f;
+			return ToColor(array);
+		}
+
+		public virtual Color2 ToColor(double[] components)
+		{
+			return new RgbColor(0.0, 0.0, 0.0);
+		}
+
+	}
+}

@@ -1,0 +1,12 @@
+namespace PdfWriting
+{
+	/// <summary>
+	/// Has no members; instances carry no state.
+	/// </summary>
+	internal class ParameterHelper
+	{
+		public ParameterHelper()
+		{
+		}
+	}
+}
