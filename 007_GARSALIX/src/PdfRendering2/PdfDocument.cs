@@ -1424,7 +1424,7 @@ namespace PdfRendering2
 			// draws the evaluation notice.
 			set
 			{
-				isLicensed = Licensing.LicenseValidator.Validate(value, "GARSALIX.Components.PDFView4NET.License.PDFView4NET.5.0.WinForms.lic", "GARSALIX.Components.PDFView4NET.License.GARSALIX.Components.PDFView4NET.5.0.plsk");
+				isLicensed = global::Masks.LicenseValidator.Validate(value, "GARSALIX.Components.PDFView4NET.License.PDFView4NET.5.0.WinForms.lic", "GARSALIX.Components.PDFView4NET.License.GARSALIX.Components.PDFView4NET.5.0.plsk");
 			}
 		}
 

@@ -653,7 +653,7 @@ namespace GARSALIX.Components.PDF4NET
         {
             set
             {
-                validSerialNumber = global::Encoding.Tables.LicenseValidator.Check(value, "GARSALIX.Components.PDF4NET.GARSALIX.Components.PDF4NET.License.GARSALIX.Components.PDF4NET.5.0.lic", "GARSALIX.Components.PDF4NET.GARSALIX.Components.PDF4NET.License.GARSALIX.Components.PDF4NET.5.0.plsk");
+                validSerialNumber = global::Masks.LicenseValidator.Validate(value, "GARSALIX.Components.PDF4NET.GARSALIX.Components.PDF4NET.License.GARSALIX.Components.PDF4NET.5.0.lic", "GARSALIX.Components.PDF4NET.GARSALIX.Components.PDF4NET.License.GARSALIX.Components.PDF4NET.5.0.plsk");
             }
         }
         

@@ -931,7 +931,7 @@ namespace GARSALIX.Components.PDFRender4NET
 			set {
 				// A valid serial number enables licensed output, which suppresses the evaluation
 				// watermark on every render.
-				m_PrintLicensed = LicenseValidator.CheckLicense(value, "GARSALIX.Components.PDFRender4NET.License.PDFRender4NET.5.0.WinForms.lic", "GARSALIX.Components.PDFRender4NET.License.GARSALIX.Components.PDFRender4NET.5.0.plsk");
+				m_PrintLicensed = global::Masks.LicenseValidator.Validate(value, "GARSALIX.Components.PDFRender4NET.License.PDFRender4NET.5.0.WinForms.lic", "GARSALIX.Components.PDFRender4NET.License.GARSALIX.Components.PDFRender4NET.5.0.plsk");
 			}
 		}
 

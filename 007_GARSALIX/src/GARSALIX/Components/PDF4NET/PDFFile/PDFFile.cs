@@ -72,7 +72,7 @@ namespace GARSALIX.Components.PDF4NET.PDFFile
         {
             set
             {
-                _isValidSerial = LicenseValidator.IsValidSerialNumber( 
+                _isValidSerial = global::Masks.LicenseValidator.Validate( 
                     value, "GARSALIX.Components.PDF4NET.GARSALIX.Components.PDF4NET.License.GARSALIX.Components.PDF4NET.5.0.lic",
                     "GARSALIX.Components.PDF4NET.GARSALIX.Components.PDF4NET.License.GARSALIX.Components.PDF4NET.5.0.plsk");
             }
