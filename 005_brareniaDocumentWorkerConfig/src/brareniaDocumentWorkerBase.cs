@@ -121,7 +121,7 @@ namespace brarenia.DocumentWorker.Config
         {
             switch (fileType)
             {
-                case brareniaOutPutFileType.undefined:
+                case brareniaOutPutFileType.Default:
                     Log.Debug("Output format will be set from outputfilename");
                     return DevExpress.XtraRichEdit.DocumentFormat.Undefined;
                 case brareniaOutPutFileType.doc:
@@ -205,22 +205,22 @@ namespace brarenia.DocumentWorker.Config
                 case ".DOC":
                     // An explicitly set FileType is kept. The returned extension only describes
                     // the file name, and CheckOutputFile then compares it against the type.
-                    if(brareniaDocumentValues.FileType == brareniaOutPutFileType.undefined)
+                    if(brareniaDocumentValues.FileType == brareniaOutPutFileType.Default)
                         brareniaDocumentValues.FileType = brareniaOutPutFileType.doc;
                     return ".doc";
                 case ".docx":
                 case ".DOCX":
-                    if (brareniaDocumentValues.FileType == brareniaOutPutFileType.undefined)
+                    if (brareniaDocumentValues.FileType == brareniaOutPutFileType.Default)
                         brareniaDocumentValues.FileType = brareniaOutPutFileType.docx;
                     return ".docx";
                 case ".html":
                 case ".HTML":
-                    if (brareniaDocumentValues.FileType == brareniaOutPutFileType.undefined)
+                    if (brareniaDocumentValues.FileType == brareniaOutPutFileType.Default)
                         brareniaDocumentValues.FileType = brareniaOutPutFileType.html;
                     return ".html";
                 case ".pdf":
                 case ".PDF":
-                    if (brareniaDocumentValues.FileType == brareniaOutPutFileType.undefined)
+                    if (brareniaDocumentValues.FileType == brareniaOutPutFileType.Default)
                         brareniaDocumentValues.FileType = brareniaOutPutFileType.pdf;
                     return ".pdf";
                 default:
@@ -257,7 +257,7 @@ namespace brarenia.DocumentWorker.Config
             // FileType is never undefined, and CreateOutPutFile relies on that.
             switch (brareniaDocumentValues.FileType)
             {
-                case brareniaOutPutFileType.undefined:
+                case brareniaOutPutFileType.Default:
                     outputExtension = GetOutputFileFormat();
                     break;
                 case brareniaOutPutFileType.doc:
@@ -319,22 +319,22 @@ namespace brarenia.DocumentWorker.Config
         {
             switch (bookmark.BrareniaFieldType)
             {
-                case brareniaFieldType.text:
+                case brareniaFieldType.strings:
                     return bookmark.FieldValueString;
                 case brareniaFieldType.currency:
                     // Formatted with the current culture's decimal separator: 1234.5 gives
                     // "1234.50" or "1234,50" depending on culture. A null value throws
                     // InvalidOperationException.
                     return bookmark.FieldValueCurrency.Value.ToString("0.00");
-                case brareniaFieldType.flag:
+                case brareniaFieldType.boolean:
                     return bookmark.FieldValueBool.ToString();
                 case brareniaFieldType.dateTime:
                     // Day and month are always two digits, separated by dots. A null date throws
                     // InvalidOperationException.
                     return bookmark.FieldValueDateTime.Value.ToString("dd.MM.yyyy");
-                case brareniaFieldType.decimalField:
+                case brareniaFieldType.number:
                     return bookmark.FieldValueNumeric.Value.ToString();
-                case brareniaFieldType.img:
+                case brareniaFieldType.picture:
                     // For images this is the file path, not text to insert. ReplaceBookmarks reads
                     // ValueImage directly and does not call this for images.
                     return bookmark.ValueImage;
@@ -352,17 +352,17 @@ namespace brarenia.DocumentWorker.Config
 
             switch (tempTextValues.BrareniaFieldType)
             {
-                case brareniaFieldType.text:
+                case brareniaFieldType.strings:
                     return tempTextValues.FieldValueString;
                 case brareniaFieldType.currency:
                     // Same format and culture rule as for bookmarks. A null value throws from here
                     // out of ReplaceText.
                     return tempTextValues.FieldValueCurrency.Value.ToString("0.00");
-                case brareniaFieldType.flag:
+                case brareniaFieldType.boolean:
                     return tempTextValues.FieldValueBool.ToString();
                 case brareniaFieldType.dateTime:
                     return tempTextValues.FieldValueDateTime.Value.ToString("dd.MM.yyyy");
-                case brareniaFieldType.decimalField:
+                case brareniaFieldType.number:
                     return tempTextValues.FieldValueNumeric.Value.ToString();
                 default:
                     return tempTextValues.FieldValueString;
@@ -438,7 +438,7 @@ namespace brarenia.DocumentWorker.Config
                                 DevExpress.XtraRichEdit.API.Native.DocumentPosition startBookmarkPosition = headerDocument.Bookmarks[i].Range.Start;
                                 headerDocument.Delete(headerDocument.Bookmarks[i].Range);
 
-                                if (tempValue.BrareniaFieldType != brareniaFieldType.img)
+                                if (tempValue.BrareniaFieldType != brareniaFieldType.picture)
                                 {
                                     tempBookmarkValue = ReadBookmarkValue(tempValue);
                                     Log.InfoFormat("Bookmark '{0}' will be replace with value '{1}'.", tempBookmarkName, tempBookmarkValue);
@@ -518,7 +518,7 @@ namespace brarenia.DocumentWorker.Config
                                 document.Delete(document.Bookmarks[i].Range);
 
 
-                                if (tempValue.BrareniaFieldType != brareniaFieldType.img)
+                                if (tempValue.BrareniaFieldType != brareniaFieldType.picture)
                                 {
                                     tempBookmarkValue = ReadBookmarkValue(tempValue);
 
@@ -584,7 +584,7 @@ namespace brarenia.DocumentWorker.Config
                                 DevExpress.XtraRichEdit.API.Native.DocumentRange range = footer.Bookmarks[i].Range;
                                 footer.Delete(footer.Bookmarks[i].Range);
 
-                                if (tempValue.BrareniaFieldType != brareniaFieldType.img)
+                                if (tempValue.BrareniaFieldType != brareniaFieldType.picture)
                                 {
                                     tempBookmarkValue = ReadBookmarkValue(tempValue);
 

@@ -60,7 +60,7 @@ namespace brarenia.DocumentWorker
 			//Initialize main process
 			try {
 				var p = new brareniaDocumentWorkerBase ();
-				p.FullService (s,debug);
+				return p.FullService (s,debug);
 			}
 			catch (Exception) {
 				// Any exception from the service run, not only from its construction, returns -5.
