@@ -9,6 +9,7 @@ using System.Threading;
 using dms.net.ivoris.Common.Helper;
 using dms.net.ivoris.Common.Settings;
 using cyravik.Contract;
+using cyravik.Contract.Common;
 using cyravik.Contract.Dto;
 using cyravik.Contract.Exceptions;
 using cyravik.Contract.Operations.AuthenticationModule;
