@@ -82,7 +82,7 @@ namespace cyravik.OcrRunner
                 }
                 catch { return 2; }
             }
-            else if( ext == "TIF" || ext == "JPG" || ext == "JPEG" )
+            else if( ext == "TIF" || ext == "TIFF" || ext == "JPG" || ext == "JPEG" )
             {
                 // the temp file exists from here on and is deleted in finally, whether conversion
                 // succeeds or fails
