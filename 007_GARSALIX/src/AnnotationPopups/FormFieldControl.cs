@@ -43,6 +43,22 @@ namespace AnnotationPopups
 		}
 
 		/// <summary>
+		/// A read-only field takes no input: the control is disabled.
+		/// </summary>
+		public void SetReadOnly(bool value)
+		{
+			Enabled = !value;
+		}
+
+		/// <summary>
+		/// The value of the edited field as text; null when there is no field.
+		/// </summary>
+		public string GetValue()
+		{
+			return _fieldWidget != null && _fieldWidget.Field != null && _fieldWidget.Field.Value != null ? _fieldWidget.Field.Value.ToString() : null;
+		}
+
+		/// <summary>
 		/// Gets or sets FormField
 		/// </summary>
 		public PDFFieldWidget FieldWidget

@@ -256,22 +256,22 @@ namespace AnnotationPopups {
 			for (int i = 0; i < text.Length; i++) {
 				// Each character advance comes from the font in its own units; when it is zero and
 				// the code falls inside the width table, that table supplies the width instead.
-				advance = FormFont.gxu().gro(text[i]) / FormFont.gxu().grt();
+				advance = FormFont.Program.GetCharWidth(text[i]) / FormFont.Program.Scale;
 				int code = text[i];
-				if (advance == 0 && code < FormFont.gwm().Length) advance = FormFont.gwm()[code] / FormFont.gxu().grt();
+				if (advance == 0 && code < FormFont.Widths.Length) advance = FormFont.Widths[code] / FormFont.Program.Scale;
 
 				// Control characters below a space still advance the pen but add no glyph outline.
 				if (text[i] >= ' ') {
-					var path = FormFont.gxu().grp(text[i]);
-					AppendGlyphPath(textPath, path, offset / FormFont.gxu().gru());
+					var path = FormFont.Program.GetCharPath(text[i]);
+					AppendGlyphPath(textPath, path, offset / FormFont.Program.LineSpacing);
 				}
 				offset += advance;
 			}
 
 			// Glyph outlines are scaled by FontSize over 1000 times the font's own factors, so a
 			// 12 pt font scales by 0.012 times those factors.
-			double x = FontSize / scaleBase * FormFont.gxu().gru();
-			double y = FontSize / scaleBase * FormFont.gxu().grv();
+			double x = FontSize / scaleBase * FormFont.Program.LineSpacing;
+			double y = FontSize / scaleBase * FormFont.Program.Height;
 
 			System.Drawing.Drawing2D.Matrix scaleMatrix = new System.Drawing.Drawing2D.Matrix((float)x, 0, 0, (float)y, 0, 0);
 			textPath.Transform(scaleMatrix);
@@ -298,7 +298,7 @@ namespace AnnotationPopups {
 
 		protected override void OnFieldWidgetChanged() {
 
-			Dimensions = new System.Drawing.SizeF(FieldWidget.kxq().Width, FieldWidget.kxq().Height);
+			Dimensions = new System.Drawing.SizeF(FieldWidget.GetRectangleF().Width, FieldWidget.GetRectangleF().Height);
 			StartAngle = (int)FieldWidget.Rotation;
 
 			EndAngle = (int)FieldWidget.Page.Rotation;
@@ -306,9 +306,9 @@ namespace AnnotationPopups {
 			// Rotations of 0 and ±180 keep the widget's width and height; any other angle, such as
 			// 90 or 270, swaps them so the control is laid out in unrotated space.
 			if (StartAngle == 0 || StartAngle == 180 || StartAngle == -180)
-				Dimensions = new System.Drawing.SizeF(FieldWidget.kxq().Width, FieldWidget.kxq().Height);
+				Dimensions = new System.Drawing.SizeF(FieldWidget.GetRectangleF().Width, FieldWidget.GetRectangleF().Height);
 			else
-				Dimensions = new System.Drawing.SizeF(FieldWidget.kxq().Height, FieldWidget.kxq().Width);
+				Dimensions = new System.Drawing.SizeF(FieldWidget.GetRectangleF().Height, FieldWidget.GetRectangleF().Width);
 
 			// set default matrix
 			var appearanceStream = FieldWidget.kxt();
@@ -321,11 +321,11 @@ namespace AnnotationPopups {
 
 				if (matrixArray != null) {
 					// set matrix
-					matrixValues = matrixArray.fxt();
+					matrixValues = matrixArray.ToDoubleArray();
 					RotationMatrix = new System.Drawing.Drawing2D.Matrix((float)matrixValues[0], (float)matrixValues[1], (float)matrixValues[2], (float)matrixValues[3], (float)matrixValues[4], (float)matrixValues[5]);
 				}
 			} else {
-				appearanceStream = AppearanceBuilder.jtt(FieldWidget.kxm(), null, null);
+				appearanceStream = AppearanceBuilder.jtt(FieldWidget.GetDictionary(), null, null);
 			}
 
 			FormFont = ResolveFont(FieldWidget.kxn());
@@ -336,7 +336,7 @@ namespace AnnotationPopups {
 			// set default border clr 
 			BorderColor = System.Drawing.Color.Empty;
 
-			PdfDictionary widgetDict = FieldWidget.kxm().GetSubDictionary("/MK", null);
+			PdfDictionary widgetDict = FieldWidget.GetDictionary().GetSubDictionary("/MK", null);
 
 			if (widgetDict != null) {
 				var bkClrObj = widgetDict["/BG"] as PdfArray;
@@ -345,7 +345,7 @@ namespace AnnotationPopups {
 
 					Color2 bkClr = null;
 
-					var vals = bkClrObj.fxt();
+					var vals = bkClrObj.ToDoubleArray();
 
 					// A colour array length picks the colour space: 1 is gray, 3 is RGB, 4 is
 					// CMYK; any other length leaves the white default.
@@ -369,7 +369,7 @@ namespace AnnotationPopups {
 
 					Color2 bkClr = null;
 
-					var vals = borderClrObj.fxt();
+					var vals = borderClrObj.ToDoubleArray();
 
 					if (vals.Length == 1)
 						bkClr = new PdfGrayColor(vals[0]);
@@ -387,17 +387,17 @@ namespace AnnotationPopups {
 			// The border width starts at 1 and is overridden only by /W in a /BS dictionary.
 			BorderWidth = 1;
 
-			var bs = FieldWidget.kxm().GetSubDictionary("/BS", null);
+			var bs = FieldWidget.GetDictionary().GetSubDictionary("/BS", null);
 
 			// set annot border width.
 			if (bs != null) BorderWidth = bs.GetSingle("/W", 1);
 
-			string defaultApStr = FieldWidget.kxm().GetObjectText("/DA", "");
+			string defaultApStr = FieldWidget.GetDictionary().GetObjectText("/DA", "");
 
 			if (defaultApStr.Length == 0) {
 				// A widget without its own /DA takes the first non-empty /DA found walking up the
 				// /Parent chain; the loop ends at the top field or at the first match.
-				for (var p = FieldWidget.kxm().GetSubDictionary("/Parent", null); p != null; p = p.GetSubDictionary("/Parent", null)) {
+				for (var p = FieldWidget.GetDictionary().GetSubDictionary("/Parent", null); p != null; p = p.GetSubDictionary("/Parent", null)) {
 					defaultApStr = p.GetObjectText("/DA", "");
 					if (defaultApStr.Length > 0) {
 						break;

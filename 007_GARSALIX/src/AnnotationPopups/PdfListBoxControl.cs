@@ -286,26 +286,26 @@ internal class PdfListBoxControl : FormFieldControl, IPdfFieldControl
         double unitsPerEm = 1000.0;
         for (int i = 0; i < text.Length; i++)
         {
-            advance = FormFont.gxu().gro(text[i]) / FormFont.gxu().grt();
+            advance = FormFont.Program.GetCharWidth(text[i]) / FormFont.Program.Scale;
             int code = text[i];
             // When the font gives no advance for a character, the fallback width table is used,
             // but only for codes inside that table.
-            if (advance == 0.0 && code < FormFont.gwm().Length)
+            if (advance == 0.0 && code < FormFont.Widths.Length)
             {
-                advance = FormFont.gwm()[code] / FormFont.gxu().grt();
+                advance = FormFont.Widths[code] / FormFont.Program.Scale;
             }
             // Control characters still advance the pen but add no outline.
             if (text[i] >= ' ')
             {
-                GraphicsPath glyphPath = FormFont.gxu().grp(text[i]);
-                AddGlyph(textPath, glyphPath, offset / FormFont.gxu().gru());
+                GraphicsPath glyphPath = FormFont.Program.GetCharPath(text[i]);
+                AddGlyph(textPath, glyphPath, offset / FormFont.Program.LineSpacing);
             }
             offset += advance;
         }
         // The glyph units are scaled to the font size: a 1000-unit em at FontSize 10 yields 0.01
         // points per unit on each axis, times the font's own factors.
-        double scaleX = FontSize / unitsPerEm * (double)FormFont.gxu().gru();
-        double scaleY = FontSize / unitsPerEm * (double)FormFont.gxu().grv();
+        double scaleX = FontSize / unitsPerEm * (double)FormFont.Program.LineSpacing;
+        double scaleY = FontSize / unitsPerEm * (double)FormFont.Program.Height;
         Matrix scaling = new Matrix((float)scaleX, 0f, 0f, (float)scaleY, 0f, 0f);
         textPath.Transform(scaling);
         textPath.FillMode = FillMode.Winding;
@@ -338,42 +338,42 @@ internal class PdfListBoxControl : FormFieldControl, IPdfFieldControl
     protected override void OnFieldWidgetChanged()
     {
         topIndex = Field.GetPdfObject().GetDictionary().GetInt("/TI", 0);
-        Dimensions = new SizeF(FieldWidget.kxq().Width, FieldWidget.kxq().Height);
+        Dimensions = new SizeF(FieldWidget.GetRectangleF().Width, FieldWidget.GetRectangleF().Height);
         StartAngle = (int)FieldWidget.Rotation;
         EndAngle = (int)FieldWidget.Page.Rotation;
         // For a quarter-turn rotation the width and height are swapped, so that Dimensions is
         // always in the text's own orientation.
         if (StartAngle == 0 || StartAngle == 180 || StartAngle == -180)
         {
-            Dimensions = new SizeF(FieldWidget.kxq().Width, FieldWidget.kxq().Height);
+            Dimensions = new SizeF(FieldWidget.GetRectangleF().Width, FieldWidget.GetRectangleF().Height);
         }
         else
         {
-            Dimensions = new SizeF(FieldWidget.kxq().Height, FieldWidget.kxq().Width);
+            Dimensions = new SizeF(FieldWidget.GetRectangleF().Height, FieldWidget.GetRectangleF().Width);
         }
         PdfStreamObject appearance = FieldWidget.kxt();
         if (appearance != null)
         {
             if (appearance.GetDictionary()["/Matrix"] != null)
             {
-                double[] array = (appearance.GetDictionary()["/Matrix"] as PdfArray)!.fxt();
+                double[] array = (appearance.GetDictionary()["/Matrix"] as PdfArray)!.ToDoubleArray();
                 RotationMatrix = new Matrix((float)array[0], (float)array[1], (float)array[2], (float)array[3], (float)array[4], (float)array[5]);
             }
         }
         else
         {
-            appearance = AppearanceBuilder.jtt(FieldWidget.kxm(), null, null);
+            appearance = AppearanceBuilder.jtt(FieldWidget.GetDictionary(), null, null);
         }
         FormFont = ResolveFont(FieldWidget.kxn());
         BackColor = Color.White;
         BorderColor = Color.Empty;
         // The "/MK" colour arrays hold 1, 3 or 4 components, for gray, RGB or CMYK.
-        if (FieldWidget.kxm().GetSubDictionary("/MK", null) is PdfDictionary characteristics)
+        if (FieldWidget.GetDictionary().GetSubDictionary("/MK", null) is PdfDictionary characteristics)
         {
             if (characteristics["/BG"] is PdfArray backgroundArray)
             {
                 Color2 backgroundColor = null;
-                double[] components = backgroundArray.fxt();
+                double[] components = backgroundArray.ToDoubleArray();
                 if (components.Length == 1)
                 {
                     backgroundColor = new PdfGrayColor(components[0]);
@@ -391,7 +391,7 @@ internal class PdfListBoxControl : FormFieldControl, IPdfFieldControl
             if (characteristics["/BC"] is PdfArray borderArray)
             {
                 Color2 borderColor = null;
-                double[] borderComponents = borderArray.fxt();
+                double[] borderComponents = borderArray.ToDoubleArray();
                 if (borderComponents.Length == 1)
                 {
                     borderColor = new PdfGrayColor(borderComponents[0]);
@@ -408,16 +408,16 @@ internal class PdfListBoxControl : FormFieldControl, IPdfFieldControl
             }
         }
         BorderWidth = 1.0;
-        if (FieldWidget.kxm().GetSubDictionary("/BS", null) is PdfDictionary borderStyle)
+        if (FieldWidget.GetDictionary().GetSubDictionary("/BS", null) is PdfDictionary borderStyle)
         {
             BorderWidth = borderStyle.GetSingle("/W", 1.0);
         }
         // When the widget has no "/DA" entry, its parent fields are searched, the nearest one
         // first.
-        string text = FieldWidget.kxm().GetObjectText("/DA", "");
+        string text = FieldWidget.GetDictionary().GetObjectText("/DA", "");
         if (text.Length == 0)
         {
-            PdfDictionary parent = FieldWidget.kxm().GetSubDictionary("/Parent", null);
+            PdfDictionary parent = FieldWidget.GetDictionary().GetSubDictionary("/Parent", null);
             while (parent != null)
             {
                 text = parent.GetObjectText("/DA", "");

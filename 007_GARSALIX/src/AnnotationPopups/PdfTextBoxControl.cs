@@ -110,32 +110,32 @@ internal class PdfTextBoxControl : FormFieldControl, IPdfFieldControl
         EndAngle = (int)FieldWidget.Page.Rotation;
         if (StartAngle == 0 || StartAngle == 180 || StartAngle == -180)
         {
-            Dimensions = new SizeF(FieldWidget.kxq().Width, FieldWidget.kxq().Height);
+            Dimensions = new SizeF(FieldWidget.GetRectangleF().Width, FieldWidget.GetRectangleF().Height);
         }
         else
         {
-            Dimensions = new SizeF(FieldWidget.kxq().Height, FieldWidget.kxq().Width);
+            Dimensions = new SizeF(FieldWidget.GetRectangleF().Height, FieldWidget.GetRectangleF().Width);
         }
         PdfStreamObject appearance = FieldWidget.kxt();
         if (appearance != null)
         {
             if (appearance.GetDictionary()["/Matrix"] != null)
             {
-                double[] array = (appearance.GetDictionary()["/Matrix"] as PdfArray)!.fxt();
+                double[] array = (appearance.GetDictionary()["/Matrix"] as PdfArray)!.ToDoubleArray();
                 RotationMatrix = new Matrix((float)array[0], (float)array[1], (float)array[2], (float)array[3], (float)array[4], (float)array[5]);
             }
         }
         else
         {
-            appearance = AppearanceBuilder.jtt(FieldWidget.kxm(), null, null);
+            appearance = AppearanceBuilder.jtt(FieldWidget.GetDictionary(), null, null);
         }
         FormFont = ResolveFont(FieldWidget.kxn());
         BackColor = Color.White;
         BorderColor = Color.Empty;
-        if (FieldWidget.kxm()["/C"] is PdfArray colorArray && colorArray.Length > 0)
+        if (FieldWidget.GetDictionary()["/C"] is PdfArray colorArray && colorArray.Length > 0)
         {
             Color2 color = null;
-            double[] colorComponents = colorArray.fxt();
+            double[] colorComponents = colorArray.ToDoubleArray();
             if (colorComponents.Length == 1)
             {
                 color = new PdfGrayColor(colorComponents[0]);
@@ -150,12 +150,12 @@ internal class PdfTextBoxControl : FormFieldControl, IPdfFieldControl
             }
             BackColor = color.ToGdiColor();
         }
-        if (FieldWidget.kxm().GetSubDictionary("/MK", null) is PdfDictionary dictionary)
+        if (FieldWidget.GetDictionary().GetSubDictionary("/MK", null) is PdfDictionary dictionary)
         {
             if (dictionary["/BG"] is PdfArray backgroundArray)
             {
                 Color2 backgroundColor = null;
-                double[] backgroundComponents = backgroundArray.fxt();
+                double[] backgroundComponents = backgroundArray.ToDoubleArray();
                 if (backgroundComponents.Length == 1)
                 {
                     backgroundColor = new PdfGrayColor(backgroundComponents[0]);
@@ -173,7 +173,7 @@ internal class PdfTextBoxControl : FormFieldControl, IPdfFieldControl
             if (dictionary["/BC"] is PdfArray borderArray)
             {
                 Color2 space = null;
-                double[] borderComponents = borderArray.fxt();
+                double[] borderComponents = borderArray.ToDoubleArray();
                 if (borderComponents.Length == 1)
                 {
                     space = new PdfGrayColor(borderComponents[0]);
@@ -190,15 +190,15 @@ internal class PdfTextBoxControl : FormFieldControl, IPdfFieldControl
             }
         }
         BorderWidth = 1.0;
-        if (FieldWidget.kxm().GetSubDictionary("/BS", null) is PdfDictionary borderStyle)
+        if (FieldWidget.GetDictionary().GetSubDictionary("/BS", null) is PdfDictionary borderStyle)
         {
             BorderWidth = borderStyle.GetSingle("/W", 1.0);
         }
         // The form font is taken from "/DA", from the widget first and then from its parents.
-        string text = FieldWidget.kxm().GetObjectText("/DA", "");
+        string text = FieldWidget.GetDictionary().GetObjectText("/DA", "");
         if (text.Length == 0)
         {
-            PdfDictionary parent = FieldWidget.kxm().GetSubDictionary("/Parent", null);
+            PdfDictionary parent = FieldWidget.GetDictionary().GetSubDictionary("/Parent", null);
             while (parent != null)
             {
                 text = parent.GetObjectText("/DA", "");
@@ -238,7 +238,7 @@ internal class PdfTextBoxControl : FormFieldControl, IPdfFieldControl
                     RgbColor rgbColor = new RgbColor(red, green, blue);
                     ForeColor = rgbColor.ToGdiColor();
                     // For FreeText annotations the border takes the text colour.
-                    if (FieldWidget.kxm().GetObjectText("/Subtype", "") == "/FreeText")
+                    if (FieldWidget.GetDictionary().GetObjectText("/Subtype", "") == "/FreeText")
                     {
                         BorderColor = ForeColor;
                     }

@@ -159,9 +159,9 @@ namespace AnnotationPopups
             }
             else
             {
-                double ascent = this.FormFont.gwz();
+                double ascent = this.FormFont.Ascent;
                 if (ascent < 100.0)
-                    ascent = this.FormFont.gxf();
+                    ascent = this.FormFont.CapHeight;
                 // Example: a 20 pt field, a 12 pt font and an ascent of 700 units give (20 - 8.4)
                 // / 2 = 5.8 pt.
                 offset = ((this.Dimensions.Height - ((ascent * this.FontSize) / 1000.0)) / 2.0);
@@ -847,7 +847,7 @@ namespace AnnotationPopups
             Graphics graphics = Graphics.FromImage(image);
             graphics.Clear(this.BackColor);
             // Free-text annotations always get a one-pixel frame, whatever their border settings.
-            if (this.FieldWidget.kxm().GetObjectText("/Subtype", "") == "/FreeText")
+            if (this.FieldWidget.GetDictionary().GetObjectText("/Subtype", "") == "/FreeText")
             {
                 graphics.DrawRectangle(SystemPens.WindowText, 0, 0, this.ClientSize.Width - 1, this.ClientSize.Height - 1);
             }
@@ -933,15 +933,15 @@ namespace AnnotationPopups
             {
                 // The advance comes from the font program. When that returns 0, the widths table
                 // gwm is used, if it covers the character code.
-                glyphWidth = this.FormFont.gxu().gro(line[i]) / this.FormFont.gxu().grt();
+                glyphWidth = this.FormFont.Program.GetCharWidth(line[i]) / this.FormFont.Program.Scale;
                 int code = line[i];
-                if ((glyphWidth == 0.0) && (code < this.FormFont.gwm().Length))
+                if ((glyphWidth == 0.0) && (code < this.FormFont.Widths.Length))
                 {
-                    glyphWidth = this.FormFont.gwm()[code] / this.FormFont.gxu().grt();
+                    glyphWidth = this.FormFont.Widths[code] / this.FormFont.Program.Scale;
                 }
                 if (line[i] >= ' ')
                 {
-                    GraphicsPath addedPath = this.FormFont.gxu().grp(line[i]);
+                    GraphicsPath addedPath = this.FormFont.Program.GetCharPath(line[i]);
                     if (this.IsSelected(i + textOffset))
                     {
                         // Once the selection starts, the width of the text before it is frozen.
@@ -955,7 +955,7 @@ namespace AnnotationPopups
                         {
                             selectedPath = new GraphicsPath();
                         }
-                        AppendGlyphPath(selectedPath, addedPath, advance / this.FormFont.gxu().gru());
+                        AppendGlyphPath(selectedPath, addedPath, advance / this.FormFont.Program.LineSpacing);
                         currentPath = selectedPath;
                     }
                     else if (selectedPath == null)
@@ -964,7 +964,7 @@ namespace AnnotationPopups
                         {
                             normalPath = new GraphicsPath();
                         }
-                        AppendGlyphPath(normalPath, addedPath, advance / this.FormFont.gxu().gru());
+                        AppendGlyphPath(normalPath, addedPath, advance / this.FormFont.Program.LineSpacing);
                         currentPath = normalPath;
                     }
                     else
@@ -977,7 +977,7 @@ namespace AnnotationPopups
                         {
                             trailingPath = new GraphicsPath();
                         }
-                        AppendGlyphPath(trailingPath, addedPath, advance / this.FormFont.gxu().gru());
+                        AppendGlyphPath(trailingPath, addedPath, advance / this.FormFont.Program.LineSpacing);
                         currentPath = trailingPath;
                     }
                     RectangleF bounds = currentPath.GetBounds();
@@ -991,7 +991,7 @@ namespace AnnotationPopups
                     }
                     else
                     {
-                        list.Add(list[list.Count - 1] + ((glyphWidth / this.FormFont.gxu().gru())));
+                        list.Add(list[list.Count - 1] + ((glyphWidth / this.FormFont.Program.LineSpacing)));
                     }
                 }
                 else
@@ -1001,15 +1001,15 @@ namespace AnnotationPopups
                     {
                         previous = list[list.Count - 1];
                     }
-                    list.Add(previous / this.FormFont.gxu().gru());
+                    list.Add(previous / this.FormFont.Program.LineSpacing);
                     glyphWidth = 0.0;
                 }
                 advance += glyphWidth;
             }
             // Font units are mapped to points as FontSize/1000 times the font's own scale. For
             // example, 12 pt with a scale of 1 gives 0.012 pt per unit.
-            double scaleX = (this.FontSize / unitsPerEm) * this.FormFont.gxu().gru();
-            double scaleY = (this.FontSize / unitsPerEm) * this.FormFont.gxu().grv();
+            double scaleX = (this.FontSize / unitsPerEm) * this.FormFont.Program.LineSpacing;
+            double scaleY = (this.FontSize / unitsPerEm) * this.FormFont.Program.Height;
             Matrix matrix = new Matrix(((float)scaleX), 0f, 0f, ((float)scaleY), 0f, 0f);
             if (normalPath != null)
             {
@@ -1299,18 +1299,18 @@ namespace AnnotationPopups
             this.EndAngle = (int)this.FieldWidget.Page.Rotation;
             if (((this.StartAngle == 0) || (this.StartAngle == 180)) || (this.StartAngle == -180))
             {
-                this.Dimensions = new SizeF(this.FieldWidget.kxq().Width, this.FieldWidget.kxq().Height);
+                this.Dimensions = new SizeF(this.FieldWidget.GetRectangleF().Width, this.FieldWidget.GetRectangleF().Height);
             }
             else
             {
-                this.Dimensions = new SizeF(this.FieldWidget.kxq().Height, this.FieldWidget.kxq().Width);
+                this.Dimensions = new SizeF(this.FieldWidget.GetRectangleF().Height, this.FieldWidget.GetRectangleF().Width);
             }
             PdfStreamObject appearance = this.FieldWidget.kxt();
             if (appearance != null)
             {
                 if (appearance.GetDictionary()["/Matrix"] != null)
                 {
-                    double[] matrixValues = (appearance.GetDictionary()["/Matrix"] as PdfArray).fxt();
+                    double[] matrixValues = (appearance.GetDictionary()["/Matrix"] as PdfArray).ToDoubleArray();
                     this.RotationMatrix = new Matrix(((float)matrixValues[0]), ((float)matrixValues[1]), ((float)matrixValues[2]), ((float)matrixValues[3]), ((float)matrixValues[4]), ((float)matrixValues[5]));
                 }
             }
@@ -1318,18 +1318,18 @@ namespace AnnotationPopups
             {
                 // Without an appearance stream, one is built from the annotation dictionary. The
                 // result is not used further in this method.
-                appearance = AppearanceBuilder.jtt(this.FieldWidget.kxm(), null, null);
+                appearance = AppearanceBuilder.jtt(this.FieldWidget.GetDictionary(), null, null);
             }
             this.FormFont = this.ResolveFont(this.FieldWidget.kxn());
             base.BackColor = System.Drawing.Color.White;
             this.BorderColor = System.Drawing.Color.Empty;
             // /C is the annotation colour, and /MK /BG below overrides it as the background. One,
             // three or four components mean gray, RGB or CMYK.
-            PdfArray colorArray = this.FieldWidget.kxm()["/C"] as PdfArray;
+            PdfArray colorArray = this.FieldWidget.GetDictionary()["/C"] as PdfArray;
             if ((colorArray != null) && (colorArray.Length > 0))
             {
                 Color2 color = null;
-                double[] components = colorArray.fxt();
+                double[] components = colorArray.ToDoubleArray();
                 if (components.Length == 1)
                 {
                     color = new PdfGrayColor(components[0]);
@@ -1344,14 +1344,14 @@ namespace AnnotationPopups
                 }
                 base.BackColor = color.ToGdiColor();
             }
-            PdfDictionary characteristics = this.FieldWidget.kxm().GetSubDictionary("/MK", null);
+            PdfDictionary characteristics = this.FieldWidget.GetDictionary().GetSubDictionary("/MK", null);
             if (characteristics != null)
             {
                 PdfArray background = characteristics["/BG"] as PdfArray;
                 if (background != null)
                 {
                     Color2 backgroundColor = null;
-                    double[] backgroundComponents = background.fxt();
+                    double[] backgroundComponents = background.ToDoubleArray();
                     if (backgroundComponents.Length == 1)
                     {
                         backgroundColor = new PdfGrayColor(backgroundComponents[0]);
@@ -1373,7 +1373,7 @@ namespace AnnotationPopups
                 if (border != null)
                 {
                     Color2 borderColor = null;
-                    double[] borderComponents = border.fxt();
+                    double[] borderComponents = border.ToDoubleArray();
                     if (borderComponents.Length == 1)
                     {
                         borderColor = new PdfGrayColor(borderComponents[0]);
@@ -1395,17 +1395,17 @@ namespace AnnotationPopups
             // The border width defaults to 1 unless /BS /W gives one. It is forced to 0 later when
             // no border colour was found.
             this.BorderWidth = 1.0;
-            PdfDictionary borderStyle = this.FieldWidget.kxm().GetSubDictionary("/BS", null);
+            PdfDictionary borderStyle = this.FieldWidget.GetDictionary().GetSubDictionary("/BS", null);
             if (borderStyle != null)
             {
                 this.BorderWidth = borderStyle.GetSingle("/W", 1.0);
             }
             // The default appearance string is inherited: if the widget has no /DA, the nearest
             // ancestor field with one is used.
-            string text = this.FieldWidget.kxm().GetObjectText("/DA", "");
+            string text = this.FieldWidget.GetDictionary().GetObjectText("/DA", "");
             if (text.Length == 0)
             {
-                for (PdfDictionary parent = this.FieldWidget.kxm().GetSubDictionary("/Parent", null); parent != null; parent = parent.GetSubDictionary("/Parent", null))
+                for (PdfDictionary parent = this.FieldWidget.GetDictionary().GetSubDictionary("/Parent", null); parent != null; parent = parent.GetSubDictionary("/Parent", null))
                 {
                     text = parent.GetObjectText("/DA", "");
                     if (text.Length > 0)
@@ -1445,7 +1445,7 @@ namespace AnnotationPopups
                         RgbColor rgb = new RgbColor(red, green, blue);
                         base.ForeColor = rgb.ToGdiColor();
                         // Free-text annotations use the RGB text colour for their frame as well.
-                        if (this.FieldWidget.kxm().GetObjectText("/Subtype", "") == "/FreeText")
+                        if (this.FieldWidget.GetDictionary().GetObjectText("/Subtype", "") == "/FreeText")
                         {
                             this.BorderColor = base.ForeColor;
                         }

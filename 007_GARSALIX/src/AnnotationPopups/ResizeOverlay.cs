@@ -224,14 +224,14 @@ namespace AnnotationPopups
         protected virtual void DrawHandles(System.Drawing.Graphics graphics)
         {
             graphics.DrawRectangle(Pens.Black, 0, 0, this.Width - 1, this.Height - 1);
-            graphics.FillRectangle(Brushes.Black, this.topLeft);
-            graphics.FillRectangle(Brushes.Black, this.topMiddle);
-            graphics.FillRectangle(Brushes.Black, this.topRight);
-            graphics.FillRectangle(Brushes.Black, this.middleLeft);
-            graphics.FillRectangle(Brushes.Black, this.middleRight);
-            graphics.FillRectangle(Brushes.Black, this.bottomLeft);
-            graphics.FillRectangle(Brushes.Black, this.bottomMiddle);
-            graphics.FillRectangle(Brushes.Black, this.bottomRight);
+            graphics.FillRectangle(System.Drawing.Brushes.Black, this.topLeft);
+            graphics.FillRectangle(System.Drawing.Brushes.Black, this.topMiddle);
+            graphics.FillRectangle(System.Drawing.Brushes.Black, this.topRight);
+            graphics.FillRectangle(System.Drawing.Brushes.Black, this.middleLeft);
+            graphics.FillRectangle(System.Drawing.Brushes.Black, this.middleRight);
+            graphics.FillRectangle(System.Drawing.Brushes.Black, this.bottomLeft);
+            graphics.FillRectangle(System.Drawing.Brushes.Black, this.bottomMiddle);
+            graphics.FillRectangle(System.Drawing.Brushes.Black, this.bottomRight);
         }
 
         /// <summary>
@@ -315,6 +315,16 @@ namespace AnnotationPopups
         public string GetDescription()
         {
             return "";
+        }
+
+        public void SetReadOnly(bool value)
+        {
+            Enabled = !value;
+        }
+
+        public string GetValue()
+        {
+            return GetDescription();
         }
     }
 }

@@ -399,8 +399,8 @@ namespace AnnotationRendering
                     Point endPoint = this.pageRenderer.ToDisplayPoint(new PDFPoint(endX, endY));
 
                     // Each 8 x 8 handle is centred on its end point.
-                    graphics.FillRectangle(Brushes.Black, startPoint.X - 4, startPoint.Y - 4, 8, 8);
-                    graphics.FillRectangle(Brushes.Black, endPoint.X - 4, endPoint.Y - 4, 8, 8);
+                    graphics.FillRectangle(System.Drawing.Brushes.Black, startPoint.X - 4, startPoint.Y - 4, 8, 8);
+                    graphics.FillRectangle(System.Drawing.Brushes.Black, endPoint.X - 4, endPoint.Y - 4, 8, 8);
                 }
                 else
                 {

@@ -888,19 +888,19 @@ namespace AnnotationRendering
                     {
                         if (imageY > 0)
                         {
-                            graphics.FillRectangle(Brushes.White, this.imageLocation.X, this.imageLocation.Y, this.imageSize.Width, (imageY - this.imageLocation.Y));
+                            graphics.FillRectangle(System.Drawing.Brushes.White, this.imageLocation.X, this.imageLocation.Y, this.imageSize.Width, (imageY - this.imageLocation.Y));
                         }
                         if (imageX > 0)
                         {
-                            graphics.FillRectangle(Brushes.White, this.imageLocation.X, this.imageLocation.Y, (imageX - this.imageLocation.X), this.imageSize.Height);
+                            graphics.FillRectangle(System.Drawing.Brushes.White, this.imageLocation.X, this.imageLocation.Y, (imageX - this.imageLocation.X), this.imageSize.Height);
                         }
                         if ((imageY + this.pageBitmap.Height) < this.imageSize.Height)
                         {
-                            graphics.FillRectangle(Brushes.White, this.imageLocation.X, (imageY + this.pageBitmap.Height), this.imageSize.Width, (this.imageSize.Height - (imageY + this.pageBitmap.Height)));
+                            graphics.FillRectangle(System.Drawing.Brushes.White, this.imageLocation.X, (imageY + this.pageBitmap.Height), this.imageSize.Width, (this.imageSize.Height - (imageY + this.pageBitmap.Height)));
                         }
                         if ((imageX + this.pageBitmap.Width) < this.imageSize.Width)
                         {
-                            graphics.FillRectangle(Brushes.White, (imageX + this.pageBitmap.Width), this.imageLocation.Y, (this.imageSize.Width - (imageX + this.pageBitmap.Width)), this.imageSize.Height);
+                            graphics.FillRectangle(System.Drawing.Brushes.White, (imageX + this.pageBitmap.Width), this.imageLocation.Y, (this.imageSize.Width - (imageX + this.pageBitmap.Width)), this.imageSize.Height);
                         }
                     }
                     // The bitmap is stretched to imageSize, which differs from its pixel size when
@@ -912,12 +912,12 @@ namespace AnnotationRendering
                 {
                     // The image area is filled white when the bitmap lies wholly off screen or
                     // does not exist yet.
-                    graphics.FillRectangle(Brushes.White, this.imageLocation.X, this.imageLocation.Y, this.imageSize.Width, this.imageSize.Height);
+                    graphics.FillRectangle(System.Drawing.Brushes.White, this.imageLocation.X, this.imageLocation.Y, this.imageSize.Width, this.imageSize.Height);
                 }
             }
             else
             {
-                graphics.FillRectangle(Brushes.White, this.imageLocation.X, this.imageLocation.Y, this.imageSize.Width, this.imageSize.Height);
+                graphics.FillRectangle(System.Drawing.Brushes.White, this.imageLocation.X, this.imageLocation.Y, this.imageSize.Width, this.imageSize.Height);
             }
             Pen borderPen = new Pen(color, 1f);
             // Height - 1 keeps the bottom edge inside the display rectangle, since a 1-pixel
@@ -931,22 +931,22 @@ namespace AnnotationRendering
             {
                 if (screenCaptureWidth > 0)
                 {
-                    graphics.FillRectangle(Brushes.Black, (this.imageLocation.X + this.imageSize.Width), (this.imageLocation.Y + screenCaptureHeight), screenCaptureWidth, this.imageSize.Height);
+                    graphics.FillRectangle(System.Drawing.Brushes.Black, (this.imageLocation.X + this.imageSize.Width), (this.imageLocation.Y + screenCaptureHeight), screenCaptureWidth, this.imageSize.Height);
                 }
                 else
                 {
-                    graphics.FillRectangle(Brushes.Black, (this.imageLocation.X + screenCaptureWidth), (this.imageLocation.Y + screenCaptureHeight), -screenCaptureWidth, this.imageSize.Height);
+                    graphics.FillRectangle(System.Drawing.Brushes.Black, (this.imageLocation.X + screenCaptureWidth), (this.imageLocation.Y + screenCaptureHeight), -screenCaptureWidth, this.imageSize.Height);
                 }
             }
             if (screenCaptureHeight != 0)
             {
                 if (screenCaptureHeight > 0)
                 {
-                    graphics.FillRectangle(Brushes.Black, (this.imageLocation.X + screenCaptureWidth), (this.imageLocation.Y + this.imageSize.Height), this.imageSize.Width, screenCaptureHeight);
+                    graphics.FillRectangle(System.Drawing.Brushes.Black, (this.imageLocation.X + screenCaptureWidth), (this.imageLocation.Y + this.imageSize.Height), this.imageSize.Width, screenCaptureHeight);
                 }
                 else
                 {
-                    graphics.FillRectangle(Brushes.Black, (this.imageLocation.X + screenCaptureWidth), (this.imageLocation.Y + screenCaptureHeight), this.imageSize.Width, -screenCaptureHeight);
+                    graphics.FillRectangle(System.Drawing.Brushes.Black, (this.imageLocation.X + screenCaptureWidth), (this.imageLocation.Y + screenCaptureHeight), this.imageSize.Width, -screenCaptureHeight);
                 }
             }
         }
@@ -1087,7 +1087,7 @@ namespace AnnotationRendering
             Version version = Assembly.GetExecutingAssembly().GetName().Version;
             String versionText = string.Format("{0}.{1}.{2}.{3}", version.Major, version.Minor, version.Build, version.Revision);
 
-            graphics.DrawString(("PDFView4NET " + versionText + " evaluation version "), noticeFont, Brushes.Red, (float)x, (float)y);
+            graphics.DrawString(("PDFView4NET " + versionText + " evaluation version "), noticeFont, System.Drawing.Brushes.Red, (float)x, (float)y);
             noticeFont.Dispose();
         }
 

@@ -52,7 +52,7 @@ namespace AnnotationTools
                     gdrPath.AddLine(4.1396484f, 9.644179f, 4.4560547f, 10.347304f);
                     gdrPath.AddBezier(4.4560547f, 10.347304f, 5.493164f, 8.489882f, 6.7456055f, 6.778945f, 8.213379f, 5.214492f);
                     gdrPath.AddBezier(8.213379f, 5.214492f, 9.681152f, 3.6500387f, 11.232422f, 2.3785543f, 12.867188f, 1.4000387f);
-                    gndr.FillPath(Brushes.LightGray, gdrPath);
+                    gndr.FillPath(System.Drawing.Brushes.LightGray, gdrPath);
                 }
             }
         }

@@ -12,20 +12,20 @@ namespace AnnotationTools
     {
         internal EllipseShape()
         {
-            base.get_Points().Add(new PDFPoint());
-            base.get_Points().Add(new PDFPoint());
+            base.Points.Add(new PDFPoint());
+            base.Points.Add(new PDFPoint());
             base.SetBorderColor(Color.FromArgb(255, 0, 0, 0));
         }
 
         internal override void SetLastPoint(PDFPoint point)
         {
-            this.get_Points()[1] = point;
+            this.Points[1] = point;
         }
 
         protected override void DrawContent(Graphics graphics)
         {
-            Point point = base.GetConverter().ToDisplayPoint(this.get_Points()[0]);
-            Point point2 = base.GetConverter().ToDisplayPoint(this.get_Points()[1]);
+            Point point = base.GetConverter().ToDisplayPoint(this.Points[0]);
+            Point point2 = base.GetConverter().ToDisplayPoint(this.Points[1]);
             // The box is normalized so dragging in any direction gives a positive width and
             // height.
             int x = Math.Min(point.X, point2.X);
@@ -41,7 +41,7 @@ namespace AnnotationTools
                 }
                 // The fill is inset by 3 pixels on each side, leaving a gap inside the outline; on
                 // boxes smaller than 6 pixels the inset size becomes zero or negative.
-                graphics.FillEllipse(Brushes.LightGray, x + 3, y + 3, width - 6, height - 6);
+                graphics.FillEllipse(System.Drawing.Brushes.LightGray, x + 3, y + 3, width - 6, height - 6);
             }
         }
     }

@@ -12,20 +12,20 @@ namespace AnnotationTools
     {
         internal HighlightRectangle()
         {
-            base.get_Points().Add(new PDFPoint());
-            base.get_Points().Add(new PDFPoint());
+            base.Points.Add(new PDFPoint());
+            base.Points.Add(new PDFPoint());
             base.SetBorderColor(Color.FromArgb(255, 255, 0, 0));
         }
 
         internal override void SetLastPoint(PDFPoint point)
         {
-            this.get_Points()[1] = point;
+            this.Points[1] = point;
         }
 
         protected override void DrawContent(Graphics graphics)
         {
-            Point point = base.GetConverter().ToDisplayPoint(this.get_Points()[0]);
-            Point point2 = base.GetConverter().ToDisplayPoint(this.get_Points()[1]);
+            Point point = base.GetConverter().ToDisplayPoint(this.Points[0]);
+            Point point2 = base.GetConverter().ToDisplayPoint(this.Points[1]);
             int x = Math.Min(point.X, point2.X);
             int y = Math.Min(point.Y, point2.Y);
             int width = Math.Abs(point2.X - point.X);

@@ -18,8 +18,8 @@ namespace AnnotationTools
         /// </summary>
         internal MeasureArrow()
         {
-            base.get_Points().Add(new PDFPoint());
-            base.get_Points().Add(new PDFPoint());
+            base.Points.Add(new PDFPoint());
+            base.Points.Add(new PDFPoint());
             this.SetBorderColor(Color.FromArgb(255, 255, 0, 0));
         }
 
@@ -36,7 +36,7 @@ namespace AnnotationTools
         /// </summary>
         internal override void SetLastPoint(PDFPoint point)
         {
-            this.get_Points()[1] = point;
+            this.Points[1] = point;
         }
 
         /// <summary>
@@ -45,21 +45,21 @@ namespace AnnotationTools
         /// </summary>
         protected override void DrawContent(Graphics graphics)
         {
-            Point startPoint = base.GetConverter().ToDisplayPoint(this.get_Points()[0]);
-            Point endPoint = base.GetConverter().ToDisplayPoint(this.get_Points()[1]);
+            Point startPoint = base.GetConverter().ToDisplayPoint(this.Points[0]);
+            Point endPoint = base.GetConverter().ToDisplayPoint(this.Points[1]);
             if (!base.GetBorderColor().IsEmpty)
             {
                 // Distance is taken from the unconverted points, so the label does not change with
                 // zoom or screen resolution.
-                double distance = Math.Sqrt((double)((this.get_Points()[0].X - this.get_Points()[1].X) * (this.get_Points()[0].X - this.get_Points()[1].X) + (this.get_Points()[0].Y - this.get_Points()[1].Y) * (this.get_Points()[0].Y - this.get_Points()[1].Y)));
+                double distance = Math.Sqrt((double)((this.Points[0].X - this.Points[1].X) * (this.Points[0].X - this.Points[1].X) + (this.Points[0].Y - this.Points[1].Y) * (this.Points[0].Y - this.Points[1].Y)));
                 float leaderLength = 50f;
                 // Sizes are given in points and scaled by DpiX times zoom over 72; at 96 DPI and
                 // zoom 1, 50 points become about 66.7 pixels.
-                float leaderOffset = (float)((double)leaderLength * (double)graphics.DpiX * this.get_Zoom() / 72.0);
+                float leaderOffset = (float)((double)leaderLength * (double)graphics.DpiX * this.Zoom / 72.0);
                 float lineOffsetLength = 20f;
-                float lineOffset = (float)((double)lineOffsetLength * (double)graphics.DpiX * this.get_Zoom() / 72.0);
+                float lineOffset = (float)((double)lineOffsetLength * (double)graphics.DpiX * this.Zoom / 72.0);
                 float arrowLength = 20f;
-                float arrowSize = (float)((double)arrowLength * (double)graphics.DpiX * this.get_Zoom() / 72.0);
+                float arrowSize = (float)((double)arrowLength * (double)graphics.DpiX * this.Zoom / 72.0);
                 Point swap;
                 // Ordering the points left to right keeps the angle between -90 and 90 degrees, so
                 // the leaders and label do not flip when dragging leftward.
@@ -86,7 +86,7 @@ namespace AnnotationTools
                 float lineLength = (float)Math.Sqrt((double)((lineStartX - lineEndX) * (lineStartX - lineEndX) + (lineStartY - lineEndY) * (lineStartY - lineEndY)));
                 // Line length is converted back to points so it can be compared with the arrow
                 // length, which is in points.
-                float lineLengthPoints = (float)((double)lineLength * 72.0 / ((double)graphics.DpiX * this.get_Zoom()));
+                float lineLengthPoints = (float)((double)lineLength * 72.0 / ((double)graphics.DpiX * this.Zoom));
                 float startBaseX;
                 float startBaseY;
                 float endBaseX;
@@ -125,7 +125,7 @@ namespace AnnotationTools
                 float endWing2X = endBaseX + arrowSize / 2f * (float)Math.Sin(angle);
                 float endWing2Y = endBaseY + arrowSize / 2f * (float)Math.Cos(angle);
                 // Pen width grows with zoom so the stroke keeps its weight relative to the page.
-                using (Pen pen = new Pen(base.GetBorderColor(), 1f * (float)base.get_Zoom()))
+                using (Pen pen = new Pen(base.GetBorderColor(), 1f * (float)base.Zoom))
                 {
                     graphics.SmoothingMode = SmoothingMode.AntiAlias;
                     graphics.DrawLine(pen, lineStartX, lineStartY, lineEndX, lineEndY);
@@ -190,8 +190,8 @@ namespace AnnotationTools
                 // prepend order rotates about the translated origin.
                 graphics.RotateTransform((float)(-angle * 180.0 / 3.1415926535897931), MatrixOrder.Prepend);
                 // A white backing box keeps the label readable over the line and page content.
-                graphics.FillRectangle(Brushes.White, 0f, 0f, labelSize.Width, labelSize.Height);
-                graphics.DrawString(label, font, Brushes.Red, 0f, 0f);
+                graphics.FillRectangle(System.Drawing.Brushes.White, 0f, 0f, labelSize.Width, labelSize.Height);
+                graphics.DrawString(label, font, System.Drawing.Brushes.Red, 0f, 0f);
                 graphics.Restore(gstate);
                 font.Dispose();
             }

@@ -12,20 +12,20 @@ namespace AnnotationTools
     {
         internal RectangleShape()
         {
-            base.get_Points().Add(new PDFPoint());
-            base.get_Points().Add(new PDFPoint());
+            base.Points.Add(new PDFPoint());
+            base.Points.Add(new PDFPoint());
             this.SetBorderColor(Color.FromArgb(255, 255, 0, 0));
         }
 
         internal override void SetLastPoint(PDFPoint point)
         {
-            this.get_Points()[1] = point;
+            this.Points[1] = point;
         }
 
         protected override void DrawContent(Graphics graphics)
         {
-            Point point = base.GetConverter().ToDisplayPoint(this.get_Points()[0]);
-            Point point2 = base.GetConverter().ToDisplayPoint(this.get_Points()[1]);
+            Point point = base.GetConverter().ToDisplayPoint(this.Points[0]);
+            Point point2 = base.GetConverter().ToDisplayPoint(this.Points[1]);
             // The corners are normalized so dragging in any direction gives a positive width and
             // height.
             int x = Math.Min(point.X, point2.X);
@@ -33,9 +33,9 @@ namespace AnnotationTools
             int width = Math.Abs(point2.X - point.X);
             int height = Math.Abs(point2.Y - point.Y);
             // The fill is drawn before the border so the border stays on top.
-            if (!this.get_InteriorColor().IsEmpty)
+            if (!this.InteriorColor.IsEmpty)
             {
-                using (SolidBrush solidBrush = new SolidBrush(this.get_InteriorColor()))
+                using (SolidBrush solidBrush = new SolidBrush(this.InteriorColor))
                 {
                     graphics.FillRectangle(solidBrush, x, y, width, height);
                 }

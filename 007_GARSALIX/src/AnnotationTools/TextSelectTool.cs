@@ -30,11 +30,11 @@ namespace AnnotationTools
 
         internal TextSelectTool(PageRenderer renderer)
         {
-            base.get_Points().Add(new PDFPoint());
-            base.get_Points().Add(new PDFPoint());
+            base.Points.Add(new PDFPoint());
+            base.Points.Add(new PDFPoint());
             this.SetBorderColor(Color.FromArgb(255, 255, 0, 0));
             // Text runs are extracted once per tool, from the page the renderer shows.
-            this.textRuns = renderer.get_Page().ExtractTextRuns();
+            this.textRuns = renderer.Page.ExtractTextRuns();
             this.startRunIndex = (this.endRunIndex = -1);
             this.startCharIndex = (this.endCharIndex = -1);
             this.textSelection = null;
@@ -50,10 +50,10 @@ namespace AnnotationTools
 
         internal override void SetLastPoint(PDFPoint point)
         {
-            this.get_Points()[1] = point;
+            this.Points[1] = point;
             // Both points are converted through the page before hit testing against the runs.
-            PDFPoint pDFPoint = base.GetConverter().get_Page().ToDisplayPoint(this.get_Points()[0]);
-            PDFPoint pDFPoint2 = base.GetConverter().get_Page().ToDisplayPoint(this.get_Points()[1]);
+            PDFPoint pDFPoint = base.GetConverter().Page.ToDisplayPoint(this.Points[0]);
+            PDFPoint pDFPoint2 = base.GetConverter().Page.ToDisplayPoint(this.Points[1]);
             int startOffset = -1;
             int endOffset = -1;
             int index;
@@ -136,7 +136,7 @@ namespace AnnotationTools
                     PDFTextRunSelection item5 = new PDFTextRunSelection(this.textRuns[lastRun], 0, endOffset + 1);
                     list.Add(item5);
                 }
-                this.textSelection = new PDFTextSelection(list, base.GetConverter().get_Page());
+                this.textSelection = new PDFTextSelection(list, base.GetConverter().Page);
                 return;
             }
             this.textSelection = null;

@@ -25,7 +25,7 @@ namespace BarcodeInternals
 				return (byte)(tmp - 256);
 		}
 
-		public byte[] Encode(byte[] data)
+		public byte[] Transform(byte[] data)
 		{
 			if (data == null) return null;
 			int extLen = 1;

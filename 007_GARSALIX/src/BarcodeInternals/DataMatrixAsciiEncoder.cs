@@ -14,7 +14,7 @@ namespace BarcodeInternals
 		/// <summary>
 		/// Bytes below 127 are written as value+1, e.g. 'A' (65) becomes 66.
 		/// </summary>
-		public byte[] Encode(byte[] data)
+		public byte[] Transform(byte[] data)
 		{
 			if (data == null) return null;
 			MemoryStream outputStream = new MemoryStream();

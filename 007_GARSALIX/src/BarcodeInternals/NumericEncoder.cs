@@ -12,7 +12,7 @@ namespace BarcodeInternals
 		{
 		}
 
-		public byte[] Encode(byte[] data)
+		public byte[] Transform(byte[] data)
 		{
 			if (data == null) return null;
 

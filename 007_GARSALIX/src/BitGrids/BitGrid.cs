@@ -41,6 +41,12 @@ namespace BitGrids
 			this.stride = _rowSize;
 			cells = new int[_rowSize * height];
 		}
+
+		/// <summary>Whether the bit at column x and row y is set.</summary>
+		internal bool Get(int x, int y)
+		{
+			return ((cells[y * stride + (x >> 5)] >> (x & 31)) & 1) != 0;
+		}
 		
 		public  override System.String ToString()
 		{

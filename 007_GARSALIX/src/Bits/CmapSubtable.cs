@@ -19,9 +19,9 @@ namespace Bits
 
         public ushort Length;
 
-        public ushort[] GlyphIndexes;
+        public ushort[] StartCodes;
 
-        public ushort[] CodePoints;
+        public ushort[] EndCodes;
         #endregion
 
     }

@@ -228,7 +228,7 @@ namespace Headers {
         private static readonly int ExtentOffset = BandsOffset + 4;
         private static readonly int PrecisionOffset = ExtentOffset + IntTriple.Size;
         private static readonly int ReservedOffset = PrecisionOffset + 4;
-        internal static int Signature = cf.yb.iqs(Encoding.ASCII.GetBytes("psca"), 0);
+        internal static int Signature = cf.yb.iqs(System.Text.Encoding.ASCII.GetBytes("psca"), 0);
 
         internal StreamHeader(byte[] data) {
             LengthOffset = 0;

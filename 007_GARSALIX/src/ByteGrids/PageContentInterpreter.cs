@@ -266,12 +266,12 @@ namespace ByteGrids
             // Operands come off the stack in reverse order, so f is popped first into index 5 and
             // a last into index 0.
             double[] operands = new double[6];
-            operands[5] = Sentinel.ToDouble((byte[])OperandStack.Pop());
-            operands[4] = Sentinel.ToDouble((byte[])OperandStack.Pop());
-            operands[3] = Sentinel.ToDouble((byte[])OperandStack.Pop());
-            operands[2] = Sentinel.ToDouble((byte[])OperandStack.Pop());
-            operands[1] = Sentinel.ToDouble((byte[])OperandStack.Pop());
-            operands[0] = Sentinel.ToDouble((byte[])OperandStack.Pop());
+            operands[5] = StreamFilters.DateFormatter.ParseNumber((byte[])Operands.Pop());
+            operands[4] = StreamFilters.DateFormatter.ParseNumber((byte[])Operands.Pop());
+            operands[3] = StreamFilters.DateFormatter.ParseNumber((byte[])Operands.Pop());
+            operands[2] = StreamFilters.DateFormatter.ParseNumber((byte[])Operands.Pop());
+            operands[1] = StreamFilters.DateFormatter.ParseNumber((byte[])Operands.Pop());
+            operands[0] = StreamFilters.DateFormatter.ParseNumber((byte[])Operands.Pop());
 
             // Replaces the text matrix outright rather than combining with the previous one:
             // current transform times the new a..f.
@@ -285,32 +285,32 @@ namespace ByteGrids
 
         private void SetCharSpacing() //Tc charSpace
         {
-            double charSpacing = Sentinel.ToDouble((byte[])OperandStack.Pop());
+            double charSpacing = StreamFilters.DateFormatter.ParseNumber((byte[])Operands.Pop());
             ActiveGraphicState.CharSpacing = charSpacing;
         }
 
         private void SetWordSpacing() //Tw wordSpace
         {
-            double wordSpacing = Sentinel.ToDouble((byte[])OperandStack.Pop());
+            double wordSpacing = StreamFilters.DateFormatter.ParseNumber((byte[])Operands.Pop());
             ActiveGraphicState.WordSpacing = wordSpacing;
         }
 
         private void SetTextScaling() //Tz scale
         {
-            double textScale = Sentinel.ToDouble((byte[])OperandStack.Pop());
+            double textScale = StreamFilters.DateFormatter.ParseNumber((byte[])Operands.Pop());
             ActiveGraphicState.TextScaling = textScale;
         }
 
         private void SetTextRenderingMode() //Tr render
         {
             // The mode is truncated toward zero; for example, 2.7 becomes 2.
-            int textRenderingMode = (int)Sentinel.ToDouble((byte[])OperandStack.Pop());
+            int textRenderingMode = (int)StreamFilters.DateFormatter.ParseNumber((byte[])Operands.Pop());
             ActiveGraphicState.TextRenderingMode = textRenderingMode;
         }
 
         private void SetTextLeading() //TL leading
         {
-            double leading = Sentinel.ToDouble((byte[])OperandStack.Pop());
+            double leading = StreamFilters.DateFormatter.ParseNumber((byte[])Operands.Pop());
             ActiveGraphicState.TextLeading = leading;
         }
 
@@ -318,8 +318,8 @@ namespace ByteGrids
         {
             // The size is on top of the stack and the font name below it, so the pops run in
             // reverse.
-            double fontSize = Sentinel.ToDouble((byte[])OperandStack.Pop());
-            byte[] operand = (byte[])OperandStack.Pop();
+            double fontSize = StreamFilters.DateFormatter.ParseNumber((byte[])Operands.Pop());
+            byte[] operand = (byte[])Operands.Pop();
             // Font resource name, looked up in the page /Font dictionary.
             string fontLabel = CharacterMap.TextEncoding.GetString(operand, 0, operand.Length); //eg: F1
 
@@ -352,8 +352,8 @@ namespace ByteGrids
 
         private void MoveTextPosition() //Td tx ty
         {
-            double ty = Sentinel.ToDouble((byte[])OperandStack.Pop());
-            double tx = Sentinel.ToDouble((byte[])OperandStack.Pop());
+            double ty = StreamFilters.DateFormatter.ParseNumber((byte[])Operands.Pop());
+            double tx = StreamFilters.DateFormatter.ParseNumber((byte[])Operands.Pop());
             // Td moves from the start of the current line, and the draw matrix restarts there.
             ActiveGraphicState.TextMatrix.Translate(tx, ty);
             ActiveGraphicState.TextDrawMatrix = new PDFMatrix(ActiveGraphicState.TextMatrix);
@@ -368,8 +368,8 @@ namespace ByteGrids
 
         private void MoveTextPositionSetLeading() //TD tx ty
         {
-            double ty = Sentinel.ToDouble((byte[])OperandStack.Pop());
-            double tx = Sentinel.ToDouble((byte[])OperandStack.Pop());
+            double ty = StreamFilters.DateFormatter.ParseNumber((byte[])Operands.Pop());
+            double tx = StreamFilters.DateFormatter.ParseNumber((byte[])Operands.Pop());
             ActiveGraphicState.TextMatrix.Translate(tx, ty);
             // TD sets leading to -ty; for example, "0 -14 TD" sets leading 14 for later T* calls.
             ActiveGraphicState.TextLeading = -ty;
@@ -380,12 +380,12 @@ namespace ByteGrids
         {
             // Property-list tag name; stays empty when only one operand is present.
             string mCProp = ""; //eg: /Tag 
-            byte[] operandA = (byte[])OperandStack.Pop();
+            byte[] operandA = (byte[])Operands.Pop();
             string operatorValue = CharacterMap.TextEncoding.GetString(operandA, 0, operandA.Length);
             // Only one operand present means no tag, so the entry gets an empty name below.
-            if (OperandStack.Count > 0)
+            if (Operands.Count > 0)
             {
-                byte[] operandB = (byte[])OperandStack.Pop();
+                byte[] operandB = (byte[])Operands.Pop();
                 mCProp = CharacterMap.TextEncoding.GetString(operandB, 0, operandB.Length);
             }
 
@@ -409,6 +409,26 @@ namespace ByteGrids
             }
 
             markedContentLayers.Add(operatorValue);
+        }
+
+        /// <summary>
+        /// The layer of the innermost open marked-content section; empty outside any.
+        /// </summary>
+        private string GetCurrentLayerName()
+        {
+            return markedContentLayers.Count > 0 ? markedContentLayers[markedContentLayers.Count - 1] : "";
+        }
+
+        /// <summary>
+        /// Closes the current figure: a ClosePath operator back to the figure's first point.
+        /// </summary>
+        private void ClosePathFigure()
+        {
+            if (pathPoints.Count == 0)
+                return;
+            PDFPoint[] figure = pathPoints[pathPoints.Count - 1];
+            pathPoints.Add(new PDFPoint[] { figure[0] });
+            pathOperators.Add(PDFPathPageObjectOperatorType.ClosePath);
         }
 
         private void EndMarkedContent() // EMC

@@ -40,5 +40,28 @@ namespace Code16KSymbols
             if (stream != null)
                 renditionDefinition = new MediaRendition(stream);
         }
+
+        /// <summary>The rendition to play (/R).</summary>
+        internal MediaRendition Rendition
+        {
+            get { return renditionDefinition; }
+            set
+            {
+                renditionDefinition = value;
+                Dictionary.SetItem("/R", value);
+            }
+        }
+
+        /// <summary>The screen annotation that plays the rendition (/AN).</summary>
+        internal GARSALIX.Components.PDF4NET.Annotations.PDFAnnotation Annotation
+        {
+            set { Dictionary.SetCosObject("/AN", value.AnnotationObject); }
+        }
+
+        /// <summary>The operation to perform (/OP): 0 plays the rendition.</summary>
+        internal int Operation
+        {
+            set { Dictionary.SetInteger("/OP", value); }
+        }
     }
 }

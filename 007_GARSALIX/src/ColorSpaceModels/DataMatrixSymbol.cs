@@ -1,7 +1,7 @@
 namespace ColorSpaceModels
 {
 	/// <summary>Represents a DataMatrix barcode symbol.</summary>
-	internal class DataMatrixSymbol : CosInternal.BarcodeSymbol
+	internal class DataMatrixSymbol : BarcodeInternals.BarcodeSymbol
 	{
 		/// <summary>
 		/// No state is set here; the base class holds everything.

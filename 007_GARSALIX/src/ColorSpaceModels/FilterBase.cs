@@ -36,7 +36,7 @@ namespace ColorSpaceModels
 		internal Cloning.nx Options;
 		internal int[] Offsets;
 		internal App.Buffering.IPointCalculator Calculator;
-		internal ColorSpaces.mi[] Points;
+		internal Bookmarks.DataBlock[] Points;
 		internal double[][] WorkWeights;
 		internal int[][] WorkIndices;
 		internal mj[] WorkComponents;

@@ -1,7 +1,6 @@
 using App.Digest;
 using ColorSpaces;
 using Annotations;
-using GARSALIX.Components.PDFEngine.FontParsers.Type1;
 using System.Drawing.Drawing2D;
 
 namespace ColorSpaces

@@ -1,6 +1,5 @@
 using App.Buffering;
 using Cloning;
-using GARSALIX.Components.PDFEngine.PDFContent;
 
 namespace ColorSpaces
 {

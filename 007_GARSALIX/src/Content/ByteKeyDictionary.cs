@@ -22,13 +22,13 @@ namespace Content
             get
             {
                 PDFObject value;
-                if (TryGetValue(Sentinel.PDFNameToBytes(key), out value))
+                if (TryGetValue(StreamFilters.DateFormatter.StringToBytes(key), out value))
                     return value;
                 return null;
             }
             set
             {
-                this[Sentinel.PDFNameToBytes(key)] = value;
+                this[StreamFilters.DateFormatter.StringToBytes(key)] = value;
             }
         }
     }

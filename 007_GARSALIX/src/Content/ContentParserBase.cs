@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using GARSALIX.Components.PDF4NET.Cos;
-using GARSALIX.Components.PDF4NET.Graphics.Color;
 using GARSALIX.Components.PDF4NET;
 using System.Drawing;
 using Cloning;
@@ -41,6 +40,14 @@ namespace Content
         /// Operands stack.
         /// </summary>
         protected Stack<object> Operands;
+
+        /// <summary>
+        /// The current graphics state: the top of the states stack.
+        /// </summary>
+        protected App.Buffering.GraphicState ActiveGraphicState
+        {
+            get { return this.GraphicsStates.Peek(); }
+        }
 
         /// <summary>
         /// Creates a new content stream processor.

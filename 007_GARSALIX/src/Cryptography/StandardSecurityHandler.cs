@@ -4,6 +4,7 @@ using System.IO;		// MemoryStream
 using System.Security.Cryptography;	// HashAlgorithm implementations, RandomNumberGenerator
 using GARSALIX.Components.PDFEngine.PDFObjects;	// PdfDictionary, PdfName, PdfStreamObject, PdfNumber
 
+using SymmetricTransform = System.Security.Cryptography.MD5CryptoServiceProvider;
 namespace Cryptography
 {
 	/// <summary>
@@ -429,7 +430,7 @@ namespace Cryptography
 		private void CreateUserKeys(byte[] tempKey)
 		{
 			// Convert the unicode user password (truncated to 127 bytes of input) to a byte[] array
-			string unicodeUserP = Tables.Normalizer.Normalize(this.unicodeUserP);
+			string unicodeUserP = this.unicodeUserP.Normalize(System.Text.NormalizationForm.FormKC);
 			byte[] utf8Bytes = System.Text.Encoding.UTF8.GetBytes(unicodeUserP);
 
 			int strLength = utf8Bytes.Length > 127 ? 127 : utf8Bytes.Length;
@@ -486,7 +487,7 @@ namespace Cryptography
 		private void CreateOwnerKeys(byte[] tempKey)
 		{
 			// Convert the unicode owner password (truncated to 127 bytes of input) to a byte[] array
-			string unicodeOwnerP = Tables.Normalizer.Normalize(this.unicodeOwnerP);
+			string unicodeOwnerP = this.unicodeOwnerP.Normalize(System.Text.NormalizationForm.FormKC);
 			byte[] utf8Bytes = System.Text.Encoding.UTF8.GetBytes(unicodeOwnerP);
 
 			int strLength = utf8Bytes.Length > 127 ? 127 : utf8Bytes.Length;
@@ -758,7 +759,7 @@ namespace Cryptography
 				byte[] validationSalt = new byte[8];
 				Array.Copy(userValue, 32, validationSalt, 0, 8);
 
-				string unicodeStr = Tables.Normalizer.Normalize(this.unicodeUserP);
+				string unicodeStr = this.unicodeUserP.Normalize(System.Text.NormalizationForm.FormKC);
 				byte[] utf8Bytes = System.Text.Encoding.UTF8.GetBytes(unicodeStr);
 
 				int strLength = utf8Bytes.Length > 127 ? 127 : utf8Bytes.Length;
@@ -825,7 +826,7 @@ namespace Cryptography
 				byte[] validationSalt = new byte[8];
 				Array.Copy(ownerValue, 32, validationSalt, 0, 8);
 
-				string unicodeStr = Tables.Normalizer.Normalize(this.unicodeOwnerP);
+				string unicodeStr = this.unicodeOwnerP.Normalize(System.Text.NormalizationForm.FormKC);
 				byte[] utf8Bytes = System.Text.Encoding.UTF8.GetBytes(unicodeStr);
 
 				int strLength = utf8Bytes.Length > 127 ? 127 : utf8Bytes.Length;
@@ -998,7 +999,7 @@ namespace Cryptography
 			if (unicodePassword == null) unicodePassword = "";
 
 			// Convert the password (truncated to 127 bytes of input) to a byte[] array
-			string unicodeStr = Tables.Normalizer.Normalize(unicodePassword);
+			string unicodeStr = unicodePassword.Normalize(System.Text.NormalizationForm.FormKC);
 			byte[] utf8Bytes = System.Text.Encoding.UTF8.GetBytes(unicodeStr);
 
 			int strLength = utf8Bytes.Length > 127 ? 127 : utf8Bytes.Length;

@@ -22,7 +22,7 @@ namespace Fax
  
 		public FaxTiffImage()
 		{
-			compression = FaxCompression.TIFF_FAXRLE;
+			compression = FaxCompression.ONEDIMENSIONAL;
 			blackXmarg = 96;
 			dpih = 96;
 		}
@@ -112,11 +112,11 @@ namespace Fax
 			int comp = 4;
 			// Both RLE and 1D G3 are written as compression 3. G3 1D sets T4Options to 5 rather
 			// than 4.
-			if((int)compression == (int)FaxCompression.TIFF_FAXRLE || compression == FaxCompression.TIFF_G3FAX1D)
+			if((int)compression == (int)FaxCompression.ONEDIMENSIONAL || compression == FaxCompression.MIXEDDIMENSIONAL)
 			{
 				comp = 3;
 				photometricInterp = 4;
-				if(compression == FaxCompression.TIFF_G3FAX1D) photometricInterp++;
+				if(compression == FaxCompression.MIXEDDIMENSIONAL) photometricInterp++;
 			}
 
 			// Byte order mark "II", meaning little-endian, which BinaryWriter always produces.
@@ -180,59 +180,47 @@ namespace Fax
 			bw.Write(value);
 		}
 
-		[System.Runtime.CompilerServices.SpecialName]
-		public void set_ImageData(byte[] value)
+		public byte[] ImageData
 		{
-			this.data = value;
-		}
- 
-		[System.Runtime.CompilerServices.SpecialName]
-		public void set_Width(Int32 value)
-		{
-			this.width = value;
-		}
- 
-		[System.Runtime.CompilerServices.SpecialName]
-		public void set_Height(Int32 value)
-		{
-			this.height = value;
-		}
- 
-		[System.Runtime.CompilerServices.SpecialName]
-		public void set_Compression(FaxCompression value)
-		{
-			this.compression = value;
-		}
- 
-		[System.Runtime.CompilerServices.SpecialName]
-		public bool get_InvertColors()
-		{
-			return this.invertColors;
-		}
- 
-		[System.Runtime.CompilerServices.SpecialName]
-		public void set_InvertColors(bool value)
-		{
-			this.invertColors = value;
-		}
- 
-		[System.Runtime.CompilerServices.SpecialName]
-		internal void set_LsbFirst(bool value)
-		{
-			this.lsbFirst = value;
-		}
- 
-		[System.Runtime.CompilerServices.SpecialName]
-		internal void set_PadRows(bool value)
-		{
-			this.padRows = value;
-		}
- 
-		[System.Runtime.CompilerServices.SpecialName]
-		internal void set_EolPresent(bool value)
-		{
-			this.eolPresent = value;
+			set { this.data = value; }
 		}
 
+		public Int32 Width
+		{
+			get { return this.width; }
+			set { this.width = value; }
+		}
+
+		public Int32 Height
+		{
+			get { return this.height; }
+			set { this.height = value; }
+		}
+
+		public FaxCompression Compression
+		{
+			set { this.compression = value; }
+		}
+
+		public bool InvertColors
+		{
+			get { return this.invertColors; }
+			set { this.invertColors = value; }
+		}
+
+		internal bool LsbFirst
+		{
+			set { this.lsbFirst = value; }
+		}
+
+		internal bool PadRows
+		{
+			set { this.padRows = value; }
+		}
+
+		internal bool EolPresent
+		{
+			set { this.eolPresent = value; }
+		}
 	}
 }

@@ -8,11 +8,10 @@ using System.Runtime.InteropServices;
 
 using GARSALIX.Components.PDFEngine.PDFObjects;
 
-using bm;
 using PdfCore;
 using Compression;
-using dk;
 using PdfRendering2;
+using PdfDictionary = GARSALIX.Components.PDFEngine.PDFObjects.PdfDictionary;
 
 namespace Fax
 {
@@ -625,7 +624,7 @@ namespace Fax
             byte[] filterBytes = System.Text.Encoding.ASCII.GetBytes(filterString);
             TokenKind filterType = PdfTokenizer.GetTokenType(filterBytes);
             System.Collections.ArrayList filters = null;
-            if (filterType == TokenKind.FILTERMULTI) filters = PdfTokenizer.ParseArrayTokens(filterBytes);
+            if (filterType == TokenKind.Ev_Literal_Open) filters = PdfTokenizer.ParseArrayTokens(filterBytes);
             else
             {
                 filters = new System.Collections.ArrayList();

@@ -19,7 +19,7 @@ namespace FontFileParsers
 			try
 			{
 				afmfs = new FileStream(fileName, FileMode.Open, FileAccess.Read, FileShare.Read);
-				stream = new StreamReader(afmfs, Encoding.ASCII);
+				stream = new StreamReader(afmfs, System.Text.Encoding.ASCII);
 			}
 			catch (Exception ex)
 			{

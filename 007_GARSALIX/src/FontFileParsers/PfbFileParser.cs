@@ -31,7 +31,7 @@ namespace FontFileParsers
 			try
 			{
 				pfbfs = new FileStream(fileName, FileMode.Open, FileAccess.Read, FileShare.Read);
-				stream = new BinaryReader(pfbfs, Encoding.ASCII);
+				stream = new BinaryReader(pfbfs, System.Text.Encoding.ASCII);
 			}
 			catch (Exception ex)
 			{

@@ -21,7 +21,7 @@ namespace FontFileParsers
 			try
 			{
 				pfmfs = new FileStream(this.filePath, FileMode.Open, FileAccess.Read, FileShare.Read);
-				stream = new BinaryReader(pfmfs, Encoding.ASCII);
+				stream = new BinaryReader(pfmfs, System.Text.Encoding.ASCII);
 			}
 			catch (Exception ex)
 			{
@@ -162,7 +162,7 @@ namespace FontFileParsers
 				if (buff[i] == 0) break;
 
 			// The name ends at the first NUL, or at 256 bytes, or at the end of the file.
-			return Encoding.ASCII.GetString(buff, 0, i);
+			return System.Text.Encoding.ASCII.GetString(buff, 0, i);
 		}
 
 		private int[] ReadCharWidths(BinaryReader stream, ulong offset, byte firstChar, byte lastChar)

@@ -88,6 +88,7 @@ namespace Fonts
 		internal double Scale
 		{
 			get { return scale; }
+			set { scale = value; }
 		}
 
         internal FontType Encoding

@@ -9,6 +9,7 @@ using GARSALIX.Components.PDFEngine.PDFObjects;
 using PdfCore;
 using System.Text;
 using System.Globalization;
+using PdfDictionary = GARSALIX.Components.PDFEngine.PDFObjects.PdfDictionary;
 
 namespace Fonts
 {
@@ -58,227 +59,276 @@ namespace Fonts
 		{
 		}
 
-		public string get_BaseName()
+		public string BaseName
 		{
-			return this.baseName;
+			get
+			{
+				return this.baseName;
+			}
+			set
+			{
+				this.baseName = value;
+			}
 		}
 
-		public void set_BaseName(string param0)
+		public string FontName
 		{
-			this.baseName = param0;
+			get
+			{
+				return this.fontName;
+			}
+			set
+			{
+				this.fontName = value;
+			}
 		}
 
-		public string get_FontName()
+		internal string Subtype
 		{
-			return this.fontName;
+			set
+			{
+				this.subtype = value;
+			}
 		}
 
-		public void set_FontName(string param0)
+		public double[] Widths
 		{
-			this.fontName = param0;
+			get
+			{
+				return this.widths;
+			}
+			set
+			{
+				this.widths = value;
+			}
 		}
 
-		internal void set_Subtype(string param0)
+		public string[] GlyphNames
 		{
-			this.subtype = param0;
+			set
+			{
+				this.glyphNames = value;
+			}
 		}
 
-		public double[] get_Widths()
+		public string[] Encoding
 		{
-			return this.widths;
+			get
+			{
+				return this.encodingNames;
+			}
+			set
+			{
+				this.encodingNames = value;
+			}
 		}
 
-		public void set_Widths(double[] param0)
+		internal FontType EncodingType
 		{
-			this.widths = param0;
+			get
+			{
+				return this.encodingType;
+			}
+			set
+			{
+				this.encodingType = value;
+			}
 		}
 
-		public void set_GlyphNames(string[] param0)
+		internal bool HasDifferences
 		{
-			this.glyphNames = param0;
+			get
+			{
+				return this.hasDifferences;
+			}
+			set
+			{
+				this.hasDifferences = value;
+			}
 		}
 
-		public string[] get_Encoding()
+		public bool IsCid
 		{
-			return this.encodingNames;
+			get
+			{
+				return this.isCid;
+			}
+			set
+			{
+				this.isCid = value;
+			}
 		}
 
-		public void set_Encoding(string[] param0)
+		public bool UseIdentityEncoding
 		{
-			this.encodingNames = param0;
+			get
+			{
+				return this.useIdentityEncoding;
+			}
+			set
+			{
+				this.useIdentityEncoding = value;
+			}
 		}
 
-		internal FontType get_EncodingType()
+		public Hashtable CidWidths
 		{
-			return this.encodingType;
-		}
-
-		internal void set_EncodingType(FontType param0)
-		{
-			this.encodingType = param0;
-		}
-
-		internal bool get_HasDifferences()
-		{
-			return this.hasDifferences;
-		}
-
-		internal void set_HasDifferences(bool param0)
-		{
-			this.hasDifferences = param0;
-		}
-
-		public bool get_IsCid()
-		{
-			return this.isCid;
-		}
-
-		public void set_IsCid(bool param0)
-		{
-			this.isCid = param0;
-		}
-
-		public bool get_UseIdentityEncoding()
-		{
-			return this.useIdentityEncoding;
-		}
-
-		public void set_UseIdentityEncoding(bool param0)
-		{
-			this.useIdentityEncoding = param0;
-		}
-
-		public Hashtable get_CidWidths()
-		{
-			return this.cidWidths;
-		}
-
-		public void set_CidWidths(Hashtable param0)
-		{
-			this.cidWidths = param0;
+			get
+			{
+				return this.cidWidths;
+			}
+			set
+			{
+				this.cidWidths = value;
+			}
 		}
 
 		/// <summary>
 		/// A zero cap height falls back to the ascent.
 		/// </summary>
-		public double get_CapHeight()
+		public double CapHeight
 		{
-			if (this.capHeight != 0)
+			get
 			{
-				return this.capHeight;
+				if (this.capHeight != 0)
+				{
+					return this.capHeight;
+				}
+	
+				return this.ascent;
 			}
-
-			return this.ascent;
+			set
+			{
+				this.capHeight = value;
+			}
 		}
 
-		public void set_CapHeight(double param0)
+		public double MissingWidth
 		{
-			this.capHeight = param0;
+			get
+			{
+				return this.missingWidth;
+			}
+			set
+			{
+				this.missingWidth = value;
+			}
 		}
 
-		public double get_MissingWidth()
+		public double DefaultWidth
 		{
-			return this.missingWidth;
+			get
+			{
+				return this.defaultWidth;
+			}
+			set
+			{
+				this.defaultWidth = value;
+			}
 		}
 
-		public void set_MissingWidth(double param0)
+		public double Ascent
 		{
-			this.missingWidth = param0;
+			get
+			{
+				return this.ascent;
+			}
+			set
+			{
+				this.ascent = value;
+			}
 		}
 
-		public double get_DefaultWidth()
+		public double Descent
 		{
-			return this.defaultWidth;
+			set
+			{
+				this.descent = value;
+			}
 		}
 
-		public void set_DefaultWidth(double param0)
+		internal double[] FontMatrix
 		{
-			this.defaultWidth = param0;
+			get
+			{
+				return this.fontMatrix;
+			}
+			set
+			{
+				this.fontMatrix = value;
+			}
 		}
 
-		public double get_Ascent()
+		public string[] UnicodeMap
 		{
-			return this.ascent;
+			get
+			{
+				return this.unicodeMap;
+			}
+			set
+			{
+				this.unicodeMap = value;
+			}
 		}
 
-		public void set_Ascent(double param0)
+		public ToUnicodeMap ToUnicodeCMap
 		{
-			this.ascent = param0;
+			get
+			{
+				return this.toUnicodeCMap;
+			}
+			set
+			{
+				this.toUnicodeCMap = value;
+			}
 		}
 
-		public void set_Descent(double param0)
+		public int FirstChar
 		{
-			this.descent = param0;
+			get
+			{
+				return this.firstChar;
+			}
+			set
+			{
+				this.firstChar = value;
+			}
 		}
 
-		internal double[] get_FontMatrix()
+		public int LastChar
 		{
-			return this.fontMatrix;
+			get
+			{
+				return this.lastChar;
+			}
+			set
+			{
+				this.lastChar = value;
+			}
 		}
 
-		internal void set_FontMatrix(double[] param0)
+		public byte[] CidToGidMap
 		{
-			this.fontMatrix = param0;
+			get
+			{
+				return this.cidToGidMap;
+			}
+			set
+			{
+				this.cidToGidMap = value;
+			}
 		}
 
-		public string[] get_UnicodeMap()
+		public GlyphProvider Program
 		{
-			return this.unicodeMap;
-		}
-
-		public void set_UnicodeMap(string[] param0)
-		{
-			this.unicodeMap = param0;
-		}
-
-		public ToUnicodeMap get_ToUnicodeCMap()
-		{
-			return this.toUnicodeCMap;
-		}
-
-		public void set_ToUnicodeCMap(ToUnicodeMap param0)
-		{
-			this.toUnicodeCMap = param0;
-		}
-
-		public int get_FirstChar()
-		{
-			return this.firstChar;
-		}
-
-		public void set_FirstChar(int param0)
-		{
-			this.firstChar = param0;
-		}
-
-		public int get_LastChar()
-		{
-			return this.lastChar;
-		}
-
-		public void set_LastChar(int param0)
-		{
-			this.lastChar = param0;
-		}
-
-		public byte[] get_CidToGidMap()
-		{
-			return this.cidToGidMap;
-		}
-
-		public void set_CidToGidMap(byte[] param0)
-		{
-			this.cidToGidMap = param0;
-		}
-
-		public GlyphProvider get_Program()
-		{
-			return this.program;
-		}
-
-		public void set_Program(GlyphProvider param0)
-		{
-			this.program = param0;
+			get
+			{
+				return this.program;
+			}
+			set
+			{
+				this.program = value;
+			}
 		}
 
 		//create new font, from font dictionary
@@ -310,29 +360,29 @@ namespace Fonts
 			PdfFont font = new PdfFont();
 			// Every code starts at 750 so a font without width data still measures to a nonzero
 			// size.
-			font.set_Widths(new double[256]);
+			font.Widths = new double[256];
 
 			int slot = 0;
-			while (slot < font.get_Widths().Length)
+			while (slot < font.Widths.Length)
 			{
-				font.get_Widths()[slot] = 750;
+				font.Widths[slot] = 750;
 				slot++;
 			}
 
-			font.set_FontName("Helvetica");
-			font.set_EncodingType(FontType.Standard);
-			font.set_Subtype(param0.GetObjectText("/Subtype", ""));
+			font.FontName = "Helvetica";
+			font.EncodingType = FontType.Standard;
+			font.Subtype = param0.GetObjectText("/Subtype", "");
 			string baseFont = param0.GetObjectText("/BaseFont", "");
 			if (baseFont.Length > 0)
 			{
-				font.set_FontName(PdfHelpers.PdfDecoder.gob(baseFont.Substring(1)));
-				font.set_BaseName(font.get_FontName());
+				font.FontName = StreamFilters.StreamDecoder.DecodeName(baseFont.Substring(1));
+				font.BaseName = font.FontName;
 				// A subset prefix up to '+' is removed from the base name, so a name like
 				// "ABCDEF+Arial" becomes "Arial", while the font name keeps the prefix.
-				int plusIndex = font.get_BaseName().IndexOf("+");
+				int plusIndex = font.BaseName.IndexOf("+");
 				if (plusIndex != -1)
 				{
-					font.set_BaseName(font.get_BaseName().Substring(plusIndex + 1));
+					font.BaseName = font.BaseName.Substring(plusIndex + 1);
 				}
 			}
 
@@ -344,8 +394,8 @@ namespace Fonts
 				object encodingObject = param0["/Encoding"] as PdfName;
 				if(encodingObject != null)
 				{
-					encodingName = PdfHelpers.PdfDecoder.gob(param0.GetObjectText("/Encoding", ""));
-					font.set_EncodingType(FontLoader.hak(encodingName));
+					encodingName = StreamFilters.StreamDecoder.DecodeName(param0.GetObjectText("/Encoding", ""));
+					font.EncodingType = FontLoader.hak(encodingName);
 				}
 				else
 				{
@@ -371,7 +421,7 @@ namespace Fonts
 									if (cmapName.IndexOf("/Cypress_3M") != -1)
 									{
 										encodingName = "/Identity-H";
-										font.set_UseIdentityEncoding(true);
+										font.UseIdentityEncoding = true;
 										identityEncoding = true;
 									}
 								}
@@ -379,7 +429,7 @@ namespace Fonts
 							if (cmapName == "/OneByteIdentityH" || cmapName == "/cmap")
 							{
 								encodingName = "/Identity-H";
-								font.set_UseIdentityEncoding(true);
+								font.UseIdentityEncoding = true;
 								identityEncoding = true;
 							}
 						}
@@ -389,7 +439,7 @@ namespace Fonts
 						}
 						// An encoding dictionary without a base encoding name is treated as
 						// StandardEncoding before any /Differences are applied.
-						font.set_EncodingType(FontLoader.hak(string.IsNullOrEmpty(encodingName) ? "/StandardEncoding" : encodingName));
+						font.EncodingType = FontLoader.hak(string.IsNullOrEmpty(encodingName) ? "/StandardEncoding" : encodingName);
 						differences = encodingDict.GetArray("/Differences", null);
 					}
 				}
@@ -398,16 +448,16 @@ namespace Fonts
 			{
 				// A font without /Encoding starts as the symbol encoding; the checks below may
 				// change this for symbolic fonts and for Type1 fonts.
-				font.set_EncodingType(FontType.Symbol);
+				font.EncodingType = FontType.Symbol;
 			}
 
 			// Symbol-type fonts use their built-in encoding unless the AnsiExpert encoding was
 			// set.
-			if (font.get_FontName() == "Symbol" || font.get_FontName() == "ZapfDingbats" || font.get_FontName().IndexOf("Wingdings") != -1)
+			if (font.FontName == "Symbol" || font.FontName == "ZapfDingbats" || font.FontName.IndexOf("Wingdings") != -1)
 			{
-				if (font.get_EncodingType() != FontType.AnsiExpert)
+				if (font.EncodingType != FontType.AnsiExpert)
 				{
-					font.set_EncodingType(FontType.Standard);
+					font.EncodingType = FontType.Standard;
 				}
 			}
 
@@ -415,13 +465,13 @@ namespace Fonts
 			subtype = ((subtype.Length > 0) ? subtype.Substring(1) : "");
 			if (subtype == "Type1" && param0["/Encoding"] == null)
 			{
-				if ((param0["/FontDescriptor"] == null && font.get_FontName() != "Symbol" && font.get_FontName() != "ZapfDingbats") || (font.get_FontName() == "Helvetica" || font.get_FontName() == "Times-Roman" || font.get_FontName() == "Times-Bold" || font.get_FontName() == "Times-BoldItalic" || font.get_FontName() == "Times-Italic"))
+				if ((param0["/FontDescriptor"] == null && font.FontName != "Symbol" && font.FontName != "ZapfDingbats") || (font.FontName == "Helvetica" || font.FontName == "Times-Roman" || font.FontName == "Times-Bold" || font.FontName == "Times-BoldItalic" || font.FontName == "Times-Italic"))
 				{
-					font.set_EncodingType(FontType.Symbol);
+					font.EncodingType = FontType.Symbol;
 				}
 			}
 
-			string[] names = FontLoader.had(font.get_EncodingType());
+			string[] names = FontLoader.had(font.EncodingType);
 			int flags = 0;
 			int standardFontIndex = -1;
 			if (subtype == "TrueType" || subtype == "CIDFontType2")
@@ -429,10 +479,10 @@ namespace Fonts
 				if (param0["/FontDescriptor"] != null)
 				{
 					PdfDictionary descriptor = param0.GetSubDictionary("/FontDescriptor", null);
-					font.set_Ascent(descriptor.GetSingle("/Ascent", 0));
-					font.set_Descent(descriptor.GetSingle("/Descent", 0));
-					font.set_CapHeight(descriptor.GetSingle("/CapHeight", 0));
-					font.set_MissingWidth(descriptor.GetSingle("/MissingWidth", 0));
+					font.Ascent = descriptor.GetSingle("/Ascent", 0);
+					font.Descent = descriptor.GetSingle("/Descent", 0);
+					font.CapHeight = descriptor.GetSingle("/CapHeight", 0);
+					font.MissingWidth = descriptor.GetSingle("/MissingWidth", 0);
 					flags = descriptor.GetInt("/Flags", 0);
 					if (descriptor["/FontFile"] != null || descriptor["/FontFile2"] != null)
 					{
@@ -444,7 +494,7 @@ namespace Fonts
 								fontFile = descriptor["/FontFile"] as PdfStreamObject;
 							}
 
-							byte[] fontData = PdfHelpers.PdfDecoder.gon(fontFile.GetRawStream(), fontFile.GetDictionary().GetObjectText("/Filter", ""));
+							byte[] fontData = StreamFilters.StreamDecoder.Decode(fontFile.GetRawStream(), fontFile.GetDictionary().GetObjectText("/Filter", ""));
 							if (fontData != null)
 							{
 								MemoryStream memoryStream = new MemoryStream(fontData);
@@ -453,38 +503,38 @@ namespace Fonts
 								try
 								{
 									parser = new FontFileParser(memoryStream, baseFont);
-									parsed = parser.hes();
+									parsed = parser.TryParse();
 									memoryStream.Close();
 									memoryStream = null;
 								}
 								catch (Exception ex)
 								{
 									string message = "Error parsing font: " + baseFont + ", " + subtype;
-									throw new te(message, ex);
+									throw new FontParserException(message, ex);
 								}
 
 								if (!parsed)
 								{
-									Stream resourceStream = FontLoader.hah(font.get_FontName(), 0);
+									Stream resourceStream = FontLoader.hah(font.FontName, 0);
 									try
 									{
 										parser = new FontFileParser(resourceStream, baseFont);
-										parsed = parser.hes();
+										parsed = parser.TryParse();
 										resourceStream.Close();
 										resourceStream = null;
 									}
 									catch (Exception ex)
 									{
 										string message = "Error parsing font: " + baseFont + ", " + subtype;
-										throw new te(message, ex);
+										throw new FontParserException(message, ex);
 									}
 								}
 
-                                if (!parser.hel())
+                                if (!parser.IsCff())
                                 {
-                                    FontGlyphSource glyphSource = new FontGlyphSource(parser, flags, param0, font.get_FontName(), true);
-                                    font.set_Program(glyphSource);
-                                    if (glyphSource.get_IsItalic() && font.get_EncodingType() != FontType.Standard)
+                                    FontGlyphSource glyphSource = new FontGlyphSource(parser, flags, param0, font.FontName, true);
+                                    font.Program = glyphSource;
+                                    if (glyphSource.IsItalic && font.EncodingType != FontType.Standard)
                                     {
                                         for (int j = 0; j < 256; j++)
                                         {
@@ -496,33 +546,33 @@ namespace Fonts
 
                                         if (differences != null)
                                         {
-                                            glyphSource.SetGlyphNames(FontLoader.hae(font.get_FontName(), names, differences));
+                                            glyphSource.SetGlyphNames(FontLoader.hae(font.FontName, names, differences));
                                         }
 
                                         // Differences are applied to the glyph source here, so
                                         // they are cleared to keep the shared step near the end
                                         // from applying them again.
                                         differences = null;
-                                        font.get_Program().set_Encoding(FontType.Winansi);
+                                        font.Program.Encoding = FontType.Winansi;
                                     }
 
-                                    font.get_Program().set_Encoding(font.get_EncodingType());
+                                    font.Program.Encoding = font.EncodingType;
                                 }
                                 else
                                 {
-                                    CompositeFont compositeFont = new CompositeFont(parser, flags, param0, font.get_FontName(), true);
-                                    font.set_Program(compositeFont);
-                                    font.get_Program().set_Encoding(font.get_EncodingType());
-                                    if (parser.hel())
+                                    CompositeFont compositeFont = new CompositeFont(parser, flags, param0, font.FontName, true);
+                                    font.Program = compositeFont;
+                                    font.Program.Encoding = font.EncodingType;
+                                    if (parser.IsCff())
                                     {
-                                        if (PdfHelpers.PdfDecoder.goc(encodingName) || (flags & 4) == 4)
+                                        if (string.IsNullOrEmpty(encodingName) || (flags & 4) == 4)
                                         {
-                                            names = parser.hem().get_Encoding();
+                                            names = parser.GetCffParser().get_Encoding();
                                         }
                                     }
                                     else
                                     {
-                                        if (compositeFont.get_IsItalic())
+                                        if (compositeFont.IsItalic)
                                         {
                                             for (int k = 0; k < 256; k++)
                                             {
@@ -541,7 +591,7 @@ namespace Fonts
 						if(param1)
 						{
 							PdfStreamObject fontFile3 = descriptor["/FontFile3"] as PdfStreamObject;
-							byte[] fontData3 = PdfHelpers.PdfDecoder.gon(fontFile3.GetRawStream(), fontFile3.GetDictionary().GetObjectText("/Filter", ""));
+							byte[] fontData3 = StreamFilters.StreamDecoder.Decode(fontFile3.GetRawStream(), fontFile3.GetDictionary().GetObjectText("/Filter", ""));
 							MemoryStream fontStream3 = new MemoryStream(fontData3);
 							object program = null;
 							string fontFileSubtype = fontFile3.GetDictionary().GetObjectText("/Subtype", "");
@@ -553,26 +603,26 @@ namespace Fonts
 								try
 								{
 									openTypeParser = new FontFileParser(fontStream3, baseFont);
-									openTypeParser.hes();
+									openTypeParser.TryParse();
 									fontStream3.Close();
 									fontStream3 = null;
 								}
 								catch (Exception ex)
 								{
 									string message = "Error parsing font: " + baseFont + ", " + subtype;
-									throw new te(message, ex);
+									throw new FontParserException(message, ex);
 								}
-								program = new CompositeFont(openTypeParser, flags, param0, font.get_FontName(), true);
-								if (openTypeParser.hel())
+								program = new CompositeFont(openTypeParser, flags, param0, font.FontName, true);
+								if (openTypeParser.IsCff())
 								{
-									if (PdfHelpers.PdfDecoder.goc(encodingName) || (flags & 4) == 4)
+									if (string.IsNullOrEmpty(encodingName) || (flags & 4) == 4)
 									{
-										names = openTypeParser.hem().get_Encoding();
+										names = openTypeParser.GetCffParser().get_Encoding();
 									}
 								}
 								else
 								{
-									if (((CompositeFont)program).get_IsItalic())
+									if (((CompositeFont)program).IsItalic)
 									{
 										for (int l = 0; l < 256; l++)
 										{
@@ -591,7 +641,7 @@ namespace Fonts
 									cffParser.gqk();
 									fontStream3.Close();
 									fontStream3 = null;
-									if (PdfHelpers.PdfDecoder.goc(encodingName))
+									if (string.IsNullOrEmpty(encodingName))
 									{
 										names = cffParser.get_Encoding();
 									}
@@ -602,8 +652,8 @@ namespace Fonts
 								{
 								}
 							}
-							font.set_Program((GlyphProvider)program);
-							font.get_Program().set_Encoding(font.get_EncodingType());
+							font.Program = (GlyphProvider)program;
+							font.Program.Encoding = font.EncodingType;
 						}
 					}
 				}
@@ -618,19 +668,19 @@ namespace Fonts
 			
 			if (subtype == "Type1" || subtype == "CIDFontType0")
 			{
-				if (param0["/FontDescriptor"] != null && font.get_FontName() != "ZapfDingbats" && font.get_FontName() != "Symbol")
+				if (param0["/FontDescriptor"] != null && font.FontName != "ZapfDingbats" && font.FontName != "Symbol")
 				{
 					PdfDictionary descriptor = param0.GetSubDictionary("/FontDescriptor", null);
-					font.set_Ascent(descriptor.GetSingle("/Ascent", 0));
-					font.set_Descent(descriptor.GetSingle("/Descent", 0));
-					font.set_CapHeight(descriptor.GetSingle("/CapHeight", 0));
-					font.set_MissingWidth(descriptor.GetSingle("/MissingWidth", 0));
+					font.Ascent = descriptor.GetSingle("/Ascent", 0);
+					font.Descent = descriptor.GetSingle("/Descent", 0);
+					font.CapHeight = descriptor.GetSingle("/CapHeight", 0);
+					font.MissingWidth = descriptor.GetSingle("/MissingWidth", 0);
 					flags = descriptor.GetInt("/Flags", 0);
 					if (descriptor["/FontFile"] == null && descriptor["/FontFile3"] == null)
 					{
 						for (int i = 0; i < FontLoader.gzj.Length; i++)
 						{
-							if (FontLoader.gzj[i].IndexOf(font.get_FontName() + "*") != -1)
+							if (FontLoader.gzj[i].IndexOf(font.FontName + "*") != -1)
 							{
 								standardFontIndex = i;
 								break;
@@ -643,7 +693,7 @@ namespace Fonts
 						if(param1)
 						{
 							PdfStreamObject fontFile = (PdfStreamObject)descriptor["/FontFile"];
-							byte[] fontData = PdfHelpers.PdfDecoder.gon(fontFile.GetRawStream(), fontFile.GetDictionary().GetObjectText("/Filter", ""));
+							byte[] fontData = StreamFilters.StreamDecoder.Decode(fontFile.GetRawStream(), fontFile.GetDictionary().GetObjectText("/Filter", ""));
 							MemoryStream memoryStream = new MemoryStream(fontData);
 							Type1FontParser type1Parser = null;
 							type1Parser = new Type1FontParser(memoryStream);
@@ -651,12 +701,12 @@ namespace Fonts
 							memoryStream.Close();
 							memoryStream = null;
 							Type1GlyphSource2 type1Source = new Type1GlyphSource2(type1Parser);
-							font.set_Program(type1Source);
-							font.get_Program().set_Encoding(font.get_EncodingType());
+							font.Program = type1Source;
+							font.Program.Encoding = font.EncodingType;
 
-							if (PdfHelpers.PdfDecoder.goc(encodingName))
+							if (string.IsNullOrEmpty(encodingName))
 							{
-								names = type1Parser.get_Encoding();
+								names = type1Parser.Encoding;
 							}
 						}
 					}
@@ -665,7 +715,7 @@ namespace Fonts
 						if(param1)
 						{
 							PdfStreamObject fontFile3 = descriptor["/FontFile3"] as PdfStreamObject;
-							byte[] fontData3 = PdfHelpers.PdfDecoder.gon(fontFile3.GetRawStream(), fontFile3.GetDictionary().GetObjectText("/Filter", ""));
+							byte[] fontData3 = StreamFilters.StreamDecoder.Decode(fontFile3.GetRawStream(), fontFile3.GetDictionary().GetObjectText("/Filter", ""));
 							MemoryStream fontStream3 = new MemoryStream(fontData3);
 							object program = null;
 							string fontFileSubtype = fontFile3.GetDictionary().GetObjectText("/Subtype", "");
@@ -675,26 +725,26 @@ namespace Fonts
 								try
 								{
 									openTypeParser = new FontFileParser(fontStream3, baseFont);
-									openTypeParser.hes();
+									openTypeParser.TryParse();
 									fontStream3.Close();
 									fontStream3 = null;
 								}
 								catch (Exception ex)
 								{
 									string message = "Error parsing font: " + baseFont + ", " + subtype;
-									throw new te(message, ex);
+									throw new FontParserException(message, ex);
 								}
-								program = new CompositeFont(openTypeParser, flags, param0, font.get_FontName(), true);
-								if (openTypeParser.hel())
+								program = new CompositeFont(openTypeParser, flags, param0, font.FontName, true);
+								if (openTypeParser.IsCff())
 								{
-									if (PdfHelpers.PdfDecoder.goc(encodingName) || (flags & 4) == 4)
+									if (string.IsNullOrEmpty(encodingName) || (flags & 4) == 4)
 									{
-										names = openTypeParser.hem().get_Encoding();
+										names = openTypeParser.GetCffParser().get_Encoding();
 									}
 								}
 								else
 								{
-									if (((CompositeFont)program).get_IsItalic())
+									if (((CompositeFont)program).IsItalic)
 									{
 										for (int m = 0; m < 256; m++)
 										{
@@ -714,7 +764,7 @@ namespace Fonts
 									cffParser.gqk();
 									fontStream3.Close();
 									fontStream3 = null;
-									if (PdfHelpers.PdfDecoder.goc(encodingName))
+									if (string.IsNullOrEmpty(encodingName))
 									{
 										names = cffParser.get_Encoding();
 									}
@@ -732,8 +782,8 @@ namespace Fonts
 
 							if (program != null)
 							{
-								font.set_Program((GlyphProvider)program);
-								font.get_Program().set_Encoding(font.get_EncodingType());
+								font.Program = (GlyphProvider)program;
+								font.Program.Encoding = font.EncodingType;
 							}
 						}
 					}
@@ -743,7 +793,7 @@ namespace Fonts
 					//predefined Fonts
 					for (int n = 0; n < FontLoader.gzj.Length; n++)
 					{
-						if (FontLoader.gzj[n].IndexOf(font.get_FontName() + "*") != -1)
+						if (FontLoader.gzj[n].IndexOf(font.FontName + "*") != -1)
 						{
 							standardFontIndex = n;
 							break;
@@ -752,18 +802,18 @@ namespace Fonts
 
 					if (standardFontIndex >= 0)
 					{
-						font.set_Ascent((double)FontLoader.gzm[standardFontIndex]);
-						font.set_Descent((double)FontLoader.gzn[standardFontIndex]);
-						font.set_CapHeight((double)FontLoader.gzo[standardFontIndex]);
+						font.Ascent = (double)FontLoader.gzm[standardFontIndex];
+						font.Descent = (double)FontLoader.gzn[standardFontIndex];
+						font.CapHeight = (double)FontLoader.gzo[standardFontIndex];
 						if(param1)
 						{
-							font.set_FontName(FontLoader.gzk[standardFontIndex]);
-							Stream manifestResourceStream = FontLoader.hah(font.get_FontName(), 0);
+							font.FontName = FontLoader.gzk[standardFontIndex];
+							Stream manifestResourceStream = FontLoader.hah(font.FontName, 0);
 							FontFileParser standardParser = null;
 							try
 							{
 								standardParser = new FontFileParser(manifestResourceStream, baseFont);
-								standardParser.hes();
+								standardParser.TryParse();
 								manifestResourceStream.Close();
 								manifestResourceStream = null;
 
@@ -771,14 +821,14 @@ namespace Fonts
 							catch (Exception ex)
 							{
 								string message = "Error parsing font: " + baseFont + ", " + subtype;
-								throw new te(message, ex);
+								throw new FontParserException(message, ex);
 							}
 
 							// Standard fonts from index 12 on are given flag 4 (symbolic), the
 							// rest 0.
 							flags = (standardFontIndex >= 12) ? 4 : 0;
-							font.set_Program(new FontGlyphSource(standardParser, flags, param0, font.get_FontName(), false));
-							font.get_Program().set_Encoding(font.get_EncodingType());
+							font.Program = new FontGlyphSource(standardParser, flags, param0, font.FontName, false);
+							font.Program.Encoding = font.EncodingType;
 						}
 					}
 				}
@@ -792,7 +842,7 @@ namespace Fonts
 			{
 				PdfDictionary charProcs = param0.GetSubDictionary("/CharProcs", null);
 				PdfDictionary resources = param0.GetSubDictionary("/Resources", null);
-				double[] fontBBox = param0.GetArray("/FontBBox", null).fxt();
+				double[] fontBBox = param0.GetArray("/FontBBox", null).ToDoubleArray();
 				PdfArray fontMatrix = param0.GetArray("/FontMatrix", null);
 				if (fontMatrix == null)
 				{
@@ -804,11 +854,11 @@ namespace Fonts
 					fontMatrix = new PdfArray(matrixValues);
 				}
 
-				font.set_FontMatrix(fontMatrix.fxu());
+				font.FontMatrix = fontMatrix.ToFloatArray();
 
-				Type3GlyphSource type3Source = new Type3GlyphSource(charProcs, resources, fontBBox, font.get_FontMatrix());
-				font.set_Program(type3Source);
-				font.get_Program().set_Encoding(font.get_EncodingType());
+				Type3GlyphSource type3Source = new Type3GlyphSource(charProcs, resources, fontBBox, font.FontMatrix);
+				font.Program = type3Source;
+				font.Program.Encoding = font.EncodingType;
 			}
 
 			if (subtype == "Type0")
@@ -828,16 +878,16 @@ namespace Fonts
 						descendantDict = (descendantFonts[0] as PdfDictionary);
 					}
 
-					FontType encodingType = font.get_EncodingType();
+					FontType encodingType = font.EncodingType;
 					// The Type0 font is rebuilt from its first descendant while keeping the
 					// encoding read from the Type0 dictionary; reading the GID map again here is
 					// skipped by clearing it.
 					font = Load(descendantDict, true, param2);
-					font.set_EncodingType(encodingType);
-					if (font.get_Program() != null)
+					font.EncodingType = encodingType;
+					if (font.Program != null)
 					{
-						font.get_Program().set_Encoding(encodingType);
-						FontGlyphSource descendantSource = font.get_Program() as FontGlyphSource;
+						font.Program.Encoding = encodingType;
+						FontGlyphSource descendantSource = font.Program as FontGlyphSource;
 						if (descendantSource != null)
 						{
 							descendantSource.SetGidMap(null);
@@ -846,7 +896,7 @@ namespace Fonts
 				}
 			}
 			
-			if (font.get_Program() == null && subtype != "Type0")
+			if (font.Program == null && subtype != "Type0")
 			{
 				if(param1)
 				{
@@ -861,9 +911,9 @@ namespace Fonts
 					if(param2 != null)
 					{
 						string fontPath = "";
-						if (param2.ContainsKey(font.get_FontName()))
+						if (param2.ContainsKey(font.FontName))
 						{
-							fontPath = param2[font.get_FontName()];
+							fontPath = param2[font.FontName];
 						}
 
 						// A "*" key in the map acts as the fallback font file for names not
@@ -879,14 +929,14 @@ namespace Fonts
 							try
 							{
 								fallbackParser = new FontFileParser(fileStream, baseFont);
-								fallbackParser.hes();
+								fallbackParser.TryParse();
 								fileStream.Close();
 								fileStream = null;
 							}
 							catch (Exception ex)
 							{
 								string message = "Error parsing font: " + baseFont + ", " + subtype;
-								throw new te(message, ex);
+								throw new FontParserException(message, ex);
 							}
 						}
 					}
@@ -896,51 +946,51 @@ namespace Fonts
                         string fontPath = null;
                         Stream stream = null;
                         FontSourceKind sourceKind;
-                        fontPath = FontLoader.hai(font.get_FontName(), flags, ordering, out sourceKind);
+                        fontPath = FontLoader.hai(font.FontName, flags, ordering, out sourceKind);
                         try
                         {
                             fallbackParser = new FontFileParser(stream, fontPath, sourceKind);
-                            fallbackParser.hes();
+                            fallbackParser.TryParse();
                             if (stream != null)
                                 stream.Dispose();
                         }
                         catch (Exception ex)
                         {
                             string message = "Error parsing font: " + baseFont + ", " + subtype;
-                            throw new te(message, ex);
+                            throw new FontParserException(message, ex);
                         }
 					}
 
-					font.set_Program(new FontGlyphSource(fallbackParser, flags, param0, font.get_FontName(), false));
-					font.get_Program().set_Encoding(font.get_EncodingType());
-					font.set_Widths(new double[256]);
+					font.Program = new FontGlyphSource(fallbackParser, flags, param0, font.FontName, false);
+					font.Program.Encoding = font.EncodingType;
+					font.Widths = new double[256];
 					// Widths come from the fallback font by the glyph name of each code; codes
 					// with no matching glyph keep their default width.
-					for (int charCode = 0; charCode < font.get_Widths().Length; charCode++)
+					for (int charCode = 0; charCode < font.Widths.Length; charCode++)
 					{
-						int glyphIndex = fallbackParser.hfi(names[charCode]);
+						int glyphIndex = fallbackParser.LookupGlyphByName(names[charCode]);
 						if (glyphIndex != -1)
 						{
-							font.get_Widths()[charCode] = fallbackParser.hfg(glyphIndex);
+							font.Widths[charCode] = fallbackParser.GetGlyphWidth(glyphIndex);
 						}
 					}
 				}
 			}
 			
 			//widths
-			font.set_FirstChar(param0.GetInt("/FirstChar", 0));
-			font.set_LastChar(param0.GetInt("/LastChar", 0));
+			font.FirstChar = param0.GetInt("/FirstChar", 0);
+			font.LastChar = param0.GetInt("/LastChar", 0);
 			if (differences != null)
 			{
-				names = FontLoader.hae(font.get_FontName(), names, differences);
-				font.set_HasDifferences(true);
+				names = FontLoader.hae(font.FontName, names, differences);
+				font.HasDifferences = true;
 			}
 
 			if (standardFontIndex >= 0)
 			{
 				// A known standard font takes its widths from the built-in tables, looked up by
 				// the final glyph names after /Differences.
-				font.set_Widths(FontLoader.haf(standardFontIndex, names));
+				font.Widths = FontLoader.haf(standardFontIndex, names);
 			}
 
 			string[] unicodeNames = FontLoader.hag(names);
@@ -948,60 +998,60 @@ namespace Fonts
 			//widths
 			if (subtype == "CIDFontType0")
 			{
-				font.set_DefaultWidth(param0.GetSingle("/DW", 1000));
+				font.DefaultWidth = param0.GetSingle("/DW", 1000);
 				if (param0["/W"] != null)
 				{
-					cidWidths = FontLoader.haj(param0["/W"].ToString(), font.get_DefaultWidth());
+					cidWidths = FontLoader.haj(param0["/W"].ToString(), font.DefaultWidth);
 				}
 
 				PdfStreamObject cidToGidStream = param0["/CIDToGIDMap"] as PdfStreamObject;
 				if (cidToGidStream != null)
 				{
-					cidToGidMap = PdfHelpers.PdfDecoder.gon(cidToGidStream.GetRawStream(), cidToGidStream.GetDictionary().GetObjectText("/Filter", ""));
+					cidToGidMap = StreamFilters.StreamDecoder.Decode(cidToGidStream.GetRawStream(), cidToGidStream.GetDictionary().GetObjectText("/Filter", ""));
 				}
 			}
 			else
 			{
 				if (subtype == "CIDFontType2")
 				{
-					font.set_DefaultWidth(param0.GetSingle("/DW", 1000));
+					font.DefaultWidth = param0.GetSingle("/DW", 1000);
 					if (param0["/W"] != null)
 					{
-						cidWidths = FontLoader.haj(param0["/W"].ToString(), font.get_DefaultWidth());
+						cidWidths = FontLoader.haj(param0["/W"].ToString(), font.DefaultWidth);
 					}
 
 					PdfStreamObject cidToGidStream = param0["/CIDToGIDMap"] as PdfStreamObject;
 					if (cidToGidStream != null)
 					{
-						cidToGidMap = PdfHelpers.PdfDecoder.gon(cidToGidStream.GetRawStream(), cidToGidStream.GetDictionary().GetObjectText("/Filter", ""));
+						cidToGidMap = StreamFilters.StreamDecoder.Decode(cidToGidStream.GetRawStream(), cidToGidStream.GetDictionary().GetObjectText("/Filter", ""));
 					}
 				}
 				else
 				{
-					font.set_FirstChar(param0.GetInt("/FirstChar", 0));
-					font.set_LastChar(param0.GetInt("/LastChar", 0));
+					font.FirstChar = param0.GetInt("/FirstChar", 0);
+					font.LastChar = param0.GetInt("/LastChar", 0);
 
 					if (param0["/Widths"] != null)
 					{
-						font.set_Widths(new double[256]);
+						font.Widths = new double[256];
 						int widthIndex = 0;
-						while (widthIndex < font.get_Widths().Length)
+						while (widthIndex < font.Widths.Length)
 						{
 							// Codes not covered by /Widths are marked -1, except in Courier fonts,
 							// where they get the monospace width of 600.
-							font.get_Widths()[widthIndex] = -1;
+							font.Widths[widthIndex] = -1;
 							widthIndex++;
 						}
 
-						if (font.get_FontName().IndexOf("Courier") != -1)
+						if (font.FontName.IndexOf("Courier") != -1)
 						{
-							for (int courierIndex = 0; courierIndex < font.get_Widths().Length; courierIndex++)
+							for (int courierIndex = 0; courierIndex < font.Widths.Length; courierIndex++)
 							{
-								font.get_Widths()[courierIndex] = 600;
+								font.Widths[courierIndex] = 600;
 							}
 						}
 
-						double[] widthValues = (param0["/Widths"] as PdfArray).fxt();
+						double[] widthValues = (param0["/Widths"] as PdfArray).ToDoubleArray();
 						// A one-element /Widths array is spread to all 256 codes and the range
 						// becomes 0..255.
 						if (widthValues.Length == 1)
@@ -1013,24 +1063,24 @@ namespace Fonts
 								widthValues[fillIndex] = singleWidth;
 							}
 
-							font.set_FirstChar(0);
-							font.set_LastChar(255);
+							font.FirstChar = 0;
+							font.LastChar = 255;
 						}
 
-						int count = (widthValues.Length < font.get_Widths().Length) ? widthValues.Length : font.get_Widths().Length;
+						int count = (widthValues.Length < font.Widths.Length) ? widthValues.Length : font.Widths.Length;
 						for (int index = 0; index < count; index++)
 						{
 							// Entries are placed starting at /FirstChar; anything past code 255 is
 							// dropped, and entries past /LastChar set width 0.
-							if (index + font.get_FirstChar() < font.get_Widths().Length)
+							if (index + font.FirstChar < font.Widths.Length)
 							{
-								if (index + font.get_FirstChar() <= font.get_LastChar())
+								if (index + font.FirstChar <= font.LastChar)
 								{
-									font.get_Widths()[index + font.get_FirstChar()] = widthValues[index];
+									font.Widths[index + font.FirstChar] = widthValues[index];
 								}
 								else
 								{
-									font.get_Widths()[index + font.get_FirstChar()] = 0;
+									font.Widths[index + font.FirstChar] = 0;
 								}
 							}
 						}
@@ -1040,18 +1090,18 @@ namespace Fonts
 
 			if (subtype != "Type0")
 			{
-				font.set_GlyphNames(unicodeNames);
-				font.set_Encoding(names);
-				font.set_IsCid(false);
-				font.set_CidWidths(cidWidths);
-				font.set_CidToGidMap(cidToGidMap);
+				font.GlyphNames = unicodeNames;
+				font.Encoding = names;
+				font.IsCid = false;
+				font.CidWidths = cidWidths;
+				font.CidToGidMap = cidToGidMap;
 			}
 			else
 			{
-				font.set_IsCid(true);
+				font.IsCid = true;
 				// A Type0 font keeps the widths and names of its descendant and only marks itself
 				// as CID.
-				font.set_UseIdentityEncoding(identityEncoding);
+				font.UseIdentityEncoding = identityEncoding;
 			}
 
 			//to unicode
@@ -1059,14 +1109,14 @@ namespace Fonts
 			PdfStreamObject toUnicodeStream = toUnicodeObject as PdfStreamObject;
 			if(toUnicodeStream != null)
 			{
-				byte[] toUnicodeData = PdfHelpers.PdfDecoder.gon(toUnicodeStream.GetRawStream(), toUnicodeStream.GetDictionary().GetObjectText("/Filter", ""));
+				byte[] toUnicodeData = StreamFilters.StreamDecoder.Decode(toUnicodeStream.GetRawStream(), toUnicodeStream.GetDictionary().GetObjectText("/Filter", ""));
 				try
 				{
 					// A ToUnicode stream that fails to parse is ignored, leaving the names from
 					// the encoding in place.
-					font.set_ToUnicodeCMap(ToUnicodeMap.Create(toUnicodeData));
-					font.set_UnicodeMap(font.get_ToUnicodeCMap().GetGlyphNames());
-					font.set_GlyphNames(font.get_UnicodeMap());
+					font.ToUnicodeCMap = ToUnicodeMap.Create(toUnicodeData);
+					font.UnicodeMap = font.ToUnicodeCMap.GetGlyphNames();
+					font.GlyphNames = font.UnicodeMap;
 				}
 				catch
 				{
@@ -1074,18 +1124,18 @@ namespace Fonts
 			}
 			else
 			{
-				font.set_UnicodeMap(FontLoader.hag(names));
+				font.UnicodeMap = FontLoader.hag(names);
 			}
 
 			//fix char codes to unicode
 			bool hasUnicode = false;
 			// The map counts as usable only if at least one of the first 256 entries is non-empty;
 			// this assumes the map has at least 256 entries.
-			if (font.get_UnicodeMap() != null)
+			if (font.UnicodeMap != null)
 			{
 				for (int unicodeIndex = 0; unicodeIndex < 256; unicodeIndex++)
 				{
-					if (font.get_UnicodeMap()[unicodeIndex] != null && font.get_UnicodeMap()[unicodeIndex].Length > 0)
+					if (font.UnicodeMap[unicodeIndex] != null && font.UnicodeMap[unicodeIndex].Length > 0)
 					{
 						hasUnicode = true;
 						break;
@@ -1097,19 +1147,19 @@ namespace Fonts
 			{
 				// Without a usable Unicode map, each code is read as a Windows-1252 byte, so 0x80
 				// decodes to the euro sign.
-				Encoding encoding = Encoding.GetEncoding(1252);
+				System.Text.Encoding encoding = System.Text.Encoding.GetEncoding(1252);
 				byte[] codeByte = new byte[1];
-				font.set_UnicodeMap(new string[256]);
-				for (int codeIndex = 0; codeIndex < font.get_UnicodeMap().Length; codeIndex++)
+				font.UnicodeMap = new string[256];
+				for (int codeIndex = 0; codeIndex < font.UnicodeMap.Length; codeIndex++)
 				{
 					codeByte[0] = (byte)codeIndex;
-					font.get_UnicodeMap()[codeIndex] = encoding.GetString(codeByte);
+					font.UnicodeMap[codeIndex] = encoding.GetString(codeByte);
 				}
 			}
 
-			if (font.get_Program() != null)
+			if (font.Program != null)
 			{
-				font.get_Program().set_FontName(font.get_FontName());
+				font.Program.FontName = font.FontName;
 			}
 
 			return font;
@@ -1141,7 +1191,7 @@ namespace Fonts
 			for (int i = 0; i < tokens.Count; i++)
 			{
 				byte[] token = (byte[])tokens[i];
-				if (PdfTokenizer.GetTokenType(token) == TokenKind.Number)
+				if (PdfTokenizer.GetTokenType(token) == TokenKind.Ev_Numerical_Value)
 				{
 					double adjustment = PdfTokenizer.ParseReal(token);
 					// Only a negative adjustment larger than 0.2 em (for example -250, which is
@@ -1208,7 +1258,7 @@ namespace Fonts
 						{
 							if (encodingType == FontType.ShiftJIS)
 							{
-								Encoding encoding = Encoding.GetEncoding(932);
+								System.Text.Encoding encoding = System.Text.Encoding.GetEncoding(932);
 								string text = encoding.GetString(token, 1, token.Length - 1);
 								stringBuilder.Append(text);
 							}
@@ -1373,9 +1423,9 @@ namespace Fonts
 			// A CID font with no width table, or a CID with no entry in it, falls back to 1000, a
 			// full em at the given size.
 			int wid = 1000;
-			if (get_IsCid())
+			if (IsCid)
 			{
-				Hashtable hashtable = get_CidWidths();
+				Hashtable hashtable = CidWidths;
 				if (hashtable != null)
 				{
 					string key = "CID:" + param0.ToString(CultureInfo.InvariantCulture);
@@ -1391,7 +1441,7 @@ namespace Fonts
 			{
 				// Non-CID widths are indexed by the low byte of the code, so a char above 255
 				// reads the width of (code & 0xFF); e.g. U+0141 (321) uses slot 65.
-				wid = (int)this.get_Widths()[(byte)param0];
+				wid = (int)this.Widths[(byte)param0];
 			}
 			// Widths are in thousandths of the text size: a width of 500 at size 12 gives 12 * 500
 			// / 1000 = 6.

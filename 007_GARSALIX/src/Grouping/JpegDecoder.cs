@@ -121,6 +121,32 @@ namespace Grouping
 		}
 
 		/// <summary>
+		/// Reads the markers up to the first start of frame: the size, the number of components
+		/// and whether an Adobe (APP14) marker is present.
+		/// </summary>
+		internal void Read()
+		{
+			int pos = 2;
+			while (pos + 4 <= _jpegStream.Length && _jpegStream[pos] == 0xFF)
+			{
+				int marker = _jpegStream[pos + 1];
+				int length = (_jpegStream[pos + 2] << 8) | _jpegStream[pos + 3];
+				if (marker == 0xEE && length >= 7 && System.Text.Encoding.ASCII.GetString(_jpegStream, pos + 4, 5) == "Adobe")
+					IsAdobeMarkerPresent = true;
+				// SOF0 to SOF15, but not DHT (C4), JPG (C8) or DAC (CC).
+				if (marker >= 0xC0 && marker <= 0xCF && marker != 0xC4 && marker != 0xC8 && marker != 0xCC)
+				{
+					Height = (_jpegStream[pos + 5] << 8) | _jpegStream[pos + 6];
+					Width = (_jpegStream[pos + 7] << 8) | _jpegStream[pos + 8];
+					ColorComponents = _jpegStream[pos + 9];
+					_SOFSeen = true;
+					return;
+				}
+				pos += 2 + length;
+			}
+		}
+
+		/// <summary>
 		/// Maps zigzag scan order to row-major positions in an 8x8 block.
 		/// </summary>
 		private static int[] zigzag = new int[]{ 0, 1, 8, 16, 9, 2, 3,

@@ -15,6 +15,11 @@ namespace Grouping
             this.data = data;
         }
 
+        internal object Data
+        {
+            get { return data; }
+        }
+
         /// <summary>
         /// This always renders as "null", whatever data holds.
         /// </summary>

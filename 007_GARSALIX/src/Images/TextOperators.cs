@@ -41,8 +41,8 @@ namespace Images
         {
             // Operands sit on the stack in source order, so ty is popped before tx; swapping these
             // pops would transpose the offset.
-            double valY = Sentinel.vst((byte[])qul.Pop());
-            double valX = Sentinel.vst((byte[])qul.Pop());
+            double valY = StreamFilters.DateFormatter.ParseNumber((byte[])Operands.Pop());
+            double valX = StreamFilters.DateFormatter.ParseNumber((byte[])Operands.Pop());
 
             // The offset is applied to the line matrix, so a later Td is measured from the start
             // of this line and not from wherever the last glyph ended.
@@ -74,8 +74,8 @@ namespace Images
         /// </summary>
         private void MoveTextPositionSetLeading()
         {
-            double valY = Sentinel.vst((byte[])qul.Pop());
-            double valX = Sentinel.vst((byte[])qul.Pop());
+            double valY = StreamFilters.DateFormatter.ParseNumber((byte[])Operands.Pop());
+            double valX = StreamFilters.DateFormatter.ParseNumber((byte[])Operands.Pop());
 
             ActiveGraphicState.TextMatrix.Translate(valX, valY);
 

@@ -56,9 +56,9 @@ if(this.IndexOf(item)==-1)
 {
 base.InsertItem(index,item);
 }
-if(ocgArray.fxk(item.GetGroupDictionary())==-1)
+if(ocgArray.IndexOf(item.GetGroupDictionary())==-1)
 {
-ocgArray.fxi(index,item.GetGroupDictionary());
+ocgArray.InsertAt(index,item.GetGroupDictionary());
 }
 }
 protected override void SetItem(int index,OptionalContentGroup item)
@@ -69,19 +69,19 @@ ocgArray[index]=item.GetGroupDictionary();
 protected override void RemoveItem(int index)
 {
 base.RemoveItem(index);
-ocgArray.fxj(index);
+ocgArray.RemoveAt(index);
 }
 protected override void ClearItems()
 {
 base.ClearItems();
-ocgArray.fxc();
+ocgArray.Clear();
 }
 internal OptionalContentGroup FindItem(bl::PdfStreamObject ocgObject)
 {
 OptionalContentGroup group=null;
 // Uses the group's position in the array as an index into this list, so the two must stay in the
 // same order.
-int iPos=ocgArray.fxk(ocgObject);
+int iPos=ocgArray.IndexOf(ocgObject);
 if(iPos!=-1)group=this[iPos];
 return(group);
 }

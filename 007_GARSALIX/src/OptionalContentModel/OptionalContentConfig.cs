@@ -75,17 +75,17 @@ lockedOcgs.SetOcgArray(lockedArray);
 int i=0;
 for(i=0;i<allOcgs.Count;i++)
 {
-if(onArray.fxk(allOcgs[i].GetGroupDictionary())!=-1||onCreated)
+if(onArray.IndexOf(allOcgs[i].GetGroupDictionary())!=-1||onCreated)
 {
 allOcgs[i].SetIntent(OcgIntent.On);
 onOcgs.Add(allOcgs[i]);
 }
-if(offArray.fxk(allOcgs[i].GetGroupDictionary())!=-1)
+if(offArray.IndexOf(allOcgs[i].GetGroupDictionary())!=-1)
 {
 allOcgs[i].SetIntent(OcgIntent.Off);
 offOcgs.Add(allOcgs[i]);
 }
-if(lockedArray.fxk(allOcgs[i].GetGroupDictionary())!=-1)
+if(lockedArray.IndexOf(allOcgs[i].GetGroupDictionary())!=-1)
 {
 allOcgs[i].SetLocked(true);
 lockedOcgs.Add(allOcgs[i]);

@@ -68,7 +68,7 @@ if(content!=null)
 PdfArray bbox=content.GetDictionary()["/BBox"]as PdfArray;
 if(bbox!=null)
 {
-boundingBox=bbox.fxu();
+boundingBox=bbox.ToDoubleArray();
 }
 }
 }
@@ -267,21 +267,21 @@ if(stroke!=null&&stroke.Color!=null||fill!=null&&fill.Color!=null)
 CurrentState().Update(content.GetStreamBuffer(),stroke,graphicsContainer);
 CurrentState().Update(content.GetStreamBuffer(),fill,graphicsContainer);
 }
-font.muz(text);
+font.AddGlyphWidths(text);
 // An equivalent font already in the resources is reused, so the same font is not registered twice.
-font.mus(graphicsContainer.FindEquivalentFont(resources,font.mur()));
-if(font.mut()=="")
+font.SetFontObject(graphicsContainer.FindEquivalentFont(resources,font.GetFontObject()));
+if(font.FontName=="")
 {
 // The resource name falls back to the base font name, or else to a unique generated name, so that
 // the font entry is never written under an empty key.
-font.mur().GetDictionary().SetName("/ResName",font.mur().GetDictionary().GetObjectText("/BaseFont","/Font_"+System.Guid.NewGuid().ToString("N").ToUpper()));
+font.GetFontObject().GetDictionary().SetName("/ResName",font.GetFontObject().GetDictionary().GetObjectText("/BaseFont","/Font_"+System.Guid.NewGuid().ToString("N").ToUpper()));
 }
-fonts.SetStreamObject(font.mut(),font.mur());
+fonts.SetStreamObject(font.FontName,font.GetFontObject());
 int renderMode=TextLayout2.GetPriority(stroke,fill);
-byte[]encodedText=font.mux(text);
+byte[]encodedText=font.EncodeText(text);
 // The x and y values are moved here by alignment before the text operator is written.
 TextLayout2.AlignTextByString(text,font,alignment,ref x,ref y,width);
-PdfWriter.WriteText(content.GetStreamBuffer(),encodedText,font.mut(),font.Size,renderMode,x,y,width);
+PdfWriter.WriteText(content.GetStreamBuffer(),encodedText,font.FontName,font.Size,renderMode,x,y,width);
 }
 internal void DrawFormXObject(PdfFormGraphics.FormXObject formXObject,double x,double y,double width,double height)
 {

@@ -115,7 +115,7 @@ if(stroke==null||stroke.Color==null)return;
 string resourceName=null;
 // The colour space is registered in the container's resources, and the name it is given is copied
 // onto the colour so the operator refers to that name.
-stroke.Color.GetColorSpaceResource().mtp(container.RegisterColorSpace(stroke.Color.GetColorSpaceResource(),out resourceName));
+stroke.Color.GetColorSpaceResource().SetColorSpaceObject(container.RegisterColorSpace(stroke.Color.GetColorSpaceResource(),out resourceName));
 if(resourceName!=null)stroke.Color.GetColorSpaceResource().Name=resourceName;
 // The stroke colour is compared against and stored in the fill colour field, and the fill method
 // does the reverse, so the two paints share change tracking.
@@ -174,7 +174,7 @@ internal void Update(MemoryStream stream,PaintSource fill,PDFGraphicsContainer c
 {
 if(fill==null||fill.Color==null)return;
 string resourceName=null;
-fill.Color.GetColorSpaceResource().mtp(container.RegisterColorSpace(fill.Color.GetColorSpaceResource(),out resourceName));
+fill.Color.GetColorSpaceResource().SetColorSpaceObject(container.RegisterColorSpace(fill.Color.GetColorSpaceResource(),out resourceName));
 if(resourceName!=null)fill.Color.GetColorSpaceResource().Name=resourceName;
 if(!fill.Color.Equals(GetStrokeColor()))
 {

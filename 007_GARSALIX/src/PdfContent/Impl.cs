@@ -62,9 +62,9 @@ internal class TextLayout2
         // Top shifts the point down by the full value from the font, Middle by half of it; with
         // neither flag the offset stays 0.
         if ((pointAnchor & TextAlignment.Top) == TextAlignment.Top)
-            baseline = font.muv();
+            baseline = font.GetCapHeight();
         if ((pointAnchor & TextAlignment.Middle) == TextAlignment.Middle)
-            baseline = font.muv() / 2;
+            baseline = font.GetCapHeight() / 2;
         // Baseline is tested after Top and Middle, so when several vertical flags are set the last
         // matching one wins and Baseline overrides both.
         if ((pointAnchor & TextAlignment.Baseline) == TextAlignment.Baseline)
@@ -340,7 +340,7 @@ internal class SelectionHandles
             // /L must hold at least four numbers, the two end points in order.
             PdfArray plineRF = annotation.GetDictionary()["/L"] as PdfArray;
             if (plineRF != null)
-                linepts = plineRF.fxu();
+                linepts = plineRF.ToDoubleArray();
 
             double x = linepts[0];
             double y = linepts[1];

@@ -70,7 +70,7 @@ namespace PdfCore
                 this.objectTable.Clear();
                 this.objectTable = null;
                 this.infoObject = null;
-                this.root.ReleaseResources();
+                this.root.Clear();
                 this.root = null;
                 this.pages.Clear();
                 this.pages = null;
@@ -99,10 +99,10 @@ namespace PdfCore
                     objectDictionary["/Contents"] = fd;
                 }
                 PdfStreamObject item3 = new PdfStreamObject();
-                item3.SetRawStream(Encoding.ASCII.GetBytes(" q "));
-                fd.Insert(0, item3);
+                item3.SetRawStream(System.Text.Encoding.ASCII.GetBytes(" q "));
+                fd.InsertAt(0, item3);
                 PdfStreamObject item4 = new PdfStreamObject();
-                item4.SetRawStream(Encoding.ASCII.GetBytes(" Q 1 0 0 rg BT 0 Tr /HelveticaEval 12 Tf 1 0 0 1 15 10 Tm (Created with PDFView4NET evaluation version) Tj 1 0 0 1 15 700 Tm (Created with PDFView4NET evaluation version) Tj ET "));
+                item4.SetRawStream(System.Text.Encoding.ASCII.GetBytes(" Q 1 0 0 rg BT 0 Tr /HelveticaEval 12 Tf 1 0 0 1 15 10 Tm (Created with PDFView4NET evaluation version) Tj 1 0 0 1 15 700 Tm (Created with PDFView4NET evaluation version) Tj ET "));
                 fd.Add(item4);
                 GARSALIX.Components.PDFEngine.PDFObjects.PdfDictionary dictionary2 = objectDictionary.GetSubDictionary("/Resources", null);
                 if (dictionary2 == null)
@@ -142,7 +142,7 @@ namespace PdfCore
                 _lastObjectId = this.infoObject.UpdateOffset(rootId, keySize);
             }
             this.UpdateFieldParents(false);
-            byte[] b = Encoding.UTF8.GetBytes("%PDF-1.5\n%");
+            byte[] b = System.Text.Encoding.UTF8.GetBytes("%PDF-1.5\n%");
             stream.Write(b, 0, b.Length);
             Version version = System.Reflection.Assembly.GetExecutingAssembly().GetName().Version;
             b = new byte[0x11];
@@ -192,15 +192,15 @@ namespace PdfCore
         {
             string str = string.Format(CultureInfo.InvariantCulture, "xref\n0 {0}\n0000000000 65535 f \n", (long)objectCount);
             this.xrefOffset = (int)stream.Position;
-            byte[] bytes = Encoding.ASCII.GetBytes(str);
+            byte[] bytes = System.Text.Encoding.ASCII.GetBytes(str);
             stream.Write(bytes, 0, bytes.Length);
             if (this.encryptDictionary != null)
             {
-                this.encryptDictionary.WriteXrefEntry(writeKey, stream);
+                this.encryptDictionary.WriteIndirect(writeKey, stream);
             }
             if (this.infoObject != null)
             {
-                this.infoObject.WriteXrefEntry(writeKey, stream);
+                this.infoObject.WriteIndirect(writeKey, stream);
             }
             this.WriteXrefEntries(this.root, writeKey, stream);
         }
@@ -213,7 +213,7 @@ namespace PdfCore
             if (this.fileId == null) this.fileId = this.GenerateFileId();
             string str3 = DateFormatter.ToHexString(this.fileId);
             string s = string.Format(CultureInfo.InvariantCulture, "trailer\n<<\n/Size {0}\n/Root {1} 0 R\n{4}{5}/ID [{3}{3}]\n>>\nstartxref\n{2}\n%%EOF", keySize, this.root.GetObjectOffset(), this.xrefOffset, str3, str, str2);
-            byte[] buffer = Encoding.ASCII.GetBytes(s);
+            byte[] buffer = System.Text.Encoding.ASCII.GetBytes(s);
             stream.Write(buffer, 0, buffer.Length);
         }
         private long AssignObjectNumbers(int writeKey, PdfStreamObject dictRe, long objId)
@@ -302,7 +302,7 @@ namespace PdfCore
                         foreach (string str in strArray)
                         {
                             PdfStreamObject ret3 = dyn[str] as PdfStreamObject;
-                            if ((ret3 != null) && (!ret3.IsWritten(writeKey)))
+                            if ((ret3 != null) && (!ret3.HasObjectNumber(writeKey)))
                             {
                                 stack.Push(ret3);
                             }
@@ -324,7 +324,7 @@ namespace PdfCore
                         for (int i = 0; i < fd.Length; i++)
                         {
                             PdfStreamObject ret4 = fd.GetItem(i) as PdfStreamObject;
-                            if ((ret4 != null) && (!ret4.IsWritten(writeKey)))
+                            if ((ret4 != null) && (!ret4.HasObjectNumber(writeKey)))
                             {
                                 stack.Push(ret4);
                             }
@@ -353,7 +353,7 @@ namespace PdfCore
                 if (item is PdfStreamObject)
                 {
                     PdfStreamObject objs = item as PdfStreamObject;
-                    objs.WriteXrefEntry(writeKey, stream);
+                    objs.WriteIndirect(writeKey, stream);
                     stack.Push(objs.GetDictionary());
                 }
                 else
@@ -365,7 +365,7 @@ namespace PdfCore
                         foreach (string str in strArray)
                         {
                             PdfStreamObject ret2 = dyn[str] as PdfStreamObject;
-                            if ((ret2 != null) && (!ret2.IsXrefWritten(writeKey)))
+                            if ((ret2 != null) && (!ret2.HasGeneration(writeKey)))
                             {
                                 stack.Push(ret2);
                             }
@@ -387,7 +387,7 @@ namespace PdfCore
                         for (int i = 0; i < fd.Length; i++)
                         {
                             PdfStreamObject ret3 = fd.GetItem(i) as PdfStreamObject;
-                            if ((ret3 != null) && (!ret3.IsXrefWritten(writeKey)))
+                            if ((ret3 != null) && (!ret3.HasGeneration(writeKey)))
                             {
                                 stack.Push(ret3);
                             }
@@ -528,7 +528,7 @@ namespace PdfCore
         {
             this.password = password;
             stream = new ThreadPositionStream(stream);
-            this.reader = new BinaryReader(stream, Encoding.ASCII);
+            this.reader = new BinaryReader(stream, System.Text.Encoding.ASCII);
             this.reader.BaseStream.Seek(0L, SeekOrigin.Begin);
             string str = this.ReadLine(this.reader);
             bool flag = false;
@@ -619,7 +619,7 @@ namespace PdfCore
         }
         private GARSALIX.Components.PDFEngine.PDFObjects.PdfObject LoadObject(PdfIndirectReference reference, bool resolve)
         {
-            byte[] bytes = Encoding.ASCII.GetBytes(reference.ToString());
+            byte[] bytes = System.Text.Encoding.ASCII.GetBytes(reference.ToString());
             return this.LoadObject(bytes, (long)reference.GetObjectNumber(), (long)reference.GetGenerationNumber(), resolve);
         }
         private GARSALIX.Components.PDFEngine.PDFObjects.PdfObject LoadObject(byte[] data, long objectNumber, long generationNumber, bool resolve)
@@ -764,7 +764,7 @@ namespace PdfCore
 
         internal GARSALIX.Components.PDFEngine.PDFObjects.PdfObject ReadObject(PdfIndirectReference reference, bool resolve, Hashtable table)
         {
-            byte[] bytes = Encoding.ASCII.GetBytes(reference.ToString());
+            byte[] bytes = System.Text.Encoding.ASCII.GetBytes(reference.ToString());
             return this.ReadObject(bytes, (long)reference.GetObjectNumber(), (long)reference.GetGenerationNumber(), resolve, table);
         }
         internal GARSALIX.Components.PDFEngine.PDFObjects.PdfObject ReadObject(byte[] data, long objectNumber, long generationNumber, bool resolve)
@@ -801,7 +801,7 @@ namespace PdfCore
                 buffer = this.ReadObjectBytes(data);
             }
             TokenKind ruleType = PdfTokenizer.GetTokenType(buffer);
-            if (ruleType == TokenKind.Reference)
+            if (ruleType == TokenKind.Ev_Start_Of_Object)
             {
                 byte[] buffer4 = PdfTokenizer.ParseObjectContent(buffer);
                 if (buffer4 == null)
@@ -809,7 +809,7 @@ namespace PdfCore
                     return null;
                 }
                 ruleType = PdfTokenizer.GetTokenType(buffer4);
-                if (ruleType == TokenKind.OpenDictionary)
+                if (ruleType == TokenKind.Ev_Double_Less_Than)
                 {
                     int num7 = 0;
                     PdfStreamObject _streamObject = new PdfStreamObject();
@@ -853,7 +853,7 @@ namespace PdfCore
             }
             switch (ruleType)
             {
-                case TokenKind.Array:
+                case TokenKind.Ev_Literal_Open:
                 {
                     ArrayList list = PdfTokenizer.ParseArrayTokens(buffer);
                     List<GARSALIX.Components.PDFEngine.PDFObjects.PdfObject> lstObjects = new List<GARSALIX.Components.PDFEngine.PDFObjects.PdfObject>();
@@ -886,14 +886,14 @@ namespace PdfCore
                     obj2 = new PdfArray(lstObjects);
                     break;
                 }
-                case TokenKind.Boolean:
+                case TokenKind.Ev_Boolean_Value:
                     {
                         bool boolean;
-                        boolean = Encoding.ASCII.GetString(buffer) == "true";
+                        boolean = System.Text.Encoding.ASCII.GetString(buffer) == "true";
                         obj2 = new PdfBoolean(boolean);
                         break;
                     }
-                case TokenKind.OpenDictionary:
+                case TokenKind.Ev_Double_Less_Than:
                     {
                         PdfStreamObject streamObject = null;
                         Hashtable entries = new Hashtable();
@@ -940,7 +940,7 @@ namespace PdfCore
                             }
                             if (value != null)
                             {
-                                key = StreamDecoder.NormalizeName(key);
+                                key = StreamDecoder.DecodeName(key);
                                 entries[key] = value;
                             }
                         }
@@ -950,27 +950,27 @@ namespace PdfCore
                         }
                         break;
                     }
-                case TokenKind.Name:
+                case TokenKind.Ev_Literal_Name:
                     {
                         string name;
-                        name = Encoding.ASCII.GetString(buffer);
+                        name = System.Text.Encoding.ASCII.GetString(buffer);
                         obj2 = new PdfName(name);
                         break;
                     }
-                case TokenKind.Null:
+                case TokenKind.Ev_Null_Value:
                     {
                         obj2 = new PdfNull();
                         break;
                     }
-                case TokenKind.Number:
+                case TokenKind.Ev_Numerical_Value:
                     {
-                        string str2 = Encoding.ASCII.GetString(buffer);
+                        string str2 = System.Text.Encoding.ASCII.GetString(buffer);
                         double num14 = 0.0;
                         double.TryParse(str2, NumberStyles.Number, CultureInfo.InvariantCulture, out num14);
                         obj2 = new PdfNumber(num14);
                         break;
                     }
-                case TokenKind.String:
+                case TokenKind.Ev_Literal_String:
                     {
                         byte[] str3 = this.DecryptString(buffer, "", (int)objectNumber, (int)generationNumber);
                         obj2 = new PdfString(DateFormatter.DecodeText(str3));
@@ -1242,8 +1242,8 @@ namespace PdfCore
             if (htObjectStreams[streamNumber.ToString(CultureInfo.InvariantCulture)] == null)
             {
                 string str = streamNumber + " 0 R";
-                PdfStreamObject obj2 = this.ReadObject(Encoding.ASCII.GetBytes(str), streamNumber, 0L, true, this.objectTable) as PdfStreamObject;
-                byte[] bytes = this.ReadObjectBytes(Encoding.ASCII.GetBytes(str));
+                PdfStreamObject obj2 = this.ReadObject(System.Text.Encoding.ASCII.GetBytes(str), streamNumber, 0L, true, this.objectTable) as PdfStreamObject;
+                byte[] bytes = this.ReadObjectBytes(System.Text.Encoding.ASCII.GetBytes(str));
                 byte[] buffer2 = PdfTokenizer.ParseObjectContent(bytes);
                 PdfTokenizer.ParseKeyValuePairs(buffer2, null);
                 srs = new ObjectStream();
@@ -1328,7 +1328,7 @@ namespace PdfCore
                         }
                         bytes[num5] = num4;
                         num5++;
-                        str = Encoding.ASCII.GetString(bytes).Trim();
+                        str = System.Text.Encoding.ASCII.GetString(bytes).Trim();
                     }
                     while (!((str.ToLower().EndsWith("endobj")) && ((PdfTokenizer.IsWhitespace(bytes[0]) || PdfTokenizer.IsDelimiter(bytes[0])))));
             }catch(Exception)
@@ -1343,7 +1343,7 @@ namespace PdfCore
             byte[] bytes = new byte[10];
             this.reader.BaseStream.Seek(Math.Max((long)(this.reader.BaseStream.Length - count), (long)0L), SeekOrigin.Begin);
             byte[] buffer = this.reader.ReadBytes(count);
-            int index = ByteSequenceSearch.IndexOf(Encoding.ASCII.GetBytes("startxref"), buffer);
+            int index = ByteSequenceSearch.FindLastIndex(System.Text.Encoding.ASCII.GetBytes("startxref"), buffer);
             if (index != -1)
             {
                 for (int i = index + 9; i < count; i++)
@@ -1358,7 +1358,7 @@ namespace PdfCore
                         }
                         if (i >= count)
                             return -1;
-                        string s = Encoding.ASCII.GetString(bytes, 0, length);
+                        string s = System.Text.Encoding.ASCII.GetString(bytes, 0, length);
                         return long.Parse(s);
                     }
                 }
@@ -1401,7 +1401,7 @@ namespace PdfCore
                 index++;
             }
             if (index <= 0) return null;
-            return Encoding.ASCII.GetString(buffer, 0, index);
+            return System.Text.Encoding.ASCII.GetString(buffer, 0, index);
         }
         private string ReadLine(BinaryReader input)
         {
@@ -1424,7 +1424,7 @@ namespace PdfCore
                 {
                     input.ReadByte();
                 }
-                return Encoding.GetEncoding("windows-1252").GetString(buffer, 0, index);
+                return System.Text.Encoding.GetEncoding("windows-1252").GetString(buffer, 0, index);
             }catch
             {
                 return null;
@@ -1482,7 +1482,7 @@ namespace PdfCore
                 {
                     offset = num2;
                     TokenKind rule = PdfTokenizer.GetTokenType(buffer, num2, 0);
-                    if (rule == TokenKind.Reference)
+                    if (rule == TokenKind.Ev_Start_Of_Object)
                     {
                         num3 = PdfTokenizer.ParseInt(buffer, num2, out num2);
                         num4 = PdfTokenizer.ParseInt(buffer, num2, out num2);
@@ -1494,11 +1494,11 @@ namespace PdfCore
                         objArray[3] = null;
                         list.Add((long)offset);
                     }
-                    if (rule == TokenKind.Keyword)
+                    if (rule == TokenKind.Ev_Trailer)
                     {
                         PdfTokenizer.ParseToken(buffer, num2, out num2);
                         rule = PdfTokenizer.GetTokenType(buffer, num2, 0);
-                        if (rule == TokenKind.OpenDictionary)
+                        if (rule == TokenKind.Ev_Double_Less_Than)
                         {
                             byte[] item = PdfTokenizer.ParseDictionaryToken(buffer, num2, out num2);
                             list2.Add(item);
@@ -1619,7 +1619,7 @@ namespace PdfCore
             List<long> list = new List<long>();
             for (int i = firstObject; i < (firstObject + count); i++)
             {
-                string str = Encoding.ASCII.GetString(buffer, index, num).Trim();
+                string str = System.Text.Encoding.ASCII.GetString(buffer, index, num).Trim();
                 if (((str == "0000000000 65535 f") && (i != 0)) && (i == firstObject))
                 {
                     num4 = 1;
@@ -1672,7 +1672,7 @@ namespace PdfCore
             MemoryStream ms = new MemoryStream();
             if (start != "")
             {
-                byte[] bytes = Encoding.ASCII.GetBytes(start);
+                byte[] bytes = System.Text.Encoding.ASCII.GetBytes(start);
                 ms.Write(bytes, 0, bytes.Length);
             }
             int num = 0;
@@ -1715,7 +1715,7 @@ namespace PdfCore
                 }
             }catch(Exception ex)
             {
-                throw new PdfParseException("Can not read file trailer. Exception: " + ex.Message + "\r\nTrailer data: " + Encoding.ASCII.GetString(ms.ToArray()));
+                throw new PdfParseException("Can not read file trailer. Exception: " + ex.Message + "\r\nTrailer data: " + System.Text.Encoding.ASCII.GetString(ms.ToArray()));
             }
             return this.ReadObject(ms.ToArray(), 0L, 0L, false) as GARSALIX.Components.PDFEngine.PDFObjects.PdfDictionary;
         }
@@ -2041,7 +2041,7 @@ namespace PdfCore
                 {
                     string n = _xrefStream.GetDictionary().GetObjectText("/Size", "");
                     string s = "[0 " + n + "]";
-                    indexArr = PdfTokenizer.ParseIntArray(Encoding.ASCII.GetBytes(s));
+                    indexArr = PdfTokenizer.ParseIntArray(System.Text.Encoding.ASCII.GetBytes(s));
                 }
                 this.ParseXrefStreamEntries(buffer2, wArr, indexArr);
             }
@@ -2178,16 +2178,16 @@ namespace PdfCore
                         {
                             if ((num == 5) && (num2 == 6))
                             {
-                                so2.EncryptionAlgorithm = EncryptionMethod.AESSHA256;
+                                so2.EncryptionAlgorithm = EncryptionMethod.AES256;
                             }
                             else
                             {
-                                so2.EncryptionAlgorithm = EncryptionMethod.AESSHA1;
+                                so2.EncryptionAlgorithm = EncryptionMethod.AES128;
                             }
                             if (this.password != null)
                             {
-                                so2.UnicodeUserPassword = Encoding.UTF8.GetString(this.password, 0, this.password.Length);
-                                so2.UnicodeOwnerPassword = Encoding.UTF8.GetString(this.password, 0, this.password.Length);
+                                so2.UnicodeUserPassword = System.Text.Encoding.UTF8.GetString(this.password, 0, this.password.Length);
+                                so2.UnicodeOwnerPassword = System.Text.Encoding.UTF8.GetString(this.password, 0, this.password.Length);
                             }
                         }
                         else
@@ -2208,22 +2208,22 @@ namespace PdfCore
             so2.AllowAssembleDocument = (so2.Permissions & 0x400L) == 0x400L;
             if (num == 1)
             {
-                so2.KeySize = KeyBits.Lenght40;
+                so2.KeySize = KeyBits.Bits40;
             }
             else
             {
                 switch (number)
                 {
                     case 0x28:
-                        so2.KeySize = KeyBits.Lenght40;
+                        so2.KeySize = KeyBits.Bits40;
                         break;
 
                     case 0x80:
-                        so2.KeySize = KeyBits.Lenght128;
+                        so2.KeySize = KeyBits.Bits128;
                         break;
 
                     case 0x100:
-                        so2.KeySize = KeyBits.Lenght256;
+                        so2.KeySize = KeyBits.Bits256;
                         break;
                 }
             }
@@ -2233,7 +2233,7 @@ namespace PdfCore
             {
                 throw new PdfException("Can not decrypt pdf file. Invalid password.");
             }
-            if (so2.KeySize == KeyBits.Lenght256)
+            if (so2.KeySize == KeyBits.Bits256)
             {
                 so2.RecoverFileKey(flag, array, ueKey, key, oeKey, permsKey);
             }

@@ -29,9 +29,9 @@ namespace PdfCore
             GARSALIX.Components.PDFEngine.PDFObjects.PdfString contents = source["/Contents"] as GARSALIX.Components.PDFEngine.PDFObjects.PdfString;
 			if ((contents != null) && (contents.GetRawBytes() != null))
 			{
-                // Raw /Contents bytes are turned into text by gnq and stored as a name, so Write
+                // Raw /Contents bytes are turned into text by ToHexString and stored as a name, so Write
                 // emits them unquoted.
-                string contentsText = StreamFilters.DateFormatter.gnq(contents.GetRawBytes());
+                string contentsText = StreamFilters.DateFormatter.ToHexString(contents.GetRawBytes());
 				this.SetText("/Contents", contentsText);
 			}
 			// A space-filled placeholder of fixed width keeps room for the real byte range to be
@@ -62,18 +62,18 @@ namespace PdfCore
 		public override void Write(int writePass, StandardSecurityHandler security, Stream stream, Int64 objectNumber)
 		{
 			string[] keys = this.GetKeys();
-            this.fwy(stream, "<<\r\n");
+            this.WriteAscii(stream, "<<\r\n");
 			foreach (string key in keys)
 			{
                 GARSALIX.Components.PDFEngine.PDFObjects.PdfObject value = this.GetObject(key);
                 GARSALIX.Components.PDFEngine.PDFObjects.PdfStreamObject streamObject = value as GARSALIX.Components.PDFEngine.PDFObjects.PdfStreamObject;
 				if (streamObject != null)
 				{
-                	this.fwy(stream, string.Format(System.Globalization.CultureInfo.InvariantCulture, "{0} {1} 0 R\n", key, streamObject.GetObjectOffset()));
+                	this.WriteAscii(stream, string.Format(System.Globalization.CultureInfo.InvariantCulture, "{0} {1} 0 R\n", key, streamObject.GetObjectOffset()));
 				}
 				else
 				{
-					this.fwy(stream, string.Format(System.Globalization.CultureInfo.InvariantCulture, "{0} ", key));
+					this.WriteAscii(stream, string.Format(System.Globalization.CultureInfo.InvariantCulture, "{0} ", key));
 					if (key == "/ByteRange")
 					{
 						// Positions are taken after the key and its space, so they mark the first
@@ -91,10 +91,10 @@ namespace PdfCore
 						// value.
 						this.contentsEnd = stream.Position;
 					}
-					this.fwy(stream, "\n");
+					this.WriteAscii(stream, "\n");
 				}
 			}
-			this.fwy(stream, ">>");
+			this.WriteAscii(stream, ">>");
 		}
 
 		private Int64 contentsStart;

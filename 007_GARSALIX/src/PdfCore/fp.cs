@@ -808,10 +808,10 @@ namespace PdfCore
             byte[] val = new byte[nextTokenStart - dataStart];
             Array.Copy((Array)data, dataStart, (Array)val, 0, val.Length);
 
-            // The extracted bytes, including their delimiters, pass through DateFormatter.gnu
+            // The extracted bytes, including their delimiters, pass through DateFormatter.UnescapeString
             // before the '#' marker is prepended. Callers receive '#' followed by the result of
             // that call.
-            val = StreamFilters.DateFormatter.gnu(val);
+            val = StreamFilters.DateFormatter.UnescapeString(val);
 
             byte[] v = new byte[val.Length + 1];
             v[0] = (byte)'#';

@@ -70,8 +70,8 @@ internal class FormXObject : PDFGraphicsContainer
         // values are left as they are.
         if (bboxRF != null)
         {
-            double y1 = bboxRF.fxo(1);
-            double y2 = bboxRF.fxo(3);
+            double y1 = bboxRF.GetNumber(1);
+            double y2 = bboxRF.GetNumber(3);
             double height = y2 - y1;
             if (height < 0.0)
             {
@@ -112,8 +112,8 @@ internal class FormXObject : PDFGraphicsContainer
         get
         {
             PdfArray bboxRF = GetPdfObject().GetDictionary().GetObject("/BBox") as PdfArray;
-            double x1 = bboxRF.fxo(0);
-            double x2 = bboxRF.fxo(2);
+            double x1 = bboxRF.GetNumber(0);
+            double x2 = bboxRF.GetNumber(2);
             return x2 - x1;
         }
         set
@@ -123,11 +123,11 @@ internal class FormXObject : PDFGraphicsContainer
                 throw new System.ArgumentOutOfRangeException("Width", "Width cannt be less than zero.");
 
             PdfArray bboxRF = GetPdfObject().GetDictionary().GetObject("/BBox") as PdfArray;
-            double x1 = bboxRF.fxo(0);
+            double x1 = bboxRF.GetNumber(0);
             // Only the right edge moves; with x1 = 10 and a width of 50, the new x2 is 60.
             bboxRF[2] = new GARSALIX.Components.PDFEngine.PDFObjects.PdfNumber(x1 + value);
             // The writer is given the new box as well, so it agrees with the dictionary.
-            this.appearance.SetBoundingBox(bboxRF.fxu());
+            this.appearance.SetBoundingBox(bboxRF.ToDoubleArray());
         }
     }
 
@@ -139,8 +139,8 @@ internal class FormXObject : PDFGraphicsContainer
         get
         {
             PdfArray bboxRF = GetPdfObject().GetDictionary().GetObject("/BBox") as PdfArray;
-            double y1 = bboxRF.fxo(1);
-            double y2 = bboxRF.fxo(3);
+            double y1 = bboxRF.GetNumber(1);
+            double y2 = bboxRF.GetNumber(3);
             return y2 - y1;
         }
         set
@@ -149,10 +149,10 @@ internal class FormXObject : PDFGraphicsContainer
                 throw new System.ArgumentOutOfRangeException("Height", "Height cannot be less than zero.");
 
             PdfArray bboxRF = GetPdfObject().GetDictionary().GetObject("/BBox") as PdfArray;
-            double y1 = bboxRF.fxo(1);
+            double y1 = bboxRF.GetNumber(1);
             // Only the top edge moves; with y1 = 0 and a height of 20, the new y2 is 20.
             bboxRF[3] = new GARSALIX.Components.PDFEngine.PDFObjects.PdfNumber(y1 + value);
-            this.appearance.SetBoundingBox(bboxRF.fxu());
+            this.appearance.SetBoundingBox(bboxRF.ToDoubleArray());
         }
     }
 

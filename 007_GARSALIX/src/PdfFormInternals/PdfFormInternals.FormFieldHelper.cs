@@ -147,7 +147,7 @@ namespace PdfFormInternals
         {
             for (int i = 0; i < fieldsWidgets.Length; i++)
             {
-                PdfStreamObject fieldDict = fieldsWidgets.GetStreamObject(i);
+                PdfStreamObject fieldDict = fieldsWidgets.GetReference(i);
                 if (fieldDict != null)
                 {
                     PdfArray kids = fieldDict.GetDictionary().GetArray("/Kids", null);
@@ -158,7 +158,7 @@ namespace PdfFormInternals
                     bool isFieldWithKids = kids != null && kids.Length != 0;
                     if (isFieldWithKids)
                     {
-                        PdfStreamObject widget = kids.GetStreamObject(0);
+                        PdfStreamObject widget = kids.GetReference(0);
 
                         string subtype = widget.GetDictionary().GetObjectText("/Subtype", "");
                         string name = widget.GetDictionary().GetObjectText("/T", "");

@@ -92,7 +92,7 @@ namespace PdfFunctions
 		public static PdfFunction Create2(PdfObject function)
 		{
 			PdfStreamObject functionStream = function as PdfStreamObject;
-			byte[] samples = StreamFilters.StreamDecoder.DecodeStream(functionStream.GetRawStream(),
+			byte[] samples = StreamFilters.StreamDecoder.Decode(functionStream.GetRawStream(),
 				functionStream.GetDictionary().GetObjectText("/Filter", ""));
 			int[] size = null;
 			PdfArray sizeArray = functionStream.GetDictionary()["/Size"] as PdfArray;

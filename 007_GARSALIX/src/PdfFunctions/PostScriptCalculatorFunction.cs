@@ -5,6 +5,7 @@ using System.Text;
 using GARSALIX.Components.PDFEngine.PDFObjects;
 using PdfCore;
 using TextSupport;
+using PdfObject = GARSALIX.Components.PDFEngine.PDFObjects.PdfObject;
 
 namespace PdfFunctions
 {
@@ -275,7 +276,7 @@ namespace PdfFunctions
 					var condition = (int)stack.Pop();
 					if(condition == 1 && procedures.Count > 0)
 					{
-						var array = Encoding.ASCII.GetBytes(procedures[0]);
+						var array = System.Text.Encoding.ASCII.GetBytes(procedures[0]);
 						Execute(array, 0, stack);
 					}
 					procedures.Clear();
@@ -287,9 +288,9 @@ namespace PdfFunctions
 					{
 						byte[] bytes = null;
 						if(condition == 1)
-							bytes = Encoding.ASCII.GetBytes(procedures[0]);
+							bytes = System.Text.Encoding.ASCII.GetBytes(procedures[0]);
 						else
-							bytes = Encoding.ASCII.GetBytes(procedures[1]);
+							bytes = System.Text.Encoding.ASCII.GetBytes(procedures[1]);
 						Execute(bytes, 0, stack);
 						procedures.Clear();
 					}
@@ -313,9 +314,9 @@ namespace PdfFunctions
 				else if(text == "copy")
 				{
 					var count = (int)stack.Pop();
-					if(count >= 0 && count <= stack.get_Count())
+					if(count >= 0 && count <= stack.Count)
 					{
-						var start = stack.get_Count() - count;
+						var start = stack.Count - count;
 						for(var k = 0; k < count; k++)
 							stack.Push(stack[start + k]);
 					}
@@ -323,14 +324,14 @@ namespace PdfFunctions
 				else if(text == "index")
 				{
 					var index = (int)stack.Pop();
-					if(index >= 0 && index < stack.get_Count())
-						stack.Push(stack[stack.get_Count() - index - 1]);
+					if(index >= 0 && index < stack.Count)
+						stack.Push(stack[stack.Count - index - 1]);
 				}
 				else if(text == "roll")
 				{
 					var shiftCount = (int)stack.Pop();
 					var count = (int)stack.Pop();
-					if(count >= 0 && count <= stack.get_Count())
+					if(count >= 0 && count <= stack.Count)
 						stack.Rotate(count, shiftCount);
 				}
 				else
@@ -364,7 +365,7 @@ namespace PdfFunctions
 			var start = position;
 			while(position < program.Length && (!PdfTokenizer.IsWhitespace(program[position]) && program[position] != 123) && program[position] != 125)
 				position++;
-			return Encoding.ASCII.GetString(program, start, position - start);
+			return System.Text.Encoding.ASCII.GetString(program, start, position - start);
 		}
 
 	}

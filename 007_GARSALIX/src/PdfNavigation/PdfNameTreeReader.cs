@@ -28,7 +28,7 @@ namespace PdfNavigation
       PDFPageDestination dest = null;
       // The lookup starts at the catalog's own dictionary, so both the /Names tree and the legacy
       // /Dests dictionary are reachable from here.
-      PdfArray destArray = FindDestinationObject(document.GetCatalog().GetPdfObject(), name);
+      PdfArray destArray = FindDestinationObject(document.GetCatalog().Root, name);
       if (destArray != null)
       {        
         dest = new PDFPageDestination(destArray);        

@@ -12,7 +12,7 @@ using GARSALIX.Components.PDFEngine.PDFObjects;
 using GARSALIX.Components.PDFView4NET;
 using Fax;
 using PdfRendering2;
-using df;
+using Scales;
 using Fonts;
 using PdfCore;
 using PdfFunctions;
@@ -20,6 +20,7 @@ using GARSALIX.Components.PDFRender4NET.Exceptions;
 using PdfObject = GARSALIX.Components.PDFEngine.PDFObjects.PdfObject;
 using DateFormatter = StreamFilters.DateFormatter;
 using StreamDecoder = StreamFilters.StreamDecoder;
+using PdfDictionary = GARSALIX.Components.PDFEngine.PDFObjects.PdfDictionary;
 
 namespace PdfRendering
 {
@@ -133,10 +134,10 @@ namespace PdfRendering
             {
                 isRunning = true;
                 int position = 0;
-                for (TokenKind kind = PdfTokenizer.PeekTokenType(content, position); kind != TokenKind.EndOfData && !aborted && !stopRequested; kind = PdfTokenizer.PeekTokenType(content, position))
+                for (TokenKind kind = PdfTokenizer.PeekTokenType(content, position); kind != TokenKind.Ev_End_Of_Data && !aborted && !stopRequested; kind = PdfTokenizer.PeekTokenType(content, position))
                 {
                     byte[] token = PdfTokenizer.ParseTokenOfType(kind, content, position, out position);
-                    if (kind == TokenKind.Operator)
+                    if (kind == TokenKind.Ev_Keyword)
                     {
                         Operator op = OperatorContext.ParseOperator(token);
                         if (op == Operator.None)
@@ -153,7 +154,7 @@ namespace PdfRendering
                             ReadInlineImageData(imageDictionary, content, ref position);
                         }
                     }
-                    else if (kind != TokenKind.Comment)
+                    else if (kind != TokenKind.Ev_Comment_EOL)
                     {
                         operandStack.Push(token);
                     }
@@ -237,42 +238,42 @@ namespace PdfRendering
                 }
                 case Operator.SetStrokeRgb:
                 {
-                    this.operandStack.Push(Encoding.ASCII.GetBytes("/DeviceRGB"));
+                    this.operandStack.Push(System.Text.Encoding.ASCII.GetBytes("/DeviceRGB"));
                     this.SetStrokeColorSpace();
                     this.SetStrokeColor();
                     break;
                 }
                 case Operator.SetStrokeCmyk:
                 {
-                    this.operandStack.Push(Encoding.ASCII.GetBytes("/DeviceCMYK"));
+                    this.operandStack.Push(System.Text.Encoding.ASCII.GetBytes("/DeviceCMYK"));
                     this.SetStrokeColorSpace();
                     this.SetStrokeColor();
                     break;
                 }
                 case Operator.SetStrokeGray:
                 {
-                    this.operandStack.Push(Encoding.ASCII.GetBytes("/DeviceGray"));
+                    this.operandStack.Push(System.Text.Encoding.ASCII.GetBytes("/DeviceGray"));
                     this.SetStrokeColorSpace();
                     this.SetStrokeColor();
                     break;
                 }
                 case Operator.SetFillRgb:
                 {
-                    this.operandStack.Push(Encoding.ASCII.GetBytes("/DeviceRGB"));
+                    this.operandStack.Push(System.Text.Encoding.ASCII.GetBytes("/DeviceRGB"));
                     this.SetFillColorSpace();
                     this.SetFillColor();
                     break;
                 }
                 case Operator.SetFillCmyk:
                 {
-                    this.operandStack.Push(Encoding.ASCII.GetBytes("/DeviceCMYK"));
+                    this.operandStack.Push(System.Text.Encoding.ASCII.GetBytes("/DeviceCMYK"));
                     this.SetFillColorSpace();
                     this.SetFillColor();
                     break;
                 }
                 case Operator.SetFillGray:
                 {
-                    this.operandStack.Push(Encoding.ASCII.GetBytes("/DeviceGray"));
+                    this.operandStack.Push(System.Text.Encoding.ASCII.GetBytes("/DeviceGray"));
                     this.SetFillColorSpace();
                     this.SetFillColor();
                     break;
@@ -528,7 +529,7 @@ namespace PdfRendering
         private void RestoreState()
         {
             if (this.stateStack.Count == 1)
-                throw new RenderException("Invalid graphic state restore operation.");
+                throw new PdfCore.PdfException2("Invalid graphic state restore operation.");
 
             PdfGraphicsState state = this.stateStack.Pop();
             state.Dispose();
@@ -541,12 +542,12 @@ namespace PdfRendering
             double[] values = new double[6];
             PDFMatrix matrix;
 
-            values[5] = DateFormatter.gnv((byte[])this.operandStack.Pop());
-            values[4] = DateFormatter.gnv((byte[])this.operandStack.Pop());
-            values[3] = DateFormatter.gnv((byte[])this.operandStack.Pop());
-            values[2] = DateFormatter.gnv((byte[])this.operandStack.Pop());
-            values[1] = DateFormatter.gnv((byte[])this.operandStack.Pop());
-            values[0] = DateFormatter.gnv((byte[])this.operandStack.Pop());
+            values[5] = DateFormatter.ParseNumber((byte[])this.operandStack.Pop());
+            values[4] = DateFormatter.ParseNumber((byte[])this.operandStack.Pop());
+            values[3] = DateFormatter.ParseNumber((byte[])this.operandStack.Pop());
+            values[2] = DateFormatter.ParseNumber((byte[])this.operandStack.Pop());
+            values[1] = DateFormatter.ParseNumber((byte[])this.operandStack.Pop());
+            values[0] = DateFormatter.ParseNumber((byte[])this.operandStack.Pop());
             matrix = new PDFMatrix(values);
             this.CurrentState().DeviceMatrix.Multiply(matrix);
             this.CurrentState().IsDirty = true;
@@ -557,7 +558,7 @@ namespace PdfRendering
             PdfDictionary extGState;
             PdfGraphicsState state;
 
-            string name = Encoding.ASCII.GetString((byte[])this.operandStack.Pop());
+            string name = System.Text.Encoding.ASCII.GetString((byte[])this.operandStack.Pop());
 
             if (this.resources != null)
             {
@@ -618,7 +619,7 @@ namespace PdfRendering
             PdfDictionary colorSpaces;
             PdfGraphicsState state;
 
-            string name = Encoding.ASCII.GetString((byte[])this.operandStack.Pop());
+            string name = System.Text.Encoding.ASCII.GetString((byte[])this.operandStack.Pop());
             state = this.CurrentState();
             colorSpace = null;
 
@@ -654,7 +655,7 @@ namespace PdfRendering
             PdfDictionary colorSpaces;
             PdfGraphicsState state;
 
-            string name = Encoding.ASCII.GetString((byte[])this.operandStack.Pop());
+            string name = System.Text.Encoding.ASCII.GetString((byte[])this.operandStack.Pop());
 
             state = this.CurrentState();
             colorSpace = null;
@@ -703,7 +704,7 @@ namespace PdfRendering
                 if (operandStack.Count == 0)
                     break;
 
-                double value = DateFormatter.gnv((byte[])this.operandStack.Peek());
+                double value = DateFormatter.ParseNumber((byte[])this.operandStack.Peek());
                 this.operandStack.Pop();
                 components.Insert(0, value);
             }
@@ -721,7 +722,7 @@ namespace PdfRendering
                 if (operandStack.Count == 0)
                     break;
 
-                string operand = Encoding.ASCII.GetString((byte[])this.operandStack.Peek());
+                string operand = System.Text.Encoding.ASCII.GetString((byte[])this.operandStack.Peek());
                 double value;
                 if (double.TryParse(operand, System.Globalization.NumberStyles.Float, CultureInfo.InvariantCulture, out value))
                 {
@@ -750,7 +751,7 @@ namespace PdfRendering
                 if (operandStack.Count == 0)
                     break;
 
-                double value = DateFormatter.gnv((byte[])this.operandStack.Peek());
+                double value = DateFormatter.ParseNumber((byte[])this.operandStack.Peek());
 
                 this.operandStack.Pop();
                 if (value < 0d)
@@ -777,7 +778,7 @@ namespace PdfRendering
                 if (operandStack.Count == 0)
                     break;
 
-                string operand = Encoding.ASCII.GetString((byte[])this.operandStack.Peek());
+                string operand = System.Text.Encoding.ASCII.GetString((byte[])this.operandStack.Peek());
                 double value;
                 if (double.TryParse(operand, System.Globalization.NumberStyles.Float, CultureInfo.InvariantCulture, out value))
                 {
@@ -811,12 +812,12 @@ namespace PdfRendering
                         {
                             double[] matrixValues = new double[] { 1, 0, 0, 1, 0, 0 };
                             if (pattern.GetDictionary()["/Matrix"] != null)
-                                matrixValues = (pattern.GetDictionary()["/Matrix"] as PdfArray).fxt();
+                                matrixValues = (pattern.GetDictionary()["/Matrix"] as PdfArray).ToDoubleArray();
                             PDFMatrix patternMatrix = new PDFMatrix(matrixValues);
                             CurrentState().ShadingMatrix = patternMatrix;
                             CurrentState().IsDirty = true;
 
-                            double[] box = (pattern.GetDictionary()["/BBox"] as PdfArray).fxt();
+                            double[] box = (pattern.GetDictionary()["/BBox"] as PdfArray).ToDoubleArray();
                             int width = (int)Math.Abs(box[2] - box[0] + 0.5);
                             if (width < 1)
                                 width = 1;
@@ -828,7 +829,7 @@ namespace PdfRendering
                             Graphics graphics = Graphics.FromImage(tile);
                             graphics.Clear(Color.Transparent);
                             graphics.PageUnit = GraphicsUnit.Point;
-                            byte[] patternContent = StreamDecoder.gon(pattern.GetRawStream(), pattern.GetDictionary().GetObjectText("/Filter", ""));
+                            byte[] patternContent = StreamDecoder.Decode(pattern.GetRawStream(), pattern.GetDictionary().GetObjectText("/Filter", ""));
                             PdfDictionary patternResources = pattern.GetDictionary().GetSubDictionary("/Resources", null);
                             ContentInterpreter interpreter = new ContentInterpreter(patternContent, patternResources, sharedCache, graphics, 1, 0, true, false);
                             interpreter.Execute();
@@ -849,31 +850,31 @@ namespace PdfRendering
         }
         private void PaintShading()
         {
-            Encoding.ASCII.GetString((byte[])this.operandStack.Pop());
+            System.Text.Encoding.ASCII.GetString((byte[])this.operandStack.Pop());
         }
         private void SetLineWidth()
         {
-            double value = DateFormatter.gnv((byte[])this.operandStack.Pop());
+            double value = DateFormatter.ParseNumber((byte[])this.operandStack.Pop());
             this.CurrentState().LineWidth = value;
         }
         private void SetMiterLimit()
         {
-            double value = DateFormatter.gnv((byte[])this.operandStack.Pop());
+            double value = DateFormatter.ParseNumber((byte[])this.operandStack.Pop());
             this.CurrentState().TextRise = value;
         }
         private void SetLineCap()
         {
-            int value = (int)DateFormatter.gnv((byte[])this.operandStack.Pop());
+            int value = (int)DateFormatter.ParseNumber((byte[])this.operandStack.Pop());
             this.CurrentState().LineCapStyle = (LineCapStyle)value;
         }
         private void SetLineJoin()
         {
-            int value = (int)DateFormatter.gnv((byte[])this.operandStack.Pop());
+            int value = (int)DateFormatter.ParseNumber((byte[])this.operandStack.Pop());
             this.CurrentState().LineJoinStyle = (LineJoinStyle)value;
         }
         private void SetDash()
         {
-            double phase = DateFormatter.gnv((byte[])this.operandStack.Pop());
+            double phase = DateFormatter.ParseNumber((byte[])this.operandStack.Pop());
             byte[] arrayToken = (byte[])this.operandStack.Pop();
             double[] pattern = PdfTokenizer.ParseRealArray(arrayToken);
             if (pattern.Length == 1)
@@ -977,15 +978,15 @@ namespace PdfRendering
         }
         private void MoveTo()
         {
-            this.currentY = DateFormatter.gnv((byte[])this.operandStack.Pop());
-            this.currentX = DateFormatter.gnv((byte[])this.operandStack.Pop());
+            this.currentY = DateFormatter.ParseNumber((byte[])this.operandStack.Pop());
+            this.currentX = DateFormatter.ParseNumber((byte[])this.operandStack.Pop());
 
             currentPath.StartFigure();
         }
         private void LineTo()
         {
-            double y = DateFormatter.gnv((byte[])this.operandStack.Pop());
-            double x = DateFormatter.gnv((byte[])this.operandStack.Pop());
+            double y = DateFormatter.ParseNumber((byte[])this.operandStack.Pop());
+            double x = DateFormatter.ParseNumber((byte[])this.operandStack.Pop());
 
             double deltaX = Math.Abs(x - currentX);
             double deltaY = Math.Abs(y - currentY);
@@ -997,12 +998,12 @@ namespace PdfRendering
         }
         private void CurveTo()
         {
-            double y3 = DateFormatter.gnv((byte[])this.operandStack.Pop());
-            double x3 = DateFormatter.gnv((byte[])this.operandStack.Pop());
-            double y2 = DateFormatter.gnv((byte[])this.operandStack.Pop());
-            double x2 = DateFormatter.gnv((byte[])this.operandStack.Pop());
-            double y1 = DateFormatter.gnv((byte[])this.operandStack.Pop());
-            double x1 = DateFormatter.gnv((byte[])this.operandStack.Pop());
+            double y3 = DateFormatter.ParseNumber((byte[])this.operandStack.Pop());
+            double x3 = DateFormatter.ParseNumber((byte[])this.operandStack.Pop());
+            double y2 = DateFormatter.ParseNumber((byte[])this.operandStack.Pop());
+            double x2 = DateFormatter.ParseNumber((byte[])this.operandStack.Pop());
+            double y1 = DateFormatter.ParseNumber((byte[])this.operandStack.Pop());
+            double x1 = DateFormatter.ParseNumber((byte[])this.operandStack.Pop());
 
             this.currentPath.AddBezier((float)this.currentX, (float)this.currentY, (float)x1, (float)y1, (float)x2, (float)y2, (float)x3, (float)y3);
             this.currentX = x3;
@@ -1010,10 +1011,10 @@ namespace PdfRendering
         }
         private void CurveToV()
         {
-            double y3 = DateFormatter.gnv((byte[])this.operandStack.Pop());
-            double x3 = DateFormatter.gnv((byte[])this.operandStack.Pop());
-            double y2 = DateFormatter.gnv((byte[])this.operandStack.Pop());
-            double x2 = DateFormatter.gnv((byte[])this.operandStack.Pop());
+            double y3 = DateFormatter.ParseNumber((byte[])this.operandStack.Pop());
+            double x3 = DateFormatter.ParseNumber((byte[])this.operandStack.Pop());
+            double y2 = DateFormatter.ParseNumber((byte[])this.operandStack.Pop());
+            double x2 = DateFormatter.ParseNumber((byte[])this.operandStack.Pop());
 
             this.currentPath.AddBezier((float)this.currentX, (float)this.currentY, (float)this.currentX, (float)this.currentY, (float)x2, (float)y2, (float)x3, (float)y3);
             this.currentX = x3;
@@ -1021,10 +1022,10 @@ namespace PdfRendering
         }
         private void CurveToY()
         {
-            double y3 = DateFormatter.gnv((byte[])this.operandStack.Pop());
-            double x3 = DateFormatter.gnv((byte[])this.operandStack.Pop());
-            double y1 = DateFormatter.gnv((byte[])this.operandStack.Pop());
-            double x1 = DateFormatter.gnv((byte[])this.operandStack.Pop());
+            double y3 = DateFormatter.ParseNumber((byte[])this.operandStack.Pop());
+            double x3 = DateFormatter.ParseNumber((byte[])this.operandStack.Pop());
+            double y1 = DateFormatter.ParseNumber((byte[])this.operandStack.Pop());
+            double x1 = DateFormatter.ParseNumber((byte[])this.operandStack.Pop());
 
             this.currentPath.AddBezier((float)this.currentX, (float)this.currentY, (float)x1, (float)y1, (float)x3, (float)y3, (float)x3, (float)y3);
             this.currentX = x3;
@@ -1036,10 +1037,10 @@ namespace PdfRendering
         }
         private void AppendRectangle()
         {
-            double height = DateFormatter.gnv((byte[])this.operandStack.Pop());
-            double width = DateFormatter.gnv((byte[])this.operandStack.Pop());
-            double y = DateFormatter.gnv((byte[])this.operandStack.Pop());
-            double x = DateFormatter.gnv((byte[])this.operandStack.Pop());
+            double height = DateFormatter.ParseNumber((byte[])this.operandStack.Pop());
+            double width = DateFormatter.ParseNumber((byte[])this.operandStack.Pop());
+            double y = DateFormatter.ParseNumber((byte[])this.operandStack.Pop());
+            double x = DateFormatter.ParseNumber((byte[])this.operandStack.Pop());
 
             this.currentPath.StartFigure();
 
@@ -1053,9 +1054,9 @@ namespace PdfRendering
         }
         private void PaintXObject()
         {
-            string name = Encoding.ASCII.GetString((byte[])this.operandStack.Pop());
+            string name = System.Text.Encoding.ASCII.GetString((byte[])this.operandStack.Pop());
 
-            name = "/" + StreamDecoder.gob(name.Substring(1));
+            name = "/" + StreamDecoder.DecodeName(name.Substring(1));
             if (this.resources != null)
             {
                 PdfDictionary xObjects = this.resources.GetSubDictionary("/XObject", null);
@@ -1082,7 +1083,7 @@ namespace PdfRendering
                 if (object.ReferenceEquals(this.activeForms[activeIndex], form))
                     return;
             }
-            byte[] formContent = StreamDecoder.gon(form.GetRawStream(), form.GetDictionary().GetObjectText("/Filter", ""));
+            byte[] formContent = StreamDecoder.Decode(form.GetRawStream(), form.GetDictionary().GetObjectText("/Filter", ""));
             PdfDictionary formResources = ResourceMerger.MergeResources(form.GetDictionary().GetSubDictionary("/Resources", null), this.resources);
 
             PDFMatrix savedMatrix = new PDFMatrix(CurrentState().DeviceMatrix);
@@ -1090,7 +1091,7 @@ namespace PdfRendering
             double[] matrixValues = new double[] { 1, 0, 0, 1, 0, 0 };
             PdfArray matrixArray = form.GetDictionary().GetArray("/Matrix", null);
             if (matrixArray != null)
-                matrixValues = matrixArray.fxu();
+                matrixValues = matrixArray.ToFloatArray();
             PDFMatrix formMatrix = new PDFMatrix(matrixValues);
             CurrentState().DeviceMatrix.Multiply(formMatrix);
             CurrentState().TextMatrix = new PDFMatrix(CurrentState().DeviceMatrix);
@@ -1101,7 +1102,7 @@ namespace PdfRendering
             {
                 this.SaveState();
 
-                double[] box = boxArray.fxu();
+                double[] box = boxArray.ToFloatArray();
                 GraphicsPath clipPath = new GraphicsPath();
                 clipPath.AddLine((float)box[0], (float)box[1], (float)box[2], (float)box[1]);
                 clipPath.AddLine((float)box[2], (float)box[1], (float)box[2], (float)box[3]);
@@ -1509,12 +1510,12 @@ namespace PdfRendering
         {
             PDFMatrix matrix;
             double[] values = new double[6];
-            values[5] = DateFormatter.gnv((byte[])this.operandStack.Pop());
-            values[4] = DateFormatter.gnv((byte[])this.operandStack.Pop());
-            values[3] = DateFormatter.gnv((byte[])this.operandStack.Pop());
-            values[2] = DateFormatter.gnv((byte[])this.operandStack.Pop());
-            values[1] = DateFormatter.gnv((byte[])this.operandStack.Pop());
-            values[0] = DateFormatter.gnv((byte[])this.operandStack.Pop());
+            values[5] = DateFormatter.ParseNumber((byte[])this.operandStack.Pop());
+            values[4] = DateFormatter.ParseNumber((byte[])this.operandStack.Pop());
+            values[3] = DateFormatter.ParseNumber((byte[])this.operandStack.Pop());
+            values[2] = DateFormatter.ParseNumber((byte[])this.operandStack.Pop());
+            values[1] = DateFormatter.ParseNumber((byte[])this.operandStack.Pop());
+            values[0] = DateFormatter.ParseNumber((byte[])this.operandStack.Pop());
             if (values[0] == 0)
                 values[0] = 0.00001f;
             if (values[3] == 0)
@@ -1526,27 +1527,27 @@ namespace PdfRendering
         }
         private void SetCharSpacing()
         {
-            double value = DateFormatter.gnv((byte[])this.operandStack.Pop());
+            double value = DateFormatter.ParseNumber((byte[])this.operandStack.Pop());
             this.CurrentState().WordSpacing = value;
         }
         private void SetWordSpacing()
         {
-            double value = DateFormatter.gnv((byte[])this.operandStack.Pop());
+            double value = DateFormatter.ParseNumber((byte[])this.operandStack.Pop());
             this.CurrentState().TextLeading = value;
         }
         private void SetHorizontalScaling()
         {
-            double value = DateFormatter.gnv((byte[])this.operandStack.Pop());
+            double value = DateFormatter.ParseNumber((byte[])this.operandStack.Pop());
             this.CurrentState().TextScalePercent = value;
         }
         private void SetTextLeading()
         {
-            double value = DateFormatter.gnv((byte[])this.operandStack.Pop());
+            double value = DateFormatter.ParseNumber((byte[])this.operandStack.Pop());
             this.CurrentState().HorizontalScaling = value;
         }
         private void SetTextRenderMode()
         {
-            double value = DateFormatter.gnv((byte[])this.operandStack.Pop());
+            double value = DateFormatter.ParseNumber((byte[])this.operandStack.Pop());
             this.CurrentState().RenderMode = (TextRenderMode)((int)value);
 
             if (CurrentState().RenderMode == TextRenderMode.Clip)
@@ -1554,15 +1555,15 @@ namespace PdfRendering
         }
         private void SetTextRise()
         {
-            double value = DateFormatter.gnv((byte[])this.operandStack.Pop());
+            double value = DateFormatter.ParseNumber((byte[])this.operandStack.Pop());
             this.CurrentState().CharacterSpacing = value;
         }
         private void SetFont()
         {
             try
             {
-                double fontSize = DateFormatter.gnv((byte[])this.operandStack.Pop());
-                string fontName = Encoding.ASCII.GetString((byte[])this.operandStack.Pop());
+                double fontSize = DateFormatter.ParseNumber((byte[])this.operandStack.Pop());
+                string fontName = System.Text.Encoding.ASCII.GetString((byte[])this.operandStack.Pop());
 
                 PdfFont font = null;
                 if (this.fontCache["F:" + fontName] != null)
@@ -1645,8 +1646,8 @@ namespace PdfRendering
         }
         private void MoveText()
         {
-            double y = DateFormatter.gnv((byte[])this.operandStack.Pop());
-            double x = DateFormatter.gnv((byte[])this.operandStack.Pop());
+            double y = DateFormatter.ParseNumber((byte[])this.operandStack.Pop());
+            double x = DateFormatter.ParseNumber((byte[])this.operandStack.Pop());
 
             PDFMatrix matrix = new PDFMatrix(this.CurrentState().TextMatrix);
             matrix.Translate(x, y);
@@ -1662,8 +1663,8 @@ namespace PdfRendering
         }
         private void MoveTextSetLeading()
         {
-            double y = DateFormatter.gnv((byte[])this.operandStack.Pop());
-            double x = DateFormatter.gnv((byte[])this.operandStack.Pop());
+            double y = DateFormatter.ParseNumber((byte[])this.operandStack.Pop());
+            double x = DateFormatter.ParseNumber((byte[])this.operandStack.Pop());
 
             PDFMatrix matrix = new PDFMatrix(CurrentState().TextMatrix);
             matrix.Translate(x, y);
@@ -1681,8 +1682,8 @@ namespace PdfRendering
         {
             byte[] text = (byte[])this.operandStack.Pop();
 
-            double charSpacing = DateFormatter.gnv((byte[])this.operandStack.Pop());
-            double wordSpacing = DateFormatter.gnv((byte[])this.operandStack.Pop());
+            double charSpacing = DateFormatter.ParseNumber((byte[])this.operandStack.Pop());
+            double wordSpacing = DateFormatter.ParseNumber((byte[])this.operandStack.Pop());
 
             CurrentState().TextLeading = wordSpacing;
             CurrentState().WordSpacing = charSpacing;
@@ -1771,7 +1772,7 @@ namespace PdfRendering
             {
                 text = (byte[])segments[segmentIndex];
 
-                if (PdfTokenizer.GetTokenType(text) == TokenKind.Number)
+                if (PdfTokenizer.GetTokenType(text) == TokenKind.Ev_Numerical_Value)
                 {
                     try
                     {
@@ -1797,13 +1798,13 @@ namespace PdfRendering
                 FontType encodingType = font.EncodingType;
                 if (font.IsCid)
                 {
-                    if (encodingType == FontType.ShiftJis)
+                    if (encodingType == FontType.ShiftJIS)
                     {
-                        Encoding shiftJis = Encoding.GetEncoding(932);
+                        System.Text.Encoding shiftJis = System.Text.Encoding.GetEncoding(932);
                         string decoded = shiftJis.GetString(text, 1, text.Length - 1);
                         text = new byte[decoded.Length * 2 + 1];
                         text[0] = (byte)'#';
-                        Encoding.BigEndianUnicode.GetBytes(decoded, 0, decoded.Length, text, 1);
+                        System.Text.Encoding.BigEndianUnicode.GetBytes(decoded, 0, decoded.Length, text, 1);
                         encodingType = FontType.Unicode;
                     }
 
@@ -1941,7 +1942,7 @@ namespace PdfRendering
             }
             double advance = 0d;
             this.SaveState();
-            PDFMatrix fontMatrix = new PDFMatrix(glyphSource.Matrix());
+            PDFMatrix fontMatrix = new PDFMatrix(glyphSource.Matrix);
             fontMatrix.Scale(Math.Abs(state.FontSize), state.FontSize);
             this.CurrentState().DeviceMatrix.Multiply(CurrentState().TextMatrix);
             this.CurrentState().DeviceMatrix.Multiply(fontMatrix);
@@ -1949,13 +1950,13 @@ namespace PdfRendering
             for (int segmentIndex = 0; segmentIndex < segments.Count; segmentIndex++)
             {
                 text = (byte[])segments[segmentIndex];
-                if (PdfTokenizer.GetTokenType(text) == TokenKind.Number)
+                if (PdfTokenizer.GetTokenType(text) == TokenKind.Ev_Numerical_Value)
                 {
                     try
                     {
                         double adjustment = PdfTokenizer.ParseReal(text);
 
-                        this.CurrentState().DeviceMatrix.Translate(-adjustment * 0.001 * 1d / glyphSource.Matrix()[0], 0d);
+                        this.CurrentState().DeviceMatrix.Translate(-adjustment * 0.001 * 1d / glyphSource.Matrix[0], 0d);
                         this.CurrentState().IsDirty = true;
                         continue;
                     }
@@ -1983,11 +1984,11 @@ namespace PdfRendering
 
                     if (charProc != null)
                     {
-                        charProc.GetDictionary()["/Resources"] = glyphSource.Resources();
+                        charProc.GetDictionary()["/Resources"] = glyphSource.Resources;
                         PaintForm(charProc);
                     }
 
-                    this.CurrentState().DeviceMatrix.Translate(advance * glyphSource.Matrix()[0], 0d);
+                    this.CurrentState().DeviceMatrix.Translate(advance * glyphSource.Matrix[0], 0d);
                     this.CurrentState().IsDirty = true;
                 }
             }
@@ -2001,8 +2002,8 @@ namespace PdfRendering
         private void BeginMarkedContentWithProperties()
         {
             bool startedHiding = false;
-            string propertiesName = Encoding.ASCII.GetString((byte[])this.operandStack.Pop());
-            string tag = Encoding.ASCII.GetString((byte[])this.operandStack.Pop());
+            string propertiesName = System.Text.Encoding.ASCII.GetString((byte[])this.operandStack.Pop());
+            string tag = System.Text.Encoding.ASCII.GetString((byte[])this.operandStack.Pop());
 
             if (tag == "/OC" && this.resources != null)
             {

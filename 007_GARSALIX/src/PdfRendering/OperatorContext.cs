@@ -119,7 +119,7 @@ namespace PdfRendering
 				}
 				if (token[0] == 115)
 				{
-					return Operator.CloseAndStroke;
+					return Operator.CloseStroke;
 				}
 				// Two different one-byte tokens both map to Fill.
 				if (token[0] == 102 || token[0] == 70)
@@ -128,11 +128,11 @@ namespace PdfRendering
 				}
 				if (token[0] == 66)
 				{
-					return Operator.FillAndStroke;
+					return Operator.FillStroke;
 				}
 				if (token[0] == 98)
 				{
-					return Operator.CloseFillAndStroke;
+					return Operator.CloseFillStroke;
 				}
 				if (token[0] == 87)
 				{
@@ -189,11 +189,11 @@ namespace PdfRendering
 				}
 				if (token[0] == 66 && token[1] == 42)
 				{
-					return Operator.FillAndStrokeEvenOdd;
+					return Operator.FillStrokeEvenOdd;
 				}
 				if (token[0] == 98 && token[1] == 42)
 				{
-					return Operator.CloseFillAndStrokeEvenOdd;
+					return Operator.CloseFillStrokeEvenOdd;
 				}
 				if (token[0] == 87 && token[1] == 42)
 				{
@@ -237,7 +237,7 @@ namespace PdfRendering
 				}
 				if (token[0] == 68 && token[1] == 111)
 				{
-					return Operator.InvokeXObject;
+					return Operator.PaintXObject;
 				}
 				if (token[0] == 66 && token[1] == 73)
 				{
@@ -265,7 +265,7 @@ namespace PdfRendering
 				}
 				if (token[0] == 84 && token[1] == 99)
 				{
-					return Operator.SetCharacterSpacing;
+					return Operator.SetCharSpacing;
 				}
 				if (token[0] == 84 && token[1] == 119)
 				{

@@ -5,7 +5,7 @@ using System.Drawing.Drawing2D;
 using System.IO;
 using System.Threading;
 using GARSALIX.Components.PDFView4NET;
-using df;
+using Scales;
 using PdfRendering2;
 
 namespace PdfRendering

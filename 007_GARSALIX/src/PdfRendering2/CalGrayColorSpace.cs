@@ -14,7 +14,7 @@ namespace PdfRendering2
 		{
 			var array = obj as PdfArray;
 			baseSpaceName = "/DeviceRGB";
-			if(array.get_Length() > 1)
+			if(array.Length > 1)
 			{
 				var dictionary = array[1] as PdfDictionary;
 				if(dictionary == null)

@@ -40,9 +40,9 @@ namespace PdfRendering2
 		public override Color ToGdiColor(double alpha)
 		{
 			var rgb = ToRgb();
-			var r = (byte)Math.Round(255.0 * rgb.get_R());
-			var g = (byte)Math.Round(255.0 * rgb.get_G());
-			var b = (byte)Math.Round(255.0 * rgb.get_B());
+			var r = (byte)Math.Round(255.0 * rgb.R);
+			var g = (byte)Math.Round(255.0 * rgb.G);
+			var b = (byte)Math.Round(255.0 * rgb.B);
 			var a = (byte)Math.Round(255.0 * alpha);
 			return Color.FromArgb(a, r, g, b);
 		}

@@ -13,9 +13,9 @@ namespace PdfRendering2
 			pdfObject = obj;
 		}
 
-		public string get_Type()
+		public string Type
 		{
-			return spaceName;
+			get { return spaceName; }
 		}
 
 		public virtual string GetSpaceName()
@@ -35,49 +35,49 @@ namespace PdfRendering2
 				var pdfName = obj as PdfName;
 				if(pdfName != null)
 				{
-					colorSpace = new DeviceColorSpace(pdfName.get_Value(), obj);
+					colorSpace = new DeviceColorSpace(pdfName.Value, obj);
 				}
 				else
 				{
 					var array = obj as PdfArray;
-					if(array != null && array.get_Length() > 0)
+					if(array != null && array.Length > 0)
 					{
 						pdfName = array[0] as PdfName;
 						if(pdfName != null)
 						{
-							if(pdfName.get_Value() == "/DeviceRGB" || pdfName.get_Value() == "/DeviceCMYK" || pdfName.get_Value() == "/DeviceGray" || pdfName.get_Value() == "/G")
+							if(pdfName.Value == "/DeviceRGB" || pdfName.Value == "/DeviceCMYK" || pdfName.Value == "/DeviceGray" || pdfName.Value == "/G")
 							{
-								colorSpace = new DeviceColorSpace(pdfName.get_Value(), obj);
+								colorSpace = new DeviceColorSpace(pdfName.Value, obj);
 							}
-							else if(pdfName.get_Value() == "/ICCBased")
+							else if(pdfName.Value == "/ICCBased")
 							{
 								colorSpace = new IccBasedColorSpace("/ICCBased", obj);
 							}
-							else if(pdfName.get_Value() == "/Indexed" || pdfName.get_Value() == "/I")
+							else if(pdfName.Value == "/Indexed" || pdfName.Value == "/I")
 							{
 								colorSpace = new IndexedColorSpace("/Indexed", obj);
 							}
-							else if(pdfName.get_Value() == "/Separation")
+							else if(pdfName.Value == "/Separation")
 							{
 								colorSpace = new SeparationColorSpace("/Separation", obj);
 							}
-							else if(pdfName.get_Value() == "/Lab")
+							else if(pdfName.Value == "/Lab")
 							{
 								colorSpace = new LabColorSpace("/Lab", obj);
 							}
-							else if(pdfName.get_Value() == "/CalGray")
+							else if(pdfName.Value == "/CalGray")
 							{
 								colorSpace = new CalGrayColorSpace("/CalGray", obj);
 							}
-							else if(pdfName.get_Value() == "/CalRGB")
+							else if(pdfName.Value == "/CalRGB")
 							{
 								colorSpace = new CalRgbColorSpace("/CalRGB", obj);
 							}
-							else if(pdfName.get_Value() == "/DeviceN")
+							else if(pdfName.Value == "/DeviceN")
 							{
 								colorSpace = new DeviceNColorSpace("/DeviceN", obj);
 							}
-							else if(pdfName.get_Value() == "/Pattern")
+							else if(pdfName.Value == "/Pattern")
 							{
 								colorSpace = new PatternColorSpace("/Pattern", obj);
 							}

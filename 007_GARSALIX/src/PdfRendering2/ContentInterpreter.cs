@@ -108,7 +108,7 @@ namespace PdfRendering2
         /// <summary>
         /// A method which informs interested parties, that error has happened.
         /// </summary>
-        internal void RaiseNotified(df.ErrorCode code)
+        internal void RaiseNotified(Scales.ErrorCode code)
         {
             if (this.Notified != null)
             {
@@ -133,13 +133,13 @@ namespace PdfRendering2
             {
                 // Read the basic token.
                 PdfCore.TokenKind type = PdfCore.PdfTokenizer.PeekTokenType(content, index);
-                while (type != PdfCore.TokenKind.Eof && !cancelled)
+                while (type != PdfCore.TokenKind.Ev_End_Of_Data && !cancelled)
                 {
                     byte[] item = PdfCore.PdfTokenizer.ParseTokenOfType(type, content, index, out index);
-                    if (type == PdfCore.TokenKind.Operator)
+                    if (type == PdfCore.TokenKind.Ev_Keyword)
                     {
                         // Handle the operation.
-                        current = OperatorResolver.hkp(item);
+                        current = OperatorResolver.GetOperatorType(item);
                         if (current != OperatorType.UnknownOp)
                         {
                             // Operation handle.
@@ -157,7 +157,7 @@ namespace PdfRendering2
                             operands.Push(item);
                         }
                     }
-                    else if (type != PdfCore.TokenKind.Unknown)
+                    else if (type != PdfCore.TokenKind.Ev_Not_Intialized)
                         // This should be an operand.
                         operands.Push(item);
                     type = PdfCore.PdfTokenizer.PeekTokenType(content, index);
@@ -168,7 +168,7 @@ namespace PdfRendering2
                 if (Notified != null)
                 {
                     // Raise the event.
-                    var e = new PageRenderingEventArgs(-1, df.ErrorCode.Unknown, ex.Message + "\r\n" + ex.StackTrace + "\r\nContent stream index: " + index + "\r\nCurrent operator: " + current);
+                    var e = new PageRenderingEventArgs(-1, Scales.ErrorCode.Unknown, ex.Message + "\r\n" + ex.StackTrace + "\r\nContent stream index: " + index + "\r\nCurrent operator: " + current);
                     Notified(this, e);
 
                     cancelled = e.Cancel;
@@ -194,12 +194,12 @@ namespace PdfRendering2
                 case OperatorType.d: SetDash(); break;
                 case OperatorType.CS: SetStrokingColorSpace(); break;
                 case OperatorType.cs: SetNonStrokingColorSpace(); break;
-                case OperatorType.RG: { operands.Push(Encoding.ASCII.GetBytes("/DeviceRGB")); SetStrokingColorSpace(); SetStrokingColor(); } break;
-                case OperatorType.K: { operands.Push(Encoding.ASCII.GetBytes("/DeviceCMYK")); SetStrokingColorSpace(); SetStrokingColor(); } break;
-                case OperatorType.G: { operands.Push(Encoding.ASCII.GetBytes("/DeviceGray")); SetStrokingColorSpace(); SetStrokingColor(); } break;
-                case OperatorType.rg: { operands.Push(Encoding.ASCII.GetBytes("/DeviceRGB")); SetNonStrokingColorSpace(); SetNonStrokingColor(); } break;
-                case OperatorType.k: { operands.Push(Encoding.ASCII.GetBytes("/DeviceCMYK")); SetNonStrokingColorSpace(); SetNonStrokingColor(); } break;
-                case OperatorType.g: { operands.Push(Encoding.ASCII.GetBytes("/DeviceGray")); SetNonStrokingColorSpace(); SetNonStrokingColor(); } break;
+                case OperatorType.RG: { operands.Push(System.Text.Encoding.ASCII.GetBytes("/DeviceRGB")); SetStrokingColorSpace(); SetStrokingColor(); } break;
+                case OperatorType.K: { operands.Push(System.Text.Encoding.ASCII.GetBytes("/DeviceCMYK")); SetStrokingColorSpace(); SetStrokingColor(); } break;
+                case OperatorType.G: { operands.Push(System.Text.Encoding.ASCII.GetBytes("/DeviceGray")); SetStrokingColorSpace(); SetStrokingColor(); } break;
+                case OperatorType.rg: { operands.Push(System.Text.Encoding.ASCII.GetBytes("/DeviceRGB")); SetNonStrokingColorSpace(); SetNonStrokingColor(); } break;
+                case OperatorType.k: { operands.Push(System.Text.Encoding.ASCII.GetBytes("/DeviceCMYK")); SetNonStrokingColorSpace(); SetNonStrokingColor(); } break;
+                case OperatorType.g: { operands.Push(System.Text.Encoding.ASCII.GetBytes("/DeviceGray")); SetNonStrokingColorSpace(); SetNonStrokingColor(); } break;
                 case OperatorType.SC: SetStrokingColor(); break;
                 case OperatorType.SCN: SetStrokingColorN(); break;
                 case OperatorType.sc: SetNonStrokingColor(); break;
@@ -273,7 +273,7 @@ namespace PdfRendering2
         void RestoreGraphicsState()
         {
             if (this.stateStack.Count == 1) // Welformed restore operator requires two saves, because we use one initial save. We cannot allow to pop whole stack.
-                throw new RenderException("Invalid graphic state restore operation.");
+                throw new PdfCore.PdfException2("Invalid graphic state restore operation.");
             
             // Free the struct.
             PdfGraphicsState gs = (PdfGraphicsState)this.stateStack.Pop();
@@ -286,12 +286,12 @@ namespace PdfRendering2
         void ConcatMatrix()
         {
             double[] item = new double[6];
-            item[5] = StreamFilters.DateFormatter.gnv((byte[])operands.Pop());
-            item[4] = StreamFilters.DateFormatter.gnv((byte[])operands.Pop());
-            item[3] = StreamFilters.DateFormatter.gnv((byte[])operands.Pop());
-            item[2] = StreamFilters.DateFormatter.gnv((byte[])operands.Pop());
-            item[1] = StreamFilters.DateFormatter.gnv((byte[])operands.Pop());
-            item[0] = StreamFilters.DateFormatter.gnv((byte[])operands.Pop());
+            item[5] = StreamFilters.DateFormatter.ParseNumber((byte[])operands.Pop());
+            item[4] = StreamFilters.DateFormatter.ParseNumber((byte[])operands.Pop());
+            item[3] = StreamFilters.DateFormatter.ParseNumber((byte[])operands.Pop());
+            item[2] = StreamFilters.DateFormatter.ParseNumber((byte[])operands.Pop());
+            item[1] = StreamFilters.DateFormatter.ParseNumber((byte[])operands.Pop());
+            item[0] = StreamFilters.DateFormatter.ParseNumber((byte[])operands.Pop());
 
             // Create a matrix.
             PDFMatrix cm = new PDFMatrix(item[0], item[1], item[2], item[3], item[4], item[5]);
@@ -305,7 +305,7 @@ namespace PdfRendering2
         }
         void SetExtGState()
         {
-            string name = Encoding.ASCII.GetString((byte[])operands.Pop());
+            string name = System.Text.Encoding.ASCII.GetString((byte[])operands.Pop());
 
             // Get the content of the ExtGState dictionary.
             if (resources != null)
@@ -351,7 +351,7 @@ namespace PdfRendering2
         }
         void SetStrokingColorSpace()
         {
-            string item = Encoding.ASCII.GetString((byte[])operands.Pop());
+            string item = System.Text.Encoding.ASCII.GetString((byte[])operands.Pop());
             
             PdfGraphicsState state = this.CurrentState();
             ColorSpace2 colorSpace = null;
@@ -384,7 +384,7 @@ namespace PdfRendering2
         }
         void SetNonStrokingColorSpace()
         {
-            string item = Encoding.ASCII.GetString((byte[])operands.Pop());
+            string item = System.Text.Encoding.ASCII.GetString((byte[])operands.Pop());
 
             PdfGraphicsState state = this.CurrentState();
             ColorSpace2 colorSpace = null;
@@ -431,7 +431,7 @@ namespace PdfRendering2
                 if (operands.Count == 0)
                     break;
 
-                double dirty = StreamFilters.DateFormatter.gnv((byte[])operands.Peek());
+                double dirty = StreamFilters.DateFormatter.ParseNumber((byte[])operands.Peek());
 
                 operands.Pop();
                 pool.Insert(0, dirty);
@@ -452,7 +452,7 @@ namespace PdfRendering2
                 if (operands.Count == 0)
                     break;
 
-                string value_ = Encoding.ASCII.GetString((byte[])operands.Peek());
+                string value_ = System.Text.Encoding.ASCII.GetString((byte[])operands.Peek());
                 if (double.TryParse(value_, NumberStyles.Float, CultureInfo.InvariantCulture, out double dirty))
                 {
                     operands.Pop();
@@ -483,7 +483,7 @@ namespace PdfRendering2
                 if (operands.Count == 0)
                     break;
 
-                double dirty = StreamFilters.DateFormatter.gnv((byte[])operands.Peek());
+                double dirty = StreamFilters.DateFormatter.ParseNumber((byte[])operands.Peek());
                 operands.Pop();
                 if (dirty < 0)
                     dirty = -dirty;
@@ -504,7 +504,7 @@ namespace PdfRendering2
                 if (operands.Count == 0)
                     break;
 
-                string value_ = Encoding.ASCII.GetString((byte[])operands.Peek());
+                string value_ = System.Text.Encoding.ASCII.GetString((byte[])operands.Peek());
                 if (double.TryParse(value_, NumberStyles.Float, CultureInfo.InvariantCulture, out double dirty))
                 {
                     operands.Pop();
@@ -543,10 +543,10 @@ namespace PdfRendering2
                         // Obtain the matrix and apply it before rendering the operator.
                         var matrix = new double[] { 1, 0, 0, 1, 0, 0 };
                         if (tile.GetDictionary()["/Matrix"] != null)
-                            matrix = (tile.GetDictionary()["/Matrix"] as PdfArray).fxt();
+                            matrix = (tile.GetDictionary()["/Matrix"] as PdfArray).ToDoubleArray();
                         CurrentState().SetPatternMatrix(new PDFMatrix(matrix[0], matrix[1], matrix[2], matrix[3], matrix[4], matrix[5]));
                         
-                        double[] bbox = (tile.GetDictionary()["/BBox"] as PdfArray).fxt();
+                        double[] bbox = (tile.GetDictionary()["/BBox"] as PdfArray).ToDoubleArray();
                         // The pattern cell is rendered to a bitmap at screen resolution and tiled later.
                         int width = (int)(Math.Abs(bbox[2] - bbox[0]) * 96.0 / 72.0 + 0.5);
                         int height = (int)(Math.Abs(bbox[3] - bbox[1]) * 96.0 / 72.0 + 0.5);
@@ -556,7 +556,7 @@ namespace PdfRendering2
                         gfx.Clear(Color.White);
                         gfx.PageUnit = GraphicsUnit.Point;
                         PageGeometry.ApplyPageRotation(bbox[0], bbox[1], bbox[2], bbox[3], 0, gfx);
-                        byte[] buffer = StreamFilters.StreamDecoder.gon(tile.GetRawStream(), tile.GetDictionary().GetObjectText("/Filter", ""));
+                        byte[] buffer = StreamFilters.StreamDecoder.Decode(tile.GetRawStream(), tile.GetDictionary().GetObjectText("/Filter", ""));
                         PdfDictionary tileResources = tile.GetDictionary().GetSubDictionary("/Resources", null);
                         var render = new ContentInterpreter(buffer, tileResources, this.fonts, gfx, 1.0, 0.0, true, false);
                         render.openStreams = this.openStreams;
@@ -586,7 +586,7 @@ namespace PdfRendering2
         }
         void PaintShading() // Shadings.
         {
-            string item = Encoding.ASCII.GetString((byte[])operands.Pop());
+            string item = System.Text.Encoding.ASCII.GetString((byte[])operands.Pop());
             if (resources != null)
             {
                 // Obtain the resource.
@@ -606,16 +606,16 @@ namespace PdfRendering2
 
         void SetLineWidth()
         {
-            this.CurrentState().LineWidth = StreamFilters.DateFormatter.gnv((byte[])operands.Pop());
+            this.CurrentState().LineWidth = StreamFilters.DateFormatter.ParseNumber((byte[])operands.Pop());
         }
         void SetMiterLimit()
         {
-            double index = StreamFilters.DateFormatter.gnv((byte[])operands.Pop());
+            double index = StreamFilters.DateFormatter.ParseNumber((byte[])operands.Pop());
             this.CurrentState().SetFlatness(index);
         }
         void SetLineCapStyle() // Line cap style.
         {
-            double operand = StreamFilters.DateFormatter.gnv((byte[])operands.Pop());
+            double operand = StreamFilters.DateFormatter.ParseNumber((byte[])operands.Pop());
             switch ((int)operand)
             {
                 case 0: CurrentState().SetLineCap(LineCap.Flat); break;
@@ -626,7 +626,7 @@ namespace PdfRendering2
         }
         void SetLineJoinStyle() // Line join style.
         {
-            double operand = StreamFilters.DateFormatter.gnv((byte[])operands.Pop());
+            double operand = StreamFilters.DateFormatter.ParseNumber((byte[])operands.Pop());
             switch ((int)operand)
             {
                 case 0: CurrentState().SetLineJoin(LineJoin.Miter); break;
@@ -638,7 +638,7 @@ namespace PdfRendering2
         void SetDash() // Dash style.
         {
             // Phase.
-            double phase = StreamFilters.DateFormatter.gnv((byte[])operands.Pop());
+            double phase = StreamFilters.DateFormatter.ParseNumber((byte[])operands.Pop());
             byte[] item = (byte[])operands.Pop();
             double[] pattern = PdfCore.PdfTokenizer.ParseRealArray(item);
 
@@ -811,14 +811,14 @@ namespace PdfRendering2
 
         void MoveTo()
         {
-            currentY = StreamFilters.DateFormatter.gnv((byte[])operands.Pop());
-            currentX = StreamFilters.DateFormatter.gnv((byte[])operands.Pop());
+            currentY = StreamFilters.DateFormatter.ParseNumber((byte[])operands.Pop());
+            currentX = StreamFilters.DateFormatter.ParseNumber((byte[])operands.Pop());
             currentPath.StartFigure();
         }
         void LineTo()
         {
-            double y = StreamFilters.DateFormatter.gnv((byte[])operands.Pop());
-            double x = StreamFilters.DateFormatter.gnv((byte[])operands.Pop());
+            double y = StreamFilters.DateFormatter.ParseNumber((byte[])operands.Pop());
+            double x = StreamFilters.DateFormatter.ParseNumber((byte[])operands.Pop());
 
             double minDiff = 0.001;
             double xDiff = Math.Abs(x - currentX);
@@ -831,12 +831,12 @@ namespace PdfRendering2
         }
         void CurveTo()
         {
-            double y_ = StreamFilters.DateFormatter.gnv((byte[])operands.Pop());
-            double x_ = StreamFilters.DateFormatter.gnv((byte[])operands.Pop());
-            double y = StreamFilters.DateFormatter.gnv((byte[])operands.Pop());
-            double x = StreamFilters.DateFormatter.gnv((byte[])operands.Pop());
-            double starty = StreamFilters.DateFormatter.gnv((byte[])operands.Pop());
-            double startx = StreamFilters.DateFormatter.gnv((byte[])operands.Pop());
+            double y_ = StreamFilters.DateFormatter.ParseNumber((byte[])operands.Pop());
+            double x_ = StreamFilters.DateFormatter.ParseNumber((byte[])operands.Pop());
+            double y = StreamFilters.DateFormatter.ParseNumber((byte[])operands.Pop());
+            double x = StreamFilters.DateFormatter.ParseNumber((byte[])operands.Pop());
+            double starty = StreamFilters.DateFormatter.ParseNumber((byte[])operands.Pop());
+            double startx = StreamFilters.DateFormatter.ParseNumber((byte[])operands.Pop());
             currentPath.AddBezier((float)currentX, (float)currentY, (float)startx, (float)starty, (float)x, (float)y, (float)x_, (float)y_);
             currentX = x_;
             currentY = y_;
@@ -844,10 +844,10 @@ namespace PdfRendering2
         void CurveToV()
         {
             // The first control point is the current point.
-            double y_ = StreamFilters.DateFormatter.gnv((byte[])operands.Pop());
-            double x_ = StreamFilters.DateFormatter.gnv((byte[])operands.Pop());
-            double y = StreamFilters.DateFormatter.gnv((byte[])operands.Pop());
-            double x = StreamFilters.DateFormatter.gnv((byte[])operands.Pop());
+            double y_ = StreamFilters.DateFormatter.ParseNumber((byte[])operands.Pop());
+            double x_ = StreamFilters.DateFormatter.ParseNumber((byte[])operands.Pop());
+            double y = StreamFilters.DateFormatter.ParseNumber((byte[])operands.Pop());
+            double x = StreamFilters.DateFormatter.ParseNumber((byte[])operands.Pop());
             currentPath.AddBezier((float)currentX, (float)currentY, (float)currentX, (float)currentY, (float)x, (float)y, (float)x_, (float)y_);
             currentX = x_;
             currentY = y_;
@@ -855,10 +855,10 @@ namespace PdfRendering2
         void CurveToY()
         {
             // The second control point is the end point.
-            double y_ = StreamFilters.DateFormatter.gnv((byte[])operands.Pop());
-            double x_ = StreamFilters.DateFormatter.gnv((byte[])operands.Pop());
-            double y = StreamFilters.DateFormatter.gnv((byte[])operands.Pop());
-            double x = StreamFilters.DateFormatter.gnv((byte[])operands.Pop());
+            double y_ = StreamFilters.DateFormatter.ParseNumber((byte[])operands.Pop());
+            double x_ = StreamFilters.DateFormatter.ParseNumber((byte[])operands.Pop());
+            double y = StreamFilters.DateFormatter.ParseNumber((byte[])operands.Pop());
+            double x = StreamFilters.DateFormatter.ParseNumber((byte[])operands.Pop());
             currentPath.AddBezier((float)currentX, (float)currentY, (float)x, (float)y, (float)x_, (float)y_, (float)x_, (float)y_);
             currentX = x_;
             currentY = y_;
@@ -869,10 +869,10 @@ namespace PdfRendering2
         }
         void AppendRectangle()
         {
-            double height = StreamFilters.DateFormatter.gnv((byte[])operands.Pop());
-            double width = StreamFilters.DateFormatter.gnv((byte[])operands.Pop());
-            double y = StreamFilters.DateFormatter.gnv((byte[])operands.Pop());
-            double x = StreamFilters.DateFormatter.gnv((byte[])operands.Pop());
+            double height = StreamFilters.DateFormatter.ParseNumber((byte[])operands.Pop());
+            double width = StreamFilters.DateFormatter.ParseNumber((byte[])operands.Pop());
+            double y = StreamFilters.DateFormatter.ParseNumber((byte[])operands.Pop());
+            double x = StreamFilters.DateFormatter.ParseNumber((byte[])operands.Pop());
 
             currentPath.StartFigure();
             currentPath.AddLine((float)x, (float)y, (float)(x + width), (float)y);
@@ -885,7 +885,7 @@ namespace PdfRendering2
         }
         void PaintXObject()
         {
-            string item = Encoding.ASCII.GetString((byte[])operands.Pop());
+            string item = System.Text.Encoding.ASCII.GetString((byte[])operands.Pop());
             if (resources != null)
             {
                 // Obtain the resource.
@@ -953,12 +953,12 @@ namespace PdfRendering2
                 }
             }
 
-            double[] bound = (item.GetDictionary()["/BBox"] as PdfArray).fxt();
+            double[] bound = (item.GetDictionary()["/BBox"] as PdfArray).ToDoubleArray();
             var matrix = new double[] { 1, 0, 0, 1, 0, 0 };
             PdfArray array_ = item.GetDictionary()["/Matrix"] as PdfArray;
             if (array_ != null)
-                matrix = array_.fxt();
-            byte[] buffer = StreamFilters.StreamDecoder.gon(item.GetRawStream(), item.GetDictionary().GetObjectText("/Filter", ""));
+                matrix = array_.ToDoubleArray();
+            byte[] buffer = StreamFilters.StreamDecoder.Decode(item.GetRawStream(), item.GetDictionary().GetObjectText("/Filter", ""));
 
             PdfDictionary formResources = ResourceMerger.MergeResources(item.GetDictionary().GetSubDictionary("/Resources", null), resources);
 
@@ -992,6 +992,34 @@ namespace PdfRendering2
 
             graphics.Restore(saved);
         }
+        /// <summary>
+        /// Draws an image XObject into the unit square of the current transform. A stencil mask
+        /// paints its marked samples in the fill colour.
+        /// </summary>
+        void DrawImageXObject(string name, PdfStreamObject image)
+        {
+            bool isMask;
+            int error;
+            Bitmap bitmap;
+            using (Fax.ImageDecoder decoder = new Fax.ImageDecoder(image))
+                bitmap = decoder.ToBitmap(out isMask, true, out error);
+            if (error > 0)
+                RaiseNotified((Scales.ErrorCode)error);
+            if (bitmap == null)
+                return;
+            if (isMask && (bitmap.PixelFormat & PixelFormat.Indexed) != 0)
+            {
+                ColorPalette palette = bitmap.Palette;
+                Color fill = CurrentState().GetFillColor().ToGdiColor();
+                for (int i = 0; i < palette.Entries.Length; i++)
+                    if (palette.Entries[i].A > 0)
+                        palette.Entries[i] = Color.FromArgb(palette.Entries[i].A, fill);
+                bitmap.Palette = palette;
+            }
+            graphics.DrawImage(bitmap, new PointF[] { new PointF(0, 1), new PointF(1, 1), new PointF(0, 0) });
+            bitmap.Dispose();
+        }
+
         void BeginInlineImage()
         {
             // Begin inline image. The dictionary entries are collected by the ID operator.
@@ -1028,7 +1056,7 @@ namespace PdfRendering2
 
             // Obtain the dictionary.
             var parser = new PdfCore.PdfDocument();
-            PdfDictionary dictionary = (PdfDictionary)parser.gcq(buffer, 0, 0, true);
+            PdfDictionary dictionary = (PdfDictionary)parser.ReadObject(buffer, 0, 0, true);
 
             // Keep the dictionary on the stack for the image data.
             operands.Clear();
@@ -1270,12 +1298,12 @@ namespace PdfRendering2
         void SetTextMatrix() // Text matrix.
         {
             double[] item = new double[6];
-            item[5] = StreamFilters.DateFormatter.gnv((byte[])operands.Pop());
-            item[4] = StreamFilters.DateFormatter.gnv((byte[])operands.Pop());
-            item[3] = StreamFilters.DateFormatter.gnv((byte[])operands.Pop());
-            item[2] = StreamFilters.DateFormatter.gnv((byte[])operands.Pop());
-            item[1] = StreamFilters.DateFormatter.gnv((byte[])operands.Pop());
-            item[0] = StreamFilters.DateFormatter.gnv((byte[])operands.Pop());
+            item[5] = StreamFilters.DateFormatter.ParseNumber((byte[])operands.Pop());
+            item[4] = StreamFilters.DateFormatter.ParseNumber((byte[])operands.Pop());
+            item[3] = StreamFilters.DateFormatter.ParseNumber((byte[])operands.Pop());
+            item[2] = StreamFilters.DateFormatter.ParseNumber((byte[])operands.Pop());
+            item[1] = StreamFilters.DateFormatter.ParseNumber((byte[])operands.Pop());
+            item[0] = StreamFilters.DateFormatter.ParseNumber((byte[])operands.Pop());
             if (item[0] == 0)
                 item[0] = 0.000009999999747378752;
             if (item[3] == 0)
@@ -1293,38 +1321,38 @@ namespace PdfRendering2
         }
         void SetCharSpacing()
         {
-            double index = StreamFilters.DateFormatter.gnv((byte[])operands.Pop());
+            double index = StreamFilters.DateFormatter.ParseNumber((byte[])operands.Pop());
             this.CurrentState().SetCharSpacing(index);
         }
         void SetWordSpacing()
         {
-            double index = StreamFilters.DateFormatter.gnv((byte[])operands.Pop());
+            double index = StreamFilters.DateFormatter.ParseNumber((byte[])operands.Pop());
             this.CurrentState().SetWordSpacing(index);
         }
         void SetHorizontalScaling()
         {
-            double index = StreamFilters.DateFormatter.gnv((byte[])operands.Pop());
+            double index = StreamFilters.DateFormatter.ParseNumber((byte[])operands.Pop());
             this.CurrentState().SetHorizontalScaling(index);
         }
         void SetLeading()
         {
-            double index = StreamFilters.DateFormatter.gnv((byte[])operands.Pop());
+            double index = StreamFilters.DateFormatter.ParseNumber((byte[])operands.Pop());
             this.CurrentState().SetLeading(index);
         }
         void SetTextRenderingMode() // Text rendering mode.
         {
-            double index = StreamFilters.DateFormatter.gnv((byte[])operands.Pop());
+            double index = StreamFilters.DateFormatter.ParseNumber((byte[])operands.Pop());
             this.CurrentState().SetTextRenderingMode((TextRenderMode)(int)index);
         }
         void SetTextRise()
         {
-            double index = StreamFilters.DateFormatter.gnv((byte[])operands.Pop());
+            double index = StreamFilters.DateFormatter.ParseNumber((byte[])operands.Pop());
             this.CurrentState().SetTextRise(index);
         }
         void SetFont() // Text font.
         {
-            double size = StreamFilters.DateFormatter.gnv((byte[])operands.Pop());
-            string subpath = Encoding.ASCII.GetString((byte[])operands.Pop());
+            double size = StreamFilters.DateFormatter.ParseNumber((byte[])operands.Pop());
+            string subpath = System.Text.Encoding.ASCII.GetString((byte[])operands.Pop());
             // Font.
             Fonts.PdfFont font = null;
             // Try to find the cached font.
@@ -1394,8 +1422,8 @@ namespace PdfRendering2
 
         void MoveTextPosition()
         {
-            double ty = StreamFilters.DateFormatter.gnv((byte[])operands.Pop());
-            double tx = StreamFilters.DateFormatter.gnv((byte[])operands.Pop());
+            double ty = StreamFilters.DateFormatter.ParseNumber((byte[])operands.Pop());
+            double tx = StreamFilters.DateFormatter.ParseNumber((byte[])operands.Pop());
             // This strange creation is to stop accumulating error.
             Matrix mtx = textLineMatrix.ToGdiMatrix();
             graphics.Transform = mtx;
@@ -1420,8 +1448,8 @@ namespace PdfRendering2
         }
         void MoveTextPositionSetLeading()
         {
-            double ty = StreamFilters.DateFormatter.gnv((byte[])operands.Pop());
-            double tx = StreamFilters.DateFormatter.gnv((byte[])operands.Pop());
+            double ty = StreamFilters.DateFormatter.ParseNumber((byte[])operands.Pop());
+            double tx = StreamFilters.DateFormatter.ParseNumber((byte[])operands.Pop());
             // This strange creation is to stop accumulating error.
             Matrix mtx = textLineMatrix.ToGdiMatrix();
             graphics.Transform = mtx;
@@ -1446,8 +1474,8 @@ namespace PdfRendering2
         void NextLineShowTextWithSpacing()
         {
             byte[] item = (byte[])operands.Pop();
-            double charSpace = StreamFilters.DateFormatter.gnv((byte[])operands.Pop());
-            double wordSpace = StreamFilters.DateFormatter.gnv((byte[])operands.Pop());
+            double charSpace = StreamFilters.DateFormatter.ParseNumber((byte[])operands.Pop());
+            double wordSpace = StreamFilters.DateFormatter.ParseNumber((byte[])operands.Pop());
 
             this.CurrentState().SetWordSpacing(wordSpace);
             this.CurrentState().SetCharSpacing(charSpace);
@@ -1555,7 +1583,7 @@ namespace PdfRendering2
             for (int index = 0; index < items.Count; index++)
             {
                 buffer = (byte[])items[index];
-                if (PdfCore.PdfTokenizer.GetTokenType(buffer) == PdfCore.TokenKind.Number) // TJ operand.
+                if (PdfCore.PdfTokenizer.GetTokenType(buffer) == PdfCore.TokenKind.Ev_Numerical_Value) // TJ operand.
                 {
                     bool adjusted = true;
                     try
@@ -1585,11 +1613,11 @@ namespace PdfRendering2
                     if (encodingType == Fonts.FontType.Custom)
                     {
                         // The string is Shift-JIS encoded; convert it to two-byte Unicode.
-                        Encoding e = Encoding.GetEncoding(932);
+                        System.Text.Encoding e = System.Text.Encoding.GetEncoding(932);
                         string text = e.GetString(buffer, 1, buffer.Length - 1);
                         buffer = new byte[text.Length * 2 + 1];
                         buffer[0] = 35;
-                        Encoding.BigEndianUnicode.GetBytes(text, 0, text.Length, buffer, 1);
+                        System.Text.Encoding.BigEndianUnicode.GetBytes(text, 0, text.Length, buffer, 1);
                         encodingType = Fonts.FontType.Unicode;
                     }
                     //Double-byte string
@@ -1654,7 +1682,7 @@ namespace PdfRendering2
                     {
                         var t2 = new byte[buffer.Length - 1];
                         Array.Copy(buffer, 1, t2, 0, t2.Length);
-                        string t3 = StreamFilters.DateFormatter.gnr(t2);
+                        string t3 = StreamFilters.DateFormatter.DecodeText(t2);
                         for (int y = 0; y < t3.Length; y++)
                         {
                             advance = font.Program.GetCharWidth(t3[y]) / font.Program.Scale;
@@ -1732,20 +1760,20 @@ namespace PdfRendering2
 
             double width = 0;
 
-            Matrix fontMatrix = new Matrix((float)type3Font.Matrix()[0], (float)type3Font.Matrix()[1], (float)type3Font.Matrix()[2], (float)type3Font.Matrix()[3], (float)type3Font.Matrix()[4], (float)type3Font.Matrix()[5]);
+            Matrix fontMatrix = new Matrix((float)type3Font.Matrix[0], (float)type3Font.Matrix[1], (float)type3Font.Matrix[2], (float)type3Font.Matrix[3], (float)type3Font.Matrix[4], (float)type3Font.Matrix[5]);
             graphics.MultiplyTransform(fontMatrix, MatrixOrder.Prepend);
             fontMatrix.Dispose();
 
             for (int x = 0; x < items.Count; x++)
             {
                 buffer = (byte[])items[x];
-                if (PdfCore.PdfTokenizer.GetTokenType(buffer) == PdfCore.TokenKind.Number) // TJ operand.
+                if (PdfCore.PdfTokenizer.GetTokenType(buffer) == PdfCore.TokenKind.Ev_Numerical_Value) // TJ operand.
                 {
                     bool adjusted = true;
                     try
                     {
                         double move = PdfCore.PdfTokenizer.ParseReal(buffer);
-                        graphics.TranslateTransform((float)(-move * state.FontSize * 0.001 * (type3Font.BBox()[2] - type3Font.BBox()[0]) * (state.GetHorizontalScaling() / 100.0)), 0, MatrixOrder.Prepend);
+                        graphics.TranslateTransform((float)(-move * state.FontSize * 0.001 * (type3Font.BBox[2] - type3Font.BBox[0]) * (state.GetHorizontalScaling() / 100.0)), 0, MatrixOrder.Prepend);
                     }
                     catch
                     {
@@ -1769,9 +1797,9 @@ namespace PdfRendering2
                     Bitmap glyph = type3Font.GetBitmap(font.Encoding[buffer[y]]);
                     if (glyph != null)
                     {
-                        var o = new PointF((float)type3Font.BBox()[0], (float)(type3Font.BBox()[3] * state.FontSize));
-                        var a = new PointF((float)(type3Font.BBox()[2] * state.FontSize), (float)(type3Font.BBox()[3] * state.FontSize));
-                        var a2 = new PointF((float)type3Font.BBox()[0], (float)type3Font.BBox()[1]);
+                        var o = new PointF((float)type3Font.BBox[0], (float)(type3Font.BBox[3] * state.FontSize));
+                        var a = new PointF((float)(type3Font.BBox[2] * state.FontSize), (float)(type3Font.BBox[3] * state.FontSize));
+                        var a2 = new PointF((float)type3Font.BBox[0], (float)type3Font.BBox[1]);
                         var ary = new PointF[] { o, a, a2 }; // Dest points.
 
                         var rect_ = new RectangleF(0, 0, glyph.Width, glyph.Height);

@@ -5,7 +5,7 @@ using GARSALIX.Components.PDFRender4NET.Exceptions;
 using GARSALIX.Components.PDFEngine;
 using GARSALIX.Components.PDFEngine.PDFObjects;
 using GARSALIX.Components.PDFView4NET;
-using df;
+using Scales;
 using PdfCore;
 using PdfFunctions;
 using Fonts;
@@ -20,6 +20,7 @@ using GARSALIX.Components.PDFRender4NET;
 using PdfObject = GARSALIX.Components.PDFEngine.PDFObjects.PdfObject;
 using DateFormatter = StreamFilters.DateFormatter;
 using StreamDecoder = StreamFilters.StreamDecoder;
+using PdfDictionary = GARSALIX.Components.PDFEngine.PDFObjects.PdfDictionary;
 
 namespace PdfRendering2
 {
@@ -111,10 +112,10 @@ namespace PdfRendering2
             {
                 int position = 0;
                 TokenKind kind = PdfTokenizer.PeekTokenType(this.contentData, position);
-                while (kind != TokenKind.EOS && !this.cancelled)
+                while (kind != TokenKind.Ev_End_Of_Data && !this.cancelled)
                 {
                     byte[] value = PdfTokenizer.ParseTokenOfType(kind, this.contentData, position, out position);
-                    if (kind == TokenKind.Keyword)
+                    if (kind == TokenKind.Ev_Keyword)
                     {
                         OperatorType op = OperatorResolver.GetOperatorType(value);
                         if (op != OperatorType.UnknownOp)
@@ -131,7 +132,7 @@ namespace PdfRendering2
                             this.operandStack.Push(value);
                         }
                     }
-                    else if (kind != TokenKind.Unknown)
+                    else if (kind != TokenKind.Ev_Not_Intialized)
                     {
                         this.operandStack.Push(value);
                     }
@@ -372,7 +373,7 @@ namespace PdfRendering2
         {
             if (this.graphicsStateStack.Count == 1)
             {
-                throw new RenderException("Invalid graphic state restore operation.");
+                throw new PdfCore.PdfException2("Invalid graphic state restore operation.");
             }
             ((PdfGraphicsState)this.graphicsStateStack.Pop()).Dispose();
             this.graphics.Restore(this.CurrentState().GetSavedGraphicsState());
@@ -1239,8 +1240,8 @@ namespace PdfRendering2
             }
             buffer[offset] = 62;
             buffer[offset + 1] = 62;
-            PdfDocument parser = new PdfDocument();
-            PdfDictionary imageDictionary = (PdfDictionary)parser.ParseObject(buffer, 0L, 0L, true);
+            PdfCore.PdfDocument parser = new PdfCore.PdfDocument();
+            PdfDictionary imageDictionary = (PdfDictionary)parser.ReadObject(buffer, 0L, 0L, true);
             this.operandStack.Clear();
             this.operandStack.Push(imageDictionary);
         }
@@ -1685,7 +1686,7 @@ namespace PdfRendering2
             for (int i = 0; i < segments.Count; i++)
             {
                 text = (byte[])segments[i];
-                if (PdfTokenizer.GetTokenType(text) == TokenKind.Numeric)
+                if (PdfTokenizer.GetTokenType(text) == TokenKind.Ev_Numerical_Value)
                 {
                     double adjustment = PdfTokenizer.ParseReal(text);
                     advance -= adjustment;

@@ -18,7 +18,7 @@ namespace PdfRendering2
 			var array = obj as PdfArray;
 			colorantNames = array[1] as PdfArray;
 			alternateSpaceName = "/DeviceCMYK";
-			if(array.get_Length() > 2)
+			if(array.Length > 2)
 			{
 				var alternate = array[2];
 				var alternateArray = alternate as PdfArray;
@@ -27,14 +27,14 @@ namespace PdfRendering2
 				else
 					alternateSpace = ColorSpace2.CreateColorSpace("", alternate);
 				alternateSpaceName = alternateSpace.GetSpaceName();
-				if(array.get_Length() > 3)
+				if(array.Length > 3)
 					tintTransform = PdfFunction.Create(array[3]);
 			}
 		}
 
 		internal int GetColorantCount()
 		{
-			return colorantNames.get_Length();
+			return colorantNames.Length;
 		}
 
 		internal ColorSpace2 GetAlternateSpace()
@@ -62,7 +62,7 @@ namespace PdfRendering2
 			{
 				color = colorCache[components[0]];
 			}
-			else if(tintTransform != null && tintTransform.GetInputCount() == colorantNames.get_Length())
+			else if(tintTransform != null && tintTransform.GetInputCount() == colorantNames.Length)
 			{
 				if(tintTransform.GetOutputCount() == 4 && (alternateSpaceName == "/DeviceCMYK" || alternateSpaceName == "/ICCBased"))
 				{
@@ -72,9 +72,9 @@ namespace PdfRendering2
 				else if(tintTransform.GetOutputCount() == 3)
 				{
 					var values = tintTransform.Evaluate(components);
-					if(alternateSpace.get_Type() == "/DeviceRGB" || alternateSpace.get_Type() == "/CalRGB" || alternateSpace.get_Type() == "/ICCBased")
+					if(alternateSpace.Type == "/DeviceRGB" || alternateSpace.Type == "/CalRGB" || alternateSpace.Type == "/ICCBased")
 						color = new RgbColor(values[0], values[1], values[2]);
-					else if(alternateSpace.get_Type() == "/Lab")
+					else if(alternateSpace.Type == "/Lab")
 						color = alternateSpace.ToColor(values);
 				}
 

@@ -189,7 +189,7 @@ namespace PdfRendering2
             }
             double[] CropBox = null;
             if (cropBoxArray != null)
-                CropBox = cropBoxArray.GetRectangle().ToArray();
+                CropBox = cropBoxArray.ToRectangle().ToArray();
             if (CropBox == null)
                 return null;
 
@@ -247,7 +247,7 @@ namespace PdfRendering2
             }
             double[] mediaBox = null;
             if (mediaBoxArray != null)
-                mediaBox = mediaBoxArray.GetRectangle().ToArray();
+                mediaBox = mediaBoxArray.ToRectangle().ToArray();
             if (mediaBox == null)
                 return null;
             if (mediaBox[0] > mediaBox[2])
@@ -303,7 +303,7 @@ namespace PdfRendering2
             PdfStreamObject contents = pageDictionary["/Contents"] as PdfStreamObject;
             if (contents != null)
             {
-                streamData = StreamFilters.StreamDecoder.DecodeStream(contents.GetRawStream(), contents.GetDictionary().GetObjectText("/Filter", ""));
+                streamData = StreamFilters.StreamDecoder.Decode(contents.GetRawStream(), contents.GetDictionary().GetObjectText("/Filter", ""));
                 if (streamData != null)
                     ms.Write(streamData, 0, streamData.Length);
             }
@@ -319,7 +319,7 @@ namespace PdfRendering2
                         {
                             byte[] buffer2 = contents.GetRawStream();
                             string strFilter = contents.GetDictionary().GetObjectText("/Filter", "");
-                            streamData = StreamFilters.StreamDecoder.DecodeStream(buffer2, strFilter);
+                            streamData = StreamFilters.StreamDecoder.Decode(buffer2, strFilter);
                             if (streamData != null)
                             {
                                 ms.Write(streamData, 0, streamData.Length);

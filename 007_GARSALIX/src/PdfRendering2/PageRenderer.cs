@@ -9,6 +9,7 @@ using System.Drawing;
 using System.Drawing.Imaging;
 using PdfCore;
 using PdfRendering;
+using PdfDictionary = GARSALIX.Components.PDFEngine.PDFObjects.PdfDictionary;
 
 namespace PdfRendering2
 {
@@ -19,13 +20,13 @@ namespace PdfRendering2
     class PageRenderer
     {
         PdfPage page;
-        PdfDocument document;
+        PdfCore.PdfDocument document;
         Hashtable resourceCache;
         PdfDictionary acroForm;
         private System.EventHandler<PageRenderingEventArgs> pageRenderingError;
         private System.Collections.Generic.Dictionary<string, string> substituteFonts;
 
-        internal PageRenderer(PdfPage page, PdfDocument document, PdfDictionary acroForm, Hashtable resourceCache)
+        internal PageRenderer(PdfPage page, PdfCore.PdfDocument document, PdfDictionary acroForm, Hashtable resourceCache)
         {
             this.page = page;
             this.document = document;
@@ -152,7 +153,7 @@ namespace PdfRendering2
                 PdfDictionary xObjectResources = PageGeometry.GetMergedResources(this.page.GetPageObject());
                 
                 List<OperatorContext> foundUnsupportedContents = new List<OperatorContext>();
-                ContentStreamInterpreter preprocessor = new ContentStreamInterpreter(pageContentStreamData, true, xObjectResources, resourceCache, null, new PdfGraphicsState(), foundUnsupportedContents, true);  
+                ContentStreamInterpreter preprocessor = new ContentStreamInterpreter(pageContentStreamData, true, xObjectResources, resourceCache, null, new PdfRendering.PdfGraphicsState(), foundUnsupportedContents, true);  
                 preprocessor.AddMessageHandler(new System.EventHandler<PageRenderingEventArgs>(this.OnFDFAnnotationError));
                 
                 preprocessor.RunContentStream();
@@ -239,7 +240,7 @@ namespace PdfRendering2
                                         {
                                             PdfIndirectReference reference = normalApppearance["/N"] as PdfIndirectReference;
                                             if (reference != null)
-                                                indirect = this.document.ResolveObject(reference, true) as PdfStreamObject;
+                                                indirect = this.document.ReadObject(reference, true) as PdfStreamObject;
                                         }
                                         if (indirect != null)
                                         {
@@ -289,7 +290,7 @@ namespace PdfRendering2
                                                 {
                                                     PdfIndirectReference reference2 = nDict[name] as PdfIndirectReference;
                                                     if (reference2 != null)
-                                                        normalStream = this.document.ResolveObject(reference2, true) as PdfStreamObject;
+                                                        normalStream = this.document.ReadObject(reference2, true) as PdfStreamObject;
                                                 }
                                             }
 
@@ -302,14 +303,14 @@ namespace PdfRendering2
                                                     PdfIndirectReference obj5 = annotation["/Rect"] as PdfIndirectReference;
                                                     if (obj5 != null)
                                                     {
-                                                        array3 = this.document.ResolveObject(obj5, true) as PdfArray;
+                                                        array3 = this.document.ReadObject(obj5, true) as PdfArray;
                                                         if (array3 != null)
                                                             annotation["/Rect"] = array3;
                                                     }
                                                 }
                                                 if (array3 != null)
                                                 {
-                                                    Rectangle2 rectangle = array3.GetRectangle();
+                                                    Rectangle2 rectangle = array3.ToRectangle();
                                                     PDFPoint location = AppearanceBuilder.GetAnnotationLocation(annotation);
                                                     // Prepended, so the offset applies in page space
                                                     // under the current rotation. The clip then limits
@@ -389,7 +390,7 @@ namespace PdfRendering2
                             if (rotateValue > 0) 
                                 rotateValue = 360 - rotateValue;    //Adobe reader rotates clockwise whereas G.RotateTransform goes counter clockwise
                         }
-                        Rectangle2 annotRectangle = (pAnnot["/Rect"] as PdfArray).GetRectangle();
+                        Rectangle2 annotRectangle = (pAnnot["/Rect"] as PdfArray).ToRectangle();
                         // Rects smaller than 1 point in either dimension get no metafile.
                         if (annotRectangle.Width >= 1.0 && annotRectangle.Height >= 1.0)
                         {
@@ -422,7 +423,7 @@ namespace PdfRendering2
 	{
 	    string text1 = pAnnot.GetObjectText("/Subtype", "");
 		bool flag = text1 == "/Highlight";
-		Rectangle2 rectangle = (pAnnot["/Rect"] as PdfArray).GetRectangle();
+		Rectangle2 rectangle = (pAnnot["/Rect"] as PdfArray).ToRectangle();
 		int num = 0;
 		PdfDictionary dictionary = pAnnot.GetSubDictionary( "/MK", null);
 		if (dictionary != null)
@@ -437,7 +438,7 @@ namespace PdfRendering2
 		PdfArray array = normalAppearance.GetDictionary()["/Matrix"] as PdfArray;
 		if (array != null)
 		{
-			double[] numArray = array.GetDoubleArray();
+			double[] numArray = array.ToDoubleArray();
 			// With no /MK rotation, a matrix offset equal to the Rect origin is zeroed, because
 			// the caller has already translated to that origin; applying it again would draw the
 			// appearance twice offset.
@@ -452,7 +453,7 @@ namespace PdfRendering2
 			matrix = new PDFMatrix(numArray);
 		}
 		double num2 = matrix.GetRotationAngle();
-		Rectangle2 r = (normalAppearance.GetDictionary()["/BBox"] as PdfArray).GetRectangle();
+		Rectangle2 r = (normalAppearance.GetDictionary()["/BBox"] as PdfArray).ToRectangle();
 		// An empty BBox would make the scale divide by zero, so nothing is drawn.
 		if ((r.Width == 0) || (r.Height == 0))
 		{
@@ -481,7 +482,7 @@ namespace PdfRendering2
 
 		string text2 = normalAppearance.GetDictionary().GetObjectText("/Filter", "");
 		
-		byte[] buffer = StreamFilters.StreamDecoder.DecodeStream(normalAppearance.GetRawStream(), text2);
+		byte[] buffer = StreamFilters.StreamDecoder.Decode(normalAppearance.GetRawStream(), text2);
 		PdfDictionary dictionary2 = normalAppearance.GetDictionary().GetSubDictionary("/Resources", null);
 		// Page resources fill only the names missing from the appearance's own /Resources, so the
 		// appearance's entries win.

@@ -13,10 +13,10 @@ namespace PdfRendering2
 		/// <summary>
 		/// Error code for the page given by pageNumber.
 		/// </summary>
-		private  df.ErrorCode pageRenderingError;	// The error occured in Page Rendering for the PageNumber.
+		private  Scales.ErrorCode pageRenderingError;	// The error occured in Page Rendering for the PageNumber.
 		private string errorMessage;				// Message about the specific page
 
-		public PageRenderingEventArgs(int pageNo, df.ErrorCode j, string message)
+		public PageRenderingEventArgs(int pageNo, Scales.ErrorCode j, string message)
 		{
 			this.pageNumber = pageNo;
 			this.pageRenderingError = j;
@@ -24,34 +24,40 @@ namespace PdfRendering2
 			this.errorMessage = message;
 		}
 
-		[System.Runtime.CompilerServices.SpecialName]
-		public bool get_Cancel()
+		public bool Cancel
 		{
-			return this.cancel;
+			get
+			{
+				return this.cancel;
+			}
 		}
 
-		[System.Runtime.CompilerServices.SpecialName]
-		public int get_PageNumber()
+		public int PageNumber
 		{
-			return this.pageNumber;
+			get
+			{
+				return this.pageNumber;
+			}
+			set
+			{
+				this.pageNumber = value;
+			}
 		}
 
-		[System.Runtime.CompilerServices.SpecialName]
-		internal void set_PageNumber(int value)
+		public Scales.ErrorCode PageRenderingError
 		{
-			this.pageNumber = value;
+			get
+			{
+				return this.pageRenderingError;
+			}
 		}
 
-		[System.Runtime.CompilerServices.SpecialName]
-		public df.ErrorCode get_PageRenderingError()
+		public string ErrorMessage
 		{
-			return this.pageRenderingError;
-		}
-
-		[System.Runtime.CompilerServices.SpecialName]
-		public string get_ErrorMessage()
-		{
-			return this.errorMessage;
+			get
+			{
+				return this.errorMessage;
+			}
 		}
 	}
 }

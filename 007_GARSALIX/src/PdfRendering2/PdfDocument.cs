@@ -10,13 +10,12 @@ namespace PdfRendering2
 	using System.IO;
 	using System.Reflection;
 	using System.Text;
-	using GARSALIX.Components.PDFEngine.PDFOperations;
 	using GARSALIX.Components.PDFEngine.PDFObjects;
-	using GARSALIX.Components.PDFEngine.PDFFilters;
 	using GARSALIX.Components.PDFView4NET;
 	using GARSALIX.Components.PDFView4NET.Printing;
 	using PdfCore;
 	using TextLayout;
+	using PdfDictionary = GARSALIX.Components.PDFEngine.PDFObjects.PdfDictionary;
 
 	/// <summary>
 	/// Рендерер, позволяющий выводить документ на печать
@@ -61,7 +60,7 @@ namespace PdfRendering2
 			passwordRequested = false;
 
 			pdfFile = document;
-			pages = new PdfPage[document.PageCount()];
+			pages = new PdfPage[document.PageCount];
 			resourceCache = new Hashtable();
 			fileName = sourceName;
 			fileStream = stream;
@@ -575,6 +574,27 @@ namespace PdfRendering2
 		}
 
 
+		/// <summary>
+		/// Drops the cached page of that index (and its metafile), so the next use reads it again
+		/// from the page dictionary. An index outside the pages, such as -1, does nothing.
+		/// </summary>
+		internal void RefreshPage(int pageNumber)
+		{
+			if (pageNumber < 0 || pageNumber >= pages.Length || pages[pageNumber] == null) return;
+			if (pages[pageNumber].GetMetafile() != null) pages[pageNumber].GetMetafile().Dispose();
+			pages[pageNumber] = null;
+		}
+
+		/// <summary>
+		/// With clear set, empties the shared resource cache, so a drawing or conversion that
+		/// follows loads fonts, images and forms again from the current objects.
+		/// </summary>
+		internal void InitializeDocumentCache(bool clear)
+		{
+			if (clear) resourceCache.Clear();
+		}
+
+
 		private void OnPageRenderingError(Object sender, PageRenderingEventArgs e)
 		{
 			if (PageRenderingError != null)
@@ -712,7 +732,7 @@ namespace PdfRendering2
 
 			GraphicsUnit graphicsUnit = canvas.PageUnit;
 			canvas.PageUnit = GraphicsUnit.Point;
-			PdfDictionary acroForm = pdfFile.Root().GetDictionary().GetSubDictionary("/AcroForm", null);
+			PdfDictionary acroForm = pdfFile.Root.GetDictionary().GetSubDictionary("/AcroForm", null);
 			if (acroForm != null) acroForm.GetBool("/NeedAppearances", false);
 			PageRenderer renderer = new PageRenderer(pp, pdfFile, acroForm, resourceCache);
 
@@ -774,12 +794,12 @@ namespace PdfRendering2
 				// visible bitmap area. 180 is not handled and draws the page upright.
 				case 90:
 				case -270:
-					gr.TranslateTransform(0, size.Height, MatrixOrder.Prepend);
+					gr.TranslateTransform(0, (float)size.Height, MatrixOrder.Prepend);
 					gr.RotateTransform(270, MatrixOrder.Prepend);
 					break;
 				case -90:
 				case 270:
-					gr.TranslateTransform(size.Width, 0, MatrixOrder.Prepend);
+					gr.TranslateTransform((float)size.Width, 0, MatrixOrder.Prepend);
 					gr.RotateTransform(90, MatrixOrder.Prepend);
 					break;
 				case 180:
@@ -834,7 +854,7 @@ namespace PdfRendering2
 			renderer.RenderPage(canvas);
 			renderer = null;
 
-			if (encrypted) page.GetPageObject().ReleaseResources();
+			if (encrypted) page.GetPageObject().Clear();
 
 			page = null;
 			ht.Clear();
@@ -1436,7 +1456,7 @@ namespace PdfRendering2
 		{
 			get
 			{
-				return pdfFile.PageCount();
+				return pdfFile.PageCount;
 			}
 		}
 
@@ -1447,7 +1467,7 @@ namespace PdfRendering2
 		/// </summary>
 		public void Dispose()
 		{
-			pdfFile.DocumentId().ToString();
+			pdfFile.DocumentId.ToString();
 			pdfFile.Dispose();
 			for (int i = 0; i < pages.Length; i++) if (pages[i] != null) pages[i].Dispose();
 			resourceCache.Clear();

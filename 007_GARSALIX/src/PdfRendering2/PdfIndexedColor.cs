@@ -26,7 +26,7 @@ namespace PdfRendering2
         public void SetColorIndex(int value)
         {
             // This check tests the index that is already stored, not the new value.
-            if (colorIndex < 0 || colorIndex > colorSpace.hpb())
+            if (colorIndex < 0 || colorIndex > colorSpace.GetHighValue())
             {
                 throw new ArgumentOutOfRangeException("ColorIndex", value, "ColorIndex cannot be less than zero or greater than the number of samples in the base colorspace.");
             }

@@ -22,23 +22,25 @@ namespace PdfRendering2
             return this.pageDictionary;
         }
 
-        [SpecialName]
-        public double[] get_CropBox()
+        public double[] CropBox
         {
-            double[] result;
-            // A page without a crop box falls back to 612×792 points, the size of US Letter.
-            if ((result = PageGeometry.GetCropBox(this.pageDictionary)) == null)
-            {
-                result = new double[]
-                {
-                    0.0,
-                    0.0,
-                    612.0,
-                    792.0
-                };
-            }
-
-            return result;
+        	get
+        	{
+	            double[] result;
+	            // A page without a crop box falls back to 612×792 points, the size of US Letter.
+	            if ((result = PageGeometry.GetCropBox(this.pageDictionary)) == null)
+	            {
+	                result = new double[]
+	                {
+	                    0.0,
+	                    0.0,
+	                    612.0,
+	                    792.0
+	                };
+	            }
+	
+	            return result;
+	        }
         }
 
         [SpecialName]
@@ -84,7 +86,7 @@ namespace PdfRendering2
             PdfArray annotations = this.pageDictionary["/Annots"] as PdfArray;
             if (annotations != null)
             {
-                for (int i = 0; i < annotations.get_Length(); i++)
+                for (int i = 0; i < annotations.Length; i++)
                 {
                     // Each entry may be a stream object, whose dictionary is used, or a plain
                     // dictionary. Any other entry becomes null and is passed on as is.
@@ -132,7 +134,7 @@ namespace PdfRendering2
             // and the metafile disposed only once.
             if (!disposed)
             {
-                this.pageDictionary.ReleaseResources();
+                this.pageDictionary.Clear();
                 if (this.metafile != null)
                 {
                     this.metafile.Dispose();

@@ -23,7 +23,7 @@ namespace PdfWriting
             PDFString objContents = source["/Contents"] as PDFString;
             if (objContents != null)
             {
-                string contents = Sentinel.FormatBytes(objContents.BinaryValue);
+                string contents = StreamFilters.DateFormatter.ToHexString(objContents.BinaryValue);
                 SetTextObject("/Contents", contents);
             }
             // The blank run inside the brackets reserves a fixed width of text for the byte range.

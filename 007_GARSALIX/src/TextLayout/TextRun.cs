@@ -17,69 +17,99 @@ namespace TextLayout
 		internal TextRun()
 		{
 		}
-		internal string get_FontName()
+		internal string FontName
 		{
-			return this.fontName;
+			get
+			{
+				return this.fontName;
+			}
+			set
+			{
+				this.fontName = value;
+			}
 		}
-		internal void set_FontName(string value)
+		internal double FontSize
 		{
-			this.fontName = value;
+			get
+			{
+				return this.fontSize;
+			}
+			set
+			{
+				this.fontSize = value;
+			}
 		}
-		internal double get_FontSize()
+		internal double ScaledFontSize
 		{
-			return this.fontSize;
+			get
+			{
+				return this.scaledFontSize;
+			}
 		}
-		internal void set_FontSize(double value)
+		internal PDFMatrix TextMatrix
 		{
-			this.fontSize = value;
+			get
+			{
+				return this.textMatrix;
+			}
+			set
+			{
+				this.textMatrix = value;
+			}
 		}
-		internal double get_ScaledFontSize()
+		internal TextRun SourceRun
 		{
-			return this.scaledFontSize;
+			set
+			{
+				this.sourceRun = value;
+			}
 		}
-		internal PDFMatrix get_TextMatrix()
+		internal int SourceTextRunIndex
 		{
-			return this.textMatrix;
+			get
+			{
+				return this.sourceRunIndex;
+			}
 		}
-		internal void set_TextMatrix(PDFMatrix value)
+		internal int SourceRunIndex
 		{
-			this.textMatrix = value;
+			set
+			{
+				this.sourceRunIndex = value;
+			}
 		}
-		internal void set_SourceRun(TextRun value)
+		internal PdfCore.Rectangle2 Bounds
 		{
-			this.sourceRun = value;
+			get
+			{
+				return this.bounds;
+			}
+			set
+			{
+				this.bounds = value;
+			}
 		}
-		internal int get_SourceTextRunIndex()
+		internal PdfCore.Rectangle2[] GlyphBounds
 		{
-			return this.sourceRunIndex;
+			get
+			{
+				return this.glyphBounds;
+			}
+			set
+			{
+				this.glyphBounds = value;
+			}
 		}
-		internal void set_SourceRunIndex(int value)
+		internal string Text
 		{
-			this.sourceRunIndex = value;
-		}
-		internal PdfCore.Rectangle2 get_Bounds()
-		{
-			return this.bounds;
-		}
-		internal void set_Bounds(PdfCore.Rectangle2 value)
-		{
-			this.bounds = value;
-		}
-		internal PdfCore.Rectangle2[] get_GlyphBounds()
-		{
-			return this.glyphBounds;
-		}
-		internal void set_GlyphBounds(PdfCore.Rectangle2[] value)
-		{
-			this.glyphBounds = value;
-		}
-		internal string get_Text()
-		{
-			return this.text;
-		}
-		internal void set_Text(string value)
-		{
-			this.text = value;
+			get
+			{
+				return this.text;
+			}
+			set
+			{
+				this.text = value;
+			}
 		}
 		internal string GetNormalizedText()
 		{
@@ -102,11 +132,11 @@ namespace TextLayout
 				return null;
 			}
 			TextRun slice = new TextRun();
-			slice.set_Text(this.text.Substring(start, length));
-			slice.set_FontName(this.fontName);
-			slice.set_FontSize(this.get_FontSize());
-			double angle = PdfRendering2.MatrixGeometry.GetRotationAngle(this.get_TextMatrix());
-			PdfRendering2.MatrixGeometry.GetScale(this.get_TextMatrix());
+			slice.Text = this.text.Substring(start, length);
+			slice.FontName = this.fontName;
+			slice.FontSize = this.FontSize;
+			double angle = PdfRendering2.MatrixGeometry.GetRotationAngle(this.TextMatrix);
+			PdfRendering2.MatrixGeometry.GetScale(this.TextMatrix);
 			if (start + length >= this.glyphBounds.Length)
 			{
 				length = this.glyphBounds.Length - start;
@@ -115,63 +145,63 @@ namespace TextLayout
 					return null;
 				}
 			}
-			slice.set_GlyphBounds(new PdfCore.Rectangle2[length]);
+			slice.GlyphBounds = new PdfCore.Rectangle2[length];
 			for (int i = start; i < start + length; i++)
 			{
-				slice.get_GlyphBounds()[i - start] = this.glyphBounds[i];
+				slice.GlyphBounds[i - start] = this.glyphBounds[i];
 			}
-			slice.set_Bounds(new PdfCore.Rectangle2(0.0, 0.0, 0.0, 0.0));
-			slice.get_Bounds().set_LLX(slice.get_GlyphBounds()[0].get_LLX());
-			slice.get_Bounds().set_LLY(slice.get_GlyphBounds()[0].get_LLY());
-			slice.get_Bounds().set_URY(slice.get_GlyphBounds()[0].get_URY());
+			slice.Bounds = new PdfCore.Rectangle2(0.0, 0.0, 0.0, 0.0);
+			slice.Bounds.LLX = slice.GlyphBounds[0].LLX;
+			slice.Bounds.LLY = slice.GlyphBounds[0].LLY;
+			slice.Bounds.URY = slice.GlyphBounds[0].URY;
 			double width = 0.0;
 			if (Math.Abs(angle - 1.5707963267948966) < 0.001 || Math.Abs(angle - 4.71238898038469) < 0.001)
 			{
-				width = (double)slice.get_GlyphBounds()[length - 1].get_Width() + (double)((float)Math.Abs(slice.get_GlyphBounds()[length - 1].get_LLY() - slice.get_GlyphBounds()[0].get_LLY()));
+				width = (double)slice.GlyphBounds[length - 1].Width + (double)((float)Math.Abs(slice.GlyphBounds[length - 1].LLY - slice.GlyphBounds[0].LLY));
 			}
 			else
 			{
-				width = (double)slice.get_GlyphBounds()[length - 1].get_Width() + (double)((float)Math.Abs((slice.get_GlyphBounds()[length - 1].get_LLX() - slice.get_GlyphBounds()[0].get_LLX()) / Math.Cos(angle)));
+				width = (double)slice.GlyphBounds[length - 1].Width + (double)((float)Math.Abs((slice.GlyphBounds[length - 1].LLX - slice.GlyphBounds[0].LLX) / Math.Cos(angle)));
 			}
-			slice.get_Bounds().set_URX(slice.get_Bounds().get_LLX() + width);
-			slice.set_TextMatrix(new PDFMatrix(Math.Cos(angle), Math.Sin(angle), -Math.Sin(angle), Math.Cos(angle), slice.get_Bounds().get_LLX(), slice.get_Bounds().get_LLY()));
-			slice.set_SourceRun(this);
+			slice.Bounds.URX = slice.Bounds.LLX + width;
+			slice.TextMatrix = new PDFMatrix(Math.Cos(angle), Math.Sin(angle), -Math.Sin(angle), Math.Cos(angle), slice.Bounds.LLX, slice.Bounds.LLY);
+			slice.SourceRun = this;
 			return slice;
 		}
 		internal void RecalculateGlyphBounds()
 		{
-			double angle = PdfRendering2.MatrixGeometry.GetRotationAngle(this.get_TextMatrix());
-			PDFPoint scale = PdfRendering2.MatrixGeometry.GetScale(this.get_TextMatrix());
+			double angle = PdfRendering2.MatrixGeometry.GetRotationAngle(this.TextMatrix);
+			PDFPoint scale = PdfRendering2.MatrixGeometry.GetScale(this.TextMatrix);
 			this.scaledFontSize = scale.Y * this.fontSize;
 			List<PdfCore.Rectangle2> list = new List<PdfCore.Rectangle2>();
 			double totalWidth = 0.0;
 			for (int i = 0; i < this.glyphBounds.Length; i++)
 			{
 				PdfCore.Rectangle2 glyph = new PdfCore.Rectangle2(this.glyphBounds[i].ToArray());
-				double width = glyph.get_Width();
-				double height = glyph.get_Height();
-				double llx = glyph.get_LLX();
-				glyph.set_LLX(this.bounds.get_LLX() + (llx - this.bounds.get_LLX()) * Math.Cos(angle) * scale.X);
-				glyph.set_LLY(this.bounds.get_LLY() + (llx - this.bounds.get_LLX()) * Math.Sin(angle) * scale.Y);
-				glyph.set_URX(glyph.get_LLX() + width * scale.X);
-				glyph.set_URY(glyph.get_LLY() + height * scale.Y);
+				double width = glyph.Width;
+				double height = glyph.Height;
+				double llx = glyph.LLX;
+				glyph.LLX = this.bounds.LLX + (llx - this.bounds.LLX) * Math.Cos(angle) * scale.X;
+				glyph.LLY = this.bounds.LLY + (llx - this.bounds.LLX) * Math.Sin(angle) * scale.Y;
+				glyph.URX = glyph.LLX + width * scale.X;
+				glyph.URY = glyph.LLY + height * scale.Y;
 				list.Add(glyph);
 				if (i == this.glyphBounds.Length - 1)
 				{
-					totalWidth = (llx - this.bounds.get_LLX()) * scale.X + glyph.get_Width();
+					totalWidth = (llx - this.bounds.LLX) * scale.X + glyph.Width;
 				}
 			}
-			this.set_GlyphBounds(list.ToArray());
+			this.GlyphBounds = list.ToArray();
 			PdfCore.Rectangle2 runBounds = new PdfCore.Rectangle2(0.0, 0.0, 0.0, 0.0);
-			if (this.get_GlyphBounds().Length > 0)
+			if (this.GlyphBounds.Length > 0)
 			{
-				runBounds.set_LLX(this.get_GlyphBounds()[0].get_LLX());
-				runBounds.set_LLY(this.get_GlyphBounds()[0].get_LLY());
-				runBounds.set_URY(this.get_GlyphBounds()[0].get_URY());
+				runBounds.LLX = this.GlyphBounds[0].LLX;
+				runBounds.LLY = this.GlyphBounds[0].LLY;
+				runBounds.URY = this.GlyphBounds[0].URY;
 			}
-			runBounds.set_URX(runBounds.get_LLX() + totalWidth);
-			this.set_Bounds(runBounds);
-			this.set_TextMatrix(new PDFMatrix(Math.Cos(angle), Math.Sin(angle), -Math.Sin(angle), Math.Cos(angle), runBounds.get_LLX(), runBounds.get_LLY()));
+			runBounds.URX = runBounds.LLX + totalWidth;
+			this.Bounds = runBounds;
+			this.TextMatrix = new PDFMatrix(Math.Cos(angle), Math.Sin(angle), -Math.Sin(angle), Math.Cos(angle), runBounds.LLX, runBounds.LLY);
 		}
 	}
 }

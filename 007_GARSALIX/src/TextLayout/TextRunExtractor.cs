@@ -52,18 +52,18 @@ namespace TextLayout
             {
                 TokenKind type;
                 type = PdfTokenizer.PeekTokenType(m_ContentStreamBytes, idx);
-                while (type != TokenKind.EndOfFile)
+                while (type != TokenKind.Ev_End_Of_Data)
                 {
                     byte[] val = PdfTokenizer.ParseTokenOfType(type, m_ContentStreamBytes, idx, out idx);
-                    if (type == TokenKind.Operator)
+                    if (type == TokenKind.Ev_Keyword)
                     {
-                        OperatorType op = OperatorResolver.GetOperator(val);
+                        OperatorType op = OperatorResolver.GetOperatorType(val);
                         this.processOperator(op, textRuns);
                         if (op == OperatorType.ID)
                             this.moveToLastTextOrFormOperand(m_ContentStreamBytes, ref idx); //EI
                     }
                     else
-                        if (type != TokenKind.Unknown)
+                        if (type != TokenKind.Ev_Not_Intialized)
                             m_StackObjects.Push(val);
                     type = PdfTokenizer.PeekTokenType(m_ContentStreamBytes, idx);
                 }
@@ -211,7 +211,7 @@ namespace TextLayout
         private void op_Q()
         {
             if (m_StateStack.Count == 1)
-                throw new RenderException("Invalid graphic state restore operation.");
+                throw new PdfCore.PdfException2("Invalid graphic state restore operation.");
             PdfGraphicsState gsState = (PdfGraphicsState)m_StateStack.Pop();
             gsState.Dispose();
         }
@@ -219,12 +219,12 @@ namespace TextLayout
         private void op_cm()
         {
             double[] elements = new double[6];
-            elements[5] = DateFormatter.ParseDouble((byte[])(m_StackObjects.Pop()));
-            elements[4] = DateFormatter.ParseDouble((byte[])(m_StackObjects.Pop()));
-            elements[3] = DateFormatter.ParseDouble((byte[])(m_StackObjects.Pop()));
-            elements[2] = DateFormatter.ParseDouble((byte[])(m_StackObjects.Pop()));
-            elements[1] = DateFormatter.ParseDouble((byte[])(m_StackObjects.Pop()));
-            elements[0] = DateFormatter.ParseDouble((byte[])(m_StackObjects.Pop()));
+            elements[5] = DateFormatter.ParseNumber((byte[])(m_StackObjects.Pop()));
+            elements[4] = DateFormatter.ParseNumber((byte[])(m_StackObjects.Pop()));
+            elements[3] = DateFormatter.ParseNumber((byte[])(m_StackObjects.Pop()));
+            elements[2] = DateFormatter.ParseNumber((byte[])(m_StackObjects.Pop()));
+            elements[1] = DateFormatter.ParseNumber((byte[])(m_StackObjects.Pop()));
+            elements[0] = DateFormatter.ParseNumber((byte[])(m_StackObjects.Pop()));
 
             PDFMatrix matrix = new PDFMatrix(elements[0], elements[1], elements[2], elements[3], elements[4], elements[5]);
             this.CurrentState().GetCtm().Multiply(matrix);
@@ -261,7 +261,7 @@ namespace TextLayout
                             GARSALIX.Components.PDFEngine.PDFObjects.PdfArray matrixObject = xObject.GetDictionary()["/Matrix"] as GARSALIX.Components.PDFEngine.PDFObjects.PdfArray;
                             if (matrixObject != null)
                             {
-                                double[] matrixElems = matrixObject.GetValue();
+                                double[] matrixElems = matrixObject.ToDoubleArray();
                                 PDFMatrix formMatrix = new PDFMatrix(matrixElems[0], matrixElems[1], matrixElems[2], matrixElems[3], matrixElems[4], matrixElems[5]);
                                 extractor.CurrentState().GetCtm().Multiply(formMatrix);
                             }
@@ -297,13 +297,13 @@ namespace TextLayout
         {
             double[] elements = new double[6];
 
-            elements[5] = DateFormatter.ParseDouble((byte[])(m_StackObjects.Pop()));
-            elements[4] = DateFormatter.ParseDouble((byte[])(m_StackObjects.Pop()));
+            elements[5] = DateFormatter.ParseNumber((byte[])(m_StackObjects.Pop()));
+            elements[4] = DateFormatter.ParseNumber((byte[])(m_StackObjects.Pop()));
 
-            elements[3] = DateFormatter.ParseDouble((byte[])(m_StackObjects.Pop()));
-            elements[2] = DateFormatter.ParseDouble((byte[])(m_StackObjects.Pop()));
-            elements[1] = DateFormatter.ParseDouble((byte[])(m_StackObjects.Pop()));
-            elements[0] = DateFormatter.ParseDouble((byte[])(m_StackObjects.Pop()));
+            elements[3] = DateFormatter.ParseNumber((byte[])(m_StackObjects.Pop()));
+            elements[2] = DateFormatter.ParseNumber((byte[])(m_StackObjects.Pop()));
+            elements[1] = DateFormatter.ParseNumber((byte[])(m_StackObjects.Pop()));
+            elements[0] = DateFormatter.ParseNumber((byte[])(m_StackObjects.Pop()));
 
             this.CurrentState().SetTextMatrix(new PDFMatrix(this.CurrentState().GetCtm()));
 
@@ -315,38 +315,38 @@ namespace TextLayout
 
         private void op_Tc()
         {
-            double lineCharSpace = DateFormatter.ParseDouble((byte[])(m_StackObjects.Pop()));
+            double lineCharSpace = DateFormatter.ParseNumber((byte[])(m_StackObjects.Pop()));
             this.CurrentState().SetCharSpacing(lineCharSpace);
         }
 
         private void op_Tw()
         {
-            double lineWordSpace = DateFormatter.ParseDouble((byte[])(m_StackObjects.Pop()));
+            double lineWordSpace = DateFormatter.ParseNumber((byte[])(m_StackObjects.Pop()));
             this.CurrentState().SetWordSpacing(lineWordSpace);
         }
 
         private void op_Tz()
         {
-            double horScaling = DateFormatter.ParseDouble((byte[])(m_StackObjects.Pop()));
+            double horScaling = DateFormatter.ParseNumber((byte[])(m_StackObjects.Pop()));
             this.CurrentState().SetHorizontalScaling(horScaling);
         }
 
         private void op_Ts()
         {
-            double textRise = DateFormatter.ParseDouble((byte[])(m_StackObjects.Pop()));
+            double textRise = DateFormatter.ParseNumber((byte[])(m_StackObjects.Pop()));
             this.CurrentState().SetTextRise(textRise);
         }
 
         private void op_TL()
         {
-            double leading = DateFormatter.ParseDouble((byte[])(m_StackObjects.Pop()));
+            double leading = DateFormatter.ParseNumber((byte[])(m_StackObjects.Pop()));
             this.CurrentState().SetLeading(leading);
         }
 
 
         private void op_Tf()
         {
-            double size = DateFormatter.ParseDouble((byte[])(m_StackObjects.Pop()));
+            double size = DateFormatter.ParseNumber((byte[])(m_StackObjects.Pop()));
             string name = System.Text.Encoding.ASCII.GetString((byte[])(m_StackObjects.Pop()));
             PdfFont font = null;
             GARSALIX.Components.PDFEngine.PDFObjects.PdfDictionary fontDictionary = m_Resources.GetSubDictionary("/Font", null);
@@ -385,8 +385,8 @@ namespace TextLayout
 
         private void op_Td()
         {
-            double tx = DateFormatter.ParseDouble((byte[])(m_StackObjects.Pop()));
-            double ty = DateFormatter.ParseDouble((byte[])(m_StackObjects.Pop()));
+            double tx = DateFormatter.ParseNumber((byte[])(m_StackObjects.Pop()));
+            double ty = DateFormatter.ParseNumber((byte[])(m_StackObjects.Pop()));
 
             this.CurrentState().TextMatrix.Translate(ty, tx);
             this.CurrentState().SetTextLineMatrix(new PDFMatrix(this.CurrentState().TextMatrix));
@@ -401,8 +401,8 @@ namespace TextLayout
         private void op_TD()
         {
 
-            double tx = DateFormatter.ParseDouble((byte[])(m_StackObjects.Pop()));
-            double ty = DateFormatter.ParseDouble((byte[])(m_StackObjects.Pop()));
+            double tx = DateFormatter.ParseNumber((byte[])(m_StackObjects.Pop()));
+            double ty = DateFormatter.ParseNumber((byte[])(m_StackObjects.Pop()));
 
 
             this.CurrentState().TextMatrix.Translate(ty, tx);
@@ -419,8 +419,8 @@ namespace TextLayout
         {
             byte[] strObj = (byte[])(m_StackObjects.Pop());
 
-            double charSpace = DateFormatter.ParseDouble((byte[])(m_StackObjects.Pop()));
-            double wordSpace = DateFormatter.ParseDouble((byte[])(m_StackObjects.Pop()));
+            double charSpace = DateFormatter.ParseNumber((byte[])(m_StackObjects.Pop()));
+            double wordSpace = DateFormatter.ParseNumber((byte[])(m_StackObjects.Pop()));
 
             this.CurrentState().SetCharSpacing(charSpace);
             this.CurrentState().SetWordSpacing(wordSpace);
@@ -512,7 +512,7 @@ namespace TextLayout
             for (; i < parsedTexts.Count; i++)  //iterate every texts(which is byte[])
             {
                 textBytes = (byte[])(parsedTexts[i]);
-                if (PdfTokenizer.GetTokenType(textBytes) == TokenKind.Real)
+                if (PdfTokenizer.GetTokenType(textBytes) == TokenKind.Ev_Numerical_Value)
                 {
                     double val = PdfTokenizer.ParseReal(textBytes);
                     val *= pow;

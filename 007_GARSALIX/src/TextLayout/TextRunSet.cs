@@ -10,25 +10,34 @@ namespace TextLayout
 		{
 			this.textRuns = new List<TextRun>();
 		}
-		public int get_Start()
+		public int Start
 		{
-			return this.start;
+			get
+			{
+				return this.start;
+			}
+			set
+			{
+				this.start = value;
+			}
 		}
-		public void set_Start(int value)
+		public int End
 		{
-			this.start = value;
+			get
+			{
+				return this.end;
+			}
+			set
+			{
+				this.end = value;
+			}
 		}
-		public int get_End()
+		public List<TextRun> TextRuns
 		{
-			return this.end;
-		}
-		public void set_End(int value)
-		{
-			this.end = value;
-		}
-		public List<TextRun> get_TextRuns()
-		{
-			return this.textRuns;
+			get
+			{
+				return this.textRuns;
+			}
 		}
 	}
 }

@@ -20,9 +20,12 @@ namespace TextSupport
 			this.bottom = 0;
 			this.zeroWhenEmpty = zeroWhenEmpty;
 		}
-		public int get_Count()
+		public int Count
 		{
-			return this.top - this.bottom + 1;
+			get
+			{
+				return this.top - this.bottom + 1;
+			}
 		}
 		public void Push(double value)
 		{
@@ -37,7 +40,7 @@ namespace TextSupport
 		}
 		public double Peek()
 		{
-			if (this.get_Count() == 0)
+			if (this.Count == 0)
 			{
 				if (this.zeroWhenEmpty)
 				{
@@ -52,13 +55,13 @@ namespace TextSupport
 		}
 		public double Pop()
 		{
-			if (this.get_Count() == 0)
+			if (this.Count == 0)
 			{
 				return 0.0;
 			}
 			double result = this.items[this.top];
 			this.top--;
-			if (this.get_Count() == 0)
+			if (this.Count == 0)
 			{
 				this.Clear();
 			}
@@ -67,13 +70,13 @@ namespace TextSupport
 		public double Dequeue()
 		{
 			double result = 0.0;
-			if (this.get_Count() == 0)
+			if (this.Count == 0)
 			{
 				throw new InvalidOperationException("Invalid pop operation. Stack is empty.");
 			}
 			result = this.items[this.bottom];
 			this.bottom++;
-			if (this.get_Count() == 0)
+			if (this.Count == 0)
 			{
 				this.Clear();
 			}

@@ -2,14 +2,13 @@ using ColorSpaces;
 using Annotations;
 using ColorSpaceModels;
 using App.Utilities;
-using ai;
+using Buffers;
 using App.Digest;
 using Cloning;
 using App.Internals;
 using App.Buffering;
 using ErrorCorrection;
-using GARSALIX.Components.PDFEngine.PDFObjects.FilterHelpers;
-using GARSALIX.Components.PDFEngine.PDFContent;
+using PageRenderingErrorEventArgs = GARSALIX.Components.PDFView4NET.PageRenderingErrorEventArgs;
 using GARSALIX.Components.PDFRender4NET;
 using System;
 using System.Collections;
@@ -114,8 +113,8 @@ namespace App.Buffering
         /// </summary>
         private void MoveTo()
         {
-            this.currentY = InternalHelper.ParseDouble((byte[])this.operands.Pop());
-            this.currentX = InternalHelper.ParseDouble((byte[])this.operands.Pop());
+            this.currentY = StreamFilters.DateFormatter.ParseNumber((byte[])this.operands.Pop());
+            this.currentX = StreamFilters.DateFormatter.ParseNumber((byte[])this.operands.Pop());
             // A new figure keeps this start point from being joined to the previous subpath.
             this.path.StartFigure();
 
@@ -124,8 +123,8 @@ namespace App.Buffering
 
         private void LineTo()
         {
-            double y = InternalHelper.ParseDouble((byte[])this.operands.Pop());
-            double x = InternalHelper.ParseDouble((byte[])this.operands.Pop());
+            double y = StreamFilters.DateFormatter.ParseNumber((byte[])this.operands.Pop());
+            double x = StreamFilters.DateFormatter.ParseNumber((byte[])this.operands.Pop());
             double dx = Math.Abs(x - this.currentX);
             double dy = Math.Abs(y - this.currentY);
 
@@ -143,12 +142,12 @@ namespace App.Buffering
 
         private void CurveTo()
         {
-            double y3 = InternalHelper.ParseDouble((byte[])this.operands.Pop());
-            double x3 = InternalHelper.ParseDouble((byte[])this.operands.Pop());
-            double y2 = InternalHelper.ParseDouble((byte[])this.operands.Pop());
-            double x2 = InternalHelper.ParseDouble((byte[])this.operands.Pop());
-            double y1 = InternalHelper.ParseDouble((byte[])this.operands.Pop());
-            double x1 = InternalHelper.ParseDouble((byte[])this.operands.Pop());
+            double y3 = StreamFilters.DateFormatter.ParseNumber((byte[])this.operands.Pop());
+            double x3 = StreamFilters.DateFormatter.ParseNumber((byte[])this.operands.Pop());
+            double y2 = StreamFilters.DateFormatter.ParseNumber((byte[])this.operands.Pop());
+            double x2 = StreamFilters.DateFormatter.ParseNumber((byte[])this.operands.Pop());
+            double y1 = StreamFilters.DateFormatter.ParseNumber((byte[])this.operands.Pop());
+            double x1 = StreamFilters.DateFormatter.ParseNumber((byte[])this.operands.Pop());
 
             this.path.AddBezier((float)this.currentX, (float)this.currentY, (float)x1, (float)y1, (float)x2, (float)y2, (float)x3, (float)y3);
             this.currentX = x3;
@@ -163,10 +162,10 @@ namespace App.Buffering
         /// </summary>
         private void CurveToV()
         {
-            double y3 = InternalHelper.ParseDouble((byte[])this.operands.Pop());
-            double x3 = InternalHelper.ParseDouble((byte[])this.operands.Pop());
-            double y2 = InternalHelper.ParseDouble((byte[])this.operands.Pop());
-            double x2 = InternalHelper.ParseDouble((byte[])this.operands.Pop());
+            double y3 = StreamFilters.DateFormatter.ParseNumber((byte[])this.operands.Pop());
+            double x3 = StreamFilters.DateFormatter.ParseNumber((byte[])this.operands.Pop());
+            double y2 = StreamFilters.DateFormatter.ParseNumber((byte[])this.operands.Pop());
+            double x2 = StreamFilters.DateFormatter.ParseNumber((byte[])this.operands.Pop());
 
             this.path.AddBezier((float)this.currentX, (float)this.currentY, (float)this.currentX, (float)this.currentY, (float)x2, (float)y2, (float)x3, (float)y3);
             this.currentX = x3;
@@ -179,10 +178,10 @@ namespace App.Buffering
         /// </summary>
         private void CurveToY()
         {
-            double y3 = InternalHelper.ParseDouble((byte[])this.operands.Pop());
-            double x3 = InternalHelper.ParseDouble((byte[])this.operands.Pop());
-            double y1 = InternalHelper.ParseDouble((byte[])this.operands.Pop());
-            double x1 = InternalHelper.ParseDouble((byte[])this.operands.Pop());
+            double y3 = StreamFilters.DateFormatter.ParseNumber((byte[])this.operands.Pop());
+            double x3 = StreamFilters.DateFormatter.ParseNumber((byte[])this.operands.Pop());
+            double y1 = StreamFilters.DateFormatter.ParseNumber((byte[])this.operands.Pop());
+            double x1 = StreamFilters.DateFormatter.ParseNumber((byte[])this.operands.Pop());
             this.path.AddBezier((float)this.currentX, (float)this.currentY, (float)x1, (float)y1, (float)x3, (float)y3, (float)x3, (float)y3);
             this.currentX = x3;
             this.currentY = y3;
@@ -199,10 +198,10 @@ namespace App.Buffering
         /// </summary>
         private void Rectangle()
         {
-            double height = InternalHelper.ParseDouble((byte[])this.operands.Pop());
-            double width = InternalHelper.ParseDouble((byte[])this.operands.Pop());
-            double y = InternalHelper.ParseDouble((byte[])this.operands.Pop());
-            double x = InternalHelper.ParseDouble((byte[])this.operands.Pop());
+            double height = StreamFilters.DateFormatter.ParseNumber((byte[])this.operands.Pop());
+            double width = StreamFilters.DateFormatter.ParseNumber((byte[])this.operands.Pop());
+            double y = StreamFilters.DateFormatter.ParseNumber((byte[])this.operands.Pop());
+            double x = StreamFilters.DateFormatter.ParseNumber((byte[])this.operands.Pop());
 
             this.path.StartFigure();
             this.path.AddLine((float)x, (float)y, (float)(x + width), (float)y);
@@ -316,12 +315,12 @@ namespace App.Buffering
         {
             // Elements are popped in reverse, from the last down to the first.
             double[] array = new double[6];
-            array[5] = InternalHelper.ParseDouble((byte[])this.operands.Pop());
-            array[4] = InternalHelper.ParseDouble((byte[])this.operands.Pop());
-            array[3] = InternalHelper.ParseDouble((byte[])this.operands.Pop());
-            array[2] = InternalHelper.ParseDouble((byte[])this.operands.Pop());
-            array[1] = InternalHelper.ParseDouble((byte[])this.operands.Pop());
-            array[0] = InternalHelper.ParseDouble((byte[])this.operands.Pop());
+            array[5] = StreamFilters.DateFormatter.ParseNumber((byte[])this.operands.Pop());
+            array[4] = StreamFilters.DateFormatter.ParseNumber((byte[])this.operands.Pop());
+            array[3] = StreamFilters.DateFormatter.ParseNumber((byte[])this.operands.Pop());
+            array[2] = StreamFilters.DateFormatter.ParseNumber((byte[])this.operands.Pop());
+            array[1] = StreamFilters.DateFormatter.ParseNumber((byte[])this.operands.Pop());
+            array[0] = StreamFilters.DateFormatter.ParseNumber((byte[])this.operands.Pop());
             // A zero scale on either axis is replaced by 0.00001, so glyph sizes and later inverse
             // steps do not collapse to zero.
             if (array[0] == 0)
@@ -333,31 +332,31 @@ namespace App.Buffering
 
         private void SetCharacterSpacing()
         {
-            double value = InternalHelper.ParseDouble((byte[])this.operands.Pop());
+            double value = StreamFilters.DateFormatter.ParseNumber((byte[])this.operands.Pop());
             this.CurrentState().SetCharacterSpacing(value);
         }
 
         private void SetWordSpacing()
         {
-            double value = InternalHelper.ParseDouble((byte[])this.operands.Pop());
+            double value = StreamFilters.DateFormatter.ParseNumber((byte[])this.operands.Pop());
             this.CurrentState().SetWordSpacing(value);
         }
 
         private void SetHorizontalScaling()
         {
-            double value = InternalHelper.ParseDouble((byte[])this.operands.Pop());
+            double value = StreamFilters.DateFormatter.ParseNumber((byte[])this.operands.Pop());
             this.CurrentState().SetHorizontalScaling(value);
         }
 
         private void SetLeading()
         {
-            double value = InternalHelper.ParseDouble((byte[])this.operands.Pop());
+            double value = StreamFilters.DateFormatter.ParseNumber((byte[])this.operands.Pop());
             this.CurrentState().SetTextLeading(value);
         }
 
         private void SetTextRenderingMode()
         {
-            double value = InternalHelper.ParseDouble((byte[])this.operands.Pop());
+            double value = StreamFilters.DateFormatter.ParseNumber((byte[])this.operands.Pop());
             this.CurrentState().SetTextRenderingMode((App.Digest.BlendMode)((int)value));
 
             // Clipping text is not drawn as a clip here; it is reported through a rendering error.
@@ -367,7 +366,7 @@ namespace App.Buffering
 
         private void SetTextRise()
         {
-            double value = InternalHelper.ParseDouble((byte[])this.operands.Pop());
+            double value = StreamFilters.DateFormatter.ParseNumber((byte[])this.operands.Pop());
             this.CurrentState().SetTextRise(value);
         }
 
@@ -380,7 +379,7 @@ namespace App.Buffering
         {
             try
             {
-                double size = InternalHelper.ParseDouble((byte[])this.operands.Pop());
+                double size = StreamFilters.DateFormatter.ParseNumber((byte[])this.operands.Pop());
                 string text = ASCIIEncoding.ASCII.GetString((byte[])this.operands.Pop());
                 App.Digest.GraphicsState2 font = null;
                 if (this.localFonts["F:" + text] != null)
@@ -472,8 +471,8 @@ namespace App.Buffering
 
         private void MoveTextPosition()
         {
-            double y = InternalHelper.ParseDouble((byte[])this.operands.Pop());
-            double x = InternalHelper.ParseDouble((byte[])this.operands.Pop());
+            double y = StreamFilters.DateFormatter.ParseNumber((byte[])this.operands.Pop());
+            double x = StreamFilters.DateFormatter.ParseNumber((byte[])this.operands.Pop());
 
             // Moves start from the line matrix, not the current text matrix.
             Matrix2 matrix = new Matrix2(this.CurrentState().GetTextLineMatrix());
@@ -490,8 +489,8 @@ namespace App.Buffering
 
         private void MoveTextPositionSetLeading()
         {
-            double y = InternalHelper.ParseDouble((byte[])this.operands.Pop());
-            double x = InternalHelper.ParseDouble((byte[])this.operands.Pop());
+            double y = StreamFilters.DateFormatter.ParseNumber((byte[])this.operands.Pop());
+            double x = StreamFilters.DateFormatter.ParseNumber((byte[])this.operands.Pop());
             Matrix2 matrix = new Matrix2(this.CurrentState().GetTextLineMatrix());
             matrix.Translate(x, y);
             this.CurrentState().SetTextMatrix(matrix);
@@ -510,10 +509,10 @@ namespace App.Buffering
         private void NextLineShowTextWithSpacing()
         {
             byte[] text = (byte[])this.operands.Pop();
-            double charSpacing = InternalHelper.ParseDouble((byte[])this.operands.Pop());
+            double charSpacing = StreamFilters.DateFormatter.ParseNumber((byte[])this.operands.Pop());
             // Operands are word spacing, char spacing and text; they pop as text, then char
             // spacing, then word spacing.
-            double wordSpacing = InternalHelper.ParseDouble((byte[])this.operands.Pop());
+            double wordSpacing = StreamFilters.DateFormatter.ParseNumber((byte[])this.operands.Pop());
 
             this.CurrentState().SetWordSpacing(wordSpacing);
             this.CurrentState().SetCharacterSpacing(charSpacing);

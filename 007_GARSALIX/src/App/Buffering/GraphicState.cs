@@ -110,5 +110,119 @@ namespace App.Buffering
             this.dashArray = source.DashArray;
             this.textRenderingMode = source.TextRenderingMode;
         }
+
+        internal int TextRenderingMode
+        {
+            get { return textRenderingMode; }
+            set { textRenderingMode = value; }
+        }
+
+        internal double LineWidth
+        {
+            get { return lineWidth; }
+            set { lineWidth = value; }
+        }
+
+        internal double DashPhase
+        {
+            get { return dashPhase; }
+            set { dashPhase = value; }
+        }
+
+        internal double[] DashArray
+        {
+            get { return dashArray; }
+            set { dashArray = value; }
+        }
+
+        internal double[] StrokeColor
+        {
+            get { return strokeColor; }
+            set { strokeColor = value; }
+        }
+
+        internal double[] FillColor
+        {
+            get { return fillColor; }
+            set { fillColor = value; }
+        }
+
+        internal PDFColorSpace StrokeColorSpace
+        {
+            get { return strokeColorSpace; }
+            set { strokeColorSpace = value; }
+        }
+
+        internal PDFColorSpace FillColorSpace
+        {
+            get { return fillColorSpace; }
+            set { fillColorSpace = value; }
+        }
+
+        internal PDFMatrix GdiMatrix
+        {
+            get { return gdiMatrix; }
+            set { gdiMatrix = value; }
+        }
+
+        internal double CharSpacing
+        {
+            get { return charSpacing; }
+            set { charSpacing = value; }
+        }
+
+        internal double WordSpacing
+        {
+            get { return wordSpacing; }
+            set { wordSpacing = value; }
+        }
+
+        internal double TextRise
+        {
+            get { return textRise; }
+            set { textRise = value; }
+        }
+
+        internal double TextLeading
+        {
+            get { return textLeading; }
+            set { textLeading = value; }
+        }
+
+        internal ErrorCorrection.FontMetricsData FontData
+        {
+            get { return fontData; }
+            set { fontData = value; }
+        }
+
+        internal double FontSize
+        {
+            get { return fontSize; }
+            set { fontSize = value; }
+        }
+
+        internal string FontLabel
+        {
+            get { return fontLabel; }
+            set { fontLabel = value; }
+        }
+
+        internal double TextScaling
+        {
+            get { return textScaling; }
+            set { textScaling = value; }
+        }
+
+        internal PDFMatrix TextDrawMatrix
+        {
+            get { return textDrawMatrix; }
+            set { textDrawMatrix = value; }
+        }
+
+        internal PDFMatrix TextMatrix
+        {
+            get { return textMatrix; }
+            set { textMatrix = value; }
+        }
     }
 }

@@ -37,7 +37,7 @@ namespace App.Buffering
         double flatness;
         double penScale;
         ColorSpaceModels.LineCapStyle lineCap;
-        ai.BlendModeValue blendModeValue;
+        global::Buffers.BlendModeValue blendModeValue;
         double[] dashArray;
         double dashPhase;
 
@@ -90,7 +90,7 @@ namespace App.Buffering
             this.fillColorSet = true;
             this.penScale = 1;
             this.lineCap = ColorSpaceModels.LineCapStyle.Butt;
-            this.blendModeValue = ai.BlendModeValue.Normal;
+            this.blendModeValue = global::Buffers.BlendModeValue.Normal;
             this.dashPhase = 0.0;
             this.dashArray = null;
             this.savedGraphicsState = null;

@@ -124,7 +124,7 @@ namespace Buffers
 
 	internal enum BlendModeValue
 	{
-		Value0 = 0,
+		Normal = 0,
 		Value1 = 1,
 		Value2 = 2,
 	}
@@ -159,10 +159,10 @@ namespace App.Buffering
 		void SetPoint(int x, int y);
 		int SetPointY(int value);
 		int SetWidth(int value);
-		Code16KSymbols.ActionTarget Transform(Code16KSymbols.ActionTarget target);
+		Bookmarks.IntPair Transform(Bookmarks.IntPair target);
 		int SetHeight(int value);
-		ColorSpaces.PointSet Project(ColorSpaces.PointSet points, int index);
-		ColorSpaces.PointSet Unproject(ColorSpaces.PointSet points, int index);
+		Bookmarks.DataBlock Project(Bookmarks.DataBlock points, int index);
+		Bookmarks.DataBlock Unproject(Bookmarks.DataBlock points, int index);
 	}
 
 	internal enum PointKind
@@ -297,13 +297,13 @@ namespace App.Utilities
 		Auto = 2,
 	}
 
-	internal interface ILayoutMetrics : Code16KSymbols.ILayoutSource
+	internal interface ILayoutMetrics : App.Buffering.IPointCalculator
 	{
 		int MarginX { get; }
 		int MarginY { get; }
 		ColorSpaces.WaveletDecomposition MeasureBox(int t, int c);
-		ErrorCorrection.CodeBlock Arrange(int c, int m, int n, ColorSpaces.WaveletDecomposition sb, ErrorCorrection.CodeBlock cblk);
-		ErrorCorrection.CodeBlock Place(int c, int m, int n, ColorSpaces.WaveletDecomposition sb, ErrorCorrection.CodeBlock cblk);
+		Bookmarks.CodeBlockInfo Arrange(int c, int m, int n, ColorSpaces.WaveletDecomposition sb, Bookmarks.CodeBlockInfo cblk);
+		Bookmarks.CodeBlockInfo Place(int c, int m, int n, ColorSpaces.WaveletDecomposition sb, Bookmarks.CodeBlockInfo cblk);
 	}
 }
 
@@ -444,7 +444,7 @@ namespace Images
 		int SetState(int first, int second);
 		int ReadWidth(int value);
 		int ReadHeight(int value);
-		Code16KSymbols.ActionTarget ResolveAction(Code16KSymbols.ActionTarget target);
+		Bookmarks.IntPair ResolveAction(Bookmarks.IntPair target);
 	}
 
 	[Flags]
@@ -498,9 +498,9 @@ namespace Code16KSymbols
 	/// </summary>
 	internal interface IActionSource : Images.IAnnotationSource
 	{
-		App.CharTables.ActionContext GetContext(int first, int second);
-		ColorSpaces.PointSet Invoke(int first, int second, int third, App.CharTables.ActionContext context, ColorSpaces.PointSet points);
-		ColorSpaces.PointSet Dispatch(int first, int second, int third, App.CharTables.ActionContext context, ColorSpaces.PointSet points);
+		ColorSpaces.WaveletDecomposition GetContext(int first, int second);
+		Bookmarks.DataBlock Invoke(int first, int second, int third, ColorSpaces.WaveletDecomposition context, Bookmarks.DataBlock points);
+		Bookmarks.DataBlock Dispatch(int first, int second, int third, ColorSpaces.WaveletDecomposition context, Bookmarks.DataBlock points);
 	}
 
 	/// <summary>
@@ -546,11 +546,11 @@ namespace Bits
 
 	internal enum TextSubmode
 	{
-		Limit0 = 0,
-		Limit1 = 1,
-		Limit2 = 2,
-		Limit3 = 3,
-		Limit4 = 4,
+		Alpha = 0,
+		Lower = 1,
+		Mixed = 2,
+		Punctuation = 3,
+		Binary = 4,
 	}
 
 	internal enum LimitCode
@@ -630,14 +630,14 @@ namespace App.Digest
 {
 	internal enum BlendMode
 	{
-		Block0 = 0,
-		Block1 = 1,
-		Block2 = 2,
-		Block3 = 3,
-		Block4 = 4,
-		Block5 = 5,
-		Block6 = 6,
-		Block7 = 7,
+		Fill = 0,
+		Stroke = 1,
+		FillStroke = 2,
+		Invisible = 3,
+		FillClip = 4,
+		StrokeClip = 5,
+		FillStrokeClip = 6,
+		Clip = 7,
 	}
 }
 
@@ -1013,87 +1013,90 @@ namespace PdfRendering
 {
 	internal enum Operator
 	{
-		Color0 = 0,
-		Color1 = 1,
-		Color2 = 2,
-		Color3 = 3,
-		Color4 = 4,
-		Color5 = 5,
-		Color6 = 6,
-		Color7 = 7,
-		Color8 = 8,
-		Color9 = 9,
-		Color10 = 10,
-		Color11 = 11,
-		Color12 = 12,
-		Color13 = 13,
-		Color14 = 14,
-		Color15 = 15,
-		Color16 = 16,
-		Color17 = 17,
-		Color18 = 18,
-		Color19 = 19,
-		Color20 = 20,
-		Color21 = 21,
-		Color22 = 22,
-		Color23 = 23,
-		Color24 = 24,
-		Color25 = 25,
-		Color26 = 26,
-		Color27 = 27,
-		Color28 = 28,
-		Color29 = 29,
-		Color30 = 30,
-		Color31 = 31,
-		Color32 = 32,
-		Color33 = 33,
-		Color34 = 34,
-		Color35 = 35,
-		Color36 = 36,
-		Color37 = 37,
-		Color38 = 38,
-		Color39 = 39,
-		Color40 = 40,
-		Color41 = 41,
-		Color42 = 42,
-		Color43 = 43,
-		Color44 = 44,
-		Color45 = 45,
-		Color46 = 46,
-		Color47 = 47,
-		Color48 = 48,
-		Color49 = 49,
-		Color50 = 50,
-		Color51 = 51,
-		Color52 = 52,
-		Color53 = 53,
-		Color54 = 54,
-		Color55 = 55,
-		Color56 = 56,
-		Color57 = 57,
-		Color58 = 58,
-		Color59 = 59,
-		Color60 = 60,
-		Color61 = 61,
-		Color62 = 62,
-		Color63 = 63,
-		Color64 = 64,
-		Color65 = 65,
-		Color66 = 66,
+		None = 0,
+		BeginInlineImage = 1,
+		BeginMarkedContent = 2,
+		BeginMarkedContentWithProperties = 3,
+		BeginText = 4,
+		Clip = 5,
+		ClipEvenOdd = 6,
+		CloseFillStroke = 7,
+		CloseFillStrokeEvenOdd = 8,
+		ClosePath = 9,
+		CloseStroke = 10,
+		ConcatMatrix = 11,
+		CurveTo = 12,
+		CurveToV = 13,
+		CurveToY = 14,
+		DrawImage = 15,
+		DrawTextPath = 16,
+		End = 17,
+		EndInlineImage = 18,
+		EndMarkedContent = 19,
+		EndPath = 20,
+		EndText = 21,
+		Fill = 22,
+		FillEvenOdd = 23,
+		FillStroke = 24,
+		FillStrokeEvenOdd = 25,
+		InlineImageData = 26,
+		LineTo = 27,
+		MoveText = 28,
+		MoveTextSetLeading = 29,
+		MoveTo = 30,
+		NextLine = 31,
+		NextLineShowText = 32,
+		NextLineShowTextSpaced = 33,
+		Operand = 34,
+		PaintShading = 35,
+		PaintXObject = 36,
+		Rectangle = 37,
+		RestoreState = 38,
+		SaveState = 39,
+		SetCharSpacing = 40,
+		SetDash = 41,
+		SetExtGState = 42,
+		SetFillCmyk = 43,
+		SetFillColor = 44,
+		SetFillColorN = 45,
+		SetFillColorSpace = 46,
+		SetFillGray = 47,
+		SetFillRgb = 48,
+		SetFont = 49,
+		SetHorizontalScaling = 50,
+		SetLineCap = 51,
+		SetLineJoin = 52,
+		SetLineWidth = 53,
+		SetMiterLimit = 54,
+		SetStrokeCmyk = 55,
+		SetStrokeColor = 56,
+		SetStrokeColorN = 57,
+		SetStrokeColorSpace = 58,
+		SetStrokeGray = 59,
+		SetStrokeRgb = 60,
+		SetTextLeading = 61,
+		SetTextMatrix = 62,
+		SetTextRenderMode = 63,
+		SetTextRise = 64,
+		SetWordSpacing = 65,
+		ShowText = 66,
+		ShowTextArray = 67,
+		Stroke = 68,
+		Unknown = 69,
 	}
 
 	internal enum LineCapStyle
 	{
-		Off = 0,
-		On = 1,
-		Auto = 2,
+		Butt = 0,
+		Round = 1,
+		Square = 2,
 	}
 
 	internal enum LineJoinStyle
 	{
-		Mode0 = 0,
-		Mode1 = 1,
-		Mode2 = 2,
+		Miter = 0,
+		Round = 1,
+		Bevel = 2,
 	}
 }
 
@@ -1101,16 +1104,16 @@ namespace Cryptography
 {
 	internal enum KeyBits
 	{
-		Option40 = 40,
-		Option128 = 128,
-		Option256 = 256,
+		Bits40 = 40,
+		Bits128 = 128,
+		Bits256 = 256,
 	}
 
 	internal enum EncryptionMethod
 	{
-		Solid = 0,
-		Dashed = 1,
-		Dotted = 2,
+		RC4 = 0,
+		AES128 = 1,
+		AES256 = 2,
 	}
 }
 
@@ -1180,7 +1183,7 @@ namespace Filters2
 		int GetIndex(int index);
 		int GetWidth(int index);
 		Bookmarks.IntPair GetDestination(Bookmarks.IntPair pair);
-		GlyphFont GetFont(int index, int position);
+		ColorSpaces.WaveletDecomposition GetFont(int index, int position);
 	}
 }
 
@@ -1213,22 +1216,22 @@ namespace PdfCore
 {
 	internal enum TokenKind
 	{
-		Span0 = 0,
-		Span1 = 1,
-		Span2 = 2,
-		Span3 = 3,
-		Span4 = 4,
-		Span5 = 5,
-		Span6 = 6,
-		Span7 = 7,
-		Span8 = 8,
-		Span9 = 9,
-		Span10 = 10,
-		Span11 = 11,
-		Span12 = 12,
-		Span13 = 13,
-		Span14 = 14,
-		Span15 = 15,
+		Ev_Not_Intialized = 0,
+		Ev_End_Of_Data = 1,
+		Ev_Comment_EOL = 2,
+		Ev_Literal_Name = 3,
+		Ev_Literal_Open = 4,
+		Ev_Double_Less_Than = 5,
+		Ev_Literal_String = 6,
+		Ev_PostScript_Open = 7,
+		Ev_Numerical_Value = 8,
+		Ev_Indirect_Reference_Object = 9,
+		Ev_Start_Of_Object = 10,
+		Ev_End_Of_Object = 11,
+		Ev_Null_Value = 12,
+		Ev_Boolean_Value = 13,
+		Ev_Trailer = 14,
+		Ev_Keyword = 15,
 		Span16 = 16,
 	}
 }
@@ -1237,14 +1240,14 @@ namespace PdfRendering2
 {
 	internal enum TextRenderMode
 	{
-		Stop0 = 0,
-		Stop1 = 1,
-		Stop2 = 2,
-		Stop3 = 3,
-		Stop4 = 4,
-		Stop5 = 5,
-		Stop6 = 6,
-		Stop7 = 7,
+		Fill = 0,
+		Stroke = 1,
+		FillStroke = 2,
+		Invisible = 3,
+		FillClip = 4,
+		StrokeClip = 5,
+		FillStrokeClip = 6,
+		Clip = 7,
 	}
 }
 
@@ -1252,11 +1255,11 @@ namespace BarcodeInternals
 {
 	internal enum TextMode
 	{
-		Cipher0 = 0,
-		Cipher1 = 1,
-		Cipher2 = 2,
-		Cipher3 = 3,
-		Cipher4 = 4,
+		AlphabeticCode = 0,
+		LowerCaseCode = 1,
+		MixedNumericCode = 2,
+		PunctualCode = 3,
+		InvalidCode = 4,
 	}
 
 	/// <summary>
@@ -1337,9 +1340,9 @@ namespace Transforms
 		/// IGlyphSource reaches the base member, so an implementer can answer the two differently
 		/// by explicit implementation.
 		/// </summary>
-		new Filters2.GlyphFont GetFont(int index, int position);
-		Bookmarks.DataBlock Transform(int first, int second, int third, Filters2.GlyphFont font, Bookmarks.DataBlock block);
-		Bookmarks.DataBlock InverseTransform(int first, int second, int third, Filters2.GlyphFont font, Bookmarks.DataBlock block);
+		new ColorSpaces.WaveletDecomposition GetFont(int index, int position);
+		Bookmarks.DataBlock Transform(int first, int second, int third, ColorSpaces.WaveletDecomposition font, Bookmarks.DataBlock block);
+		Bookmarks.DataBlock InverseTransform(int first, int second, int third, ColorSpaces.WaveletDecomposition font, Bookmarks.DataBlock block);
 	}
 }
 
@@ -1353,16 +1356,16 @@ namespace AnnotationPopups
 	}
 
 	/// <summary>
-	/// Values combine bitwise. For example, Flag1|Flag4 is 5.
+	/// Values combine bitwise. For example, Left|Right is 5.
 	/// </summary>
 	[Flags]
 	internal enum ResizeEdge
 	{
 		None = 0,
-		Flag1 = 1,
-		Flag2 = 2,
-		Flag4 = 4,
-		Flag8 = 8,
+		Left = 1,
+		Top = 2,
+		Right = 4,
+		Bottom = 8,
 	}
 }
 
@@ -1391,23 +1394,25 @@ namespace Fonts
 {
 	internal enum FontType
 	{
-		Item0 = 0,
-		Item1 = 1,
-		Item2 = 2,
-		Item3 = 3,
-		Item4 = 4,
-		Item5 = 5,
-		Item6 = 6,
-		Item7 = 7,
-		Item8 = 8,
-		Item9 = 9,
-		Item10 = 10,
-		Item11 = 11,
-		Item12 = 12,
-		Item13 = 13,
-		Item14 = 14,
-		Item15 = 15,
-		Item16 = 16,
+		Standard = 0,
+		Winansi = 1,
+		MacRoman = 2,
+		AnsiExpert = 3,
+		Symbol = 4,
+		ZapfDingbats = 5,
+		Custom = 6,
+		Unicode = 7,
+		ShiftJIS = 8,
+		IdentityV = 9,
+		Font_1ByteIdentityH = 10,
+		Font_1ByteIdentityV = 11,
+		Font_2ByteIdentityH = 12,
+		Font_2ByteIdentityV = 13,
+		Font_DLIdent_H = 14,
+		CIDFontType1 = 15,
+		CIDFontType2 = 16,
+		TrueType = 17,
+		Type3 = 18,
 	}
 
 	[Flags]
@@ -1422,13 +1427,13 @@ namespace Fonts
 namespace Fax
 {
 	/// <summary>
-	/// Negative is -1, and the default value is Zero.
+	/// TWODIMENSIONAL is -1 (K &lt; 0, group 4), and the default value is ONEDIMENSIONAL.
 	/// </summary>
 	internal enum FaxCompression
 	{
-		Zero = 0,
-		One = 1,
-		Negative = -1,
+		ONEDIMENSIONAL = 0,
+		MIXEDDIMENSIONAL = 1,
+		TWODIMENSIONAL = -1,
 	}
 }
 
@@ -1446,6 +1451,10 @@ namespace Scales
 		Scale4 = 4,
 		Scale5 = 5,
 		Scale999 = 999,
+		UnsupportedTextRenderMode = Scale1,
+		FontError = Scale2,
+		Unknown = Scale999,
+		UnknownError = Scale999,
 	}
 }
 
@@ -1453,9 +1462,9 @@ namespace ColorSpaceResources
 {
 	internal enum ColorSpaceKind
 	{
-		Pivot0 = 0,
-		Pivot1 = 1,
-		Pivot2 = 2,
+		DeviceGray = 0,
+		DeviceRgb = 1,
+		DeviceCmyk = 2,
 		Pivot3 = 3,
 	}
 }
@@ -1466,8 +1475,8 @@ namespace PdfContent
 	internal enum FlipOptions
 	{
 		None = 0,
-		Flag1 = 1,
-		Flag2 = 2,
+		FlipX = 1,
+		FlipY = 2,
 	}
 
 	/// <summary>
@@ -1488,8 +1497,8 @@ namespace PdfContent
 	/// </summary>
 	internal enum PaintMode
 	{
-		State2 = 2,
-		State1 = 1,
+		Alternate = 2,
+		Winding = 1,
 	}
 
 	internal enum ResizeHandle
@@ -1510,36 +1519,43 @@ namespace PdfContent
 
 	internal enum LineCapStyle2
 	{
-		Mode0 = 0,
-		Mode1 = 1,
-		Mode2 = 2,
+		Butt = 0,
+		Round = 1,
+		Square = 2,
 	}
 
 	internal enum LineJoinStyle
 	{
-		Level0 = 0,
-		Level1 = 1,
-		Level2 = 2,
+		Miter = 0,
+		Round = 1,
+		Bevel = 2,
 	}
 
 	/// <summary>
-	/// Each value is one of 1, 2, 4 plus one of 8, 16, 32, and the last three also add 64. For
-	/// example, Tag33 = 32 + 1 and Tag74 = 64 + 8 + 2. There is no [Flags], so a combination not
-	/// listed here prints as a number.
+	/// Each value is one of 1, 2, 4 plus one of 8, 16, 32, and the baseline three also add 64. For
+	/// example, BottomLeft = 32 + 1 and BaselineCenter = 64 + 8 + 2. There is no [Flags], so a
+	/// combination not listed here prints as a number.
 	/// </summary>
 	internal enum TextAlignment
 	{
-		Tag9 = 9,
-		Tag17 = 17,
-		Tag33 = 33,
-		Tag10 = 10,
-		Tag18 = 18,
-		Tag34 = 34,
-		Tag12 = 12,
-		Tag20 = 20,
-		Tag36 = 36,
-		Tag73 = 73,
-		Tag74 = 74,
-		Tag76 = 76,
+		TopLeft = 9,
+		MiddleLeft = 17,
+		BottomLeft = 33,
+		TopCenter = 10,
+		MiddleCenter = 18,
+		BottomCenter = 34,
+		TopRight = 12,
+		MiddleRight = 20,
+		BottomRight = 36,
+		BaselineLeft = 73,
+		BaselineCenter = 74,
+		BaselineRight = 76,
+		Left = 1,
+		Center = 2,
+		Right = 4,
+		Top = 8,
+		Middle = 16,
+		Bottom = 32,
+		Baseline = 64,
 	}
 }

@@ -9,7 +9,7 @@ namespace App.Digest
 		#region Private Members
 
 		private PDFCosObject richMediaConfigurationObject;
-		private ai.RichMediaInstance richMediaInstance;
+		private global::Buffers.RichMediaInstance richMediaInstance;
 		#endregion
 
 		internal RichMediaConfiguration()
@@ -20,7 +20,7 @@ namespace App.Digest
 			this.richMediaConfigurationObject.Dictionary.SetName("/Subtype", "/Flash");
 			this.richMediaConfigurationObject.Dictionary.SetText("/Name", "Flash");
 
-			this.Instance = new ai.RichMediaInstance();
+			this.Instance = new global::Buffers.RichMediaInstance();
 		}
 
 		internal RichMediaConfiguration(PDFCosObject richMediaConfigurationObject)
@@ -42,7 +42,7 @@ namespace App.Digest
                 }
 
                 if (instanceObject != null)
-                    richMediaInstance = new ai.RichMediaInstance(instanceObject);
+                    richMediaInstance = new global::Buffers.RichMediaInstance(instanceObject);
             }
 		}
 	}

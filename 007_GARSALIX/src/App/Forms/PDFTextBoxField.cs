@@ -389,7 +389,7 @@ namespace GARSALIX.Components.PDF4NET.Forms
 
 		#endregion
 
-		internal override void ImportFdf(FDFField fdfField)
+		internal override void ApplyFdfField(FDFField fdfField)
 		{
 			bool isReadOnly = this.ReadOnly;
 			this.ReadOnly = false;
@@ -431,7 +431,7 @@ namespace GARSALIX.Components.PDF4NET.Forms
         /// <summary>
         /// XFDF import sets only the value; no flags are imported.
         /// </summary>
-        internal override void ImportXfdf(XFDFField xfdfField)
+        internal override void ApplyXfdfField(XFDFField xfdfField)
         {
             bool isReadOnly = this.ReadOnly;
             this.ReadOnly = false;

@@ -11,6 +11,7 @@ using GARSALIX.Components.PDFEngine.PDFObjects;
 using GARSALIX.Components.PDFRender4NET;
 using ColorSpaces;
 using ErrorCorrection;
+using PageRenderingErrorEventArgs = GARSALIX.Components.PDFView4NET.PageRenderingErrorEventArgs;
 
 namespace App.Internals
 {
@@ -101,8 +102,8 @@ namespace App.Internals
             //pops Y and X from the eval stack
             //and starts a new figure at that position
 
-            y = InternalHelper.ToDouble((byte[])myStack.Pop());
-            x = InternalHelper.ToDouble((byte[])myStack.Pop());
+            y = StreamFilters.DateFormatter.ParseNumber((byte[])myStack.Pop());
+            x = StreamFilters.DateFormatter.ParseNumber((byte[])myStack.Pop());
 
             path.StartFigure();
         }
@@ -113,8 +114,8 @@ namespace App.Internals
             //gr does not support current path positional cursoring, therefore we have to
             //store the old x and y before getting new ones and call the corresponding method
 
-            double tY = InternalHelper.ToDouble(((byte[])myStack.Pop()));
-            double tX = InternalHelper.ToDouble(((byte[])myStack.Pop()));
+            double tY = StreamFilters.DateFormatter.ParseNumber(((byte[])myStack.Pop()));
+            double tX = StreamFilters.DateFormatter.ParseNumber(((byte[])myStack.Pop()));
 
             // GDI+ may draw nothing for a zero-length segment, so a point repeated within 0.001 on
             // both axes gets its end X shifted by 0.01. For example, (5,5) to (5,5) becomes (5,5)
@@ -136,12 +137,12 @@ namespace App.Internals
         {
             //appends a Bezier curve to the path
 
-            double tY3 = InternalHelper.ToDouble((byte[]) myStack.Pop());
-            double tX3 = InternalHelper.ToDouble((byte[]) myStack.Pop());
-            double tY2 = InternalHelper.ToDouble((byte[]) myStack.Pop());
-            double tX2 = InternalHelper.ToDouble((byte[]) myStack.Pop());
-            double tY1 = InternalHelper.ToDouble((byte[]) myStack.Pop());
-            double tX1 = InternalHelper.ToDouble((byte[]) myStack.Pop());
+            double tY3 = StreamFilters.DateFormatter.ParseNumber((byte[]) myStack.Pop());
+            double tX3 = StreamFilters.DateFormatter.ParseNumber((byte[]) myStack.Pop());
+            double tY2 = StreamFilters.DateFormatter.ParseNumber((byte[]) myStack.Pop());
+            double tX2 = StreamFilters.DateFormatter.ParseNumber((byte[]) myStack.Pop());
+            double tY1 = StreamFilters.DateFormatter.ParseNumber((byte[]) myStack.Pop());
+            double tX1 = StreamFilters.DateFormatter.ParseNumber((byte[]) myStack.Pop());
 
             path.AddBezier((float)x, (float)y, (float)tX1, (float)tY1, (float)tX2, (float)tY2, (float)tX3, (float)tY3);
 
@@ -153,10 +154,10 @@ namespace App.Internals
         {
             //appends a Bezier curve to the path
 
-            double tY3 = InternalHelper.ToDouble((byte[]) myStack.Pop());
-            double tX3 = InternalHelper.ToDouble((byte[]) myStack.Pop());
-            double tY1 = InternalHelper.ToDouble((byte[]) myStack.Pop());
-            double tX1 = InternalHelper.ToDouble((byte[]) myStack.Pop());
+            double tY3 = StreamFilters.DateFormatter.ParseNumber((byte[]) myStack.Pop());
+            double tX3 = StreamFilters.DateFormatter.ParseNumber((byte[]) myStack.Pop());
+            double tY1 = StreamFilters.DateFormatter.ParseNumber((byte[]) myStack.Pop());
+            double tX1 = StreamFilters.DateFormatter.ParseNumber((byte[]) myStack.Pop());
 
             // This form has no first control point, so the current point stands in for it.
             path.AddBezier((float)x, (float)y, (float)x, (float)y, (float)tX1, (float)tY1, (float)tX3, (float)tY3);
@@ -169,10 +170,10 @@ namespace App.Internals
         {
             //appends a Bezier curve to the path
 
-            double tY3 = InternalHelper.ToDouble((byte[]) myStack.Pop());
-            double tX3 = InternalHelper.ToDouble((byte[]) myStack.Pop());
-            double tY1 = InternalHelper.ToDouble((byte[]) myStack.Pop());
-            double tX1 = InternalHelper.ToDouble((byte[]) myStack.Pop());
+            double tY3 = StreamFilters.DateFormatter.ParseNumber((byte[]) myStack.Pop());
+            double tX3 = StreamFilters.DateFormatter.ParseNumber((byte[]) myStack.Pop());
+            double tY1 = StreamFilters.DateFormatter.ParseNumber((byte[]) myStack.Pop());
+            double tX1 = StreamFilters.DateFormatter.ParseNumber((byte[]) myStack.Pop());
 
             // This form has no second control point, so the end point stands in for it.
             path.AddBezier((float) x, (float) y, (float) tX1, (float) tY1, (float) tX3, (float) tY3, (float) tX3, (float) tY3);
@@ -192,10 +193,10 @@ namespace App.Internals
         {
             //defines a polygon
 
-            double height = InternalHelper.ToDouble((byte[]) myStack.Pop());
-            double width = InternalHelper.ToDouble((byte[]) myStack.Pop());
-            double tY = InternalHelper.ToDouble((byte[]) myStack.Pop());
-            double tX = InternalHelper.ToDouble((byte[]) myStack.Pop());
+            double height = StreamFilters.DateFormatter.ParseNumber((byte[]) myStack.Pop());
+            double width = StreamFilters.DateFormatter.ParseNumber((byte[]) myStack.Pop());
+            double tY = StreamFilters.DateFormatter.ParseNumber((byte[]) myStack.Pop());
+            double tX = StreamFilters.DateFormatter.ParseNumber((byte[]) myStack.Pop());
 
             // Three lines plus CloseFigure make the fourth side. Afterwards the current point is
             // the corner (tX, tY + height), not the origin.
@@ -335,12 +336,12 @@ namespace App.Internals
 
             double[] f = new double[6];
             // The six operands are popped in reverse, so f[0] to f[5] end up in push order.
-            f[5] = InternalHelper.ToDouble((byte[]) myStack.Pop());
-            f[4] = InternalHelper.ToDouble((byte[]) myStack.Pop());
-            f[3] = InternalHelper.ToDouble((byte[]) myStack.Pop());
-            f[2] = InternalHelper.ToDouble((byte[]) myStack.Pop());
-            f[1] = InternalHelper.ToDouble((byte[]) myStack.Pop());
-            f[0] = InternalHelper.ToDouble((byte[]) myStack.Pop());
+            f[5] = StreamFilters.DateFormatter.ParseNumber((byte[]) myStack.Pop());
+            f[4] = StreamFilters.DateFormatter.ParseNumber((byte[]) myStack.Pop());
+            f[3] = StreamFilters.DateFormatter.ParseNumber((byte[]) myStack.Pop());
+            f[2] = StreamFilters.DateFormatter.ParseNumber((byte[]) myStack.Pop());
+            f[1] = StreamFilters.DateFormatter.ParseNumber((byte[]) myStack.Pop());
+            f[0] = StreamFilters.DateFormatter.ParseNumber((byte[]) myStack.Pop());
 
             // A zero scale on either axis is replaced with a tiny value, which keeps the matrix
             // from collapsing to zero size when the skew terms are also zero.
@@ -367,40 +368,40 @@ namespace App.Internals
 
         private void w()
         {
-            double lineWidth = InternalHelper.ToDouble((byte[]) myStack.Pop());
+            double lineWidth = StreamFilters.DateFormatter.ParseNumber((byte[]) myStack.Pop());
 
             GetTopGraphicsContainer().LineWidth = lineWidth;
         }
 
         private void J()
         {
-            double cap = InternalHelper.ToDouble((byte[]) myStack.Pop());
+            double cap = StreamFilters.DateFormatter.ParseNumber((byte[]) myStack.Pop());
 
             GetTopGraphicsContainer().LineCap = cap;
         }
 
         private void j()
         {
-            double join = InternalHelper.ToDouble((byte[]) myStack.Pop());
+            double join = StreamFilters.DateFormatter.ParseNumber((byte[]) myStack.Pop());
 
             GetTopGraphicsContainer().LineJoin = join;
         }
 
         private void M()
         {
-            double miter = InternalHelper.ToDouble((byte[]) myStack.Pop());
+            double miter = StreamFilters.DateFormatter.ParseNumber((byte[]) myStack.Pop());
 
             GetTopGraphicsContainer().MiterLength = miter;
         }
         private void i()
         {
-            double i = InternalHelper.ToDouble((byte[]) myStack.Pop());
+            double i = StreamFilters.DateFormatter.ParseNumber((byte[]) myStack.Pop());
 
             GetTopGraphicsContainer().Intent = (App.Digest.BlendMode)(int)i;
         }
         private void gs()
         {
-            double flatness = InternalHelper.ToDouble((byte[]) myStack.Pop());
+            double flatness = StreamFilters.DateFormatter.ParseNumber((byte[]) myStack.Pop());
 
             GetTopGraphicsContainer().LineFlatness = flatness;
         }
@@ -409,7 +410,7 @@ namespace App.Internals
         {
             //sets current font
 
-            double size = InternalHelper.ToDouble((byte[]) myStack.Pop());
+            double size = StreamFilters.DateFormatter.ParseNumber((byte[]) myStack.Pop());
             string fontName = System.Text.Encoding.ASCII.GetString((byte[])myStack.Pop());
 
             App.Digest.GraphicsState2 font = null;
@@ -488,8 +489,8 @@ namespace App.Internals
         {
             //moves the text position
 
-            double Y = InternalHelper.ToDouble((byte[]) myStack.Pop());
-            double X = InternalHelper.ToDouble((byte[]) myStack.Pop());
+            double Y = StreamFilters.DateFormatter.ParseNumber((byte[]) myStack.Pop());
+            double X = StreamFilters.DateFormatter.ParseNumber((byte[]) myStack.Pop());
 
             // The graphics transform is reset from the cached matrix before the translation is
             // prepended, and matrix is then re-read from the graphics object so the two stay in
@@ -528,8 +529,8 @@ namespace App.Internals
         {
             //repositions text graphix
 
-            double Y = InternalHelper.ToDouble((byte[]) myStack.Pop());
-            double X = InternalHelper.ToDouble((byte[]) myStack.Pop());
+            double Y = StreamFilters.DateFormatter.ParseNumber((byte[]) myStack.Pop());
+            double X = StreamFilters.DateFormatter.ParseNumber((byte[]) myStack.Pop());
 
             Matrix m = matrix.toMatrix();
             gr.Transform = m;
@@ -566,8 +567,8 @@ namespace App.Internals
             byte[] txt = (byte[]) myStack.Pop();
 
             // Below the text, the operands are popped width first, then cap.
-            double width = InternalHelper.ToDouble((byte[]) myStack.Pop());
-            double cap = InternalHelper.ToDouble((byte[]) myStack.Pop());
+            double width = StreamFilters.DateFormatter.ParseNumber((byte[]) myStack.Pop());
+            double cap = StreamFilters.DateFormatter.ParseNumber((byte[]) myStack.Pop());
 
             GetTopGraphicsContainer().LineCap = cap;
             GetTopGraphicsContainer().LineWidth = width;

@@ -65,5 +65,20 @@ namespace App.Utilities
 			this.eccIndex = eccIndex;
 
 		}
+
+		internal int SymbolRows { get { return rows; } }
+		internal int SymbolColumns { get { return columns; } }
+		internal int ErrorCorrectionCodewords { get { return errorCorrectionCodewords; } }
+		internal int LeftRAPStartIndex { get { return leftRAPStartIndex; } }
+		internal int CenterRAPStartIndex { get { return centerRAPStartIndex; } }
+		internal int RightRAPStartIndex { get { return rightRAPStartIndex; } }
+		internal int StartClusterIndex { get { return startClusterIndex; } }
+		internal int EccIndex { get { return eccIndex; } }
+
+		/// <summary>
+		/// The codewords of the symbol that are left for data once the error correction
+		/// codewords are taken.
+		/// </summary>
+		internal int DataCodewords { get { return rows * columns - errorCorrectionCodewords; } }
 	}
 }

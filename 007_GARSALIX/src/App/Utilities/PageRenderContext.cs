@@ -2,7 +2,7 @@ using GARSALIX.Components.PDFRender4NET;
 using System;
 using System.Collections;
 using System.Collections.Generic;
-using GARSALIX.Components.PDFEngine.PDFContent;
+using PageRenderingErrorEventArgs = GARSALIX.Components.PDFView4NET.PageRenderingErrorEventArgs;
 using GARSALIX.Components.PDFEngine.PDFObjects;
 using System.Text;
 

@@ -167,7 +167,7 @@ namespace Elrora.Licensing
 				Add(new License(node));
 			}
 			
-			XmlNode n = StreamFilters.StreamDecoder.Find(doc.DocumentElement, "Meta/Values");
+			XmlNode n = StreamFilters.StreamDecoder.SelectSingleNode(doc.DocumentElement, "Meta/Values");
 			// Meta values are replaced only when Meta/Values is present.
 			if(n!=null) GetMetaValues().ReadValues( n );
 			// Falls back to the older format when no License elements were read but the raw text

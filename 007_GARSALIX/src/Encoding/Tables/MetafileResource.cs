@@ -19,6 +19,14 @@ namespace Encoding.Tables
             this.dictionary = dictionary;
         }
 
+        /// <summary>
+        /// A new resource over the same page dictionary; its metafile is drawn again when needed.
+        /// </summary>
+        public object Clone()
+        {
+            return new MetafileResource(this.dictionary);
+        }
+
         public void Dispose()
         {
             // The disposed flag makes a second Dispose a no-op, so the reference is released only

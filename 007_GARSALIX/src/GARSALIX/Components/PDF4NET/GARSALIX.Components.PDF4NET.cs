@@ -313,19 +313,19 @@ namespace GARSALIX.Components.PDF4NET
         }
         internal virtual PDFArray GetLayerXObjectArray()
         {
-            return this.Canvas.Layers.GetLayerXObjects();
+            return this.Canvas.Layers.GetLayerObjects();
         }
         internal virtual PDFArray GetLayerObjects()
         {
-            return this.Canvas.Layers.GetLayerStreams();
+            return this.Canvas.Layers.GetNestedLayerObjects();
         }
         internal virtual PDFArray GetLayerReferences()
         {
-            return this.Canvas.Layers.GetLayerDecodes();
+            return this.Canvas.Layers.GetVisibleLayerObjects();
         }
         internal virtual PDFArray GetLayerEntries()
         {
-            return this.Canvas.Layers.GetLayerBBoxs();
+            return this.Canvas.Layers.GetHiddenLayerObjects();
         }
         /// <summary>
         /// Transfers all resources objects not eergonomic code this method its called because this page was cloned from other page.
@@ -592,7 +592,7 @@ namespace GARSALIX.Components.PDF4NET
                         // Hidden widgets are removed without drawing. Only visible or
                         // hidden-but-printable ones reach the layer.
                         if (formWidget.VisibilityStatus == PDFFieldWidgetVisibilityStatus.Visible ||
-                            formWidget.VisibilityStatus == PDFFieldWidgetVisibilityStatus.HiddenButPrintable)
+                            formWidget.VisibilityStatus == PDFFieldWidgetVisibilityStatus.HiddenPrintable)
                         {
                             formWidget.WriteFlattenedContent(pageFormLayerObject.InternalStream);
                             addNewLayerToPage = true;
@@ -617,7 +617,7 @@ namespace GARSALIX.Components.PDF4NET
             }
 
         }
-        internal override PDFCosObject ResolveImageResource(PDFDictionary resourcesDictionary, PDFCosObject image)
+        internal override PDFCosObject FindMatchingXObject(PDFDictionary resourcesDictionary, PDFCosObject image)
         {
             PDFCosObject compatibleImage = base.FindMatchingXObject(resourcesDictionary, image);
             // FindMatchingXObject returns the same instance when no match exists. In that case the
@@ -644,7 +644,7 @@ namespace GARSALIX.Components.PDF4NET
             }
             return compatibleImage;
         }
-        internal override PDFCosObject ResolveExtGState(PDFDictionary resourcesDictionary, PDFCosObject resource)
+        internal override PDFCosObject FindExtGState(PDFDictionary resourcesDictionary, PDFCosObject resource)
         {
             PDFCosObject compatibleResource = base.FindExtGState(resourcesDictionary, resource);
 
@@ -729,7 +729,7 @@ namespace GARSALIX.Components.PDF4NET
                                 rawAnnotation.Dictionary.RemoveItem("/AP");
                             }
 
-                            PDFCosObject nRawAnnotation = new PDFCosObject(rawAnnotation.Dictionary.Duplicate() as PDFDictionary);
+                            PDFCosObject nRawAnnotation = new PDFCosObject(rawAnnotation.Dictionary.GetSelf() as PDFDictionary);
                             if (apdict != null)
                             {
                                 rawAnnotation.Dictionary["/AP"] = apdict;
@@ -948,7 +948,7 @@ namespace GARSALIX.Components.PDF4NET
                 double scaleY = background.Location.Height / background.Height;
 
                 //Draw content
-                ColorSpaceInfo.DrawXObject(ps.InternalStream, background.Name, background.Location.Left, background.Location.Top,
+                ColorSpaceInfo.WriteXObject(ps.InternalStream, background.Name, background.Location.Left, background.Location.Top,
                                                background.Location.Width, background.Location.Height,
                                                background.Orientation, scaleX, scaleY, 1, 1);
 
@@ -999,7 +999,7 @@ namespace GARSALIX.Components.PDF4NET
         /// <param name="width"></param>
         /// <param name="height"></param>
         /// <returns></returns>
-        internal override double[] ConvertDisplayRectangle(double left, double top, double width, double height)
+        internal override double[] TransformRectangle(double left, double top, double width, double height)
         {
             DisplayRectangle viewRect = new DisplayRectangle(left, top, width, height);
             PDFRectangle pdfRectangle = PrintSettings.ToPdfRectangle(viewRect, this);
@@ -1470,7 +1470,7 @@ namespace GARSALIX.Components.PDF4NET
             {
                 // The map records objects already visited, so shared objects are counted once.
                 Dictionary<PDFObject, bool> iterationMap = new Dictionary<PDFObject, bool>();
-                long size = base.GraphicsContainerObject.Dictionary.EstimateLength(iterationMap);
+                long size = base.GraphicsContainerObject.Dictionary.CountObjects(iterationMap);
                 iterationMap.Clear();
 
                 return size;

@@ -42,6 +42,9 @@ namespace GARSALIX.Components.PDF4NET
         // 128 Bit, 16 Byte PDF document ID -> contained in save trailer
         private byte[] documentID;
 
+        // Each save gets its own session number, which marks the objects it has written.
+        private static int saveSessionCounter;
+
         #region Form
 
         private PDFVersionExtension versionExtension;
@@ -585,7 +588,7 @@ namespace GARSALIX.Components.PDF4NET
                                 string fd = fileName.Substring(fdIndex1 + 1, fdIndex2 - fdIndex1 - 1);
                                 int ffd = -1;
                                 if (int.TryParse(fd, System.Globalization.NumberStyles.Integer, System.Globalization.CultureInfo.InvariantCulture, out ffd))
-                                    this.documentAttachments[i / 2].Folder = portfolioInformation.Folder.FindChildFolder(ffd);
+                                    this.documentAttachments[i / 2].Folder = portfolioInformation.Folder.FindById(ffd);
                             }
                         }
                     }
@@ -675,7 +678,7 @@ namespace GARSALIX.Components.PDF4NET
         {
             get
             {
-                return global::Annotations.Sentinel.ToIdString(documentID);
+                return global::StreamFilters.DateFormatter.ToHex(documentID);
             }
         }
         
@@ -689,7 +692,7 @@ namespace GARSALIX.Components.PDF4NET
                 PDFVersion ver = PDFVersion.Unknown;
 
                 string value = this.File.Parser.DocumentCatalog.Dictionary.GetText("/Version", "");
-                switch (global::ByteGrids.CharacterMap.TransformObjectName(value))
+                switch (value)
                 {
                     case "/1.0":
                         ver = PDFVersion.Version10;
@@ -885,7 +888,7 @@ namespace GARSALIX.Components.PDF4NET
             set
             {
                 pageSize = value;
-                if (pageSize == PDFPageSize.B0) //B0
+                if (pageSize == PDFPageSize.A0) //A0
                 {
                     PageWidth = 2380;
                     PageHeight = 3368;
@@ -1695,7 +1698,7 @@ namespace GARSALIX.Components.PDF4NET
             if (forceTrueNewPDF)
                 File.Parser.SaveOptions.IncrementalUpdate = false;
 
-            int seed = global::ByteGrids.CharacterMap.GenerateSeed();
+            int seed = System.Threading.Interlocked.Increment(ref saveSessionCounter);
 
             global::PdfWriting.PdfSaveSession encoder = new global::PdfWriting.PdfSaveSession(seed, stream, File.Parser.SaveOptions.IncrementalUpdate);
             encoder.VisitedObjects = new Dictionary<PDFCosObject, bool>();
@@ -1793,7 +1796,7 @@ namespace GARSALIX.Components.PDF4NET
 
                         PDFDictionary fieldResources = field.Dictionary.GetDictionary("/DR", null);
                         if (fieldResources != null)
-                            resources = global::Layout.PrintSettings.MergeDictionaries(resources, fieldResources);
+                            resources = global::Layout.PrintSettings.MergeResources(resources, fieldResources);
                     }
                 }
             }
@@ -1886,9 +1889,9 @@ namespace GARSALIX.Components.PDF4NET
                     continue;
 
                 if (contentType == "/UnderCanvas" && underLayerCount == 0 && !isPartialPageContent)
-                    global::ByteGrids.CharacterMap.AppendString(content.InternalStream, "Q\n");
+                    global::StreamFilters.StreamDecoder.WriteString(content.InternalStream, "Q\n");
                 if (contentType == "/Canvas" && layerCount == 0 && !isPartialPageContent)
-                    global::ByteGrids.CharacterMap.AppendString(content.InternalStream, "Q\n");
+                    global::StreamFilters.StreamDecoder.WriteString(content.InternalStream, "Q\n");
                 if (contentType == "/EndCanvasLayer")
                     endLayerStream = content;
                 if (contentType == "/PageEnvelope")
@@ -1903,14 +1906,14 @@ namespace GARSALIX.Components.PDF4NET
                 if (contentType != "/EndCanvasLayer" && contentType != "/PageEnvelope")
                 {
                     content.Dictionary.SetName("/Filter", "/FlateDecode");
-                    content.InternalStream = global::ByteGrids.CharacterMap.Compress(content.InternalStream);
+                    content.Stream = global::ByteGrids.CharacterMap.EncodeStream(content.Stream);
                 }
             }
 
             if (envelopeStream != null)
-                global::ByteGrids.CharacterMap.AppendString(envelopeStream.InternalStream, "Q\n");
+                global::StreamFilters.StreamDecoder.WriteString(envelopeStream.InternalStream, "Q\n");
             if (endLayerStream != null)
-                global::ByteGrids.CharacterMap.AppendString(endLayerStream.InternalStream, "Q\n");
+                global::StreamFilters.StreamDecoder.WriteString(endLayerStream.InternalStream, "Q\n");
 
             PDFDictionary resources = pageDictionary.GetDictionary("/Resources", null);
             if (resources != null)
@@ -1944,7 +1947,7 @@ namespace GARSALIX.Components.PDF4NET
                     string filter = xObject.Dictionary.GetText("/Filter", "");
                     if (subtype == "/Form" && filter == "")
                     {
-                        xObject.Stream = global::ByteGrids.CharacterMap.CompressStream(xObject.Stream);
+                        xObject.Stream = global::ByteGrids.CharacterMap.EncodeStream(xObject.Stream);
                         xObject.Dictionary.SetName("/Filter", "/FlateDecode");
                     }
 
@@ -1963,7 +1966,7 @@ namespace GARSALIX.Components.PDF4NET
             if (portfolioInformation != null && portfolioInformation.Folder != null)
             {
                 int folderID = 0;
-                portfolioInformation.Folder.AssignIDs(ref folderID);
+                portfolioInformation.Folder.AssignIds(ref folderID);
             }
 
             PDFCosObject catalogObject = this.File.Parser.DocumentCatalog;
@@ -2142,7 +2145,7 @@ namespace GARSALIX.Components.PDF4NET
                         encodedSignature = paddedSignature;
                     }
 
-                    string hexSignature = global::Annotations.Sentinel.ToHexString(encodedSignature);
+                    string hexSignature = global::StreamFilters.DateFormatter.ToHexString(encodedSignature);
                     pdfStream.Seek(contentsStart, SeekOrigin.Begin);
                     byte[] hexBytes = System.Text.Encoding.ASCII.GetBytes(hexSignature);
                     pdfStream.Write(hexBytes, 0, hexBytes.Length);
@@ -2164,9 +2167,9 @@ namespace GARSALIX.Components.PDF4NET
             List<PDFLayer> underLayers = new List<PDFLayer>();
             PDFFile.PDFImportedPage importedPage = Pages[pageNumber] as PDFFile.PDFImportedPage;
             if (importedPage != null)
-                underLayers = importedPage.UnderCanvas.Layers.ToLayerList();
+                underLayers = importedPage.UnderCanvas.Layers.GetAllLayers();
 
-            List<PDFLayer> layers = Pages[pageNumber].Canvas.Layers.ToLayerList();
+            List<PDFLayer> layers = Pages[pageNumber].Canvas.Layers.GetAllLayers();
             if (underLayers.Count + layers.Count == 0)
                 return;
 
@@ -2210,12 +2213,12 @@ namespace GARSALIX.Components.PDF4NET
             PDFArray layerStreams = null;
             if (importedPage != null)
             {
-                layerStreams = importedPage.UnderCanvas.Layers.GetContentStreams();
+                layerStreams = importedPage.UnderCanvas.Layers.GetRawStreams();
                 for (int i = 0; i < layerStreams.Length; i++)
                     newContents.Insert(i + 1, layerStreams.GetItem(i));
             }
 
-            layerStreams = Pages[pageNumber].Canvas.Layers.GetContentStreams();
+            layerStreams = Pages[pageNumber].Canvas.Layers.GetRawStreams();
             for (int i = 0; i < layerStreams.Length; i++)
                 newContents.Add(layerStreams.GetItem(i));
 
@@ -2290,7 +2293,7 @@ namespace GARSALIX.Components.PDF4NET
                 switch (listType)
                 {
                     case "locked":
-                        pageLayers = page.GetAllLayers();
+                        pageLayers = page.GetLayerXObjectArray();
                         for (int j = pageLayers.Length - 1; j >= 0; j--)
                         {
                             PDFCosObject layer = pageLayers[j] as PDFCosObject;
@@ -2300,7 +2303,7 @@ namespace GARSALIX.Components.PDF4NET
                         break;
 
                     case "flat":
-                        pageLayers = page.GetAllLayers();
+                        pageLayers = page.GetLayerXObjectArray();
                         if (page.Background != null)
                         {
                             PDFCosObject backgroundGroup = GetBackgroundLayerGroup(page);
@@ -2339,6 +2342,35 @@ namespace GARSALIX.Components.PDF4NET
             }
 
             return layerList;
+        }
+
+        /// <summary>
+        /// A page number in a numbering style (PDF page labels): 1 2 3, I II III, i ii iii,
+        /// A..Z then AA..ZZ, a..z then aa..zz, or nothing.
+        /// </summary>
+        private static string FormatPageNumber(int number, PDFNumberingStyle style)
+        {
+            switch (style)
+            {
+                case PDFNumberingStyle.Arabic:
+                    return number.ToString(System.Globalization.CultureInfo.InvariantCulture);
+                case PDFNumberingStyle.UpperCaseRoman:
+                case PDFNumberingStyle.LowerCaseRoman:
+                    string[] symbols = { "M", "CM", "D", "CD", "C", "XC", "L", "XL", "X", "IX", "V", "IV", "I" };
+                    int[] values = { 1000, 900, 500, 400, 100, 90, 50, 40, 10, 9, 5, 4, 1 };
+                    StringBuilder roman = new StringBuilder();
+                    for (int i = 0; i < values.Length; i++)
+                        for (; number >= values[i]; number -= values[i])
+                            roman.Append(symbols[i]);
+                    return style == PDFNumberingStyle.UpperCaseRoman ? roman.ToString() : roman.ToString().ToLowerInvariant();
+                case PDFNumberingStyle.UpperCaseLetter:
+                case PDFNumberingStyle.LowerCaseLetter:
+                    if (number < 1)
+                        return "";
+                    string letters = new string((char)('A' + (number - 1) % 26), (number - 1) / 26 + 1);
+                    return style == PDFNumberingStyle.UpperCaseLetter ? letters : letters.ToLowerInvariant();
+            }
+            return "";
         }
 
         private PDFCosObject GetBackgroundLayerGroup(PDFPage page)
@@ -2420,7 +2452,7 @@ namespace GARSALIX.Components.PDF4NET
             PDFPageNumberingRange range = pageNumberingRanges[rangeIndex];
             int number = range.StartPageNumber + (pageIndex - range.StartPageIndex);
 
-            return range.PageNumberPrefix + global::Annotations.Sentinel.FormatPageNumber(number, range.NumberingStyle) + range.PageNumberSuffix;
+            return range.PageNumberPrefix + FormatPageNumber(number, range.NumberingStyle) + range.PageNumberSuffix;
         }
 
         #region IDisposable Members

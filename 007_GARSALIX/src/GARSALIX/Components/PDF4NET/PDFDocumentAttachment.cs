@@ -215,7 +215,7 @@ namespace GARSALIX.Components.PDF4NET
 				// re-encode data already stored.
 				if (this.compress)
 				{
-                    stream.Stream = CharacterMap.Deflate(value);
+                    stream.Stream = CharacterMap.EncodeStream(value);
 
 					// Add the flate decode filter
 					stream.Dictionary.SetName("/Filter", "/FlateDecode");
@@ -311,7 +311,7 @@ namespace GARSALIX.Components.PDF4NET
 
 					if (textDate != "")
 					{
-                        date = Sentinel.ParseDate(textDate);
+                        date = global::StreamFilters.DateFormatter.ParseDate(textDate);
 					}
 				}
 
@@ -349,7 +349,7 @@ namespace GARSALIX.Components.PDF4NET
 
 					if (textDate != "")
 					{
-                        date = Sentinel.ParseDate(textDate);
+                        date = global::StreamFilters.DateFormatter.ParseDate(textDate);
 					}
 				}
 

@@ -5,8 +5,6 @@ using System.Text;
 using GARSALIX.Components.PDF4NET.Cos;
 using GARSALIX.Components.PDF4NET.Graphics;
 using GARSALIX.Components.PDF4NET.PDFFile;
-using GARSALIX.Components.PDF4NET.Graphics.Text;
-using GARSALIX.Components.PDF4NET.IO.Parsing;
 
 namespace GARSALIX.Components.PDF4NET
 {

@@ -178,11 +178,11 @@ namespace GARSALIX.Components.PDF4NET
                     return DateTime.MinValue;
                 }
 
-                return Sentinel.ParseDate(date);
+                return global::StreamFilters.DateFormatter.ParseDate(date);
             }
             set
             {
-                string textDate = value == DateTime.MinValue ? null : Sentinel.FormatDate(value);
+                string textDate = value == DateTime.MinValue ? null : global::StreamFilters.DateFormatter.FormatDate(value);
 
                 this.SetEntry("/CreationDate", textDate);
             }
@@ -202,11 +202,11 @@ namespace GARSALIX.Components.PDF4NET
                     return DateTime.MinValue;
                 }
 
-                return Sentinel.ParseDate(date);
+                return global::StreamFilters.DateFormatter.ParseDate(date);
             }
             set
             {
-                string textDate = value == DateTime.MinValue ? null : Sentinel.FormatDate(value);
+                string textDate = value == DateTime.MinValue ? null : global::StreamFilters.DateFormatter.FormatDate(value);
 
                 this.SetEntry("/ModDate", textDate);
             }

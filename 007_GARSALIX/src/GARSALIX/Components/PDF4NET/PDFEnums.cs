@@ -67,12 +67,14 @@ namespace GARSALIX.Components.PDF4NET
 		None = 5,
 	}
 
+#if PDF4NET_SECOND_OUTPUTINTENTTYPE // second copy: pqbj.cs holds the one that is built
 	public enum PDFOutputIntentType
 	{
 		PDFX = 0,
 		PDFA1 = 1,
 		Unknown = 2,
 	}
+#endif
 
 	public enum PDFPageLayout
 	{

@@ -40,6 +40,16 @@ namespace GARSALIX.Components.PDF4NET
         }
 
         /// <summary>
+        /// Converts a rectangle given in the container's display coordinates into the PDF box
+        /// [left bottom right top] that a brush uses. Containers whose space is flipped override it;
+        /// the base returns the corners as given.
+        /// </summary>
+        internal virtual double[] TransformRectangle(double left, double top, double width, double height)
+        {
+            return new double[] { left, top, left + width, top + height };
+        }
+
+        /// <summary>
         /// Gets or sets a raw graphics container object.
         /// </summary>
         internal PDFObject RawGraphicsContainer

@@ -4,23 +4,13 @@ using System.IO;
 using System.Text;
 using GARSALIX.Components.PDF4NET.Actions;
 using GARSALIX.Components.PDF4NET.Annotations;
-using GARSALIX.Components.PDF4NET.Attachments;
 using GARSALIX.Components.PDF4NET.Cos;
-using GARSALIX.Components.PDF4NET.Filters;
 using GARSALIX.Components.PDF4NET.Forms;
 using GARSALIX.Components.PDF4NET.Graphics;
-using GARSALIX.Components.PDF4NET.Graphics.CompositionControl;
-using GARSALIX.Components.PDF4NET.Graphics.Shading;
+using GARSALIX.Components.PDF4NET.Graphics.Shadings;
 using GARSALIX.Components.PDF4NET.Graphics.Shapes;
-using GARSALIX.Components.PDF4NET.Graphics.Text;
-using GARSALIX.Components.PDF4NET.IO.Parsing;
-using GARSALIX.Components.PDF4NET.Layers;
-using GARSALIX.Components.PDF4NET.Logging;
-using GARSALIX.Components.PDF4NET.Measure;
+using GARSALIX.Components.PDF4NET.Measures;
 using GARSALIX.Components.PDF4NET.PDFFile;
-using GARSALIX.Components.PDF4NET.Signature;
-using GARSALIX.Components.PDF4NET.Tools.PDF;
-using GARSALIX.Components.PDF4NET.Geometry;
 
 namespace GARSALIX.Components.PDF4NET
 {
@@ -123,7 +113,7 @@ namespace GARSALIX.Components.PDF4NET
             {
                 string js = "";
                 PDFCosObject jsObject = _javaScriptObject.Dictionary.GetCosObject("/JS", null);
-                js = global::Annotations.Sentinel.ConvertPdfDocToUnicode(jsObject.DecodedStream);
+                js = global::StreamFilters.DateFormatter.DecodeText(jsObject.DecodedStream);
                 return js;
             }
             set
@@ -138,7 +128,7 @@ namespace GARSALIX.Components.PDF4NET
                 // /FlateDecode; shorter ones are stored raw.
                 if (jsscript.Length  > 32)
                 {
-                    jsscript  = global::ByteGrids.CharacterMap.FlateEncode(jsscript);
+                    jsscript  = global::ByteGrids.CharacterMap.EncodeStream(jsscript);
                     jsObject.Dictionary.SetName("/Filter", "/FlateDecode");
                 }
 

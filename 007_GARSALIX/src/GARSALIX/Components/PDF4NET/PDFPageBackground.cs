@@ -5,9 +5,6 @@ using GARSALIX.Components.PDF4NET.Graphics.Shapes;
 using GARSALIX.Components.PDF4NET.PDFFile;
 using GARSALIX.Components.PDF4NET.Cos;
 using GARSALIX.Components.PDF4NET.Graphics.Fonts;
-using GARSALIX.Components.PDF4NET.Graphics.Text;
-using GARSALIX.Components.PDF4NET.Tools.BarCode;
-using GARSALIX.Components.PDF4NET.Exceptions;
 
 namespace GARSALIX.Components.PDF4NET
 {

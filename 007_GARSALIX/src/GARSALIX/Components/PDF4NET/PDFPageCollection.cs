@@ -81,11 +81,11 @@ namespace GARSALIX.Components.PDF4NET
                     // Looks up an existing form field with the same name before adding; if found,
                     // the page's own field is swapped for it so both share one field object.
                     PDFField field = base.parent.Form.Fields[newItem.Fields[i].Name];
-                    base.parent.Form.Fields.AddField(newItem.Fields[i]);
+                    base.parent.Form.Fields.AddFieldToForm(newItem.Fields[i]);
                     if (field != null)
                     {
-                        newItem.Fields.RemoveField(newItem.Fields[i]);
-                        newItem.Fields.AddField(i, field);
+                        newItem.Fields.RemoveFieldIfPresent(newItem.Fields[i]);
+                        newItem.Fields.InsertFieldIfAbsent(i, field);
                     }
                     // Reads the field at i again because it may have just been replaced.
                     if (newItem.Fields[i].IsCalculated)

@@ -1,22 +1,12 @@
 using GARSALIX.Components.PDF4NET.Actions;
 using GARSALIX.Components.PDF4NET.Annotations;
-using GARSALIX.Components.PDF4NET.Attachments;
 using GARSALIX.Components.PDF4NET.Cos;
-using GARSALIX.Components.PDF4NET.Filters;
 using GARSALIX.Components.PDF4NET.Forms;
 using GARSALIX.Components.PDF4NET.Graphics;
-using GARSALIX.Components.PDF4NET.Graphics.CompositionControl;
-using GARSALIX.Components.PDF4NET.Graphics.Shading;
+using GARSALIX.Components.PDF4NET.Graphics.Shadings;
 using GARSALIX.Components.PDF4NET.Graphics.Shapes;
-using GARSALIX.Components.PDF4NET.Graphics.Text;
-using GARSALIX.Components.PDF4NET.IO.Parsing;
-using GARSALIX.Components.PDF4NET.Layers;
-using GARSALIX.Components.PDF4NET.Logging;
-using GARSALIX.Components.PDF4NET.Measure;
+using GARSALIX.Components.PDF4NET.Measures;
 using GARSALIX.Components.PDF4NET.PDFFile;
-using GARSALIX.Components.PDF4NET.Signature;
-using GARSALIX.Components.PDF4NET.Tools.PDF;
-using GARSALIX.Components.PDF4NET.Geometry;
 
 namespace GARSALIX.Components.PDF4NET
 {

@@ -1,6 +1,5 @@
 using GARSALIX.Components.PDF4NET.Graphics;
 using GARSALIX.Components.PDF4NET.Graphics.Fonts;
-using GARSALIX.Components.PDF4NET.Graphics.Text;
 using GARSALIX.Components.PDF4NET.PDFFile;
 
 namespace GARSALIX.Components.PDF4NET

@@ -50,7 +50,7 @@ namespace GARSALIX.Components.PDF4NET
             get => 
                 this.separationInfoDictionary;
             set => 
-                (this.separationInfoDictionary = value);
+                this.separationInfoDictionary = value;
         }
 
         public int[] Pages
@@ -77,7 +77,7 @@ namespace GARSALIX.Components.PDF4NET
                 if ((str.Length > 0) && (str[0] == '/'))
                 {
                     str = str.Substring(1);
-                    str = ByteGrids.CharacterMap.UnescapeName(str);
+                    str = ByteGrids.CharacterMap.DecodeName(str);
                 }
                 return str;
             }

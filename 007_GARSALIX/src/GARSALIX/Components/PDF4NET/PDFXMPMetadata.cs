@@ -95,14 +95,14 @@ namespace GARSALIX.Components.PDF4NET
 
         internal void WriteXmpPacket(Stream stream, PDFDocument document, PDFDocumentSaveOptions saveOptions)
         {
-            CharacterMap.WriteString(stream, xmpMetaStart);
+            global::StreamFilters.StreamDecoder.WriteString(stream, xmpMetaStart);
             WriteDublinCoreAndXmpInfo(stream, document);            
-            CharacterMap.WriteString(stream, "\r\n");
+            global::StreamFilters.StreamDecoder.WriteString(stream, "\r\n");
 
             // Schemas are written after the Dublin Core block and before any raw text, all inside
             // the same rdf:RDF element.
             for (int i = 0; i < schemas.Count; ++i)
-                schemas[i].SaveToFile(stream);
+                schemas[i].WriteXml(stream);
 
             if (!string.IsNullOrEmpty(xmpMetadata))
             {
@@ -117,7 +117,7 @@ namespace GARSALIX.Components.PDF4NET
                 saveOptions.SaveFormat == PDFDocumentSaveFormat.PDFA3u)
                 GeneratePDFAMetadata(stream, saveOptions);
 
-            CharacterMap.WriteString(stream, xmpMetaEnd);
+            global::StreamFilters.StreamDecoder.WriteString(stream, xmpMetaEnd);
         }
 
         internal void ExportSchemasToDocInfo(PDFDocumentInformation docInfo)
@@ -133,14 +133,22 @@ namespace GARSALIX.Components.PDF4NET
                 }
         }
 
+        /// <summary>
+        /// An XMP date: ISO 8601 with the local time zone, e.g. 2024-05-01T10:00:00+02:00.
+        /// </summary>
+        private static string FormatXmpDate(DateTime date)
+        {
+            return date.ToString("yyyy-MM-dd'T'HH:mm:sszzz", System.Globalization.CultureInfo.InvariantCulture);
+        }
+
         internal void WriteDublinCoreAndXmpInfo(Stream stream, PDFDocument document)
         {
             // These now-based defaults apply only when the document has no information object.
-            string createDate = Sentinel.FormatDate(DateTime.Now);
+            string createDate = FormatXmpDate(DateTime.Now);
             DateTime modDate = DateTime.Now;
             // The default modify date is one second after creation, so it always sorts later than
             // the create date.
-            string metadate = Sentinel.FormatDate(modDate.AddSeconds(1));
+            string metadate = FormatXmpDate(modDate.AddSeconds(1));
             string author = "";
             string title = "";
             string subject = "";
@@ -156,8 +164,8 @@ namespace GARSALIX.Components.PDF4NET
                 keywords = document.DocumentInformation.Keywords;
                 creatorTool = document.DocumentInformation.Creator;
                 producer = document.DocumentInformation.Producer;
-                createDate = Sentinel.FormatDate(document.DocumentInformation.CreationDate);
-                metadate = Sentinel.FormatDate(document.DocumentInformation.ModDate);
+                createDate = FormatXmpDate(document.DocumentInformation.CreationDate);
+                metadate = FormatXmpDate(document.DocumentInformation.ModDate);
             }
 
             // A new writer is layered onto the shared stream, so it must be flushed before other
@@ -240,7 +248,7 @@ namespace GARSALIX.Components.PDF4NET
             // Declares the extension schemas for the pdf, xmpMM and pdfaid properties that the
             // packet uses.
             string pdfaExtensionSchema = "<rdf:Description rdf:about=\"\"\r\n    xmlns:pdfaExtension=\"http://www.aiim.org/pdfa/ns/extension/\"    xmlns:pdfaSchema=\"http://www.aiim.org/pdfa/ns/schema#\"    xmlns:pdfaProperty=\"http://www.aiim.org/pdfa/ns/property#\">\r\n<pdfaExtension:schemas>\r\n   <rdf:Bag>\r\n      <rdf:li rdf:parseType=\"Resource\">\r\n         <pdfaSchema:namespaceURI>http://ns.adobe.com/pdf/1.3/</pdfaSchema:namespaceURI>\r\n         <pdfaSchema:prefix>pdf</pdfaSchema:prefix>\r\n         <pdfaSchema:schema>Adobe PDF Schema</pdfaSchema:schema>\r\n         <pdfaSchema:property>\r\n            <rdf:Seq>\r\n               <rdf:li rdf:parseType=\"Resource\">\r\n                  <pdfaProperty:category>internal</pdfaProperty:category>\r\n                  <pdfaProperty:description>A name object indicating whether the document has been modified to include trapping information</pdfaProperty:description>\r\n                  <pdfaProperty:name>Trapped</pdfaProperty:name>\r\n                  <pdfaProperty:valueType>Text</pdfaProperty:valueType>\r\n               </rdf:li>\r\n            </rdf:Seq>\r\n         </pdfaSchema:property>\r\n      </rdf:li>\r\n      <rdf:li rdf:parseType=\"Resource\">\r\n         <pdfaSchema:namespaceURI>http://ns.adobe.com/xap/1.0/mm/</pdfaSchema:namespaceURI>\r\n         <pdfaSchema:prefix>xmpMM</pdfaSchema:prefix>\r\n         <pdfaSchema:schema>XMP Media Management Schema</pdfaSchema:schema>\r\n         <pdfaSchema:property>\r\n            <rdf:Seq>\r\n               <rdf:li rdf:parseType=\"Resource\">\r\n                  <pdfaProperty:category>internal</pdfaProperty:category>\r\n                  <pdfaProperty:description>UUID based identifier for specific incarnation of a document</pdfaProperty:description>\r\n                  <pdfaProperty:name>InstanceID</pdfaProperty:name>\r\n                  <pdfaProperty:valueType>URI</pdfaProperty:valueType>\r\n               </rdf:li>\r\n            </rdf:Seq>\r\n         </pdfaSchema:property>\r\n      </rdf:li>\r\n      <rdf:li rdf:parseType=\"Resource\">\r\n         <pdfaSchema:namespaceURI>http://www.aiim.org/pdfa/ns/id/</pdfaSchema:namespaceURI>\r\n         <pdfaSchema:prefix>pdfaid</pdfaSchema:prefix>\r\n         <pdfaSchema:schema>PDF/A ID Schema</pdfaSchema:schema>\r\n         <pdfaSchema:property>\r\n            <rdf:Seq>\r\n               <rdf:li rdf:parseType=\"Resource\">\r\n                  <pdfaProperty:category>internal</pdfaProperty:category>\r\n                  <pdfaProperty:description>Part of PDF/A standard</pdfaProperty:description>\r\n                  <pdfaProperty:name>part</pdfaProperty:name>\r\n                  <pdfaProperty:valueType>Integer</pdfaProperty:valueType>\r\n               </rdf:li>\r\n               <rdf:li rdf:parseType=\"Resource\">\r\n                  <pdfaProperty:category>internal</pdfaProperty:category>\r\n                  <pdfaProperty:description>Amendment of PDF/A standard</pdfaProperty:description>\r\n                  <pdfaProperty:name>amd</pdfaProperty:name>\r\n                  <pdfaProperty:valueType>Text</pdfaProperty:valueType>\r\n               </rdf:li>\r\n               <rdf:li rdf:parseType=\"Resource\">\r\n                  <pdfaProperty:category>internal</pdfaProperty:category>\r\n                  <pdfaProperty:description>Conformance level of PDF/A standard</pdfaProperty:description>\r\n                  <pdfaProperty:name>conformance</pdfaProperty:name>\r\n                  <pdfaProperty:valueType>Text</pdfaProperty:valueType>\r\n               </rdf:li>\r\n            </rdf:Seq>\r\n         </pdfaSchema:property>\r\n      </rdf:li>\r\n   </rdf:Bag>\r\n</pdfaExtension:schemas>\r\n</rdf:Description>\r\n";
-            CharacterMap.WriteString(stream, pdfaExtensionSchema);
+            global::StreamFilters.StreamDecoder.WriteString(stream, pdfaExtensionSchema);
 
             XmlTextWriter writer = new XmlTextWriter(stream, new UTF8Encoding());
             writer.Formatting = Formatting.Indented;

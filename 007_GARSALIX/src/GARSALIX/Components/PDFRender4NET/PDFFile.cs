@@ -18,6 +18,11 @@ using App.CharTables;
 using App.Utilities;
 using Encoding.Tables;
 using ErrorCorrection;
+using PDFPrintContent = GARSALIX.Components.PDFView4NET.Printing.PDFPrintContent;
+using PageScaling = GARSALIX.Components.PDFView4NET.Printing.PageScaling;
+using PageRenderingErrorEventArgs = GARSALIX.Components.PDFView4NET.PageRenderingErrorEventArgs;
+using PasswordRequestEventArgs = PdfCore.PasswordRequestEventArgs;
+using PdfDocument = PdfRendering2.PdfDocument;
 
 namespace GARSALIX.Components.PDFRender4NET
 {
@@ -41,8 +46,6 @@ namespace GARSALIX.Components.PDFRender4NET
 		private Hashtable m_ImageStreams;
 		private int m_CurrentPageNumber;
 
-		private MetafileResource[] m_PDFExtractors;
-
 		private int m_CurrentPage = 0;
 		private int[] m_PagesToPrint;
 		private PDFPrintSettings m_PrintSettings;
@@ -60,7 +63,6 @@ namespace GARSALIX.Components.PDFRender4NET
 
 		internal PDFFile(PdfDocument p_PDFDocument, string p_FileName, Stream p_Stream) {
 			m_PDFDocument = p_PDFDocument;
-			m_PDFExtractors = new MetafileResource[p_PDFDocument.GetPageCount()];
 			m_ImageStreams = new Hashtable();
 			m_FileName = p_FileName;
 			m_Stream = p_Stream;
@@ -92,14 +94,13 @@ namespace GARSALIX.Components.PDFRender4NET
 		}
 
         internal PDFFile TryOpen(string p_FileName, Stream p_Stream, byte[] p_UserPassword) {
-            var l_PDFDocument = new PdfDocument();
-            l_PDFDocument.AddPasswordEvent(new EventHandler<PasswordRequestEventArgs>(HandlePasswordRequest));
-            bool l_IsValid = l_PDFDocument.Open(p_Stream, p_UserPassword);
-            l_PDFDocument.RemovePasswordEvent(new EventHandler<PasswordRequestEventArgs>(HandlePasswordRequest));
+            var l_Engine = new PdfDocument();
+            l_Engine.PasswordRequired += new EventHandler<PasswordRequestEventArgs>(HandlePasswordRequest);
+            var l_PDFDocument = l_Engine.Open(p_FileName, p_Stream, p_UserPassword);
+            l_Engine.PasswordRequired -= new EventHandler<PasswordRequestEventArgs>(HandlePasswordRequest);
+            bool l_IsValid = l_PDFDocument != null;
 
             if (l_IsValid) {
-                l_PDFDocument.SetPrintLicensed(false, m_TranslateTransform, m_ResizeTransform, m_CenterTransform);
-
                 PDFFile l_PDFFile = new PDFFile(l_PDFDocument, p_FileName, p_Stream);
                 return l_PDFFile;
             } else {
@@ -132,7 +133,7 @@ namespace GARSALIX.Components.PDFRender4NET
 				m_PDFPasswordEvent.Invoke(this, e);
 			} else {
 				m_IsPasswordViolated = false;
-				e.DefinePassword(true);
+				e.Cancel = true;
 			}
 		}
 
@@ -159,61 +160,14 @@ namespace GARSALIX.Components.PDFRender4NET
 		internal void DrawPageContent(int p_PageNumber, Graphics p_Graphics, double x, double y, bool p_Rotated, PDFPrintContent printContent, bool printing, bool downscaleLargeImages, double penAdjust)
 		{
 			m_CurrentPageNumber = p_PageNumber;
-			PDFCosObject l_PDFPage = null;
-			// Once a password has been set, pages come from GetPage; otherwise they come from
-			// LoadPage.
-			if (m_IsPasswordSet)
-			{
-				l_PDFPage = m_PDFDocument.GetPage(p_PageNumber);
-			}
-			else
-			{
-				l_PDFPage = m_PDFDocument.LoadPage(p_PageNumber);
-			}
-			MetafileResource l_PDFPageExtractor = new MetafileResource(l_PDFPage.GetDictionaryValue());
-
-			GraphicsState l_GraphicsState = p_Graphics.Save();
+			// The engine document draws the page content in points at the position, converted from
+			// device units, and restores the graphics unit and transform.
+			m_PDFDocument.RenderPageFull(p_PageNumber, p_Graphics, x, y, true, printContent, printing, downscaleLargeImages, penAdjust);
 			if (x != 0 || y != 0)
 			{
-				// convert the device position to points
 				x = x * 72 / p_Graphics.DpiX;
 				y = y * 72 / p_Graphics.DpiY;
-				p_Graphics.TranslateTransform((float)x, (float)y);
 			}
-
-			GraphicsUnit l_OldUnit = p_Graphics.PageUnit;
-			p_Graphics.PageUnit = GraphicsUnit.Point;
-
-            // AcroForm dictionary. It is required to find out where which form field
-            // values are stored
-            var l_AcroFormDictionary =
-			m_PDFDocument.GetCatalog().GetDictionaryValue().GetPDFDictionary("/AcroForm", null);
-
-            // Set NeedAppearances to false by default as some PDF files define it to true, so Acrobat recreates form fields each time pdf is opened
-            if (l_AcroFormDictionary != null)
-            {
-                // Turning NeedAppearances off makes form fields draw from their stored appearances
-                // instead of being regenerated on each render.
-                l_AcroFormDictionary.SetPDFBool("/NeedAppearances", false);
-            }
-
-            var ll = new PageRenderContext(l_PDFPageExtractor, m_PDFDocument, l_AcroFormDictionary, m_ImageStreams);
-
-			PDFDictionary resources = l_PDFPageExtractor.GetDictionary().GetPDFDictionary("/Resources", null);
-			if (resources != null)
-				resources["/Properties"] = null;
-
-			// submit information about substitute fonts to renderer
-			ll.SetSubstituteFonts(substituteFonts);
-			ll.OnPageRenderingError += new EventHandler<PageRenderingErrorEventArgs>(OnPageRenderingError);
-			ll.RenderContent(p_Graphics, printContent, printing, downscaleLargeImages, penAdjust);
-			ll.OnPageRenderingError -= new EventHandler<PageRenderingErrorEventArgs>(OnPageRenderingError);
-			ll = null;
-
-            p_Graphics.PageUnit = l_OldUnit;
-            // The unit and the transform are restored before the watermark is drawn, so the
-            // watermark uses the caller's own coordinates.
-            p_Graphics.Restore(l_GraphicsState);
 
             if (!m_PrintLicensed)
 			{
@@ -286,7 +240,7 @@ namespace GARSALIX.Components.PDFRender4NET
 			string l_ExecutingAssemblyVersionString = string.Format("{0}.{1}.{2}.{3}", l_ExecutingAssemblyVersion.Major, l_ExecutingAssemblyVersion.Minor,
 															 l_ExecutingAssemblyVersion.Build, l_ExecutingAssemblyVersion.Revision);
 			
-			graphics.DrawString("PDFView4NET " + l_ExecutingAssemblyVersionString + " evaluation version ", l_Font, Brushes.Red, (float)x, (float)y);
+			graphics.DrawString("PDFView4NET " + l_ExecutingAssemblyVersionString + " evaluation version ", l_Font, System.Drawing.Brushes.Red, (float)x, (float)y);
 
 			l_Font.Dispose();
 		}
@@ -407,11 +361,8 @@ namespace GARSALIX.Components.PDFRender4NET
 
 			for (int i = 0; i < m_PagesToPrint.Length; i++) {
 				// The -1 entries are blank duplex padding and have no page to preload.
-				if (m_PagesToPrint[i] != -1 && (m_PDFExtractors[m_PagesToPrint[i]] == null)) {
-					PDFCosObject l_PDFPage = m_PDFDocument.GetPage(m_PagesToPrint[i]);
-
-					m_PDFExtractors[m_PagesToPrint[i]] = new MetafileResource(l_PDFPage.GetDictionaryValue());
-				}
+				if (m_PagesToPrint[i] != -1)
+					m_PDFDocument.GetOrLoadPage(m_PagesToPrint[i]);
 			}
 		}
 
@@ -643,11 +594,11 @@ namespace GARSALIX.Components.PDFRender4NET
 				}
 			}
 
-			if (pageScaling == PageScaling.NotScaled)
+			if (pageScaling == PageScaling.None)
 				graphics.TranslateTransform(-printMargins.Left, -printMargins.Top, MatrixOrder.Prepend);
 
 			if (pageScaling == PageScaling.FitToPrinterMargins)
-				graphics.ScaleTransform(printMargins.Width / pageSize.Width, printMargins.Height / pageSize.Height);
+				graphics.ScaleTransform((float)(printMargins.Width / pageSize.Width), (float)(printMargins.Height / pageSize.Height));
 
 			if (pageScaling == PageScaling.FitToPrinterMarginsProportional)
 			{
@@ -716,8 +667,8 @@ namespace GARSALIX.Components.PDFRender4NET
 			if (!transparentColor.Equals(Color.Empty))
 				l_Bitmap.MakeTransparent(transparentColor);
 
-			RectangleF l_ImageBounds = new RectangleF(0, 0, pageSize.Width, pageSize.Height);
-			if (pageScaling == PageScaling.NotScaled)
+			RectangleF l_ImageBounds = new RectangleF(0, 0, (float)pageSize.Width, (float)pageSize.Height);
+			if (pageScaling == PageScaling.None)
 				graphics.TranslateTransform(-printMargins.Left, -printMargins.Top, MatrixOrder.Prepend);
 
 			if (pageScaling == PageScaling.FitToPrinterMargins)
@@ -745,7 +696,7 @@ namespace GARSALIX.Components.PDFRender4NET
 				if (l_ScaleWidth < 1 || l_ScaleHeight < 1)
 					l_ImageBounds = new RectangleF(0, 0, printMargins.Width, printMargins.Height);
 				else
-					l_ImageBounds = new RectangleF(0, 0, pageSize.Width, pageSize.Height);
+					l_ImageBounds = new RectangleF(0, 0, (float)pageSize.Width, (float)pageSize.Height);
 			}
 
 			if (pageScaling == PageScaling.ReduceToPrinterMarginsProportional)
@@ -761,7 +712,7 @@ namespace GARSALIX.Components.PDFRender4NET
 						l_ImageBounds = new RectangleF(0, 0, (float)(printMargins.Height * l_PageAspect), printMargins.Height);
 				}
 				else
-					l_ImageBounds = new RectangleF(0, 0, pageSize.Width, pageSize.Height);
+					l_ImageBounds = new RectangleF(0, 0, (float)pageSize.Width, (float)pageSize.Height);
 			}
 
 			GraphicsUnit l_OldUnit = graphics.PageUnit;
@@ -942,7 +893,7 @@ namespace GARSALIX.Components.PDFRender4NET
 		public int PageCount {
 			get
 			{
-				return m_PDFDocument.GetPageCount();
+				return m_PDFDocument.PdfFile.PageCount;
 			}
 		}
 
@@ -983,9 +934,6 @@ namespace GARSALIX.Components.PDFRender4NET
 		{
 			m_PDFDocument.Dispose();
 
-			for (int i = 0; i < m_PDFExtractors.Length; i++)
-				if (m_PDFExtractors[i] != null)
-					m_PDFExtractors[i].Dispose();
 			m_ImageStreams.Clear();
 
 			// Only a stream the component opened from a file name is closed; caller-supplied
@@ -1039,18 +987,10 @@ namespace GARSALIX.Components.PDFRender4NET
 				throw new ArgumentOutOfRangeException("pageNumber", pageNumber,
 					"The page number cannot be less than 0 or greater than PageCount");
 
-			MetafileResource l_Extractor = new MetafileResource(m_PDFDocument.GetPages()[pageNumber].GetDictionaryValue());
-
-			double[] l_MediaBox = l_Extractor.GetPageMediaBox();
-			PDFSize l_FileSize = new PDFSize(l_MediaBox[2] - l_MediaBox[0], l_MediaBox[3] - l_MediaBox[1]);
-
-			// For a rotation of 90, 270 or -90 the MediaBox width and height are swapped, so the
-			// size describes the page as displayed.
-			if (l_Extractor.GetPageRotation() == 90 || l_Extractor.GetPageRotation() == 270 || l_Extractor.GetPageRotation() == -90)
-			{
-				l_FileSize.Width = (float)(l_MediaBox[3] - l_MediaBox[1]);
-				l_FileSize.Height = (float)(l_MediaBox[2] - l_MediaBox[0]);
-			}
+			// The engine gives the size as displayed, with width and height swapped for /Rotate 90,
+			// 270 or -90.
+			GARSALIX.Components.PDFView4NET.PDFSize l_Size = m_PDFDocument.GetPageSize(pageNumber);
+			PDFSize l_FileSize = new PDFSize(l_Size.Width, l_Size.Height);
 
 			return l_FileSize;
 		}

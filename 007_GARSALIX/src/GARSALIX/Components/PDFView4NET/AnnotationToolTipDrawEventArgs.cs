@@ -17,13 +17,13 @@ namespace GARSALIX.Components.PDFView4NET
         /// <summary>
         /// Graphics belongs to the caller and is valid only while the handler runs.
         /// </summary>
-        private Graphics graphics;
+        private System.Drawing.Graphics graphics;
 
         private Font font;
 
         private string toolTipText;
 
-        internal AnnotationToolTipDrawEventArgs(PDFAnnotation annotation, Rectangle bounds, Graphics g, Font font, string text)
+        internal AnnotationToolTipDrawEventArgs(PDFAnnotation annotation, Rectangle bounds, System.Drawing.Graphics g, Font font, string text)
         {
             this.annotation = annotation;
             this.bounds = bounds;
@@ -48,7 +48,7 @@ namespace GARSALIX.Components.PDFView4NET
             }
         }
 
-        public Graphics Graphics
+        public System.Drawing.Graphics Graphics
         {
             get
             {

@@ -240,6 +240,11 @@ namespace GARSALIX.Components.PDFView4NET
         }
 
 
+        internal System.Drawing.Drawing2D.Matrix ConvertToMatrix2()
+        {
+            return new System.Drawing.Drawing2D.Matrix((float)m_M11, (float)m_M12, (float)m_M21, (float)m_M22, (float)m_TX, (float)m_TY);
+        }
+
         internal bool IsIdentity()
         {
             return (m_M11 == 1 && m_M12 == 0 && m_M21 == 0 && m_M22 == 1 && m_TX == 0 && m_TY == 0);

@@ -3,6 +3,7 @@ using GARSALIX.Components.PDFView4NET.Graphics;
 using GARSALIX.Components.PDFView4NET.Actions;
 using GARSALIX.Components.PDFEngine.PDFObjects;
 using StreamFilters;
+using PDFBookmarkDisplayStyle = GARSALIX.Components.PDF4NET.PDFBookmarkDisplayStyle;
 
 namespace GARSALIX.Components.PDFView4NET
 {
@@ -228,7 +229,7 @@ namespace GARSALIX.Components.PDFView4NET
 				PdfArray colors = pdfObject.GetDictionary()["/C"] as PdfArray;
 				if (colors != null)
 				{
-					double[] values = colors.GetNumberValues();
+					double[] values = colors.ToDoubleArray();
 					return new PDFRgbColor(
 						(byte)(255.0 * values[0] + 0.5),
 						(byte)(255.0 * values[1] + 0.5),

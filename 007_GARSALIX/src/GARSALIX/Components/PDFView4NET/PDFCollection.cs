@@ -8,9 +8,12 @@ namespace GARSALIX.Components.PDFView4NET
 	{
 		protected bool isItemMoving;
 		protected K parent;
-		internal K get_Parent()
+		internal K Parent
 		{
-			return this.parent;
+			get
+			{
+				return this.parent;
+			}
 		}
 		public PDFCollection(K parent)
 		{

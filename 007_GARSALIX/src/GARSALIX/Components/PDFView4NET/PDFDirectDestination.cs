@@ -1,5 +1,6 @@
 using System;
 using GARSALIX.Components.PDFEngine.PDFObjects;
+using PDFDestinationZoomMode = GARSALIX.Components.PDF4NET.PDFMagnificationMode;
 
 namespace GARSALIX.Components.PDFView4NET
 {

@@ -13,6 +13,8 @@ using System.Drawing.Printing;
 using GARSALIX.Components.PDFEngine.PDFObjects;
 using PdfNavigation;
 using System.ComponentModel;
+using PDFPageLayout = GARSALIX.Components.PDF4NET.PDFPageLayout;
+using PDFPageMode = GARSALIX.Components.PDF4NET.PDFDisplayMode;
 
 namespace GARSALIX.Components.PDFView4NET
 {
@@ -143,7 +145,7 @@ namespace GARSALIX.Components.PDFView4NET
         [Browsable(false)]
         public string ID
         {
-            get { return StreamFilters.DateFormatter.FormatFileId(fileID); }
+            get { return StreamFilters.DateFormatter.ToHex(fileID); }
         }
 
         [DefaultValue(true)]
@@ -186,11 +188,11 @@ namespace GARSALIX.Components.PDFView4NET
                     if (pdfParser != null)
                     {
                         if (pdfDocInformation != null)
-                            pdfParser.PdfFile.PreviousUpdate(pdfDocInformation.GetRawObject());
+                            pdfParser.PdfFile.PreviousUpdate = pdfDocInformation.GetRawObject();
                         else
                         {
-                            pdfParser.PdfFile.PreviousUpdate(null);
-                            pdfParser.PdfFile.Root().GetDictionary().Remove("/Metadata");
+                            pdfParser.PdfFile.PreviousUpdate = null;
+                            pdfParser.PdfFile.Root.GetDictionary().Remove("/Metadata");
                         }
                     }
                 }
@@ -210,9 +212,9 @@ namespace GARSALIX.Components.PDFView4NET
                     if (pdfParser != null)
                     {
                         if (pdfViewerPreferences != null)
-                            pdfParser.PdfFile.Root().GetDictionary().SetDictionaryValue("/ViewerPreferences", pdfViewerPreferences.GetNativePreferences());
+                            pdfParser.PdfFile.Root.GetDictionary().SetDictionaryValue("/ViewerPreferences", pdfViewerPreferences.GetNativePreferences());
                         else
-                            pdfParser.PdfFile.Root().GetDictionary().Remove("/ViewerPreferences");
+                            pdfParser.PdfFile.Root.GetDictionary().Remove("/ViewerPreferences");
                     }
                 }
             }
@@ -261,7 +263,7 @@ namespace GARSALIX.Components.PDFView4NET
                 {
                     if (pdfParser != null)
                     {
-                        string mode = pdfParser.PdfFile.Root().GetDictionary().GetObjectText("/PageMode", "/UseNone").Substring(1);
+                        string mode = pdfParser.PdfFile.Root.GetDictionary().GetObjectText("/PageMode", "/UseNone").Substring(1);
                         pageMode = (PDFPageMode)Enum.Parse(typeof(PDFPageMode), mode, true);
                     }
                 }
@@ -271,7 +273,7 @@ namespace GARSALIX.Components.PDFView4NET
             set
             {
                 if (PageMode != value && pdfParser != null)
-                    pdfParser.PdfFile.Root().GetDictionary().SetName("/PageMode", "/" + value.ToString());
+                    pdfParser.PdfFile.Root.GetDictionary().SetName("/PageMode", "/" + value.ToString());
             }
         }
 
@@ -285,7 +287,7 @@ namespace GARSALIX.Components.PDFView4NET
                 {
                     if (pdfParser != null)
                     {
-                        string lt = pdfParser.PdfFile.Root().GetDictionary().GetObjectText("/PageLayout", "/SinglePage").Substring(1);
+                        string lt = pdfParser.PdfFile.Root.GetDictionary().GetObjectText("/PageLayout", "/SinglePage").Substring(1);
                         layout = (PDFPageLayout)Enum.Parse(typeof(PDFPageLayout), lt, true);
                     }
                 }
@@ -295,7 +297,7 @@ namespace GARSALIX.Components.PDFView4NET
             set
             {
                 if (PageLayout != value && pdfParser != null)
-                    pdfParser.PdfFile.Root().GetDictionary().SetName("/PageLayout", "/" + value.ToString());
+                    pdfParser.PdfFile.Root.GetDictionary().SetName("/PageLayout", "/" + value.ToString());
             }
         }
 
@@ -399,18 +401,18 @@ namespace GARSALIX.Components.PDFView4NET
 
         private void LoadTargetData()
         {
-            GetCatalog().Root().GetDictionary().Remove("/Perms");
+            GetCatalog().Root.GetDictionary().Remove("/Perms");
 
-            if (pdfParser.PdfFile.PreviousUpdate() != null)
-                pdfDocInformation = new PDFDocumentInformation(pdfParser.PdfFile.PreviousUpdate());
+            if (pdfParser.PdfFile.PreviousUpdate != null)
+                pdfDocInformation = new PDFDocumentInformation(pdfParser.PdfFile.PreviousUpdate);
 
-            pdfParser.PdfFile.Root().GetDictionary()["/OpenAction"] = null;
+            pdfParser.PdfFile.Root.GetDictionary()["/OpenAction"] = null;
 
-            PdfDictionary dictionary = pdfParser.PdfFile.Root().GetDictionary().GetSubDictionary("/ViewerPreferences", null);
+            PdfDictionary dictionary = pdfParser.PdfFile.Root.GetDictionary().GetSubDictionary("/ViewerPreferences", null);
             if (dictionary != null)
                 pdfViewerPreferences = new PDFViewerPreferences(dictionary);
 
-            PdfStreamObject xmpData = pdfParser.PdfFile.Root().GetDictionary()["/Metadata"] as PdfStreamObject;
+            PdfStreamObject xmpData = pdfParser.PdfFile.Root.GetDictionary()["/Metadata"] as PdfStreamObject;
             if (xmpData != null)
             {
                 metadataChanged = false;
@@ -434,7 +436,7 @@ namespace GARSALIX.Components.PDFView4NET
 
         private void LoadOptionalContentProperties()
         {
-            PdfDictionary ocProps = GetCatalog().Root().GetDictionary().GetSubDictionary("/OCProperties", null);
+            PdfDictionary ocProps = GetCatalog().Root.GetDictionary().GetSubDictionary("/OCProperties", null);
             if (ocProps != null)
             {
                 pdfOptionalContentProperties = new OptionalContentConfig(ocProps);
@@ -446,9 +448,9 @@ namespace GARSALIX.Components.PDFView4NET
         private void LoadBookmarks()
         {
             for (int i = 0; i < pdfBookmarksViews.Count; i++)
-                pdfBookmarksViews[i].StartLoad(true);
+                pdfBookmarksViews[i].SetSuppressUpdates(true);
 
-            PdfDictionary outlines = GetCatalog().Root().GetDictionary().GetSubDictionary("/Outlines", null);
+            PdfDictionary outlines = GetCatalog().Root.GetDictionary().GetSubDictionary("/Outlines", null);
             if (outlines != null)
             {
                 PdfStreamObject first = outlines["/First"] as PdfStreamObject;
@@ -456,8 +458,8 @@ namespace GARSALIX.Components.PDFView4NET
             }
             for (int i = 0; i < pdfBookmarksViews.Count; i++)
             {
-                pdfBookmarksViews[i].StartAdding(pdfBookmarksViews[i].Nodes, pdfBookmarks);
-                pdfBookmarksViews[i].StartLoad(false);
+                pdfBookmarksViews[i].AddNodes(pdfBookmarksViews[i].Nodes, pdfBookmarks);
+                pdfBookmarksViews[i].SetSuppressUpdates(false);
             }
         }
 
@@ -495,7 +497,7 @@ namespace GARSALIX.Components.PDFView4NET
                 {
                     if (action.Destination != null)
                     {
-                        PdfStreamObject refObject = action.Destination.GetContent()[0] as PdfStreamObject;
+                        PdfStreamObject refObject = action.Destination.GetDestinationArray()[0] as PdfStreamObject;
                         if (refObject != null)
                         {
                             int indexOfPage = GetCatalog().Pages.IndexOf(refObject);
@@ -532,7 +534,7 @@ namespace GARSALIX.Components.PDFView4NET
 
         private void LoadPages()
         {
-            pdfPages.SetInitializing(true);
+            pdfPages.SetSuppressEvents(true);
             for (int i = 0; i < GetCatalog().Pages.Count; i++)
             {
                 PDFPage page = new PDFPage(GetCatalog().Pages[i]);
@@ -540,9 +542,9 @@ namespace GARSALIX.Components.PDFView4NET
 
                 if (loadIncremental)
                 {
-                    GetCatalog().PrepareIncremental(page.GetPageDictionary(), "/Annots");
-                    GetCatalog().PrepareIncremental(page.GetPageDictionary(), "/MediaBox");
-                    GetCatalog().PrepareIncremental(page.GetPageDictionary(), "/CropBox");
+                    GetCatalog().ResolveDictionary(page.GetPageDictionary(), "/Annots");
+                    GetCatalog().ResolveDictionary(page.GetPageDictionary(), "/MediaBox");
+                    GetCatalog().ResolveDictionary(page.GetPageDictionary(), "/CropBox");
                 }
                 else
                     GetCatalog().GetPage(i);
@@ -565,7 +567,7 @@ namespace GARSALIX.Components.PDFView4NET
                 pdfPages.Add(page);
                 page.RotationChanged += new EventHandler<EventArgs>(OnPageRotationChanged);
             }
-            pdfPages.SetInitializing(false);
+            pdfPages.SetSuppressEvents(false);
         }
 
         private void LoadAnnotations()
@@ -584,13 +586,13 @@ namespace GARSALIX.Components.PDFView4NET
 
                         if (goToAction == null && link.GetDictionary()["/Dest"] != null)
                         {
-                            link.LoadDestination(GetCatalog().Root());
+                            link.LoadDestination(GetCatalog().Root);
                             goToAction = link.Action as PDFGoToAction;
                         }
 
                         if (goToAction != null && goToAction.Destination != null)
                         {
-                            PdfStreamObject refObject = goToAction.Destination.GetContent()[0] as PdfStreamObject;
+                            PdfStreamObject refObject = goToAction.Destination.GetDestinationArray()[0] as PdfStreamObject;
                             if (refObject != null)
                             {
                                 int indexOfPage = GetCatalog().Pages.IndexOf(refObject);
@@ -606,13 +608,13 @@ namespace GARSALIX.Components.PDFView4NET
         private void LoadAnnotationViews(PDFPageCollection pages)
         {
             for (int i = 0; i < pdfAnnotationsViews.Count; i++)
-                pdfAnnotationsViews[i].StartAddingAnnotations(pdfAnnotationsViews[i].Nodes, pages);
+                pdfAnnotationsViews[i].PopulateTree(pdfAnnotationsViews[i].Nodes, pages);
         }
 
         private void LoadPageContents()
         {
             for (int i = 0; i < pdfThumbnailViews.Count; i++)
-                pdfThumbnailViews[i].InvalidatePageThumbnail();
+                pdfThumbnailViews[i].StartThumbnailGeneration();
         }
 
         private void LoadNamedDestinations()
@@ -622,9 +624,9 @@ namespace GARSALIX.Components.PDFView4NET
 
         private void LoadFileAttachments()
         {
-            PdfNameTreeReader.LoadFileAttachments(GetCatalog().Root(), pdfFileAttachments);
+            PdfNameTreeReader.LoadFileAttachments(GetCatalog().Root, pdfFileAttachments);
             for (int i = 0; i < pdfFileAttachmentsViews.Count; i++)
-                pdfFileAttachmentsViews[i].StartAddingFileAttachments(pdfFileAttachments);
+                pdfFileAttachmentsViews[i].LoadAttachments(pdfFileAttachments);
         }
 
         private void SaveFileAttachments(PdfStreamObject catalog, PDFFileAttachmentCollection fileAttachments)
@@ -658,11 +660,11 @@ namespace GARSALIX.Components.PDFView4NET
 
             PdfArray kids = efTree["/Kids"] as PdfArray;
             if (kids != null)
-                kids.ReleaseResources();
+                kids.Clear();
 
             PdfArray efList = efTree["/Names"] as PdfArray;
             if (efList != null)
-                efList.ReleaseResources();
+                efList.Clear();
             else
             {
                 efList = new PdfArray();
@@ -673,13 +675,13 @@ namespace GARSALIX.Components.PDFView4NET
             {
                 PdfString fileName = new PdfString(i.ToString("000000"));
                 efList.Add(fileName);
-                efList.Add(fileAttachments[i].GetFileSpecDictionary());
+                efList.Add(fileAttachments[i].GetFileSpecObject());
             }
         }
 
         private void LoadForm()
         {
-            pdfFormFields = new PDFForm(this, GetEngineDocument().PdfFile.Root());
+            pdfFormFields = new PDFForm(this, GetEngineDocument().PdfFile.Root);
             pdfFormFields.LoadFields();
         }
 
@@ -689,10 +691,10 @@ namespace GARSALIX.Components.PDFView4NET
             {
                 if (metadataChanged)
                     pdfMetadata.SaveToBytes(this);
-                pdfParser.PdfFile.Root().GetDictionary()["/Metadata"] = pdfMetadata.GetNativeMetadata();
+                pdfParser.PdfFile.Root.GetDictionary()["/Metadata"] = pdfMetadata.GetNativeMetadata();
             }
             else
-                pdfParser.PdfFile.Root().GetDictionary().Remove("/Metadata");
+                pdfParser.PdfFile.Root.GetDictionary().Remove("/Metadata");
         }
 
         private void SaveDigitalSignatureFields(Stream stream)
@@ -744,7 +746,7 @@ namespace GARSALIX.Components.PDFView4NET
                                 certs = certs2;
                             }
 
-                            string sCerts = StreamFilters.DateFormatter.EncodeHex(certs);
+                            string sCerts = StreamFilters.DateFormatter.ToHex(certs);
                             stream.Seek(lbr, SeekOrigin.Begin);
                             byte[] bSigCerts = System.Text.Encoding.ASCII.GetBytes(sCerts);
                             stream.Write(bSigCerts, 0, bSigCerts.Length);
@@ -757,7 +759,7 @@ namespace GARSALIX.Components.PDFView4NET
         private void ResetState()
         {
             for (int i = 0; i < pdfPageViews.Count; i++)
-                pdfPageViews[i].ClearPage();
+                pdfPageViews[i].UnloadPageViews();
             pdfParserContext.Clear();
             pdfViewContext.Clear();
 
@@ -777,13 +779,13 @@ namespace GARSALIX.Components.PDFView4NET
             }
             pdfPages.Clear();
             for (int i = 0; i < pdfThumbnailViews.Count; i++)
-                pdfThumbnailViews[i].InvalidateChildControls();
+                pdfThumbnailViews[i].StopThumbnailGeneration();
             for (int i = 0; i < pdfBookmarksViews.Count; i++)
-                pdfBookmarksViews[i].ClearBookmarks();
+                pdfBookmarksViews[i].ClearTree();
             for (int i = 0; i < pdfFileAttachmentsViews.Count; i++)
-                pdfFileAttachmentsViews[i].ClearFileAttachments();
+                pdfFileAttachmentsViews[i].DetachFromDocument();
             for (int i = 0; i < pdfAnnotationsViews.Count; i++)
-                pdfAnnotationsViews[i].ClearAnnotations();
+                pdfAnnotationsViews[i].ClearTree();
         }
 
         private void OnPasswordRequired(object sender, PdfCore.PasswordRequestEventArgs e)
@@ -811,19 +813,19 @@ namespace GARSALIX.Components.PDFView4NET
         private void Pages_CollectionChanged(object sender, PDFCollectionChangedEventArgs<PDFPage> e)
         {
             for (int i = 0; i < pdfPageViews.Count; i++)
-                pdfPageViews[i].OnDocumentPagesCollectionChanged(sender, e);
+                pdfPageViews[i].HandlePagesChanged(sender, e);
         }
 
         private void HandleOptionalContentPropertiesChanged(object sender, System.ComponentModel.PropertyChangedEventArgs e)
         {
             for (int i = 0; i < pdfPageViews.Count; i++)
-                pdfPageViews[i].OnOptionalContentPropertiesChanged(sender, e.PropertyName);
+                pdfPageViews[i].ResetPageViewsAfterRefresh(sender, e.PropertyName);
         }
 
         private void Annotations_CollectionChanged(object sender, PDFCollectionChangedEventArgs<PDFAnnotation> e)
         {
             for (int i = 0; i < pdfPageViews.Count; i++)
-                pdfPageViews[i].OnPageAnnotationCollectionChanged(sender, e);
+                pdfPageViews[i].HandleAnnotationCollectionChanged(sender, e);
         }
 
         private void OnPageRotationChanged(object sender, EventArgs e)
@@ -917,7 +919,7 @@ namespace GARSALIX.Components.PDFView4NET
             if (stream != null)
             {
                 for (int i = 0; i < pdfPageViews.Count; i++)
-                    pdfPageViews[i].OnDocumentLoaded();
+                    pdfPageViews[i].LoadPageViews();
             }
         }
 
@@ -935,8 +937,8 @@ namespace GARSALIX.Components.PDFView4NET
             if (pdfParser != null)
             {
                 SavePageContents();
-                SaveFileAttachments(GetCatalog().Root(), pdfFileAttachments);
-                SaveBookmarks(GetCatalog().Root(), pdfBookmarks);
+                SaveFileAttachments(GetCatalog().Root, pdfFileAttachments);
+                SaveBookmarks(GetCatalog().Root, pdfBookmarks);
                 UpdateMetadata();
                 for (int i = 0; i < PageCount; i++)
                     pdfParser.PdfFile.GetPage(i);
@@ -1011,7 +1013,7 @@ namespace GARSALIX.Components.PDFView4NET
         public string[] GetDestinationNames()
         {
             List<string> destNames = new List<string>();
-            PdfNameTreeReader.ListDestinationNames(GetCatalog().Root(), destNames);
+            PdfNameTreeReader.ListDestinationNames(GetCatalog().Root, destNames);
             destNames.Sort();
             return destNames.ToArray();
         }
@@ -1019,14 +1021,14 @@ namespace GARSALIX.Components.PDFView4NET
         public PDFNamedDestinationCollection GetNamedDestinations()
         {
             PDFNamedDestinationCollection destNames = new PDFNamedDestinationCollection(this);
-            PdfNameTreeReader.LoadNamedDestinations(GetCatalog().Root(), destNames);
+            PdfNameTreeReader.LoadNamedDestinations(GetCatalog().Root, destNames);
             return destNames;
         }
 
         public string GetRawValue(string key)
         {
-            if (pdfParser != null && pdfParser.PdfFile != null && pdfParser.PdfFile.Root() != null)
-                return pdfParser.PdfFile.Root().GetDictionary().GetObjectText(key, null);
+            if (pdfParser != null && pdfParser.PdfFile != null && pdfParser.PdfFile.Root != null)
+                return pdfParser.PdfFile.Root.GetDictionary().GetObjectText(key, null);
             return null;
         }
 	    #endregion

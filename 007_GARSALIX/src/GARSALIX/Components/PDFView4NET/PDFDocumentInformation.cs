@@ -106,7 +106,7 @@ namespace GARSALIX.Components.PDFView4NET
                 string creationDate = this.pdfObject.GetDictionary().GetObjectText("/CreationDate", "");
                 if (creationDate.Length == 0)
                     return DateTime.MinValue;
-                return DateFormatter.DecodeStringToDate(creationDate);
+                return DateFormatter.ParseDate(creationDate);
             }
             set
             {
@@ -114,7 +114,7 @@ namespace GARSALIX.Components.PDFView4NET
                 if (value == DateTime.MinValue)
                     val = null;
                 else
-                    val = DateFormatter.EncodeDate(value);
+                    val = DateFormatter.FormatDate(value);
 
                 setValue("/CreationDate", val);
             }
@@ -130,7 +130,7 @@ namespace GARSALIX.Components.PDFView4NET
                 string modDate = this.pdfObject.GetDictionary().GetObjectText("/ModDate", "");
                 if (modDate.Length == 0)
                     return DateTime.MinValue;
-                return DateFormatter.DecodeStringToDate(modDate);
+                return DateFormatter.ParseDate(modDate);
             }
             set
             {
@@ -138,7 +138,7 @@ namespace GARSALIX.Components.PDFView4NET
                 if (value == DateTime.MinValue)
                     val = null;
                 else
-                    val = DateFormatter.EncodeDate(value);
+                    val = DateFormatter.FormatDate(value);
 
                 setValue("/ModDate", val);
             }

@@ -346,7 +346,7 @@ namespace GARSALIX.Components.PDFView4NET
         {
           // mDocument is set only while the attachment is in a document's collection; otherwise
           // this dereference fails.
-          PdfObject loadedStream = mDocument.GetCatalog().LoadIndirectObject(stmobject, true);
+          PdfObject loadedStream = mDocument.GetCatalog().ReadObject(stmobject, true);
           if (loadedStream != null)
           {
             // The reference is replaced by the loaded object in place, so later reads use it
@@ -363,7 +363,7 @@ namespace GARSALIX.Components.PDFView4NET
             stmobject = obEmbed["/F"] as PdfIndirectReference;
             // /F may not be an indirect reference here; the result is passed on to
             // LoadIndirectObject unchecked.
-            PdfObject loadedStream = mDocument.GetCatalog().LoadIndirectObject(stmobject, true);
+            PdfObject loadedStream = mDocument.GetCatalog().ReadObject(stmobject, true);
             if (loadedStream != null)
             {
               obEmbed["/F"] = loadedStream;

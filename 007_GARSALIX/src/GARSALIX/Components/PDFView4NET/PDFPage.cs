@@ -154,7 +154,7 @@ namespace GARSALIX.Components.PDFView4NET
                     PdfIndirectReference iobj = annotsArray[i] as PdfIndirectReference;
                     if (iobj != null)
                     {
-                        obj = document.GetCatalog().ResolveReference(iobj, true) as PdfStreamObject;
+                        obj = document.GetCatalog().ReadObject(iobj, true) as PdfStreamObject;
                         // The resolved object replaces the indirect reference in the array, so
                         // later passes over /Annots find the object directly.
                         annotsArray[i] = obj;
@@ -830,13 +830,13 @@ namespace GARSALIX.Components.PDFView4NET
             return result;
         }
 
-        public void Render(Graphics g, double x, double y)
+        public void Render(System.Drawing.Graphics g, double x, double y)
         {
             // By default, page content, annotations and form fields are all drawn.
             this.Render(g, x, y, PDFPrintContent.Page | PDFPrintContent.Annotations | PDFPrintContent.FormFields);
         }
 
-        public void Render(Graphics g, double x, double y, PDFPrintContent printContent)
+        public void Render(System.Drawing.Graphics g, double x, double y, PDFPrintContent printContent)
         {
             if (this.pdfDocument != null && this.pdfDocument.GetEngineDocument() != null)
             {
@@ -865,7 +865,7 @@ namespace GARSALIX.Components.PDFView4NET
             // swapped in only for this one conversion and the previous value is put back right
             // after. Any exception thrown by ConvertPageToImage would skip that restore.
             this.GetPageDictionary()["/CropBox"] = convertArea.GetBoundsArray();
-            Bitmap result = this.pdfDocument.GetEngineDocument().ConvertPageToImage(this.pdfDocument.Pages.IndexOf(this), resolution);
+            Bitmap result = this.pdfDocument.GetEngineDocument().CreateBitmap(this.pdfDocument.Pages.IndexOf(this), resolution);
             this.GetPageDictionary()["/CropBox"] = oldCropBox;
             return result;
         }
@@ -882,10 +882,10 @@ namespace GARSALIX.Components.PDFView4NET
                 index = this.pdfDocument.Pages.IndexOf(this.parentPage);
             if (index == -1)
                 return null;
-            Bitmap result = this.pdfDocument.GetEngineDocument().ConvertPageToImage(index, resolution);
+            Bitmap result = this.pdfDocument.GetEngineDocument().CreateBitmap(index, resolution);
             if (searchResults != null)
             {
-                Graphics g = Graphics.FromImage(result);
+                System.Drawing.Graphics g = System.Drawing.Graphics.FromImage(result);
                 // Highlights are drawn in points and go through the same page setup as printing,
                 // at scale 100, so page coordinates line up with the rendered bitmap.
                 g.PageUnit = GraphicsUnit.Point;

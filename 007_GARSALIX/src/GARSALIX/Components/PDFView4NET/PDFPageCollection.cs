@@ -105,14 +105,14 @@ namespace GARSALIX.Components.PDFView4NET
 			ChangeType ct = (index == this.Count)?ChangeType.Add:ChangeType.Insert;
 			if (this.ignoreObjects == false)
 			{
-				newItem.Document.GetEngineDocument().ShiftPageReferences(newItem.Document.Pages.IndexOf(newItem));
+				newItem.Document.GetEngineDocument().RefreshPage(newItem.Document.Pages.IndexOf(newItem));
 				
 				// The engine page list, the catalog Pages list and the root /Kids array all
 				// receive the page at the same index to stay aligned.
-				this.parent.GetEngineDocument().InsertPageObject(index, newItem.GetPageObject());
+				this.parent.GetEngineDocument().InsertPage(index, newItem.GetPageObject());
 				this.parent.GetCatalog().Pages.Insert(index, newItem.GetPageObject());
 
-                PdfStreamObject parentObject = this.parent.GetCatalog().GetCatalogObject().GetDictionary()["/Pages"] as PdfStreamObject;
+                PdfStreamObject parentObject = this.parent.GetCatalog().Root.GetDictionary()["/Pages"] as PdfStreamObject;
                 PdfDictionary parentDict = parentObject.GetDictionary();
 
                 // Taken after the catalog insert, so it already counts the new page: 3 pages
@@ -165,10 +165,10 @@ namespace GARSALIX.Components.PDFView4NET
 			page.PropertyChanged -= new PropertyChangedEventHandler(this.OnPagePropertyChanged);
 			page.Annotations.Clear();
 
-            this.parent.GetEngineDocument().RemovePageObject(index);
+            this.parent.GetEngineDocument().RemovePage(index);
 
             parent.GetCatalog().Pages.Remove(page.GetPageObject());
-            PdfDictionary parentDict = parent.GetCatalog().GetCatalogObject().GetDictionary().GetSubDictionary("/Pages", null);
+            PdfDictionary parentDict = parent.GetCatalog().Root.GetDictionary().GetSubDictionary("/Pages", null);
             // Set after the catalog removal, so /Count already excludes the removed page.
             parentDict.SetInt("/Count", parent.GetCatalog().Pages.Count);
             PdfArray kids = parentDict["/Kids"] as PdfArray;
@@ -219,11 +219,11 @@ namespace GARSALIX.Components.PDFView4NET
 			
 			// Page references are switched before the lists are reordered, while oldIndex still
 			// points at the moved page.
-			this.parent.GetEngineDocument().SwitchPageReferences(oldIndex, step);
+			this.parent.GetEngineDocument().MovePage(oldIndex, step);
 			
 			this.parent.GetCatalog().Pages.Remove(item.GetPageObject());
 			this.parent.GetCatalog().Pages.Insert(oldIndex + step, item.GetPageObject());
-			PdfDictionary parentDict = parent.GetCatalog().GetCatalogObject().GetDictionary().GetSubDictionary("/Pages", null);
+			PdfDictionary parentDict = parent.GetCatalog().Root.GetDictionary().GetSubDictionary("/Pages", null);
 			PdfArray kids = parentDict["/Kids"] as PdfArray;
             kids.Remove(item.GetPageObject());
             kids.InsertAt(oldIndex + step, item.GetPageObject());

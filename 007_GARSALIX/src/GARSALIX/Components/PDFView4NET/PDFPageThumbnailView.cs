@@ -681,7 +681,7 @@ namespace GARSALIX.Components.PDFView4NET
 		}
 
 		
-		private void PaintPage(Graphics g)
+		private void PaintPage(System.Drawing.Graphics g)
 		{
         		g.Clear(BackColor);
 
@@ -734,7 +734,7 @@ namespace GARSALIX.Components.PDFView4NET
 					Rectangle rDest = new Rectangle(dPageXPosition, y, width, 80);
 
 					if (thumbnails[j] == null)
-						g.FillRectangle(Brushes.White, rDest);
+						g.FillRectangle(System.Drawing.Brushes.White, rDest);
 					else
 					{
 						Rectangle rSource = new Rectangle(0, 0, thumbnails[j].Width, thumbnails[j].Height);
@@ -748,7 +748,7 @@ namespace GARSALIX.Components.PDFView4NET
 						System.Drawing.StringFormat sf = new System.Drawing.StringFormat();
 						sf.Alignment = StringAlignment.Center;
 						sf.LineAlignment = StringAlignment.Near;
-						g.DrawString((j + 1).ToString(), font, Brushes.Black, pointF, sf);
+						g.DrawString((j + 1).ToString(), font, System.Drawing.Brushes.Black, pointF, sf);
 					}
 					
 					if (selectedPages.IndexOf(j) != -1)
@@ -973,7 +973,7 @@ namespace GARSALIX.Components.PDFView4NET
 						correction = 1;
 					temp[i + correction] = thumbnails[i];
 				}
-				temp[e.Position] = document.GetEngineDocument().CreateBitmap(e.Position, 7d, false);
+				temp[e.Position] = document.GetEngineDocument().CreatePageBitmap(e.Position, 7d, false);
 				thumbnails = temp;
 				Refresh();
 			}

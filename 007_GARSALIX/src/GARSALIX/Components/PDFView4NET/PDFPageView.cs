@@ -22,6 +22,10 @@ using PdfFormsCompat;
 using PdfNavigation;
 using PdfRendering2;
 using TextLayout;
+using PageRenderer = AnnotationRendering.PageRenderer;
+using ViewUpdateKind = AnnotationRendering.PageRenderer.ViewUpdateKind;
+using PDFPageLayout = GARSALIX.Components.PDF4NET.PDFPageLayout;
+using PdfDictionary = GARSALIX.Components.PDFEngine.PDFObjects.PdfDictionary;
 
 namespace GARSALIX.Components.PDFView4NET
 {
@@ -1705,7 +1709,7 @@ namespace GARSALIX.Components.PDFView4NET
                 // before the first paint.
                 this.ScrollPosition = new Point(0, 0);
                 this.UpdateScrollSize(this.DocumentSize);
-                this.UpdatePageLayout(ViewUpdateKind.Full);
+                this.UpdatePageLayout(ViewUpdateKind.Update);
                 this.Refresh();
             }
         }
@@ -1935,7 +1939,7 @@ namespace GARSALIX.Components.PDFView4NET
                 this.pagesViews[i].SetPreviewed(false);
             }
 
-            this.UpdatePageLayout(ViewUpdateKind.Full);
+            this.UpdatePageLayout(ViewUpdateKind.Update);
         }
 
         /// <summary>
@@ -1992,7 +1996,7 @@ namespace GARSALIX.Components.PDFView4NET
                 this.documentSize = default(Size);
                 this.UpdateScrollSize(this.DocumentSize);
                 this.pagesViews[e.Position].SetPreviewed(false);
-                this.UpdatePageLayout(ViewUpdateKind.Full);
+                this.UpdatePageLayout(ViewUpdateKind.Update);
             }
 
             if (e.ChangeType == ChangeType.Move)
@@ -2004,7 +2008,7 @@ namespace GARSALIX.Components.PDFView4NET
                 PageRenderer pageView = this.pagesViews[oldIndex];
                 this.pagesViews.RemoveAt(oldIndex);
                 this.pagesViews.Insert(newIndex, pageView);
-                this.UpdatePageLayout(ViewUpdateKind.Full);
+                this.UpdatePageLayout(ViewUpdateKind.Update);
                 this.Refresh();
             }
 
@@ -2033,7 +2037,7 @@ namespace GARSALIX.Components.PDFView4NET
                 this.currentPage = newPage;
                 this.documentSize = default(Size);
                 this.UpdateScrollSize(this.DocumentSize);
-                this.UpdatePageLayout(ViewUpdateKind.Full);
+                this.UpdatePageLayout(ViewUpdateKind.Update);
                 // currentPage is set to 0 before SetCurrentPage, so SetCurrentPage sees a change
                 // and raises PageNumberChanged whenever newPage is not 0.
                 this.currentPage = 0;
@@ -3094,12 +3098,12 @@ namespace GARSALIX.Components.PDFView4NET
 
                 // The editor's text is written to the field value for every field type, before the
                 // type-specific cleanup.
-                this.activeFieldWidget.Field.Value = this.editBox.GetText();
+                this.activeFieldWidget.Field.Value = this.editBox.GetValue();
 
                 StreamFilters.Trace.WriteLine("Test control type - Textbox");
 
                 // remove event handler
-                if (this.activeFieldWidget.Field.Type == PDFFieldType.Text)
+                if (this.activeFieldWidget.Field.Type == PDFFieldType.TextBox)
                 {
                     // A text field's editor is either the custom PdfTextBoxEditor or the
                     // WinForms-based PdfTextBoxControl, depending on
@@ -3270,7 +3274,7 @@ namespace GARSALIX.Components.PDFView4NET
                     this.SelectAnnotation(this.activeFieldWidget);
                     this.EnsurePageVisible(pageIndex, point);
 
-                    if (this.activeFieldWidget.Field.Type == PDFFieldType.Text ||
+                    if (this.activeFieldWidget.Field.Type == PDFFieldType.TextBox ||
                         this.activeFieldWidget.Field.Type == PDFFieldType.DropDownList ||
                         this.activeFieldWidget.Field.Type == PDFFieldType.ListBox)
                     {
@@ -3328,7 +3332,7 @@ namespace GARSALIX.Components.PDFView4NET
 
                 if (this.activeFieldWidget != null)
                 {
-                    if (this.activeFieldWidget.Field.Type == PDFFieldType.Text ||
+                    if (this.activeFieldWidget.Field.Type == PDFFieldType.TextBox ||
                         this.activeFieldWidget.Field.Type == PDFFieldType.DropDownList ||
                         this.activeFieldWidget.Field.Type == PDFFieldType.ListBox)
                     {
@@ -3405,7 +3409,7 @@ namespace GARSALIX.Components.PDFView4NET
 
             if (allowEdit)
             {
-                if (fieldWidget.Field.Type == PDFFieldType.Text)
+                if (fieldWidget.Field.Type == PDFFieldType.TextBox)
                 {
                     if (this.useWinFormsControlsForFormFields == false)
                     {
@@ -3728,9 +3732,9 @@ namespace GARSALIX.Components.PDFView4NET
             // click is dropped and the editor stays open.
             if (this.editBox != null)
             {
-                this.editBox.IsHighlighted = true;
+                ((FormFieldControl)this.editBox).IsHighlighted = true;
                 bool isValid = this.ValidateFieldWidget(this.editBox.FieldWidget);
-                this.editBox.IsHighlighted = false;
+                ((FormFieldControl)this.editBox).IsHighlighted = false;
 
                 if (!isValid)
                 {
@@ -3799,7 +3803,7 @@ namespace GARSALIX.Components.PDFView4NET
                         {
                             PDFMeasureAnnotation measureAnnotation = this.SelectedAnnotation.Annotation as PDFMeasureAnnotation;
                             this.annotationControl = AnnotationTool.Create(this, UserInteractiveWorkMode.AddMeasureAnnotation, this.pagesViews[pageIndex]);
-                            (this.annotationControl as MeasureArrow).ScaleAndUnit = measureAnnotation.ScaleAndUnit;
+                            (this.annotationControl as MeasureArrow).set_ScaleAndUnit(measureAnnotation.ScaleAndUnit);
 
                             if (this.activeResizeHandle == ResizeHandle.TopCenter)
                             {
@@ -3845,7 +3849,7 @@ namespace GARSALIX.Components.PDFView4NET
 
                         if (this.workMode == UserInteractiveWorkMode.AddMeasureAnnotation)
                         {
-                            (this.annotationControl as MeasureArrow).ScaleAndUnit = this.defaultMeasureAnnotationScaleAndUnit;
+                            (this.annotationControl as MeasureArrow).set_ScaleAndUnit(this.defaultMeasureAnnotationScaleAndUnit);
                         }
                     }
 
@@ -3929,7 +3933,7 @@ namespace GARSALIX.Components.PDFView4NET
 
                     if (textSelectTool != null)
                     {
-                        this.textSelection = textSelectTool.TextSelection;
+                        this.textSelection = textSelectTool.get_TextSelection();
                     }
 
                     // Ink draws only the new segment straight onto the screen; a full repaint per
@@ -3967,7 +3971,7 @@ namespace GARSALIX.Components.PDFView4NET
                         // Meanwhile only the fast layout runs.
                         this.scrollTimer.Stop();
                         this.scrollTimer.Start();
-                        this.UpdatePageLayout(ViewUpdateKind.Fast);
+                        this.UpdatePageLayout(ViewUpdateKind.Reposition);
                         this.Refresh();
                     }
 
@@ -4238,7 +4242,7 @@ namespace GARSALIX.Components.PDFView4NET
                             this.ZoomToMarquee(points[0], points[1]);
                             break;
                         case UserInteractiveWorkMode.TextSelect:
-                            this.textSelection = (this.annotationControl as TextSelectTool).TextSelection;
+                            this.textSelection = (this.annotationControl as TextSelectTool).get_TextSelection();
 
                             if (this.AfterTextSelect != null && this.textSelection != null)
                             {
@@ -4454,7 +4458,7 @@ namespace GARSALIX.Components.PDFView4NET
                 this.zoom = newZoom;
                 this.documentSize = new Size(0, 0);
                 this.UpdateScrollSize(this.DocumentSize);
-                this.UpdatePageLayout(ViewUpdateKind.Fast);
+                this.UpdatePageLayout(ViewUpdateKind.Reposition);
 
                 PDFSize pageSize = this.document.GetEngineDocument().GetPageSize(pageIndex);
                 // Where the point lands on the resized page: X scales directly, and Y is flipped
@@ -4483,7 +4487,7 @@ namespace GARSALIX.Components.PDFView4NET
                 }
 
                 this.ScrollPosition = scrollPosition;
-                this.UpdatePageLayout(ViewUpdateKind.Full);
+                this.UpdatePageLayout(ViewUpdateKind.Update);
                 this.Refresh();
 
                 if (this.ZoomChanged != null)
@@ -4695,8 +4699,8 @@ namespace GARSALIX.Components.PDFView4NET
             this.ScrollPosition = scrollPosition;
 
             // The fast layout positions pages right away; the full layout then starts rendering.
-            this.UpdatePageLayout(ViewUpdateKind.Fast);
-            this.UpdatePageLayout(ViewUpdateKind.Full);
+            this.UpdatePageLayout(ViewUpdateKind.Reposition);
+            this.UpdatePageLayout(ViewUpdateKind.Update);
 
             if (!this.ignoreControlRefresh)
             {
@@ -4791,7 +4795,7 @@ namespace GARSALIX.Components.PDFView4NET
             this.currentPage = pageNumber;
             this.documentSize = new Size(0, 0);
             this.UpdateScrollSize(this.DocumentSize);
-            this.UpdatePageLayout(ViewUpdateKind.Fast);
+            this.UpdatePageLayout(ViewUpdateKind.Reposition);
 
             Point scrollPosition = this.ScrollPosition;
             scrollPosition.X = -scrollPosition.X;
@@ -4806,7 +4810,7 @@ namespace GARSALIX.Components.PDFView4NET
             scrollPosition.Y = scrollPosition.Y + pageLocation.Y + (int)(displaySize.Height * top / pageSize.Height + 0.5);
             this.ScrollPosition = scrollPosition;
 
-            this.UpdatePageLayout(ViewUpdateKind.Full);
+            this.UpdatePageLayout(ViewUpdateKind.Update);
 
             if (pageChanged && this.PageNumberChanged != null)
             {
@@ -4850,7 +4854,7 @@ namespace GARSALIX.Components.PDFView4NET
         private void ScrollTimer_Tick(object sender, EventArgs e)
         {
             this.scrollTimer.Stop();
-            this.UpdatePageLayout(ViewUpdateKind.Full);
+            this.UpdatePageLayout(ViewUpdateKind.Update);
             this.Refresh();
         }
 
@@ -5078,7 +5082,7 @@ namespace GARSALIX.Components.PDFView4NET
             int left = (this.ClientSize.Width - barWidth) / 2;
             int top = (this.ClientSize.Height - barHeight) / 2;
 
-            graphics.FillRectangle(Brushes.White, left, top, barWidth, barHeight + 1);
+            graphics.FillRectangle(System.Drawing.Brushes.White, left, top, barWidth, barHeight + 1);
 
             int cellWidth = 8;
             int cellHeight = 16;
@@ -5269,7 +5273,7 @@ namespace GARSALIX.Components.PDFView4NET
                     {
                         this.documentSize = new Size(0, 0);
                         this.UpdateScrollSize(this.DocumentSize);
-                        this.UpdatePageLayout(ViewUpdateKind.Full);
+                        this.UpdatePageLayout(ViewUpdateKind.Update);
                         this.Refresh();
                     }
                 }
@@ -5285,7 +5289,7 @@ namespace GARSALIX.Components.PDFView4NET
             set
             {
                 this.AutoScrollPosition = value;
-                this.UpdatePageLayout(ViewUpdateKind.Full);
+                this.UpdatePageLayout(ViewUpdateKind.Update);
                 this.Refresh();
             }
         }
@@ -5368,7 +5372,7 @@ namespace GARSALIX.Components.PDFView4NET
                     size = this.DocumentSize;
                     this.UpdateScrollSize(size);
                     this.ScrollPosition = new Point(this.HorizontalScroll.Value, (int)(ratio * size.Height));
-                    this.UpdatePageLayout(ViewUpdateKind.Full);
+                    this.UpdatePageLayout(ViewUpdateKind.Update);
                 }
 
                 if (!this.ignoreControlRefresh)
@@ -5450,7 +5454,7 @@ namespace GARSALIX.Components.PDFView4NET
                         this.documentSize = default(Size);
                         this.UpdateScrollSize(this.DocumentSize);
                         this.ScrollPosition = new Point(0, (int)(ratio * this.DocumentSize.Height));
-                        this.UpdatePageLayout(ViewUpdateKind.Full);
+                        this.UpdatePageLayout(ViewUpdateKind.Update);
 
                         if (!this.ignoreControlRefresh)
                         {
@@ -5533,7 +5537,7 @@ namespace GARSALIX.Components.PDFView4NET
                         {
                             for (int i = 0; i < pageCount; i++)
                             {
-                                PDFSize pageSize = this.document.GetEngineDocument().GetPageSize(i, resolution);
+                                PDFSize pageSize = this.document.GetEngineDocument().GetPageSizeAtDpi(i, resolution);
 
                                 if (pageSize.Width > size.Width)
                                 {
@@ -5564,7 +5568,7 @@ namespace GARSALIX.Components.PDFView4NET
 
                                     if (pageIndex < pageCount)
                                     {
-                                        PDFSize pageSize = this.document.GetEngineDocument().GetPageSize(pageIndex, resolution);
+                                        PDFSize pageSize = this.document.GetEngineDocument().GetPageSizeAtDpi(pageIndex, resolution);
 
                                         if (rowHeight < pageSize.Height)
                                         {
@@ -5610,7 +5614,7 @@ namespace GARSALIX.Components.PDFView4NET
                                 {
                                     if (pageIndex >= 0 && pageIndex < pageCount)
                                     {
-                                        PDFSize pageSize = this.document.GetEngineDocument().GetPageSize(pageIndex, resolution);
+                                        PDFSize pageSize = this.document.GetEngineDocument().GetPageSizeAtDpi(pageIndex, resolution);
 
                                         if (rowHeight < pageSize.Height)
                                         {
@@ -5636,7 +5640,7 @@ namespace GARSALIX.Components.PDFView4NET
                         {
                             // Single page layout measures only the current page, so the size must
                             // be computed again when the page changes.
-                            PDFSize pageSize = this.document.GetEngineDocument().GetPageSize(this.PageNumber, resolution);
+                            PDFSize pageSize = this.document.GetEngineDocument().GetPageSizeAtDpi(this.PageNumber, resolution);
                             size.Width = this.horizontalPageSpacing + (int)pageSize.Width + this.horizontalPageSpacing;
                             size.Height = size.Height + (int)pageSize.Height + this.verticalPageSpacing;
                         }
@@ -5974,12 +5978,12 @@ namespace GARSALIX.Components.PDFView4NET
                 {
                     this.scrollTimer.Stop();
                     this.scrollTimer.Start();
-                    this.UpdatePageLayout(ViewUpdateKind.Fast);
+                    this.UpdatePageLayout(ViewUpdateKind.Reposition);
                 }
             }
             else if (se.NewValue - se.OldValue != 0)
             {
-                this.UpdatePageLayout(ViewUpdateKind.Full);
+                this.UpdatePageLayout(ViewUpdateKind.Update);
             }
 
             Size size = this.DocumentSize;
@@ -6008,7 +6012,7 @@ namespace GARSALIX.Components.PDFView4NET
                 // updates the layout and the current page before it.
                 this.scrollTimer.Stop();
                 this.scrollTimer.Start();
-                this.UpdatePageLayout(ViewUpdateKind.Fast);
+                this.UpdatePageLayout(ViewUpdateKind.Reposition);
 
                 Size size = this.DocumentSize;
                 Point origin = this.DocumentOrigin;

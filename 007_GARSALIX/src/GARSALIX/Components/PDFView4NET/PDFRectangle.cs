@@ -115,7 +115,7 @@ namespace GARSALIX.Components.PDFView4NET
 				if(rectangle == null) 		
 					throw new ArgumentNullException("rect array cannot be null");				
 			}
-			double[] tem = rectangle.fxu();
+			double[] tem = rectangle.ToDoubleArray();
 			// Normalises by writing the swapped values back into the given PdfArray, which this
 			// rectangle then shares, so the caller's array changes too.
 			if ( tem[0] > tem[2])            

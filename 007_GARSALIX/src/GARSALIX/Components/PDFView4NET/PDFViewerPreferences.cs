@@ -1,4 +1,5 @@
 using GARSALIX.Components.PDFEngine.PDFObjects;
+using PDFPageMode = GARSALIX.Components.PDF4NET.PDFDisplayMode;
 
 namespace GARSALIX.Components.PDFView4NET
 {

@@ -36,7 +36,7 @@ namespace GARSALIX.Components.PDFView4NET
                 if (streamObject.GetRawStream() == null)
                     return "";
 
-                return Encoding.UTF8.GetString(streamObject.GetDecodedData());
+                return System.Text.Encoding.UTF8.GetString(streamObject.GetDecodedData());
             }
             set
             {
@@ -59,7 +59,7 @@ namespace GARSALIX.Components.PDFView4NET
             WriteXmpPacket(stream, document);
             if (!string.IsNullOrEmpty(metadata))
             {
-                byte[] value = Encoding.UTF8.GetBytes(metadata);
+                byte[] value = System.Text.Encoding.UTF8.GetBytes(metadata);
                 stream.Write(value, 0, value.Length);
             }
             StreamFilters.StreamDecoder.WriteString(stream, "");

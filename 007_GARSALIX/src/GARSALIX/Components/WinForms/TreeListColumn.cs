@@ -25,42 +25,54 @@ namespace GARSALIX.Components.WinForms
             this.treeList = treeList;
         }
 
-        internal void set_TreeList(TreeList value)
+        internal TreeList TreeList
         {
-            treeList = value;
+            set
+            {
+                treeList = value;
+            }
         }
 
-        public string get_Caption()
+        public string Caption
         {
-            return caption;
+            get
+            {
+                return caption;
+            }
         }
 
-        public int get_Width()
+        public int Width
         {
-            return width;
+            get
+            {
+                return width;
+            }
+            set
+            {
+                width = value;
+            }
         }
 
-        public void set_Width(int value)
+
+        internal int RealWidth
         {
-            width = value;
+            get
+            {
+                return realWidth;
+            }
+            set
+            {
+                realWidth = value;
+            }
         }
 
-        internal int get_RealWidth()
-        {
-            return realWidth;
-        }
-
-        internal void set_RealWidth(int value)
-        {
-            realWidth = value;
-        }
 
         internal int ComputeRealWidth(Font font, int indent)
         {
-            int index = treeList.get_Columns().IndexOf(this);
+            int index = treeList.Columns.IndexOf(this);
             // 20 pixels is the minimum width, used even when there are no nodes.
             realWidth = 20;
-            ComputeRealWidthRecusive(font, index, treeList.get_Nodes(), 1, indent);
+            ComputeRealWidthRecusive(font, index, treeList.Nodes, 1, indent);
             return realWidth;
         }
 
@@ -80,8 +92,8 @@ namespace GARSALIX.Components.WinForms
                     realWidth = width; 
 
                 // Only expanded branches are measured, because collapsed children are not shown.
-                if (nodeCollection[i].get_IsExpanded())
-                    ComputeRealWidthRecusive(font, columnIndex, nodeCollection[i].get_Nodes(), level + 1, indent);
+                if (nodeCollection[i].IsExpanded)
+                    ComputeRealWidthRecusive(font, columnIndex, nodeCollection[i].Nodes, level + 1, indent);
             }
         }
     }

@@ -16,16 +16,16 @@ namespace GARSALIX.Components.WinForms
             base.InsertItem(index, item);
             // The owning list is set after the base insert so that the column can find itself in
             // the collection.
-            item.set_TreeList(treeList);
+            item.TreeList = treeList;
         }
 
         protected override void SetItem(int index, TreeListColumn item)
         {
             TreeListColumn oldItem = Items[index];
             // The replaced column is detached from the list so that it no longer points to it.
-            oldItem.set_TreeList(null);
+            oldItem.TreeList = null;
             base.SetItem(index, item);
-            item.set_TreeList(treeList);
+            item.TreeList = treeList;
         }
 
         protected override void RemoveItem(int index)
@@ -33,7 +33,7 @@ namespace GARSALIX.Components.WinForms
             TreeListColumn item = Items[index];
             // The removed column is detached before removal. ClearItems is not overridden, so
             // clearing does not detach the columns.
-            item.set_TreeList(null);
+            item.TreeList = null;
             base.RemoveItem(index);
         }
     }

@@ -29,70 +29,91 @@ namespace GARSALIX.Components.WinForms
 		#endregion
 		#region Internal Methods
 
-		internal TreeListNode get_ParentNode()
+		internal TreeListNode ParentNode
 		{
-			return parentNode;
-		}
-
-		internal void set_ParentNode(TreeListNode value)
-		{
-			parentNode = value;
-		}
-
-		internal void set_TreeList(TreeList value)
-		{
-			treeList = value;
-			// The list is passed down the whole subtree so that nodes added later inherit it
-			// through their collection.
-			nodes.set_TreeList(treeList);
-
-			for (int i = 0; i < nodes.Count; i++)
-				nodes[i].set_TreeList(treeList);
-		}
-
-		internal TreeListNodeCollection get_Nodes()
-		{
-			return nodes;
-		}
-
-		internal Dictionary<int, object> get_ColumnData()
-		{
-			return columnData;
-		}
-
-		internal Dictionary<int, Rectangle> get_ColumnBounds()
-		{
-			return columnBounds;
-		}
-
-		internal object get_Tag()
-		{
-			return tag;
-		}
-
-		internal void set_Tag(object value)
-		{
-			tag = value;
-		}
-
-		internal bool get_IsExpanded()
-		{
-			return isExpanded;
-		}
-
-		internal void set_IsExpanded(bool value)
-		{
-			if (isExpanded != value)
+			get
 			{
-				isExpanded = value;
-				// A node that is not attached to a list only records its state; no redraw happens.
-				if (treeList != null)
+				return parentNode;
+			}
+			set
+			{
+				parentNode = value;
+			}
+		}
+
+
+		internal TreeList TreeList
+		{
+			set
+			{
+				treeList = value;
+				// The list is passed down the whole subtree so that nodes added later inherit it
+				// through their collection.
+				nodes.TreeList = treeList;
+
+				for (int i = 0; i < nodes.Count; i++)
+					nodes[i].TreeList = treeList;
+			}
+		}
+
+		internal TreeListNodeCollection Nodes
+		{
+			get
+			{
+				return nodes;
+			}
+		}
+
+		internal Dictionary<int, object> ColumnData
+		{
+			get
+			{
+				return columnData;
+			}
+		}
+
+		internal Dictionary<int, Rectangle> ColumnBounds
+		{
+			get
+			{
+				return columnBounds;
+			}
+		}
+
+		internal object Tag
+		{
+			get
+			{
+				return tag;
+			}
+			set
+			{
+				tag = value;
+			}
+		}
+
+
+		internal bool IsExpanded
+		{
+			get
+			{
+				return isExpanded;
+			}
+			set
+			{
+				if (isExpanded != value)
 				{
-					treeList.UpdateDimensions();
-					treeList.Redraw();
+					isExpanded = value;
+					// A node that is not attached to a list only records its state; no redraw happens.
+					if (treeList != null)
+					{
+						treeList.UpdateDimensions();
+						treeList.Redraw();
+					}
 				}
 			}
 		}
+
 		#endregion
 		
 		internal string GetColumnText(int columnIndex)

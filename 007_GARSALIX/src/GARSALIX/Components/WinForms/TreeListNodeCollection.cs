@@ -19,33 +19,36 @@ namespace GARSALIX.Components.WinForms
 			this.parentNode = parentNode;
 		}
 
-		internal void set_TreeList(TreeList treeList)
+		internal TreeList TreeList
 		{
-			this.treeList = treeList;
+			set
+			{
+				this.treeList = value;
+			}
 		}
 
 		protected override void InsertItem(int index, TreeListNode item)
 		{
 			base.InsertItem(index, item);
 			// The parent and list are set after insertion so that the whole subtree gets the list.
-			item.set_ParentNode(parentNode);
-			item.set_TreeList(treeList);
+			item.ParentNode = parentNode;
+			item.TreeList = treeList;
 		}
 
 		protected override void SetItem(int index, TreeListNode item)
 		{
 			TreeListNode oldItem = Items[index];
 			// The replaced node loses its parent link but keeps its list reference.
-			oldItem.set_ParentNode(null);
+			oldItem.ParentNode = null;
 			base.SetItem(index, item);
-			item.set_ParentNode(parentNode);
-			item.set_TreeList(treeList);
+			item.ParentNode = parentNode;
+			item.TreeList = treeList;
 		}
 
 		protected override void RemoveItem(int index)
 		{
 			TreeListNode item = Items[index];
-			item.set_ParentNode(null);
+			item.ParentNode = null;
 			base.RemoveItem(index);
 		}
 
@@ -54,7 +57,7 @@ namespace GARSALIX.Components.WinForms
 			// Children are cleared first, depth first; the cleared nodes keep their parent and
 			// list references.
 			foreach (TreeListNode node in Items)
-				node.get_Nodes().Clear();
+				node.Nodes.Clear();
 			base.ClearItems();
 		}
 	}

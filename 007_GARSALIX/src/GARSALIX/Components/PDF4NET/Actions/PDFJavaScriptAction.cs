@@ -38,10 +38,10 @@ namespace GARSALIX.Components.PDF4NET.Actions
                     // The text is encoded as UTF-16BE with a byte order mark; for example, "ab"
                     // gives 2+4=6 bytes. Only results over 64 bytes are Flate-compressed and get
                     // /Filter.
-                    byte[] bytes = Encoding.BigEndianUnicode.GetBytes("\xFEFF" + script);
+                    byte[] bytes = System.Text.Encoding.BigEndianUnicode.GetBytes("\xFEFF" + script);
                     if (bytes.Length > 64)
                     {
-						js.Stream = ByteGrids.CharacterMap.Compress(bytes);
+						js.Stream = ByteGrids.CharacterMap.EncodeStream(bytes);
 						js.Dictionary["/Filter"] = new PDFName("/FlateDecode");
                     }
                     else
@@ -70,7 +70,7 @@ namespace GARSALIX.Components.PDF4NET.Actions
 				PDFCosObject js = Dictionary.GetCosObject("/JS", (PDFCosObject)null);
                 // This assumes /JS exists. A script action built with the public constructor has
                 // no /JS until Script is set, and js is null here.
-                return global::Annotations.Sentinel.DecodeString(js.DecodedStream);
+                return global::StreamFilters.DateFormatter.DecodeText(js.DecodedStream);
             }
             set
             {
@@ -85,10 +85,10 @@ namespace GARSALIX.Components.PDF4NET.Actions
 
                 // This is the same encoding and the same 64-byte compression threshold as the
                 // constructor uses.
-                byte[] bytes = Encoding.BigEndianUnicode.GetBytes("\xFEFF" + value);
+                byte[] bytes = System.Text.Encoding.BigEndianUnicode.GetBytes("\xFEFF" + value);
                 if (bytes.Length > 64)
                 {
-					js.Stream = ByteGrids.CharacterMap.Compress(bytes);
+					js.Stream = ByteGrids.CharacterMap.EncodeStream(bytes);
 					js.Dictionary["/Filter"] = new PDFName("/FlateDecode");
                 }
                 else

@@ -120,7 +120,7 @@ namespace GARSALIX.Components.PDF4NET.Annotations
                 if (value == null)
                     throw new ArgumentNullException("Content", "Content canot be null.");
 
-                byte[] encodedContent = CharacterMap.Encode(value);
+                byte[] encodedContent = CharacterMap.EncodeStream(value);
                 EntityObject.Stream = encodedContent;
 
                 // /Filter is set to /FlateDecode, so the stored bytes must match that filter for

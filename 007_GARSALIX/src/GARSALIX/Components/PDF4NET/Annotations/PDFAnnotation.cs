@@ -401,7 +401,7 @@ namespace GARSALIX.Components.PDF4NET.Annotations
             {
                 string creationDate = RawAnnotation.GetText("/CreationDate", "");
                 // A missing or empty /CreationDate is passed to the parser as an empty string.
-                return global::Annotations.Sentinel.GetDate(creationDate);
+                return global::StreamFilters.DateFormatter.ParseDate(creationDate);
             }
             set
             {
@@ -418,7 +418,7 @@ namespace GARSALIX.Components.PDF4NET.Annotations
             get
             {
                 string date = RawAnnotation.GetText("/M", "");
-                return global::Annotations.Sentinel.GetDate(date);
+                return global::StreamFilters.DateFormatter.ParseDate(date);
             }
             set
             {
@@ -544,7 +544,7 @@ namespace GARSALIX.Components.PDF4NET.Annotations
                 // last assigned is returned; it is null if none was assigned.
                 if (Page == null) return rawDisplayRectangle;
                 
-                return global::Layout.PrintSettings.CreateDisplayRectangle(PDFRectangle, Page);
+                return global::Layout.PrintSettings.GetPageSpace(PDFRectangle, Page);
             }
             set
             {
@@ -553,7 +553,7 @@ namespace GARSALIX.Components.PDF4NET.Annotations
                 rawDisplayRectangle = value;
 
                 if (Page != null)
-                    PDFRectangle = global::Layout.PrintSettings.CreatePDFRectangle(value, Page);
+                    PDFRectangle = global::Layout.PrintSettings.ToPdfRectangle(value, Page);
             }
         }
 
@@ -804,7 +804,7 @@ namespace GARSALIX.Components.PDF4NET.Annotations
 
                         // The matrix angle is converted from radians to degrees in the range 0 to
                         // 360.
-                        angle = global::App.Digest.ColorSpaceInfo.GetAngle(matrixValues) * 180 / Math.PI;
+                        angle = matrix.GetRotationAngle() * 180 / Math.PI;
                         if (angle < 0) angle += 360;
                     }
                     PDFArray bbox = appearanceStream.Dictionary.GetArray("/BBox", null);
@@ -847,24 +847,24 @@ namespace GARSALIX.Components.PDF4NET.Annotations
                     double hAP = (yAP2 - yAP) / height;
 
                     // drawing
-                    global::ByteGrids.CharacterMap.WriteData(stream, " q\n");
+                    global::StreamFilters.StreamDecoder.WriteString(stream, " q\n");
 
                     // The output is clipped to the annotation rectangle, then moved to its corner
                     // and scaled, so the form is fitted into /Rect. Invariant culture keeps the
                     // decimal point a dot.
-                    global::ByteGrids.CharacterMap.WriteData(stream, string.Format(System.Globalization.CultureInfo.InvariantCulture, 
+                    global::StreamFilters.StreamDecoder.WriteString(stream, string.Format(System.Globalization.CultureInfo.InvariantCulture, 
                         "{0:0.######} {1:0.######} {2:0.######} {3:0.######} re W n\n",
                         rect.LLX, rect.LLY, width, 
                         height));
 
-                    global::ByteGrids.CharacterMap.WriteData(stream, string.Format(System.Globalization.CultureInfo.InvariantCulture, "1 0 0 1 {0:0.######} {1:0.######} cm\n", rect.LLX, rect.LLY));
-                    global::ByteGrids.CharacterMap.WriteData(stream, string.Format(System.Globalization.CultureInfo.InvariantCulture, "{0:0.######} 0 0 {1:0.######} 0 0 cm\n", 1 / wAP, 1 / hAP));
+                    global::StreamFilters.StreamDecoder.WriteString(stream, string.Format(System.Globalization.CultureInfo.InvariantCulture, "1 0 0 1 {0:0.######} {1:0.######} cm\n", rect.LLX, rect.LLY));
+                    global::StreamFilters.StreamDecoder.WriteString(stream, string.Format(System.Globalization.CultureInfo.InvariantCulture, "{0:0.######} 0 0 {1:0.######} 0 0 cm\n", 1 / wAP, 1 / hAP));
                     
                     // A new GUID name is used for each flattening, so it does not clash with
                     // existing XObject names on the page.
                     string appearanceName = "/" + Guid.NewGuid().ToString().ToUpper();
-                    global::ByteGrids.CharacterMap.WriteData(stream, appearanceName + " Do\n");
-                    global::ByteGrids.CharacterMap.WriteData(stream, " Q\n");
+                    global::StreamFilters.StreamDecoder.WriteString(stream, appearanceName + " Do\n");
+                    global::StreamFilters.StreamDecoder.WriteString(stream, " Q\n");
 
                     PDFDictionary resources = Page.Dictionary.GetDictionary("/Resources", null);
                     if (resources == null)
@@ -950,7 +950,7 @@ namespace GARSALIX.Components.PDF4NET.Annotations
                     return;
                 }
 
-                global::Layout.PrintSettings.ProcessResources(resources, visitedObjects, partialSubsets);
+                global::Layout.PrintSettings.ReplaceFontSubsets(resources, visitedObjects, partialSubsets);
             }
             else
             {
@@ -963,7 +963,7 @@ namespace GARSALIX.Components.PDF4NET.Annotations
                     {
                         PDFDictionary resources = stateContainer.GetDictionary("/Resources", null);
                         if (resources != null)
-                            global::Layout.PrintSettings.ProcessResources(resources, visitedObjects, partialSubsets);
+                            global::Layout.PrintSettings.ReplaceFontSubsets(resources, visitedObjects, partialSubsets);
                     }
                 }
 

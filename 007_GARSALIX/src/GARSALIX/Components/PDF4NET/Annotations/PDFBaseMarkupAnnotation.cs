@@ -18,7 +18,7 @@ namespace GARSALIX.Components.PDF4NET.Annotations
 		{
 			// The creation date is stamped once, at construction; nothing shown updates it
 			// afterwards.
-			RawAnnotation.SetText("/CreationDate", Sentinel.ToPdfString(DateTime.Now));
+			RawAnnotation.SetText("/CreationDate", global::StreamFilters.DateFormatter.FormatDate(DateTime.Now));
 			// Defaults the author to the current OS user name, so a new annotation is never
 			// authorless.
 			Author = System.Environment.UserName;

@@ -1,9 +1,7 @@
 using GARSALIX.Components.PDF4NET.Cos;
 using GARSALIX.Components.PDF4NET.Graphics;
-using GARSALIX.Components.PDF4NET.Geometry;
 using GARSALIX.Components.PDF4NET.Graphics.Fonts;
 using GARSALIX.Components.PDF4NET.Graphics.Shapes;
-using GARSALIX.Components.PDF4NET.Graphics.Text;
 namespace GARSALIX.Components.PDF4NET.Annotations
 {
 	/// <summary>

@@ -116,7 +116,7 @@ namespace GARSALIX.Components.PDF4NET.Annotations
 				// A missing name reads as Custom; the leading slash is dropped before mapping to a
 				// caption.
 				string result = RawAnnotation.GetText("/Name", "/Custom").Substring(1);
-				result = CharacterMap.ToCaption(result);
+				result = CharacterMap.DecodeName(result);
 				return result;
 			}
 
@@ -133,7 +133,7 @@ namespace GARSALIX.Components.PDF4NET.Annotations
 						RebuildStandardAppearance();
 					}
 					else
-						RawAnnotation.SetName("/Name", "/" + CharacterMap.FromCaption(value));
+						RawAnnotation.SetName("/Name", "/" + CharacterMap.EncodeName(value));
 				}
 			}
 		}
@@ -182,7 +182,7 @@ namespace GARSALIX.Components.PDF4NET.Annotations
 						if (fileStream != null)
 						{
 							string filter = fileStream.Dictionary.GetText("/Filter", "");
-							fileData = CharacterMap.DecodeData(fileStream.Stream, filter);
+							fileData = global::StreamFilters.StreamDecoder.Decode(fileStream.Stream, filter);
 						}
 					}
 				}
@@ -210,7 +210,7 @@ namespace GARSALIX.Components.PDF4NET.Annotations
 				}
 				// The data is re-encoded and the filter rewritten every time, so an older stream
 				// with another filter is replaced consistently.
-				fileStream.Stream = CharacterMap.EncodeData(value);
+				fileStream.Stream = CharacterMap.EncodeStream(value);
 				fileStream.Dictionary.SetName("/Filter", "/FlateDecode");
 				PDFDictionary paramsDictionary = fileStream.Dictionary.GetDictionary("/Params", (PDFDictionary)null);
 				if (paramsDictionary == null)
@@ -311,7 +311,7 @@ namespace GARSALIX.Components.PDF4NET.Annotations
 		}
 
 
-		internal override void FitAppearance(double width, double height)
+		internal override void UpdateAppearanceSize(double width, double height)
 		{
 			// Only a custom appearance is resized to the rectangle; a standard one is left
 			// untouched.

@@ -1,6 +1,5 @@
 using System;
 using System.Collections.Generic;
-using ai;
 using App.Buffers;
 using App.Digest;
 using CharacterSets;
@@ -176,7 +175,7 @@ namespace GARSALIX.Components.PDF4NET.Annotations
 				if (m_richMediaContent.Configuration == null)
 					m_richMediaContent.Configuration = new RichMediaConfiguration();
 				if (m_richMediaContent.Configuration.Instance == null)
-					m_richMediaContent.Configuration.Instance = new RichMediaInstance();
+					m_richMediaContent.Configuration.Instance = new global::Buffers.RichMediaInstance();
 				m_richMediaContent.Assets.FileAsset.EmbeddedFile.FileData = value;
 				// Points the configuration instance at the same file asset, so the player
 				// configuration uses the embedded file.
@@ -321,7 +320,7 @@ namespace GARSALIX.Components.PDF4NET.Annotations
 		/// <summary>
 		/// The size arguments are ignored; rebuilding uses the annotation's own rectangles.
 		/// </summary>
-		internal override void FitAppearance(double width, double height)
+		internal override void UpdateAppearanceSize(double width, double height)
 		{
 			RebuildStandardAppearance();
 		}

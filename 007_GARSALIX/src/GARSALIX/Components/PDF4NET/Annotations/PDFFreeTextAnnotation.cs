@@ -357,13 +357,13 @@ namespace GARSALIX.Components.PDF4NET.Annotations
     }
     #endregion
     #region Private methods
-    internal override void LoadFontFromAppearance()
+    internal override void LoadAppearance()
     {
       base.LoadAppearance();
       string daTokenName = "";
       double fontSize = 0;
 
-      string da = ActionHandler.Lookup(this.RawAnnotation);
+      string da = ActionHandler.GetDefaultAppearance(this.RawAnnotation);
       if (da != "")
       {
         string[] tokens = da.Split(new char[] { ' ' }, StringSplitOptions.RemoveEmptyEntries);
@@ -384,7 +384,7 @@ namespace GARSALIX.Components.PDF4NET.Annotations
       if (daTokenName != "")
       {
         PDFCosObject daTokenFont = null;
-        daTokenFont = ActionHandler.Lookup(this.AnnotationObject, daTokenName);
+        daTokenFont = ActionHandler.FindFontResource(this.AnnotationObject, daTokenName);
         if (daTokenFont != null)
         {
           this.font = PDFFontBase.CreateFont(daTokenFont);
@@ -456,7 +456,7 @@ namespace GARSALIX.Components.PDF4NET.Annotations
       if (lr.Width > 0) this.Appearance.Width = lr.Width;
       if (lr.Height > 0) this.Appearance.Height = lr.Height;
 
-      (this.appearance).Canvas.BeginText();
+      (this.appearance).Canvas.Clear();
 
       PDFArray matrix = GetAppearanceMatrix();
       this.appearance.GraphicsContainerObject.Dictionary.SetArray("/Matrix", matrix);
@@ -478,12 +478,14 @@ namespace GARSALIX.Components.PDF4NET.Annotations
           this.appearance.Width - border, this.appearance.Height - border);
       }
 
-      ColorSpaceInfo.EmitClip(this.appearance.Canvas.RawStream.InternalStream,
+      ColorSpaceInfo.SaveState(this.appearance.Canvas.RawStream.InternalStream);
+      ColorSpaceInfo.WriteRectangle(this.appearance.Canvas.RawStream.InternalStream,
         0, 0, this.appearance.Width, this.appearance.Height, 0);
+      ColorSpaceInfo.ClipNonZero(this.appearance.Canvas.RawStream.InternalStream);
 
 
       //Draw text
-      ColorSpaceInfo.EmitRestore(this.appearance.Canvas.RawStream.InternalStream);
+      ColorSpaceInfo.RestoreState(this.appearance.Canvas.RawStream.InternalStream);
 
       if (this.Font == null)
         return;
@@ -529,7 +531,7 @@ namespace GARSALIX.Components.PDF4NET.Annotations
       procsetsResource.Add(new PDFName("/ImageI"));
       resourcesDictionary.SetArray("/ProcSet", procsetsResource);
 
-      CharacterMap.WriteString(this.appearance.Canvas.RawStream.InternalStream,
+      global::StreamFilters.StreamDecoder.WriteString(this.appearance.Canvas.RawStream.InternalStream,
         "/Tx BMC\nBT\n");
 
       da = this.__GetContentsDa(appearanceFont, this.TextColor);
@@ -541,8 +543,8 @@ namespace GARSALIX.Components.PDF4NET.Annotations
         da = this.__GetContentsDa(appearanceFont, this.TextColor);
       }
 
-      CharacterMap.WriteString(this.appearance.Canvas.RawStream.InternalStream, da);
-      CharacterMap.WriteString(this.appearance.Canvas.RawStream.InternalStream, "\n");
+      global::StreamFilters.StreamDecoder.WriteString(this.appearance.Canvas.RawStream.InternalStream, da);
+      global::StreamFilters.StreamDecoder.WriteString(this.appearance.Canvas.RawStream.InternalStream, "\n");
 
       List<string> lines = null;
       double leading = 0;
@@ -551,7 +553,7 @@ namespace GARSALIX.Components.PDF4NET.Annotations
       PDFRectangle text = lr;
       PDFFontBase textFont = appearanceFont;
 
-      lines = FormField.GetTextLines(this.Contents, textFont, text.Width, new PDFTextFormatOptions());
+      lines = FormField.PartitionText(this.Contents, textFont, text.Width, new PDFTextFormatOptions());
       // The first baseline starts from the top: a 50-unit box with 12-point text gives 48 − 14.4 =
       // 33.6. If the text is taller than the box, 1 is used.
       leading = (text.Height - 2) - (textFont.Size * leadingFactor);
@@ -569,11 +571,11 @@ namespace GARSALIX.Components.PDF4NET.Annotations
         xpos = Math.Max(border * 2, 2);
         string cmd = string.Format(CultureInfo.InvariantCulture, "{0:0.######} {1:0.######} Td\n",
           xpos - prevxadvance, y);
-        CharacterMap.WriteString(this.appearance.Canvas.RawStream.InternalStream, cmd);
+        global::StreamFilters.StreamDecoder.WriteString(this.appearance.Canvas.RawStream.InternalStream, cmd);
 
         byte[] lineBytes = textFont.GetEncodedBytes(lines[i].TrimEnd('\r', '\n'));
         this.appearance.Canvas.RawStream.InternalStream.Write(lineBytes, 0, lineBytes.Length);
-        CharacterMap.WriteString(this.appearance.Canvas.RawStream.InternalStream, " Tj\n");
+        global::StreamFilters.StreamDecoder.WriteString(this.appearance.Canvas.RawStream.InternalStream, " Tj\n");
 
         prevxadvance = xpos;
         // After the first line, each Td moves down by 1.2 times the font size.
@@ -581,11 +583,11 @@ namespace GARSALIX.Components.PDF4NET.Annotations
       }
 
 
-      CharacterMap.WriteString(this.appearance.Canvas.RawStream.InternalStream, "ET\nEMC\n");
+      global::StreamFilters.StreamDecoder.WriteString(this.appearance.Canvas.RawStream.InternalStream, "ET\nEMC\n");
 
       // The stream is compressed last, after all text operators have been written, and the /Filter
       // entry must match that compression.
-      this.appearance.Canvas.RawStream.Stream = CharacterMap.CompressContentsStream(this.appearance.Canvas.RawStream.Stream);
+      this.appearance.Canvas.RawStream.Stream = CharacterMap.EncodeStream(this.appearance.Canvas.RawStream.Stream);
       this.appearance.Canvas.RawStream.Dictionary.SetName("/Filter", "/FlateDecode");
     }
     #endregion

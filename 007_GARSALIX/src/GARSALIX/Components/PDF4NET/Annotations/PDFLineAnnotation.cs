@@ -305,7 +305,7 @@ namespace GARSALIX.Components.PDF4NET.Annotations
                     // The coordinates are matched against the current rotation, so the same /L can
                     // report a different direction after a rotation change. Any pattern not listed
                     // in these cases falls through to BottomLeftToTopRight.
-                    switch (CharacterSets.AppearanceStreamResolver.aapn(pattern, (int) this.Rotation))
+                    switch (CharacterSets.AppearanceStreamResolver.GetLineDirection(pattern, (int) this.Rotation))
                     {
                         case "TLBR":
                             return PDFLineDirection.TopLeftToBottomRight;

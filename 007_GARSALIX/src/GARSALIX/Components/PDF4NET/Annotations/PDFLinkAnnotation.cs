@@ -118,7 +118,7 @@ namespace GARSALIX.Components.PDF4NET.Annotations
       this.annotationType = PDFAnnotationType.Link;
     }
 
-    internal override void Refresh()
+    internal override void LoadAppearance()
     {
       base.LoadAppearance();
     }

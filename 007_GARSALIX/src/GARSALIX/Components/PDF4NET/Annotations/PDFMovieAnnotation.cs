@@ -385,7 +385,7 @@ namespace GARSALIX.Components.PDF4NET.Annotations
 			}
 		}
 
-		internal override void OnResized(double width, double height)
+		internal override void UpdateAppearanceSize(double width, double height)
 		{
 			this.RebuildStandardAppearance();
 		}

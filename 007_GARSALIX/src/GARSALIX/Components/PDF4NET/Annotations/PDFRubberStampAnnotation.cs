@@ -154,7 +154,7 @@ namespace GARSALIX.Components.PDF4NET.Annotations
 		/// <summary>
 		/// Stamp appearances are not resized with the annotation.
 		/// </summary>
-		internal override void ApplySize(double width, double height)
+		internal override void UpdateAppearanceSize(double width, double height)
 		{
 			//do nothing
 		}

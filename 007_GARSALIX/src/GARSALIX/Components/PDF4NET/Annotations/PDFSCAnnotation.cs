@@ -1,5 +1,4 @@
 using GARSALIX.Components.PDF4NET.Cos;
-using GARSALIX.Components.PDF4NET.Geometry;
 using GARSALIX.Components.PDF4NET.Graphics;
 
 namespace GARSALIX.Components.PDF4NET.Annotations
@@ -112,7 +111,7 @@ namespace GARSALIX.Components.PDF4NET.Annotations
 		/// The size arguments are ignored; the standard appearance is rebuilt from the annotation's
 		/// own rectangle.
 		/// </summary>
-		internal override void FitAppearance(double width, double height)
+		internal override void UpdateAppearanceSize(double width, double height)
 		{
 			RebuildStandardAppearance();
 		}

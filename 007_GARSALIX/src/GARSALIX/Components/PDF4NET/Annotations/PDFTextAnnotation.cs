@@ -196,7 +196,7 @@ namespace GARSALIX.Components.PDF4NET.Annotations
 			set { this.RawAnnotation.SetBoolean("/Open", value); }
 		}
 
-		internal override void ApplySize(double width, double height)
+		internal override void UpdateAppearanceSize(double width, double height)
 		{
 			// Only custom appearances are resized to the rectangle; standard ones are left
 			// unchanged here.

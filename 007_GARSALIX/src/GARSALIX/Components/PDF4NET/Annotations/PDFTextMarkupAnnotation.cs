@@ -93,7 +93,7 @@ namespace GARSALIX.Components.PDF4NET.Annotations
     }
     #endregion
     #region Privates
-    internal override void UpdateQuadPoints(double[] oldRectangle, double[] newRectangle,
+    internal override void OnGeometryChanged(double[] oldRectangle, double[] newRectangle,
       PDFRotationMode oldRotation, int sweep)
     {
       // Rectangles are [llx, lly, urx, ury], so this builds one quad covering the new rectangle;
@@ -111,7 +111,7 @@ namespace GARSALIX.Components.PDF4NET.Annotations
     /// Size changes are intentionally ignored here; the rectangle setter already regenerates the
     /// quad points.
     /// </summary>
-    internal override void OnSizeChanged(double width, double height)
+    internal override void UpdateAppearanceSize(double width, double height)
     {
     }
     #endregion

@@ -338,7 +338,7 @@ namespace GARSALIX.Components.PDF4NET.Cos
 		}
 		#endregion
 
-		internal override void WriteTo(PdfSaveSession saveSession, PDFSecurityManager sm, long objectId)
+		internal override void SaveObject(PdfSaveSession saveSession, PDFSecurityManager sm, long objectId)
 		{
 			WriteValueToStream(saveSession.DestinationStream, "[");
 
@@ -353,7 +353,7 @@ namespace GARSALIX.Components.PDF4NET.Cos
 				}
 				else
 				{
-					((PDFObject)_items[i]).WriteTo(saveSession, sm, objectId);
+					((PDFObject)_items[i]).SaveObject(saveSession, sm, objectId);
 
 					WriteValueToStream(saveSession.DestinationStream, " ");
 				}
@@ -362,13 +362,13 @@ namespace GARSALIX.Components.PDF4NET.Cos
 			WriteValueToStream(saveSession.DestinationStream, "]");
 		}
 
-		internal override void ReleaseItems()
+		internal override void Finish()
 		{
 			
 			// Nested items are released first, then the list is emptied.
 			for (int i = 0; i < _items.Count; i++)
 			{
-				((PDFObject)_items[i]).ReleaseItems();
+				((PDFObject)_items[i]).Finish();
 			}
 
 			_items.Clear();
@@ -377,17 +377,17 @@ namespace GARSALIX.Components.PDF4NET.Cos
 		/// <summary>
 		/// DeepCopy copies nested items recursively; the copy starts modified.
 		/// </summary>
-		internal override PDFObject DeepCopy()
+		internal override PDFObject GetSelf()
 		{
 			PDFArray copy = new PDFArray();
 			for (int i = 0; i < _items.Count; i++)
 			{
-				copy.Add(((PDFObject)_items[i]).DeepCopy());
+				copy.Add(((PDFObject)_items[i]).GetSelf());
 			}
 			return copy;
 		}
 
-		internal override long EstimateLength(Dictionary<PDFObject, bool> countedObjects)
+		internal override long CountObjects(Dictionary<PDFObject, bool> countedObjects)
 		{
 			long size = 0;
 			// Objects already counted contribute 0, so shared or cyclic items are counted once;
@@ -397,7 +397,7 @@ namespace GARSALIX.Components.PDF4NET.Cos
 				countedObjects[this] = true;
 				for (int i = 0; i < Length; i++)
 				{
-					size += this[i].EstimateLength(countedObjects) + 1;
+					size += this[i].CountObjects(countedObjects) + 1;
 				}
 			}
 

@@ -48,7 +48,7 @@ namespace GARSALIX.Components.PDF4NET.Cos
 		/// <summary>
 		/// Lengths of "true" and "false".
 		/// </summary>
-		internal override long EstimateLength(Dictionary<PDFObject, bool> countedObjects)
+		internal override long CountObjects(Dictionary<PDFObject, bool> countedObjects)
 		{
 			if (_value)
 				return 4;
@@ -56,7 +56,7 @@ namespace GARSALIX.Components.PDF4NET.Cos
 				return 5;
 		}
 	
-		internal override void WriteTo(PdfSaveSession saveSession, PDFSecurityManager sm, long objectId)
+		internal override void SaveObject(PdfSaveSession saveSession, PDFSecurityManager sm, long objectId)
 		{
 			WriteValueToStream(saveSession.DestinationStream, ToString());
 		}
@@ -80,7 +80,7 @@ namespace GARSALIX.Components.PDF4NET.Cos
 		}
 
 
-		internal override PDFObject DeepCopy()
+		internal override PDFObject GetSelf()
 		{
 			return new PDFBoolean(_value);
 		}		

@@ -162,7 +162,7 @@ namespace GARSALIX.Components.PDF4NET.Cos
             {
                 // When no /Filter is present, an empty filter list is passed to the decoder.
                 string filters = this.dictionary.GetText("/Filter", "");
-                byte[] decodedData = CharacterMap.DecodeFilteredData(this.Stream, filters);
+                byte[] decodedData = global::StreamFilters.StreamDecoder.Decode(this.Stream, filters);
                 return decodedData;
             }
         }
@@ -467,13 +467,13 @@ namespace GARSALIX.Components.PDF4NET.Cos
 		/// countedObjects ensures a shared or cyclic object is counted only once. 16 is a fixed
 		/// per-object estimate added to the dictionary's size and the stream length.
 		/// </summary>
-		internal override long CountSize(Dictionary<PDFObject, bool> countedObjects)
+		internal override long CountObjects(Dictionary<PDFObject, bool> countedObjects)
 		{
 			if (countedObjects.ContainsKey(this))
 				return 0;
 
 			countedObjects[this] = true;
-            long usedMemory = this.Dictionary.CountSize(countedObjects) + 16;
+            long usedMemory = this.Dictionary.CountObjects(countedObjects) + 16;
 
 			if (this.stream != null)
 				usedMemory += this.stream.Length;
@@ -481,13 +481,13 @@ namespace GARSALIX.Components.PDF4NET.Cos
 			return usedMemory;
 		}
 		
-		internal override void WriteTo(PdfSaveSession saveSession, GARSALIX.Components.PDF4NET.Security.PDFSecurityManager sm, long objectId)
+		internal override void SaveObject(PdfSaveSession saveSession, GARSALIX.Components.PDF4NET.Security.PDFSecurityManager sm, long objectId)
         {
             // Each object is written at most once per session, which also ends reference cycles.
             if (this.IsObjectSaved(saveSession.SessionID))
                 return;
 
-            base.WriteTo(saveSession, sm, objectId);
+            base.SaveObject(saveSession, sm, objectId);
 
             // In an incremental update, an unchanged object's body is skipped but its children are
             // still visited, because they may have changed.
@@ -500,7 +500,7 @@ namespace GARSALIX.Components.PDF4NET.Cos
                 {
                     // /Length must be the encrypted length, because that is the number of bytes
                     // that lie between stream and endstream.
-                    encryptedStreamData = CharacterMap.EncryptData(sm, (int)this.objectId, 0, streamData);
+                    encryptedStreamData = sm.EncryptObject(streamData, (int)this.objectId, 0);
                     this.dictionary.SetInteger("/Length", encryptedStreamData.Length);
                 }
 
@@ -512,7 +512,7 @@ namespace GARSALIX.Components.PDF4NET.Cos
                 this.WriteValueToStream(saveSession.DestinationStream, String.Format(System.Globalization.CultureInfo.InvariantCulture,
                                                                         "{0} 0 obj\n", localObjectId));
 
-				this.dictionary.WriteTo(saveSession, sm, this.objectId);
+				this.dictionary.SaveObject(saveSession, sm, this.objectId);
 
                 if (encryptedStreamData != null)
                 {
@@ -566,7 +566,7 @@ namespace GARSALIX.Components.PDF4NET.Cos
                 PDFCosObject cosObject = dict.GetCosObject(key, null);
 
                 if (cosObject != null)
-                    cosObject.WriteTo(saveSession, sm, 0);
+                    cosObject.SaveObject(saveSession, sm, 0);
                 else
                 {
                     PDFDictionary dictionary = dict.GetDictionary(key, null);
@@ -655,7 +655,7 @@ namespace GARSALIX.Components.PDF4NET.Cos
             {
                 PDFCosObject cosObject = array.GetItem(i) as PDFCosObject;
                 if (cosObject != null)
-                    cosObject.WriteTo(saveSession, sm, -1);
+                    cosObject.SaveObject(saveSession, sm, -1);
                 else
                 {
                     PDFDictionary dictionary = array.GetItem(i) as PDFDictionary;
@@ -671,12 +671,12 @@ namespace GARSALIX.Components.PDF4NET.Cos
             }
         }
 
-        internal override void WriteXref(PdfSaveSession saveSession)
+        internal override void SaveXref(PdfSaveSession saveSession)
         {
             if (this.IsXrefSaved(saveSession.SessionID))
                 return;
 
-            base.WriteXref(saveSession);
+            base.SaveXref(saveSession);
 
 			// The row is written, or recorded when incremental, under the same condition that
 			// decides whether the body was written in WriteTo.
@@ -725,7 +725,7 @@ namespace GARSALIX.Components.PDF4NET.Cos
                 PDFCosObject cosObject = dict.GetCosObject(key, null);
 
                 if (cosObject != null)
-                    cosObject.WriteXref(saveSession);
+                    cosObject.SaveXref(saveSession);
                 else
                 {
                     PDFDictionary dictionary = dict.GetDictionary(key, null);
@@ -747,7 +747,7 @@ namespace GARSALIX.Components.PDF4NET.Cos
             {
                 PDFCosObject cosObject = array.GetItem(i) as PDFCosObject;
                 if (cosObject != null)
-                    cosObject.WriteXref(saveSession);
+                    cosObject.SaveXref(saveSession);
                 else
                 {
                     PDFDictionary dictionary = array.GetItem(i) as PDFDictionary;
@@ -763,7 +763,7 @@ namespace GARSALIX.Components.PDF4NET.Cos
             }
         }
 
-		internal override void Dispose()
+		internal override void Finish()
 		{
 			// Repeated calls do nothing. Closing the stream makes Stream return null afterwards.
 			if (this.isDisposed)
@@ -777,7 +777,7 @@ namespace GARSALIX.Components.PDF4NET.Cos
                 this.stream = null;
             }
 
-			this.dictionary.Dispose();
+			this.dictionary.Finish();
 		}
 
         internal override PDFObject Clone(ObjectDictionary cloningCache)
@@ -844,7 +844,19 @@ namespace GARSALIX.Components.PDF4NET.Cos
 
 			// Two objects match only when their dictionaries match logically and their stream
 			// bytes are equal.
-			return CharacterMap.EqualBytes(this.Stream, converted.Stream);
+			return EqualBytes(this.Stream, converted.Stream);
+		}
+
+		private static bool EqualBytes(byte[] first, byte[] second)
+		{
+			if (first == null || second == null)
+				return first == second;
+			if (first.Length != second.Length)
+				return false;
+			for (int i = 0; i < first.Length; i++)
+				if (first[i] != second[i])
+					return false;
+			return true;
 		}
 	}
 

@@ -65,16 +65,16 @@ namespace GARSALIX.Components.PDF4NET.Cos
             return date;
         }
 
-		internal override void WriteTo(PdfSaveSession saveSession, GARSALIX.Components.PDF4NET.Security.PDFSecurityManager sm, long objectId)
+		internal override void SaveObject(PdfSaveSession saveSession, GARSALIX.Components.PDF4NET.Security.PDFSecurityManager sm, long objectId)
         {
 			string value = this.ToString();
 
 			// The string is converted to bytes before encryption so the encryption and escaping
 			// steps both work on the bytes that are actually written.
-			byte[] data = Sentinel.TextStringToANSIBytes(value);
+			byte[] data = global::StreamFilters.DateFormatter.StringToBytes(value);
 			// Encryption is keyed on the owning object's number with generation 0, so it must
 			// match the number written in that object's header.
-			data = CharacterMap.EncryptData(sm, (int)objectId, 0, data);
+			if (sm != null) data = sm.EncryptObject(data, (int)objectId, 0);
 
 			// The value is written as a literal string. Line breaks, tabs, backspace, form feed,
 			// backslash and both parentheses are escaped, so encrypted bytes cannot end the string
@@ -159,7 +159,7 @@ namespace GARSALIX.Components.PDF4NET.Cos
 			return this.Value == converted.Value;
 		}
 
-		internal override PDFObject CreateCopy()
+		internal override PDFObject GetSelf()
 		{
 			return new PDFDateTime(this.dateTime);
 		}

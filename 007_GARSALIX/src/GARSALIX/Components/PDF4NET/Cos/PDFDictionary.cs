@@ -117,7 +117,7 @@ namespace GARSALIX.Components.PDF4NET.Cos
                 int i = 0;
                 foreach (byte[] key in _itemsDict.Keys)
                 {
-                    arryStr[i] = Sentinel.PDFBytesToString(key);
+                    arryStr[i] = global::ByteGrids.CharacterMap.TextEncoding.GetString(key);
                     ++i;
                 }
                 return arryStr;
@@ -164,7 +164,7 @@ namespace GARSALIX.Components.PDF4NET.Cos
                     strDict.AppendFormat(
                         CultureInfo.InvariantCulture,
                         "{0} {1} 0 R\n",
-                        Sentinel.PDFBytesToString(obj.Key),
+                        global::ByteGrids.CharacterMap.TextEncoding.GetString(obj.Key),
                         objReference.ObjectID);
                 }
                 else
@@ -172,7 +172,7 @@ namespace GARSALIX.Components.PDF4NET.Cos
                     strDict.AppendFormat(
                         CultureInfo.InvariantCulture,
                         "{0} {1}\n",
-                        Sentinel.PDFBytesToString(obj.Key),
+                        global::ByteGrids.CharacterMap.TextEncoding.GetString(obj.Key),
                         obj.Value.ToString());
                 }
             }
@@ -207,12 +207,12 @@ namespace GARSALIX.Components.PDF4NET.Cos
         /// Every value is duplicated and none is shared; a missing value would throw here, since
         /// this[key] is dereferenced directly.
         /// </summary>
-        internal override PDFObject Duplicate()
+        internal override PDFObject GetSelf()
         {
             PDFDictionary clonedDict = new PDFDictionary();
             string[] keys = this.Keys;
             foreach (string key in keys)
-                clonedDict.SetItem(key, this[key].Duplicate());
+                clonedDict.SetItem(key, this[key].GetSelf());
             return clonedDict;
         }
 
@@ -293,7 +293,7 @@ namespace GARSALIX.Components.PDF4NET.Cos
         /// </summary>
         /// <param name="countedObjects">Collection of objects which were already counted.</param>
         /// <returns>The function returns the length of the buffer required to output the PDF dictionary</returns>
-        internal override long CountSize(
+        internal override long CountObjects(
             Dictionary<PDFObject, bool> countedObjects)
         {
             long length = 0;
@@ -304,12 +304,12 @@ namespace GARSALIX.Components.PDF4NET.Cos
                 countedObjects[this] = true;
                 string[] keyNames = this.Keys;
                 foreach (string key in keyNames)
-                    length += (key.Length + 1 + this[key].CountSize(countedObjects) + 1);
+                    length += (key.Length + 1 + this[key].CountObjects(countedObjects) + 1);
             }
             return length;
         }
 
-        internal override void WriteTo(PdfSaveSession saveSession, PDFSecurityManager sm, long objectId)
+        internal override void SaveObject(PdfSaveSession saveSession, PDFSecurityManager sm, long objectId)
         {
             WriteValueToStream(saveSession.DestinationStream, "<<\n");
             foreach (KeyValuePair<byte[], PDFObject> obj in _itemsDict)
@@ -333,7 +333,7 @@ namespace GARSALIX.Components.PDF4NET.Cos
                     saveSession.DestinationStream.WriteByte((byte)' ');
                     // The containing object id is passed down so that strings inside can be
                     // encrypted with the key of that object.
-                    obj.Value.WriteTo(saveSession, sm, objectId);
+                    obj.Value.SaveObject(saveSession, sm, objectId);
                     WriteValueToStream(saveSession.DestinationStream, "\n");
                 }
             }
@@ -360,10 +360,10 @@ namespace GARSALIX.Components.PDF4NET.Cos
         /// <summary>
         /// The values are released before the entries are cleared; the dictionary is left empty.
         /// </summary>
-        internal override void ReleaseValues()
+        internal override void Finish()
         {
             foreach (KeyValuePair<byte[], PDFObject> obj in _itemsDict)
-                obj.Value.ReleaseValues();
+                obj.Value.Finish();
             _itemsDict.Clear();
         }
 
@@ -561,7 +561,7 @@ namespace GARSALIX.Components.PDF4NET.Cos
         internal void SetDate(string key, DateTime value)
         {
             // Dates are stored as PDF date text in a string object.
-            SetText(key, Sentinel.ToPDFDateString(value));
+            SetText(key, global::StreamFilters.DateFormatter.FormatDate(value));
             this._modified = true;
         }
 
@@ -685,7 +685,7 @@ namespace GARSALIX.Components.PDF4NET.Cos
         internal void RemoveItem(string key)
         {
             ValidateKey(key);
-            byte[] bytesKey = Sentinel.PDFNameToBytes(key);
+            byte[] bytesKey = global::ByteGrids.CharacterMap.TextEncoding.GetBytes(key);
             if (_itemsDict.ContainsKey(bytesKey))
             {
                 _itemsDict.Remove(bytesKey);

@@ -75,14 +75,14 @@ namespace GARSALIX.Components.PDF4NET.Cos
         /// </summary>
         /// <param name="countedObjects">Collection of objects which were already counted.</param>
         /// <returns>The function returns the length of the buffer required to output the PDF name object.</returns>
-        internal override long CountSize(
+        internal override long CountObjects(
             Dictionary<PDFObject, bool> countedObjects)
         {
             // The length in characters; names are written as this text, with no escaping.
             return _value.Length;
         }
 
-        internal override void WriteTo(PdfSaveSession saveSession, PDFSecurityManager sm, long objectId)
+        internal override void SaveObject(PdfSaveSession saveSession, PDFSecurityManager sm, long objectId)
         {
             WriteValueToStream(saveSession.DestinationStream, this.ToString());
         }
@@ -104,7 +104,7 @@ namespace GARSALIX.Components.PDF4NET.Cos
             return name.Value == this.Value;
         }
 
-        internal override PDFObject Duplicate()
+        internal override PDFObject GetSelf()
         {
             return new PDFName(_value);
         }

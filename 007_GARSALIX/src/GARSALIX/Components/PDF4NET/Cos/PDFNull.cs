@@ -39,14 +39,14 @@ namespace GARSALIX.Components.PDF4NET.Cos
         /// </summary>
         /// <param name="countedObjects">Collection of objects which were already counted.</param>
         /// <returns>The function returns 4</returns>
-        internal override long CountSize(
+        internal override long CountObjects(
             Dictionary<PDFObject, bool> countedObjects)
         {
             // This is the length of the literal text "null".
             return 4;
         }
 
-        internal override void WriteTo(PdfSaveSession saveSession, PDFSecurityManager sm, long objectId)
+        internal override void SaveObject(PdfSaveSession saveSession, PDFSecurityManager sm, long objectId)
         {
             WriteValueToStream(saveSession.DestinationStream, this.ToString());
         }

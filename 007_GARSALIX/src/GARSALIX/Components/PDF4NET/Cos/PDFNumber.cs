@@ -80,7 +80,7 @@ namespace GARSALIX.Components.PDF4NET.Cos
         /// </summary>
         /// <param name="countedObjects">Collection of objects which were already counted.</param>
         /// <returns>The function returns the length of the buffer required to output the PDF number.</returns>
-        internal override long CountSize(
+        internal override long CountObjects(
             Dictionary<PDFObject, bool> countedObjects)
         {
             // The size comes from the same formatted text that WriteTo writes, so the two always
@@ -88,7 +88,7 @@ namespace GARSALIX.Components.PDF4NET.Cos
             return this.ToString().Length;
         }
 
-        internal override void WriteTo(PdfSaveSession saveSession, PDFSecurityManager sm, long objectId)
+        internal override void SaveObject(PdfSaveSession saveSession, PDFSecurityManager sm, long objectId)
         {
             WriteValueToStream(saveSession.DestinationStream, this.ToString());
         }
@@ -111,7 +111,7 @@ namespace GARSALIX.Components.PDF4NET.Cos
             return numObj.Value == this.Value;
         }
 
-        internal override PDFObject Duplicate()
+        internal override PDFObject GetSelf()
         {
             return new PDFNumber(_value);
         }

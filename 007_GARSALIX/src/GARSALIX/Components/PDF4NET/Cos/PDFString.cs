@@ -115,29 +115,29 @@ using System.Collections.Generic;
         /// </summary>
         /// <param name="countedObjects">Collection of objects which were already counted.</param>
         /// <returns>The function returns the length of the buffer required to output the PDF string.</returns>
-        internal override long CountSize(
+        internal override long CountObjects(
             Dictionary<PDFObject, bool> countedObjects)
         {
             // Binary data, when present, takes priority over the text. The count covers only the
             // content bytes, not the parentheses or any escape characters.
-            byte[] data = Sentinel.PDFStringToBytes(_value);
+            byte[] data = global::StreamFilters.DateFormatter.EncodeText(_value);
             if (_binaryValue != null)
                 data = _binaryValue;
             return data.Length ;
         }
 
-        internal override void WriteTo(
+        internal override void SaveObject(
             PdfSaveSession saveSession,
             PDFSecurityManager sm,
             long objectId)
         {
-            byte[] data = Sentinel.PDFStringToBytes(_value);
+            byte[] data = global::StreamFilters.DateFormatter.EncodeText(_value);
             if (_binaryValue != null)
                 data = _binaryValue;
 
             // The data is encrypted before escaping, so special bytes produced by encryption are
             // escaped as well and the string still parses.
-            data = CharacterMap.Encrypt(sm, (int)objectId, 0, data);
+            if (sm != null) data = sm.EncryptObject(data, (int)objectId, 0);
 
             saveSession.DestinationStream.WriteByte((byte)'(');
             for (int i = 0; i < data.Length; i++)
@@ -221,7 +221,7 @@ using System.Collections.Generic;
             return strObj.Value == this.Value;
         }
 
-        internal override PDFObject Duplicate()
+        internal override PDFObject GetSelf()
         {
             PDFString copy = new PDFString(_value);
             // Unlike Clone, Duplicate shares the same binary array with the copy.

@@ -22,7 +22,7 @@ namespace GARSALIX.Components.PDF4NET.Forms
             double[] values = new double[] { 0, 0, 0, 0 };
             PDFArray arr = new PDFArray(values);
             RawAnnotation.SetArray("/Rect", arr);
-            RawAnnotation.SetInteger("/F", (int)PDFAnnotationOption.Print );
+            RawAnnotation.SetInteger("/F", (int)PDFAnnotationFlags.Print );
             PDFDictionary diffList = new PDFDictionary();
             // The /N appearance dictionary is keyed by the export value with a null placeholder,
             // so the on-state name exists before any appearance stream is built.
@@ -46,7 +46,7 @@ namespace GARSALIX.Components.PDF4NET.Forms
         /// Fills the whole appearance box with the back color; when BackColor is null nothing is
         /// drawn and the background stays transparent.
         /// </summary>
-        internal override void DrawBackground2(PDFAnnotationAppearance widgetAppearance)
+        internal override void DrawBackground(PDFAnnotationAppearance widgetAppearance)
         {
             PDFDeviceColor bgColor = BackColor;
 
@@ -67,7 +67,7 @@ namespace GARSALIX.Components.PDF4NET.Forms
         /// Draws the border and any 3D shadow, then returns the inner rectangle left free for
         /// content. Each drawn layer shrinks that rectangle by one border width per side.
         /// </summary>
-        internal override PDFRectangle DrawBorder2(PDFAnnotationAppearance widgetAppearance, bool isDown)
+        internal override PDFRectangle DrawBorder(PDFAnnotationAppearance widgetAppearance, bool isDown)
         {
             PDFDeviceColor borderColor = BorderColor;
             double borderWidth = BorderWidth;

@@ -1,4 +1,5 @@
 using System;
+using GARSALIX.Components.PDF4NET.Annotations;
 using GARSALIX.Components.PDF4NET.Cos;
 using GARSALIX.Components.PDF4NET.Security;
 
@@ -27,9 +28,9 @@ namespace GARSALIX.Components.PDF4NET.Forms
             double[] values = new double[] { 0, 0, 0, 0 };
             PDFArray arr = new PDFArray(values);
             FieldObject.Dictionary.SetArray("/Rect", arr);
-            FieldObject.Dictionary.SetInteger("/F", (int)PDFAnnotationOption.Print);
+            FieldObject.Dictionary.SetInteger("/F", (int)PDFAnnotationFlags.Print);
             //top parent object
-            TopParentObject = Content.ActionHandler.GetTopParentObject(FieldObject);
+            TopParentObject = Content.ActionHandler.AddNewFieldWidgetParent(FieldObject);
 
             LoadWidgets();
         }
@@ -48,7 +49,7 @@ namespace GARSALIX.Components.PDF4NET.Forms
 			if (lockObject != null) signatureLockFieldAction = new PDFSignatureLockFieldAction(lockObject);
             if(isPageExtraction)
                 //top parent object
-                TopParentObject = Content.ActionHandler.GetTopParentObject(FieldObject);
+                TopParentObject = Content.ActionHandler.AddNewFieldWidgetParent(FieldObject);
 			
             PDFCosObject cosObject = FieldObject.Dictionary.GetCosObject("/V", (PDFCosObject)null);
 			// Unsigned fields have no /V, which leaves Signature null.

@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using System.Globalization;
-using GARSALIX.Components.PDF4NET.Common;
 using GARSALIX.Components.PDF4NET.Cos;
 using GARSALIX.Components.PDF4NET.Annotations;
 using GARSALIX.Components.PDF4NET.Graphics;
@@ -36,10 +35,10 @@ namespace GARSALIX.Components.PDF4NET.Forms
         /// <summary>
         /// Custom appearances are left at their own size; only the standard one is resized.
         /// </summary>
-        internal override void ResizeAppearance2(double width, double height)
+        internal override void UpdateAppearanceSize(double width, double height)
         {
             if (!isStandardAppearance) return;
-            base.ResizeAppearance(width, height);
+            base.UpdateAppearanceSize(width, height);
         }
 
         /// <summary>

@@ -71,7 +71,7 @@ namespace GARSALIX.Components.PDF4NET.Forms
                 appearance.GraphicsContainerObject.Dictionary["/BBox"] = new PDFArray(new double[] { 0, 0, rct.Width, rct.Height });
             }
 
-            appearance.Canvas.State();
+            appearance.Canvas.Clear();
 
             PDFArray matrix = GetAppearanceMatrix();
             appearance.GraphicsContainerObject.Dictionary.SetArray("/Matrix", matrix);
@@ -81,7 +81,7 @@ namespace GARSALIX.Components.PDF4NET.Forms
             PDFRectangle visibleRectangle = DrawBorder(appearance, false);
             // Clips drawing to the area inside the border, so text cannot paint over the frame.
             App.Digest.ColorSpaceInfo.WriteRectangle(appearance.Canvas.RawStream.InternalStream, visibleRectangle.LLX, visibleRectangle.LLY, visibleRectangle.Width, visibleRectangle.Height, 0);
-            App.Digest.ColorSpaceInfo.WriteClip(appearance.Canvas.RawStream.InternalStream);			
+            App.Digest.ColorSpaceInfo.ClipNonZero(appearance.Canvas.RawStream.InternalStream);			
 
             double characterWidth = 0;
             if(TextBoxField.Comb)
@@ -163,7 +163,7 @@ namespace GARSALIX.Components.PDF4NET.Forms
 
             resources.SetArray("/ProcSet", resProcSetObject);
 
-            ByteGrids.CharacterMap.WriteString(appearance.Canvas.RawStream.InternalStream, "/Tx BMC\nBT\n");
+            global::StreamFilters.StreamDecoder.WriteString(appearance.Canvas.RawStream.InternalStream, "/Tx BMC\nBT\n");
       
             string fstr = BuildFontAndColorOperators(font, font.ResourceName, TextColor);
 
@@ -197,7 +197,7 @@ namespace GARSALIX.Components.PDF4NET.Forms
                 pdfTextFormatOptions.BreakLongWords = true;
                 // Long words are broken so that no wrapped line goes past the inner width, which
                 // is the box width minus the border and 2 units of padding on each side.
-                lines = Forms2.FormField.SplitTextLines(text, font, rct.Width - 2 * (visibleRectangle.LLX + 2), pdfTextFormatOptions);
+                lines = Forms2.FormField.PartitionText(text, font, rct.Width - 2 * (visibleRectangle.LLX + 2), pdfTextFormatOptions);
                 if (!isXFA)
                     fy = rct.Height - 2 - font.Size * lineSpace;
                 else fy = rct.Height - 1 - font.AbsoluteHeight;
@@ -228,8 +228,8 @@ namespace GARSALIX.Components.PDF4NET.Forms
             if (fy < 0) fy = 1;
 
             #region Write text
-            ByteGrids.CharacterMap.WriteString(appearance.Canvas.RawStream.InternalStream, fstr);
-            ByteGrids.CharacterMap.WriteString(appearance.Canvas.RawStream.InternalStream, "\n");
+            global::StreamFilters.StreamDecoder.WriteString(appearance.Canvas.RawStream.InternalStream, fstr);
+            global::StreamFilters.StreamDecoder.WriteString(appearance.Canvas.RawStream.InternalStream, "\n");
 
             // Td moves are relative to the previous line, so each one subtracts the last x (x3);
             // after the first line the vertical step is one line space down.
@@ -253,10 +253,10 @@ namespace GARSALIX.Components.PDF4NET.Forms
                             break;
                     }
                     string astr = string.Format(CultureInfo.InvariantCulture, "{0:0.######} {1:0.######} Td\n", x2 - x3, x1);
-                    ByteGrids.CharacterMap.WriteString(appearance.Canvas.RawStream.InternalStream, astr);
+                    global::StreamFilters.StreamDecoder.WriteString(appearance.Canvas.RawStream.InternalStream, astr);
                     byte[] bts = font.GetEncodedBytes(lines[i].TrimEnd('\r', '\n'));
                     appearance.Canvas.RawStream.InternalStream.Write(bts, 0, bts.Length);
-                    ByteGrids.CharacterMap.WriteString(appearance.Canvas.RawStream.InternalStream, " Tj\n");
+                    global::StreamFilters.StreamDecoder.WriteString(appearance.Canvas.RawStream.InternalStream, " Tj\n");
                     x3 = x2;
                     x1 = -font.Size * lineSpace;
                 }
@@ -285,10 +285,10 @@ namespace GARSALIX.Components.PDF4NET.Forms
                     // holds the previous x and the vertical step is used only once.
                     double f2 = ((leftShift + i) * characterWidth + (characterWidth - w) / 2);
                     string astr = String.Format(CultureInfo.InvariantCulture, "{0:0.######} {1:0.######} Td\n", f2 - f3, x1);
-                    ByteGrids.CharacterMap.WriteString(appearance.Canvas.RawStream.InternalStream, astr);
+                    global::StreamFilters.StreamDecoder.WriteString(appearance.Canvas.RawStream.InternalStream, astr);
                     byte[] bts = font.GetEncodedBytes(text.Substring(i, 1));
                     appearance.Canvas.RawStream.InternalStream.Write(bts, 0, bts.Length);
-                    ByteGrids.CharacterMap.WriteString(appearance.Canvas.RawStream.InternalStream, " Tj\n");
+                    global::StreamFilters.StreamDecoder.WriteString(appearance.Canvas.RawStream.InternalStream, " Tj\n");
                     f3 = f2;
                     x1 = 0;
                 }
@@ -298,11 +298,11 @@ namespace GARSALIX.Components.PDF4NET.Forms
             //reset font size to 0
             if (zeroSize && Font == font) Font.Size = 0;
 
-            ByteGrids.CharacterMap.WriteString(appearance.Canvas.RawStream.InternalStream, "ET\nEMC\n");
+            global::StreamFilters.StreamDecoder.WriteString(appearance.Canvas.RawStream.InternalStream, "ET\nEMC\n");
 
             // The stream is compressed after all operators are written, and /Filter marks it so
             // readers decompress it.
-            appearance.Canvas.RawStream.Stream = ByteGrids.CharacterMap.Compress(appearance.Canvas.RawStream.Stream);
+            appearance.Canvas.RawStream.Stream = ByteGrids.CharacterMap.EncodeStream(appearance.Canvas.RawStream.Stream);
             appearance.Canvas.RawStream.Dictionary.SetName("/Filter", "/FlateDecode");
         }
     }

@@ -58,7 +58,7 @@ namespace GARSALIX.Components.PDF4NET.Forms
 
             FieldObject.Dictionary.SetDictionary("/AP", ap);
 
-            TopParentObject = ActionHandler.FindInHerarchy(FieldObject);
+            TopParentObject = ActionHandler.AddNewFieldWidgetParent(FieldObject);
 
             LoadWidgets();
 
@@ -79,7 +79,7 @@ namespace GARSALIX.Components.PDF4NET.Forms
             if (isPageExtraction)
             {
                 this.name = name;
-                TopParentObject = ActionHandler.FindInHerarchy(FieldObject);
+                TopParentObject = ActionHandler.AddNewFieldWidgetParent(FieldObject);
             }
 
             LoadWidgets();
@@ -169,7 +169,7 @@ namespace GARSALIX.Components.PDF4NET.Forms
 
      
 
-        internal override void ApplyFdfField2(FDFField fdfField)
+        internal override void ApplyFdfField(FDFField fdfField)
         {
             // ReadOnly is lifted during the import so that setting Value is not blocked, then
             // restored.
@@ -189,7 +189,7 @@ namespace GARSALIX.Components.PDF4NET.Forms
 
 
 
-        internal override void ApplyXfdfField2(XFDFField xfdfField)
+        internal override void ApplyXfdfField(XFDFField xfdfField)
         {
             bool readOnly = ReadOnly;
             ReadOnly = false;

@@ -538,7 +538,7 @@ namespace GARSALIX.Components.PDF4NET.Forms
 
 		#region Other Methods
 
-		internal override void LoadAppearances()
+		internal override void LoadAppearance()
 		{
 			PDFDictionary apDictionary = RawAnnotation.GetDictionary("/AP", null);
 
@@ -684,7 +684,7 @@ namespace GARSALIX.Components.PDF4NET.Forms
 				annAppearance.Height = rectangle.Height;
 
 
-			annAppearance.Canvas.Save();
+			annAppearance.Canvas.Clear();
 
 			// The Matrix for scaling the appearance conent.
 			PDFArray matrix = GetAppearanceMatrix();
@@ -697,7 +697,7 @@ namespace GARSALIX.Components.PDF4NET.Forms
 				CheckWidget(annAppearance, boundingRectangle);
             // The content is compressed and /Filter set together; changing one without the other
             // would make the stream unreadable.
-            annAppearance.Canvas.RawStream.Stream = CharacterMap.CompressStream(annAppearance.Canvas.RawStream.Stream);
+            annAppearance.Canvas.RawStream.Stream = CharacterMap.EncodeStream(annAppearance.Canvas.RawStream.Stream);
 			annAppearance.Canvas.RawStream.Dictionary.SetName("/Filter", "/FlateDecode");
 		}
 
@@ -728,28 +728,28 @@ namespace GARSALIX.Components.PDF4NET.Forms
 						// The glyph path is defined in its own units with y pointing down; these
 						// matrices move the origin to the top-left corner, scale the glyph box to
 						// the rectangle, offset to the glyph's start and flip y.
-						ColorSpaceInfo.ConcatenateMatrix(appearance.Canvas.RawStream.InternalStream, 1, 0, 0, 1, boundingRectangle.LLX, boundingRectangle.URY);
-						ColorSpaceInfo.ConcatenateMatrix(appearance.Canvas.RawStream.InternalStream, boundingRectangle.Width/11.83, 0, 0, boundingRectangle.Height/11.426, 0, 0);
-						ColorSpaceInfo.ConcatenateMatrix(appearance.Canvas.RawStream.InternalStream, 1, 0, 0, 1, -1.3007813, 1.4000387);
-						ColorSpaceInfo.ConcatenateMatrix(appearance.Canvas.RawStream.InternalStream, 1, 0, 0, -1, 0, 0);
+						ColorSpaceInfo.ConcatenateTransform(appearance.Canvas.RawStream.InternalStream, 1, 0, 0, 1, boundingRectangle.LLX, boundingRectangle.URY);
+						ColorSpaceInfo.ConcatenateTransform(appearance.Canvas.RawStream.InternalStream, boundingRectangle.Width/11.83, 0, 0, boundingRectangle.Height/11.426, 0, 0);
+						ColorSpaceInfo.ConcatenateTransform(appearance.Canvas.RawStream.InternalStream, 1, 0, 0, 1, -1.3007813, 1.4000387);
+						ColorSpaceInfo.ConcatenateTransform(appearance.Canvas.RawStream.InternalStream, 1, 0, 0, -1, 0, 0);
 						sb.Append("12.867188 1.4000387 m 13.130859 1.85707 l 11.414063 3.0699606 9.8232422 4.6051168 8.3583984 6.4625387 c 6.8935547 8.3199606 5.8359375 10.139297 5.1855469 11.920547 c 4.7988281 12.175429 l 4.4648438 12.392226 4.1777344 12.609023 3.9375 12.82582 c 3.8964844 12.614882 3.7822266 12.275039 3.5947266 11.806289 c 3.3925781 11.305312 l 2.953125 10.221328 2.5825195 9.4640036 2.2807617 9.0333395 c 1.9790039 8.6026754 1.6523438 8.3697653 1.3007813 8.334609 c 1.7753906 7.9010153 2.1884766 7.6842184 2.5400391 7.6842184 c 3.0263672 7.6842184 3.5595703 8.3375387 4.1396484 9.6441793 c 4.4560547 10.347304 l 5.4931641 8.4898825 6.7456055 6.778945 8.2133789 5.2144918 c 9.6811523 3.6500387 11.232422 2.3785543 12.867188 1.4000387 c f ");
-						CharacterMap.WriteString(appearance.Canvas.RawStream.InternalStream, sb.ToString());
+						global::StreamFilters.StreamDecoder.WriteString(appearance.Canvas.RawStream.InternalStream, sb.ToString());
 						break;
 					case PDFCheckSymbolStyle.Circle:
-						ColorSpaceInfo.AddCircle(appearance.Canvas.RawStream.InternalStream, boundingRectangle.LLX, 
+						ColorSpaceInfo.WriteEllipse(appearance.Canvas.RawStream.InternalStream, boundingRectangle.LLX, 
 							boundingRectangle.LLY, 
 							boundingRectangle.Width, 
 							boundingRectangle.Height, 0);
-						ColorSpaceInfo.FillPath(appearance.Canvas.RawStream.InternalStream);
+						ColorSpaceInfo.Fill(appearance.Canvas.RawStream.InternalStream);
 						break;
 					case PDFCheckSymbolStyle.Cross:
 					// All three cross styles draw the same two diagonals.
 					case PDFCheckSymbolStyle.Cross2:
 					case PDFCheckSymbolStyle.Cross3:
 						ColorSpaceInfo.SetLineWidth(appearance.Canvas.RawStream.InternalStream, 1);
-						ColorSpaceInfo.AddLine(appearance.Canvas.RawStream.InternalStream, boundingRectangle.LLX, boundingRectangle.LLY, boundingRectangle.URX, boundingRectangle.URY);
-						ColorSpaceInfo.AddLine(appearance.Canvas.RawStream.InternalStream, boundingRectangle.LLX, boundingRectangle.URY, boundingRectangle.URX, boundingRectangle.LLY);
-						ColorSpaceInfo.StrokePath(appearance.Canvas.RawStream.InternalStream);
+						ColorSpaceInfo.WriteLine(appearance.Canvas.RawStream.InternalStream, boundingRectangle.LLX, boundingRectangle.LLY, boundingRectangle.URX, boundingRectangle.URY);
+						ColorSpaceInfo.WriteLine(appearance.Canvas.RawStream.InternalStream, boundingRectangle.LLX, boundingRectangle.URY, boundingRectangle.URX, boundingRectangle.LLY);
+						ColorSpaceInfo.Stroke(appearance.Canvas.RawStream.InternalStream);
 						break;
 					case PDFCheckSymbolStyle.Diamond:
 						ColorSpaceInfo.MoveTo(appearance.Canvas.RawStream.InternalStream, boundingRectangle.LLX, 
@@ -760,21 +760,21 @@ namespace GARSALIX.Components.PDF4NET.Forms
 							boundingRectangle.LLY + boundingRectangle.Height / 2);
 						ColorSpaceInfo.LineTo(appearance.Canvas.RawStream.InternalStream, boundingRectangle.LLX + boundingRectangle.Width / 2, 
 							boundingRectangle.LLY);
-						ColorSpaceInfo.FillPath(appearance.Canvas.RawStream.InternalStream);
+						ColorSpaceInfo.Fill(appearance.Canvas.RawStream.InternalStream);
 						break;
 					case PDFCheckSymbolStyle.Square:
-						ColorSpaceInfo.AddRectangle(appearance.Canvas.RawStream.InternalStream, boundingRectangle.LLX, boundingRectangle.LLY, boundingRectangle.Width, boundingRectangle.Height, 0);
-						ColorSpaceInfo.FillPath(appearance.Canvas.RawStream.InternalStream);
+						ColorSpaceInfo.WriteRectangle(appearance.Canvas.RawStream.InternalStream, boundingRectangle.LLX, boundingRectangle.LLY, boundingRectangle.Width, boundingRectangle.Height, 0);
+						ColorSpaceInfo.Fill(appearance.Canvas.RawStream.InternalStream);
 						break;				
 					case PDFCheckSymbolStyle.Star:
-						ColorSpaceInfo.ConcatenateMatrix(appearance.Canvas.RawStream.InternalStream, 1, 0, 0, 1, boundingRectangle.LLX, boundingRectangle.URY);
+						ColorSpaceInfo.ConcatenateTransform(appearance.Canvas.RawStream.InternalStream, 1, 0, 0, 1, boundingRectangle.LLX, boundingRectangle.URY);
 						// Same transform as the Check path, using the star's own extents and
 						// offset.
-						ColorSpaceInfo.ConcatenateMatrix(appearance.Canvas.RawStream.InternalStream, boundingRectangle.Width/11.9, 0, 0, boundingRectangle.Height/11.324, 0, 0);
-						ColorSpaceInfo.ConcatenateMatrix(appearance.Canvas.RawStream.InternalStream, 1, 0, 0, 1, -1.7688802, 3.052578);
-						ColorSpaceInfo.ConcatenateMatrix(appearance.Canvas.RawStream.InternalStream, 1, 0, 0, -1, 0, 0);
+						ColorSpaceInfo.ConcatenateTransform(appearance.Canvas.RawStream.InternalStream, boundingRectangle.Width/11.9, 0, 0, boundingRectangle.Height/11.324, 0, 0);
+						ColorSpaceInfo.ConcatenateTransform(appearance.Canvas.RawStream.InternalStream, 1, 0, 0, 1, -1.7688802, 3.052578);
+						ColorSpaceInfo.ConcatenateTransform(appearance.Canvas.RawStream.InternalStream, 1, 0, 0, -1, 0, 0);
 						sb.Append("7.71875 3.052578 m 9.1236982 7.3774481 l 13.66862 7.3774481 l 9.9954424 10.051928 l 11.400391 14.376797 l 7.71875 11.702318 l 4.0371094 14.376797 l 5.4420571 10.051928 l 1.7688802 7.3774481 l 6.3138022 7.3774481 l f");
-						CharacterMap.WriteString(appearance.Canvas.RawStream.InternalStream, sb.ToString());
+						global::StreamFilters.StreamDecoder.WriteString(appearance.Canvas.RawStream.InternalStream, sb.ToString());
 						break;
 					case PDFCheckSymbolStyle.Custom:
 					default:
@@ -782,7 +782,7 @@ namespace GARSALIX.Components.PDF4NET.Forms
 				}
 			}
 		}
-        internal override string BuildFontResource(PDFFontBase font, string fontResourceID, PDFDeviceColor textColor)
+        internal override string BuildFontAndColorOperators(PDFFontBase font, string fontResourceID, PDFDeviceColor textColor)
         {
             string result = base.BuildFontAndColorOperators(font, fontResourceID, textColor);
             if (font == null)

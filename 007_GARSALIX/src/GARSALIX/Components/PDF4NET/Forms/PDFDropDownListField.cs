@@ -139,7 +139,7 @@ namespace GARSALIX.Components.PDF4NET.Forms
 		/// Imports an FDF value and flags. Read-only is lifted only while the selection is set, and
 		/// then restored.
 		/// </summary>
-		internal override void ImportFdf(FDFField fdfField)
+		internal override void ApplyFdfField(FDFField fdfField)
 		{
 			bool isReadOnly = this.ReadOnly;
 			this.ReadOnly = false;

@@ -57,13 +57,13 @@ namespace GARSALIX.Components.PDF4NET.Forms
 			}
             // The canvas is cleared first so each rebuild replaces the earlier drawing instead of
             // adding to it.
-            this.appearance.Canvas.ClearGraphics();
+            this.appearance.Canvas.Clear();
             PDFArray matrixArray = this.GetAppearanceMatrix();
             this.appearance.GraphicsContainerObject.Dictionary.SetArray("/Matrix", matrixArray);
             base.DrawBackground(this.appearance);
             PDFRectangle newRectangle = base.DrawBorder(this.appearance, false);
             // The rectangle inside the border is added as a closed path for the text area.
-            ColorSpaceInfo.AddRectangle(this.appearance.Canvas.RawStream.InternalStream, newRectangle.LLX , newRectangle.LLY, newRectangle.Width, newRectangle.Height, 0);
+            ColorSpaceInfo.WriteRectangle(this.appearance.Canvas.RawStream.InternalStream, newRectangle.LLX , newRectangle.LLY, newRectangle.Width, newRectangle.Height, 0);
             ColorSpaceInfo.ClosePath(this.appearance.Canvas.RawStream.InternalStream);
 			if (this.Font == null || DropDownListField.SelectedIndex == -1)
 				return;
@@ -98,7 +98,7 @@ namespace GARSALIX.Components.PDF4NET.Forms
             drDictionary.SetDictionary("/Font", p2drFontDictionaryContainer);
             p2drFontDictionaryContainer.SetCosObject(this.Font.FontName, this.Font.FontDictionaryObject);
 
-            CharacterMap.AppendText(this.appearance.Canvas.RawStream.InternalStream, "/Tx BMC\nBT\n");
+            global::StreamFilters.StreamDecoder.WriteString(this.appearance.Canvas.RawStream.InternalStream, "/Tx BMC\nBT\n");
             String fontResource = this.BuildFontAndColorOperators(this.Font, "", this.TextColor);
             // Font size 0 is auto size. The operators are then built at 10 points, and the size is
             // put back to 0 afterwards so the field keeps auto sizing.
@@ -108,7 +108,7 @@ namespace GARSALIX.Components.PDF4NET.Forms
                 fontResource = this.BuildFontAndColorOperators(this.Font, "", this.TextColor);
                 Font.Size = 0;
             }
-            CharacterMap.AppendText(this.appearance.Canvas.RawStream.InternalStream, fontResource);
+            global::StreamFilters.StreamDecoder.WriteString(this.appearance.Canvas.RawStream.InternalStream, fontResource);
 			// Centres the text vertically. Example: a 20-point-high box with an 8-point font gives
 			// (20 - 8) / 2 = 6. A font taller than the box would give a negative offset, so 1 is
 			// used instead.
@@ -121,14 +121,14 @@ namespace GARSALIX.Components.PDF4NET.Forms
             // The invariant culture keeps '.' as the decimal separator, which the content stream
             // needs whatever the machine's locale.
             String tdString = String.Format(CultureInfo.InvariantCulture, "{0:0.######} {1:0.######} Td\n", xposition, yposition);
-            CharacterMap.AppendText(this.appearance.Canvas.RawStream.InternalStream, tdString);
+            global::StreamFilters.StreamDecoder.WriteString(this.appearance.Canvas.RawStream.InternalStream, tdString);
             byte[] encodeText = this.Font.GetEncodedBytes(DropDownListField.SelectedItem.Name);
 			this.appearance.Canvas.RawStream.InternalStream.Write(encodeText, 0, encodeText.Length);
-			CharacterMap.AppendText(this.appearance.Canvas.RawStream.InternalStream, " Tj\n");
-			CharacterMap.AppendText(this.appearance.Canvas.RawStream.InternalStream, "ET\nEMC\n");
+			global::StreamFilters.StreamDecoder.WriteString(this.appearance.Canvas.RawStream.InternalStream, " Tj\n");
+			global::StreamFilters.StreamDecoder.WriteString(this.appearance.Canvas.RawStream.InternalStream, "ET\nEMC\n");
 			// The stream is compressed last, after all operators are written, and /Filter is set
 			// to match it.
-			this.appearance.Canvas.RawStream.Stream =  CharacterMap.Compress(this.appearance.Canvas.RawStream.Stream);
+			this.appearance.Canvas.RawStream.Stream =  CharacterMap.EncodeStream(this.appearance.Canvas.RawStream.Stream);
 			this.appearance.Canvas.RawStream.Dictionary.SetName("/Filter", "/FlateDecode");
 		}
 	}

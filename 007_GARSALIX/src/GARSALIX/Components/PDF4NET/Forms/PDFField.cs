@@ -3,8 +3,7 @@ using System.Collections.Generic;
 using GARSALIX.Components.PDF4NET.Graphics;
 using GARSALIX.Components.PDF4NET.Cos;
 using GARSALIX.Components.PDF4NET.Actions;
-using GARSALIX.Components.PDF4NET.Forms.Design;
-using GARSALIX.Components.PDF4NET.Graphics.Shading;
+using GARSALIX.Components.PDF4NET.Graphics.Shadings;
 using Content;
 
 
@@ -233,16 +232,16 @@ namespace GARSALIX.Components.PDF4NET.Forms
 					// field in the form and on every page.
 					if (this.Form.Fields[value] != null)
 					{
-						this.Form.Fields.ReplaceItem(this);
+						this.Form.Fields.ReplaceItem(this, value);
 						for (int i = 0; i < this.Form.Document.Pages.Count; i++)
-							this.Form.Document.Pages[i].Fields.ReplaceItem(this);
+							this.Form.Document.Pages[i].Fields.ReplaceItem(this, value);
 					}
 					this.Form.RemoveField(this);
 				}
 				//-- set name
 				this.FieldObject.Dictionary.SetText("/T", value);
 				//-- refresh top parent
-				this.topParentObject = ActionHandler.GetTopParent(this.fieldObject);
+				this.topParentObject = ActionHandler.AddNewFieldWidgetParent(this.fieldObject);
 				if (this.Form != null)
 					this.Form.MergeField(this, value);
 				//-- set new name
@@ -446,7 +445,7 @@ namespace GARSALIX.Components.PDF4NET.Forms
 					this.widgetCollection[0].Page.Annotations != null)
 					addedIndex = this.widgetCollection[0].Page.Annotations.IndexOf(this.widgetCollection[0]);
 
-				PDFCosObject cosAnnot = ActionHandler.RearrangeFieldActions(this.fieldObject);
+				PDFCosObject cosAnnot = ActionHandler.Process(this.fieldObject);
 
 				// If we found annotation relinked it
 				if(cosAnnot != null)
@@ -651,7 +650,7 @@ namespace GARSALIX.Components.PDF4NET.Forms
 			// This is skipped while a form update is in progress, so syncing does not feed back
 			// into itself, and when the form has no XFA data.
 			if (this.UpdateInProgress == false && this.Form != null && this.Form.XFAForm.RawXFAData != null)
-				this.Form.XFAForm.SyncFromPDFField(this);
+				this.Form.XFAForm.SyncField(this);
 		}
 		/// <summary>
 		/// A widget matches when its left, top, width and height are each within 4 units of the

@@ -204,6 +204,17 @@ namespace GARSALIX.Components.PDF4NET.Forms
 				base.InsertItem(index, field);
 		}
 
+		/// <summary>
+		/// Puts the field in the place of the entry that has the given name; the field leaves its own place.
+		/// </summary>
+		internal void ReplaceItem(PDFField field, string name)
+		{
+			if (this[name] == null)
+				return;
+			this.RemoveFieldIfPresent(field);
+			this.Items[this.IndexOf(this[name])] = field;
+		}
+
 		internal PDFFieldWidget FindWidgetByAnnotation(PDFCosObject annotationObject)
 		{
 			for (int i = 0; i < this.Count; i++)

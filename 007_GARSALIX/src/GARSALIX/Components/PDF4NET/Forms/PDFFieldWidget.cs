@@ -625,7 +625,7 @@ namespace GARSALIX.Components.PDF4NET.Forms
             this.page = null;
         }
 
-        internal override void LoadDefaultFont()
+        internal override void LoadAppearance()
         {
             base.LoadAppearance();
             string fontObject = "";
@@ -843,7 +843,7 @@ namespace GARSALIX.Components.PDF4NET.Forms
             return new PDFRectangle(rl, tp, widgetAppearance.Width - rg, widgetAppearance.Height - bt);
         }
 
-        internal override void ResizeAppearance(double width, double height)
+        internal override void UpdateAppearanceSize(double width, double height)
         {
             if(appearance != null)
             {

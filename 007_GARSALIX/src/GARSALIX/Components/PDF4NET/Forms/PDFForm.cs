@@ -604,7 +604,7 @@ namespace GARSALIX.Components.PDF4NET.Forms
 			byte[] tmpBuffer = CharacterMap.TextEncoding.GetBytes("%FDF-1.2\n");
 			stream.Write(tmpBuffer, 0, tmpBuffer.Length);
 			StringBuilder builder = new StringBuilder();
-			builder.AppendFormat("1 0 obj<</FDF <</F <{0}> /ID [<{1}><{1}>] /Fields [", Sentinel.ToHexString(Sentinel.ToRawString(pdfFileName)), document.ID);
+			builder.AppendFormat("1 0 obj<</FDF <</F <{0}> /ID [<{1}><{1}>] /Fields [", global::StreamFilters.DateFormatter.ToHex(global::StreamFilters.DateFormatter.StringToBytes(pdfFileName)), document.ID);
 			tmpBuffer = CharacterMap.TextEncoding.GetBytes(builder.ToString());
 			stream.Write(tmpBuffer, 0, tmpBuffer.Length);
 
@@ -638,7 +638,7 @@ namespace GARSALIX.Components.PDF4NET.Forms
 
 				tmpBuffer = CharacterMap.TextEncoding.GetBytes("/T ");
 				fdfSaveSession.DestinationStream.Write(tmpBuffer, 0, tmpBuffer.Length);
-				fieldObject.Dictionary["/T"].WriteTo(fdfSaveSession, null, 0);
+				fieldObject.Dictionary["/T"].SaveObject(fdfSaveSession, null, 0);
 				fdfSaveSession.DestinationStream.WriteByte(0x0A);
 				
 				PDFArray kidsArray = fieldObject.Dictionary.GetArray("/Kids", (PDFArray)null);
@@ -654,7 +654,7 @@ namespace GARSALIX.Components.PDF4NET.Forms
 				{
 					tmpBuffer = CharacterMap.TextEncoding.GetBytes("/V ");
 					fdfSaveSession.DestinationStream.Write(tmpBuffer, 0, tmpBuffer.Length);
-					fieldObject.Dictionary["/V"].WriteTo(fdfSaveSession, null, 0);
+					fieldObject.Dictionary["/V"].SaveObject(fdfSaveSession, null, 0);
 					fdfSaveSession.DestinationStream.WriteByte(0x0A);
 				}
 				tmpBuffer = CharacterMap.TextEncoding.GetBytes(">>\n");

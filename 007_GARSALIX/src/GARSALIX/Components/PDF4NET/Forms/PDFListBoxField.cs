@@ -74,7 +74,7 @@ namespace GARSALIX.Components.PDF4NET.Forms
 		/// Same order and absent-value rule as the drop-down import. The clear step also reads
 		/// FieldFlags, not ClearFieldFlags.
 		/// </summary>
-		internal override void ImportFdf(FDFField fdfField)
+		internal override void ApplyFdfField(FDFField fdfField)
 		{
 			bool isReadOnly = this.ReadOnly;
 			this.ReadOnly = false;

@@ -69,7 +69,7 @@ namespace GARSALIX.Components.PDF4NET.Forms
 			// the clip for the text rows below.
 			this.DrawBackground(appearance);
 			PDFRectangle visibleClip = this.DrawBorder(appearance, false);
-			global::App.Digest.ColorSpaceInfo.Rectangle(this.appearance.Canvas.RawStream.InternalStream, visibleClip.LLX,visibleClip.LLY,
+			global::App.Digest.ColorSpaceInfo.WriteRectangle(this.appearance.Canvas.RawStream.InternalStream, visibleClip.LLX,visibleClip.LLY,
 				visibleClip.Width,
 				visibleClip.Height, 0);
 			global::App.Digest.ColorSpaceInfo.Fill(this.appearance.Canvas.RawStream.InternalStream);
@@ -148,16 +148,16 @@ namespace GARSALIX.Components.PDF4NET.Forms
 				// inset counted twice.
 				double yhight = logicalRectangle.Height - (logicalRectangle.Height - visibleClip.URY)*2 - fLineHeight;
 				double yrect = yhight - iRow * fLineHeight;
-				Color color = Color.FromKnownColor(KnownColor.Highlight);
+				System.Drawing.Color color = System.Drawing.Color.FromKnownColor(KnownColor.Highlight);
 				PDFBrush brush = new PDFBrush(new PDFRgbColor(color));
 				// The highlight spans the full widget width, not just the clip, and is drawn
 				// before the text so the text stays on top.
 				appearance.Canvas.DrawRectangle(brush,0,yrect,logicalRectangle.Width,fLineHeight);
 			}
 
-			global::ByteGrids.CharacterMap.WriteText(this.appearance.Canvas.RawStream.InternalStream, "/Tx BMC\nBT\n");
+			global::StreamFilters.StreamDecoder.WriteString(this.appearance.Canvas.RawStream.InternalStream, "/Tx BMC\nBT\n");
 			string sColor = BuildFontAndColorOperators(Font, "", this.TextColor);
-			global::ByteGrids.CharacterMap.WriteText(this.appearance.Canvas.RawStream.InternalStream, sColor);
+			global::StreamFilters.StreamDecoder.WriteString(this.appearance.Canvas.RawStream.InternalStream, sColor);
 
 			// The first Td is absolute from the text origin; later ones are relative moves one
 			// line down with no horizontal shift.
@@ -167,18 +167,18 @@ namespace GARSALIX.Components.PDF4NET.Forms
 			{
 				{
 					string stemp = String.Format(CultureInfo.InvariantCulture, "{0:0.######} {1:0.######} Td\n", offset, x);
-					global::ByteGrids.CharacterMap.WriteText(this.appearance.Canvas.RawStream.InternalStream, stemp);
+					global::StreamFilters.StreamDecoder.WriteString(this.appearance.Canvas.RawStream.InternalStream, stemp);
 				}
 				byte[] bName = Font.GetEncodedBytes(ListBoxField.Items[i].Name);
 				this.appearance.Canvas.RawStream.InternalStream.Write(bName, 0, bName.Length);
-				global::ByteGrids.CharacterMap.WriteText(this.appearance.Canvas.RawStream.InternalStream, " Tj\n");
+				global::StreamFilters.StreamDecoder.WriteString(this.appearance.Canvas.RawStream.InternalStream, " Tj\n");
 				offset = 0;
 				x = -Font.Size * fRatio;
 			}
-			global::ByteGrids.CharacterMap.WriteText(this.appearance.Canvas.RawStream.InternalStream, "ET\nEMC\n");
+			global::StreamFilters.StreamDecoder.WriteString(this.appearance.Canvas.RawStream.InternalStream, "ET\nEMC\n");
 			// The content stream is compressed and marked FlateDecode; both steps must stay
 			// together or viewers cannot read it.
-			this.appearance.Canvas.RawStream.Stream = global::ByteGrids.CharacterMap.Compress(this.appearance.Canvas.RawStream.Stream);
+			this.appearance.Canvas.RawStream.Stream = global::ByteGrids.CharacterMap.EncodeStream(this.appearance.Canvas.RawStream.Stream);
 			this.appearance.Canvas.RawStream.Dictionary.SetName("/Filter", "/FlateDecode");
 		}
 

@@ -195,7 +195,7 @@ namespace GARSALIX.Components.PDF4NET.Forms
 			}
 			set
 			{
-				// Read-only fields ignore writes silently; ImportXfdfValue lifts the flag around
+				// Read-only fields ignore writes silently; ApplyXfdfField lifts the flag around
 				// its own write.
 				if(ReadOnly)
 					return;
@@ -335,7 +335,7 @@ namespace GARSALIX.Components.PDF4NET.Forms
 		#endregion
 
 		#region Internal methods
-		internal override void ImportXfdfValue(XFDFField xfdfField)
+		internal override void ApplyXfdfField(XFDFField xfdfField)
 		{
 			bool readOnly = ReadOnly;
 			ReadOnly = false;

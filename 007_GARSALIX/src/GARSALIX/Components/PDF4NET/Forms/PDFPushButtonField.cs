@@ -1,7 +1,6 @@
 namespace GARSALIX.Components.PDF4NET.Forms
 {
 	using System;
-	using GARSALIX.Components.PDF4NET.IO;
 	using GARSALIX.Components.PDF4NET.Cos;
 	using GARSALIX.Components.PDF4NET.PDFFile;
 	using GARSALIX.Components.PDF4NET.Annotations;
@@ -38,7 +37,7 @@ namespace GARSALIX.Components.PDF4NET.Forms
 			this.FieldObject.Dictionary.SetInteger("/Ff", 65536);
 
 			// The top parent is taken from the field object itself, so the field is its own root.
-			this.TopParentObject=global::Content.ActionHandler.GetInternalCosObject(this.FieldObject);
+			this.TopParentObject=global::Content.ActionHandler.AddNewFieldWidgetParent(this.FieldObject);
 
 			LoadWidgets();
 			// The first widget gets Helvetica 10 in black as default text style.
@@ -60,7 +59,7 @@ namespace GARSALIX.Components.PDF4NET.Forms
 			if (isPageExtraction)
 			{
 				this.name = name;
-				this.TopParentObject=global::Content.ActionHandler.GetInternalCosObject(this.FieldObject);
+				this.TopParentObject=global::Content.ActionHandler.AddNewFieldWidgetParent(this.FieldObject);
 			}
 
 			LoadWidgets();

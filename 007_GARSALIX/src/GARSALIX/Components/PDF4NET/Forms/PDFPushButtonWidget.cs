@@ -9,7 +9,6 @@ using GARSALIX.Components.PDF4NET.Graphics;
 using GARSALIX.Components.PDF4NET.Graphics.Shapes;
 using GARSALIX.Components.PDF4NET.Graphics.Fonts;
 using GARSALIX.Components.PDF4NET.Annotations;
-using GARSALIX.Components.PDF4NET.Geometry;
 using GARSALIX.Components.PDF4NET.Forms.XFA;
 using App.Digest;
 using ByteGrids;
@@ -24,7 +23,7 @@ namespace GARSALIX.Components.PDF4NET.Forms
 		#region Private members...
 		/// <summary>
 		/// Cached wrappers for the /R and /D entries of the /AP dictionary. They are filled from
-		/// the file by LoadDefaultFont, and after that the setters keep them in step with it.
+		/// the file by LoadAppearance, and after that the setters keep them in step with it.
 		/// </summary>
 		private PDFAnnotationAppearance rolloverAppearance;
 		private PDFAnnotationAppearance downAppearance;
@@ -346,9 +345,9 @@ namespace GARSALIX.Components.PDF4NET.Forms
 		/// Loads the cached appearance and icon wrappers from the existing annotation after the
 		/// base class has set up the font.
 		/// </summary>
-		internal override void LoadDefaultFont()
+		internal override void LoadAppearance()
 		{
-			base.LoadDefaultFont();
+			base.LoadAppearance();
 
 			// read appearance dictionary
 			PDFDictionary apDictionary = this.RawAnnotation.GetDictionary("/AP", null);
@@ -381,11 +380,11 @@ namespace GARSALIX.Components.PDF4NET.Forms
 		/// If the form has XFA and this field is an XFA image edit, the image appearance is
 		/// regenerated before the normal appearance is returned.
 		/// </summary>
-		internal override PDFCosObject ResolveFieldObject()
+		internal override PDFCosObject GetNormalAppearance()
 		{
 			if(this.Field.Form != null && this.Field.Form.XFAForm != null)
 			{
-				XFAField xfaField = this.Field.Form.XFAForm.GetField(this.Field.Name);
+				XFAField xfaField = this.Field.Form.XFAForm.GetRegisteredField(this.Field.Name);
 				XFAImageEditField xfaImageEditField = xfaField as XFAImageEditField;
 				if(xfaImageEditField != null)
 				{
@@ -406,7 +405,7 @@ namespace GARSALIX.Components.PDF4NET.Forms
 
 			if(this.Field.Form != null && this.Field.Form.XFAForm != null)
 			{
-				XFAField xfaField = this.Field.Form.XFAForm.GetField(this.Field.Name);
+				XFAField xfaField = this.Field.Form.XFAForm.GetRegisteredField(this.Field.Name);
 				XFAImageEditField xfaImageEditField = xfaField as XFAImageEditField;
 				if(xfaImageEditField != null)
 				{
@@ -461,7 +460,7 @@ namespace GARSALIX.Components.PDF4NET.Forms
 			// Writes the clip rectangle and restores graphics state straight to the raw stream.
 			// This pairs with state saved inside DrawBorder, so the order must stay.
 			ColorSpaceInfo.WriteRectangle(appearance.Canvas.RawStream.InternalStream, clipRect.LLX, clipRect.LLY, clipRect.Width, clipRect.Height, 0);
-			ColorSpaceInfo.WriteRestoreState(appearance.Canvas.RawStream.InternalStream);
+			ColorSpaceInfo.RestoreState(appearance.Canvas.RawStream.InternalStream);
 
 			// draw caption
 			string caption = this.Caption;
@@ -504,7 +503,7 @@ namespace GARSALIX.Components.PDF4NET.Forms
 			// used in the stream.
 			dr.SetDictionary("/Font", drFontDict);
 			drFontDict.SetCosObject(this.Font.FontName, this.Font.FontDictionaryObject);
-			CharacterMap.WriteString(appearance.Canvas.RawStream.InternalStream, "BT\n");
+			global::StreamFilters.StreamDecoder.WriteString(appearance.Canvas.RawStream.InternalStream, "BT\n");
 			string fontCommand = BuildFontAndColorOperators(textFont, "", this.TextColor);
 			// A font size of 0 means auto size. The button has no fitting logic, so it uses a
 			// fixed 10 pt and rebuilds the operators.
@@ -513,7 +512,7 @@ namespace GARSALIX.Components.PDF4NET.Forms
 				textFont.Size = 10.0F;
 				fontCommand = BuildFontAndColorOperators(textFont, "", this.TextColor);
 			}
-			CharacterMap.WriteString(appearance.Canvas.RawStream.InternalStream, fontCommand + "\n");
+			global::StreamFilters.StreamDecoder.WriteString(appearance.Canvas.RawStream.InternalStream, fontCommand + "\n");
 			// Centres the baseline vertically. For example, height 20 with font height 12 gives y
 			// = 4. A font taller than the box falls back to y = 1.
 			double y = (logicalBounds.Height - this.Font.AbsoluteHeight) / 2;
@@ -606,11 +605,11 @@ namespace GARSALIX.Components.PDF4NET.Forms
 				// Uses invariant culture so decimal points are always '.' in the content stream,
 				// whatever the thread culture is.
 				string textPoint = string.Format(CultureInfo.InvariantCulture, "{0:0.######} {1:0.######} Td\n", x, y);
-				CharacterMap.WriteString(appearance.Canvas.RawStream.InternalStream, textPoint);				
+				global::StreamFilters.StreamDecoder.WriteString(appearance.Canvas.RawStream.InternalStream, textPoint);				
 				byte[] captionBuffer = this.Font.GetEncodedBytes(caption);
 				appearance.Canvas.RawStream.InternalStream.Write(captionBuffer, 0, captionBuffer.Length);				
-				CharacterMap.WriteString(appearance.Canvas.RawStream.InternalStream, " Tj\n");
-				CharacterMap.WriteString(appearance.Canvas.RawStream.InternalStream, "ET\n");
+				global::StreamFilters.StreamDecoder.WriteString(appearance.Canvas.RawStream.InternalStream, " Tj\n");
+				global::StreamFilters.StreamDecoder.WriteString(appearance.Canvas.RawStream.InternalStream, "ET\n");
 			}
 		}
 

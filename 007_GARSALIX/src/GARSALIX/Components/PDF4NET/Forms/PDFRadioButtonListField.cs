@@ -27,7 +27,7 @@ namespace GARSALIX.Components.PDF4NET.Forms
 			FieldObject.Dictionary.SetInteger("/Ff", 0x8000);
 			PDFArray kids = new PDFArray();
 			FieldObject.Dictionary.SetArray("/Kids", kids);
-			this.TopParentObject = ActionHandler.ConstructPDFCosObject(this.FieldObject);			
+			this.TopParentObject = ActionHandler.AddNewFieldWidgetParent(this.FieldObject);			
 		}
 
         internal PDFRadioButtonListField(string name, GARSALIX.Components.PDF4NET.Cos.PDFCosObject fieldObject, bool isPageExtraction)
@@ -42,7 +42,7 @@ namespace GARSALIX.Components.PDF4NET.Forms
             if (isPageExtraction)
             {
                 this.name = name;
-                this.TopParentObject = ActionHandler.ConstructPDFCosObject(this.FieldObject);
+                this.TopParentObject = ActionHandler.AddNewFieldWidgetParent(this.FieldObject);
             }
 
             this.LoadWidgets();
@@ -257,7 +257,7 @@ namespace GARSALIX.Components.PDF4NET.Forms
 		#endregion
 
 		#region Internal methods...
-		internal override void ImportFdfField(FDFField fdfField)
+		internal override void ApplyFdfField(FDFField fdfField)
 		{
 			bool r = ReadOnly;
 			// ReadOnly is lifted for the duration of the import so the value can be written, then
@@ -288,7 +288,7 @@ namespace GARSALIX.Components.PDF4NET.Forms
 			}
 		}
 
-		internal override void ImportXfdfField(XFDFField xfdfField)
+		internal override void ApplyXfdfField(XFDFField xfdfField)
 		{
 			bool r = ReadOnly;
 			ReadOnly = false;

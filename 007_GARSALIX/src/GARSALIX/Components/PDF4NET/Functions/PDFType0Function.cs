@@ -1,7 +1,6 @@
 using System;
 using GARSALIX.Components.PDF4NET;
 using GARSALIX.Components.PDF4NET.Cos;
-using GARSALIX.Components.PDF4NET.IO;
 
 
 namespace GARSALIX.Components.PDF4NET.Functions

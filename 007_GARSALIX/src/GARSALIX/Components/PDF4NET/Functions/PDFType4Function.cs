@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.Globalization;
 using GARSALIX.Components.PDF4NET;
 using GARSALIX.Components.PDF4NET.Cos;
-using GARSALIX.Components.PDF4NET.IO;
 using Forms2;
 using ByteGrids;
 
@@ -122,7 +121,7 @@ namespace GARSALIX.Components.PDF4NET.Functions
 			byte[] PS_CODE = Stream;
 
 			int i2 = 0;
-			for (; i2 < PS_CODE.Length && EncryptionBase.IsWhiteSpace(PS_CODE[i2]); i2++)
+			for (; i2 < PS_CODE.Length && global::PdfCore.PdfTokenizer.IsWhitespace(PS_CODE[i2]); i2++)
 			{
 			}
 			if (i2 < PS_CODE.Length)
@@ -451,13 +450,13 @@ namespace GARSALIX.Components.PDF4NET.Functions
 
 		private string GetPostScriptOp(byte[] psCode, ref int tokenPosition)
 		{
-			while (tokenPosition < psCode.Length && EncryptionBase.IsWhiteSpace(psCode[tokenPosition]))
+			while (tokenPosition < psCode.Length && global::PdfCore.PdfTokenizer.IsWhitespace(psCode[tokenPosition]))
 				tokenPosition++;
 			if (tokenPosition >= psCode.Length)
 				return "";
 			int start = tokenPosition;
 
-			while (tokenPosition < psCode.Length && !EncryptionBase.IsWhiteSpace(psCode[tokenPosition]))
+			while (tokenPosition < psCode.Length && !global::PdfCore.PdfTokenizer.IsWhitespace(psCode[tokenPosition]))
 				tokenPosition++;
 			// Tokens split on whitespace only, so "{add}" stays one token and matches no operator.
 			return CharacterMap.TextEncoding.GetString(psCode, start, tokenPosition - start);

@@ -3,9 +3,10 @@ using System.IO;
 using App.Digest;
 using Cloning;
 using Content;
-using ba;
+using GraphicsState2 = Content.GraphicsState2;
 using ByteGrids;
 using Grouping;
+using Forms2;
 using GARSALIX.Components.PDF4NET.Actions;
 using GARSALIX.Components.PDF4NET.Annotations;
 using GARSALIX.Components.PDF4NET.Cos;
@@ -14,6 +15,7 @@ using GARSALIX.Components.PDF4NET.Graphics.Fonts;
 using GARSALIX.Components.PDF4NET.Graphics.Shadings;
 using GARSALIX.Components.PDF4NET.Graphics.Shapes;
 using GARSALIX.Components.PDF4NET.PDFFile;
+using PDFBlendMode = GARSALIX.Components.PDFView4NET.Graphics.PDFBlendMode;
 
 namespace GARSALIX.Components.PDF4NET.Graphics
 {
@@ -356,7 +358,7 @@ namespace GARSALIX.Components.PDF4NET.Graphics
                 // box.
                 if(brush != null && brush.Color != null) {
                     double[] rectangle = this.graphicsContainer.TransformRectangle(left, top, width, height);
-                    brush.Color.MakeRectangleBackgroundAvailable(rectangle);
+                    brush.Color.SetCoordinates(rectangle);
                 }
                 // Pen and brush together give one fill-and-stroke. The final else runs only when
                 // the brush alone is usable, as the outer check guarantees.
@@ -444,7 +446,7 @@ namespace GARSALIX.Components.PDF4NET.Graphics
 
                 if(brush != null && brush.Color != null) {
                     double[] rectangle = this.graphicsContainer.TransformRectangle(left, top, width, height);
-                    brush.Color.MakeRectangleBackgroundAvailable(rectangle);
+                    brush.Color.SetCoordinates(rectangle);
                 }
                 if(pen != null && pen.Color != null && brush != null && brush.Color != null) {
                     ColorSpaceInfo.FillAndStroke(this.RawStream.InternalStream);
@@ -575,7 +577,7 @@ namespace GARSALIX.Components.PDF4NET.Graphics
 
                 if(brush != null && brush.Color != null) {
                     double[] bndBox = this.graphicsContainer.TransformRectangle(minX, minY, maxX - minX, maxY - minY);
-                    brush.Color.MakeRectangleBackgroundAvailable(bndBox);
+                    brush.Color.SetCoordinates(bndBox);
                 }
 
                 if(pen != null && pen.Color != null && brush != null && brush.Color != null) {
@@ -697,7 +699,7 @@ namespace GARSALIX.Components.PDF4NET.Graphics
                 }
                 if(brush != null && brush.Color != null) {
                     double[] bndBox = this.graphicsContainer.TransformRectangle(minX, minY, maxX - minX, maxY - minY);
-                    brush.Color.MakeRectangleBackgroundAvailable(bndBox);
+                    brush.Color.SetCoordinates(bndBox);
                 }
                 ColorSpaceInfo.WritePolygon(this.RawStream.InternalStream, coordinates);
                 if(pen != null && pen.Color != null && brush != null && brush.Color != null) {
@@ -774,7 +776,7 @@ namespace GARSALIX.Components.PDF4NET.Graphics
             if(brush != null && brush.Color != null) {
                 DisplayRectangle rect = path.Bounds;
                 double[] bndBox = this.graphicsContainer.TransformRectangle(rect.Left, rect.Top, rect.Width, rect.Height);
-                brush.Color.MakeRectangleBackgroundAvailable(bndBox);
+                brush.Color.SetCoordinates(bndBox);
             }
 
             if((pen != null && pen.Color != null) || (brush != null && brush.Color != null)) {
@@ -882,7 +884,7 @@ namespace GARSALIX.Components.PDF4NET.Graphics
 
                 if(brush != null && brush.Color != null) {
                     double[] rectangle = this.graphicsContainer.TransformRectangle(left, top, width, height);
-                    brush.Color.MakeRectangleBackgroundAvailable(rectangle);
+                    brush.Color.SetCoordinates(rectangle);
                 }
                 if(pen != null && pen.Color != null && brush != null && brush.Color != null) {
                     ColorSpaceInfo.FillAndStroke(this.RawStream.InternalStream);
@@ -1001,7 +1003,7 @@ namespace GARSALIX.Components.PDF4NET.Graphics
 
                 if(brush != null && brush.Color != null) {
                     double[] rectangle = this.graphicsContainer.TransformRectangle(left, top, width, height);
-                    brush.Color.MakeRectangleBackgroundAvailable(rectangle);
+                    brush.Color.SetCoordinates(rectangle);
                 }
                 if(pen != null && pen.Color != null && brush != null && brush.Color != null) {
                     ColorSpaceInfo.FillAndStroke(this.RawStream.InternalStream);
@@ -1098,7 +1100,7 @@ namespace GARSALIX.Components.PDF4NET.Graphics
                 
                 if(brush != null && brush.Color != null) {
                     double[] rectangle = this.graphicsContainer.TransformRectangle(left, top, width, height);
-                    brush.Color.MakeRectangleBackgroundAvailable(rectangle);
+                    brush.Color.SetCoordinates(rectangle);
                 }
                 if(pen != null && pen.Color != null && brush != null && brush.Color != null) {
                     ColorSpaceInfo.FillAndStroke(this.RawStream.InternalStream);

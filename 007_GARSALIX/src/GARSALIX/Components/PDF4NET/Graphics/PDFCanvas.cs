@@ -73,7 +73,7 @@ namespace GARSALIX.Components.PDF4NET.Graphics
 				}
 
 				// Save the initial graphics state.
-				ByteGrids.CharacterMap.vta(this.RawStream.InternalStream, " q\n");
+				App.Digest.ColorSpaceInfo.SaveState(this.RawStream.InternalStream);
 
 				// If there is a container (PDF or XObject) in which the canvas is drawn
 				// then write the code to setup a 1:1 transformation with in this container
@@ -86,7 +86,7 @@ namespace GARSALIX.Components.PDF4NET.Graphics
 				int rotation = (int)(this.graphicsContainer as PDFPage).Rotation;
                 // The rotation above is read through an as-cast to PDFPage, so this path needs a
                 // page container.
-                App.Digest.ColorSpaceInfo.vki(this.RawStream.InternalStream, boundingRectangle[0],
+                App.Digest.ColorSpaceInfo.WriteCoordinateSystemSetup(this.RawStream.InternalStream, boundingRectangle[0],
 				    boundingRectangle[1], boundingRectangle[2], boundingRectangle[3],
 				    rotation);
 
@@ -137,7 +137,7 @@ namespace GARSALIX.Components.PDF4NET.Graphics
 
             // Writes at the current stream position, after any drawing already made, not at the
             // setup marker.
-            App.Digest.ColorSpaceInfo.vkj(this.RawStream.InternalStream, pageBox.LLX, pageBox.LLY, pageBox.URX, pageBox.URY, (int)page.Rotation);
+            App.Digest.ColorSpaceInfo.WriteCoordinateSystemReset(this.RawStream.InternalStream, pageBox.LLX, pageBox.LLY, pageBox.URX, pageBox.URY, (int)page.Rotation);
         }
 
 		/// <summary>
@@ -153,7 +153,7 @@ namespace GARSALIX.Components.PDF4NET.Graphics
 
 			// Same box choice as ResetCoordinateSystem; the setup code is appended at the current
 			// position.
-			App.Digest.ColorSpaceInfo.vki(this.RawStream.InternalStream, pageBox.LLX, pageBox.LLY, pageBox.URX, pageBox.URY, (int)page.Rotation);
+			App.Digest.ColorSpaceInfo.WriteCoordinateSystemSetup(this.RawStream.InternalStream, pageBox.LLX, pageBox.LLY, pageBox.URX, pageBox.URY, (int)page.Rotation);
 		}
 
 	}

@@ -149,7 +149,7 @@ namespace GARSALIX.Components.PDF4NET.Graphics
             return new double[] { _c, _m, _y, _k };
         }
 
-        internal override PDFRgbColor GetRgbColor()
+        internal override PDFRgbColor GetClosestColor()
         {
             // Each channel is computed as x*(1-k)+k and then inverted. The + 0.5 rounds to the
             // nearest byte. Example: c = 0.2, k = 0.5 -> 0.6 -> (0.4*255)+0.5 = 102.5 -> red 102.

@@ -41,7 +41,7 @@ namespace GARSALIX.Components.PDF4NET.Graphics
             // thrown.
             foreach (PDFObject o in parameters)
             {
-                o.Write(writer, null, 0);
+                o.SaveObject(writer, null, 0);
                 stream.WriteByte((byte)' ');
             }
             base.WriteOperator(stream);

@@ -107,7 +107,7 @@ namespace GARSALIX.Components.PDF4NET.Graphics
 
 		#region Internal Methods
 
-        internal override string GetColorValueString()
+        internal override string StrokeOperator()
         {
             return ToString() + " SCN";
         }

@@ -1,6 +1,7 @@
 using System;
 
 using GARSALIX.Components.PDF4NET.Cos;
+using PDFBlendMode = GARSALIX.Components.PDFView4NET.Graphics.PDFBlendMode;
 
 namespace GARSALIX.Components.PDF4NET.Graphics
 {

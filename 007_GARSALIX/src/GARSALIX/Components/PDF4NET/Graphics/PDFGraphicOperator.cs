@@ -64,7 +64,7 @@ namespace GARSALIX.Components.PDF4NET.Graphics
         /// </summary>
         internal virtual void WriteOperator(Stream stream)
         {
-            byte[] operatorBytes = Encoding.ASCII.GetBytes(name + "\r\n");
+            byte[] operatorBytes = System.Text.Encoding.ASCII.GetBytes(name + "\r\n");
             stream.Write(operatorBytes, 0, operatorBytes.Length);
         }
 

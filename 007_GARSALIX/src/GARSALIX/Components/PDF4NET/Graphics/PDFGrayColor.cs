@@ -87,7 +87,7 @@ namespace GARSALIX.Components.PDF4NET.Graphics
             return new double[] { _g };
 		}
 
-        internal override PDFRgbColor GetRgbColor()
+        internal override PDFRgbColor GetClosestColor()
         {
             return new PDFRgbColor((byte)(255 * _g + 0.5), (byte)(255 * _g + 0.5), (byte)(255 * _g + 0.5));
         }

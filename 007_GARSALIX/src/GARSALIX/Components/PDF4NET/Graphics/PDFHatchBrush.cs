@@ -1,4 +1,5 @@
 using System;
+using PDFHatchType = GARSALIX.Components.PDFView4NET.Graphics.PDFHatchType;
 
 namespace GARSALIX.Components.PDF4NET.Graphics
 {

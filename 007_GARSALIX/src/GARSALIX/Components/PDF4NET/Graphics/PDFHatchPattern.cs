@@ -1,4 +1,5 @@
 using GARSALIX.Components.PDF4NET.Cos;
+using PDFHatchType = GARSALIX.Components.PDFView4NET.Graphics.PDFHatchType;
 
 namespace GARSALIX.Components.PDF4NET.Graphics
 {

@@ -44,7 +44,7 @@ namespace GARSALIX.Components.PDF4NET.Graphics
 				// Uses the invariant culture so the decimal separator is always '.', with at most
 				// nine fraction digits. For example, 1.5 is written as "1.5" and 2.0 as "2".
 				string result = this.parameters[index].ToString("0.#########", CultureInfo.InvariantCulture);
-				byte[] encoded = Encoding.ASCII.GetBytes(result + " ");
+				byte[] encoded = System.Text.Encoding.ASCII.GetBytes(result + " ");
 				stream.Write(encoded, 0, encoded.Length);
 			}
 

@@ -91,7 +91,7 @@ namespace GARSALIX.Components.PDF4NET.Graphics
             return new double[] { r / 255d, g / 255d, b / 255d };
         }
 
-        internal override PDFRgbColor ToRgb()
+        internal override PDFRgbColor GetClosestColor()
         {
             // Returns this instance, not a copy; changing R, G or B on the result changes this
             // color.

@@ -89,7 +89,7 @@ namespace GARSALIX.Components.PDF4NET.Graphics
 		/// operator terminator.
 		/// </summary>
 		/// <returns>The color operation string.</returns>
-		internal override string CreateStrokeOperatorString()
+		internal override string StrokeOperator()
 		{
 			// Produces for example "0.5 SCN", with the single tint as the only operand.
 			return (this.ToString() + " SCN");
@@ -118,7 +118,7 @@ namespace GARSALIX.Components.PDF4NET.Graphics
 		/// Gets the equivalent RGB representation of this color; always null for separation colors.
 		/// </summary>
 		/// <returns>Null.</returns>
-		internal override PDFRgbColor GetEquivalentRgbColor()
+		internal override PDFRgbColor GetClosestColor()
 		{ 
 			return null; 
 		}

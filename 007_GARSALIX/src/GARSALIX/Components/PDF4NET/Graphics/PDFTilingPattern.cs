@@ -200,7 +200,7 @@ namespace GARSALIX.Components.PDF4NET.Graphics
 		/// of 3, the y value is 5 + BBox[1]. Width and height of the result come from the cell
 		/// size, not from the arguments.
 		/// </summary>
-		internal override double[] ComputeBoundingBox(double left, double top, double width, double height)
+		internal override double[] TransformRectangle(double left, double top, double width, double height)
 		{
 			double adjustedLeft = 0;
 			double adjustedTop = 0;

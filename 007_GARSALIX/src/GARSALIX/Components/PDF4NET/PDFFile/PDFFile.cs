@@ -3,8 +3,6 @@ using System.Collections.Generic;
 using System.IO;
 using System.Windows.Forms;
 using GARSALIX.Components.PDF4NET.Graphics;
-using GARSALIX.Components.PDF4NET.Graphics.Objects;
-using GARSALIX.Components.PDF4NET.Graphics.Resources;
 using GARSALIX.Components.PDF4NET.Cos;
 using GARSALIX.Components.PDF4NET.Security;
 using GARSALIX.Components.PDF4NET;
@@ -808,10 +806,10 @@ namespace GARSALIX.Components.PDF4NET.PDFFile
 
                     // The destination outlines are read after this source's pages are added, so
                     // the source bookmarks can be attached to the imported pages.
-                    PDFDictionary destOutlines = destFile.File.Parser.DocumentCatalog.Dictionary.GetDictionary("/Outlines", null);
+                    PDFCosObject destOutlines = destFile.File.Parser.DocumentCatalog.Dictionary.GetCosObject("/Outlines", null);
                     PDFDictionary srcOutlines = srcFile.Parser.DocumentCatalog.Dictionary.GetDictionary("/Outlines", null);
                     if( srcOutlines != null )
-                        FilterBase.EmbedOutlines( destOutlines, srcOutlines, pages );
+                        EmbedOutlines( destOutlines, srcOutlines, pages );
                     // Each source is closed right after its pages are copied, which releases its
                     // file before the next source is opened.
                     srcFile.Close();
@@ -875,10 +873,10 @@ namespace GARSALIX.Components.PDF4NET.PDFFile
                             destFile.JavaScripts.Add(javaScripts[counter]);
                     }
 
-                    PDFDictionary destOutlines = destFile.File.Parser.DocumentCatalog.Dictionary.GetDictionary("/Outlines", null);
+                    PDFCosObject destOutlines = destFile.File.Parser.DocumentCatalog.Dictionary.GetCosObject("/Outlines", null);
                     PDFDictionary srcOutlines = srcFile.Parser.DocumentCatalog.Dictionary.GetDictionary("/Outlines", null);
                     if (srcOutlines != null)
-                        FilterBase.EmbedOutlines(destOutlines, srcOutlines, pages);
+                        EmbedOutlines(destOutlines, srcOutlines, pages);
                     // Closing a source opened from a stream leaves the caller's stream open, since
                     // no file name is recorded.
                     srcFile.Close();
@@ -1063,6 +1061,67 @@ namespace GARSALIX.Components.PDF4NET.PDFFile
 
             return page;
         }
+        /// <summary>
+        /// Appends copies of the source outline items (with their sub items) to the destination
+        /// outlines. A destination that points to a page of the source is pointed to the imported
+        /// copy of that page, or to null when the page was not imported.
+        /// </summary>
+        private static void EmbedOutlines(PDFCosObject destOutlines, PDFDictionary srcOutlines, PDFImportedPage[] pages)
+        {
+            if (destOutlines == null)
+                return;
+            for (PDFCosObject item = srcOutlines.GetCosObject("/First", null); item != null; item = item.Dictionary.GetCosObject("/Next", null))
+            {
+                PDFCosObject copy = CopyOutlineItem(item, pages);
+                PDFCosObject last = destOutlines.Dictionary.GetCosObject("/Last", null);
+                copy.Dictionary.SetCosObject("/Parent", destOutlines);
+                if (last == null)
+                    destOutlines.Dictionary.SetCosObject("/First", copy);
+                else
+                {
+                    last.Dictionary.SetCosObject("/Next", copy);
+                    copy.Dictionary.SetCosObject("/Prev", last);
+                }
+                destOutlines.Dictionary.SetCosObject("/Last", copy);
+                destOutlines.Dictionary.SetInteger("/Count", destOutlines.Dictionary.GetInt("/Count", 0) + 1);
+            }
+        }
+
+        private static PDFCosObject CopyOutlineItem(PDFCosObject item, PDFImportedPage[] pages)
+        {
+            PDFCosObject copy = new PDFCosObject(item.Dictionary.GetSelf() as PDFDictionary);
+            foreach (string key in new string[] { "/Parent", "/Prev", "/Next", "/First", "/Last" })
+                copy.Dictionary.RemoveItem(key);
+            PDFDictionary action = copy.Dictionary.GetDictionary("/A", null);
+            PDFArray dest = copy.Dictionary.GetArray("/Dest", null) ?? (action != null ? action.GetArray("/D", null) : null);
+            if (dest != null && dest.Length > 0)
+            {
+                IndirectReference pageReference = dest[0] as IndirectReference;
+                PDFCosObject pageObject = dest[0] as PDFCosObject;
+                long pageId = pageReference != null ? pageReference.RefObjectId : pageObject != null ? pageObject.SourceObjectID : -1;
+                dest[0] = new PDFNull();
+                for (int i = 0; i < pages.Length; i++)
+                    if (pageId != -1 && pages[i].GraphicsContainerObject.SourceObjectID == pageId)
+                        dest[0] = pages[i].GraphicsContainerObject;
+            }
+            PDFCosObject previous = null;
+            for (PDFCosObject child = item.Dictionary.GetCosObject("/First", null); child != null; child = child.Dictionary.GetCosObject("/Next", null))
+            {
+                PDFCosObject childCopy = CopyOutlineItem(child, pages);
+                childCopy.Dictionary.SetCosObject("/Parent", copy);
+                if (previous == null)
+                    copy.Dictionary.SetCosObject("/First", childCopy);
+                else
+                {
+                    previous.Dictionary.SetCosObject("/Next", childCopy);
+                    childCopy.Dictionary.SetCosObject("/Prev", previous);
+                }
+                copy.Dictionary.SetCosObject("/Last", childCopy);
+                previous = childCopy;
+            }
+            return copy;
+        }
+
         private void ClearLinkTargets(PDFImportedPage[] importedPages)
         {
             for (int i = 0; i < importedPages.Length; i++)

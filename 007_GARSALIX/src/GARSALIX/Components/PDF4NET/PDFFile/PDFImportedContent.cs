@@ -113,7 +113,7 @@ namespace GARSALIX.Components.PDF4NET.PDFFile
                 }
 
                 // Compress the collected contents
-                byte[] compressedData = CharacterMap.Compress(innerContentDictObject.GraphicsContainerObject.InternalStream.ToArray());
+                byte[] compressedData = CharacterMap.EncodeStream(innerContentDictObject.GraphicsContainerObject.InternalStream.ToArray());
                 innerContentDictObject.GraphicsContainerObject.Stream = compressedData;
                 innerContentDictObject.GraphicsContainerObject.Dictionary.SetName("/Filter", "/FlateDecode");
 
@@ -132,7 +132,7 @@ namespace GARSALIX.Components.PDF4NET.PDFFile
                     innerContentDict = contents.GetCosObject(0);
 
                     // Create a new dictionary
-                    PDFDictionary innerDictCopy = innerContentDict.Dictionary.Duplicate() as PDFDictionary;
+                    PDFDictionary innerDictCopy = innerContentDict.Dictionary.GetSelf() as PDFDictionary;
                     PDFCosObject innerContentDictTemp = new PDFCosObject(innerDictCopy);
                     innerContentDictTemp.InternalStream = innerContentDict.InternalStream;
                     innerContentDict = innerContentDictTemp;

@@ -83,30 +83,30 @@ namespace GARSALIX.Components.PDF4NET.PDFFile
             }
         }
 
-        internal override PDFArray AllLayers()
+        internal override PDFArray GetLayerXObjectArray()
         {
             PDFArray allLayers = new PDFArray();
             if (Canvas != null)
             {
-                PDFArray underLayers = UnderCanvas.Layers.OriginalOrderLayerReferences();
+                PDFArray underLayers = UnderCanvas.Layers.GetLayerObjects();
                 for (int i = 0; i < underLayers.Length; i++)
                     allLayers.Add(underLayers[i]);
-                PDFArray pageLayers = Canvas.Layers.OriginalOrderLayerReferences();
+                PDFArray pageLayers = Canvas.Layers.GetLayerObjects();
                 for (int i = 0; i < pageLayers.Length; i++)
                     allLayers.Add(pageLayers[i]);
             }
             return allLayers;
         }
 
-        internal override PDFArray GetAllLayersKindB()
+        internal override PDFArray GetLayerObjects()
         {
             PDFArray visibleLayers = new PDFArray();
             if (Canvas != null)
             {
-                PDFArray underLayers = UnderCanvas.Layers.OriginalOrderVisibleLayerReferences();
+                PDFArray underLayers = UnderCanvas.Layers.GetNestedLayerObjects();
                 for (int i = 0; i < underLayers.Length; i++)
                     visibleLayers.Add(underLayers[i]);
-                PDFArray pageLayers = Canvas.Layers.OriginalOrderVisibleLayerReferences();
+                PDFArray pageLayers = Canvas.Layers.GetNestedLayerObjects();
                 for (int i = 0; i < pageLayers.Length; i++)
                     visibleLayers.Add(pageLayers[i]);
             }
@@ -118,10 +118,10 @@ namespace GARSALIX.Components.PDF4NET.PDFFile
             PDFArray notPrintableLayers = new PDFArray();
             if (Canvas != null)
             {
-                PDFArray underLayers = UnderCanvas.Layers.OriginalOrderNotPrintableLayerReferences();
+                PDFArray underLayers = UnderCanvas.Layers.GetVisibleLayerObjects();
                 for (int i = 0; i < underLayers.Length; i++)
                     notPrintableLayers.Add(underLayers[i]);
-                PDFArray pageLayers = Canvas.Layers.OriginalOrderNotPrintableLayerReferences();
+                PDFArray pageLayers = Canvas.Layers.GetVisibleLayerObjects();
                 for (int i = 0; i < pageLayers.Length; i++)
                     notPrintableLayers.Add(pageLayers[i]);
             }
@@ -133,10 +133,10 @@ namespace GARSALIX.Components.PDF4NET.PDFFile
             PDFArray notViewableLayers = new PDFArray();
             if (Canvas != null)
             {
-                PDFArray underLayers = UnderCanvas.Layers.OriginalOrderNotViewableLayerReferences();
+                PDFArray underLayers = UnderCanvas.Layers.GetHiddenLayerObjects();
                 for (int i = 0; i < underLayers.Length; i++)
                     notViewableLayers.Add(underLayers[i]);
-                PDFArray pageLayers = Canvas.Layers.OriginalOrderNotViewableLayerReferences();
+                PDFArray pageLayers = Canvas.Layers.GetHiddenLayerObjects();
                 for (int i = 0; i < pageLayers.Length; i++)
                     notViewableLayers.Add(pageLayers[i]);
             }
@@ -337,7 +337,7 @@ namespace GARSALIX.Components.PDF4NET.PDFFile
                             if (!PDFFile.IsValidSerialNumber && !documentLicensed)
                             {
                                 string encodedNotice = "";
-                                string notice = Encoding.Default.GetString(Convert.FromBase64String(encodedNotice));
+                                string notice = System.Text.Encoding.Default.GetString(Convert.FromBase64String(encodedNotice));
                                 Version version = Assembly.GetExecutingAssembly().GetName().Version;
                                 notice = String.Format(notice, version.Major, version.Minor, version.Build, version.Revision);
                                 if (bmp != null)
@@ -348,7 +348,7 @@ namespace GARSALIX.Components.PDF4NET.PDFFile
                                         System.Drawing.Graphics graphics = System.Drawing.Graphics.FromImage(colorBitmap);
                                         graphics.DrawImage(bmp, 0, 0, bmp.Width, bmp.Height);
                                         System.Drawing.Font font = new System.Drawing.Font("Verdana", 16f, FontStyle.Bold, GraphicsUnit.Point);
-                                        graphics.DrawString(notice, font, Brushes.Red, 0f, 0f);
+                                        graphics.DrawString(notice, font, System.Drawing.Brushes.Red, 0f, 0f);
                                         font.Dispose();
                                         graphics.Dispose();
                                         bmp.Dispose();
@@ -358,7 +358,7 @@ namespace GARSALIX.Components.PDF4NET.PDFFile
                                     {
                                         System.Drawing.Graphics graphics = System.Drawing.Graphics.FromImage(bmp);
                                         System.Drawing.Font font = new System.Drawing.Font("Verdana", 16f, FontStyle.Bold, GraphicsUnit.Point);
-                                        graphics.DrawString(notice, font, Brushes.Red, 0f, 0f);
+                                        graphics.DrawString(notice, font, System.Drawing.Brushes.Red, 0f, 0f);
                                         font.Dispose();
                                         graphics.Dispose();
                                     }

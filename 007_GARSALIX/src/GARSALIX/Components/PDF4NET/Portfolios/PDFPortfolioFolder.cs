@@ -136,7 +136,7 @@ namespace GARSALIX.Components.PDF4NET.Portfolios
                 string s = folderObject.Dictionary.GetText("/CreationDate", "");
                 if (s != "")
                 {
-                    creationDate = Sentinel.ParseDate(s);
+                    creationDate = global::StreamFilters.DateFormatter.ParseDate(s);
                 }
 
                 return creationDate;
@@ -158,7 +158,7 @@ namespace GARSALIX.Components.PDF4NET.Portfolios
                 string s = folderObject.Dictionary.GetText("/ModDate", "");
                 if (s != "")
                 {
-                    modificationDate = Sentinel.ParseDate(s);
+                    modificationDate = global::StreamFilters.DateFormatter.ParseDate(s);
                 }
 
                 return modificationDate;

@@ -76,7 +76,7 @@ namespace GARSALIX.Components.PDF4NET.Portfolios
             get => 
                 this.fieldDictionary.GetInt("/O", 0);
             set => 
-                (this.fieldDictionary["/O"] = new PDFNumber((double) value));
+                this.fieldDictionary["/O"] = new PDFNumber((double) value);
         }
 
         public bool Visible
@@ -85,7 +85,7 @@ namespace GARSALIX.Components.PDF4NET.Portfolios
             get => 
                 this.fieldDictionary.GetBoolean("/V", true);
             set => 
-                (this.fieldDictionary["/V"] = new PDFBoolean(value));
+                this.fieldDictionary["/V"] = new PDFBoolean(value);
         }
 
         public bool Editable
@@ -93,7 +93,7 @@ namespace GARSALIX.Components.PDF4NET.Portfolios
             get => 
                 this.fieldDictionary.GetBoolean("/E", true);
             set => 
-                (this.fieldDictionary["/E"] = new PDFBoolean(value));
+                this.fieldDictionary["/E"] = new PDFBoolean(value);
         }
     }
 }

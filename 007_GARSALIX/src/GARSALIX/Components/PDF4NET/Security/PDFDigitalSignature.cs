@@ -7,7 +7,7 @@ namespace GARSALIX.Components.PDF4NET.Security
 
 	using GARSALIX.Components.PDF4NET;
 	using GARSALIX.Components.PDF4NET.Cos;
-	using Annotations;
+	using global::Annotations;
 	using PdfWriting;
 
 	#endregion
@@ -37,7 +37,7 @@ namespace GARSALIX.Components.PDF4NET.Security
 			this.cosObject.Dictionary.SetDate("/M", DateTime.Now);
 
 			// assume the signature length are 4096
-			string contents = Sentinel.vsu(new byte[this.contentsLength]);
+			string contents = global::StreamFilters.DateFormatter.ToHexString(new byte[this.contentsLength]);
 			// Field initializers run before this body, so contentsLength is already 4096 here and
 			// fixes the reserved size of /Contents.
 			this.cosObject.Dictionary.SetTextObject("/Contents", contents);

@@ -33,20 +33,24 @@ namespace GARSALIX.Components.PDFEngine.PDFObjects
 			{
 				throw new System.ArgumentNullException("info");
 			}
-			this.set_Value(info.GetString("Name"));
+			this.Value = info.GetString("Name");
 		}
 		#endregion
 
-		public string get_Value()
+		public string Value
 		{
-			return this.value;
+			get
+			{
+				return this.value;
+			}
+			set
+			{
+				this.value = value;
+			}
 		}
 
 		// --------------------------------------------------------------------------
-		public void set_Value(string value)
-		{
-			this.value = value;
-		}
+
 
 		// --------------------------------------------------------------------------
 		public override string ToString()
@@ -57,14 +61,14 @@ namespace GARSALIX.Components.PDFEngine.PDFObjects
 		// --------------------------------------------------------------------------
 		public override void Write(int writePass, StandardSecurityHandler security, Stream stream, Int64 objectNumber)
 		{
-			this.fwy(stream, this.ToString());
+			this.WriteAscii(stream, this.ToString());
 		}
 
 		// --------------------------------------------------------------------------
 		public override PdfObject Clone(System.Collections.Hashtable clones)
 		{
 			PdfName result = new PdfName();
-			result.set_Value(this.get_Value());
+			result.Value = this.Value;
 			return result;
 		}
 
@@ -79,7 +83,7 @@ namespace GARSALIX.Components.PDFEngine.PDFObjects
 		// --------------------------------------------------------------------------
 		public override void GetObjectData(System.Runtime.Serialization.SerializationInfo info, System.Runtime.Serialization.StreamingContext context)
 		{
-			info.AddValue("Name", this.get_Value());
+			info.AddValue("Name", this.Value);
 		}
 	}
 }

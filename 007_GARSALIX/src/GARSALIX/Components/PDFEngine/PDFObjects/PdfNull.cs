@@ -32,7 +32,7 @@ namespace GARSALIX.Components.PDFEngine.PDFObjects
 		// --------------------------------------------------------------------------
 		public override void Write(int writePass, StandardSecurityHandler security, Stream stream, Int64 objectNumber)
 		{
-			this.fwy(stream, this.ToString());
+			this.WriteAscii(stream, this.ToString());
 		}
 
 		// --------------------------------------------------------------------------

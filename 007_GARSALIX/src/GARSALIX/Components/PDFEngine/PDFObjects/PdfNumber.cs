@@ -33,20 +33,24 @@ namespace GARSALIX.Components.PDFEngine.PDFObjects
 			{
 				throw new System.ArgumentNullException("info");
 			}
-			this.set_Value(info.GetDouble("Number"));
+			this.Value = info.GetDouble("Number");
 		}
 		#endregion
 
-		public double get_Value()
+		public double Value
 		{
-			return this.value;
+			get
+			{
+				return this.value;
+			}
+			set
+			{
+				this.value = value;
+			}
 		}
 
 		// --------------------------------------------------------------------------
-		public void set_Value(double value)
-		{
-			this.value = value;
-		}
+
 
 		// --------------------------------------------------------------------------
 		public override string ToString()
@@ -59,14 +63,14 @@ namespace GARSALIX.Components.PDFEngine.PDFObjects
 		// --------------------------------------------------------------------------
 		public override void Write(int writePass, StandardSecurityHandler security, Stream stream, Int64 objectNumber)
 		{
-			this.fwy(stream, this.ToString());
+			this.WriteAscii(stream, this.ToString());
 		}
 
 		// --------------------------------------------------------------------------
 		public override PdfObject Clone(System.Collections.Hashtable clones)
 		{
 			PdfNumber result = new PdfNumber();
-			result.set_Value(this.get_Value());
+			result.Value = this.Value;
 			return result;
 		}
 
@@ -81,7 +85,7 @@ namespace GARSALIX.Components.PDFEngine.PDFObjects
 		// --------------------------------------------------------------------------
 		public override void GetObjectData(System.Runtime.Serialization.SerializationInfo info, System.Runtime.Serialization.StreamingContext context)
 		{
-			info.AddValue("Number", this.get_Value());
+			info.AddValue("Number", this.Value);
 		}
 	}
 }

@@ -27,7 +27,7 @@ namespace GARSALIX.Components.PDFEngine.PDFObjects
         /// </summary>
         protected void WriteAscii(Stream stream, string text)
         {
-            byte[] bytes = Encoding.ASCII.GetBytes(text);
+            byte[] bytes = System.Text.Encoding.ASCII.GetBytes(text);
             stream.Write(bytes, 0, bytes.Length);
         }
 
@@ -77,6 +77,14 @@ namespace GARSALIX.Components.PDFEngine.PDFObjects
             return Clone(null);
         }
 
+        /// <summary>
+        /// A direct object stands for itself; streams and dictionaries override this.
+        /// </summary>
+        public virtual PdfObject ToReference(bool asReference)
+        {
+            return this;
+        }
+
         internal virtual void WriteXml(XmlTextWriter writer)
         {
         }
@@ -105,7 +113,7 @@ namespace GARSALIX.Components.PDFEngine.PDFObjects
             if (node.Name == "array")
                 return PdfArray.ParseArray(node);
             if (node.Name == "dictionary")
-                return PdfDictionary.ParseDictionary(node);
+                return PdfDictionary.ReadXml(node);
             if (node.Name == "cosObject")
                 return PdfStreamObject.ReadXml(node);
             return null;

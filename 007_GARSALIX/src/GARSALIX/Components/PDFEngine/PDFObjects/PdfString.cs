@@ -101,7 +101,7 @@ namespace GARSALIX.Components.PDFEngine.PDFObjects
         {
             // Raw bytes, when set, take precedence over the text value, so both may be held but
             // only the bytes are written.
-            byte[] uniBytes = StreamFilters.DateFormatter.gnt(m_value);
+            byte[] uniBytes = StreamFilters.DateFormatter.EncodeText(m_value);
             if (m_content != null)
                 uniBytes = m_content;
 

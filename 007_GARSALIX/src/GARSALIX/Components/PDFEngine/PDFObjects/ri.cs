@@ -185,7 +185,7 @@ namespace GARSALIX.Components.PDFEngine.PDFObjects
 			byte[] data;
 			// Skipping here also skips the xrefPosition update, so the xref entry keeps the
 			// position from an earlier pass.
-			if (this.fwz(writePass))
+			if (this.HasObjectNumber(writePass))
 			{
 				return;
 			}
@@ -204,7 +204,7 @@ namespace GARSALIX.Components.PDFEngine.PDFObjects
 
 			// The number written is objectOffset, the value UpdateOffset assigned, and the
 			// generation is always written as 0.
-			fwy(stream, string.Format(System.Globalization.CultureInfo.InvariantCulture, "{0} 0 obj\n", this.objectOffset));
+			WriteAscii(stream, string.Format(System.Globalization.CultureInfo.InvariantCulture, "{0} 0 obj\n", this.objectOffset));
 			this.dictionary.Write(writePass, security, stream, this.objectOffset);
 			if (this.dictionary["/Length"] != null)
 			{
@@ -214,32 +214,32 @@ namespace GARSALIX.Components.PDFEngine.PDFObjects
 				// none, leaves out the stream keywords.
 				if (((length == 0) && (data == null)) || ((length != 0) && (data != null)))
 				{
-					fwy(stream, "\nstream\n");
+					WriteAscii(stream, "\nstream\n");
 					if (data != null)
 					{
 						stream.Write(data, 0, data.Length);
 					}
-					fwy(stream, "\nendstream");
+					WriteAscii(stream, "\nendstream");
 				}
 			}
-			fwy(stream, "\nendobj\n");
+			WriteAscii(stream, "\nendobj\n");
 		}
 
 		// --------------------------------------------------------------------------
-		public override void WriteXrefEntry(int writePass, Stream stream)
+		public override void WriteIndirect(int writePass, Stream stream)
 		{
-			if (this.fxa(writePass))
+			if (this.HasGeneration(writePass))
 			{
 				return;
 			}
-			base.WriteXrefEntry(writePass, stream);
+			base.WriteIndirect(writePass, stream);
 			// Xref entries are a ten-digit position, generation 00000 and "n"; for example
 			// position 1234 gives "0000001234 00000 n".
-			this.fwy(stream, string.Format("{0:0000000000} 00000 n \n", this.xrefPosition));
+			this.WriteAscii(stream, string.Format("{0:0000000000} 00000 n \n", this.xrefPosition));
 		}
 
 		// --------------------------------------------------------------------------
-		public override void ReleaseResources()
+		public override void Clear()
 		{
 			// The flag makes repeated calls do nothing, so shared objects are released once.
 			if (this.released)
@@ -252,7 +252,7 @@ namespace GARSALIX.Components.PDFEngine.PDFObjects
 				this.streamBuffer.Dispose();
 				this.streamBuffer = null;
 			}
-			this.dictionary.ReleaseResources();
+			this.dictionary.Clear();
 			if (this.metafile != null)
 			{
 				this.metafile.Dispose();
@@ -367,15 +367,18 @@ namespace GARSALIX.Components.PDFEngine.PDFObjects
 		}
 		#endregion
 
-		public object get_Value()
+		public object Value
 		{
-			return value;
+			get
+			{
+				return value;
+			}
 		}
 
 		// --------------------------------------------------------------------------
 		public override void Write(int writePass, StandardSecurityHandler security, Stream stream, Int64 objectNumber)
 		{
-			fwy(stream, "null");
+			WriteAscii(stream, "null");
 		}
 
 		// --------------------------------------------------------------------------
@@ -460,7 +463,7 @@ namespace GARSALIX.Components.PDFEngine.PDFObjects
 		// --------------------------------------------------------------------------
 		public override void Write(int writePass, StandardSecurityHandler security, Stream stream, Int64 objectNumber)
 		{
-			this.fwy(stream, "<<");
+			this.WriteAscii(stream, "<<");
 			foreach (System.Collections.DictionaryEntry entry in this.items)
 			{
 				string key = (string) entry.Key;
@@ -472,20 +475,20 @@ namespace GARSALIX.Components.PDFEngine.PDFObjects
 					// offset, never inline.
 					if (streamObject != null)
 					{
-						this.fwy(stream, string.Format("{0} {1} 0 R\n", key, streamObject.GetObjectOffset()));
+						this.WriteAscii(stream, string.Format("{0} {1} 0 R\n", key, streamObject.GetObjectOffset()));
 				}
 					else
 					{
-						this.fwy(stream, string.Format("{0} ", key));
+						this.WriteAscii(stream, string.Format("{0} ", key));
 						((PdfCore.PdfObject) entry.Value).Write(writePass, security, stream, objectNumber);
-						this.fwy(stream, "\n");
+						this.WriteAscii(stream, "\n");
 					}
 				}
-			this.fwy(stream, ">>");
+			this.WriteAscii(stream, ">>");
 		}
 
 		// --------------------------------------------------------------------------
-		public override void ReleaseResources()
+		public override void Clear()
 		{
 			if (this.released)
 			{
@@ -575,7 +578,7 @@ namespace GARSALIX.Components.PDFEngine.PDFObjects
 							PdfObject value = new PdfNull();
 							if (child.ChildNodes.Count > 0)
 							{
-								value = PdfObject.fxf(child.ChildNodes[0]);
+								value = PdfObject.FromXml(child.ChildNodes[0]);
 							}
 							result[name] = value;
 						}
@@ -648,7 +651,7 @@ namespace GARSALIX.Components.PDFEngine.PDFObjects
             PdfNumber number = this.items[key] as PdfNumber;
 			if (number != null)
 			{
-				return number.get_Value();
+				return number.Value;
 			}
 			return defaultValue;
 		}
@@ -660,7 +663,7 @@ namespace GARSALIX.Components.PDFEngine.PDFObjects
 			{
 				// The value is narrowed through float, so precision drops to single before it is
 				// returned as double.
-				return (float) number.get_Value();
+				return (float) number.Value;
 			}
 			return defaultValue;
 		}
@@ -671,7 +674,7 @@ namespace GARSALIX.Components.PDFEngine.PDFObjects
 			if (number != null)
 			{
 				// The cast truncates toward zero, so 3.9 becomes 3.
-				return (int) number.get_Value();
+				return (int) number.Value;
 			}
 			return defaultValue;
 		}
@@ -681,7 +684,7 @@ namespace GARSALIX.Components.PDFEngine.PDFObjects
             PdfNumber number = this.items[key] as PdfNumber;
 			if (number != null)
 			{
-				return (long) number.get_Value();
+				return (long) number.Value;
 			}
 			return defaultValue;
 		}
@@ -713,7 +716,7 @@ namespace GARSALIX.Components.PDFEngine.PDFObjects
 			PdfBoolean flag = this.items[key] as PdfBoolean;
 			if (flag != null)
 			{
-				return flag.get_Value();
+				return flag.Value;
 			}
 			return defaultValue;
 		}
@@ -764,7 +767,7 @@ namespace GARSALIX.Components.PDFEngine.PDFObjects
 				number = new PdfNumber();
 				this.items[key] = number;
 			}
-			number.set_Value(value);
+			number.Value = value;
 		}
 
 		// --------------------------------------------------------------------------
@@ -776,7 +779,7 @@ namespace GARSALIX.Components.PDFEngine.PDFObjects
 				number = new PdfNumber();
 				this.items[key] = number;
 			}
-			number.set_Value(value);
+			number.Value = value;
 		}
 
 		// --------------------------------------------------------------------------
@@ -788,7 +791,7 @@ namespace GARSALIX.Components.PDFEngine.PDFObjects
 				number = new PdfNumber();
 				this.items[key] = number;
 			}
-			number.set_Value((double) value);
+			number.Value = (double) value;
 		}
 
 		// --------------------------------------------------------------------------
@@ -800,7 +803,7 @@ namespace GARSALIX.Components.PDFEngine.PDFObjects
 				name = new PdfName();
 				this.items[key] = name;
 			}
-			name.set_Value(value);
+			name.Value = value;
 		}
 
 		// --------------------------------------------------------------------------
@@ -813,12 +816,12 @@ namespace GARSALIX.Components.PDFEngine.PDFObjects
 				name = new PdfName();
 				this.items[key] = name;
 			}
-			name.set_Value(value);
+			name.Value = value;
 		}
 
 		public void SetDate(string key, System.DateTime value)
 		{
-			this.SetString(key, StreamFilters.DateFormatter.gnn(value));
+			this.SetString(key, StreamFilters.DateFormatter.FormatDate(value));
 		}
 
 		// --------------------------------------------------------------------------
@@ -834,7 +837,7 @@ namespace GARSALIX.Components.PDFEngine.PDFObjects
 				text = new PdfString();
 				this.items[key] = text;
 			}
-			text.set_Value(value);
+			text.Value = value;
 			// Clearing the raw bytes makes the new text the value written.
 			text.SetRawBytes(null);
 		}
@@ -848,7 +851,7 @@ namespace GARSALIX.Components.PDFEngine.PDFObjects
 				flag = new PdfBoolean();
 				this.items[key] = flag;
 			}
-			flag.set_Value(value);
+			flag.Value = value;
 		}
 
 		// --------------------------------------------------------------------------
@@ -875,7 +878,7 @@ namespace GARSALIX.Components.PDFEngine.PDFObjects
             else
             {
                 // Releasing an existing array before refilling it, to start from no elements.
-                array.ReleaseResources();
+                array.Clear();
             }
             for (int index = 0; index < values.Length; index++)
             {

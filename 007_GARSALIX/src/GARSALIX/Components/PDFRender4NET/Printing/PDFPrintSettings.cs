@@ -1,6 +1,7 @@
 using System;
 using System.Drawing.Printing;
 using System.Drawing;
+using PageScaling = GARSALIX.Components.PDFView4NET.Printing.PageScaling;
 
 namespace GARSALIX.Components.PDFRender4NET.Printing
 {

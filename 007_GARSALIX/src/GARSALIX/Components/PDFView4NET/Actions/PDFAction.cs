@@ -7,9 +7,12 @@ namespace GARSALIX.Components.PDFView4NET.Actions
 		private PdfDictionary actionDictionary;
 		private PDFActionCollection actions;
 		protected PDFActionType actionType;
-		internal PdfDictionary get_ActionDictionary()
+		internal PdfDictionary ActionDictionary
 		{
-			return this.actionDictionary;
+			get
+			{
+				return this.actionDictionary;
+			}
 		}
 		public PDFActionCollection Actions
 		{

@@ -6,15 +6,15 @@ namespace GARSALIX.Components.PDFView4NET.Actions
 	{
 		internal PDFActionCollection(PDFAction parent): base(parent)
 		{
-			PdfArray array = parent.get_ActionDictionary().GetArray("/Next", null);
+			PdfArray array = parent.ActionDictionary.GetArray("/Next", null);
 			if (array != null)
 			{
-				for (int i = 0; i < array.get_Length(); i++)
+				for (int i = 0; i < array.Length; i++)
 				{
-					PdfDictionary iref = array.fxl(i) as PdfDictionary;
+					PdfDictionary iref = array.GetItem(i) as PdfDictionary;
 					if (iref == null)
 					{
-						PdfStreamObject streamRef = array.fxl(i) as PdfStreamObject;
+						PdfStreamObject streamRef = array.GetItem(i) as PdfStreamObject;
 						if (streamRef != null)
 						{
 							iref = streamRef.GetDictionary();

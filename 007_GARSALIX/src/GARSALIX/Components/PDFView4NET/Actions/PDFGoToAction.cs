@@ -33,16 +33,16 @@ namespace GARSALIX.Components.PDFView4NET.Actions
 					this.destination = value;
 					if (this.destination == null)
 					{
-						base.get_ActionDictionary().Remove("/D");
+						base.ActionDictionary.Remove("/D");
 						return;
 					}
-					base.get_ActionDictionary()["/D"] = this.destination.GetDestinationArray();
+					base.ActionDictionary["/D"] = this.destination.GetDestinationArray();
 				}
 			}
 		}
 		public PDFGoToAction()
 		{
-			base.get_ActionDictionary()["/S"] = new PdfName("/GoTo");
+			base.ActionDictionary["/S"] = new PdfName("/GoTo");
 			this.actionType = PDFActionType.GoTo;
 		}
 		internal PDFGoToAction(PdfDictionary dict): base(dict)
@@ -57,12 +57,12 @@ namespace GARSALIX.Components.PDFView4NET.Actions
 			PdfString name = dict["/D"] as PdfString;
 			if (name != null)
 			{
-				this.destinationName = name.get_Value();
+				this.destinationName = name.Value;
 			}
 		}
 		protected override void ExecuteAction(PDFDocument document, PDFPageView pageView)
 		{
-			PdfObject destination = base.get_ActionDictionary()["/D"];
+			PdfObject destination = base.ActionDictionary["/D"];
 			if (destination != null)
 			{
 				this.GoToDestination(destination, document, pageView);
@@ -89,42 +89,42 @@ namespace GARSALIX.Components.PDFView4NET.Actions
 			double left;
 			if (pageReference != null)
 			{
-				pageIndex = document.GetCatalog().get_Pages().IndexOf(pageReference);
+				pageIndex = document.GetCatalog().Pages.IndexOf(pageReference);
 			}
 			else
 			{
 				PdfNumber pageNumber = array[0] as PdfNumber;
 				if (pageNumber != null)
 				{
-					pageIndex = (int)pageNumber.get_Value();
+					pageIndex = (int)pageNumber.Value;
 				}
 			}
 			if (pageIndex != -1 && pageIndex < document.PageCount && pageView != null)
 			{
 				string fitType = array[1].ToString();
-				if (fitType == "/XYZ" && array.get_Length() > 3 || ((fitType == "/FitH" || fitType == "/FitBH") && array.get_Length() > 2 || fitType == "/FitR" && array.get_Length() > 5))
+				if (fitType == "/XYZ" && array.Length > 3 || ((fitType == "/FitH" || fitType == "/FitBH") && array.Length > 2 || fitType == "/FitR" && array.Length > 5))
 				{
 					if (fitType == "/XYZ")
 					{
 						PdfNumber leftNumber = array[2] as PdfNumber;
-						left = ((leftNumber != null) ? ((double)((float)leftNumber.get_Value())) : 0.0);
+						left = ((leftNumber != null) ? ((double)((float)leftNumber.Value)) : 0.0);
 						PdfNumber topNumber = array[3] as PdfNumber;
-						double top = (topNumber != null) ? ((double)((float)topNumber.get_Value())) : 792.0;
+						double top = (topNumber != null) ? ((double)((float)topNumber.Value)) : 792.0;
 						pageView.EnsurePageVisible(pageIndex, new PDFPoint(left, top));
 					}
 					if (fitType == "/FitH" || fitType == "/FitBH")
 					{
 						PdfNumber fitTop = array[2] as PdfNumber;
-						pageView.EnsurePageVisible(pageIndex, new PDFPoint(0.0, fitTop.get_Value()));
+						pageView.EnsurePageVisible(pageIndex, new PDFPoint(0.0, fitTop.Value));
 					}
 					if (!(fitType == "/FitR"))
 					{
 						return;
 					}
-					double x = (array[2] as PdfNumber).get_Value();
-					double y = (array[3] as PdfNumber).get_Value();
-					double width = (array[4] as PdfNumber).get_Value();
-					double height = (array[5] as PdfNumber).get_Value();
+					double x = (array[2] as PdfNumber).Value;
+					double y = (array[3] as PdfNumber).Value;
+					double width = (array[4] as PdfNumber).Value;
+					double height = (array[5] as PdfNumber).Value;
 					PDFRectangle rectangle = new PDFRectangle(x, y, width, height);
 					pageView.ZoomToPDFRectangle(pageIndex, rectangle);
 					return;
@@ -137,8 +137,8 @@ namespace GARSALIX.Components.PDFView4NET.Actions
 		}
 		private void GoToNamedDestination(PdfString name, PDFDocument document, PDFPageView pageView)
 		{
-			string value = name.get_Value();
-			PdfArray destinationArray = PdfNameTreeReader.FindDestinationObject(document.GetCatalog().gcc(), value);
+			string value = name.Value;
+			PdfArray destinationArray = PdfNameTreeReader.FindDestinationObject(document.GetCatalog().Root, value);
 			if (destinationArray != null)
 			{
 				this.GoToExplicitDestination(destinationArray, document, pageView);

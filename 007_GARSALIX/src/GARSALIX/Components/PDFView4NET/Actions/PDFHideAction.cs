@@ -8,27 +8,27 @@ namespace GARSALIX.Components.PDFView4NET.Actions
 		{
 			get
 			{
-				return base.get_ActionDictionary().GetObjectText("/T", "");
+				return base.ActionDictionary.GetObjectText("/T", "");
 			}
 			set
 			{
-				base.get_ActionDictionary().SetString("/T", value);
+				base.ActionDictionary.SetString("/T", value);
 			}
 		}
 		public bool Hide
 		{
 			get
 			{
-				return base.get_ActionDictionary().GetBool("/H", true);
+				return base.ActionDictionary.GetBool("/H", true);
 			}
 			set
 			{
-				base.get_ActionDictionary().SetBool("/H", value);
+				base.ActionDictionary.SetBool("/H", value);
 			}
 		}
 		public PDFHideAction()
 		{
-			base.get_ActionDictionary()["/S"] = new PdfName("/Hide");
+			base.ActionDictionary["/S"] = new PdfName("/Hide");
 			this.actionType = PDFActionType.Hide;
 		}
 		internal PDFHideAction(PdfDictionary dict): base(dict)

@@ -9,12 +9,12 @@ namespace GARSALIX.Components.PDFView4NET.Actions
 		{
 			get
 			{
-				PdfStreamObject stream = base.get_ActionDictionary().GetStreamObject("/JS", null);
+				PdfStreamObject stream = base.ActionDictionary.GetStreamObject("/JS", null);
 				if (stream == null)
 				{
 					return "";
 				}
-				return StreamFilters.DateFormatter.gnr(stream.GetDecodedData());
+				return StreamFilters.DateFormatter.DecodeText(stream.GetDecodedData());
 			}
 			set
 			{
@@ -22,13 +22,13 @@ namespace GARSALIX.Components.PDFView4NET.Actions
 				{
 					value = "";
 				}
-				PdfStreamObject stream = base.get_ActionDictionary().GetStreamObject("/JS", null);
+				PdfStreamObject stream = base.ActionDictionary.GetStreamObject("/JS", null);
 				if (stream == null)
 				{
 					stream = new PdfStreamObject();
-					base.get_ActionDictionary().SetStreamObject("/JS", stream);
+					base.ActionDictionary.SetStreamObject("/JS", stream);
 				}
-				byte[] array = Encoding.BigEndianUnicode.GetBytes("\ufeff" + value);
+				byte[] array = System.Text.Encoding.BigEndianUnicode.GetBytes("\ufeff" + value);
 				if (array.Length > 64)
 				{
 					stream.SetRawStream(StreamFilters.StreamDecoder.goq(array, null, 0));
@@ -40,7 +40,7 @@ namespace GARSALIX.Components.PDFView4NET.Actions
 		}
 		public PDFJavaScriptAction()
 		{
-			base.get_ActionDictionary().SetName("/S", "/JavaScript");
+			base.ActionDictionary.SetName("/S", "/JavaScript");
 		}
 		internal PDFJavaScriptAction(PdfDictionary dict): base(dict)
 		{
@@ -51,7 +51,7 @@ namespace GARSALIX.Components.PDFView4NET.Actions
 				string text = dict.GetObjectText("/JS", "");
 				if (text != "")
 				{
-					byte[] array = Encoding.BigEndianUnicode.GetBytes("\ufeff" + text);
+					byte[] array = System.Text.Encoding.BigEndianUnicode.GetBytes("\ufeff" + text);
 					if (array.Length > 64)
 					{
 						stream.SetRawStream(StreamFilters.StreamDecoder.goq(array, null, 0));

@@ -10,32 +10,32 @@ namespace GARSALIX.Components.PDFView4NET.Actions
 			get
 			{
 				string text = "";
-				PdfDictionary dictionary = base.get_ActionDictionary().GetSubDictionary("/F", null);
+				PdfDictionary dictionary = base.ActionDictionary.GetSubDictionary("/F", null);
 				if (dictionary != null)
 				{
 					text = dictionary.GetObjectText("/F", "");
 				}
 				else
 				{
-					text = base.get_ActionDictionary().GetObjectText("/F", "");
+					text = base.ActionDictionary.GetObjectText("/F", "");
 				}
 				return text;
 			}
 			set
 			{
-				PdfDictionary dictionary = base.get_ActionDictionary().GetSubDictionary("/F", null);
+				PdfDictionary dictionary = base.ActionDictionary.GetSubDictionary("/F", null);
 				if (dictionary == null)
 				{
 					dictionary = new PdfDictionary();
 					dictionary.SetName("/Type", "/Filespec");
-					base.get_ActionDictionary().SetDictionaryValue("/F", dictionary);
+					base.ActionDictionary.SetDictionaryValue("/F", dictionary);
 				}
 				dictionary.SetString("/F", value);
-				PdfDictionary winDictionary = base.get_ActionDictionary().GetSubDictionary("/Win", null);
+				PdfDictionary winDictionary = base.ActionDictionary.GetSubDictionary("/Win", null);
 				if (winDictionary == null)
 				{
 					winDictionary = new PdfDictionary();
-					base.get_ActionDictionary().SetDictionaryValue("/Win", winDictionary);
+					base.ActionDictionary.SetDictionaryValue("/Win", winDictionary);
 				}
 				winDictionary.SetString("/F", value);
 			}
@@ -45,7 +45,7 @@ namespace GARSALIX.Components.PDFView4NET.Actions
 			get
 			{
 				string text = "";
-				PdfDictionary dictionary = base.get_ActionDictionary().GetSubDictionary("/Win", null);
+				PdfDictionary dictionary = base.ActionDictionary.GetSubDictionary("/Win", null);
 				if (dictionary != null)
 				{
 					text = dictionary.GetObjectText("/P", "");
@@ -54,11 +54,11 @@ namespace GARSALIX.Components.PDFView4NET.Actions
 			}
 			set
 			{
-				PdfDictionary dictionary = base.get_ActionDictionary().GetSubDictionary("/Win", null);
+				PdfDictionary dictionary = base.ActionDictionary.GetSubDictionary("/Win", null);
 				if (dictionary == null)
 				{
 					dictionary = new PdfDictionary();
-					base.get_ActionDictionary().SetDictionaryValue("/Win", dictionary);
+					base.ActionDictionary.SetDictionaryValue("/Win", dictionary);
 				}
 				dictionary.SetString("/P", value);
 			}
@@ -67,16 +67,16 @@ namespace GARSALIX.Components.PDFView4NET.Actions
 		{
 			get
 			{
-				return base.get_ActionDictionary().GetBool("/NewWindow", false);
+				return base.ActionDictionary.GetBool("/NewWindow", false);
 			}
 			set
 			{
-				base.get_ActionDictionary().SetBool("/NewWindow", value);
+				base.ActionDictionary.SetBool("/NewWindow", value);
 			}
 		}
 		public PDFLaunchAction()
 		{
-			base.get_ActionDictionary().SetName("/S", "/Launch");
+			base.ActionDictionary.SetName("/S", "/Launch");
 			this.actionType = PDFActionType.Launch;
 		}
 		internal PDFLaunchAction(PdfDictionary dict): base(dict)

@@ -10,7 +10,7 @@ namespace GARSALIX.Components.PDFView4NET.Actions
 			get
 			{
 				NamedAction result = NamedAction.NextPage;
-				string text = base.get_ActionDictionary().GetObjectText("/N", "");
+				string text = base.ActionDictionary.GetObjectText("/N", "");
 				if (text.Length > 0)
 				{
 					text = text.Substring(1);
@@ -20,12 +20,12 @@ namespace GARSALIX.Components.PDFView4NET.Actions
 			}
 			set
 			{
-				base.get_ActionDictionary().SetName("/N", "/" + value.ToString());
+				base.ActionDictionary.SetName("/N", "/" + value.ToString());
 			}
 		}
 		public PDFNamedAction()
 		{
-			base.get_ActionDictionary()["/S"] = new PdfName("/Named");
+			base.ActionDictionary["/S"] = new PdfName("/Named");
 			this.actionType = PDFActionType.Named;
 			this.NamedAction = NamedAction.NextPage;
 		}

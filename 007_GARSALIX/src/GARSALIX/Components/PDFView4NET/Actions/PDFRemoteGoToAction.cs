@@ -35,10 +35,10 @@ namespace GARSALIX.Components.PDFView4NET.Actions
 					this.destination = value;
 					if (this.destination == null)
 					{
-						base.get_ActionDictionary().Remove("/D");
+						base.ActionDictionary.Remove("/D");
 						return;
 					}
-					base.get_ActionDictionary()["/D"] = this.destination.GetDestinationArray();
+					base.ActionDictionary["/D"] = this.destination.GetDestinationArray();
 				}
 			}
 		}
@@ -47,32 +47,32 @@ namespace GARSALIX.Components.PDFView4NET.Actions
 			get
 			{
 				string text = "";
-				PdfDictionary dictionary = base.get_ActionDictionary().GetSubDictionary("/F", null);
+				PdfDictionary dictionary = base.ActionDictionary.GetSubDictionary("/F", null);
 				if (dictionary != null)
 				{
 					text = dictionary.GetObjectText("/F", "");
 				}
 				else
 				{
-					text = base.get_ActionDictionary().GetObjectText("/F", "");
+					text = base.ActionDictionary.GetObjectText("/F", "");
 				}
 				return text;
 			}
 			set
 			{
-				PdfDictionary dictionary = base.get_ActionDictionary().GetSubDictionary("/F", null);
+				PdfDictionary dictionary = base.ActionDictionary.GetSubDictionary("/F", null);
 				if (dictionary == null)
 				{
 					dictionary = new PdfDictionary();
 					dictionary.SetName("/Type", "/Filespec");
-					base.get_ActionDictionary()["/F"] = dictionary;
+					base.ActionDictionary["/F"] = dictionary;
 				}
 				dictionary.SetString("/F", value);
 			}
 		}
 		public PDFRemoteGoToAction()
 		{
-			base.get_ActionDictionary()["/S"] = new PdfName("/GoToR");
+			base.ActionDictionary["/S"] = new PdfName("/GoToR");
 			this.actionType = PDFActionType.RemoteGoTo;
 		}
 		internal PDFRemoteGoToAction(PdfDictionary dict): base(dict)
@@ -87,12 +87,12 @@ namespace GARSALIX.Components.PDFView4NET.Actions
 			PdfString name = dict["/D"] as PdfString;
 			if (name != null)
 			{
-				this.destinationName = name.get_Value();
+				this.destinationName = name.Value;
 			}
 		}
 		protected override void ExecuteAction(PDFDocument document, PDFPageView pageView)
 		{
-			PdfObject destination = base.get_ActionDictionary()["/D"];
+			PdfObject destination = base.ActionDictionary["/D"];
 			if (destination != null)
 			{
 				this.GoToDestination(destination, document, pageView);
@@ -124,7 +124,7 @@ namespace GARSALIX.Components.PDFView4NET.Actions
 			PdfNumber pageNumber = array[0] as PdfNumber;
 			if (pageNumber != null)
 			{
-				pageIndex = (int)pageNumber.get_Value();
+				pageIndex = (int)pageNumber.Value;
 			}
 			if (File.Exists(this.FileName))
 			{
@@ -142,8 +142,8 @@ namespace GARSALIX.Components.PDFView4NET.Actions
 		}
 		private void GoToNamedDestination(PdfString name, PDFDocument document, PDFPageView pageView)
 		{
-			string value = name.get_Value();
-			PdfArray destinationArray = PdfNameTreeReader.FindDestinationObject(document.GetCatalog().gcc(), value);
+			string value = name.Value;
+			PdfArray destinationArray = PdfNameTreeReader.FindDestinationObject(document.GetCatalog().Root, value);
 			if (destinationArray != null)
 			{
 				this.GoToExplicitDestination(destinationArray, document, pageView);

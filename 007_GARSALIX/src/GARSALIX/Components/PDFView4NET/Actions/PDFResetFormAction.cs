@@ -17,14 +17,14 @@ namespace GARSALIX.Components.PDFView4NET.Actions
 			{
 				if (value == null)
 				{
-					base.get_ActionDictionary().Remove("/Fields");
+					base.ActionDictionary.Remove("/Fields");
 					return;
 				}
 				this.fields = value;
-				PdfArray array = base.get_ActionDictionary().GetArray("/Fields", null);
+				PdfArray array = base.ActionDictionary.GetArray("/Fields", null);
 				if (array != null)
 				{
-					array.fxc();
+					array.Clear();
 					for (int i = 0; i < this.fields.Count; i++)
 					{
 						PdfString name = new PdfString(this.fields[i]);
@@ -37,18 +37,18 @@ namespace GARSALIX.Components.PDFView4NET.Actions
 		{
 			get
 			{
-				int num = base.get_ActionDictionary().GetInt("/Flags", 0);
+				int num = base.ActionDictionary.GetInt("/Flags", 0);
 				return (num & 1) != 1;
 			}
 			set
 			{
 				int num = value ? 0 : 1;
-				base.get_ActionDictionary().SetInt("/Flags", num);
+				base.ActionDictionary.SetInt("/Flags", num);
 			}
 		}
 		public PDFResetFormAction()
 		{
-			base.get_ActionDictionary().SetName("/S", "/ResetForm");
+			base.ActionDictionary.SetName("/S", "/ResetForm");
 			this.fields = new List<string>();
 		}
 		internal PDFResetFormAction(PdfDictionary dict): base(dict)
@@ -57,12 +57,12 @@ namespace GARSALIX.Components.PDFView4NET.Actions
 			PdfArray array = dict.GetArray("/Fields", null);
 			if (array != null)
 			{
-				for (int i = 0; i < array.get_Length(); i++)
+				for (int i = 0; i < array.Length; i++)
 				{
-					PdfString fieldName = array.fxl(i) as PdfString;
+					PdfString fieldName = array.GetItem(i) as PdfString;
 					if (fieldName != null)
 					{
-						this.fields.Add(fieldName.get_Value());
+						this.fields.Add(fieldName.Value);
 					}
 				}
 			}

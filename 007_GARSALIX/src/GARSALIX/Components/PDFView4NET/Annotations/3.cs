@@ -101,7 +101,7 @@ namespace GARSALIX.Components.PDFView4NET.Annotations
                 double[] values = null;
                 PdfArray array = this.GetDictionary()["/QuadPoints"] as PdfArray;
                 if (array != null)
-                    values = array.GetNumbers();
+                    values = array.ToDoubleArray();
                 return values;
             }
             set
@@ -169,7 +169,7 @@ namespace GARSALIX.Components.PDFView4NET.Annotations
                         {
                             // With a page, points are mapped through its rotation to display
                             // space; without one, they are passed through unchanged.
-                            PDFPoint dqp = page.GetDisplayCoordinate(new PDFPoint(quadPoints[2 * idx], quadPoints[2 * idx + 1]));
+                            PDFPoint dqp = page.ToDisplayPoint(new PDFPoint(quadPoints[2 * idx], quadPoints[2 * idx + 1]));
                             displayQuadPoints[idx] = dqp;
                         }
                         else displayQuadPoints[idx] = new PDFPoint(quadPoints[2 * idx], quadPoints[2 * idx + 1]);
@@ -185,7 +185,7 @@ namespace GARSALIX.Components.PDFView4NET.Annotations
                 for (int idx = 0; idx < value.Length; idx++)
                     if (this.page != null)
                     {
-                        PDFPoint point = page.GetPageCoordinate(value[idx]);
+                        PDFPoint point = page.ToPagePoint(value[idx]);
                         qpoints[2 * idx] = point.X;
                         qpoints[2 * idx + 1] = point.Y;
                     }

@@ -414,7 +414,7 @@ namespace GARSALIX.Components.PDFView4NET.Annotations
                     DisplayRectangle displayRectangle = null;
                     if (displayRect != null)
                     {
-                        double[] rect = displayRect.GetRectangle();
+                        double[] rect = displayRect.ToDoubleArray();
                         displayRectangle = new DisplayRectangle(rect[0], rect[1], rect[2], rect[3]);
                         GetDictionary().Remove("/GARSALIX:DisplayRect");
                     }
@@ -491,7 +491,7 @@ namespace GARSALIX.Components.PDFView4NET.Annotations
 			get 
 			{
                 string strDate = GetDictionary().GetObjectText("/CreationDate", "");
-                return StreamFilters.DateFormatter.FormatDate(strDate);
+                return StreamFilters.DateFormatter.ParseDate(strDate);
 			}
 			set
 			{
@@ -511,7 +511,7 @@ namespace GARSALIX.Components.PDFView4NET.Annotations
             get
             {
                 string strDate = GetDictionary().GetObjectText("/M", "");
-                return StreamFilters.DateFormatter.FormatDate(strDate);
+                return StreamFilters.DateFormatter.ParseDate(strDate);
             }
             set
             {
@@ -613,7 +613,7 @@ namespace GARSALIX.Components.PDFView4NET.Annotations
                 PdfArray displayRect = GetDictionary()["/GARSALIX:DisplayRect"] as PdfArray;
                 if (displayRect != null)
                 {
-                    double[] rect = displayRect.GetRectangle();
+                    double[] rect = displayRect.ToDoubleArray();
                     value = new DisplayRectangle(rect[0], rect[1], rect[2], rect[3]);
                 }
                 else if (page != null)
@@ -749,7 +749,7 @@ namespace GARSALIX.Components.PDFView4NET.Annotations
 					dictAa = new PdfDictionary();
 					GetDictionary().SetDictionaryValue("/AA", dictAa);
 				}
-				dictAa.SetDictionaryValue(key, action.get_ActionDictionary());
+				dictAa.SetDictionaryValue(key, action.ActionDictionary);
             }
 			else
 			{
@@ -1530,7 +1530,7 @@ namespace GARSALIX.Components.PDFView4NET.Annotations
 				}
 			}
 		
-			GetDictionary().ExportXml(writer, keysToIgnore.ToArray());
+			GetDictionary().WriteXmlExcluding(writer, keysToIgnore.ToArray());
 			writer.WriteEndElement();
 			writer.Flush();
 
@@ -1560,7 +1560,7 @@ namespace GARSALIX.Components.PDFView4NET.Annotations
 
 			// Only the first child of the root is read. Export writes the dictionary as that
 			// single child.
-			PdfDictionary dictNew = PdfDictionary.ImportXml(xAnnotation.ChildNodes[0]);
+			PdfDictionary dictNew = PdfDictionary.ReadXml(xAnnotation.ChildNodes[0]);
 			PdfStreamObject annotationObject = new PdfStreamObject(dictNew);
 
 			// The subtype read from the imported dictionary picks the concrete class. The result

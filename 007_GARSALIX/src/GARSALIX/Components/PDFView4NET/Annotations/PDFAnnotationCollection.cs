@@ -192,8 +192,8 @@ namespace GARSALIX.Components.PDFView4NET.Annotations
             // collection; this assumes both have the same order and length.
             PdfArray ary = this.parent.GetPageDictionary()["/Annots"] as PdfArray;
             PdfObject obj = ary[current_index];
-            ary.Remove(current_index);
-            ary.Insert(current_index + step, obj);
+            ary.RemoveAt(current_index);
+            ary.InsertAt(current_index + step, obj);
 
             isItemMoving = false;
             if (CollectionChanged != null)

@@ -204,7 +204,7 @@ namespace GARSALIX.Components.PDFView4NET.Annotations
                                         PdfStreamObject stampImage = xObjectDictionary["/ImageStamp"] as PdfStreamObject;
                                         if (stampImage != null)
                                         {
-                                            ImageOpacityEditor.SetOpacity(stampImage, value / 100);
+                                            ImageOpacityEditor.SetImageOpacity(stampImage, value / 100);
                                             // Clears the cached rendering of the normal appearance
                                             // so it is redrawn with the new image alpha.
                                             sourceStream.SetMetafile(null);

@@ -509,7 +509,7 @@ namespace GARSALIX.Components.PDFView4NET.Annotations
 				// Replaces the whole /Font resource dictionary, so only the current font stays
 				// registered.
 				PdfDictionary docResourcesFonts = new PdfDictionary();
-				docResourcesFonts[ ft.FontName ] = ft.GetFontReference();
+				docResourcesFonts[ ft.FontName ] = ft.GetFontObject();
 				docResources[ "/Font" ] = docResourcesFonts;
 			}
 		}
@@ -597,10 +597,10 @@ namespace GARSALIX.Components.PDFView4NET.Annotations
 			DrawBorder( appearance );
 
 			// Sets a clip to the full box, so wrapped text cannot paint outside the annotation.
-			PdfWriter.WriteRotatedRectangle( appearance.GetAppearanceData().GetContentStream().GetStreamBuffer(), 0, 0, 
+			PdfWriter.WriteRotatedRectangle( appearance.GetAppearanceData().GetContent().GetStreamBuffer(), 0, 0, 
 				appearance.Width, appearance.Height, 0 );
 
-			PdfWriter.WriteClipNoPaint( appearance.GetAppearanceData().GetContentStream().GetStreamBuffer() );
+			PdfWriter.WriteClipNoPaint( appearance.GetAppearanceData().GetContent().GetStreamBuffer() );
 			
 			// Without a font only the background and border are drawn.
 			if( font == null ) return;
@@ -614,7 +614,7 @@ namespace GARSALIX.Components.PDFView4NET.Annotations
 
 			PdfDictionary font_resources = new PdfDictionary();
 			resources.SetDictionaryValue( "/Font", font_resources );
-			font_resources.SetStreamObject( font.FontName, font.GetFontReference() );
+			font_resources.SetStreamObject( font.FontName, font.GetFontObject() );
 
 			string da = GetTextTemplateAppereance( font, this.TextColor );
 			GetDictionary().SetString( "/DA", da );
@@ -633,7 +633,7 @@ namespace GARSALIX.Components.PDFView4NET.Annotations
 
 			PdfDictionary resources1_fonts = new PdfDictionary();
 			resources1.SetDictionaryValue( "/Font", resources1_fonts );
-			resources1_fonts.SetStreamObject( txt_font.FontName, txt_font.GetFontReference() );
+			resources1_fonts.SetStreamObject( txt_font.FontName, txt_font.GetFontObject() );
 
 			PdfArray procset = new PdfArray();
 			procset.Add( new PdfName( "/PDF" ) );
@@ -643,7 +643,7 @@ namespace GARSALIX.Components.PDFView4NET.Annotations
 			procset.Add( new PdfName( "/ImageI" ) );
 			resources1.SetArray( "/ProcSet", procset );
 
-			StreamFilters.StreamDecoder.ToStream( appearance.GetAppearanceData().GetContentStream().GetStreamBuffer(), "/Tx BMC\nBT\n" );
+			StreamFilters.StreamDecoder.ToStream( appearance.GetAppearanceData().GetContent().GetStreamBuffer(), "/Tx BMC\nBT\n" );
 			da = GetTextTemplateAppereance( txt_font, this.TextColor );
 			// A zero size would give zero line height and no visible text, so 10 points is used
 			// instead.
@@ -652,8 +652,8 @@ namespace GARSALIX.Components.PDFView4NET.Annotations
 				txt_font.Size = 10;
 				da = GetTextTemplateAppereance( txt_font, this.TextColor );
 			}
-			StreamFilters.StreamDecoder.ToStream( appearance.GetAppearanceData().GetContentStream().GetStreamBuffer(), da );
-			StreamFilters.StreamDecoder.ToStream( appearance.GetAppearanceData().GetContentStream().GetStreamBuffer(), "\n" );
+			StreamFilters.StreamDecoder.ToStream( appearance.GetAppearanceData().GetContent().GetStreamBuffer(), da );
+			StreamFilters.StreamDecoder.ToStream( appearance.GetAppearanceData().GetContent().GetStreamBuffer(), "\n" );
 
 			List<string> text_lines = null;
 			double text_vertical_pos = 0;
@@ -694,26 +694,26 @@ namespace GARSALIX.Components.PDFView4NET.Annotations
 				// from the previous x. The first line's y is absolute, and later lines step down
 				// by one line height.
 				string s = string.Format( CultureInfo.InvariantCulture, "{0:0.######} {1:0.######} Td\n", txx - txd, ty );
-				StreamFilters.StreamDecoder.ToStream( appearance.GetAppearanceData().GetContentStream().GetStreamBuffer(), s );
+				StreamFilters.StreamDecoder.ToStream( appearance.GetAppearanceData().GetContent().GetStreamBuffer(), s );
 
 				byte[] b = txt_font.EncodeText( text_lines[i].TrimEnd( '\r', '\n' ) );
-				appearance.GetAppearanceData().GetContentStream().GetStreamBuffer().Write( b, 0, b.Length );
+				appearance.GetAppearanceData().GetContent().GetStreamBuffer().Write( b, 0, b.Length );
 
-				StreamFilters.StreamDecoder.ToStream( appearance.GetAppearanceData().GetContentStream().GetStreamBuffer(), " Tj\n" );
+				StreamFilters.StreamDecoder.ToStream( appearance.GetAppearanceData().GetContent().GetStreamBuffer(), " Tj\n" );
 
 				txd = txx;
 				// After the first line, y holds only the downward step, not an absolute position.
 				ty = -txt_font.Size * lineLeadMul;
 			}
 
-			StreamFilters.StreamDecoder.ToStream( appearance.GetAppearanceData().GetContentStream().GetStreamBuffer(), "ET\nEMC\n" );
+			StreamFilters.StreamDecoder.ToStream( appearance.GetAppearanceData().GetContent().GetStreamBuffer(), "ET\nEMC\n" );
 
-			appearance.GetAppearanceData().GetContentStream().SetRawStream( 
-				StreamFilters.StreamDecoder.FinalizeStream( appearance.GetAppearanceData().GetContentStream().GetRawStream(), null, 0 ) );
+			appearance.GetAppearanceData().GetContent().SetRawStream( 
+				StreamFilters.StreamDecoder.FinalizeStream( appearance.GetAppearanceData().GetContent().GetRawStream(), null, 0 ) );
 
 			// FinalizeStream is called with these arguments to produce Flate-compressed data, so
 			// the filter name must match it.
-			appearance.GetAppearanceData().GetContentStream().GetDictionary().SetName( "/Filter", "/FlateDecode" );
+			appearance.GetAppearanceData().GetContent().GetDictionary().SetName( "/Filter", "/FlateDecode" );
 		}
 
 		internal PDFRectangle DrawBorder( PDFAnnotationAppearance appearance )

@@ -82,7 +82,7 @@ namespace GARSALIX.Components.PDFView4NET.Annotations
                 // The matrix maps the form's /BBox so that it starts at the origin. The
                 // translation terms come from the BBox corners, for example with BBox [10 20 110
                 // 70] at 0 degrees the translation is (-10, -20).
-                double[] bbox = (GetAnnotationDictionary().GetDictionary()["/BBox"] as PdfArray).GetDoubleArray();
+                double[] bbox = (GetAnnotationDictionary().GetDictionary()["/BBox"] as PdfArray).ToDoubleArray();
                 double[] transformMatrix = null;
                 // per PDF Reference 1.7, transformation matrix is defined in such a way that you can
                 // combine transform matrices with a normal CTM and position matrix to achieve rotation,

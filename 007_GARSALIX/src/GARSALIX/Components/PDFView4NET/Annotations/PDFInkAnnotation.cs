@@ -55,7 +55,7 @@ namespace GARSALIX.Components.PDFView4NET.Annotations
                 for (int i = 0; i < inkList.Length; i++)
                 {
                     // Each stroke is a flat array of alternating x and y values in page space.
-                    double[] pointsData = (inkList[i] as PdfArray).GetDoubleArray();
+                    double[] pointsData = (inkList[i] as PdfArray).ToDoubleArray();
                     points.Add(pointsData);
                 }
             }
@@ -77,7 +77,7 @@ namespace GARSALIX.Components.PDFView4NET.Annotations
             {
                 for (int i = 0; i < inkList.Length; i++)
                 {
-                    double[] pointsData = (inkList[i] as PdfArray).GetDoubleArray();
+                    double[] pointsData = (inkList[i] as PdfArray).ToDoubleArray();
                     points.Add(pointsData);
                 }
             }
@@ -168,7 +168,7 @@ namespace GARSALIX.Components.PDFView4NET.Annotations
                                     pointList[idx] = new PDFPoint(inkPoints[2 * idx], inkPoints[2 * idx + 1]);
                                     // Each pair is converted separately, and an odd trailing value
                                     // is dropped by the integer division.
-                                    pointList[idx] = page.GetNormalizedPDFPoint(pointList[idx]);
+                                    pointList[idx] = page.ToDisplayPoint(pointList[idx]);
                                 }
                                 points.Add(pointList);
                             }
@@ -213,7 +213,7 @@ namespace GARSALIX.Components.PDFView4NET.Annotations
                             {
                                 // Display points are mapped back to page space before they are
                                 // stored.
-                                PDFPoint point = page.GetOriginalPDFPoint(ll[j]);
+                                PDFPoint point = page.ToPagePoint(ll[j]);
                                 vertices[2 * j] = point.X;
                                 vertices[2 * j + 1] = point.Y;
                                 if (point.X < boundingBox[0])
@@ -395,7 +395,7 @@ namespace GARSALIX.Components.PDFView4NET.Annotations
                 // would resolve to its first position.
                 int index = points.IndexOf(e.NewItem);                
                 PdfArray newInkArray = new PdfArray(e.NewItem);
-                oldPoints.Insert(index, newInkArray);                
+                oldPoints.InsertAt(index, newInkArray);                
             }
             else if (e.ChangeType == ChangeType.Remove)
             {
@@ -436,7 +436,7 @@ namespace GARSALIX.Components.PDFView4NET.Annotations
                 {
                     for (int i = 0; i < array.Length; i++)
                     {
-                        double[] ll = (array[i] as PdfArray).GetDoubleArray();
+                        double[] ll = (array[i] as PdfArray).ToDoubleArray();
                         for (int j = 0; j < ll.Length; j += 2)
                         {
                             // Each stroke is offset by (dx, dy) in page space. For example,
@@ -498,7 +498,7 @@ namespace GARSALIX.Components.PDFView4NET.Annotations
                     double[] coords = new double[currList.Length];
                     for (int j = 0; j < currList.Length; j += 2)
                     {
-                        PDFPoint point = page.GetNormalizedPDFPoint(new PDFPoint(currList[j], currList[j + 1]));
+                        PDFPoint point = page.ToDisplayPoint(new PDFPoint(currList[j], currList[j + 1]));
                         coords[j] = point.X;
                         coords[j + 1] = point.Y;
                     }
@@ -534,7 +534,7 @@ namespace GARSALIX.Components.PDFView4NET.Annotations
                         {
                             // Each display point goes back to page space, and the box grows to
                             // include it.
-                            PDFPoint orPoint = page.GetOriginalPDFPoint(new PDFPoint(displayListValues[j], displayListValues[j + 1]));
+                            PDFPoint orPoint = page.ToPagePoint(new PDFPoint(displayListValues[j], displayListValues[j + 1]));
                             originalListValues[j] = orPoint.X;
                             originalListValues[j + 1] = orPoint.Y;
                             if (originalListValues[j] < boundingBox[0])

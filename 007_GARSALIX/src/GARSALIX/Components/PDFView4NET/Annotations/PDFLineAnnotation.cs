@@ -62,8 +62,8 @@ namespace GARSALIX.Components.PDFView4NET.Annotations
             this.DisplayRectangle = new DisplayRectangle(a, num2, num3 - a, num4 - num2);
             if (base.page != null)
             {
-                startPoint = base.page.WindowPointToPDFPoint(startPoint);
-                endPoint = base.page.WindowPointToPDFPoint(endPoint);
+                startPoint = base.page.ToPagePoint(startPoint);
+                endPoint = base.page.ToPagePoint(endPoint);
                 // SetLinePoints clears the "/GARSALIX:DisplayL" key written above, so once a page
                 // exists only the PDF-space line remains.
                 this.SetLinePoints(startPoint, endPoint);
@@ -150,7 +150,7 @@ namespace GARSALIX.Components.PDFView4NET.Annotations
                 PDFPoint p = null;
                 if (base.page != null)
                 {
-                    p = base.page.PDFPointToWindowPoint(this.StartPoint);
+                    p = base.page.ToDisplayPoint(this.StartPoint);
                     return p;
                 }
                 PdfArray displayLine = this.GetDictionary()["/GARSALIX:DisplayL"] as PdfArray;
@@ -179,7 +179,7 @@ namespace GARSALIX.Components.PDFView4NET.Annotations
                 PDFPoint p = null;
                 if (base.page != null)
                 {
-                    p = base.page.PDFPointToWindowPoint(this.EndPoint);
+                    p = base.page.ToDisplayPoint(this.EndPoint);
                     return p;
                 }
                 PdfArray displayLine = this.GetDictionary()["/GARSALIX:DisplayL"] as PdfArray;
@@ -361,7 +361,7 @@ namespace GARSALIX.Components.PDFView4NET.Annotations
                 PdfArray array = this.GetDictionary()["/L"] as PdfArray;
                 if (array != null)
                 {
-                    double[] pdfCoordinates = array.ToNumberArray();
+                    double[] pdfCoordinates = array.ToDoubleArray();
                     // The direction code depends on the rotation, so the same "/L" can map to
                     // different directions on a rotated annotation. Unknown codes fall back to
                     // BottomLeftToTopRight.
@@ -509,7 +509,7 @@ namespace GARSALIX.Components.PDFView4NET.Annotations
                 value = new PdfArray(oldRectangle);
                 this.GetDictionary()["/L"] = value;
             }
-            double[] floatArray = value.ToNumberArray();
+            double[] floatArray = value.ToDoubleArray();
             double llx = oldRectangle[0];
             double lly = oldRectangle[1];
             double urx = oldRectangle[2];
@@ -591,8 +591,8 @@ namespace GARSALIX.Components.PDFView4NET.Annotations
             base.PrepareForCopyPaste();
             if (base.page != null)
             {
-                PDFPoint start = base.page.PDFPointToWindowPoint(this.StartPoint);
-                PDFPoint end = base.page.PDFPointToWindowPoint(this.EndPoint);
+                PDFPoint start = base.page.ToDisplayPoint(this.StartPoint);
+                PDFPoint end = base.page.ToDisplayPoint(this.EndPoint);
                 this.GetDictionary()["/GARSALIX:DisplayL"] = new PdfArray(new double[] { start.X, start.Y, end.X, end.Y });
             }
         }
@@ -606,8 +606,8 @@ namespace GARSALIX.Components.PDFView4NET.Annotations
             if ((array != null) && (base.page != null))
             {
                 double[] floatArray = array.ToDoubleArray();
-                PDFPoint start = base.page.WindowPointToPDFPoint(new PDFPoint(floatArray[0], floatArray[1]));
-                PDFPoint end = base.page.WindowPointToPDFPoint(new PDFPoint(floatArray[2], floatArray[3]));
+                PDFPoint start = base.page.ToPagePoint(new PDFPoint(floatArray[0], floatArray[1]));
+                PDFPoint end = base.page.ToPagePoint(new PDFPoint(floatArray[2], floatArray[3]));
                 this.GetDictionary()["/L"] = new PdfArray(new double[] { start.X, start.Y, end.X, end.Y });
             }
         }

@@ -167,7 +167,7 @@ namespace GARSALIX.Components.PDFView4NET.Annotations
 			{
 				// A new popup is 180 wide and 120 high and sits beside the page box, placed by
 				// page rotation, with its top edge level with the annotation.
-				double[] pageBox = Page.GetPageBox();
+				double[] pageBox = Page.GetCropBoxValues();
 				double[] popupRect2 = new double[4]
 				{
 					pageBox[2],

@@ -475,7 +475,7 @@ namespace GARSALIX.Components.PDFView4NET.Annotations
 				// direction. LineDirection itself reads /L, and without /L it falls back to its
 				// default.
 				if (L_array != null)
-					points = L_array.ToCoordinates();
+					points = L_array.ToDoubleArray();
 				else
 					points = this.GetLinePoints(this.LineDirection);
 
@@ -494,7 +494,7 @@ namespace GARSALIX.Components.PDFView4NET.Annotations
 				// ...check for L array
 				PDFeObjs.PdfArray L_array = this.GetDictionary()["/L"] as PDFeObjs.PdfArray;
 				if (L_array != null)
-					points = L_array.ToCoordinates();
+					points = L_array.ToDoubleArray();
 				else
 					points = this.GetLinePoints(this.LineDirection);
 
@@ -646,7 +646,7 @@ namespace GARSALIX.Components.PDFView4NET.Annotations
 				// ...check for L array
 				PDFeObjs.PdfArray L_array = this.GetDictionary()["/L"] as PDFeObjs.PdfArray;
 				if (L_array != null)
-					points = L_array.ToCoordinates();
+					points = L_array.ToDoubleArray();
 				else
 					points = this.GetLinePoints(this.LineDirection);
 
@@ -659,8 +659,8 @@ namespace GARSALIX.Components.PDFView4NET.Annotations
 
 				// The line ends and the tested point are converted to page space with the same
 				// transform, so the distance test runs in a single coordinate system.
-				var start = this.Page.ConvertToPageSpace(new PDFPoint(xStart, yStart));
-				var end = this.Page.ConvertToPageSpace(new PDFPoint(xEnd, yEnd));
+				var start = this.Page.ToPagePoint(new PDFPoint(xStart, yStart));
+				var end = this.Page.ToPagePoint(new PDFPoint(xEnd, yEnd));
 
 				xStart = start.X;
 				yStart = start.Y;
@@ -682,7 +682,7 @@ namespace GARSALIX.Components.PDFView4NET.Annotations
 					yEnd = value;
 				}
 
-				var original = this.Page.ConvertToPageSpace(new PDFPoint(x, y));
+				var original = this.Page.ToPagePoint(new PDFPoint(x, y));
 				var originalX = original.X;
 				var originalY = original.Y;
 

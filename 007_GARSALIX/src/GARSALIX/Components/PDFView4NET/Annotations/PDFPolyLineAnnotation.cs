@@ -124,7 +124,7 @@ namespace GARSALIX.Components.PDFView4NET.Annotations
                         dispPoints = new PDFPoint[points.Length / 2];
                         for (int i = 0; i < dispPoints.Length; i++)
                         {
-                            GARSALIX.Components.PDFView4NET.PDFPoint dispPt = this.page.GetDisplayPoint(new PDFPoint(points[2 * i], points[2 * i + 1]));
+                            GARSALIX.Components.PDFView4NET.PDFPoint dispPt = this.page.ToDisplayPoint(new PDFPoint(points[2 * i], points[2 * i + 1]));
                             dispPoints[i] = dispPt;
                         }
                     }
@@ -161,7 +161,7 @@ namespace GARSALIX.Components.PDFView4NET.Annotations
 
                     for (int i = 0; i < value.Length; i++)
                     {
-                        GARSALIX.Components.PDFView4NET.PDFPoint pdfPt = this.page.GetPDFPoint(value[i]);
+                        GARSALIX.Components.PDFView4NET.PDFPoint pdfPt = this.page.ToPagePoint(value[i]);
                         points[2 * i] = pdfPt.X;
                         points[2 * i + 1] = pdfPt.Y;
                     }

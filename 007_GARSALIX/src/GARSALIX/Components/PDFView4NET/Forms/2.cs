@@ -714,7 +714,7 @@ namespace GARSALIX.Components.PDFView4NET.Forms
 					return;
 				}
 
-				this.font = PDFFontBase.FromFontObject(fobj);
+				this.font = PDFFontBase.CreatePDFFont(fobj);
 				if (this.font != null)
 					this.font.Size = fsize;
 			}
@@ -782,7 +782,7 @@ namespace GARSALIX.Components.PDFView4NET.Forms
 				// The fill covers the whole appearance box. A null BackColor leaves it
 				// transparent.
 				PaintSource brush = new PaintSource(color);
-				appearance.GetAppearanceData().DrawRectangle(brush, 0.0, 0.0, appearance.Width, appearance.Height);
+				appearance.GetAppearanceData().DrawLine(brush, 0.0, 0.0, appearance.Width, appearance.Height);
 			} 
 		}
 

@@ -92,7 +92,7 @@ namespace GARSALIX.Components.PDFView4NET.Forms
             // This assumes the root has an /FDF dictionary. Without one, fdfDict is null and the
             // next call fails.
             PdfDictionary fdfDict
-                = reader.Root().GetDictionary().GetSubDictionary("/FDF", null);
+                = reader.Root.GetDictionary().GetSubDictionary("/FDF", null);
 
             PdfArray fields = fdfDict.GetArray("/Fields", null);
             if (fields != null)
@@ -430,9 +430,9 @@ namespace GARSALIX.Components.PDFView4NET.Forms
                         // again under the new name.
                         if (Form.Fields[value] != null)
                         {
-                            Form.Fields.InternalRemove(this);
+                            Form.Fields.DetachField(this);
                             for (int i = 0; i < Form.Document.Pages.Count; i++)
-                                Form.Document.Pages[i].Fields.InternalRemove(this);
+                                Form.Document.Pages[i].Fields.DetachField(this);
                         }
                         Form.UnlinkField(this);
                     }
@@ -663,7 +663,7 @@ namespace GARSALIX.Components.PDFView4NET.Forms
                     widgets[0].SetPdfObject(widgetDict);
                     if (annotIndex != -1)
                     {
-                        PdfArray annotsArray = widgets[0].Page.GetDictionary().GetArray("/Annots", null);
+                        PdfArray annotsArray = widgets[0].Page.GetPageDictionary().GetArray("/Annots", null);
                         annotsArray[annotIndex] = widgetDict;
                     }
                 }
@@ -698,7 +698,7 @@ namespace GARSALIX.Components.PDFView4NET.Forms
                 {
                     for (int i = 0; i < kids.Length; i++)
                     {
-                        PdfStreamObject widgetDict = kids.GetStreamObject(i);
+                        PdfStreamObject widgetDict = kids.GetReference(i);
                         PDFFieldWidget widget = CreateWidget(widgetDict);
                         widgets.Add(widget);
                     }

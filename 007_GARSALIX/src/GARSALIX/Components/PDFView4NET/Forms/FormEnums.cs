@@ -11,7 +11,8 @@ namespace GARSALIX.Components.PDFView4NET.Forms
 		Dash = 6,
 		Diamond = 7,
 		Square = 8,
-		Star = 9
+		Star = 9,
+		Undefined = 10
 	}
 
 	/// <summary>

@@ -70,11 +70,11 @@ namespace GARSALIX.Components.PDFView4NET.Forms
             PDFRectangle formRect = this.DrawBorder(this.appearance, false);
 
             PdfWriter.WriteRotatedRectangle(
-                this.appearance.GetAppearanceData().GetContentStream().GetStreamBuffer(),
+                this.appearance.GetAppearanceData().GetContent().GetStreamBuffer(),
                 formRect.LLX, formRect.LLY,
                 formRect.Width, formRect.Height,
                 0);
-            PdfWriter.WriteClipNoPaint(this.appearance.GetAppearanceData().GetContentStream().GetStreamBuffer());
+            PdfWriter.WriteClipNoPaint(this.appearance.GetAppearanceData().GetContent().GetStreamBuffer());
 
             // Without a font only the background and border are drawn.
             if (this.Font == null)
@@ -140,9 +140,9 @@ namespace GARSALIX.Components.PDFView4NET.Forms
                     endIndex = maxLinesCount - 1;
                 }
 
-            StreamDecoder.WriteString(this.appearance.GetAppearanceData().GetContentStream().GetStreamBuffer(), "/Tx BMC\nBT\n");
+            StreamDecoder.WriteString(this.appearance.GetAppearanceData().GetContent().GetStreamBuffer(), "/Tx BMC\nBT\n");
             string color = this.BuildDefaultAppearance(this.Font, this.TextColor);
-            StreamDecoder.WriteString(this.appearance.GetAppearanceData().GetContentStream().GetStreamBuffer(), color);
+            StreamDecoder.WriteString(this.appearance.GetAppearanceData().GetContent().GetStreamBuffer(), color);
 
             double line = startPosition;
             // Td offsets are relative, so the first line uses the absolute indent and later lines
@@ -153,21 +153,21 @@ namespace GARSALIX.Components.PDFView4NET.Forms
             {
                 string input = "{0:0.######} {1:0.######} Td\n";
                 string position = string.Format(CultureInfo.InvariantCulture, input, offset, line);
-                StreamDecoder.WriteString(this.appearance.GetAppearanceData().GetContentStream().GetStreamBuffer(), position);
+                StreamDecoder.WriteString(this.appearance.GetAppearanceData().GetContent().GetStreamBuffer(), position);
 
-                byte[] bytes = this.Font.EncodeString(this.OwnerListField().Items[i].Name);
-                this.appearance.GetAppearanceData().GetContentStream().GetStreamBuffer().Write(bytes, 0, bytes.Length);
+                byte[] bytes = this.Font.EncodeText(this.OwnerListField().Items[i].Name);
+                this.appearance.GetAppearanceData().GetContent().GetStreamBuffer().Write(bytes, 0, bytes.Length);
 
-                StreamDecoder.WriteString(this.appearance.GetAppearanceData().GetContentStream().GetStreamBuffer(), " Tj\n");
+                StreamDecoder.WriteString(this.appearance.GetAppearanceData().GetContent().GetStreamBuffer(), " Tj\n");
 
                 offset = 0;
                 line = -this.Font.Size * lineHeightScale;
             }
 
-            StreamDecoder.WriteString(this.appearance.GetAppearanceData().GetContentStream().GetStreamBuffer(), "ET\nEMC\n");
+            StreamDecoder.WriteString(this.appearance.GetAppearanceData().GetContent().GetStreamBuffer(), "ET\nEMC\n");
             // create stream
-            this.appearance.GetAppearanceData().GetContentStream().SetRawStream(StreamDecoder.Encode(this.appearance.GetAppearanceData().GetContentStream().GetRawStream(), (StandardSecurityHandler)null, 0));
-            this.appearance.GetAppearanceData().GetContentStream().GetDictionary().SetName("/Filter", "/FlateDecode");
+            this.appearance.GetAppearanceData().GetContent().SetRawStream(StreamDecoder.Encode(this.appearance.GetAppearanceData().GetContent().GetRawStream(), (StandardSecurityHandler)null, 0));
+            this.appearance.GetAppearanceData().GetContent().GetDictionary().SetName("/Filter", "/FlateDecode");
         }
     }
 }

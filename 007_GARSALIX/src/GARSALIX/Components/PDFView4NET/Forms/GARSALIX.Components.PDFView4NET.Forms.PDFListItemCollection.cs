@@ -33,7 +33,7 @@ namespace GARSALIX.Components.PDFView4NET.Forms
                 PdfArray fieldValue = new PdfArray();
                 fieldValue.Add(new PdfString(newItem.Value));
                 fieldValue.Add(new PdfString(newItem.Name));
-                arr.Insert(index, fieldValue);
+                arr.InsertAt(index, fieldValue);
             }
 
 			base.InsertItem(index, newItem);

@@ -249,9 +249,9 @@ namespace GARSALIX.Components.PDFView4NET.Forms
 				// The checked state is read while the old key is still in place, because Checked
 				// compares /AS with the current export value.
 				bool oldChecked = Checked;
-				string oldValue = "/" + StreamDecoder.ToValidName(exportValue);
+				string oldValue = "/" + StreamDecoder.EncodeName(exportValue);
 				exportValue = value;
-				string newValue = "/" + StreamDecoder.ToValidName(exportValue);
+				string newValue = "/" + StreamDecoder.EncodeName(exportValue);
 				PdfDictionary apDictionary = GetDictionary().GetSubDictionary("/AP", null);
 				if (apDictionary != null)
 				{
@@ -276,7 +276,7 @@ namespace GARSALIX.Components.PDFView4NET.Forms
 		{
 			// The export value passes through ToValidName so names with characters not allowed in
 			// a PDF name still match /AS.
-			get { return this.GetAppearanceState() == "/" + StreamDecoder.ToValidName(this.ExportValue); }
+			get { return this.GetAppearanceState() == "/" + StreamDecoder.EncodeName(this.ExportValue); }
 			set
 			{
 				if (Field == null) return;
@@ -300,7 +300,7 @@ namespace GARSALIX.Components.PDFView4NET.Forms
 							PDFCheckWidget widget = Field.Widgets[i] as PDFCheckWidget;
 							if (widget.ExportValue == this.ExportValue)
 							{
-								widget.SetAppearanceState("/" + StreamDecoder.ToValidName(this.ExportValue));
+								widget.SetAppearanceState("/" + StreamDecoder.EncodeName(this.ExportValue));
 								fieldDict.GetDictionary().SetName("/V", widget.GetAppearanceState());
 							}
 							else
@@ -610,7 +610,7 @@ namespace GARSALIX.Components.PDFView4NET.Forms
 			PDFRectangle formRectangle = GetRotatedRectangle();
 			if (formRectangle.Width > 0) appearance.Width = formRectangle.Width;
 			if (formRectangle.Height > 0) appearance.Height = formRectangle.Height;
-			appearance.GetAppearanceData().ClearContent();
+			appearance.GetAppearanceData().Reset();
 			PdfArray matrix = GetRotationMatrix();
 			appearance.GetAnnotationDictionary().GetDictionary().SetArray("/Matrix", matrix);
 			DrawBackground(appearance);
@@ -622,8 +622,8 @@ namespace GARSALIX.Components.PDFView4NET.Forms
 			if (isOnState) DrawWidgetAnnotationContent(appearance, contentRectangle);
 			// The content is Flate-compressed with no security handler, and /Filter is set to
 			// match. A second pass over the same stream would compress it twice.
-			appearance.GetAppearanceData().GetContentStream().SetRawStream(StreamDecoder.FlateEncode(appearance.GetAppearanceData().GetContentStream().GetRawStream(), (StandardSecurityHandler)null, 0));
-			appearance.GetAppearanceData().GetContentStream().GetDictionary().SetName("/Filter", "/FlateDecode");
+			appearance.GetAppearanceData().GetContent().SetRawStream(StreamDecoder.Encode(appearance.GetAppearanceData().GetContent().GetRawStream(), (StandardSecurityHandler)null, 0));
+			appearance.GetAppearanceData().GetContent().GetDictionary().SetName("/Filter", "/FlateDecode");
 		}
 
 		private void DrawWidgetAnnotationContent(PDFAnnotationAppearance appearance, PDFRectangle contentRectangle)
@@ -639,7 +639,7 @@ namespace GARSALIX.Components.PDFView4NET.Forms
 			// state.
 			if (penColor != null)
 			{
-				MemoryStream content = appearance.GetAppearanceData().GetContentStream().GetStreamBuffer();
+				MemoryStream content = appearance.GetAppearanceData().GetContent().GetStreamBuffer();
 				PdfWriter.WriteFillColorSpace(content, penColor);
 				PdfWriter.WriteFillColorValue(content, penColor);
 				PdfWriter.WriteStrokeColorSpace(content, penColor);

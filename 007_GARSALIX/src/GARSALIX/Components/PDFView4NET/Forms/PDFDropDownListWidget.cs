@@ -81,7 +81,7 @@ namespace GARSALIX.Components.PDFView4NET.Forms
 			if (rect.Height > 0)
 				appearance.Height = rect.Height;
 
-			appearance.GetAppearanceData().Initialize();
+			appearance.GetAppearanceData().Reset();
 
 			// The /Matrix entry turns the drawing in form space to match the widget's rotation.
 			PdfArray matrixArray = GetRotationMatrix();
@@ -92,9 +92,9 @@ namespace GARSALIX.Components.PDFView4NET.Forms
 			// text from painting over the border.
 			PDFRectangle rectangle = DrawBorder(appearance, false);
 
-			PdfContent.PdfWriter.WriteRotatedRectangle(appearance.GetAppearanceData().GetAppearanceStream().GetStreamBuffer(),
+			PdfContent.PdfWriter.WriteRotatedRectangle(appearance.GetAppearanceData().GetContent().GetStreamBuffer(),
 				rectangle.LLX, rectangle.LLY, rectangle.Width, rectangle.Height, 0);
-			PdfContent.PdfWriter.WriteClipNoPaint(appearance.GetAppearanceData().GetAppearanceStream().GetStreamBuffer());
+			PdfContent.PdfWriter.WriteClipNoPaint(appearance.GetAppearanceData().GetContent().GetStreamBuffer());
 
 			// /DA is also written on the widget so that a viewer which rebuilds the appearance
 			// uses the same font and colour.
@@ -108,10 +108,10 @@ namespace GARSALIX.Components.PDFView4NET.Forms
 			string encodedName = DropDownField.SelectedItem != null ? DropDownField.SelectedItem.Name : "";
 			// GetActualFont may return a different font than the requested one. Only that font
 			// gets the selected text registered for encoding.
-			PDFFontBase font = PDFFontBase.GetActualFont(this.Font, encodedName, documentFonts);
+			PDFFontBase font = PDFFontBase.CreatePDFFont(this.Font, encodedName, documentFonts);
 			if (font != Font)
 			{
-				font.AddEncodedText(DropDownField.SelectedItem.Name);
+				font.AddGlyphWidths(DropDownField.SelectedItem.Name);
 			}
 
 			PdfDictionary formResources = appearance.GetAnnotationDictionary().GetDictionary().GetSubDictionary("/Resources", null);
@@ -156,7 +156,7 @@ namespace GARSALIX.Components.PDFView4NET.Forms
 
 			// The text is wrapped in /Tx BMC ... EMC marked content, as is usual for field text.
 			// Each opening tag is closed at the end of the stream.
-			StreamFilters.StreamDecoder.WriteLine(appearance.GetAppearanceData().GetAppearanceStream().GetStreamBuffer(), "/Tx BMC\nBT\n");
+			StreamFilters.StreamDecoder.WriteString(appearance.GetAppearanceData().GetContent().GetStreamBuffer(), "/Tx BMC\nBT\n");
 
 			// Size 0 means auto size, but the content stream needs a real size. The size is set to
 			// 10 only while the stream's font operator is built, then set back so /DA keeps auto
@@ -168,10 +168,10 @@ namespace GARSALIX.Components.PDFView4NET.Forms
 				font.Size = 0;
 			}
 			
-			StreamFilters.StreamDecoder.WriteLine(appearance.GetAppearanceData().GetAppearanceStream().GetStreamBuffer(), defaultAppearance);
+			StreamFilters.StreamDecoder.WriteString(appearance.GetAppearanceData().GetContent().GetStreamBuffer(), defaultAppearance);
 
 			// Move to item position
-			double yPosition = (rect.Height - font.GetAscent()) / 2;
+			double yPosition = (rect.Height - font.GetCapHeight()) / 2;
 
 			if (yPosition < 0)
 				yPosition = 1;
@@ -182,19 +182,19 @@ namespace GARSALIX.Components.PDFView4NET.Forms
 			// Invariant culture keeps the decimal separator a dot in the content stream. At most
 			// six decimals are written.
 			string td = string.Format(System.Globalization.CultureInfo.InvariantCulture, "{0:0.######} {1:0.######} Td\n", xPosition, yPosition);
-			StreamFilters.StreamDecoder.WriteLine(appearance.GetAppearanceData().GetAppearanceStream().GetStreamBuffer(), td);
+			StreamFilters.StreamDecoder.WriteString(appearance.GetAppearanceData().GetContent().GetStreamBuffer(), td);
 
 			// The value is written as raw bytes in the font's own encoding, not as text.
-			byte[] textBuffer = font.GetBytes(value);
-			appearance.GetAppearanceData().GetAppearanceStream().GetStreamBuffer().Write(textBuffer, 0, textBuffer.Length);
-			StreamFilters.StreamDecoder.WriteLine(appearance.GetAppearanceData().GetAppearanceStream().GetStreamBuffer(), " Tj\n");
-			StreamFilters.StreamDecoder.WriteLine(appearance.GetAppearanceData().GetAppearanceStream().GetStreamBuffer(), "ET\nEMC\n");
+			byte[] textBuffer = font.EncodeText(value);
+			appearance.GetAppearanceData().GetContent().GetStreamBuffer().Write(textBuffer, 0, textBuffer.Length);
+			StreamFilters.StreamDecoder.WriteString(appearance.GetAppearanceData().GetContent().GetStreamBuffer(), " Tj\n");
+			StreamFilters.StreamDecoder.WriteString(appearance.GetAppearanceData().GetContent().GetStreamBuffer(), "ET\nEMC\n");
 
 			// The stream is compressed last, after all content is written. /Filter must name the
 			// same filter, or readers will show garbage.
-			appearance.GetAppearanceData().GetAppearanceStream().SetRawStream(
-				StreamFilters.StreamDecoder.Compress(appearance.GetAppearanceData().GetAppearanceStream().GetRawStream(), (Cryptography.StandardSecurityHandler)null, 0));
-			appearance.GetAppearanceData().GetAppearanceStream().GetDictionary().SetName("/Filter", "/FlateDecode");
+			appearance.GetAppearanceData().GetContent().SetRawStream(
+				StreamFilters.StreamDecoder.Encode(appearance.GetAppearanceData().GetContent().GetRawStream(), (Cryptography.StandardSecurityHandler)null, 0));
+			appearance.GetAppearanceData().GetContent().GetDictionary().SetName("/Filter", "/FlateDecode");
 		}
 
 		#endregion

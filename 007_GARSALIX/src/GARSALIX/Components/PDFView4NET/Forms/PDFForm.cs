@@ -172,7 +172,7 @@ namespace GARSALIX.Components.PDFView4NET.Forms
 
 					for (int j = 0; j < root.Length; j++)
 					{
-						PdfStreamObject parsedField = root.GetStreamObject(j);
+						PdfStreamObject parsedField = root.GetReference(j);
 
 						string parsedName = parsedField.GetDictionary().GetObjectText("/T", "");
 
@@ -197,7 +197,7 @@ namespace GARSALIX.Components.PDFView4NET.Forms
 
 							for (int z = 0; z < kids2.Length; z++)
 							{
-								PdfStreamObject obj = kids2.GetStreamObject(z);
+								PdfStreamObject obj = kids2.GetReference(z);
 
 								kids.Add(obj);
 								obj.GetDictionary().SetStreamObject("/Parent", acroField);
@@ -273,7 +273,7 @@ namespace GARSALIX.Components.PDFView4NET.Forms
 
 			for (int i = 0; i < fieldsRoot.Length; i++)
 			{
-				PdfStreamObject indObj = fieldsRoot.GetStreamObject(i);
+				PdfStreamObject indObj = fieldsRoot.GetReference(i);
 				if (indObj != null)
 				{
 					// A top-level field with no /Parent gets the AcroForm object as its parent.
@@ -288,7 +288,7 @@ namespace GARSALIX.Components.PDFView4NET.Forms
 			if (fieldsRoot != null)
 				PdfFormInternals.FormFieldHelper.CollectFields(fieldsRoot, fields);
 
-			PdfDictionary parentPages = documentRef.GetEngineDocument().GetCatalog().GetRootObject().GetDictionary().GetSubDictionary("/Pages", null);
+			PdfDictionary parentPages = documentRef.GetCatalog().Root.GetDictionary().GetSubDictionary("/Pages", null);
 
 			PdfArray pages = parentPages.GetArray("/Kids", null);
 
@@ -306,7 +306,7 @@ namespace GARSALIX.Components.PDFView4NET.Forms
 					{
 						for (int k = 0; k < pages.Length; k++)
 						{
-							PdfStreamObject parentPageInd = pages.GetStreamObject(k);
+							PdfStreamObject parentPageInd = pages.GetReference(k);
 							PdfArray annotsArr = parentPageInd.GetDictionary().GetArray("/Annots", null);
 							if (annotsArr != null)
 							{
@@ -646,7 +646,7 @@ namespace GARSALIX.Components.PDFView4NET.Forms
 				{
 					for (int i = 0; i < array.Length; i++)
 					{
-						PdfStreamObject value = array.GetStreamObject(i);
+						PdfStreamObject value = array.GetReference(i);
 						FDFGetAllFields(test, value);
 					}
 				}
@@ -665,44 +665,44 @@ namespace GARSALIX.Components.PDFView4NET.Forms
 			if (name != "")
 			{
 				byte[] buffer = Encoding.UTF8.GetBytes("<<\n");
-				test.DataStream.Write(buffer, 0, buffer.Length);
+				test.DataStream().Write(buffer, 0, buffer.Length);
 
 				buffer = Encoding.UTF8.GetBytes("/T ");
-				test.DataStream.Write(buffer, 0, buffer.Length);
+				test.DataStream().Write(buffer, 0, buffer.Length);
 
 				// /T and /V are written through the object writer so their escaping follows PDF
 				// syntax.
-				fieldObj.GetDictionary()["/T"].Write(test.ObjectNumber, null, test.DataStream, 0L);
-				test.DataStream.WriteByte(10);
+				fieldObj.GetDictionary()["/T"].Write(test.ObjectNumber(), null, test.DataStream(), 0L);
+				test.DataStream().WriteByte(10);
 
 				PdfArray kids = fieldObj.GetDictionary().GetArray("/Kids", null);
 				if (kids != null && kids.Length > 0)
 				{
 					buffer = Encoding.UTF8.GetBytes("/Kids [");
-					test.DataStream.Write(buffer, 0, buffer.Length);
+					test.DataStream().Write(buffer, 0, buffer.Length);
 
 					for (int i = 0; i < kids.Length; i++)
 					{
-						PdfStreamObject value = kids.GetStreamObject(i);
+						PdfStreamObject value = kids.GetReference(i);
 
 						FDFGetAllFields(test, value);
 					}
 
 					buffer = Encoding.UTF8.GetBytes("]");
-					test.DataStream.Write(buffer, 0, buffer.Length);
+					test.DataStream().Write(buffer, 0, buffer.Length);
 				}
 
 				if (fieldObj.GetDictionary()["/V"] != null)
 				{
 					buffer = Encoding.UTF8.GetBytes("/V ");
-					test.DataStream.Write(buffer, 0, buffer.Length);
+					test.DataStream().Write(buffer, 0, buffer.Length);
 
-					fieldObj.GetDictionary()["/V"].Write(test.ObjectNumber, null, test.DataStream, 0L);
-					test.DataStream.WriteByte(10);
+					fieldObj.GetDictionary()["/V"].Write(test.ObjectNumber(), null, test.DataStream(), 0L);
+					test.DataStream().WriteByte(10);
 				}
 
 				buffer = Encoding.UTF8.GetBytes(">>\n");
-				test.DataStream.Write(buffer, 0, buffer.Length);
+				test.DataStream().Write(buffer, 0, buffer.Length);
 			}
 		}
 
@@ -732,7 +732,7 @@ namespace GARSALIX.Components.PDFView4NET.Forms
 				{
 					for (int i = 0; i < array.Length; i++)
 					{
-						PdfStreamObject value = array.GetStreamObject(i);
+						PdfStreamObject value = array.GetReference(i);
 
 						XFDFGetAllFields(textWriter, value);
 					}
@@ -762,7 +762,7 @@ namespace GARSALIX.Components.PDFView4NET.Forms
 				{
 					for (int i = 0; i < kids.Length; i++)
 					{
-						PdfStreamObject value = kids.GetStreamObject(i);
+						PdfStreamObject value = kids.GetReference(i);
 
 						XFDFGetAllFields(writer, value);
 					}
@@ -803,7 +803,7 @@ namespace GARSALIX.Components.PDFView4NET.Forms
 				{
 					for (int i = 0; i < array.Length; i++)
 					{
-						PdfStreamObject value = array.GetStreamObject(i);
+						PdfStreamObject value = array.GetReference(i);
 						XMLGetAllFields(textWriter, value);
 					}
 				}
@@ -847,7 +847,7 @@ namespace GARSALIX.Components.PDFView4NET.Forms
 				{
 					for (int i = 0; i < kids.Length; i++)
 					{
-						PdfStreamObject value = kids.GetStreamObject(i);
+						PdfStreamObject value = kids.GetReference(i);
 						XMLGetAllFields(writer, value);
 					}
 				}

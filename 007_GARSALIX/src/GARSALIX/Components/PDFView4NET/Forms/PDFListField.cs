@@ -99,13 +99,13 @@ namespace GARSALIX.Components.PDFView4NET.Forms
 				{
 					double[] ints = { selectedIndex };
 					PdfArray iArray = new PdfArray(ints);
-					PdfStreamObject field = this.GetPdfObject();
-					field.GetDictionary().SetArray("/I", iArray);
+					PdfStreamObject @field = this.GetPdfObject();
+					@field.GetDictionary().SetArray("/I", iArray);
 				}
 				else
 				{
-					PdfStreamObject field = this.GetPdfObject();
-					field.GetDictionary().Remove("/I");
+					PdfStreamObject @field = this.GetPdfObject();
+					@field.GetDictionary().Remove("/I");
 				}
 			}
 		}

@@ -413,7 +413,7 @@ namespace GARSALIX.Components.PDFView4NET.Forms
 			if (rc.Height > 0)
 				ap.Height = rc.Height;
 
-			ap.GetAppearanceData().Clear();
+			ap.GetAppearanceData().Reset();
 
 			PdfArray matrix = GetRotationMatrix();
 
@@ -427,20 +427,20 @@ namespace GARSALIX.Components.PDFView4NET.Forms
 
 			// The area inside the border is set as the clip, so the caption cannot paint over the
 			// border.
-			PdfWriter.WriteRotatedRectangle(ap.GetAppearanceData().GetContentStream().GetStreamBuffer(), br.LLX, br.LLY, br.Width, br.Height, 0);
-			PdfWriter.WriteClipNoPaint(ap.GetAppearanceData().GetContentStream().GetStreamBuffer());
+			PdfWriter.WriteRotatedRectangle(ap.GetAppearanceData().GetContent().GetStreamBuffer(), br.LLX, br.LLY, br.Width, br.Height, 0);
+			PdfWriter.WriteClipNoPaint(ap.GetAppearanceData().GetContent().GetStreamBuffer());
 
 			string caption = Caption;
 			// Without a font or a caption, the appearance has only the background and border.
 			if (Font == null || string.IsNullOrEmpty(caption))
 				return;
 
-			Dictionary<string, object> objs = (Field.Form == null) ? null : Field.Form.Document.GetOpenTypeResources();
-			PDFFontBase font = PDFFontBase.Create(Font, caption, objs);
+			Dictionary<string, object> objs = (Field.Form == null) ? null : Field.Form.Document.GetRawValues();
+			PDFFontBase font = PDFFontBase.CreatePDFFont(Font, caption, objs);
 			// AssignFont is called when Create returned a different font object, or when the font
 			// has /DescendantFonts.
 			if (font != Font || font.GetFontObject().GetDictionary()["/DescendantFonts"] != null)
-				font.AssignFont(caption);
+				font.AddGlyphWidths(caption);
 
 			PdfDictionary resources = ap.GetAnnotationDictionary().GetDictionary().GetSubDictionary("/Resources", null);
 			if (resources == null)
@@ -464,7 +464,7 @@ namespace GARSALIX.Components.PDFView4NET.Forms
 			procset.Add(new PdfName("/ImageI"));
 			resources.SetArray("/ProcSet", procset);
 
-			StreamDecoder.WriteString(ap.GetAppearanceData().GetContentStream().GetStreamBuffer(), "BT\n");
+			StreamDecoder.WriteString(ap.GetAppearanceData().GetContent().GetStreamBuffer(), "BT\n");
 
             string tc = BuildDefaultAppearance(font, TextColor);
 			// A font size of 0 is replaced with 10, and the default-appearance string is rebuilt
@@ -475,11 +475,11 @@ namespace GARSALIX.Components.PDFView4NET.Forms
                 tc = BuildDefaultAppearance(font, TextColor);
 			}
 
-			StreamDecoder.WriteString(ap.GetAppearanceData().GetContentStream().GetStreamBuffer(), tc + "\n");
+			StreamDecoder.WriteString(ap.GetAppearanceData().GetContent().GetStreamBuffer(), tc + "\n");
 			
 			// The caption is centred vertically. When the font is taller than the box, the
 			// baseline goes to 1 instead of a negative value.
-			double y = (rc.Height - font.GetHeight())/2;
+			double y = (rc.Height - font.GetCapHeight())/2;
 			if (y < 0)
 				y = 1;
             // This value is used only when Align is none of Left, Center or Right. Those three
@@ -502,14 +502,14 @@ namespace GARSALIX.Components.PDFView4NET.Forms
 			// The invariant culture keeps the decimal separator a dot, since content streams need
 			// one. At most six decimals are written.
 			string setPosition = string.Format(CultureInfo.InvariantCulture,"{0:0.######} {1:0.######} Td\n", x, y);
-			StreamDecoder.WriteString(ap.GetAppearanceData().GetContentStream().GetStreamBuffer(), setPosition);
+			StreamDecoder.WriteString(ap.GetAppearanceData().GetContent().GetStreamBuffer(), setPosition);
 
             // The caption is written as the font's own byte encoding, not as a text string.
-            var txt = font.GetBytes(caption);
-            ap.GetAppearanceData().GetContentStream().GetStreamBuffer().Write(txt, 0, txt.Length);
-			StreamDecoder.WriteString(ap.GetAppearanceData().GetContentStream().GetStreamBuffer(), " Tj\n");
+            var txt = font.EncodeText(caption);
+            ap.GetAppearanceData().GetContent().GetStreamBuffer().Write(txt, 0, txt.Length);
+			StreamDecoder.WriteString(ap.GetAppearanceData().GetContent().GetStreamBuffer(), " Tj\n");
 
-			StreamDecoder.WriteString(ap.GetAppearanceData().GetContentStream().GetStreamBuffer(), "ET\n");
+			StreamDecoder.WriteString(ap.GetAppearanceData().GetContent().GetStreamBuffer(), "ET\n");
 		}
 		#endregion
 		#endregion

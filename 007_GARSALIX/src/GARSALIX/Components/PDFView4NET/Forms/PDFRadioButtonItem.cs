@@ -88,7 +88,7 @@ namespace GARSALIX.Components.PDFView4NET.Forms
 				}
 				else
 				{
-					ap.GetAppearanceData().DrawRectangle(fc, 0, 0, ap.Width, ap.Height);
+					ap.GetAppearanceData().DrawLine(fc, 0, 0, ap.Width, ap.Height);
 				}
 			}
 		}

@@ -26,10 +26,10 @@ namespace GARSALIX.Components.PDFView4NET.Text
 			this.sourceTextRunIndex = textRun.SourceTextRunIndex;
 			// The bounds are copied into new PDFRectangle objects, so the search result can change
 			// them in place without touching the source run.
-			this.bounds = new PDFRectangle(textRun.Bounds.ToPDFRectangle());
+			this.bounds = new PDFRectangle(textRun.Bounds.ToArray());
 			glyphBounds = new PDFRectangle[textRun.GlyphBounds.Length];
 			for (int i = 0; i < glyphBounds.Length; i++)
-				glyphBounds[i] = new PDFRectangle(textRun.GlyphBounds[i].ToPDFRectangle());
+				glyphBounds[i] = new PDFRectangle(textRun.GlyphBounds[i].ToArray());
 		}
 		#endregion
 

@@ -36,10 +36,10 @@ namespace GARSALIX.Components.PDF4NET.Forms.XFA
 
             // Missing coordinates are read through the shared reader, the same way fields read
             // theirs.
-            area.X = XfaAttributeReader.rsl(xfaAreaNode, "x");
-            area.Y = XfaAttributeReader.rsl(xfaAreaNode, "y");
-            area.Width = XfaAttributeReader.rsl(xfaAreaNode, "w");
-            area.Height = XfaAttributeReader.rsl(xfaAreaNode, "h");
+            area.X = XfaAttributeReader.GetAttributeDistance(xfaAreaNode, "x");
+            area.Y = XfaAttributeReader.GetAttributeDistance(xfaAreaNode, "y");
+            area.Width = XfaAttributeReader.GetAttributeDistance(xfaAreaNode, "w");
+            area.Height = XfaAttributeReader.GetAttributeDistance(xfaAreaNode, "h");
 
             // Children are created in document order, which sets their order in each collection
             // and so the unnamed '#field[n]'-style indexes.

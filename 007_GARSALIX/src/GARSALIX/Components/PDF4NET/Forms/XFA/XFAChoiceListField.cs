@@ -212,7 +212,7 @@ namespace GARSALIX.Components.PDF4NET.Forms.XFA
                 XmlNode childNode = xmlNode.ChildNodes[i];
                 if (childNode.LocalName == "items")
                 {
-                    string saveAttr = XfaAttributeReader.aaiw(childNode, "save");
+                    string saveAttr = XfaAttributeReader.GetAttributeValue(childNode, "save");
                     if (saveAttr == "1")
                         itemsSaveNode = childNode;
                     else

@@ -201,30 +201,189 @@ namespace GARSALIX.Components.PDF4NET.Forms.XFA
 
 
         /// <summary>
+        /// Creates the field object that the template node describes, by the kind of its ui
+        /// (textEdit, passwordEdit, numericEdit, dateTimeEdit, choiceList, checkButton, imageEdit,
+        /// barcode, button; an exclGroup gives a radio button list of its check buttons), with
+        /// the value type, access, presence and data binding of the node. Other nodes give null.
+        /// </summary>
+        private static XFAField CreateFieldObject(XmlNode node)
+        {
+            XFAField field;
+            if (node.LocalName == "exclGroup")
+            {
+                XFARadioButtonListField group = new XFARadioButtonListField();
+                foreach (XmlNode child in node.ChildNodes)
+                    if (child.LocalName == "field")
+                    {
+                        XFARadioButtonField item = new XFARadioButtonField();
+                        item._Name = XfaAttributeReader.GetAttributeValue(child, "name");
+                        ReadCheckValues(child, item);
+                        item.Group = group;
+                        group.Items.Add(item);
+                    }
+                field = group;
+            }
+            else
+            {
+                XmlNode ui = FirstElement(ChildElement(node, "ui"));
+                switch (ui != null ? ui.LocalName : "")
+                {
+                    case "textEdit":
+                        XFATextEditField textField = new XFATextEditField();
+                        textField._Multiline = XfaAttributeReader.GetAttributeValue(ui, "multiLine") == "1";
+                        field = textField;
+                        break;
+                    case "passwordEdit":
+                        XFAPasswordEditField passwordField = new XFAPasswordEditField();
+                        string passwordChar = XfaAttributeReader.GetAttributeValue(ui, "passwordChar");
+                        passwordField._PasswordChar = passwordChar.Length > 0 ? passwordChar[0] : '*';
+                        field = passwordField;
+                        break;
+                    case "numericEdit":
+                        field = new XFANumericEditField();
+                        break;
+                    case "dateTimeEdit":
+                        field = new XFADateTimeEditField();
+                        break;
+                    case "choiceList":
+                        XFAChoiceListField listField = new XFAChoiceListField();
+                        string open = XfaAttributeReader.GetAttributeValue(ui, "open");
+                        listField._DisplayMode = open == "always" ? XFAChoiceListDisplayMode.Always : open == "onEntry" ? XFAChoiceListDisplayMode.OnEntry : XFAChoiceListDisplayMode.UserControl;
+                        // The shown texts stand in the first <items>, the saved values in the one
+                        // marked save="1" (the texts themselves when there is none).
+                        List<string> texts = new List<string>(), values = null;
+                        foreach (XmlNode items in node.ChildNodes)
+                            if (items.LocalName == "items")
+                            {
+                                List<string> entries = new List<string>();
+                                foreach (XmlNode entry in items.ChildNodes)
+                                    if (entry.NodeType == XmlNodeType.Element)
+                                        entries.Add(entry.InnerText);
+                                if (XfaAttributeReader.GetAttributeValue(items, "save") == "1")
+                                    values = entries;
+                                else if (texts.Count == 0)
+                                    texts = entries;
+                            }
+                        for (int i = 0; i < texts.Count; i++)
+                            listField.Items.Add(new XFAListItem(texts[i], values != null && i < values.Count ? values[i] : texts[i]));
+                        field = listField;
+                        break;
+                    case "checkButton":
+                        XFACheckButtonField checkField = new XFACheckButtonField();
+                        checkField._AllowNeutral = XfaAttributeReader.GetAttributeValue(ui, "allowNeutral") == "1";
+                        ReadCheckValues(node, checkField);
+                        field = checkField;
+                        break;
+                    case "imageEdit":
+                        XFAImageEditField imageField = new XFAImageEditField();
+                        imageField._ImageStorageMode = XfaAttributeReader.GetAttributeValue(ui, "data") == "embed" ? XFAImageStorageMode.Embed : XFAImageStorageMode.Link;
+                        XmlNode image = ChildElement(ChildElement(node, "value"), "image");
+                        switch (image != null ? XfaAttributeReader.GetAttributeValue(image, "aspect") : "")
+                        {
+                            case "none": imageField._ImageAspect = XFAImageAspect.None; break;
+                            case "actual": imageField._ImageAspect = XFAImageAspect.Actual; break;
+                            case "width": imageField._ImageAspect = XFAImageAspect.Width; break;
+                            case "height": imageField._ImageAspect = XFAImageAspect.Height; break;
+                        }
+                        field = imageField;
+                        break;
+                    case "barcode":
+                        field = new XFABarcodeField();
+                        break;
+                    case "button":
+                        bool submits = false;
+                        foreach (XmlNode eventNode in node.ChildNodes)
+                            submits |= eventNode.LocalName == "event" && ChildElement(eventNode, "submit") != null;
+                        field = submits ? new XFAHttpSubmitButtonField() : new XFAButtonField();
+                        break;
+                    default:
+                        return null;
+                }
+                XmlNode value = FirstElement(ChildElement(node, "value"));
+                switch (value != null ? value.LocalName : "")
+                {
+                    case "text": field._ValueType = XFAContentType.Text; break;
+                    case "integer": field._ValueType = XFAContentType.Integer; break;
+                    case "decimal": field._ValueType = XFAContentType.Decimal; break;
+                    case "float": field._ValueType = XFAContentType.Float; break;
+                    case "date": field._ValueType = XFAContentType.Date; break;
+                    case "time": field._ValueType = XFAContentType.Time; break;
+                    case "dateTime": field._ValueType = XFAContentType.DateTime; break;
+                }
+            }
+            switch (XfaAttributeReader.GetAttributeValue(node, "access"))
+            {
+                case "nonInteractive": field.access = XFAContentAccess.NonInteractive; break;
+                case "protected": field.access = XFAContentAccess.Protected; break;
+                case "readOnly": field.access = XFAContentAccess.ReadOnly; break;
+            }
+            field._Visibility = XfaAttributeReader.GetVisibility(node);
+            XmlNode bind = ChildElement(node, "bind");
+            if (bind != null)
+                field._BindRef = XfaAttributeReader.GetAttributeValue(bind, "ref");
+            return field;
+        }
+
+        /// <summary>
+        /// The on, off and neutral values of a check button stand in its &lt;items&gt; in this order;
+        /// without them they are 1, 0 and 2.
+        /// </summary>
+        private static void ReadCheckValues(XmlNode node, XFARadioButtonField field)
+        {
+            List<string> values = new List<string>();
+            XmlNode items = ChildElement(node, "items");
+            if (items != null)
+                foreach (XmlNode entry in items.ChildNodes)
+                    if (entry.NodeType == XmlNodeType.Element)
+                        values.Add(entry.InnerText);
+            field.CheckedValue = values.Count > 0 ? values[0] : "1";
+            field.UncheckedValue = values.Count > 1 ? values[1] : "0";
+            field.NeutralValue = values.Count > 2 ? values[2] : "2";
+        }
+
+        private static XmlNode ChildElement(XmlNode node, string localName)
+        {
+            if (node != null)
+                foreach (XmlNode child in node.ChildNodes)
+                    if (child.NodeType == XmlNodeType.Element && child.LocalName == localName)
+                        return child;
+            return null;
+        }
+
+        private static XmlNode FirstElement(XmlNode node)
+        {
+            if (node != null)
+                foreach (XmlNode child in node.ChildNodes)
+                    if (child.NodeType == XmlNodeType.Element)
+                        return child;
+            return null;
+        }
+
+        /// <summary>
         /// Creates a new XFAField object based on the &lt;field&gt; description from the XFA DOM.
         /// </summary>
         internal static XFAField CreateField(XmlNode xfaFieldNode, XFAForm form, XFAElement parent)
         {
             // Returns null for nodes the factory does not map to a field type; in that case
             // nothing is registered.
-            XFAField field = App.Utilities.SupportBase.rre(xfaFieldNode);
+            XFAField field = CreateFieldObject(xfaFieldNode);
             if (field != null)
             {
                 field.Form = form;
                 field.Parent = parent;
                 (parent as XFAExtendedContainer).Fields.Add(field);
 
-                field.IdInternal = XfaAttributeReader.aaiw(xfaFieldNode, "id");
-                field._Name = XfaAttributeReader.aaiw(xfaFieldNode, "name");
+                field.IdInternal = XfaAttributeReader.GetAttributeValue(xfaFieldNode, "id");
+                field._Name = XfaAttributeReader.GetAttributeValue(xfaFieldNode, "name");
                 field.Node = xfaFieldNode;
-                field.Locale = XfaAttributeReader.aaiw(xfaFieldNode, "locale");
+                field.Locale = XfaAttributeReader.GetAttributeValue(xfaFieldNode, "locale");
                 // Normalises the locale to a dash separator, so "en_US" becomes "en-US".
                 field.Locale = field.Locale.Replace("_", "-");
 
-                field.X = XfaAttributeReader.rsl(xfaFieldNode, "x");
-                field.Y = XfaAttributeReader.rsl(xfaFieldNode, "y");
-                field.Width = XfaAttributeReader.rsl(xfaFieldNode, "w");
-                field.Height = XfaAttributeReader.rsl(xfaFieldNode, "h");
+                field.X = XfaAttributeReader.GetAttributeDistance(xfaFieldNode, "x");
+                field.Y = XfaAttributeReader.GetAttributeDistance(xfaFieldNode, "y");
+                field.Width = XfaAttributeReader.GetAttributeDistance(xfaFieldNode, "w");
+                field.Height = XfaAttributeReader.GetAttributeDistance(xfaFieldNode, "h");
 
                 // This needs Parent and Node set and every ancestor already in its collection; the
                 // field's own list position decides '#field[n]'.
@@ -342,7 +501,7 @@ namespace GARSALIX.Components.PDF4NET.Forms.XFA
                         index = string.Format("{0}[{1}]", pageArea.Name.Replace(".", "\\."), ((XFAElement)pageArea).RelativeIndex);
                     }
                     else
-                        index = string.Format("#pageArea[{0}]", ps.PageAreas.aaiu(pageArea));
+                        index = string.Format("#pageArea[{0}]", ps.PageAreas.IndexOfPageArea(pageArea));
                     acroFieldName = index + "." + acroFieldName;
                 }
 
@@ -373,7 +532,7 @@ namespace GARSALIX.Components.PDF4NET.Forms.XFA
         int GetRelativeIndex(IEnumerator collection, XFABasicContainer item)
         {
             XmlNode childrenContainerNode = ((XFAElement)item).Node.ParentNode;
-            string name = XfaAttributeReader.aaiw(childrenContainerNode, "name");
+            string name = XfaAttributeReader.GetAttributeValue(childrenContainerNode, "name");
             while (name.Length == 0)
             {
                 childrenContainerNode = childrenContainerNode.ParentNode;
@@ -381,7 +540,7 @@ namespace GARSALIX.Components.PDF4NET.Forms.XFA
                 {
                     break;
                 }
-                name = XfaAttributeReader.aaiw(childrenContainerNode, "name");
+                name = XfaAttributeReader.GetAttributeValue(childrenContainerNode, "name");
             }
             if (childrenContainerNode == null)
                 childrenContainerNode = ((XFAElement)item).Node.ParentNode;
@@ -404,7 +563,7 @@ namespace GARSALIX.Components.PDF4NET.Forms.XFA
             stopSearch = false;
             for (int i = 0; i < nodesList.Count; i++)
             {
-                string name = XfaAttributeReader.aaiw(nodesList[i], "name");
+                string name = XfaAttributeReader.GetAttributeValue(nodesList[i], "name");
                 // Counted before the identity test, so the item itself is included and the result
                 // is zero-based.
                 if (name == itemName)

@@ -108,7 +108,7 @@ namespace GARSALIX.Components.PDF4NET.Forms.XFA
 			string xfaStream = "";
 
 			// 1st check if the XFA object is an array
-			PDFArray array = acroForm.FormObject.Dictionary.GetValue<PDFArray>("/XFA", null);
+			PDFArray array = acroForm.FormObject.Dictionary.GetArray("/XFA", null);
 			if (array != null)
 			{
 				for (int i = 0; i < array.Length; i++)
@@ -116,16 +116,16 @@ namespace GARSALIX.Components.PDF4NET.Forms.XFA
 					PDFCosObject cosObj = array.GetItem(i) as PDFCosObject;
 					if (cosObj != null)
 					{
-						string cosObjStr = Encoding.UTF8.GetString(cosObj.DecodedStream);
+						string cosObjStr = System.Text.Encoding.UTF8.GetString(cosObj.DecodedStream);
 						xfaStream += cosObjStr;
 					}
 				}
 			}
 			else
 			{
-				PDFCosObject obj = acroForm.FormObject.Dictionary.GetValue<PDFCosObject>("/XFA", null);
+				PDFCosObject obj = acroForm.FormObject.Dictionary.GetCosObject("/XFA", null);
 				if (obj != null)
-					xfaStream = Encoding.UTF8.GetString(obj.DecodedStream);
+					xfaStream = System.Text.Encoding.UTF8.GetString(obj.DecodedStream);
 			}
 
 			if (xfaStream != "")
@@ -182,7 +182,7 @@ namespace GARSALIX.Components.PDF4NET.Forms.XFA
 		private string GetDatasetModel()
 		{
 			MemoryStream mStream = new MemoryStream();
-			XmlTextWriter xw = new XmlTextWriter(mStream, Encoding.UTF8);
+			XmlTextWriter xw = new XmlTextWriter(mStream, System.Text.Encoding.UTF8);
 			xw.WriteStartElement("xfa:data");
 			DatasetNode elm = new DatasetNode();
 			int i;
@@ -193,7 +193,7 @@ namespace GARSALIX.Components.PDF4NET.Forms.XFA
 			xw.WriteEndElement();
 				
 			xw.Flush();
-			string dataModel = Encoding.UTF8.GetString(mStream.ToArray());
+			string dataModel = System.Text.Encoding.UTF8.GetString(mStream.ToArray());
 			xw.Close();
 			xw = null;
 			mStream = null;
@@ -250,10 +250,10 @@ namespace GARSALIX.Components.PDF4NET.Forms.XFA
 		private PDFCosObject CreatePacket(string packetName, string packetData)
 		{
 			PDFCosObject packetObj = new PDFCosObject();
-			packetObj.Stream = CharacterMap.GetDataStream(Encoding.UTF8.GetBytes(packetData));
-			packetObj.Dictionary.SetNameValue("/Filter", "/FlateDecode");
-			packetObj.Dictionary.SetNameValue("/Type", "/EmbeddedFile");
-			packetObj.Dictionary.SetStringValue("/Name", packetName);
+			packetObj.Stream = CharacterMap.EncodeStream(System.Text.Encoding.UTF8.GetBytes(packetData));
+			packetObj.Dictionary.SetName("/Filter", "/FlateDecode");
+			packetObj.Dictionary.SetName("/Type", "/EmbeddedFile");
+			packetObj.Dictionary.SetText("/Name", packetName);
 			return packetObj;
 		}
 
@@ -693,7 +693,7 @@ namespace GARSALIX.Components.PDF4NET.Forms.XFA
 				if (index < acroForm.Document.Pages.Count)
 				{
                     RectangleF fieldBounds = xfaField.GetAbsoluteBounds();
-                    acroField = acroForm.Document.Pages[index].Fields.GetField(new DisplayRectangle(fieldBounds));
+                    acroField = acroForm.Document.Pages[index].Fields.FindFieldAt(new DisplayRectangle(fieldBounds));
 					if (acroField != null) xfaField.AcroFieldName = acroField.Name;
 				}
 			}

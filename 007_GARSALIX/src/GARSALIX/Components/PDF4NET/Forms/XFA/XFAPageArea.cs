@@ -26,7 +26,7 @@ namespace GARSALIX.Components.PDF4NET.Forms.XFA
 			//LOAD ATTRIBUTES
 
 			if (xfaPageAreaNode.Attributes["id"] != null)
-				pageArea._ID = xfaPageAreaNode.Attributes["id"].Value;
+				pageArea.IdInternal = xfaPageAreaNode.Attributes["id"].Value;
 			if (xfaPageAreaNode.Attributes["name"] != null)
 				pageArea._Name = xfaPageAreaNode.Attributes["name"].Value;
 

@@ -67,7 +67,7 @@ namespace GARSALIX.Components.PDF4NET.Forms.XFA
 			//LOAD ATTRIBUTES
 
 			if (xfaPageSetNode.Attributes["id"] != null)
-				pageSet._ID = xfaPageSetNode.Attributes["id"].Value;
+				pageSet.IdInternal = xfaPageSetNode.Attributes["id"].Value;
 			if (xfaPageSetNode.Attributes["name"] != null)
 				pageSet._Name = xfaPageSetNode.Attributes["name"].Value;
 
@@ -108,7 +108,7 @@ namespace GARSALIX.Components.PDF4NET.Forms.XFA
 				xtw.WriteEndElement();
 		}
 
-		internal override void AddToTree(CosInternal.DatasetNode parent)
+		internal override void AddToDataset(CosInternal.DatasetNode parent)
 		{
 			if (name.Length > 0)
 			{

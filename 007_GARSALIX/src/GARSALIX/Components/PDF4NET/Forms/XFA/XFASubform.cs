@@ -113,7 +113,7 @@ namespace GARSALIX.Components.PDF4NET.Forms.XFA
 			
 			//LOAD ATTRIBUTES
 			
-			subform._ID = XfaAttributeReader.GetAttributeValue(xfaSubformNode, "id");
+			subform.IdInternal = XfaAttributeReader.GetAttributeValue(xfaSubformNode, "id");
 			subform._Name = XfaAttributeReader.GetAttributeValue(xfaSubformNode, "name");
 			subform._Visibility = XfaAttributeReader.GetVisibility(xfaSubformNode);
 			subform.X = XfaAttributeReader.GetAttributeDistance(xfaSubformNode, "x");
@@ -207,7 +207,7 @@ namespace GARSALIX.Components.PDF4NET.Forms.XFA
 				xtw.WriteEndElement();
 		}
 
-		internal override void AddToTree(CosInternal.DatasetNode parent)
+		internal override void AddToDataset(CosInternal.DatasetNode parent)
 		{
 			if (name.Length > 0 && bind != "none")
 			{

@@ -1,4 +1,5 @@
 using System;
+using PDF417ErrorCorrectionLevel = GARSALIX.Components.PDFView4NET.Graphics.Barcodes.PDF417ErrorCorrectionLevel;
 
 namespace GARSALIX.Components.PDF4NET.Graphics.Barcodes
 {
@@ -283,7 +284,7 @@ namespace GARSALIX.Components.PDF4NET.Graphics.Barcodes
 			double barHeight = yDimension;
 			
 			if (backColor != null)
-				BarcodeDrawer.DrawRectangle(left, top, Width, Height, backColor);
+				Renderer.FillRectangle(left, top, Width, Height, backColor);
 			
 			// The drawing starts two modules in from the corner. The top offset also uses
 			// barWidth.

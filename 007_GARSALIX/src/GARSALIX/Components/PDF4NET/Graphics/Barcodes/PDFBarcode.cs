@@ -379,7 +379,7 @@ namespace GARSALIX.Components.PDF4NET.Graphics.Barcodes
 				{
 					// The parameter left hides the field, so callers must pass an absolute
 					// position.
-					Renderer.rty(left, top, bars[i] * barWidth, barHeight, barColor);
+					Renderer.FillRectangle(left, top, bars[i] * barWidth, barHeight, barColor);
 				}
 
 				left += bars[i] * barWidth;

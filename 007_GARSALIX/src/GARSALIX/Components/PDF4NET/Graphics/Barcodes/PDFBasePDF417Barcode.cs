@@ -5,6 +5,7 @@ using System.Collections;
 using System.IO;
 using GARSALIX.Components.PDF4NET;
 using Bits;
+using PDF417DataCompactionMode = GARSALIX.Components.PDFView4NET.Graphics.Barcodes.PDF417DataCompactionMode;
 
 namespace GARSALIX.Components.PDF4NET.Graphics.Barcodes
 {
@@ -644,7 +645,7 @@ namespace GARSALIX.Components.PDF4NET.Graphics.Barcodes
 				// number and survive the conversion.
 				newData[0] = 0x31;
 				Array.Copy(data, i, newData, 1, newData.Length - 1);
-				string num = Encoding.ASCII.GetString(newData, 0, newData.Length);
+				string num = System.Text.Encoding.ASCII.GetString(newData, 0, newData.Length);
                 // The digits are read as decimal text. The data is expected to hold only ASCII
                 // digits.
                 double number = double.Parse(num);
@@ -872,7 +873,7 @@ namespace GARSALIX.Components.PDF4NET.Graphics.Barcodes
 			for (int barIndex = 0; barIndex < codeword.Length; barIndex++)
 			{
 				if (barIndex % 2 == 0)
-					BarcodeDrawer.DrawRectangle(left + currentLeft * barWidth, top, codeword[barIndex] * barWidth, barHeight, color);
+					Renderer.FillRectangle(left + currentLeft * barWidth, top, codeword[barIndex] * barWidth, barHeight, color);
 				currentLeft = currentLeft + codeword[barIndex];
 			}
 		}

@@ -44,7 +44,7 @@ namespace GARSALIX.Components.PDF4NET.Graphics.Barcodes
 				return alternateData;
 
 			if(data != null)
-				return Encoding.GetEncoding(1252).GetBytes(data);
+				return System.Text.Encoding.GetEncoding(1252).GetBytes(data);
 
 			return null;
 		}

@@ -145,7 +145,7 @@ namespace GARSALIX.Components.PDF4NET.Graphics.Barcodes
 
 			// Blank data still gets a start symbol, a stop symbol and the '\0' symbol from set A,
 			// so drawing has entries to look up. No check symbol is registered here.
-			if (CharacterMap.IsBlank(originalData))
+			if (string.IsNullOrEmpty(originalData))
 			{
 				startSymbol = code128ABarcode.StartSymbol;
 				barcodeSymbols[code128ABarcode.StartSymbol] = code128ABarcode.BarcodeSymbols[code128ABarcode.StartSymbol];
@@ -176,8 +176,8 @@ namespace GARSALIX.Components.PDF4NET.Graphics.Barcodes
 					barcodeSymbols[originalData[0]] = code128ABarcode.BarcodeSymbols[originalData[0]];
 					barsWidth = (BarcodeSymbol)code128ABarcode.BarcodeSymbols[originalData[0]];
 					checkValue = (checkValue + barsWidth.CheckValue) % 103;
-					char checkSymbol = code128ABarcode.GetSymbolByValue(checkValue);
-					barcodeSymbols[checkSymbol] = code128ABarcode.BarcodeSymbols[checkSymbol];
+					char singleCheckSymbol = code128ABarcode.GetSymbolByValue(checkValue);
+					barcodeSymbols[singleCheckSymbol] = code128ABarcode.BarcodeSymbols[singleCheckSymbol];
 					return originalData;
 				}
 				else
@@ -190,8 +190,8 @@ namespace GARSALIX.Components.PDF4NET.Graphics.Barcodes
 					barcodeSymbols[originalData[0]] = code128BBarcode.BarcodeSymbols[originalData[0]];
 					barsWidth = (BarcodeSymbol)code128BBarcode.BarcodeSymbols[originalData[0]];
 					checkValue = (checkValue + barsWidth.CheckValue) % 103;
-					char checkSymbol = code128BBarcode.GetSymbolByValue(checkValue);
-					barcodeSymbols[checkSymbol] = code128BBarcode.BarcodeSymbols[checkSymbol];
+					char singleCheckSymbol = code128BBarcode.GetSymbolByValue(checkValue);
+					barcodeSymbols[singleCheckSymbol] = code128BBarcode.BarcodeSymbols[singleCheckSymbol];
 					return originalData;
 				}
 			}

@@ -111,13 +111,13 @@ namespace GARSALIX.Components.PDF4NET.Graphics.Barcodes
                     if (i % 2 == 0)
                         if (barcodeSymbol.Bars[i] > 1)
                         {
-                            BarcodeDrawer.DrawRectangle(horizontalOffset + barWidthReduction / 2, topPosition,
+                            Renderer.FillRectangle(horizontalOffset + barWidthReduction / 2, topPosition,
                                 narrowBarWidth * wideToNarrowRatio - barWidthReduction, barHeight, barColor);
                             horizontalOffset += narrowBarWidth * wideToNarrowRatio;
                         }
                         else
                         {
-                            BarcodeDrawer.DrawRectangle(horizontalOffset + barWidthReduction / 2, topPosition,
+                            Renderer.FillRectangle(horizontalOffset + barWidthReduction / 2, topPosition,
                                 narrowBarWidth - barWidthReduction, barHeight, barColor);
                             horizontalOffset += narrowBarWidth;
                         }

@@ -1,7 +1,11 @@
 using System;
+using DataMatrixSymbolSize = GARSALIX.Components.PDFView4NET.Graphics.Barcodes.DataMatrixSymbolSize;
+using DataMatrixEncoding = GARSALIX.Components.PDFView4NET.Graphics.Barcodes.DataMatrixEncoding;
 
 namespace GARSALIX.Components.PDF4NET.Graphics.Barcodes
 {
+    using ColorSpaces = global::ColorSpaces;
+
     /// <summary>
     /// Draws a Data Matrix symbol: encodes the data to codewords, picks the smallest table entry
     /// that holds them, pads, adds Reed-Solomon error correction and places the bits through a
@@ -142,19 +146,19 @@ namespace GARSALIX.Components.PDF4NET.Graphics.Barcodes
         /// Maps the chosen encoding to the symbol class that produces its codewords; any other
         /// value falls back to the default encoder.
         /// </summary>
-        private CosInternal.BarcodeSymbol CreateEncoder(DataMatrixEncoding dataEncoding)
+        private BarcodeInternals.BarcodeDataEncoder CreateEncoder(DataMatrixEncoding dataEncoding)
         {
-            CosInternal.BarcodeSymbol encoder = null;
+            BarcodeInternals.BarcodeDataEncoder encoder = null;
             switch (dataEncoding)
             {
                 case DataMatrixEncoding.Numeric:
-                    encoder = new Code16KSymbols.Code16KSymbol();
+                    encoder = new BarcodeInternals.NumericEncoder();
                     break;
                 case DataMatrixEncoding.Base256:
-                    encoder = new App.Util.MaxiCodeSymbol();
+                    encoder = new BarcodeInternals.Base256Encoder();
                     break;
                 default:
-                    encoder = new ColorSpaceModels.DataMatrixSymbol();
+                    encoder = new BarcodeInternals.DataMatrixAsciiEncoder();
                     break;
             }
             return encoder;
@@ -163,8 +167,8 @@ namespace GARSALIX.Components.PDF4NET.Graphics.Barcodes
         private byte[] EncodeData()
         {
             DataMatrixEncoding encoding = SelectEncoding();
-            CosInternal.BarcodeSymbol encoder = CreateEncoder(encoding);
-            byte[] dataCodewordsStream = encoder.Encode(GetData());
+            BarcodeInternals.BarcodeDataEncoder encoder = CreateEncoder(encoding);
+            byte[] dataCodewordsStream = encoder.Transform(GetData());
             return dataCodewordsStream;
         }
 
@@ -229,7 +233,7 @@ namespace GARSALIX.Components.PDF4NET.Graphics.Barcodes
             byte[] dataCodewords = PadDataCodewords(dataCodewordsStream, symbol);
             if (symbol.InterleavedBlocks == 1)
             {
-                byte[] ecPolynomial = ErrorCorrection.ReedSolomonEncoder.ComputeErrorCorrection(dataCodewords, symbol.ErrorCorrectionCodewords, 256, PrimitivePolynomial);
+                byte[] ecPolynomial = BarcodeInternals.ReedSolomonChecksum.ComputeCheckBytes(dataCodewords, symbol.ErrorCorrectionCodewords, 256, PrimitivePolynomial);
                 // The encoder result holds one extra trailing entry, so the last element is
                 // dropped when copying.
                 codewordsStreamWithErrorCorrection = new byte[dataCodewords.Length + ecPolynomial.Length - 1];
@@ -273,7 +277,7 @@ namespace GARSALIX.Components.PDF4NET.Graphics.Barcodes
                     if (symbolSingular && data_block >= symbol.InterleavedBlocks - 2)
                         dataLen--;
 
-                    ecBlocks[data_block] = ErrorCorrection.ReedSolomonEncoder.ComputeErrorCorrection(dataBlocks[data_block], dataLen, interleavedEccBlock,
+                    ecBlocks[data_block] = BarcodeInternals.ReedSolomonChecksum.ComputeCheckBytes(dataBlocks[data_block], dataLen, interleavedEccBlock,
                         256, PrimitivePolynomial);
                 }
                 byte[] errEscBlock = new byte[symbol.ErrorCorrectionCodewords];
@@ -300,8 +304,8 @@ namespace GARSALIX.Components.PDF4NET.Graphics.Barcodes
             if (symbol == null)
                 throw new BarcodeEncodingException("The data can not be encoded as a DataMatrix barcode.");
             byte[] codewordStreamWithEcc = AddErrorCorrection(dataCodewordsStream, symbol);
-            Layout.SymbolLayout placer = new Layout.SymbolLayout();
-            int[] mappingMatrix = placer.BuildMappingMatrix(
+            BarcodeInternals.ModulePlacer placer = new BarcodeInternals.ModulePlacer();
+            int[] mappingMatrix = placer.BuildModuleMatrix(
                 symbol.MappingMatrixRows, symbol.MappingMatrixColumns);
             placer = null;
             double cellWidth = xDimension;
@@ -310,7 +314,7 @@ namespace GARSALIX.Components.PDF4NET.Graphics.Barcodes
             double initialTop = top;
 
             if (backColor != null)
-                BarcodeDrawer.DrawRectangle(initialLeft, initialTop, Width, Height, backColor);
+                Renderer.FillRectangle(initialLeft, initialTop, Width, Height, backColor);
 
             initialLeft += leftQuietZone * xDimension;
             initialTop += topQuietZone * xDimension;
@@ -323,19 +327,19 @@ namespace GARSALIX.Components.PDF4NET.Graphics.Barcodes
                 for (int u = 0; u < symbol.HorizontalDataRegions; u++)
                 {
                     // draw region
-                    BarcodeDrawer.DrawRectangle(initialLeft + u * regionWidth, initialTop + v * regionHeight,
+                    Renderer.FillRectangle(initialLeft + u * regionWidth, initialTop + v * regionHeight,
                         cellWidth, regionHeight, barColor);
-                    BarcodeDrawer.DrawRectangle(initialLeft + u * regionWidth, initialTop + v * regionHeight +
+                    Renderer.FillRectangle(initialLeft + u * regionWidth, initialTop + v * regionHeight +
                         regionHeight - cellHeight, regionWidth, cellHeight, barColor);
                     // Alternating timing modules along the top and right edges: odd offsets are
                     // dark.
                     for (int w = 0; w < symbol.DataRegionColumns; w++)
                         if (w % 2 == 1)
-                            BarcodeDrawer.DrawRectangle(initialLeft + u * regionWidth + cellWidth + w * cellWidth,
+                            Renderer.FillRectangle(initialLeft + u * regionWidth + cellWidth + w * cellWidth,
                                 initialTop + v * regionHeight, cellWidth, cellHeight, barColor);
                     for (int w = 0; w < symbol.DataRegionRows; w++)
                         if (w % 2 == 1)
-                            BarcodeDrawer.DrawRectangle(initialLeft + u * regionWidth + regionWidth - cellWidth,
+                            Renderer.FillRectangle(initialLeft + u * regionWidth + regionWidth - cellWidth,
                                 initialTop + v * regionHeight + w * cellHeight, cellWidth, cellHeight, barColor);
                 }
             }
@@ -360,7 +364,7 @@ namespace GARSALIX.Components.PDF4NET.Graphics.Barcodes
                         tmpTop += ((int) (r / symbol.DataRegionRows)) * 2 * cellHeight;
 
                         if (val == 1)
-                            BarcodeDrawer.DrawRectangle(tmpLeft, tmpTop, cellWidth, cellHeight, barColor);
+                            Renderer.FillRectangle(tmpLeft, tmpTop, cellWidth, cellHeight, barColor);
                         else
                         {
                             // Mapping values above 1 encode codeword number * 10 + bit position,
@@ -373,7 +377,7 @@ namespace GARSALIX.Components.PDF4NET.Graphics.Barcodes
                             // moves it into bit 0.
                             bitValue >>= 8 - bitPos;
                             if ((bitValue & 1) == 1)
-                                BarcodeDrawer.DrawRectangle(tmpLeft, tmpTop, cellWidth, cellHeight, barColor);
+                                Renderer.FillRectangle(tmpLeft, tmpTop, cellWidth, cellHeight, barColor);
                         }
                     }
                 }

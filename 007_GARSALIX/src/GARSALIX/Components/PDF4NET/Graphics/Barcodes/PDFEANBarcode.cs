@@ -502,7 +502,7 @@ namespace GARSALIX.Components.PDF4NET.Graphics.Barcodes
 			
 			if (backColor != null)
 			// Draw a filled rectangle, if Backcolor is defined
-				BarcodeDrawer.FillRectangle(left, this.top, width, height, backColor);
+				Renderer.FillRectangle(left, this.top, width, height, backColor);
 			// From here on, height excludes the quiet zones, which makes it the drawable
 			// bar-and-text area.
 			height -= (topQuietZone + bottomQuietZone)*x ;
@@ -532,7 +532,7 @@ namespace GARSALIX.Components.PDF4NET.Graphics.Barcodes
 					currentBarHeight = (dataTextHeight / 2.0);
 				if (dataDisplayLocation == BarcodeTextLocation.AboveEmbedded)
 					topOffset = currentBarHeight + (dataTextHeight / 2.0);
-				barW = Draw1DBarcode(barcodeSymbols[n],
+				barW = RenderSymbol(barcodeSymbols[n],
 					currentOffset,
 					top + topOffset,
 					barHeight - currentBarHeight,
@@ -546,7 +546,7 @@ namespace GARSALIX.Components.PDF4NET.Graphics.Barcodes
 					drawMode = PDFTextAlign.TopLeft;
 				else
 					drawMode = PDFTextAlign.BottomLeft;
-				BarcodeDrawer.DrawText(GetFirstDigit(), font, left + leftQuietZone * x, top, digit0W,
+				Renderer.DrawText(GetFirstDigit(), font, left + leftQuietZone * x, top, digit0W,
 					height, digit0W, drawMode, textColor, null);
 			}
 			PDFTextAlign drawCenterMode;
@@ -565,7 +565,7 @@ namespace GARSALIX.Components.PDF4NET.Graphics.Barcodes
 				double grpWidth = (gapWeight * x * this.groupEncodeCount);
 				string displayString = barcodeText.Substring( offset, groupDisplayCount);
 				dataTextWidth = font.MeasureString (displayString);
-				BarcodeDrawer.DrawText (displayString, font, 
+				Renderer.DrawText(displayString, font, 
 					left + leftQuietZone*x + digit0W + gap, top,
 					grpWidth,
 					height, dataTextWidth, drawCenterMode, textColor, null);
@@ -573,7 +573,7 @@ namespace GARSALIX.Components.PDF4NET.Graphics.Barcodes
 				if (separateCheckDigit)
 					displayString = displayString.Substring (0, displayString.Length - 1);
 				dataTextWidth = font.MeasureString (displayString);
-				BarcodeDrawer.DrawText (displayString, font, 
+				Renderer.DrawText(displayString, font, 
 					left + leftQuietZone*x + digit0W + gap + grpWidth + gap + x,
 					top, 
 					grpWidth,
@@ -587,7 +587,7 @@ namespace GARSALIX.Components.PDF4NET.Graphics.Barcodes
 					displayString = displayString.Substring (1);
 				if (separateCheckDigit)
 					displayString = displayString.Substring (0, displayString.Length - 1);
-				BarcodeDrawer.DrawText (displayString, font,
+				Renderer.DrawText(displayString, font,
 					left + leftQuietZone*x + digit0W + 1 + gap, top, 
 					dataTextWidth, height, dataTextWidth, drawCenterMode, textColor, null);
 			}			
@@ -596,7 +596,7 @@ namespace GARSALIX.Components.PDF4NET.Graphics.Barcodes
 				PDFTextAlign separateMode = drawCenterMode;
 				double actualWidth = base.GetActualWidth() - (leftQuietZone+rightQuietZone)*x;
 				string checkDigit = barcodeText.Substring (barcodeText.Length-1);
-				BarcodeDrawer.DrawText (checkDigit, font, 
+				Renderer.DrawText(checkDigit, font, 
 					left + leftQuietZone*x + digit0W + actualWidth,
 					top, digitChkW, height,
 					digitChkW, separateMode, textColor, null);
@@ -604,7 +604,7 @@ namespace GARSALIX.Components.PDF4NET.Graphics.Barcodes
 			DrawSupplement (height, dataTextHeight);
 		}
 
-		internal override double DrawSymbol(char symbol, double horizontalOffset, double topPosition, double barHeight, double xDimension)
+		internal override double RenderSymbol(char symbol, double horizontalOffset, double topPosition, double barHeight, double xDimension)
 		{
 			int mult = 1;
 			double wAdj = 0;
@@ -657,7 +657,7 @@ namespace GARSALIX.Components.PDF4NET.Graphics.Barcodes
 						// later bars are unchanged.
 						if (barcodeChar.Bars[j] * xDimension - barWidthReduction > 0)
 						{
-							BarcodeDrawer.FillRectangle (horizontalOffset + barWidthReduction / 2.0,
+							Renderer.FillRectangle(horizontalOffset + barWidthReduction / 2.0,
 								topPosition,  barcodeChar.Bars[j] * xDimension - barWidthReduction - w, barHeight, barColor); 
 						}
 					}
@@ -701,7 +701,7 @@ namespace GARSALIX.Components.PDF4NET.Graphics.Barcodes
 				
 				for (int n = 0; n < ext.Length; n++)
 				{
-					barW = Draw1DBarcode(ext[n], width, currentTop, supplementYDimension, x);
+					barW = RenderSymbol(ext[n], width, currentTop, supplementYDimension, x);
 					width += barW;
 				}
 				
@@ -715,7 +715,7 @@ namespace GARSALIX.Components.PDF4NET.Graphics.Barcodes
 						drawMode = PDFTextAlign.BottomCenter;
 					double textW = font.MeasureString(supplement);
 					
-					BarcodeDrawer.DrawText(supplement, font, left + Width - acWidth, top, acWidth, height, textW, drawMode, textColor, null);
+					Renderer.DrawText(supplement, font, left + Width - acWidth, top, acWidth, height, textW, drawMode, textColor, null);
 				}
 			}
 		}

@@ -1,5 +1,4 @@
 using GARSALIX.Components.PDF4NET.Graphics;
-using GARSALIX.Components.PDF4NET.Graphics.Text;
 using Content;
 
 namespace GARSALIX.Components.PDF4NET.Graphics.Barcodes
@@ -99,13 +98,13 @@ namespace GARSALIX.Components.PDF4NET.Graphics.Barcodes
 			}
 			// Draw the background
 			if (backColor != null)
-				BarcodeDrawer.DrawRectangle(this.Left, this.Top, outerWidth, modulesHeight, this.backColor);
+				Renderer.FillRectangle(this.Left, this.Top, outerWidth, modulesHeight, this.backColor);
 
 			// Render barcode symbol by symbol
 			double horizontalOffset = this.leftQuietZone * this.xDimension;
 			for (int i = 0; i < barcodeSymbols.Length; i++)
 			{
-				double symbolWidth = this.DrawSymbol(barcodeSymbols[i], horizontalOffset, modulesTop, barsHeight, this.xDimension);
+				double symbolWidth = this.RenderSymbol(barcodeSymbols[i], horizontalOffset, modulesTop, barsHeight, this.xDimension);
 				// Each symbol's width is followed by the inter-character gap, which is also in
 				// modules.
 				horizontalOffset += symbolWidth + this.intercharacterGapSize * this.xDimension;
@@ -113,10 +112,10 @@ namespace GARSALIX.Components.PDF4NET.Graphics.Barcodes
 			// Print human readable text under the barcode if requested
 			if (this.dataDisplayLocation != BarcodeTextLocation.None)
 			{
-				PDFTextAlign align = (this.dataDisplayLocation == BarcodeTextLocation.Above || this.dataDisplayLocation == BarcodeTextLocation.AboveEmbedded) ? PDFTextAlign.HCenter | PDFTextAlign.Bottom : PDFTextAlign.HCenter | PDFTextAlign.Top;
+				PDFTextAlign align = (this.dataDisplayLocation == BarcodeTextLocation.Above || this.dataDisplayLocation == BarcodeTextLocation.AboveEmbedded) ? PDFTextAlign.HCenter | PDFTextAlign.Top : PDFTextAlign.HCenter | PDFTextAlign.Bottom;
 				// The text box covers the whole area inside the quiet zones; the alignment alone
 				// decides whether the text sits above or below the bars.
-				BarcodeDrawer.DrawText(textData, this.font, this.Left, this.Top + this.topQuietZone * this.xDimension, this.Width, modulesHeight - (this.topQuietZone + this.bottomQuietZone) * this.xDimension, textWidth, align, this.textColor, this.backColor);
+				Renderer.DrawText(textData, this.font, this.Left, this.Top + this.topQuietZone * this.xDimension, this.Width, modulesHeight - (this.topQuietZone + this.bottomQuietZone) * this.xDimension, textWidth, align, this.textColor, this.backColor);
 			}
 		}
 
@@ -129,7 +128,7 @@ namespace GARSALIX.Components.PDF4NET.Graphics.Barcodes
 		/// <param name="barHeight">The height of the bars.</param>
 		/// <param name="xDimension">The width of the narrow bar.</param>
 		/// <returns>The width of the rendered symbol.</returns>
-		internal override double DrawSymbol(char symbol, double horizontalOffset, double topPosition, double barHeight, double xDimension)
+		internal override double RenderSymbol(char symbol, double horizontalOffset, double topPosition, double barHeight, double xDimension)
 		{
 			// The lookup table must hold StandardBarcodeSymbol entries, and a symbol with no entry
 			// draws nothing and takes up no width.
@@ -144,19 +143,19 @@ namespace GARSALIX.Components.PDF4NET.Graphics.Barcodes
 				{
 					// Lower half bar
 					if (symRepr.Bars[i] == 1)
-						BarcodeDrawer.DrawRectangle(horizontalOffset + barWidthReduction / 2, topPosition + barHeight / 2, xDimension - barWidthReduction, barHeight / 2, barColor);
+						Renderer.FillRectangle(horizontalOffset + barWidthReduction / 2, topPosition + barHeight / 2, xDimension - barWidthReduction, barHeight / 2, barColor);
 					// Full height bar
 					if (symRepr.Bars[i] == 2)
-						BarcodeDrawer.DrawRectangle(horizontalOffset + barWidthReduction / 2, topPosition, xDimension - barWidthReduction, barHeight, barColor);
+						Renderer.FillRectangle(horizontalOffset + barWidthReduction / 2, topPosition, xDimension - barWidthReduction, barHeight, barColor);
 					// Ascender bar
 					if (symRepr.Bars[i] == 3)
-						BarcodeDrawer.DrawRectangle(horizontalOffset + barWidthReduction / 2, topPosition, xDimension - barWidthReduction, barHeight * 0.625, barColor);
+						Renderer.FillRectangle(horizontalOffset + barWidthReduction / 2, topPosition, xDimension - barWidthReduction, barHeight * 0.625, barColor);
 					// Tracker bar
 					if (symRepr.Bars[i] == 0)
-						BarcodeDrawer.DrawRectangle(horizontalOffset + barWidthReduction / 2, topPosition + barHeight * 0.375, xDimension - barWidthReduction, barHeight * 0.25, barColor);
+						Renderer.FillRectangle(horizontalOffset + barWidthReduction / 2, topPosition + barHeight * 0.375, xDimension - barWidthReduction, barHeight * 0.25, barColor);
 					// Descender bar
 					if (symRepr.Bars[i] == 6)
-						BarcodeDrawer.DrawRectangle(horizontalOffset + barWidthReduction / 2, topPosition + barHeight * 0.375, xDimension - barWidthReduction, barHeight * 0.625, barColor);
+						Renderer.FillRectangle(horizontalOffset + barWidthReduction / 2, topPosition + barHeight * 0.375, xDimension - barWidthReduction, barHeight * 0.625, barColor);
 					// Advance position
 					horizontalOffset += xDimension;
 					// Between bars there is one module void space
@@ -167,6 +166,16 @@ namespace GARSALIX.Components.PDF4NET.Graphics.Barcodes
 			// This returns only the width used by this symbol, which the caller adds to its
 			// running offset.
 			return horizontalOffset - this.Left - startHorizontalOffset;
+		}
+
+		/// <summary>
+		/// The width in modules that RenderSymbol takes: one module a bar, one between bars. The bar
+		/// values are heights, not widths.
+		/// </summary>
+		internal override double GetSymbolWidth(char symbol)
+		{
+			StandardBarcodeSymbol symRepr = (StandardBarcodeSymbol)barcodeSymbols[symbol];
+			return symRepr == null ? 0 : 2 * symRepr.Bars.Length - 1;
 		}
 
 		#endregion

@@ -1,4 +1,6 @@
 using System;
+using MicroPDF417SymbolSize = GARSALIX.Components.PDFView4NET.Graphics.Barcodes.MicroPDF417SymbolSize;
+using PDF417DataCompactionMode = GARSALIX.Components.PDFView4NET.Graphics.Barcodes.PDF417DataCompactionMode;
 
 namespace GARSALIX.Components.PDF4NET.Graphics.Barcodes
 {
@@ -94,7 +96,7 @@ namespace GARSALIX.Components.PDF4NET.Graphics.Barcodes
         protected internal override short[] GetCompactedData()
         {
             short[] codewords = base.GetCompactedData();
-            if (compactionMode == VPDFCompactionMode.Numeric)
+            if (compactionMode == PDF417DataCompactionMode.Numeric)
             {
                 short[] tmpCodewords = new short[codewords.Length + 1];
                 // Numeric compaction gets a leading 900 codeword.
@@ -201,7 +203,7 @@ namespace GARSALIX.Components.PDF4NET.Graphics.Barcodes
             double actualBarWidth = yDimension;
 
             if (backColor != null)
-                BarcodeDrawer.DrawRectangle(left, top, Width, Height, backColor);
+                Renderer.FillRectangle(left, top, Width, Height, backColor);
 
             // The rendered origin uses a fixed two-module offset rather than the quiet zone
             // fields.

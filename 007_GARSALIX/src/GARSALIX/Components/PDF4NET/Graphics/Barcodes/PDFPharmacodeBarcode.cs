@@ -113,7 +113,7 @@ namespace GARSALIX.Components.PDF4NET.Graphics.Barcodes
         /// <param name="barHeight">The height of the bars</param>
         /// <param name="narrowBarWidth">The width of the narrow bar</param>
         /// <returns>The width of the rendered symbol.</returns>
-        internal override double DrawSymbol(
+        internal override double RenderSymbol(
             char symbol,
             double horizontalOffset,
             double topPosition,
@@ -126,12 +126,12 @@ namespace GARSALIX.Components.PDF4NET.Graphics.Barcodes
             // Any first element above 1 draws a wide bar at narrow width times wideToNarrowRatio.
             if (symRepr.Bars[0] > 1)
             {
-                BarcodeDrawer.DrawRectangle(horizontalOffset + barWidthReduction / 2, topPosition, narrowBarWidth * wideToNarrowRatio - barWidthReduction, barHeight, barColor);
+                Renderer.FillRectangle(horizontalOffset + barWidthReduction / 2, topPosition, narrowBarWidth * wideToNarrowRatio - barWidthReduction, barHeight, barColor);
                 horizontalOffset += narrowBarWidth * wideToNarrowRatio;
             }
             else
             {
-                BarcodeDrawer.DrawRectangle(horizontalOffset + barWidthReduction / 2, topPosition, narrowBarWidth - barWidthReduction, barHeight, barColor);
+                Renderer.FillRectangle(horizontalOffset + barWidthReduction / 2, topPosition, narrowBarWidth - barWidthReduction, barHeight, barColor);
                 horizontalOffset += narrowBarWidth;
             }
             // This returns only the bar's own width; the caller adds the gap between bars.

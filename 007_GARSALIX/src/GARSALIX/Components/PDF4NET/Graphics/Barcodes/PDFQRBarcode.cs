@@ -1,11 +1,13 @@
+using QRCharacterSet = GARSALIX.Components.PDFView4NET.Graphics.Barcodes.QRCharacterSet;
+using QRErrorCorrectionLevel = GARSALIX.Components.PDFView4NET.Graphics.Barcodes.QRErrorCorrectionLevel;
 namespace GARSALIX.Components.PDF4NET.Graphics.Barcodes 
 {
     /// <summary>
     /// Represents a PDF QR barcode.</summary>
 	public class PDFQRBarcode : PDFBidimensionalBarcode 
 	{
-		private Images.QREncoder encoder;
-		private ByteGrids.ByteGrid matrix;
+		private BarcodeInternals.QrCodeWriter encoder;
+		private BarcodeInternals.CellMatrix matrix;
 		private QRErrorCorrectionLevel errorCorrectionLevel;
 		private QRCharacterSet characterSet;
 
@@ -18,7 +20,7 @@ namespace GARSALIX.Components.PDF4NET.Graphics.Barcodes
 			characterSet = QRCharacterSet.ISO8859_1;
 			// Data starts as a single space, not null as in the base class.
 			data = " ";
-			encoder = new Images.QREncoder();
+			encoder = new BarcodeInternals.QrCodeWriter();
 		}
 
 		/// <summary>
@@ -58,13 +60,13 @@ namespace GARSALIX.Components.PDF4NET.Graphics.Barcodes
 			// The matrix is rebuilt on each call, so reading Size encodes twice. Changing data or
 			// the level between calls changes the result.
 			if(alternateData != null)
-				matrix = encoder.qla(alternateData, errorCorrectionLevel);
+				matrix = encoder.Encode(alternateData, errorCorrectionLevel);
 			else
-				matrix = encoder.qla(Data, errorCorrectionLevel, characterSet);
+				matrix = encoder.Encode(Data, errorCorrectionLevel, characterSet);
 
 			// Each module is an xDimension square, so both sides scale by xDimension; yDimension
 			// is not used.
-			return xDimension * matrix.qhg();
+			return xDimension * matrix.Height();
 		}
 		
 		/// <summary>
@@ -74,11 +76,11 @@ namespace GARSALIX.Components.PDF4NET.Graphics.Barcodes
 		protected override double GetActualWidth() 
 		{
 			if(alternateData != null)
-				matrix = encoder.qla(alternateData, errorCorrectionLevel);
+				matrix = encoder.Encode(alternateData, errorCorrectionLevel);
 			else
-				matrix = encoder.qla(Data, errorCorrectionLevel, characterSet);
+				matrix = encoder.Encode(Data, errorCorrectionLevel, characterSet);
 
-			return xDimension * matrix.qhh();
+			return xDimension * matrix.Width();
 		}
 		
 		/// <summary>
@@ -86,17 +88,17 @@ namespace GARSALIX.Components.PDF4NET.Graphics.Barcodes
 		protected internal override void Render() 
 		{
 			if(alternateData != null)
-				matrix = encoder.qla(alternateData, errorCorrectionLevel);
+				matrix = encoder.Encode(alternateData, errorCorrectionLevel);
 			else
-				matrix = encoder.qla(Data, errorCorrectionLevel, characterSet);
+				matrix = encoder.Encode(Data, errorCorrectionLevel, characterSet);
 
-			sbyte[][] barCodeModules = matrix.aabc();
+			sbyte[][] barCodeModules = matrix.Cells();
 			
 			// The background is painted first so modules land on top of it. With a null backColor
 			// the unset modules stay transparent.
 			if(backColor != null) 
 			{
-				Renderer.rty(left, top, matrix.qhh() * xDimension, matrix.qhg() * xDimension, backColor);
+				Renderer.FillRectangle(left, top, matrix.Width() * xDimension, matrix.Height() * xDimension, backColor);
 			}
 
 			for(int y = 0; y < barCodeModules.Length; y++) 
@@ -107,7 +109,7 @@ namespace GARSALIX.Components.PDF4NET.Graphics.Barcodes
 					// background.
 					if(barCodeModules[y][x] == 0) 
 					{
-						Renderer.rty(left + x * xDimension, top + y * xDimension, xDimension, xDimension, barColor);
+						Renderer.FillRectangle(left + x * xDimension, top + y * xDimension, xDimension, xDimension, barColor);
 					}
 				}
 			}

@@ -98,7 +98,7 @@ namespace GARSALIX.Components.PDF4NET.Graphics.Barcodes
 			// first draw the background
 			if(backColor != null)
 			{				
-				BarcodeDrawer.FillRectangle(left, top, barCodeTotalWidth, barCodeHeight, backColor);
+				Renderer.FillRectangle(left, top, barCodeTotalWidth, barCodeHeight, backColor);
 			}
 
 			// set the height for the bars taking into consideration the 
@@ -127,7 +127,7 @@ namespace GARSALIX.Components.PDF4NET.Graphics.Barcodes
 			for(int i=0; i< barCode.Length; i++) 
 			{
 				// draw a bar
-				BarcodeDrawer.FillRectangle(x, y, yDimension, xDimension, this.barColor);
+				Renderer.FillRectangle(x, y, yDimension, xDimension, this.barColor);
 
 				// move y to the next bar, leaving a gap of one bar
 				y+=2*xDimension;
@@ -142,10 +142,10 @@ namespace GARSALIX.Components.PDF4NET.Graphics.Barcodes
 				PDFTextAlign textAlign = (PDFTextAlign)
 					((dataDisplayLocation == BarcodeTextLocation.Above
 					|| dataDisplayLocation == BarcodeTextLocation.AboveEmbedded)
-					? PDFTextAlign.BottomCenter
-					: PDFTextAlign.TopCenter);
+					? PDFTextAlign.TopCenter
+					: PDFTextAlign.BottomCenter);
 
-				BarcodeDrawer.DrawText(text, font, left,
+				Renderer.DrawText(text, font, left,
 					top + topQuietZone*xDimension, barCodeWidth, barCodeHeight,
 					textSize, textAlign,textColor,backColor);
 			}

@@ -343,7 +343,7 @@ namespace GARSALIX.Components.PDF4NET.Graphics.Barcodes
 			if(backColor != null) 
 			{
 				// The background covers the quiet zones and the text area.
-				Renderer.rty(left, top, totalWidthWithLQZ, totalHeight, backColor);
+				Renderer.FillRectangle(left, top, totalWidthWithLQZ, totalHeight, backColor);
 			}
 
 			// From here on, totalHeight holds only the bars plus the text.
@@ -376,10 +376,10 @@ namespace GARSALIX.Components.PDF4NET.Graphics.Barcodes
 
 			if(dataDisplayLocation != BarcodeTextLocation.None) 
 			{
-				PDFTextAlign textAlign = (dataDisplayLocation == BarcodeTextLocation.Above || dataDisplayLocation == BarcodeTextLocation.AboveEmbedded) ? PDFTextAlign.BottomCenter : PDFTextAlign.TopCenter;
+				PDFTextAlign textAlign = (dataDisplayLocation == BarcodeTextLocation.Above || dataDisplayLocation == BarcodeTextLocation.AboveEmbedded) ? PDFTextAlign.TopCenter : PDFTextAlign.BottomCenter;
 				// The text box spans the full width including quiet zones, so the text centres
 				// over the whole barcode.
-				Renderer.rtx(text, font, left, top + topQuietZone * xDimension, totalWidth, totalHeight, textWidth, textAlign, textColor, backColor);
+				Renderer.DrawText(text, font, left, top + topQuietZone * xDimension, totalWidth, totalHeight, textWidth, textAlign, textColor, backColor);
 			}
 		}
 
@@ -407,7 +407,7 @@ namespace GARSALIX.Components.PDF4NET.Graphics.Barcodes
 						// Half the reduction is trimmed from each side. With Bars {1,1,2},
 						// xDimension 0.864 and reduction 0.2, the first bar is 0.664 wide, starts
 						// 0.1 in, and the call returns 3.456.
-						Renderer.rty(horizontalOffset + barWidthReduction / 2, topPosition, barcodeSymbol.Bars[i] * xDimension - barWidthReduction, barHeight, barColor);
+						Renderer.FillRectangle(horizontalOffset + barWidthReduction / 2, topPosition, barcodeSymbol.Bars[i] * xDimension - barWidthReduction, barHeight, barColor);
 					}
 					horizontalOffset = horizontalOffset + barcodeSymbol.Bars[i] * xDimension;
 				}
@@ -424,7 +424,7 @@ namespace GARSALIX.Components.PDF4NET.Graphics.Barcodes
 			if(barCode == null) 
 				return 0;
 
-			return barCode.rzd(1);
+			return barCode.GetWidth(1);
 		}
 
 		/// <summary>

@@ -1,8 +1,6 @@
 using System;
 using GARSALIX.Components.PDF4NET.Cos;
 using GARSALIX.Components.PDF4NET.Graphics;
-using GARSALIX.Components.PDF4NET.Graphics.Resources;
-using GARSALIX.Components.PDF4NET.Logging;
 
 namespace GARSALIX.Components.PDF4NET.Graphics.ColorSpaces
 {

@@ -1,5 +1,4 @@
 using System;
-using GARSALIX.Components.PDF4NET.Logging;
 using GARSALIX.Components.PDF4NET.Cos;
 
 namespace GARSALIX.Components.PDF4NET.Graphics.ColorSpaces

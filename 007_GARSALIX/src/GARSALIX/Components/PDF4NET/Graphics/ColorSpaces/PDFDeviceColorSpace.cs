@@ -101,7 +101,7 @@ namespace GARSALIX.Components.PDF4NET.Graphics.ColorSpaces
         /// The last three, four or one components are used, so extra leading values are ignored.
         /// With too few components the result is black.
         /// </summary>
-        internal override PDFRgbColor ConvertToRgb4(double[] colorComponents)
+        internal override PDFRgbColor ConvertToRgb(double[] colorComponents)
         {
             PDFColor color = null;
             int nComponents = colorComponents.Length;
@@ -116,7 +116,7 @@ namespace GARSALIX.Components.PDF4NET.Graphics.ColorSpaces
             if (color == null)
                 color = new PDFRgbColor((byte)0x00, (byte)0x00, (byte)0x00);
 
-            return color.GetComponents();
+            return color.GetClosestColor();
         }
 
         /// <summary>

@@ -34,7 +34,7 @@ namespace GARSALIX.Components.PDF4NET.Graphics.ColorSpaces
 				// Any /N other than 1, 3 or 4 leaves the alternate null.
 				if (alternateColorSpace == null) 
 				{
-					switch (metadataStrm.Dictionary.GetInteger ("/N", 0)) 
+					switch (metadataStrm.Dictionary.GetInt("/N", 0)) 
 					{
 						case 1:
 							alternateColorSpace = new PDFDeviceColorSpace(PDFDeviceColorSpaceType.DeviceGray);
@@ -100,9 +100,9 @@ namespace GARSALIX.Components.PDF4NET.Graphics.ColorSpaces
 				PDFCosObject metadataStrm = RawICCBasedColorSpace.GetCosObject(1);
 				// Setting null removes /Alternate and stores null, so ToRgbColor would then fail
 				// when it reads the alternate's Type.
-				if (value == null) metadataStrm.Dictionary.Remove("/Alternate");
+				if (value == null) metadataStrm.Dictionary.RemoveItem("/Alternate");
 				alternateColorSpace = value;
-				if (alternateColorSpace != null) metadataStrm.Dictionary.Add("/Alternate", alternateColorSpace.RawColorSpace);
+				if (alternateColorSpace != null) metadataStrm.Dictionary.SetItem("/Alternate", alternateColorSpace.RawColorSpace);
 			}
 		}
 
@@ -114,7 +114,7 @@ namespace GARSALIX.Components.PDF4NET.Graphics.ColorSpaces
 				PDFCosObject metadataStrm = RawICCBasedColorSpace.GetCosObject(1);
 				if (metadataStrm != null)
 				{
-					return metadataStrm.Dictionary.GetInteger("/N", 0);
+					return metadataStrm.Dictionary.GetInt("/N", 0);
 				}
 				// Three components are assumed only when there is no profile stream. A stream
 				// without /N reports 0.
@@ -151,11 +151,11 @@ namespace GARSALIX.Components.PDF4NET.Graphics.ColorSpaces
 				PDFCosObject metadataStrm = RawICCBasedColorSpace.GetCosObject(1);
 				if (value != null)
 				{
-					metadataStrm.Dictionary.Add("/Range", new PDFArray(value));
+					metadataStrm.Dictionary.SetItem("/Range", new PDFArray(value));
 				}
 				else
 				{
-					metadataStrm.Dictionary.Remove("/Range");
+					metadataStrm.Dictionary.RemoveItem("/Range");
 				}
 			}
 		}
@@ -165,7 +165,7 @@ namespace GARSALIX.Components.PDF4NET.Graphics.ColorSpaces
 		/// other count, or an unsupported alternate, gives black. RGB example: 0.5 becomes
 		/// (byte)(127.5 + .5) = 128.
 		/// </summary>
-		internal override PDFRgbColor ToRgbColor(double[] colorComponents)
+		internal override PDFRgbColor ConvertToRgb(double[] colorComponents)
 		{
 			PDFColor closestColor = null;
 			if (alternateColorSpace.Type == PDFColorSpaceType.DeviceRGB && colorComponents.Length == 3)

@@ -138,7 +138,7 @@ namespace GARSALIX.Components.PDF4NET.Graphics.ColorSpaces
 
 		}
 
-		internal override PDFRgbColor ToRgbColor(double[] colorComponents)
+		internal override PDFRgbColor ConvertToRgb(double[] colorComponents)
 		{
 			PDFColor closestColor = null;
 			if ( colorComponents.Length > 0 )

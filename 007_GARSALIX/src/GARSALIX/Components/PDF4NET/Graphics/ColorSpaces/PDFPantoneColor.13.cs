@@ -1,17 +1,9 @@
 using System.Drawing;
 using GARSALIX.Components.PDF4NET;
-using GARSALIX.Components.PDF4NET.Drawing;
-using GARSALIX.Components.PDF4NET.FarsiLibrary.Utils;
-using GARSALIX.Components.PDF4NET.FDF;
 using GARSALIX.Components.PDF4NET.Forms;
 using GARSALIX.Components.PDF4NET.Graphics;
 using GARSALIX.Components.PDF4NET.Graphics.Fonts;
-using GARSALIX.Components.PDF4NET.HtmlToPdf;
-using GARSALIX.Components.PDF4NET.Licensing;
 using GARSALIX.Components.PDF4NET.PDFFile;
-using GARSALIX.Components.PDF4NET.PDFFile.CMap;
-using GARSALIX.Components.PDF4NET.Xfa;
-using GARSALIX.Components.XfaRender;
 using GARSALIX.Components.PDF4NET.Graphics.ColorSpaces;
 using GARSALIX.Components.PDF4NET.Functions;
 
@@ -22,7 +14,7 @@ namespace GARSALIX.Components.PDF4NET.Graphics.ColorSpaces
 	/// of full-strength ink. Every property follows the same four steps, so a new colour only needs
 	/// its own C1 values and colorant name.
 	/// </summary>
-	public class PDFPantoneColor: PDFSeparationColor
+	public partial class PDFPantoneColor: PDFSeparationColor
 	{
 		/// <summary>
 		/// A fresh function, colour space and colour are built on every read, so two reads never

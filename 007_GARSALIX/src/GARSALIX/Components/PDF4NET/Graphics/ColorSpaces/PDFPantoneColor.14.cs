@@ -1,5 +1,4 @@
 using GARSALIX.Components.PDF4NET.Functions;
-using GARSALIX.Components.PDF4NET.Graphics.Colors;
 
 namespace GARSALIX.Components.PDF4NET.Graphics.ColorSpaces
 {
@@ -10,7 +9,7 @@ namespace GARSALIX.Components.PDF4NET.Graphics.ColorSpaces
     /// values and the name. Keep the number in the property name equal to the number in the
     /// colorant string.
     /// </summary>
-    public class PDFPantoneColor : PDFSeparationColor
+    public partial class PDFPantoneColor : PDFSeparationColor
     {
         /// <summary>
         /// PANTONE 644 C. Every property below repeats this pattern, and only the four fallback

@@ -1,5 +1,4 @@
 using GARSALIX.Components.PDF4NET.Functions;
-using GARSALIX.Components.PDF4NET.Graphics.Colors;
 using GARSALIX.Components.PDF4NET.PDFFile;
 
 namespace GARSALIX.Components.PDF4NET.Graphics.ColorSpaces

@@ -1,10 +1,7 @@
 using System;
 
 using GARSALIX.Components.PDF4NET.Graphics;
-using GARSALIX.Components.PDF4NET.Graphics.Device;
 using GARSALIX.Components.PDF4NET.Graphics.Shapes;
-using GARSALIX.Components.PDF4NET.IO;
-using GARSALIX.Components.PDF4NET.Exceptions;
 
 using GARSALIX.Components.PDF4NET.Functions;
 

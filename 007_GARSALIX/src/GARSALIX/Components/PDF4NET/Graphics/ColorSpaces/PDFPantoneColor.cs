@@ -1,8 +1,5 @@
 using GARSALIX.Components.PDF4NET.Functions;
-using GARSALIX.Components.PDF4NET.IO;
 using GARSALIX.Components.PDF4NET.PDFFile;
-using GARSALIX.Components.PDF4NET.Graphics.ICCProfile;
-using GARSALIX.Components.PDF4NET.Graphics.Device;
 namespace GARSALIX.Components.PDF4NET.Graphics.ColorSpaces
 {
     #region PDFColor

@@ -171,7 +171,7 @@ namespace GARSALIX.Components.PDF4NET.Graphics.Fonts
         public override double GetCharWidth(char charCode)
         {
             int indexIntoFontNames = GetIndexIntoFontNamesAndCharMetrics();
-            Encoding encoding1252 = Encoding.GetEncoding(1252);
+            System.Text.Encoding encoding1252 = System.Text.Encoding.GetEncoding(1252);
             byte[] b = encoding1252.GetBytes(new char[] { charCode });
             return PdfFilterHelper.CharWidths[indexIntoFontNames][(int)b[0]];
         }
@@ -319,10 +319,10 @@ namespace GARSALIX.Components.PDF4NET.Graphics.Fonts
         /// <summary>
         /// Must use code page 1252 to agree with the WinAnsiEncoding set on the dictionary.
         /// </summary>
-        internal override byte[] EncodeText(string text)
+        internal override byte[] GetEncodedBytes(string text)
         {
             text = "(" + EscapeString(text) + ")";
-            System.Text.Encoding encoding1252 = Encoding.GetEncoding(1252);
+            System.Text.Encoding encoding1252 = System.Text.Encoding.GetEncoding(1252);
             return encoding1252.GetBytes(text);
         }
         #endregion

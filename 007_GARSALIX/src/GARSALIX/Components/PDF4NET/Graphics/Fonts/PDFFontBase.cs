@@ -188,7 +188,7 @@ namespace GARSALIX.Components.PDF4NET.Graphics.Fonts
 
 			// Leading spaces are kept only when the caller asks for it and the alignment is not
 			// justify; otherwise they are trimmed but still counted in the result.
-			if (tfo.KeepWhiteSpaces && tfo.Align < FittedTextAlign.Justify)
+			if (tfo.KeepWhiteSpaces && tfo.Align < PDFTextAlign.Justify)
 				textToBreak = text;
 			else
 			{
@@ -324,6 +324,32 @@ namespace GARSALIX.Components.PDF4NET.Graphics.Fonts
 			set { this.overline = value; }
 		}
 
+		/// <summary>
+		/// Width of a character in thousandths of the font size.
+		/// </summary>
+		public abstract double GetCharWidth(char charCode);
+
+		/// <summary>
+		/// Height of the capital letters above the baseline at the current size.
+		/// </summary>
+		internal abstract double AbsoluteHeight { get; }
+
+		/// <summary>
+		/// Line height at the current size.
+		/// </summary>
+		internal abstract double Height { get; }
+
+		/// <summary>
+		/// Whether the Tw operator widens the spaces of this font, which holds only for single-byte
+		/// encodings.
+		/// </summary>
+		internal abstract bool IsWordSpacingSupported { get; }
+
+		/// <summary>
+		/// The text as a content-stream string operand in the encoding of this font.
+		/// </summary>
+		internal abstract byte[] GetEncodedBytes(string text);
+
 		public virtual double MeasureString(string text)
 		{
 			double width = 0;
@@ -362,7 +388,7 @@ namespace GARSALIX.Components.PDF4NET.Graphics.Fonts
 					}
 					// A known base font name without a /Widths array is handled as a built-in
 					// font; any other name is handled as an embedded PostScript font.
-					int fontIndex = Array.IndexOf(CharacterSets.PdfFilterHelper.FontDictionaryKeys, baseFont);
+					int fontIndex = Array.IndexOf(CharacterSets.PdfFilterHelper.FontNames, baseFont);
 					if (fontIndex != -1 && fontDictionaryObject.Dictionary["/Widths"] == null)
 						result = new PDFFont(fontDictionaryObject);
 					else

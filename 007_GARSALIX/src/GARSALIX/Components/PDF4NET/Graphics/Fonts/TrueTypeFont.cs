@@ -520,7 +520,7 @@ namespace GARSALIX.Components.PDF4NET.Graphics.Fonts
 				// Simple fonts write a literal string in parentheses; the text is escaped first so
 				// brackets and backslashes keep the string intact.
 				text = "(" + EscapeString(text) + ")";
-				encodedText = CharacterMap.GetRawBytes(text);
+				encodedText = CharacterMap.TextEncoding.GetBytes(text);
 				string encodingName = "";
 				PDFDictionary encodingDictionary = FontDictionaryObject.Dictionary.GetDictionary("/Encoding", null);
 				if (encodingDictionary != null)
@@ -763,7 +763,7 @@ namespace GARSALIX.Components.PDF4NET.Graphics.Fonts
 			{
 				// The leading "/" is stripped before decoding; a missing /FontName gives an empty
 				// name.
-				string fontName = CharacterMap.DecodeString(fontDictionary.GetText("/FontName", "/").Substring(1));
+				string fontName = CharacterMap.DecodeName(fontDictionary.GetText("/FontName", "/").Substring(1));
 				string fontfontBBoxString = fontDictionary.GetText("/FontBBox", "[0 0 0 0]");
 				double ascent = fontDictionary.GetDouble("/Ascent", 0);
 				double descent = fontDictionary.GetDouble("/Descent", 0);

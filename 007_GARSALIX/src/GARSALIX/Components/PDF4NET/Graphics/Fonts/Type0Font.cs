@@ -101,7 +101,7 @@ namespace GARSALIX.Components.PDF4NET.Graphics.Fonts
             if (descFont != null)
             {
                 // The default "/" leaves an empty name after the leading slash is stripped.
-                string fontName = CharacterMap.FromName(descFont.GetText("/FontName", "/").Substring(1));
+                string fontName = CharacterMap.DecodeName(descFont.GetText("/FontName", "/").Substring(1));
                 
                 // The text default gives a zero box when the key is absent.
                 string bBox = descFont.GetText("/FontBBox", "[0 0 0 0]");
@@ -136,7 +136,7 @@ namespace GARSALIX.Components.PDF4NET.Graphics.Fonts
         /// Wraps the escaped text as a literal string with parentheses, then converts it with the
         /// shared character map encoding.
         /// </summary>
-        internal override byte[] EncodeText(string text)
+        internal override byte[] GetEncodedBytes(string text)
         {
             byte[] rawText = null;
 

@@ -105,14 +105,14 @@ namespace GARSALIX.Components.PDF4NET.Graphics.Fonts
 		}
 
 
-		internal override byte[] EncodeText(string text)
+		internal override byte[] GetEncodedBytes(string text)
 		{
             // The text is escaped and wrapped in parentheses so it can be written as a literal
             // string operand.
             text = "(" + EscapeString(text) + ")";
             
 
-            Encoding pdfEncoding = Encoding.GetEncoding(1252);
+            System.Text.Encoding pdfEncoding = System.Text.Encoding.GetEncoding(1252);
 
             byte[] parserEncoded = new byte[text.Length];
             for (int i = 0; i < parserEncoded.Length; i++)

@@ -187,7 +187,7 @@ namespace GARSALIX.Components.PDF4NET.Graphics.Shapes
         /// <summary>
         /// Gets the bounding rectangle in container coordinate system.
         /// </summary>
-        internal virtual double[] TransformRectangle2(double left, double top, double width, double height)
+        internal override double[] TransformRectangle(double left, double top, double width, double height)
         {
             double rectLeft = 0;
             double rectTop = 0;

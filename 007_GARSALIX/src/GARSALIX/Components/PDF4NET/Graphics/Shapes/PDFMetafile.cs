@@ -12,6 +12,7 @@ using System.Drawing.Imaging;
 using System.Runtime.InteropServices;
 using GARSALIX.Components.PDF4NET.Graphics.ColorSpaces;
 using Annotations;
+using PDFHatchType = GARSALIX.Components.PDFView4NET.Graphics.PDFHatchType;
 
 namespace GARSALIX.Components.PDF4NET.Graphics.Shapes
 {
@@ -1097,7 +1098,7 @@ namespace GARSALIX.Components.PDF4NET.Graphics.Shapes
             } while ((length < buf.Length) &&
                     ((length + index) < data.Length));
 
-            string fontName = Encoding.GetEncoding("windows-1252").GetString(buf, 0, length).ToLower();
+            string fontName = System.Text.Encoding.GetEncoding("windows-1252").GetString(buf, 0, length).ToLower();
 
             GetFontFromName(0, fontName, bold, italic, underline, height, fontOrientation);
         }
@@ -1466,7 +1467,7 @@ namespace GARSALIX.Components.PDF4NET.Graphics.Shapes
             } while ((i < buf.Length) &&
                     ((i + index) < data.Length));
 
-            string effectiveString = Encoding.GetEncoding("windows-1252").GetString(buf, 0, i);
+            string effectiveString = System.Text.Encoding.GetEncoding("windows-1252").GetString(buf, 0, i);
 
             if ((options & 4) != 0)
             {
@@ -1522,7 +1523,7 @@ namespace GARSALIX.Components.PDF4NET.Graphics.Shapes
                 }
             }
 
-            string effectiveString = Encoding.GetEncoding("windows-1252").GetString(buf, 0, i);
+            string effectiveString = System.Text.Encoding.GetEncoding("windows-1252").GetString(buf, 0, i);
 
             // The string is padded to an even number of bytes
             index += length + (length % 2);
@@ -1704,7 +1705,7 @@ namespace GARSALIX.Components.PDF4NET.Graphics.Shapes
             } while ((length < buf.Length) &&
                     ((length + index) < data.Length));
 
-            string fontName = Encoding.Unicode.GetString(buf, 0, length).ToLower();
+            string fontName = System.Text.Encoding.Unicode.GetString(buf, 0, length).ToLower();
 
             GetFontFromName(fontIndex, fontName, bold, italic, underline, size, fontOrientation);
         }
@@ -2508,7 +2509,7 @@ namespace GARSALIX.Components.PDF4NET.Graphics.Shapes
 
             if (length > 0)
             {
-                string effectiveString = Encoding.GetEncoding("windows-1252").GetString(buf, 0, length);
+                string effectiveString = System.Text.Encoding.GetEncoding("windows-1252").GetString(buf, 0, length);
 
                 if (((options & 4) != 0) && (left != 0) && (top != 0) && (right != 0) && (bottom != 0))
                 {
@@ -2592,7 +2593,7 @@ namespace GARSALIX.Components.PDF4NET.Graphics.Shapes
 
             if (length > 0)
             {
-                string effectiveString = Encoding.Unicode.GetString(buf, 0, length);
+                string effectiveString = System.Text.Encoding.Unicode.GetString(buf, 0, length);
 
                 if (((options & 4) != 0) && (left != 0) && (top != 0) && (right != 0) && (bottom != 0))
                 {
@@ -2679,9 +2680,9 @@ namespace GARSALIX.Components.PDF4NET.Graphics.Shapes
 
             string s = "";
             if ((options & 0x200) == 0x200)
-                s = Encoding.GetEncoding("windows-1252").GetString(buf);
+                s = System.Text.Encoding.GetEncoding("windows-1252").GetString(buf);
             else
-                s = Encoding.Unicode.GetString(buf);
+                s = System.Text.Encoding.Unicode.GetString(buf);
 
             if ((options & 0x100) == 0)
             {
@@ -3887,7 +3888,7 @@ namespace GARSALIX.Components.PDF4NET.Graphics.Shapes
             int length = BitConverter.ToInt32(data, index);
             index += 4;
 
-            string familyName = Encoding.Unicode.GetString(data, index, length * 2);
+            string familyName = System.Text.Encoding.Unicode.GetString(data, index, length * 2);
 
             TrueTypeFont trueTypeFont = null;
 
@@ -4007,7 +4008,7 @@ namespace GARSALIX.Components.PDF4NET.Graphics.Shapes
             index += 4;
             float dy = BitConverter.ToSingle(data, index) * 72 / emfPlusDpiX;
 
-            Canvas.Concat(m11,m12,m21,m22,dx,dy);
+            Canvas.ConcatenateMatrix(m11,m12,m21,m22,dx,dy);
         }
 
         private void EmfTranslateWorldTransform(int flags, byte[] data)
@@ -4018,7 +4019,7 @@ namespace GARSALIX.Components.PDF4NET.Graphics.Shapes
             index += 4;
             float dy = BitConverter.ToSingle(data, index) * 72 / emfPlusDpiX;
 
-            Canvas.Translate(dx, dy);
+            Canvas.ConcatenateTranslation(dx, dy);
         }
 
         private void EmfScaleWorldTransform(int flags, byte[] data)
@@ -4029,7 +4030,7 @@ namespace GARSALIX.Components.PDF4NET.Graphics.Shapes
             index += 4;
             float scaleY = BitConverter.ToSingle(data, index);
 
-            Canvas.Scale(scaleX, scaleY);
+            Canvas.ConcatenateScale(scaleX, scaleY);
         }
 
         private void EmfRotateWorldTransform(int flags, byte[] data)
@@ -4038,12 +4039,12 @@ namespace GARSALIX.Components.PDF4NET.Graphics.Shapes
 
             float angle = BitConverter.ToSingle(data, index);
 
-            Canvas.Rotate(angle);
+            Canvas.ConcatenateRotation(angle);
         }
 
         private void EmfResetWorldTransform(int flags, byte[] data)
         {
-            Canvas.ResetTransform();
+            Canvas.PopGraphicState();
         }
 
         private void EmfBeginContainer(int flags, byte[] data)
@@ -4070,13 +4071,13 @@ namespace GARSALIX.Components.PDF4NET.Graphics.Shapes
             float srcHeight = BitConverter.ToSingle(data, index) * 72 / emfPlusDpiY;
             index += 4;
 
-            Canvas.Translate(destX - srcX, -(destY - srcY));
-            Canvas.Scale(srcWidth / destWidth, srcHeight / destHeight);
+            Canvas.ConcatenateTranslation(destX - srcX, -(destY - srcY));
+            Canvas.ConcatenateScale(srcWidth / destWidth, srcHeight / destHeight);
         }
 
         private void EmfEndContainer(int flags, byte[] data)
         {
-            Canvas.ResetTransform();
+            Canvas.PopGraphicState();
         }
 
         private void EmfDrawLines(int flags, byte[] data)
@@ -4664,7 +4665,7 @@ namespace GARSALIX.Components.PDF4NET.Graphics.Shapes
             float layoutRectangleHeight = BitConverter.ToSingle(data, index) * 72 / emfPlusDpiX;
             index += 4;
 
-            string effectiveString = Encoding.Unicode.GetString(data, index, length * 2);
+            string effectiveString = System.Text.Encoding.Unicode.GetString(data, index, length * 2);
 
             PDFFontBase textFont = emfPlusObjects[fontIndex.ToString(CultureInfo.InvariantCulture)] as PDFFontBase;
 
@@ -4712,7 +4713,7 @@ namespace GARSALIX.Components.PDF4NET.Graphics.Shapes
             int glyphCount = BitConverter.ToInt32(data, index);
             index += 4;
 
-            string effectiveString = Encoding.Unicode.GetString(data, index, glyphCount * 2);
+            string effectiveString = System.Text.Encoding.Unicode.GetString(data, index, glyphCount * 2);
             index += glyphCount * 2;
 
             float x = BitConverter.ToSingle(data, index) * 72 / emfPlusDpiX;

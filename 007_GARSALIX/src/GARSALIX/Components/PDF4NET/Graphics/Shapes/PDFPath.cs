@@ -31,12 +31,12 @@ namespace GARSALIX.Components.PDF4NET.Graphics.Shapes
 
         public void MoveTo(double x, double y)
         {
-            ColorSpaceInfo.WriteMoveTo(stream, x, y);
+            ColorSpaceInfo.MoveTo(stream, x, y);
         }
 
         public void LineTo(double x, double y)
         {
-            ColorSpaceInfo.WriteLineTo(stream, x, y);
+            ColorSpaceInfo.LineTo(stream, x, y);
         }
 
         /// <summary>
@@ -50,7 +50,7 @@ namespace GARSALIX.Components.PDF4NET.Graphics.Shapes
             }
             for (int i = 0; i < points.Length; i++)
             {
-                ColorSpaceInfo.WriteLineTo(stream, points[i].X, points[i].Y);
+                ColorSpaceInfo.LineTo(stream, points[i].X, points[i].Y);
             }
         }
 
@@ -61,13 +61,13 @@ namespace GARSALIX.Components.PDF4NET.Graphics.Shapes
             {
                 throw new ArgumentNullException("points", "\"points\" can not be null or empty.");
             }
-            ColorSpaceInfo.WriteMoveTo(stream, points[0].X, points[0].Y);
+            ColorSpaceInfo.MoveTo(stream, points[0].X, points[0].Y);
             for (int i = 1; i < points.Length; i++)
             {
-                ColorSpaceInfo.WriteLineTo(stream, points[i].X, points[i].Y);
+                ColorSpaceInfo.LineTo(stream, points[i].X, points[i].Y);
             }
             // Closes back to the first point, so the last point need not repeat the first.
-            ColorSpaceInfo.WriteClosePath(stream);
+            ColorSpaceInfo.ClosePath(stream);
         }
 
         public void Rectangle(double left, double top, double width, double height)
@@ -82,7 +82,7 @@ namespace GARSALIX.Components.PDF4NET.Graphics.Shapes
 
         public void BezierTo(double x1, double y1, double x2, double y2, double x3, double y3)
         {
-            ColorSpaceInfo.WriteBezierTo(stream, x1, y1, x2, y2, x3, y3);
+            ColorSpaceInfo.CurveTo(stream, x1, y1, x2, y2, x3, y3);
         }
 
         public void PolyBezierTo(PDFPoint[] points)
@@ -107,7 +107,7 @@ namespace GARSALIX.Components.PDF4NET.Graphics.Shapes
 
         public void CloseSubpath()
         {
-            ColorSpaceInfo.WriteClosePath(stream);
+            ColorSpaceInfo.ClosePath(stream);
         }
     }
 }

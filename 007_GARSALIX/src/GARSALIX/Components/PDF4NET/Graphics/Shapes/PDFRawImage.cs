@@ -14,9 +14,8 @@ namespace GARSALIX.Components.PDF4NET.Graphics.Shapes
 	{
 		private PDFColorSpace colorSpace;
 		/// <summary>
-		/// The data is expected to be Flate-compressed already, since the filter is declared
-		/// without compressing here; width, height, bit depth and colour space must be set
-		/// separately before the image is usable.
+		/// The raw samples are Flate-compressed here, to match the declared filter; width, height,
+		/// bit depth and colour space must be set separately before the image is usable.
 		/// </summary>
 		public PDFRawImage(byte[] imageData)
 		{

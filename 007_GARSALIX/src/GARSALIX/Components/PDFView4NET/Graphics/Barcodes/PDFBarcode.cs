@@ -392,7 +392,7 @@ namespace GARSALIX.Components.PDFView4NET.Graphics.Barcodes {
                 return this.alternateData;
 
             if (this.data != null)
-                return Encoding.GetEncoding("windows-1252").GetBytes(this.data);
+                return System.Text.Encoding.GetEncoding("windows-1252").GetBytes(this.data);
 
             // Null means there is nothing to encode; callers treat it as zero data codewords.
             return null;

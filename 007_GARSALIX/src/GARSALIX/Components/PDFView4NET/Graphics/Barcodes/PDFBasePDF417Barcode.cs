@@ -535,7 +535,7 @@ namespace GARSALIX.Components.PDFView4NET.Graphics.Barcodes {
 
                 Array.Copy(buffer, index, bytes, 1, bytes.Length - 1);
 
-                string rawData = Encoding.UTF8.GetString(bytes, 0, bytes.Length);
+                string rawData = System.Text.Encoding.UTF8.GetString(bytes, 0, bytes.Length);
                 // The chunk becomes a double; a 45-digit number exceeds double precision, so
                 // low-order digits may be rounded. Non-digit bytes make Parse throw.
                 double null1 = double.Parse(rawData);

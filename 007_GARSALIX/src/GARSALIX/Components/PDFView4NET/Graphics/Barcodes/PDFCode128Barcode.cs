@@ -52,13 +52,13 @@ namespace GARSALIX.Components.PDFView4NET.Graphics.Barcodes
                 // which matches the weighted sum built in GetDataToEncode. Keys with no table
                 // entry are skipped but still take up a weight position.
                 BarcodeSymbol symbol = (BarcodeSymbol)this.barcodeSymbols[this.startSymbol];
-                int checkSum = symbol.Value;
+                int checkSum = symbol.GetValue();
                 for (int i = 0; i < dataToEncode.Length; i++)
                 {
                     symbol = (BarcodeSymbol)this.barcodeSymbols[dataToEncode[i]];
                     if (symbol != null)
                     {
-                        checkSum += symbol.Value * (i + 1);
+                        checkSum += symbol.GetValue() * (i + 1);
                     }
                 }
                 checkSum %= 103;
@@ -116,7 +116,7 @@ namespace GARSALIX.Components.PDFView4NET.Graphics.Barcodes
                     barcodeSymbols[codeA.StopSymbol] = codeA.BarcodeSymbols[codeA.StopSymbol];
                     barcodeSymbols[originalData[0]] = codeA.BarcodeSymbols[originalData[0]];
                     symbol = (BarcodeSymbol)codeA.BarcodeSymbols[originalData[0]];
-                    checkSum = (checkSum + symbol.Value) % 103;
+                    checkSum = (checkSum + symbol.GetValue()) % 103;
                     char checkSymbolA = codeA.GetSymbolByValue(checkSum);
                     barcodeSymbols[checkSymbolA] = codeA.BarcodeSymbols[checkSymbolA];
                     return originalData;
@@ -128,7 +128,7 @@ namespace GARSALIX.Components.PDFView4NET.Graphics.Barcodes
                 barcodeSymbols[codeB.StopSymbol] = codeB.BarcodeSymbols[codeB.StopSymbol];
                 barcodeSymbols[originalData[0]] = codeB.BarcodeSymbols[originalData[0]];
                 symbol = (BarcodeSymbol)codeB.BarcodeSymbols[originalData[0]];
-                checkSum = (checkSum + symbol.Value) % 103;
+                checkSum = (checkSum + symbol.GetValue()) % 103;
                 char checkSymbolB = codeB.GetSymbolByValue(checkSum);
                 barcodeSymbols[checkSymbolB] = codeB.BarcodeSymbols[checkSymbolB];
                 return originalData;
@@ -156,7 +156,7 @@ namespace GARSALIX.Components.PDFView4NET.Graphics.Barcodes
                     encoded.Append(offsetSymbol);
                     position += 2;
                     symbol = (BarcodeSymbol)codeC.BarcodeSymbols[pairValue];
-                    checkSum += symbol.Value * weight;
+                    checkSum += symbol.GetValue() * weight;
                     weight++;
                 }
                 else
@@ -175,10 +175,10 @@ namespace GARSALIX.Components.PDFView4NET.Graphics.Barcodes
                         encoded.Append(offsetSymbol);
                         position += 2;
                         symbol = (BarcodeSymbol)codeB.BarcodeSymbols[originalData[0]];
-                        checkSum += symbol.Value * weight;
+                        checkSum += symbol.GetValue() * weight;
                         weight++;
                         symbol = (BarcodeSymbol)codeB.BarcodeSymbols[originalData[1]];
-                        checkSum += symbol.Value * weight;
+                        checkSum += symbol.GetValue() * weight;
                         weight++;
                     }
                     else
@@ -197,10 +197,10 @@ namespace GARSALIX.Components.PDFView4NET.Graphics.Barcodes
                             encoded.Append(offsetSymbol);
                             position += 2;
                             symbol = (BarcodeSymbol)codeA.BarcodeSymbols[originalData[0]];
-                            checkSum += symbol.Value * weight;
+                            checkSum += symbol.GetValue() * weight;
                             weight++;
                             symbol = (BarcodeSymbol)codeA.BarcodeSymbols[originalData[1]];
-                            checkSum += symbol.Value * weight;
+                            checkSum += symbol.GetValue() * weight;
                             weight++;
                         }
                         else
@@ -216,7 +216,7 @@ namespace GARSALIX.Components.PDFView4NET.Graphics.Barcodes
                                 encoded.Append(offsetSymbol);
                                 position++;
                                 symbol = (BarcodeSymbol)codeB.BarcodeSymbols[originalData[0]];
-                                checkSum += symbol.Value * weight;
+                                checkSum += symbol.GetValue() * weight;
                                 weight++;
                             }
                             else
@@ -230,7 +230,7 @@ namespace GARSALIX.Components.PDFView4NET.Graphics.Barcodes
                                 encoded.Append(offsetSymbol);
                                 position++;
                                 symbol = (BarcodeSymbol)codeA.BarcodeSymbols[originalData[0]];
-                                checkSum += symbol.Value * weight;
+                                checkSum += symbol.GetValue() * weight;
                                 weight++;
                             }
                         }
@@ -253,7 +253,7 @@ namespace GARSALIX.Components.PDFView4NET.Graphics.Barcodes
                             encoded.Append("ü");
                             barcodeSymbols['ü'] = codeA.BarcodeSymbols['ü'];
                             symbol = (BarcodeSymbol)codeA.BarcodeSymbols['ü'];
-                            checkSum += symbol.Value * weight;
+                            checkSum += symbol.GetValue() * weight;
                             weight++;
                         }
                         else
@@ -264,7 +264,7 @@ namespace GARSALIX.Components.PDFView4NET.Graphics.Barcodes
                                 encoded.Append(offsetSymbol);
                                 barcodeSymbols[offsetSymbol] = codeA.BarcodeSymbols[originalData[position]];
                                 symbol = (BarcodeSymbol)codeA.BarcodeSymbols[originalData[position]];
-                                checkSum += symbol.Value * weight;
+                                checkSum += symbol.GetValue() * weight;
                                 weight++;
                                 position++;
                             }
@@ -281,7 +281,7 @@ namespace GARSALIX.Components.PDFView4NET.Graphics.Barcodes
                                         encoded.Append("û");
                                         barcodeSymbols['û'] = codeA.BarcodeSymbols['û'];
                                         symbol = (BarcodeSymbol)codeA.BarcodeSymbols['û'];
-                                        checkSum += symbol.Value * weight;
+                                        checkSum += symbol.GetValue() * weight;
                                         weight++;
                                         // Position does not move here; the loop runs again and the
                                         // character is then encoded in the new set.
@@ -296,10 +296,10 @@ namespace GARSALIX.Components.PDFView4NET.Graphics.Barcodes
                                     encoded.Append(offsetSymbol);
                                     barcodeSymbols[offsetSymbol] = codeB.BarcodeSymbols[originalData[position]];
                                     symbol = (BarcodeSymbol)codeA.BarcodeSymbols['ô'];
-                                    checkSum += symbol.Value * weight;
+                                    checkSum += symbol.GetValue() * weight;
                                     weight++;
                                     symbol = (BarcodeSymbol)codeB.BarcodeSymbols[originalData[position]];
-                                    checkSum += symbol.Value * weight;
+                                    checkSum += symbol.GetValue() * weight;
                                     weight++;
                                     position++;
                                 }
@@ -318,7 +318,7 @@ namespace GARSALIX.Components.PDFView4NET.Graphics.Barcodes
                             encoded.Append("ü");
                             barcodeSymbols['ü'] = codeB.BarcodeSymbols['ü'];
                             symbol = (BarcodeSymbol)codeB.BarcodeSymbols['ü'];
-                            checkSum += symbol.Value * weight;
+                            checkSum += symbol.GetValue() * weight;
                             weight++;
                         }
                         else
@@ -329,7 +329,7 @@ namespace GARSALIX.Components.PDFView4NET.Graphics.Barcodes
                                 encoded.Append(offsetSymbol);
                                 barcodeSymbols[offsetSymbol] = codeB.BarcodeSymbols[originalData[position]];
                                 symbol = (BarcodeSymbol)codeB.BarcodeSymbols[originalData[position]];
-                                checkSum += symbol.Value * weight;
+                                checkSum += symbol.GetValue() * weight;
                                 weight++;
                                 position++;
                             }
@@ -343,7 +343,7 @@ namespace GARSALIX.Components.PDFView4NET.Graphics.Barcodes
                                         encoded.Append("ú");
                                         barcodeSymbols['ú'] = codeB.BarcodeSymbols['ú'];
                                         symbol = (BarcodeSymbol)codeB.BarcodeSymbols['ú'];
-                                        checkSum += symbol.Value * weight;
+                                        checkSum += symbol.GetValue() * weight;
                                         weight++;
                                         continue;
                                     }
@@ -353,10 +353,10 @@ namespace GARSALIX.Components.PDFView4NET.Graphics.Barcodes
                                     encoded.Append(offsetSymbol);
                                     barcodeSymbols[offsetSymbol] = codeA.BarcodeSymbols[originalData[position]];
                                     symbol = (BarcodeSymbol)codeB.BarcodeSymbols['ô'];
-                                    checkSum += symbol.Value * weight;
+                                    checkSum += symbol.GetValue() * weight;
                                     weight++;
                                     symbol = (BarcodeSymbol)codeA.BarcodeSymbols[originalData[position]];
-                                    checkSum += symbol.Value * weight;
+                                    checkSum += symbol.GetValue() * weight;
                                     weight++;
                                     position++;
                                 }
@@ -375,7 +375,7 @@ namespace GARSALIX.Components.PDFView4NET.Graphics.Barcodes
                             encoded.Append(offsetSymbol);
                             position += 2;
                             symbol = (BarcodeSymbol)codeC.BarcodeSymbols[pairValue];
-                            checkSum += symbol.Value * weight;
+                            checkSum += symbol.GetValue() * weight;
                             weight++;
                         }
                         else
@@ -386,7 +386,7 @@ namespace GARSALIX.Components.PDFView4NET.Graphics.Barcodes
                                 encoded.Append("û");
                                 barcodeSymbols['û'] = codeC.BarcodeSymbols['û'];
                                 symbol = (BarcodeSymbol)codeC.BarcodeSymbols['û'];
-                                checkSum += symbol.Value * weight;
+                                checkSum += symbol.GetValue() * weight;
                                 weight++;
                             }
                             else
@@ -400,7 +400,7 @@ namespace GARSALIX.Components.PDFView4NET.Graphics.Barcodes
                                     encoded.Append("ú");
                                     barcodeSymbols['ú'] = codeC.BarcodeSymbols['ú'];
                                     symbol = (BarcodeSymbol)codeC.BarcodeSymbols['ú'];
-                                    checkSum += symbol.Value * weight;
+                                    checkSum += symbol.GetValue() * weight;
                                     weight++;
                                 }
                                 else
@@ -411,7 +411,7 @@ namespace GARSALIX.Components.PDFView4NET.Graphics.Barcodes
                                         encoded.Append("û");
                                         barcodeSymbols['û'] = codeC.BarcodeSymbols['û'];
                                         symbol = (BarcodeSymbol)codeC.BarcodeSymbols['û'];
-                                        checkSum += symbol.Value * weight;
+                                        checkSum += symbol.GetValue() * weight;
                                         weight++;
                                     }
                                     else
@@ -420,7 +420,7 @@ namespace GARSALIX.Components.PDFView4NET.Graphics.Barcodes
                                         encoded.Append("ú");
                                         barcodeSymbols['ú'] = codeC.BarcodeSymbols['ú'];
                                         symbol = (BarcodeSymbol)codeC.BarcodeSymbols['ú'];
-                                        checkSum += symbol.Value * weight;
+                                        checkSum += symbol.GetValue() * weight;
                                         weight++;
                                     }
                                 }
@@ -446,6 +446,24 @@ namespace GARSALIX.Components.PDFView4NET.Graphics.Barcodes
                 barcodeSymbols[codeA.StopSymbol] = codeA.BarcodeSymbols[codeA.StopSymbol];
                 return encoded.ToString();
             }
+        }
+
+        /// <summary>
+        /// The bar patterns indexed by Code 128 value. A value means the same bars in every code
+        /// set, so they are taken from the set A table; 104 and 105 are the start B and start C
+        /// symbols, which set A does not hold.
+        /// </summary>
+        internal static byte[][] GetPatternsByValue()
+        {
+            byte[][] patterns = new byte[106][];
+            foreach (BarcodeSymbol symbol in new PDFCode128ABarcode().BarcodeSymbols.Values)
+            {
+                if (symbol.GetValue() >= 0)
+                    patterns[symbol.GetValue()] = symbol.GetWidths();
+            }
+            patterns[104] = new byte[] { 2, 1, 1, 2, 1, 4 };
+            patterns[105] = new byte[] { 2, 1, 1, 2, 3, 2 };
+            return patterns;
         }
 
         private char GetOffsetSymbol(char symbol)

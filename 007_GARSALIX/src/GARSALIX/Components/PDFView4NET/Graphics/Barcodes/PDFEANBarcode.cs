@@ -146,7 +146,7 @@ namespace GARSALIX.Components.PDFView4NET.Graphics.Barcodes
 			{
 				return barReductionFactor;
 			}
-			// Any value is accepted; DrawSymbol narrows or widens bars by this many modules,
+			// Any value is accepted; RenderCharacter narrows or widens bars by this many modules,
 			// depending on the symbol.
 			set
 			{
@@ -366,7 +366,7 @@ namespace GARSALIX.Components.PDFView4NET.Graphics.Barcodes
 				for (int i = 0; i < text.Length; i++)
 				{
 					BarcodeSymbol obj = (BarcodeSymbol)barcodeSymbols[text[i]];
-					num += obj.GetWidth(1) * xDimension;
+					num += obj.CalculateWidth(1) * xDimension;
 				}
 				// Adds the gap before the add-on and the right quiet zone after it, so the add-on
 				// sits outside the main bar width.
@@ -403,7 +403,7 @@ namespace GARSALIX.Components.PDFView4NET.Graphics.Barcodes
 			double num5 = top + topQuietZone * num;
 			if (backColor != null)
 			{
-				BarcodeDrawing.FillRectangle(left, top, width, actualHeight, backColor);
+				this.Canvas.FillBar(left, top, width, actualHeight, backColor);
 			}
 			actualHeight -= (topQuietZone + bottomQuietZone) * num;
 			double num6 = font.MeasureString(GetFirstDigit());
@@ -438,13 +438,13 @@ namespace GARSALIX.Components.PDFView4NET.Graphics.Barcodes
 				{
 					num11 = num10 + num4 / 2;
 				}
-				num9 = DrawSymbol(barcodeSymbols[i], num8, num5 + num11, num2 - num10, num);
+				num9 = RenderCharacter(barcodeSymbols[i], num8, num5 + num11, num2 - num10, num);
 				num8 += num9;
 			}
 			if (num6 > 0)
 			{
 				TextAlignment num12 = ((dataDisplayLocation == BarcodeTextLocation.AboveEmbedded) ? TextAlignment.TopLeft : TextAlignment.BottomLeft);
-				BarcodeDrawing.DrawText(GetFirstDigit(), font, left + leftQuietZone * num, num5, num6, actualHeight, num6, num12, textColor, null);
+				this.Canvas.DrawTextAligned(GetFirstDigit(), font, left + leftQuietZone * num, num5, num6, actualHeight, num6, num12, textColor, null);
 			}
 			TextAlignment t = ((dataDisplayLocation == BarcodeTextLocation.AboveEmbedded) ? TextAlignment.TopCenter : TextAlignment.BottomCenter);
 			// Three modules make room for the start guard before the first group of digits.
@@ -455,7 +455,7 @@ namespace GARSALIX.Components.PDFView4NET.Graphics.Barcodes
 				double num15 = symbolModuleCount * num * groupEncodeCount;
 				string text = barcodeText.Substring(num14, groupDisplayCount);
 				num3 = font.MeasureString(text);
-				BarcodeDrawing.DrawText(text, font, left + leftQuietZone * num + num6 + num13, num5, num15, actualHeight, num3, t, textColor, null);
+				this.Canvas.DrawTextAligned(text, font, left + leftQuietZone * num + num6 + num13, num5, num15, actualHeight, num3, t, textColor, null);
 				string text2 = barcodeText.Substring(groupDisplayCount + num14);
 				if (separateCheckDigit)
 				{
@@ -464,7 +464,7 @@ namespace GARSALIX.Components.PDFView4NET.Graphics.Barcodes
 				num3 = font.MeasureString(text2);
 				// The second group starts after the first group, the middle guard and one more
 				// module.
-				BarcodeDrawing.DrawText(text2, font, left + leftQuietZone * num + num6 + num13 + num15 + num13 + num, num5, num15, actualHeight, num3, t, textColor, null);
+				this.Canvas.DrawTextAligned(text2, font, left + leftQuietZone * num + num6 + num13 + num15 + num13 + num, num5, num15, actualHeight, num3, t, textColor, null);
 			}
 			else
 			{
@@ -480,7 +480,7 @@ namespace GARSALIX.Components.PDFView4NET.Graphics.Barcodes
 				}
 				// The 1 is added in points, not modules, so this gap does not scale with
 				// xDimension.
-				BarcodeDrawing.DrawText(text3, font, left + leftQuietZone * num + num6 + 1 + num13, num5, num3, actualHeight, num3, t, textColor, null);
+				this.Canvas.DrawTextAligned(text3, font, left + leftQuietZone * num + num6 + 1 + num13, num5, num3, actualHeight, num3, t, textColor, null);
 			}
 			if (separateCheckDigit)
 			{
@@ -488,7 +488,7 @@ namespace GARSALIX.Components.PDFView4NET.Graphics.Barcodes
 				// zones.
 				double num16 = base.GetActualWidth() - (leftQuietZone + rightQuietZone) * num;
 				string text4 = barcodeText.Substring(barcodeText.Length - 1);
-				BarcodeDrawing.DrawText(text4, font, left + leftQuietZone * num + num6 + num16, num5, num7, actualHeight, num7, t, textColor, null);
+				this.Canvas.DrawTextAligned(text4, font, left + leftQuietZone * num + num6 + num16, num5, num7, actualHeight, num7, t, textColor, null);
 			}
 			// Subtracts the quiet zones a second time, since actualHeight already had them removed
 			// above.
@@ -499,7 +499,7 @@ namespace GARSALIX.Components.PDFView4NET.Graphics.Barcodes
 		/// Listed characters are narrowed or widened by barReductionFactor modules. The sign
 		/// alternates from bar to space, so the symbol's total width is preserved.
 		/// </summary>
-		internal override double DrawSymbol(char symbol, double x, double y, double height, double moduleWidth)
+		internal override double RenderCharacter(char symbol, double x, double y, double height, double moduleWidth)
 		{
 			int num = 1;
 			double num2 = 0;
@@ -534,17 +534,17 @@ namespace GARSALIX.Components.PDFView4NET.Graphics.Barcodes
 			if (obj != null)
 			{
 				double num4 = moduleWidth * num2;
-				for (int i = 0; i < obj.GetBars().Length; i++)
+				for (int i = 0; i < obj.GetWidths().Length; i++)
 				{
 					// Only even positions are bars; a bar that barWidthReduction makes zero or
 					// negative is not drawn, but its space is still used.
-					if (i % 2 == 0 && obj.GetBars()[i] * moduleWidth - (double)barWidthReduction > 0)
+					if (i % 2 == 0 && obj.GetWidths()[i] * moduleWidth - (double)barWidthReduction > 0)
 					{
-						BarcodeDrawing.FillRectangle(x + (double)barWidthReduction / 2, y, obj.GetBars()[i] * moduleWidth - (double)barWidthReduction - num4, height, barColor);
+						this.Canvas.FillBar(x + (double)barWidthReduction / 2, y, obj.GetWidths()[i] * moduleWidth - (double)barWidthReduction - num4, height, barColor);
 					}
-					if (obj.GetBars()[i] > 0)
+					if (obj.GetWidths()[i] > 0)
 					{
-						x = x + obj.GetBars()[i] * moduleWidth + (double)num * num4;
+						x = x + obj.GetWidths()[i] * moduleWidth + (double)num * num4;
 						num = -num;
 					}
 				}
@@ -580,14 +580,14 @@ namespace GARSALIX.Components.PDFView4NET.Graphics.Barcodes
 				string text = GetSupplementSymbols();
 				for (int i = 0; i < text.Length; i++)
 				{
-					symbolWidth = DrawSymbol(text[i], num5, num7, num2, num);
+					symbolWidth = RenderCharacter(text[i], num5, num7, num2, num);
 					num5 += symbolWidth;
 				}
 				if (supplementDisplayLocation != 0)
 				{
 					TextAlignment halign = ((supplementDisplayLocation != BarcodeTextLocation.AboveEmbedded && supplementDisplayLocation != BarcodeTextLocation.Above) ? TextAlignment.BottomCenter : TextAlignment.TopCenter);
 					double num8 = font.MeasureString(supplement);
-					BarcodeDrawing.DrawText(supplement, font, left + Width - num4, num6, num4, num3, num8, halign, textColor, null);
+					this.Canvas.DrawTextAligned(supplement, font, left + Width - num4, num6, num4, num3, num8, halign, textColor, null);
 				}
 			}
 		}

@@ -154,14 +154,14 @@ namespace GARSALIX.Components.PDFView4NET.Graphics.Barcodes
             }
             if (this.backColor != null)
             {
-                BarcodeDrawing.FillRectangle(this.left, this.top, width, num2, this.backColor);
+                this.Canvas.FillBar(this.left, this.top, width, num2, this.backColor);
             }
             // Bars start after the left quiet zone. Each step adds the symbol width plus the
             // intercharacter gap.
             double num4 = this.leftQuietZone * this.xDimension;
             for (int i = 0; i < barcodeSymbols.Length; i++)
             {
-                double num5 = RenderSymbol(barcodeSymbols[i], num4, y, num3, this.xDimension);
+                double num5 = RenderCharacter(barcodeSymbols[i], num4, y, num3, this.xDimension);
                 num4 += num5 + this.intercharacterGapSize * this.xDimension;
             }
             if (this.dataDisplayLocation != BarcodeTextLocation.None)
@@ -169,11 +169,11 @@ namespace GARSALIX.Components.PDFView4NET.Graphics.Barcodes
                 PdfContent.TextAlignment horizAlign = this.dataDisplayLocation == BarcodeTextLocation.Above || this.dataDisplayLocation == BarcodeTextLocation.AboveEmbedded ? PdfContent.TextAlignment.TopCenter : PdfContent.TextAlignment.BottomCenter;
                 // The caption is placed within the quiet-zone-adjusted band and aligned to its top
                 // or bottom edge according to dataDisplayLocation.
-                BarcodeDrawing.DrawText(barcodeText, this.font, this.left, this.top + this.topQuietZone * this.xDimension, this.Width, num2 - (this.topQuietZone + this.bottomQuietZone) * this.xDimension, a, horizAlign, this.textColor, this.backColor);
+                this.Canvas.DrawTextAligned(barcodeText, this.font, this.left, this.top + this.topQuietZone * this.xDimension, this.Width, num2 - (this.topQuietZone + this.bottomQuietZone) * this.xDimension, a, horizAlign, this.textColor, this.backColor);
             }
         }
 
-        internal override double RenderSymbol(char symbol, double x, double y, double height, double barWidth)
+        internal override double RenderCharacter(char symbol, double x, double y, double height, double barWidth)
         {
             // Pattern values give bar heights within the band from y to y+height. 2 fills the full
             // band and 1 fills the lower half. 3 fills the top 62.5%, 6 fills the bottom 62.5%,
@@ -185,34 +185,34 @@ namespace GARSALIX.Components.PDFView4NET.Graphics.Barcodes
             x += this.left;
             if (heightSymbol != null)
             {
-                for (int i = 0; i < heightSymbol.GetPattern().Length; i++)
+                for (int i = 0; i < heightSymbol.GetWidths().Length; i++)
                 {
-                    if (heightSymbol.GetPattern()[i] == 1)
+                    if (heightSymbol.GetWidths()[i] == 1)
                     {
                         // barWidthReduction is split evenly, half taken from each side, so the bar
                         // stays centred in its module.
-                        BarcodeDrawing.FillRectangle(x + this.barWidthReduction / 2.0, y + height / 2.0, barWidth - this.barWidthReduction, height / 2.0, this.barColor);
+                        this.Canvas.FillBar(x + this.barWidthReduction / 2.0, y + height / 2.0, barWidth - this.barWidthReduction, height / 2.0, this.barColor);
                     }
-                    if (heightSymbol.GetPattern()[i] == 2)
+                    if (heightSymbol.GetWidths()[i] == 2)
                     {
-                        BarcodeDrawing.FillRectangle(x + this.barWidthReduction / 2.0, y, barWidth - this.barWidthReduction, height, this.barColor);
+                        this.Canvas.FillBar(x + this.barWidthReduction / 2.0, y, barWidth - this.barWidthReduction, height, this.barColor);
                     }
-                    if (heightSymbol.GetPattern()[i] == 3)
+                    if (heightSymbol.GetWidths()[i] == 3)
                     {
-                        BarcodeDrawing.FillRectangle(x + this.barWidthReduction / 2.0, y, barWidth - this.barWidthReduction, 0.625 * height, this.barColor);
+                        this.Canvas.FillBar(x + this.barWidthReduction / 2.0, y, barWidth - this.barWidthReduction, 0.625 * height, this.barColor);
                     }
-                    if (heightSymbol.GetPattern()[i] == 0)
+                    if (heightSymbol.GetWidths()[i] == 0)
                     {
-                        BarcodeDrawing.FillRectangle(x + this.barWidthReduction / 2.0, y + 0.375 * height, barWidth - this.barWidthReduction, 0.25 * height, this.barColor);
+                        this.Canvas.FillBar(x + this.barWidthReduction / 2.0, y + 0.375 * height, barWidth - this.barWidthReduction, 0.25 * height, this.barColor);
                     }
-                    if (heightSymbol.GetPattern()[i] == 6)
+                    if (heightSymbol.GetWidths()[i] == 6)
                     {
-                        BarcodeDrawing.FillRectangle(x + this.barWidthReduction / 2.0, y + 0.375 * height, barWidth - this.barWidthReduction, 0.625 * height, this.barColor);
+                        this.Canvas.FillBar(x + this.barWidthReduction / 2.0, y + 0.375 * height, barWidth - this.barWidthReduction, 0.625 * height, this.barColor);
                     }
                     x += barWidth;
                     // Every bar is followed by a space one module wide, except the last one. The
                     // gap to the next symbol comes from intercharacterGapSize in Render.
-                    if (i != heightSymbol.GetPattern().Length - 1)
+                    if (i != heightSymbol.GetWidths().Length - 1)
                     {
                         x += barWidth;
                     }
@@ -1082,21 +1082,21 @@ namespace GARSALIX.Components.PDFView4NET.Graphics.Barcodes
             });
         }
 
-        internal override double RenderSymbol(char symbol, double x, double y, double height, double barWidth)
+        internal override double RenderCharacter(char symbol, double x, double y, double height, double barWidth)
         {
             BarcodeInternals.BarcodeSymbol barcodeSymbol = (BarcodeInternals.BarcodeSymbol)barcodeSymbols[symbol];
             double result = x;
             x += this.left;
             // Any pattern value above 1 is drawn wide, at wideToNarrowRatio times the narrow
             // width; otherwise the bar is one narrow width.
-            if (barcodeSymbol.GetPattern()[0] > 1)
+            if (barcodeSymbol.GetWidths()[0] > 1)
             {
-                BarcodeDrawing.FillRectangle(x + this.barWidthReduction / 2.0, y, barWidth * this.wideToNarrowRatio - this.barWidthReduction, height, this.barColor);
+                this.Canvas.FillBar(x + this.barWidthReduction / 2.0, y, barWidth * this.wideToNarrowRatio - this.barWidthReduction, height, this.barColor);
                 x += barWidth * this.wideToNarrowRatio;
             }
             else
             {
-                BarcodeDrawing.FillRectangle(x + this.barWidthReduction / 2.0, y, barWidth - this.barWidthReduction, height, this.barColor);
+                this.Canvas.FillBar(x + this.barWidthReduction / 2.0, y, barWidth - this.barWidthReduction, height, this.barColor);
                 x += barWidth;
             }
             return x - this.left - result;

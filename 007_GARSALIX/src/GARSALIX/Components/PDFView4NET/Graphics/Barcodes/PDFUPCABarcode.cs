@@ -1,5 +1,4 @@
 using GARSALIX.Components.PDFView4NET.Graphics;
-using GARSALIX.Components.PDFEngine.PDFPainter;
 
 namespace GARSALIX.Components.PDFView4NET.Graphics.Barcodes
 {

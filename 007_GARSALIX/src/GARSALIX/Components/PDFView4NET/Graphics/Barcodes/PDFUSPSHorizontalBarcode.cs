@@ -1,5 +1,4 @@
 using BarcodeInternals;
-using GARSALIX.Components.PDFEngine.PDFPainter;
 
 namespace GARSALIX.Components.PDFView4NET.Graphics.Barcodes
 {
@@ -114,7 +113,7 @@ namespace GARSALIX.Components.PDFView4NET.Graphics.Barcodes
             }
 
             if (backColor != null)
-                BarcodeDrawing.FillRectangle(left, top, availableWidth, availableHeight, backColor);
+                this.Canvas.FillBar(left, top, availableWidth, availableHeight, backColor);
 
             // The remaining height excludes the quiet zones and is the area handed to DrawText.
             availableHeight -= (topQuietZone + bottomQuietZone) * xDimension;
@@ -130,7 +129,7 @@ namespace GARSALIX.Components.PDFView4NET.Graphics.Barcodes
             // one bar-thick space between bars.
             for (int i = 0; i < symbolExpansion.Length; i++)
             {
-                BarcodeDrawing.FillRectangle(dx, actualTop, yDimension, xDimension, barColor);
+                this.Canvas.FillBar(dx, actualTop, yDimension, xDimension, barColor);
                 actualTop += 2 * xDimension;
             }
 
@@ -140,7 +139,7 @@ namespace GARSALIX.Components.PDFView4NET.Graphics.Barcodes
                 if (dataDisplayLocation == BarcodeTextLocation.Above || dataDisplayLocation == BarcodeTextLocation.AboveEmbedded)
                     ca = PdfContent.TextAlignment.BottomCenter;
 
-                BarcodeDrawing.DrawText(text, font, left,  top + topQuietZone * xDimension, actualWidth, availableHeight, textWidth, ca, textColor, backColor);
+                this.Canvas.DrawTextAligned(text, font, left,  top + topQuietZone * xDimension, actualWidth, availableHeight, textWidth, ca, textColor, backColor);
             }
         }
 

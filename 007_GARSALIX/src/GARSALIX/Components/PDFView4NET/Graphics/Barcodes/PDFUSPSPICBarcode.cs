@@ -1,6 +1,5 @@
 using System;
 using GARSALIX.Components.PDFView4NET.Graphics;
-using GARSALIX.Components.PDFEngine.PDFPainter;
 
 namespace GARSALIX.Components.PDFView4NET.Graphics.Barcodes
 {

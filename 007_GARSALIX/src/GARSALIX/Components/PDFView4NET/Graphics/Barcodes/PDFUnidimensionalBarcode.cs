@@ -173,37 +173,33 @@ namespace GARSALIX.Components.PDFView4NET.Graphics.Barcodes
         /// <summary>
         /// Represents a start symbol.
         /// </summary>
-        [System.Runtime.CompilerServices.SpecialName]
-        internal char GetStartSymbol()
+        internal char StartSymbol
         {
-            return this.startSymbol;
+            get { return this.startSymbol; }
         }
 
         /// <summary>
         /// Represents a stop symbol.
         /// </summary>
-        [System.Runtime.CompilerServices.SpecialName]
-        internal char GetStopSymbol()
+        internal char StopSymbol
         {
-            return this.stopSymbol;
+            get { return this.stopSymbol; }
         }
 
         /// <summary>
         /// Represents a list of allowed symbols.
         /// </summary>
-        [System.Runtime.CompilerServices.SpecialName]
-        internal string GetAllowedSymbols()
+        internal string AllowedSymbols
         {
-            return this.allowedSymbols;
+            get { return this.allowedSymbols; }
         }
 
         /// <summary>
         /// Represents a collection of barcode symbols.
         /// </summary>
-        [System.Runtime.CompilerServices.SpecialName]
-        internal System.Collections.Hashtable GetSymbolTable()
+        internal System.Collections.Hashtable BarcodeSymbols
         {
-            return this.barcodeSymbols;
+            get { return this.barcodeSymbols; }
         }
 
         /// <summary>
@@ -303,7 +299,7 @@ namespace GARSALIX.Components.PDFView4NET.Graphics.Barcodes
 
             if (this.backColor != null)
             {
-                Canvas.mex(this.left, this.top, this.Width, this.Height, this.backColor);
+                Canvas.FillBar(this.left, this.top, this.Width, this.Height, this.backColor);
             }
 
             // totalHeight leaves out the top and bottom quiet zones, so bars and caption share
@@ -346,7 +342,7 @@ namespace GARSALIX.Components.PDFView4NET.Graphics.Barcodes
 
                 // The caption is laid out across the full width, quiet zones included, and over
                 // the inner height.
-                Canvas.mey(dataText, this.font, this.left, this.top + this.topQuietZone * this.xDimension, width, totalHeight, textWidth, textOptions, this.textColor, this.backColor);
+                Canvas.DrawTextAligned(dataText, this.font, this.left, this.top + this.topQuietZone * this.xDimension, width, totalHeight, textWidth, textOptions, this.textColor, this.backColor);
             }
         }
 
@@ -370,7 +366,7 @@ namespace GARSALIX.Components.PDFView4NET.Graphics.Barcodes
                     if (i % 2 == 0)
                     {
                         if (barWidth * dimension - barWidthReduction > 0)
-                            Canvas.mex(left + barWidthReduction / 2, top, barWidth * dimension - barWidthReduction, height, this.barColor);
+                            Canvas.FillBar(left + barWidthReduction / 2, top, barWidth * dimension - barWidthReduction, height, this.barColor);
                     }
                     left += barWidth * dimension;
                 }

@@ -266,7 +266,7 @@ namespace GARSALIX.Components.PDFView4NET.Graphics.Barcodes {
             double startY = top;
 
             if (backColor != null)
-                BarcodeDrawing.DrawRectangle(startX, startY, Width, Height, backColor);
+                this.Canvas.FillBar(startX, startY, Width, Height, backColor);
 
             startX += leftQuietZone;
             startY += topQuietZone;
@@ -277,15 +277,15 @@ namespace GARSALIX.Components.PDFView4NET.Graphics.Barcodes {
             {
                 for (int j = 0; j < info.GetRegionHeight(); j++)
                 {
-                    BarcodeDrawing.DrawRectangle(startX + j * w, startY + i * h, dotW, h, barColor);
-                    BarcodeDrawing.DrawRectangle(startX + j * w, startY + i * h + h - dotH, w, dotH, barColor);
+                    this.Canvas.FillBar(startX + j * w, startY + i * h, dotW, h, barColor);
+                    this.Canvas.FillBar(startX + j * w, startY + i * h + h - dotH, w, dotH, barColor);
 
                     for (int k = 0; k < info.GetVerticalRegionCount(); k++)
                     {
                         // Only odd positions are drawn, giving the alternating pattern along the
                         // top edge of each region.
                         if (k % 2 == 1)
-                            BarcodeDrawing.DrawRectangle(startX + j * w + dotW + k * dotW, startY + i * h, dotW, dotH, barColor);
+                            this.Canvas.FillBar(startX + j * w + dotW + k * dotW, startY + i * h, dotW, dotH, barColor);
                     }
 
                     for (int k = 0; k < info.GetHorizontalRegionCount(); k++)
@@ -293,7 +293,7 @@ namespace GARSALIX.Components.PDFView4NET.Graphics.Barcodes {
                         // Only odd positions are drawn, giving the alternating pattern down the
                         // right edge of each region.
                         if (k % 2 == 1)
-                            BarcodeDrawing.DrawRectangle(startX + j * w + w - dotW, startY + i * h + k * dotH, dotW, dotH, barColor);
+                            this.Canvas.FillBar(startX + j * w + w - dotW, startY + i * h + k * dotH, dotW, dotH, barColor);
                     }
                 }
             }
@@ -320,7 +320,7 @@ namespace GARSALIX.Components.PDFView4NET.Graphics.Barcodes {
                     verPosition += i / info.GetHorizontalRegionCount() * 2 * dotH;
 
                     if (element == 1)
-                        BarcodeDrawing.DrawRectangle(horPosition, verPosition, dotW, dotH, barColor);
+                        this.Canvas.FillBar(horPosition, verPosition, dotW, dotH, barColor);
                     else
                     {
                         // Mapped cells above 1 pack a codeword and a bit. element / 10 - 1 is the
@@ -332,7 +332,7 @@ namespace GARSALIX.Components.PDFView4NET.Graphics.Barcodes {
                         byte b = cCodeWords[k];
                         b >>= (8 - m);
                         if ((b & 0x01) == 0x01)
-                            BarcodeDrawing.DrawRectangle(horPosition, verPosition, dotW, dotH, barColor);
+                            this.Canvas.FillBar(horPosition, verPosition, dotW, dotH, barColor);
                     }
                 }
             }
@@ -429,7 +429,7 @@ namespace GARSALIX.Components.PDFView4NET.Graphics.Barcodes {
             short[] codewords = base.GetCompactedData();
             // Only in BytesOnly mode is codeword 900 put in front of the base result. That makes
             // the array one longer for the capacity check in GetInfo.
-            if (compactionMode == PDF417CompactionMode.BytesOnly) {
+            if (compactionMode == PDF417DataCompactionMode.Byte) {
                 short[] temp = new short[codewords.Length + 1];
                 temp[0] = 900;
                 Array.Copy(codewords, 0, temp, 1, codewords.Length);
@@ -527,7 +527,7 @@ namespace GARSALIX.Components.PDFView4NET.Graphics.Barcodes {
             double h = yDimension;
 
             if (backColor != null)
-                BarcodeDrawing.DrawRectangle(left, top, Width, Height, backColor);
+                this.Canvas.FillBar(left, top, Width, Height, backColor);
 
             double x = left + 2 * xDimension;
             double y = top + 2 * xDimension;

@@ -75,7 +75,7 @@ namespace GARSALIX.Components.PDFView4NET.Graphics.Fonts
 
             if (widthsArray != null)
             {
-                double[] widths = widthsArray.ToNumberArray();
+                double[] widths = widthsArray.ToDoubleArray();
                 int firstChar = indirectObject.GetDictionary().GetInt("/FirstChar", 0);
                 int lastChar = indirectObject.GetDictionary().GetInt("/LastChar", 255);
 
@@ -141,7 +141,7 @@ namespace GARSALIX.Components.PDFView4NET.Graphics.Fonts
 
             PdfStreamObject fd = new PdfStreamObject();
             fd.GetDictionary().SetName("/Type", "/FontDescriptor");
-            fd.GetDictionary().SetName("/FontName", "/" + StreamDecoder.EscapeName(metrics.get_FontName()));
+            fd.GetDictionary().SetName("/FontName", "/" + StreamDecoder.EncodeName(metrics.get_FontName()));
             fd.GetDictionary().SetNumber("/CapHeight", metrics.GetCapHeight());
             fd.GetDictionary().SetNumber("/Ascent", metrics.GetAscender());
             fd.GetDictionary().SetNumber("/Descent", metrics.GetDescender());
@@ -173,8 +173,8 @@ namespace GARSALIX.Components.PDFView4NET.Graphics.Fonts
 
             type1.GetDictionary().SetName("/Type", "/Font");
             type1.GetDictionary().SetName("/Subtype", "/Type1");
-            type1.GetDictionary().SetName("/BaseFont", "/" + StreamDecoder.EscapeName(metrics.get_FontName()));
-            type1.GetDictionary().SetName("/Name", this.label + StreamDecoder.EscapeName(metrics.get_FontName()));
+            type1.GetDictionary().SetName("/BaseFont", "/" + StreamDecoder.EncodeName(metrics.get_FontName()));
+            type1.GetDictionary().SetName("/Name", this.label + StreamDecoder.EncodeName(metrics.get_FontName()));
             // WinAnsiEncoding matches the code page 1252 bytes produced by EncodeText and
             // GetCharWidth.
             type1.GetDictionary().SetName("/Encoding", "/WinAnsiEncoding");
@@ -195,7 +195,7 @@ namespace GARSALIX.Components.PDFView4NET.Graphics.Fonts
             PdfDictionary fontDescriptor = this.GetFontObject().GetDictionary().GetSubDictionary("/FontDescriptor", null);
             if (fontDescriptor != null)
             {
-                StreamDecoder.UnescapeName(fontDescriptor.GetObjectText("/FontName", "/").Substring(1));
+                StreamDecoder.DecodeName(fontDescriptor.GetObjectText("/FontName", "/").Substring(1));
                 fontDescriptor.GetObjectText("/FontBBox", "[0 0 0 0]");
                 fontDescriptor.GetNumber("/Ascent", 0);
                 fontDescriptor.GetNumber("/Descent", 0);

@@ -20,9 +20,9 @@ namespace GARSALIX.Components.PDFView4NET.Graphics.Fonts
 		/// </summary>
 		internal TrueTypeFont(PdfStreamObject fontDictionary, bool getDetails)
 		{
-			InitializeFontDictionary(fontDictionary);
+			SetFontObject(fontDictionary);
 
-			PdfDictionary descriptor = Dictionary.GetDictionary().GetSubDictionary("/FontDescriptor", null);
+			PdfDictionary descriptor = GetFontObject().GetDictionary().GetSubDictionary("/FontDescriptor", null);
 
 			if(descriptor == null)
 			{
@@ -30,7 +30,7 @@ namespace GARSALIX.Components.PDFView4NET.Graphics.Fonts
 				PdfArray descendantfonts = fontDictionary.GetDictionary().GetArray("/DescendantFonts", null);
 				if(descendantfonts != null)
 				{
-					PdfDictionary descendant = descendantfonts.GetElementAsDictionary(0);
+					PdfDictionary descendant = descendantfonts.GetDictionary(0);
 					descriptor = descendant.GetSubDictionary("/FontDescriptor", null);
 				}
 			}
@@ -68,8 +68,8 @@ namespace GARSALIX.Components.PDFView4NET.Graphics.Fonts
 				}
 			}
 
-			string name = Dictionary.GetDictionary().GetObjectText("/BaseFont", "");
-			Dictionary.GetDictionary().SetName("/ResName", name);
+			string name = GetFontObject().GetDictionary().GetObjectText("/BaseFont", "");
+			GetFontObject().GetDictionary().SetName("/ResName", name);
 
 			ProcessFontDescriptor();
 		}
@@ -196,7 +196,7 @@ namespace GARSALIX.Components.PDFView4NET.Graphics.Fonts
 		{
 			this.Size		= size;
 			// Shares the source font's dictionary and program. Only the size differs.
-			InitializeFontDictionary(font.Dictionary);
+			SetFontObject(font.GetFontObject());
 
 			_display		= font.GetFontProgram();
 			_font_face		= font.Name;
@@ -228,13 +228,13 @@ namespace GARSALIX.Components.PDFView4NET.Graphics.Fonts
 				_display.SetSubset(_embed);
 				if(!_embed)
 				{
-					string name = this.Dictionary.GetDictionary().GetObjectText("/BaseFont", "");
+					string name = this.GetFontObject().GetDictionary().GetObjectText("/BaseFont", "");
 					// Without subsetting, the "ABCDEF+" tag is removed from the base font name.
 					// For example, "/ABCDEF+Arial" becomes "/Arial".
 					int p = name.IndexOf("+");
 					if(p >= 0)
 						name = "/" + name.Substring(p+1);
-					this.Dictionary.GetDictionary().SetName("/BaseFont", name);
+					this.GetFontObject().GetDictionary().SetName("/BaseFont", name);
 				}		    
 			}
 		}
@@ -244,11 +244,11 @@ namespace GARSALIX.Components.PDFView4NET.Graphics.Fonts
 			double height = 750;
 			PdfDictionary descriptor = null;
 			if(IsTrueType() == true)
-				descriptor = this.Dictionary.GetDictionary().GetSubDictionary("/FontDescriptor", null);
+				descriptor = this.GetFontObject().GetDictionary().GetSubDictionary("/FontDescriptor", null);
 			else
 			{
-				PdfArray descendantfonts = this.Dictionary.GetDictionary().GetArray("/DescendantFonts", null);
-				PdfStreamObject descendant = descendantfonts.GetElementAsStream(0);
+				PdfArray descendantfonts = this.GetFontObject().GetDictionary().GetArray("/DescendantFonts", null);
+				PdfStreamObject descendant = descendantfonts.GetReference(0);
 				descriptor = descendant.GetDictionary().GetSubDictionary("/FontDescriptor", null);
 			}
 
@@ -268,7 +268,7 @@ namespace GARSALIX.Components.PDFView4NET.Graphics.Fonts
 
 		internal override bool IsTrueType()
 		{
-			return (this.Dictionary.GetDictionary().GetObjectText("/Subtype", "") == "/TrueType");
+			return (this.GetFontObject().GetDictionary().GetObjectText("/Subtype", "") == "/TrueType");
 		}
 
 		/// <summary>
@@ -289,10 +289,10 @@ namespace GARSALIX.Components.PDFView4NET.Graphics.Fonts
 			_display.Parse();
 			_font_face = _display.GetFontName();
 			// The name must be read after Parse, because the program supplies it.
-			InitializeFontDictionary(_display.CreateFontDictionary(embed, unicode));
-			string name = this.Dictionary.GetDictionary().GetObjectText("/BaseFont", "");
+			SetFontObject(_display.CreateFontDictionary(embed, unicode));
+			string name = this.GetFontObject().GetDictionary().GetObjectText("/BaseFont", "");
 			// The resource name follows the base font name.
-			Dictionary.GetDictionary().SetName("/ResName", name);
+			GetFontObject().GetDictionary().SetName("/ResName", name);
 
 			ProcessFontDescriptor();
 		}
@@ -306,12 +306,12 @@ namespace GARSALIX.Components.PDFView4NET.Graphics.Fonts
 		{
 			// With getDetails false, the new resource loads no program of its own; it is given
 			// this one below.
-			TrueTypeFont pFntResource = new TrueTypeFont(this.Dictionary, false);
+			TrueTypeFont pFntResource = new TrueTypeFont(this.GetFontObject(), false);
 
 			// We need to fetch the display object to complete font information
 			if(_display == null)
 			{
-				PdfDictionary fntDescriptor = this.Dictionary.GetDictionary().GetSubDictionary("/FontDescriptor", null);
+				PdfDictionary fntDescriptor = this.GetFontObject().GetDictionary().GetSubDictionary("/FontDescriptor", null);
 				if(fntDescriptor != null)
 				{
 					// try to fetch embedded true-type font
@@ -339,27 +339,27 @@ namespace GARSALIX.Components.PDFView4NET.Graphics.Fonts
 				pFntResource.SetFontProgram(_display);
 				// Subset resources are always created with embedding enabled, whatever this font's
 				// embed setting is.
-				pFntResource.InitializeFontDictionary(_display.CreateFontDictionary(true, unicode));
+				pFntResource.SetFontObject(_display.CreateFontDictionary(true, unicode));
 				pFntResource.Size = this.Size;
 				pFntResource.ProcessFontDescriptor();
 
 				// Use the base font name as the resource name
-				string name = pFntResource.Dictionary.GetDictionary().GetObjectText("/BaseFont", "");
-				pFntResource.Dictionary.GetDictionary().SetName("/ResName", name);
+				string name = pFntResource.GetFontObject().GetDictionary().GetObjectText("/BaseFont", "");
+				pFntResource.GetFontObject().GetDictionary().SetName("/ResName", name);
 			}
 			return pFntResource;			
 		}
 
 		private void ProcessFontDescriptor()
 		{
-			PdfDictionary descriptor	= this.Dictionary.GetDictionary().GetSubDictionary("/FontDescriptor", null);
+			PdfDictionary descriptor	= this.GetFontObject().GetDictionary().GetSubDictionary("/FontDescriptor", null);
 
 			if(descriptor == null)
 			{
-				PdfArray descfonts = this.Dictionary.GetDictionary().GetArray("/DescendantFonts", null);
+				PdfArray descfonts = this.GetFontObject().GetDictionary().GetArray("/DescendantFonts", null);
 				if(descfonts != null)
 				{
-					PdfDictionary descfont	= descfonts.GetElementAsDictionary(0);
+					PdfDictionary descfont	= descfonts.GetDictionary(0);
 					if(descfont != null)
 						descriptor = descfont.GetSubDictionary("/FontDescriptor", null);
 				}
@@ -409,16 +409,16 @@ namespace GARSALIX.Components.PDFView4NET.Graphics.Fonts
 			if(IsTrueType() == true)
 			{
 				// Simple TrueType fonts draw a literal string of single bytes in code page 1252.
-				text				= "(" + this._VerifyText(text) + ")";
-				Encoding winEnc		= Encoding.GetEncoding(1252);
+				text				= "(" + this.EscapeText(text) + ")";
+				System.Text.Encoding winEnc		= System.Text.Encoding.GetEncoding(1252);
 				bytesToDraw			= winEnc.GetBytes(text);
 
 				string BaseEncoding			= "";
-				PdfDictionary objEncodingDictionary	= this.Dictionary.GetDictionary().GetSubDictionary("/Encoding", null);
+				PdfDictionary objEncodingDictionary	= this.GetFontObject().GetDictionary().GetSubDictionary("/Encoding", null);
 				if(objEncodingDictionary != null)
 					BaseEncoding			= objEncodingDictionary.GetObjectText("/BaseEncoding", "");
 				else
-					BaseEncoding			= this.Dictionary.GetDictionary().GetObjectText("/Encoding", "");
+					BaseEncoding			= this.GetFontObject().GetDictionary().GetObjectText("/Encoding", "");
 
 				if(BaseEncoding == "/MacRomanEncoding")
 				{
@@ -436,7 +436,7 @@ namespace GARSALIX.Components.PDFView4NET.Graphics.Fonts
 						builder.AppendFormat(CultureInfo.InvariantCulture, "{0:X02}{1:X02}", ((gid >> 8) & 0xFF), (gid & 0xFF));
 				}
 				builder.Append(">");
-				bytesToDraw = Encoding.ASCII.GetBytes(builder.ToString());
+				bytesToDraw = System.Text.Encoding.ASCII.GetBytes(builder.ToString());
 			}
 			return bytesToDraw;
 		}
@@ -450,8 +450,8 @@ namespace GARSALIX.Components.PDFView4NET.Graphics.Fonts
 
 			if(!IsTrueType())
 			{
-				PdfArray DescendantFonts = this.Dictionary.GetDictionary().GetArray("/DescendantFonts", null);
-				PdfStreamObject DescendantFontDictionary	= DescendantFonts.GetElementAsStream(0);
+				PdfArray DescendantFonts = this.GetFontObject().GetDictionary().GetArray("/DescendantFonts", null);
+				PdfStreamObject DescendantFontDictionary	= DescendantFonts.GetReference(0);
 				PdfArray W = DescendantFontDictionary.GetDictionary().GetArray("/W", null);
 
 				for(int i = 0; i < text.Length; i++)
@@ -465,8 +465,8 @@ namespace GARSALIX.Components.PDFView4NET.Graphics.Fonts
 						// code is a number or an array.
 						for(int k = 0; k < W.Length; k++)
 						{
-							double s = W.GetElementAsDouble(k);
-							PdfNumber r1 = W.GetElement(k+1) as PdfNumber;
+							double s = W.GetNumber(k);
+							PdfNumber r1 = W.GetItem(k+1) as PdfNumber;
 							if(r1 != null)
 							{
 								if((s <= gid) && (gid <= r1.Value))
@@ -479,7 +479,7 @@ namespace GARSALIX.Components.PDFView4NET.Graphics.Fonts
 							}
 							else
 							{
-								PdfArray r2 = W.GetElementAsArray(k+1);
+								PdfArray r2 = W.GetArray(k+1);
 								if(r2 != null)
 								{
 									// An array entry covers the codes from s to s + count - 1. For
@@ -525,15 +525,15 @@ namespace GARSALIX.Components.PDFView4NET.Graphics.Fonts
 			}
 			else
 			{
-				int firstChar = this.Dictionary.GetDictionary().GetInt("/FirstChar", 0);
-				PdfArray widths = this.Dictionary.GetDictionary()["/Widths"] as PdfArray;
+				int firstChar = this.GetFontObject().GetDictionary().GetInt("/FirstChar", 0);
+				PdfArray widths = this.GetFontObject().GetDictionary()["/Widths"] as PdfArray;
 				if(widths != null)
 				{
 					// Codes outside the /Widths range give a width of 0. For example, with
 					// FirstChar 32, code 65 reads entry 33.
 					int index = charCode - firstChar;
 					if((index >= 0) && (index < widths.Length))
-						width = widths.GetElementAsDouble(index);
+						width = widths.GetNumber(index);
 					else
 						width = 0;
 				}
@@ -559,7 +559,7 @@ namespace GARSALIX.Components.PDFView4NET.Graphics.Fonts
 						if(cidFontHack != null)
 						{
 							FontFileParsers.FontProgram stream = cidFontHack.Value as FontFileParsers.FontProgram;
-							byte[] font = stream.GetFontData();
+							byte[] font = stream.BuildFontFile();
 							bool tag = stream.IsSubset();
 							byte[] cidset = stream.GetCidSet();
 
@@ -584,7 +584,7 @@ namespace GARSALIX.Components.PDFView4NET.Graphics.Fonts
 								{
 									// From here on, o refers to the descendant CIDFont, because a
 									// Type0 font keeps its descriptor there.
-									o = fonts2.GetElementAsDictionary(0);
+									o = fonts2.GetDictionary(0);
 									if(o != null)
 										fontdescriptor = o.GetSubDictionary("/FontDescriptor", null);
 								}

@@ -36,7 +36,7 @@ namespace GARSALIX.Components.PDFView4NET.Graphics.Fonts
             PdfArray descFonts = this.GetFontObject().GetDictionary().GetArray("/DescendantFonts", null);
             // Only the first descendant font is consulted; unlike ReadFontDescriptor, there are no
             // null checks here.
-            PdfStreamObject fontIndirectObject = descFonts.GetStreamObject(0);
+            PdfStreamObject fontIndirectObject = descFonts.GetReference(0);
 
             fontDescriptor = fontIndirectObject.GetDictionary().GetSubDictionary("/FontDescriptor", null);
             retVal = fontDescriptor.GetNumber("/CapHeight", -1);
@@ -80,7 +80,7 @@ namespace GARSALIX.Components.PDFView4NET.Graphics.Fonts
 
             if (fontDescriptor != null)
             {
-                StreamDecoder.UnescapeName(fontDescriptor.GetObjectText("/FontName", "/").Substring(1));
+                StreamDecoder.DecodeName(fontDescriptor.GetObjectText("/FontName", "/").Substring(1));
                 fontDescriptor.GetObjectText("/FontBBox", "[0 0 0 0]");
                 fontDescriptor.GetNumber("/Ascent", 0);
                 fontDescriptor.GetNumber("/Descent", 0);

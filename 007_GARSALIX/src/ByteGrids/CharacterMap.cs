@@ -1,0 +1,93 @@
+using System.IO;
+using System.IO.Compression;
+using System.Text;
+
+namespace ByteGrids
+{
+	/// <summary>
+	/// Conversions between text and the bytes of PDF files: the byte-per-character text encoding,
+	/// PDF names and Flate streams. The class is partial so that the other conversions of this name
+	/// can live in their own files.
+	/// </summary>
+	internal static partial class CharacterMap
+	{
+		/// <summary>
+		/// Maps each character 0 to 255 to the byte of the same value and back (ISO-8859-1).
+		/// </summary>
+		internal static readonly System.Text.Encoding TextEncoding = System.Text.Encoding.GetEncoding(28591);
+
+		/// <summary>
+		/// Writes a PDF name without its leading slash: characters outside '!'..'~', the delimiters
+		/// and '#' become #xx (PDF 1.7, 7.3.5).
+		/// </summary>
+		internal static string EncodeName(string name)
+		{
+			StringBuilder result = new StringBuilder();
+			foreach (byte b in System.Text.Encoding.UTF8.GetBytes(name))
+			{
+				if (b < 0x21 || b > 0x7E || "#()<>[]{}/%".IndexOf((char)b) >= 0)
+					result.Append('#').Append(b.ToString("X2"));
+				else
+					result.Append((char)b);
+			}
+			return result.ToString();
+		}
+
+		/// <summary>
+		/// Reverses EncodeName: #xx sequences become the bytes they stand for, read as UTF-8.
+		/// </summary>
+		internal static string DecodeName(string name)
+		{
+			MemoryStream bytes = new MemoryStream();
+			for (int i = 0; i < name.Length; i++)
+			{
+				int code;
+				if (name[i] == '#' && i + 2 < name.Length && int.TryParse(name.Substring(i + 1, 2), System.Globalization.NumberStyles.HexNumber, null, out code))
+				{
+					bytes.WriteByte((byte)code);
+					i += 2;
+				}
+				else
+					bytes.WriteByte((byte)name[i]);
+			}
+			return System.Text.Encoding.UTF8.GetString(bytes.ToArray());
+		}
+
+		/// <summary>
+		/// Compresses data for the FlateDecode filter: a zlib stream (RFC 1950) around the deflate
+		/// data.
+		/// </summary>
+		internal static byte[] EncodeStream(byte[] data)
+		{
+			MemoryStream output = new MemoryStream();
+			output.WriteByte(0x78);
+			output.WriteByte(0x9C);
+			using (DeflateStream deflate = new DeflateStream(output, CompressionMode.Compress, true))
+				deflate.Write(data, 0, data.Length);
+			uint a = 1, b = 0;
+			foreach (byte d in data)
+			{
+				a = (a + d) % 65521;
+				b = (b + a) % 65521;
+			}
+			uint adler = (b << 16) | a;
+			output.WriteByte((byte)(adler >> 24));
+			output.WriteByte((byte)(adler >> 16));
+			output.WriteByte((byte)(adler >> 8));
+			output.WriteByte((byte)adler);
+			return output.ToArray();
+		}
+
+		/// <summary>
+		/// Writes the characters that HTML text escapes as entities (&amp;, &lt;, &gt; and &quot;)
+		/// in their entity form when escape is true, and back when it is false.
+		/// </summary>
+		internal static string RegExp(string text, bool escape)
+		{
+			string[,] entities = { { "&", "&amp;" }, { "<", "&lt;" }, { ">", "&gt;" }, { "\"", "&quot;" } };
+			for (int i = 0; i < entities.GetLength(0); i++)
+				text = escape ? text.Replace(entities[i, 0], entities[i, 1]) : text.Replace(entities[i, 1], entities[i, 0]);
+			return text;
+		}
+	}
+}

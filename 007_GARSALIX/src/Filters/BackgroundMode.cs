@@ -1,0 +1,10 @@
+namespace Filters
+{
+	/// <summary>
+	/// GDI background mix mode (SetBkMode) read from metafile records.
+	/// </summary>
+	internal enum BackgroundMode
+	{
+		Opaque = 2
+	}
+}

@@ -1,0 +1,11 @@
+namespace Forms2
+{
+	/// <summary>
+	/// GDI brush styles (lbStyle of a LOGBRUSH) read from metafile records.
+	/// </summary>
+	internal enum BrushStyle
+	{
+		BS_NULL = 1,
+		BS_HATCHED = 2
+	}
+}

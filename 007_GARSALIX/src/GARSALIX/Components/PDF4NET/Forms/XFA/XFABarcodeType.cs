@@ -1,0 +1,7 @@
+namespace GARSALIX.Components.PDF4NET.Forms.XFA
+{
+	public enum XFABarcodeType
+	{
+		Unknown = 0
+	}
+}

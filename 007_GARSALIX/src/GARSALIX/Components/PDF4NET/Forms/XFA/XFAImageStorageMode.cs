@@ -1,0 +1,8 @@
+namespace GARSALIX.Components.PDF4NET.Forms.XFA
+{
+	public enum XFAImageStorageMode
+	{
+		Link = 0,
+		Embed = 1
+	}
+}

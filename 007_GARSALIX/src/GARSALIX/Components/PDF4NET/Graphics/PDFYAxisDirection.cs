@@ -1,0 +1,8 @@
+namespace GARSALIX.Components.PDF4NET.Graphics
+{
+	public enum PDFYAxisDirection
+	{
+		TopToBottom = -1,
+		BottomToTop = 1
+	}
+}

@@ -1,0 +1,7 @@
+namespace GARSALIX.Components.PDF4NET.Graphics.Shapes
+{
+	public enum PDFImageCompression
+	{
+		Default = 0
+	}
+}

@@ -1,0 +1,19 @@
+namespace bh
+{
+	internal static class aao
+	{
+		/// <summary>
+		/// The integer base-2 logarithm: the position of the highest set bit, 8 gives 3.
+		/// </summary>
+		internal static int jji(int value)
+		{
+			int log = -1;
+			while (value > 0)
+			{
+				value >>= 1;
+				log++;
+			}
+			return log;
+		}
+	}
+}

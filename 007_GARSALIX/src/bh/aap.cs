@@ -1,0 +1,16 @@
+using System.Collections.Generic;
+
+namespace bh
+{
+	/// <summary>
+	/// Decoder options by name; a flag is on when its value is "on" or "true".
+	/// </summary>
+	internal class aap : Dictionary<string, string>
+	{
+		internal bool jjn(string name)
+		{
+			string value;
+			return TryGetValue(name, out value) && (value == "on" || value == "true");
+		}
+	}
+}

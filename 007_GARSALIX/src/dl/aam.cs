@@ -1,0 +1,20 @@
+using System.Collections.Generic;
+
+namespace dl
+{
+	/// <summary>
+	/// Whether the wavelet filter of a tile component is reversible, with a default for those
+	/// not listed.
+	/// </summary>
+	internal class aam
+	{
+		internal bool Default;
+		internal Dictionary<long, bool> Entries = new Dictionary<long, bool>();
+
+		internal bool jjg(int tile, int component)
+		{
+			bool value;
+			return Entries.TryGetValue(((long)tile << 32) | (uint)component, out value) ? value : Default;
+		}
+	}
+}
