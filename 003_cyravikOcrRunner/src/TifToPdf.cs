@@ -46,9 +46,10 @@ namespace cyravik.PdfUtility
                     PDFPage page = _document.AddPage();
                     if( !_fitToPage )
                     {
-                        // 72 points to the inch
-                        page.Width = bmp.Width * 72.0 / bmp.HorizontalResolution;
-                        page.Height = bmp.Height * 72.0 / bmp.VerticalResolution;
+                        // 72 points to the inch; an image that names no resolution is taken
+                        // at 96 dpi, as GDI+ reports it on Windows
+                        page.Width = bmp.Width * 72.0 / ( bmp.HorizontalResolution > 0 ? bmp.HorizontalResolution : 96 );
+                        page.Height = bmp.Height * 72.0 / ( bmp.VerticalResolution > 0 ? bmp.VerticalResolution : 96 );
                     }
                     page.Canvas.DrawImage( new PDFImage( bmp, i ), 0, 0, page.Width, page.Height, 0,
                         _fitToPage ? PDFKeepAspectRatio.KeepBoth : PDFKeepAspectRatio.KeepNone );

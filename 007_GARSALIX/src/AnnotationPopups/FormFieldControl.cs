@@ -283,7 +283,7 @@ namespace AnnotationPopups
 			// An id of 0 means the object is not in the document, so the cache is skipped and the
 			// font is loaded directly.
 			if (key != "0")
-				result = _fieldWidget.Page.Document.GetResourceCache().GetFonts()[key] as PdfFont;
+				result = _fieldWidget.Page.Document.GetObjectCache()[key] as PdfFont;
 			if (result == null)
 				result = PdfFont.Load(fontObject.GetDictionary(), true);
 

@@ -73,7 +73,7 @@ namespace AnnotationPopups {
 			IsHighlighted = true;
 			// Highlighting around the move keeps the focus change it causes from being treated as
 			// a plain focus loss.
-			bool moved = this.PageView.lvq(this.FieldWidget);
+			bool moved = this.PageView.ValidateFieldWidget(this.FieldWidget);
 			IsHighlighted = false;
 			if (!moved) return;
 			if (SelectionCommitted != null) SelectionCommitted(this, new PointerStateEventArgs(true, forward, new System.Drawing.Point(0, 0)));
@@ -311,7 +311,7 @@ namespace AnnotationPopups {
 				Dimensions = new System.Drawing.SizeF(FieldWidget.GetRectangleF().Height, FieldWidget.GetRectangleF().Width);
 
 			// set default matrix
-			var appearanceStream = FieldWidget.kxt();
+			var appearanceStream = FieldWidget.GetAppearanceStream();
 			double[] matrixValues;
 
 			if (appearanceStream != null) {
@@ -325,10 +325,10 @@ namespace AnnotationPopups {
 					RotationMatrix = new System.Drawing.Drawing2D.Matrix((float)matrixValues[0], (float)matrixValues[1], (float)matrixValues[2], (float)matrixValues[3], (float)matrixValues[4], (float)matrixValues[5]);
 				}
 			} else {
-				appearanceStream = AppearanceBuilder.jtt(FieldWidget.GetDictionary(), null, null);
+				appearanceStream = AppearanceBuilder.BuildAppearance(FieldWidget.GetDictionary(), null, null);
 			}
 
-			FormFont = ResolveFont(FieldWidget.kxn());
+			FormFont = ResolveFont(FieldWidget.GetPdfObject());
 
 			// set default bk
 			base.BackColor = System.Drawing.Color.White;

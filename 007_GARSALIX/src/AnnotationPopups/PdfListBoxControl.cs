@@ -138,7 +138,7 @@ internal class PdfListBoxControl : FormFieldControl, IPdfFieldControl
     protected override void OnTabPressed(bool shift)
     {
         IsHighlighted = true;
-        bool moved = PageView.lvq(FieldWidget);
+        bool moved = PageView.ValidateFieldWidget(FieldWidget);
         IsHighlighted = false;
         if (moved && committed != null)
         {
@@ -351,7 +351,7 @@ internal class PdfListBoxControl : FormFieldControl, IPdfFieldControl
         {
             Dimensions = new SizeF(FieldWidget.GetRectangleF().Height, FieldWidget.GetRectangleF().Width);
         }
-        PdfStreamObject appearance = FieldWidget.kxt();
+        PdfStreamObject appearance = FieldWidget.GetAppearanceStream();
         if (appearance != null)
         {
             if (appearance.GetDictionary()["/Matrix"] != null)
@@ -362,9 +362,9 @@ internal class PdfListBoxControl : FormFieldControl, IPdfFieldControl
         }
         else
         {
-            appearance = AppearanceBuilder.jtt(FieldWidget.GetDictionary(), null, null);
+            appearance = AppearanceBuilder.BuildAppearance(FieldWidget.GetDictionary(), null, null);
         }
-        FormFont = ResolveFont(FieldWidget.kxn());
+        FormFont = ResolveFont(FieldWidget.GetPdfObject());
         BackColor = Color.White;
         BorderColor = Color.Empty;
         // The "/MK" colour arrays hold 1, 3 or 4 components, for gray, RGB or CMYK.

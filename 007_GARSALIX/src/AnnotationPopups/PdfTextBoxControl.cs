@@ -116,7 +116,7 @@ internal class PdfTextBoxControl : FormFieldControl, IPdfFieldControl
         {
             Dimensions = new SizeF(FieldWidget.GetRectangleF().Height, FieldWidget.GetRectangleF().Width);
         }
-        PdfStreamObject appearance = FieldWidget.kxt();
+        PdfStreamObject appearance = FieldWidget.GetAppearanceStream();
         if (appearance != null)
         {
             if (appearance.GetDictionary()["/Matrix"] != null)
@@ -127,9 +127,9 @@ internal class PdfTextBoxControl : FormFieldControl, IPdfFieldControl
         }
         else
         {
-            appearance = AppearanceBuilder.jtt(FieldWidget.GetDictionary(), null, null);
+            appearance = AppearanceBuilder.BuildAppearance(FieldWidget.GetDictionary(), null, null);
         }
-        FormFont = ResolveFont(FieldWidget.kxn());
+        FormFont = ResolveFont(FieldWidget.GetPdfObject());
         BackColor = Color.White;
         BorderColor = Color.Empty;
         if (FieldWidget.GetDictionary()["/C"] is PdfArray colorArray && colorArray.Length > 0)
@@ -317,7 +317,7 @@ internal class PdfTextBoxControl : FormFieldControl, IPdfFieldControl
     protected override void OnTabPressed(bool shift)
     {
         IsHighlighted = true;
-        bool moved = PageView.lvq(FieldWidget);
+        bool moved = PageView.ValidateFieldWidget(FieldWidget);
         IsHighlighted = false;
         if (moved && committed != null)
         {

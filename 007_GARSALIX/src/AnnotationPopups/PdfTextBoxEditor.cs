@@ -304,7 +304,7 @@ namespace AnnotationPopups
         protected override void OnTabPressed(bool backward)
         {
             this.IsHighlighted = true;
-            bool moved = this.PageView.lvq(this.FieldWidget);
+            bool moved = this.PageView.ValidateFieldWidget(this.FieldWidget);
             this.IsHighlighted = false;
             if (!moved)
             {
@@ -1085,7 +1085,7 @@ namespace AnnotationPopups
             this.lines.Clear();
             if (this.multiline)
             {
-                this.lines = this.FormFont.gxy(this.GetTextBuffer().ToString(), (((this.Dimensions.Width - 2f) - (2.0 * this.BorderWidth))), this.FontSize);
+                this.lines = this.FormFont.WrapText(this.GetTextBuffer().ToString(), (((this.Dimensions.Width - 2f) - (2.0 * this.BorderWidth))), this.FontSize);
                 if (count != this.lines.Count)
                 {
                     this.ResetLineOffsets();
@@ -1305,7 +1305,7 @@ namespace AnnotationPopups
             {
                 this.Dimensions = new SizeF(this.FieldWidget.GetRectangleF().Height, this.FieldWidget.GetRectangleF().Width);
             }
-            PdfStreamObject appearance = this.FieldWidget.kxt();
+            PdfStreamObject appearance = this.FieldWidget.GetAppearanceStream();
             if (appearance != null)
             {
                 if (appearance.GetDictionary()["/Matrix"] != null)
@@ -1318,9 +1318,9 @@ namespace AnnotationPopups
             {
                 // Without an appearance stream, one is built from the annotation dictionary. The
                 // result is not used further in this method.
-                appearance = AppearanceBuilder.jtt(this.FieldWidget.GetDictionary(), null, null);
+                appearance = AppearanceBuilder.BuildAppearance(this.FieldWidget.GetDictionary(), null, null);
             }
-            this.FormFont = this.ResolveFont(this.FieldWidget.kxn());
+            this.FormFont = this.ResolveFont(this.FieldWidget.GetPdfObject());
             base.BackColor = System.Drawing.Color.White;
             this.BorderColor = System.Drawing.Color.Empty;
             // /C is the annotation colour, and /MK /BG below overrides it as the background. One,

@@ -153,7 +153,7 @@ namespace AnnotationRendering
             this.offset = new Point((int)(((zoom * displayRectangle.Left) * dpiX) / 72 + 0.5), (int)(((zoom * displayRectangle.Top) * dpiY) / 72 + 0.5));
             this.size = new Size((int)(((zoom * displayRectangle.Width) * dpiX) / 72 + 0.5), (int)(((zoom * displayRectangle.Height) * dpiY) / 72 + 0.5));
         }
-        internal void RenderImage(double zoom, float dpiX, float dpiY, bool force)
+        internal void RenderImage(double zoom, double dpiX, double dpiY, bool force)
         {
             zoom /= 100;
 
@@ -225,7 +225,7 @@ namespace AnnotationRendering
                         if ((pixelWidth > 0) && (pixelHeight > 0))
                         {
                             PixelBuffer buffer = new PixelBuffer(pixelWidth, pixelHeight, 0u);
-                            buffer.GetBitmap().SetResolution(dpiX, dpiY);
+                            buffer.GetBitmap().SetResolution((float)dpiX, (float)dpiY);
                             Graphics graphics = Graphics.FromImage(buffer.GetBitmap());
                             graphics.SmoothingMode = SmoothingMode.AntiAlias;
                             graphics.PixelOffsetMode = PixelOffsetMode.HighQuality;

@@ -286,7 +286,7 @@ namespace AnnotationRendering
             if ((this.operators.Count == 0) && !isLoading)
             {
                 PdfArray hiddenGroups = new PdfArray();
-                PdfDictionary ocProperties = this.page.Document.lkf().kca().gcc().fyi().GetSubDictionary("/OCProperties", null);
+                PdfDictionary ocProperties = this.page.Document.GetCatalog().Root.GetDictionary().GetSubDictionary("/OCProperties", null);
                 if (ocProperties != null)
                 {
                     PdfDictionary defaultConfig = ocProperties.GetSubDictionary("/D", null);
@@ -295,7 +295,7 @@ namespace AnnotationRendering
                         hiddenGroups = defaultConfig.GetArray("/OFF", hiddenGroups);
                     }
                 }
-                this.page.Document.lkf().kcf(this.page.Document.Pages.IndexOf(this.page));
+                this.page.Document.GetEngineDocument().GetOrLoadPage(this.page.Document.Pages.IndexOf(this.page));
                 byte[] content = PdfRendering2.PageGeometry.GetPageContentBytes(this.page.GetPageDictionary());
                 PdfDictionary resources = PdfRendering2.PageGeometry.GetMergedResources(this.page.GetPageDictionary());
                 this.operators = new List<PdfRendering.OperatorContext>();
@@ -359,9 +359,9 @@ namespace AnnotationRendering
             if (this.pageRasterizer == null)
             {
                 this.pageRasterizer = new PdfRendering.PageRenderer(this.operators, 1d, 0d, false, false);
-                this.pageRasterizer.add_Completed(new EventHandler<EventArgs>(this.OnRenderCompleted));
-                this.pageRasterizer.add_Progress(new EventHandler<EventArgs>(this.OnImageRendered));
-                this.pageRasterizer.add_ErrorOccurred(new EventHandler<PdfRendering2.PageRenderingEventArgs>(this.OnRenderingError));
+                this.pageRasterizer.Completed += new EventHandler<EventArgs>(this.OnRenderCompleted);
+                this.pageRasterizer.Progress += new EventHandler<EventArgs>(this.OnImageRendered);
+                this.pageRasterizer.ErrorOccurred += new EventHandler<PdfRendering2.PageRenderingEventArgs>(this.OnRenderingError);
             }
             // Copied before every render so a change to the view's setting applies to the next
             // pass.
@@ -412,7 +412,7 @@ namespace AnnotationRendering
             // "annotations" as sender, so handlers must not assume the sender is the rasterizer.
             if (this.pageRasterizer != null)
             {
-                this.pageRasterizer.remove_ErrorOccurred(new EventHandler<PdfRendering2.PageRenderingEventArgs>(this.OnRenderingError));
+                this.pageRasterizer.ErrorOccurred -= new EventHandler<PdfRendering2.PageRenderingEventArgs>(this.OnRenderingError);
             }
 
             // Marked current before any renderFinished handler runs.
@@ -471,7 +471,7 @@ namespace AnnotationRendering
                 AnnotationRenderer m_annotationImage = this.annotationViews[annotationIndex];
                 // Unlike StartAnnotationRender, this runs synchronously on the caller's thread and
                 // then raises renderFinished with sender "annotation".
-                m_annotationImage.RebuildAppearance(this.page.Document.lkh(), this.resourceCache, true);
+                m_annotationImage.RebuildAppearance(this.page.Document.GetObjectCache(), this.resourceCache, true);
                 m_annotationImage.RenderImage((double)this.currentZoom, (double)this.resolutionX, (double)this.resolutionY, true);
                 m_annotationImage.UpdateBounds((double)this.currentZoom, (double)this.resolutionX, (double)this.resolutionY);
                 OnRenderCompleted("annotation", new EventArgs());
@@ -730,9 +730,9 @@ namespace AnnotationRendering
                 {
                     this.renderStarted(this, new EventArgs());
                 }
-                this.StartContentLoad(this.page.Document.lkh());
+                this.StartContentLoad(this.page.Document.GetObjectCache());
                 this.StartDownscale();
-                this.StartAnnotationRender(this.page.Document.lkh(), this.resourceCache, (double)zoom, zoomedIn);
+                this.StartAnnotationRender(this.page.Document.GetObjectCache(), this.resourceCache, (double)zoom, zoomedIn);
             }
             // With no bitmap and CacheRenderedPages off, a hidden page drops its parsed content.
             // With caching on, the operators are kept, and StartContentLoad's empty-list check
@@ -836,7 +836,7 @@ namespace AnnotationRendering
                 }
                 this.PaintTextSelection(graphics, textSelection, textSelectionColor);
                 this.PaintSearchResults(graphics, searchHighlightTextColor, searchTextResults, selectedSearchTextAreaColors, selectedPageIndex, selectedResultIndex);
-                if (!this.page.Document.lkf().kbz())
+                if (!this.page.Document.GetEngineDocument().IsLicensed)
                 {
                     // Placed 15 pixels right of and below the page's top-left display corner.
                     this.PaintEvaluationNotice(graphics, (this.displayLocation.X + 15), (this.displayLocation.Y + 15));
@@ -1182,7 +1182,7 @@ namespace AnnotationRendering
             // only after the loop, since changing a Hashtable during its enumeration throws.
             foreach (Object key in this.resourceCache.Keys)
             {
-                this.page.Document.lkh().Remove(key);
+                this.page.Document.GetObjectCache().Remove(key);
             }
             this.resourceCache.Clear();
         }
@@ -1214,8 +1214,8 @@ namespace AnnotationRendering
             {
                 // Handlers are detached before the wait so a render finishing now does not call
                 // back into this instance.
-                this.pageRasterizer.remove_Completed(new EventHandler<EventArgs>(this.OnRenderCompleted));
-                this.pageRasterizer.remove_Progress(new EventHandler<EventArgs>(this.OnImageRendered));
+                this.pageRasterizer.Completed -= new EventHandler<EventArgs>(this.OnRenderCompleted);
+                this.pageRasterizer.Progress -= new EventHandler<EventArgs>(this.OnImageRendered);
                 if (this.pageRasterizer.isRendering)
                 {
                     this.pageRasterizer.cancelRequested = true;

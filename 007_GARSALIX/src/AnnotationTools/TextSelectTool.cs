@@ -61,13 +61,13 @@ namespace AnnotationTools
             // an earlier hit, so the last matching run wins.
             for (index = 0; index < this.textRuns.Count; ++index)
             {
-                startOffset = this.textRuns[index].ntc(pDFPoint.X, pDFPoint.Y);
+                startOffset = this.textRuns[index].FindGlyphIndex(pDFPoint.X, pDFPoint.Y);
                 if (startOffset != -1)
                 {
                     this.startCharIndex = startOffset;
                     this.startRunIndex = index;
                 }
-                endOffset = this.textRuns[index].ntc(pDFPoint2.X, pDFPoint2.Y);
+                endOffset = this.textRuns[index].FindGlyphIndex(pDFPoint2.X, pDFPoint2.Y);
                 if (endOffset != -1)
                 {
                     this.endCharIndex = endOffset;

@@ -25,7 +25,7 @@ namespace Annotations
             this.decode = defs[1] as GARSALIX.Components.PDFEngine.PDFObjects.PDFArray;
             // The base name stays "/DeviceCMYK" unless element 2 supplies a base space.
             this.blab = "/DeviceCMYK";
-            if (defs.bqh() > 2)
+            if (defs.Count > 2)
             {
                 var basecs = defs[2];
                 var b1 = basecs as GARSALIX.Components.PDFEngine.PDFObjects.PDFArray;
@@ -37,7 +37,7 @@ namespace Annotations
                 this.blab = this.@base.GetName();
                 // Element 3, if present, is the tint transform function. It is read only when a
                 // base space exists.
-                if (defs.bqh() > 3)
+                if (defs.Count > 3)
                     this.fun = FunctionBase.Create(defs[3]);
             }
         }

@@ -10,7 +10,7 @@ namespace Annotations
     #endregion
 
     #region forms
-    internal class GraphicsState2 : System.IDisposable
+    internal partial class GraphicsState2 : System.IDisposable
     {
         #region Object Fields
         private bool clipPath;
@@ -84,8 +84,8 @@ namespace Annotations
             this.gsLineWidth = 1.0;
             this.gsLineOpacityIsShape = true;
             this.gsLineOpacity = 1;
-            this.gsLineCapStyle = LineCap.Flat;
-            this.gsLineJoinStyle = LineJoin.Miter;
+            this.gsLineCapStyle = System.Drawing.Drawing2D.LineCap.Flat;
+            this.gsLineJoinStyle = System.Drawing.Drawing2D.LineJoin.Miter;
             this.gs = null;
             this.gsLineDashOffset = 0;
             this.gsLineDash = null;

@@ -9,21 +9,21 @@ namespace BarcodeInternals
     {
         /// <summary>
         /// Maps the public level and character set onto encoder hints and renders at the smallest
-        /// size. Any level other than M, Q or H keeps the mnd default.
+        /// size. Any level other than M, Q or H keeps the L default.
         /// </summary>
         internal CellMatrix Encode(string data, GARSALIX.Components.PDFView4NET.Graphics.Barcodes.QRErrorCorrectionLevel level, GARSALIX.Components.PDFView4NET.Graphics.Barcodes.QRCharacterSet charset)
         {
-            ErrorCorrectionLevel ecLevel = ErrorCorrectionLevel.mnd;
+            ErrorCorrectionLevel ecLevel = ErrorCorrectionLevel.L;
             switch (level)
             {
                 case GARSALIX.Components.PDFView4NET.Graphics.Barcodes.QRErrorCorrectionLevel.M:
-                    ecLevel = ErrorCorrectionLevel.mne;
+                    ecLevel = ErrorCorrectionLevel.M;
                     break;
                 case GARSALIX.Components.PDFView4NET.Graphics.Barcodes.QRErrorCorrectionLevel.Q:
-                    ecLevel = ErrorCorrectionLevel.mnf;
+                    ecLevel = ErrorCorrectionLevel.Q;
                     break;
                 case GARSALIX.Components.PDFView4NET.Graphics.Barcodes.QRErrorCorrectionLevel.H:
-                    ecLevel = ErrorCorrectionLevel.mng;
+                    ecLevel = ErrorCorrectionLevel.H;
                     break;
             }
 
@@ -83,17 +83,17 @@ namespace BarcodeInternals
         /// </summary>
         internal CellMatrix Encode(byte[] bytes, GARSALIX.Components.PDFView4NET.Graphics.Barcodes.QRErrorCorrectionLevel level)
         {
-            ErrorCorrectionLevel ecLevel = ErrorCorrectionLevel.mnd;
+            ErrorCorrectionLevel ecLevel = ErrorCorrectionLevel.L;
             switch (level)
             {
                 case GARSALIX.Components.PDFView4NET.Graphics.Barcodes.QRErrorCorrectionLevel.M:
-                    ecLevel = ErrorCorrectionLevel.mne;
+                    ecLevel = ErrorCorrectionLevel.M;
                     break;
                 case GARSALIX.Components.PDFView4NET.Graphics.Barcodes.QRErrorCorrectionLevel.Q:
-                    ecLevel = ErrorCorrectionLevel.mnf;
+                    ecLevel = ErrorCorrectionLevel.Q;
                     break;
                 case GARSALIX.Components.PDFView4NET.Graphics.Barcodes.QRErrorCorrectionLevel.H:
-                    ecLevel = ErrorCorrectionLevel.mng;
+                    ecLevel = ErrorCorrectionLevel.H;
                     break;
             }
 
@@ -109,7 +109,7 @@ namespace BarcodeInternals
         internal CellMatrix Encode(byte[] bytes, int width, int height, IDictionary<Marker, object> hints)
         {
             // Determine what error correction level has been specified by the caller, if any
-            ErrorCorrectionLevel ecLevel = ErrorCorrectionLevel.mnd;
+            ErrorCorrectionLevel ecLevel = ErrorCorrectionLevel.L;
             // The hint value is cast directly, so it must be an ErrorCorrectionLevel. Any other
             // type throws InvalidCastException here.
             if (hints != null && hints.ContainsKey(Marker.PrimaryInstance))
@@ -120,7 +120,7 @@ namespace BarcodeInternals
             // Pick an encoding mode appropriate for the content. Note that this will not attempt to use
             // multiple modes / segments even if that were more efficient. Twould be nice.
             BitVector qrCode = new BitVector();
-            Encoder.mml(bytes, ecLevel, hints, qrCode);
+            Encoder.Encode(bytes, ecLevel, hints, qrCode);
 
             return RenderMatrix(qrCode, width, height);
         }
@@ -134,7 +134,7 @@ namespace BarcodeInternals
             }
 
             // Determine what error correction level has been specified by the caller, if any
-            ErrorCorrectionLevel ecLevel = ErrorCorrectionLevel.mnd;
+            ErrorCorrectionLevel ecLevel = ErrorCorrectionLevel.L;
             if (hints != null && hints.ContainsKey(Marker.PrimaryInstance))
             {
                 ecLevel = (ErrorCorrectionLevel)hints[Marker.PrimaryInstance];
@@ -143,7 +143,7 @@ namespace BarcodeInternals
             // Pick an encoding mode appropriate for the content. Note that this will not attempt to use
             // multiple modes / segments even if that were more efficient. Twould be nice.
             BitVector qrCode = new BitVector();
-            Encoder.mml(contents, ecLevel, hints, qrCode);
+            Encoder.Encode(contents, ecLevel, hints, qrCode);
 
             return RenderMatrix(qrCode, width, height);
         }

@@ -6,7 +6,7 @@ namespace BitGrids
 	/// </summary>
 	internal class BarcodeSymbol
 	{
-		protected char Symbol;
+		protected internal char Symbol;
 
 		protected internal int CheckValue;
 
@@ -21,6 +21,15 @@ namespace BitGrids
 			Symbol = symbol;
 			CheckValue = checkValue;
 			Bars = bars;
+		}
+
+		/// <summary>
+		/// The width in modules: with a ratio of 1 the bar and space widths are summed; otherwise a
+		/// wide element (wider than 1) counts as the ratio and a narrow one as 1.
+		/// </summary>
+		internal double GetWidth(double wideToNarrowRatio)
+		{
+			return new BarcodeInternals.BarcodeSymbol(Symbol, CheckValue, Bars).CalculateWidth(wideToNarrowRatio);
 		}
 	}
 }

@@ -25,7 +25,7 @@ namespace BitGrids
 			// gives Limit 108, and with Kind 40 gives Start 140.
 			this.Stream.WriteBlock(a, 0, 8);
 			this.Limit = param1 + 8;
-			this.Kind = ColorSpaceModels.lb.zvq(a, 0);
+			this.Kind = StreamFilters.StreamDecoder.ReadInt(a, 0, 4);
 			this.Start = param1 + this.Kind;
 			// A Kind of 1 throws after the fields are set, before any subclass initialisation
 			// runs.

@@ -33,8 +33,20 @@ namespace BitSequences
 
 		public void Dispose()
 		{ 
-			// Dispose passes true to blx, so every disposal goes through that one call.
-			blx(true);
+			// Dispose passes true to Dispose(bool), so every disposal goes through that one call.
+			Dispose(true);
+		}
+
+		/// <summary>
+		/// Clears the glyph caches once; a later call does nothing.
+		/// </summary>
+		protected virtual void Dispose(bool disposing)
+		{
+			if (disposing && Cache != null)
+			{
+				Cache.Clear();
+				Cache = null;
+			}
 		}
 
 		#endregion Methods 

@@ -43,5 +43,10 @@ namespace Bookmarks
 		{
 			return source.ItemCount();
 		}
+
+		internal int Depth()
+		{
+			return source.Depth();
+		}
 	}
 }

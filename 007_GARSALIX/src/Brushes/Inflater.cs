@@ -26,7 +26,7 @@ namespace Brushes
 
         private byte[] literalDistanceLengths;
 
-        private App.Util.HuffmanTree bitLengthTree;
+        private Code16KSymbols.HuffmanTree bitLengthTree;
 
         private int mode;
 

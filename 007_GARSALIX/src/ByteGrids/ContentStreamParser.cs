@@ -9,7 +9,7 @@ namespace ByteGrids
 	/// <summary>
 	/// Parser for content stream. Cannot be used to parse usual streams.
 	/// </summary>
-    internal class ContentStreamParser
+    internal partial class ContentStreamParser
     {
         private PDFGraphicsContainer context;
         private byte[] contentStream;

@@ -426,8 +426,9 @@ namespace ByteGrids
         {
             if (pathPoints.Count == 0)
                 return;
-            PDFPoint[] figure = pathPoints[pathPoints.Count - 1];
-            pathPoints.Add(new PDFPoint[] { figure[0] });
+            int start = pathOperators.LastIndexOf(PDFPathPageObjectOperatorType.MoveTo);
+            PDFPoint[] figure = pathPoints[start < 0 ? 0 : start];
+            pathPoints.Add(new PDFPoint[] { new PDFPoint(figure[0].X, figure[0].Y) });
             pathOperators.Add(PDFPathPageObjectOperatorType.ClosePath);
         }
 

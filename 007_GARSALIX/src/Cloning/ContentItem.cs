@@ -28,5 +28,12 @@ namespace Cloning
         {
             this.ReleaseResources();
         }
+
+        /// <summary>
+        /// An item holds nothing to release; items with resources override this.
+        /// </summary>
+        protected virtual void ReleaseResources()
+        {
+        }
     }
 }

@@ -48,7 +48,7 @@ namespace Code16KSymbols
             set
             {
                 renditionDefinition = value;
-                Dictionary.SetItem("/R", value);
+                Dictionary.SetCosObject("/R", value.RenditionObject);
             }
         }
 

@@ -21,31 +21,31 @@ namespace ColorSpaceModels
         {
             var defs = defArr as GARSALIX.Components.PDFEngine.PDFObjects.PDFArray;
             this.alternate = "/DeviceRGB";
-            if (defs.bqh() > 1)
+            if (defs.Count > 1)
             {
                 var dict = defs[1] as GARSALIX.Components.PDFEngine.PDFObjects.PDFDictionary;
                 if (dict == null)
                 {
                     var dictObj = defs[1] as GARSALIX.Components.PDFEngine.PDFObjects.PDFCosObject;
                     if (dictObj != null)
-                        dict = dictObj.bqs();
+                        dict = dictObj.Dictionary;
                 }
                 if (dict != null)
                 {
                     var W = dict["/WhitePoint"] as GARSALIX.Components.PDFEngine.PDFObjects.PDFArray;
                     if (W != null)
-                        this.whitePoint = W.bqi();
+                        this.whitePoint = W.ToDoubleArray();
                     var B = dict["/BlackPoint"] as GARSALIX.Components.PDFEngine.PDFObjects.PDFArray;
                     if (B != null)
-                        this.blackPoint = B.bqi();
+                        this.blackPoint = B.ToDoubleArray();
                     // Gamma is read as one value per component, and the default is 1 for each of
                     // R, G and B.
                     var G = dict["/Gamma"] as GARSALIX.Components.PDFEngine.PDFObjects.PDFArray;
                     if (G != null)
-                        this.gamma = G.bqi();
+                        this.gamma = G.ToDoubleArray();
                     var M = dict["/Matrix"] as GARSALIX.Components.PDFEngine.PDFObjects.PDFArray;
                     if (M != null)
-                        this.matrix = M.bqi();
+                        this.matrix = M.ToDoubleArray();
                 }
             }
             if (this.whitePoint == null)

@@ -20,7 +20,7 @@ namespace ColorSpaceModels
             secondByteMapDefn.Start = new byte[]{0,0};
             secondByteMapDefn.End = new byte[]{255,255};
             // This runs after Start and End are assigned, since it depends on both.
-            secondByteMapDefn.aapr();
+            secondByteMapDefn.UpdateBounds();
             codeRanges = new CodeRange[] { secondByteMapDefn };
         }
         #endregion

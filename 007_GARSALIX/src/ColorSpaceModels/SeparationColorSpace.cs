@@ -21,17 +21,17 @@ namespace ColorSpaceModels
 		{
 			GARSALIX.Components.PDFEngine.PDFObjects.PDFArray cArrayIndexedColorSpace = 
 				cObjColorSpace as GARSALIX.Components.PDFEngine.PDFObjects.PDFArray;
-			baseColorSpaceName = ((cArrayIndexedColorSpace[1] as GARSALIX.Components.PDFEngine.PDFObjects.PDFName).GetName());
+			baseColorSpaceName = ((cArrayIndexedColorSpace[1] as GARSALIX.Components.PDFEngine.PDFObjects.PDFName).Name);
 			// Base color space
 			baseColorSpace = new DeviceGrayColorSpace("/DeviceCMYK");
 
 			// Elements 2 and 3 are read only when present, so a two-element array keeps the
 			// default base space and a null tint function.
-			if (cArrayIndexedColorSpace.GetObjectCount() > 2)
+			if (cArrayIndexedColorSpace.Count > 2)
 			{
-				baseColorSpace = ParsePDFColorSpace("", cArrayIndexedColorSpace[2]);
-				if (cArrayIndexedColorSpace.GetObjectCount() > 3)
-					colorTableType = FunctionBase.ParsePDFBaseColorType(cArrayIndexedColorSpace[3]);
+				baseColorSpace = Create("", cArrayIndexedColorSpace[2]);
+				if (cArrayIndexedColorSpace.Count > 3)
+					colorTableType = FunctionBase.Create(cArrayIndexedColorSpace[3]);
 			}
 		}
 	}

@@ -19,8 +19,8 @@ namespace ColorSpaces
             var dict = defs[1] as GARSALIX.Components.PDFEngine.PDFObjects.PDFCosObject;
             // When /N is absent the profile is taken to have 3 components. /Alternate defaults to
             // empty.
-            var N = dict.bqs().bqx("/N", 3);
-            var Alternate = dict.bqs().bqx("/Alternate", "");
+            var N = dict.Dictionary.GetInt("/N", 3);
+            var Alternate = dict.Dictionary.GetString("/Alternate", "");
             this.alternate = Alternate;
             // With no explicit alternate, the component count chooses one: 1 gives gray, 4 gives
             // CMYK, and any other count gives RGB.

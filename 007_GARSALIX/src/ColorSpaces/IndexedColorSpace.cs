@@ -20,20 +20,20 @@ namespace ColorSpaces
             var defs = def as GARSALIX.Components.PDFEngine.PDFObjects.PDFArray;
             this.baseCs = Annotations.ColorSpace2.Create("", defs[1]);
             // hival is the highest valid palette index, so the palette has hival + 1 entries.
-            this.hival = (int)(defs[2] as GARSALIX.Components.PDFEngine.PDFObjects.PDFNumber).brg();
+            this.hival = (int)(defs[2] as GARSALIX.Components.PDFEngine.PDFObjects.PDFNumber).Value;
             var clut = defs[3] as GARSALIX.Components.PDFEngine.PDFObjects.PDFString;
             // The lookup table comes either from an inline string or from a stream decoded with
             // its /Filter. Any other form leaves lookup null.
             if (clut != null)
             {
-                this.lookup = clut.bty();
+                this.lookup = clut.Bytes;
                 return;
             }
             var dict = defs[3] as GARSALIX.Components.PDFEngine.PDFObjects.PDFCosObject;
             if (dict != null)
             {
-                string filter = dict.bqs().bqx("/Filter", "");
-                this.lookup = App.Utilities.UtilityHelper.DecodeStream(dict.bqs(), filter);
+                string filter = dict.Dictionary.GetString("/Filter", "");
+                this.lookup = StreamFilters.StreamDecoder.Decode(dict.StreamData, filter);
             }
         }
         #endregion

@@ -76,9 +76,42 @@ namespace ColorSpaces
             this.offsetY = matrix.Elements[5];
         }
 
+        internal double GetM11() { return this.m11; }
+        internal double GetM12() { return this.m12; }
+        internal double GetM21() { return this.m21; }
+        internal double GetM22() { return this.m22; }
+        internal double GetOffsetX() { return this.offsetX; }
+        internal double GetOffsetY() { return this.offsetY; }
+
+        /// <summary>
+        /// The six elements as PDF writes a matrix: "a b c d e f".
+        /// </summary>
+        internal string FormatElements()
+        {
+            return string.Format(System.Globalization.CultureInfo.InvariantCulture, "{0} {1} {2} {3} {4} {5}", this.m11, this.m12, this.m21, this.m22, this.offsetX, this.offsetY);
+        }
+
         public override string ToString()
         {
             return "[" + this.FormatElements() + "]";
+        }
+
+        /// <summary>
+        /// Prepends a translation, as the Td operator does: the origin moves by (tx, ty) in the
+        /// space of this matrix.
+        /// </summary>
+        internal void Translate(double tx, double ty)
+        {
+            this.offsetX += tx * this.m11 + ty * this.m21;
+            this.offsetY += tx * this.m12 + ty * this.m22;
+        }
+
+        /// <summary>
+        /// A GDI+ matrix of the same six elements.
+        /// </summary>
+        internal Matrix toMatrix()
+        {
+            return new Matrix((float)this.m11, (float)this.m12, (float)this.m21, (float)this.m22, (float)this.offsetX, (float)this.offsetY);
         }
     }
 }

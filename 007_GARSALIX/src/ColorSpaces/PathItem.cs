@@ -18,9 +18,8 @@ namespace ColorSpaces
         /// <summary>
         /// The path and state are kept by reference, so the caller must not change them after this.
         /// </summary>
-        internal PathItem(ContentItemKind kind, System.Drawing.Drawing2D.GraphicsPath path, GraphicsState2 state)
+        internal PathItem(ContentItemKind kind, System.Drawing.Drawing2D.GraphicsPath path, GraphicsState2 state) : base(kind)
         {
-            this.SetKind(kind);
             this.path = path;
             this.state = state;
         }

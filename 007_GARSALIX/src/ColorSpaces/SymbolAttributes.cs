@@ -59,5 +59,28 @@ namespace ColorSpaces
 			this.interleavedBlocks = interleavedBlocks;
 			this.interleavedDataBlock = interleavedDataBlock;
 		} 
+
+		internal int SymbolRows { get { return symbolRows; } }
+		internal int SymbolColumns { get { return symbolColumns; } }
+		internal int HorizontalDataRegions { get { return horizontalDataRegions; } }
+		internal int VerticalDataRegions { get { return verticalDataRegions; } }
+		internal int DataCodewords { get { return dataCodewords; } }
+		internal int ErrorCorrectionCodewords { get { return errorCorrectionCodewords; } }
+		internal int InterleavedBlocks { get { return interleavedBlocks; } }
+		internal int InterleavedDataBlock { get { return interleavedDataBlock; } }
+
+		/// <summary>
+		/// Rows and columns of one data region: the symbol less the finder and timing border of
+		/// each region.
+		/// </summary>
+		internal int DataRegionRows { get { return (symbolRows - 2 * verticalDataRegions) / verticalDataRegions; } }
+		internal int DataRegionColumns { get { return (symbolColumns - 2 * horizontalDataRegions) / horizontalDataRegions; } }
+
+		/// <summary>
+		/// The size of the module matrix into which the codewords are placed: all data regions
+		/// without their borders.
+		/// </summary>
+		internal int MappingMatrixRows { get { return DataRegionRows * verticalDataRegions; } }
+		internal int MappingMatrixColumns { get { return DataRegionColumns * horizontalDataRegions; } }
 	}
 }

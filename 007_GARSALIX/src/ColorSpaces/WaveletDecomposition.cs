@@ -86,5 +86,34 @@ namespace ColorSpaces
 				node = node.Split(hfilters[nH], vfilters[nV]);
 			}
 		}
+
+		/// <summary>
+		/// Splits this subband with the given filters into its four children, one decomposition
+		/// level down, and returns the LL child. A low-pass child covers the samples at even
+		/// canvas positions (ceil(x / 2)), a high-pass child those at odd ones (floor(x / 2)).
+		/// </summary>
+		internal WaveletDecomposition Split(CosInternal.WaveletFilter hfilter, CosInternal.WaveletFilter vfilter)
+		{
+			this.HorizontalFilter = hfilter;
+			this.VerticalFilter = vfilter;
+			this.subbandLL = CreateChild(true, true);
+			this.subbandHL = CreateChild(false, true);
+			this.subbandLH = CreateChild(true, false);
+			this.subbandHH = CreateChild(false, false);
+			return this.subbandLL;
+		}
+
+		private WaveletDecomposition CreateChild(bool lowX, bool lowY)
+		{
+			WaveletDecomposition child = new WaveletDecomposition();
+			child.parent = this;
+			child.Level = this.Level + 1;
+			child.Levels = this.Levels - 1;
+			child.OriginX = lowX ? (OriginX + 1) >> 1 : OriginX >> 1;
+			child.OriginY = lowY ? (OriginY + 1) >> 1 : OriginY >> 1;
+			child.Width = (lowX ? (OriginX + Width + 1) >> 1 : (OriginX + Width) >> 1) - child.OriginX;
+			child.Height = (lowY ? (OriginY + Height + 1) >> 1 : (OriginY + Height) >> 1) - child.OriginY;
+			return child;
+		}
 	}
 }

@@ -10,7 +10,7 @@ namespace Content
     /// <summary>
     /// This is the main PDF content stream parser.
     /// </summary>
-    internal class ContentParserBase : IDisposable
+    internal partial class ContentParserBase : IDisposable
     {
         /// <summary>
         /// Graphics states stack.

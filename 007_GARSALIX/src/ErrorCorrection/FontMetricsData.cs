@@ -8,7 +8,7 @@ namespace ErrorCorrection
     /// <summary>
     /// Font metrics data.
     /// </summary>
-    internal class FontMetricsData
+    internal partial class FontMetricsData
     {
         #region Private Fields
 

@@ -62,8 +62,8 @@ namespace Fax
 			}
 			int rowLength = (width + 7) / 8;
 			byte[] rows = new byte[rowLength * height];
-			file.Position = 0;
-			using (LibTiff reader = LibTiff.ClientOpen("fax", "r", file, new TiffStream()))
+			// Closing the writer closes its stream; the bytes written are read back from a copy.
+			using (LibTiff reader = LibTiff.ClientOpen("fax", "r", new MemoryStream(file.ToArray()), new TiffStream()))
 			{
 				byte[] line = new byte[reader.ScanlineSize()];
 				for (int row = 0; row < height; row++)

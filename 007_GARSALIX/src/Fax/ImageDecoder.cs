@@ -1171,7 +1171,7 @@ namespace Fax
             graphics.Dispose();
             source.Dispose();
             Rectangle rect = new Rectangle(0, 0, bitmap.Width, bitmap.Height);
-            BitmapData bitmapData = bitmap.LockBits(rect, ImageLockMode.WriteOnly, PixelFormat.Format32bppArgb);
+            BitmapData bitmapData = bitmap.LockBits(rect, ImageLockMode.ReadWrite, PixelFormat.Format32bppArgb);
             byte[] pixels = new byte[bitmapData.Stride * bitmap.Height];
             Marshal.Copy(bitmapData.Scan0, pixels, 0, pixels.Length);
             int width = bitmap.Width;
@@ -1213,7 +1213,7 @@ namespace Fax
             int width = bitmap.Width;
             int height = bitmap.Height;
             Rectangle rectangle = new Rectangle(0, 0, width, height);
-            BitmapData bitmapData = bitmap.LockBits(rectangle, ImageLockMode.WriteOnly, bitmap.PixelFormat);
+            BitmapData bitmapData = bitmap.LockBits(rectangle, ImageLockMode.ReadWrite, bitmap.PixelFormat);
             byte[] pixels = new byte[bitmapData.Stride * height];
             Marshal.Copy(bitmapData.Scan0, pixels, 0, pixels.Length);
             SeparationColorSpace separation = colorSpace as SeparationColorSpace;
@@ -1417,7 +1417,7 @@ namespace Fax
                 Bitmap bitmap = maskDecoder.ToBitmap(out maskIsImageMask, true, out maskError);
                 if (invert) invert = false;
                 Rectangle rect = new Rectangle(0, 0, bitmap.Width, bitmap.Height);
-                BitmapData bitmapData = bitmap.LockBits(rect, ImageLockMode.WriteOnly, bitmap.PixelFormat);
+                BitmapData bitmapData = bitmap.LockBits(rect, ImageLockMode.ReadWrite, bitmap.PixelFormat);
                 rowbytes = bitmapData.Stride;
                 maskBytes = new byte[bitmapData.Stride * rect.Height];
                 Marshal.Copy(bitmapData.Scan0, maskBytes, 0, maskBytes.Length);

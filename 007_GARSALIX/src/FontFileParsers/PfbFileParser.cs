@@ -77,10 +77,8 @@ namespace FontFileParsers
 				MemoryStream encodedStream = new MemoryStream();
 				// The joined segments are compressed with Deflate, which the caller marks as
 				// /FlateDecode.
-				ce.DeflateOutputStream fd = new ce.DeflateOutputStream(encodedStream, new ce.CompressionSettings(1));
-				fd.Write(streamRead.ToArray(), 0, (int)streamRead.Length);
-				fd.Flush();
-				fd.Finish();
+				byte[] deflated = StreamFilters.StreamDecoder.FlateEncode(streamRead.ToArray());
+				encodedStream.Write(deflated, 0, deflated.Length);
 
 				return encodedStream;
 			}

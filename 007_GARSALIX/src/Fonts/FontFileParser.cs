@@ -22,6 +22,11 @@ namespace Fonts
 			internal ushort[] advanceWidth;
 		}
 
+		// The 258 standard Macintosh glyph names that 'post' tables refer to by index.
+		private static readonly string[] MacGlyphNames = (".notdef .null nonmarkingreturn space exclam quotedbl numbersign dollar percent ampersand quotesingle parenleft parenright asterisk plus comma hyphen period slash zero one two three four five six seven eight nine colon semicolon less equal greater question at A B C D E F G H I J K L M N O P Q R S T U V W X Y Z bracketleft backslash bracketright asciicircum underscore grave a b c d e f g h i j k l m n o p q r " +
+			"s t u v w x y z braceleft bar braceright asciitilde Adieresis Aring Ccedilla Eacute Ntilde Odieresis Udieresis aacute agrave acircumflex adieresis atilde aring ccedilla eacute egrave ecircumflex edieresis iacute igrave icircumflex idieresis ntilde oacute ograve ocircumflex odieresis otilde uacute ugrave ucircumflex udieresis dagger degree cent sterling section bullet paragraph germandbls registered copyright trademark acute dieresis notequal AE Oslash infinity plusminus lessequal greaterequal yen mu partialdiff summation product pi integral ordfeminine ordmasculine Omega ae oslash questiondown exclamdown logicalnot radical florin approxequal Delta guillemotleft guillemotright ellipsis " +
+			"nonbreakingspace Agrave Atilde Otilde OE oe endash emdash quotedblleft quotedblright quoteleft quoteright divide lozenge ydieresis Ydieresis fraction currency guilsinglleft guilsinglright fi fl daggerdbl periodcentered quotesinglbase quotedblbase perthousand Acircumflex Ecircumflex Aacute Edieresis Egrave Iacute Icircumflex Idieresis Igrave Oacute Ocircumflex apple Ograve Uacute Ucircumflex Ugrave dotlessi circumflex tilde macron breve dotaccent ring cedilla hungarumlaut ogonek caron Lslash lslash Scaron scaron Zcaron zcaron brokenbar Eth eth Yacute yacute Thorn thorn minus multiply onesuperior twosuperior threesuperior onehalf onequarter threequarters franc Gbreve gbreve Idotaccent Scedilla scedilla Cacute cacute Ccaron ccaron dcroat").Split(' ');
+
 		internal HeadTable Head;
 		internal MetricTable HorizontalMetricTable;
 		internal Encoding.Tables.CmapTable Grid;
@@ -150,16 +155,19 @@ namespace Fonts
 		}
 
 		/// <summary>
-		/// Glyph names of a format 2 'post' table; other formats name no glyphs.
+		/// Glyph names of the 'post' table: format 1 has the standard Macintosh names, format 2
+		/// indexes them or its own strings; other formats name no glyphs.
 		/// </summary>
 		private void ReadGlyphNames(byte[] post)
 		{
 			PostTable = new Encoding.Tables.PostScriptInfo();
 			PostTable.GlyphNames = new string[0];
-			if (post == null || post.Length < 34)
+			if (post == null || post.Length < 32)
 				return;
 			PostTable.ItalicAngle = ItalicAngle;
-			if (FontFileParsers.FontProgram.U32(post, 0) != 0x00020000)
+			if (FontFileParsers.FontProgram.U32(post, 0) == 0x00010000)
+				PostTable.GlyphNames = (string[])MacGlyphNames.Clone();
+			if (FontFileParsers.FontProgram.U32(post, 0) != 0x00020000 || post.Length < 34)
 				return;
 			int count = FontFileParsers.FontProgram.U16(post, 32);
 			int strings = 34 + 2 * count;
@@ -170,7 +178,7 @@ namespace Fonts
 			for (int i = 0; i < count; i++)
 			{
 				int index = FontFileParsers.FontProgram.U16(post, 34 + 2 * i);
-				PostTable.GlyphNames[i] = index >= 258 && index - 258 < names.Count ? names[index - 258] : null;
+				PostTable.GlyphNames[i] = index < 258 ? MacGlyphNames[index] : index - 258 < names.Count ? names[index - 258] : null;
 			}
 		}
 
@@ -221,7 +229,11 @@ namespace Fonts
 			int[] ys = ReadCoordinates(glyph.PointFlags, ref position, 4, 32);
 			glyph.Points = new PDFPoint[pointCount];
 			for (int i = 0; i < pointCount; i++)
+			{
 				glyph.Points[i] = new PDFPoint(xs[i], ys[i]);
+				// Only the on-curve bit is kept once the coordinates are read.
+				glyph.PointFlags[i] &= 1;
+			}
 			return glyph;
 		}
 

@@ -15,7 +15,8 @@ namespace Fonts
 		/// <summary>
 		/// A stream over the installed font file whose PostScript name or file name matches the
 		/// base font name ("/ABCDEF+Arial,Bold" matches ArialBold, Arial-Bold or arialbold.ttf);
-		/// in a collection the face of that index is read. Without a match, a regular sans font
+		/// in a collection (.ttc) the name of the face of that index is matched, as the table of
+		/// installed fonts is made on the first call. Without a match, a regular sans font
 		/// (Arial, Liberation Sans or DejaVu Sans) stands in; null when none is installed.
 		/// </summary>
 		internal static Stream GetResourceFromBase(string baseFont, int index)

@@ -39,19 +39,19 @@ namespace Fonts
 			ArrayList working = new ArrayList();
 			ArrayList others = new ArrayList();
 			int next = 0;
-			int codespace = PdfCore.ByteSequenceSearch.fws(Encoding.UTF8.GetBytes("begincodespacerange"), readBuf);
+			int codespace = PdfCore.ByteSequenceSearch.IndexOf(Encoding.UTF8.GetBytes("begincodespacerange"), readBuf);
 			if(codespace == -1)
 				codespace = int.MaxValue;
-			int ciddef = PdfCore.ByteSequenceSearch.fws(Encoding.UTF8.GetBytes("begincidrange"), readBuf);
+			int ciddef = PdfCore.ByteSequenceSearch.IndexOf(Encoding.UTF8.GetBytes("begincidrange"), readBuf);
 			if(ciddef == -1)
 				ciddef = int.MaxValue;
-			int bfdef = PdfCore.ByteSequenceSearch.fws(Encoding.UTF8.GetBytes("beginbfrange"), readBuf);
+			int bfdef = PdfCore.ByteSequenceSearch.IndexOf(Encoding.UTF8.GetBytes("beginbfrange"), readBuf);
 			if(bfdef == -1)
 				bfdef = int.MaxValue;
-			int cidchar = PdfCore.ByteSequenceSearch.fws(Encoding.UTF8.GetBytes("begincidchar"), readBuf);
+			int cidchar = PdfCore.ByteSequenceSearch.IndexOf(Encoding.UTF8.GetBytes("begincidchar"), readBuf);
 			if(cidchar == -1)
 				cidchar = int.MaxValue;
-			int bfchar = PdfCore.ByteSequenceSearch.fws(Encoding.UTF8.GetBytes("beginbfchar"), readBuf);
+			int bfchar = PdfCore.ByteSequenceSearch.IndexOf(Encoding.UTF8.GetBytes("beginbfchar"), readBuf);
 			if(bfchar == -1)
 				bfchar = int.MaxValue;
 
@@ -301,7 +301,7 @@ namespace Fonts
 
 		internal string[] GetGlyphNames() { return null; }
 
-		internal string DecodeText(byte[] charCodes, FontKind fontEncoding, string[] encodingData, out int ligatureExpansion) 
+		internal string DecodeText(byte[] charCodes, FontType fontEncoding, string[] encodingData, out int ligatureExpansion) 
 		{
 			StringBuilder sb = new StringBuilder();
 			ligatureExpansion = 0;
@@ -419,27 +419,27 @@ namespace Fonts
 
 				len = 1;
 
-				if(fontEncoding == FontKind.FontSingle ||
-					fontEncoding == FontKind.FontDifference ||
-					fontEncoding == FontKind.FontCustom ||
-					fontEncoding == FontKind.FontStandard ||
-					fontEncoding == FontKind.Tibetan_Machine_Uni) 
+				if(fontEncoding == FontType.Standard || fontEncoding == FontType.Winansi ||
+					fontEncoding == FontType.MacRoman || fontEncoding == FontType.AnsiExpert ||
+					fontEncoding == FontType.Symbol || fontEncoding == FontType.ZapfDingbats ||
+					fontEncoding == FontType.Custom || fontEncoding == FontType.TrueType ||
+					fontEncoding == FontType.Type3) 
 				{
 					// Codes past the end of encodingData, or glyph names not found in the table,
 					// add nothing to the output, but decoding still moves on by one byte.
 					if(charCodes[k] < encodingData.Length) 
 					{
 						string ch = encodingData[(int)charCodes[k]];
-						int index = Array.IndexOf(GlyphNameTable.gyw, ch);
-						if(index != -1 && index < GlyphNameTable.gyx.Length)
-							sb.Append((char)GlyphNameTable.gyx[index]);
+						int index = Array.IndexOf(FontLoader.gyw, ch);
+						if(index != -1 && index < FontLoader.gyx.Length)
+							sb.Append((char)FontLoader.gyx[index]);
 					}
 				} 
-				else if(fontEncoding == FontKind.FontIdentity ||
-					fontEncoding == FontKind.FontCid7UCS2 ||
-					fontEncoding == FontKind.FontCid7Identity ||
-					fontEncoding == FontKind.FontCid0UCS2 ||
-					fontEncoding == FontKind.FontCid0Identity) 
+				else if(fontEncoding == FontType.Font_2ByteIdentityH ||
+					fontEncoding == FontType.Font_2ByteIdentityV ||
+					fontEncoding == FontType.IdentityV || fontEncoding == FontType.Unicode ||
+					fontEncoding == FontType.CIDFontType1 ||
+					fontEncoding == FontType.CIDFontType2) 
 				{
 					// A trailing odd byte is dropped, but len is still 2, which ends the loop.
 					if(k + 1 < charCodes.Length) 

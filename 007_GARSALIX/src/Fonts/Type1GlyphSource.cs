@@ -61,7 +61,7 @@ namespace Fonts
             string grf = Convert.ToString(code);
             // Only the standard encoding maps the code to a glyph name. Otherwise, or when the
             // code is past the end of the table, the character itself is used as the name.
-            if(ActiveEncoding == TsEncoding.Standard)
+            if(ActiveEncoding == FontType.Standard)
             {
                 string[] data = FontLoader.had(ActiveEncoding);
                 if((int)code < data.Length)
@@ -104,7 +104,7 @@ namespace Fonts
         internal override PathBuilder GetCharGlyph(char code)
         {
             string grf = Convert.ToString(code);
-            if(ActiveEncoding == TsEncoding.Standard)
+            if(ActiveEncoding == FontType.Standard)
             {
                 string[] data = FontLoader.had(ActiveEncoding);
                 if((int)code < data.Length)

@@ -113,9 +113,9 @@ namespace Fonts
 			charMatrix[3] = 1d;
 			PdfArray matrixArray = charStream.GetDictionary()["/Matrix"] as PdfArray;
 			if (matrixArray != null)
-				charMatrix = matrixArray.ToRealArray();
+				charMatrix = matrixArray.ToDoubleArray();
 			//decode the glyph content stream
-			byte[] decoded = PdfHelpers.PdfDecoder.DecodeStream(charStream.GetRawStream(),
+			byte[] decoded = StreamFilters.StreamDecoder.Decode(charStream.GetRawStream(),
 				charStream.GetDictionary().GetObjectText("/Filter", ""));
 			PdfDictionary glyphResources = ResourceMerger.MergeResources(
 				charStream.GetDictionary().GetSubDictionary("/Resources", null), resources);

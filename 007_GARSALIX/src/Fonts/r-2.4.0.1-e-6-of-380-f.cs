@@ -40,6 +40,15 @@ namespace Fonts
         }
         #endregion
 
+        /// <summary>
+        /// Names the source. Scale stays 1: the renderer divides the font's /Widths (thousandths
+        /// of the em) by it and then tests for the -1 that marks a missing width.
+        /// </summary>
+        private void Initialize(PdfDictionary font, string fontName, bool dispose)
+        {
+            FontName = fontName;
+        }
+
         internal void SetGidMap(ushort[] enc)
         {
             encodingKey = enc;

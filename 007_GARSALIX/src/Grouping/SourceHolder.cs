@@ -28,6 +28,12 @@ namespace Grouping
             return "null";
         }
 
+        internal override void SaveObject(PdfWriting.PdfSaveSession saveSession, GARSALIX.Components.PDF4NET.Security.PDFSecurityManager sm, long objectId)
+        {
+            base.SaveObject(saveSession, sm, objectId);
+            WriteValueToStream(saveSession.DestinationStream, ToString());
+        }
+
         protected internal override bool IsLogicalMatch(PDFObject objectToMatch)
         {
             return !((object)(objectToMatch as SourceHolder) == (object)this);

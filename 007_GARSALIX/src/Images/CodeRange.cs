@@ -38,7 +38,40 @@ namespace Images
         }
         #endregion
 
+        #region Properties
+        internal int CodeLength
+        {
+            get { return codeLength; }
+            set { codeLength = value; }
+        }
+
+        internal byte[] Start
+        {
+            get { return startBytes; }
+            set { startBytes = value; }
+        }
+
+        internal byte[] End
+        {
+            get { return endBytes; }
+            set { endBytes = value; }
+        }
+        #endregion
+
         #region Class Methods
+        /// <summary>
+        /// Sets the integer forms of the start and end codes from their bytes, first byte highest.
+        /// </summary>
+        internal void UpdateBounds()
+        {
+            start = 0;
+            end = 0;
+            for (int i = 0; i < startBytes.Length; i++)
+                start = (start << 8) | startBytes[i];
+            for (int i = 0; i < endBytes.Length; i++)
+                end = (end << 8) | endBytes[i];
+        }
+
         public override string ToString()
         {
             return String.Format(CultureInfo.InvariantCulture, "Start: {0}; End: {1}; Code length: {2}; Entries: {3}", start, end, codeLength, entries.Count);

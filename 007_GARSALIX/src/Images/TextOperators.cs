@@ -31,6 +31,25 @@ namespace Images
 
         #endregion
 
+        /// <summary>
+        /// The text runs of the content in drawing order. The page content interpreter reads the
+        /// content with the same text state operators, and only its text objects are kept.
+        /// </summary>
+        internal List<GARSALIX.Components.PDF4NET.Text.PDFTextRun> ExtractTextRun()
+        {
+            textRuns = new List<GARSALIX.Components.PDF4NET.Text.PDFTextRun>();
+            ByteGrids.PageContentInterpreter interpreter = new ByteGrids.PageContentInterpreter(null, 0, ContentStream, Resources, GlobalCache);
+            interpreter.TextOnly = true;
+            foreach (GARSALIX.Components.PDF4NET.PageObjects.PDFPageObject pageObject in interpreter.ExtractPageObjects())
+            {
+                GARSALIX.Components.PDF4NET.PageObjects.PDFTextPageObject textObject = pageObject as GARSALIX.Components.PDF4NET.PageObjects.PDFTextPageObject;
+                if (textObject != null)
+                    textRuns.Add(textObject.TextRun);
+            }
+            interpreter.Dispose();
+            return textRuns;
+        }
+
         #region Text State Operator Handlers
         
         #region *** Td Operator ***

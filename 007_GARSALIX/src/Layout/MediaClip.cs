@@ -26,5 +26,39 @@ namespace Layout
 
             this.mediaClipDict.Dictionary.SetDictionary("/P", temporaryAccessDictionary);
         }
+
+        internal PDFCosObject MediaClipObject
+        {
+            get { return this.mediaClipDict; }
+        }
+
+        /// <summary>
+        /// The file of the clip, written as /D.
+        /// </summary>
+        internal Cloning.FileSpecification FileSpecification
+        {
+            get { return this.fileSpecification; }
+            set
+            {
+                this.fileSpecification = value;
+                this.mediaClipDict.Dictionary.SetCosObject("/D", value.FileSpecificationObject);
+            }
+        }
+
+        /// <summary>
+        /// The name of the clip (/N).
+        /// </summary>
+        internal string Name
+        {
+            set { this.mediaClipDict.Dictionary.SetText("/N", value); }
+        }
+
+        /// <summary>
+        /// The MIME type of the clip data (/CT).
+        /// </summary>
+        internal string MediaType
+        {
+            set { this.mediaClipDict.Dictionary.SetText("/CT", value); }
+        }
     }
 }

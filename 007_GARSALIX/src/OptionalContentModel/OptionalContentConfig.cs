@@ -94,9 +94,9 @@ lockedOcgs.Add(allOcgs[i]);
 int j=0;
 for(j=0;j<allOcgs.Count;j++)
 {
-// An explicit Visible view state wins; with Default, the group is visible only when its intent is
+// An explicit On view state wins; with Unchanged, the group is visible only when its intent is
 // On.
-allOcgs[j].SetVisible(allOcgs[j].GetViewState()==OcgViewState.Visible||(allOcgs[j].GetViewState()==OcgViewState.Default&&allOcgs[j].GetIntent()==OcgIntent.On));
+allOcgs[j].SetVisible(allOcgs[j].GetViewState()==OcgViewState.On||(allOcgs[j].GetViewState()==OcgViewState.Unchanged&&allOcgs[j].GetIntent()==OcgIntent.On));
 }
 bl::PdfArray orderArray=defaultConfig["/Order"]as bl::PdfArray;
 if(orderArray==null)

@@ -12,6 +12,22 @@ namespace PdfCore
         }
 
         /// <summary>
+        /// Returns the start index of the first occurrence of the pattern in the data, or -1.
+        /// </summary>
+        public static int IndexOf(byte[] pattern, byte[] data)
+        {
+            for (int start = 0; start + pattern.Length <= data.Length; start++)
+            {
+                int i = 0;
+                while (i < pattern.Length && data[start + i] == pattern[i])
+                    i++;
+                if (i == pattern.Length)
+                    return start;
+            }
+            return -1;
+        }
+
+        /// <summary>
         /// Returns the start index of the last occurrence of the pattern in the data, or -1.
         /// </summary>
         public static int FindLastIndex(byte[] pattern, byte[] data)

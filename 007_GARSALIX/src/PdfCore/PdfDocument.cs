@@ -40,6 +40,7 @@ namespace PdfCore
             this.documentId = Guid.NewGuid();
         }
         internal Guid DocumentId { get { return this.documentId; } }
+        internal bool IsRepaired { get { return this.rebuiltXref; } }
         public event EventHandler<PasswordRequestEventArgs> PasswordRequired;
         internal PdfStreamObject PreviousUpdate
         {
@@ -1343,7 +1344,7 @@ namespace PdfCore
             byte[] bytes = new byte[10];
             this.reader.BaseStream.Seek(Math.Max((long)(this.reader.BaseStream.Length - count), (long)0L), SeekOrigin.Begin);
             byte[] buffer = this.reader.ReadBytes(count);
-            int index = ByteSequenceSearch.FindLastIndex(System.Text.Encoding.ASCII.GetBytes("startxref"), buffer);
+            int index = ByteSequenceSearch.IndexOf(System.Text.Encoding.ASCII.GetBytes("startxref"), buffer);
             if (index != -1)
             {
                 for (int i = index + 9; i < count; i++)
@@ -2184,11 +2185,11 @@ namespace PdfCore
                             {
                                 so2.EncryptionAlgorithm = EncryptionMethod.AES128;
                             }
-                            if (this.password != null)
-                            {
-                                so2.UnicodeUserPassword = System.Text.Encoding.UTF8.GetString(this.password, 0, this.password.Length);
-                                so2.UnicodeOwnerPassword = System.Text.Encoding.UTF8.GetString(this.password, 0, this.password.Length);
-                            }
+                            // No password is tried as the empty one, which opens files that have
+                            // only an owner password.
+                            byte[] password = this.password ?? new byte[0];
+                            so2.UnicodeUserPassword = System.Text.Encoding.UTF8.GetString(password, 0, password.Length);
+                            so2.UnicodeOwnerPassword = System.Text.Encoding.UTF8.GetString(password, 0, password.Length);
                         }
                         else
                         {

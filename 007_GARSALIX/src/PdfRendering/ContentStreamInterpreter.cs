@@ -1228,8 +1228,8 @@ namespace PdfRendering
             dictionaryText[offset] = (byte)'>';
             dictionaryText[offset + 1] = (byte)'>';
 
-            PdfDocument parser = new PdfDocument();
-            PdfDictionary imageDictionary = (PdfDictionary)parser.gcq(dictionaryText, 0, 0, true);
+            PdfCore.PdfDocument parser = new PdfCore.PdfDocument();
+            PdfDictionary imageDictionary = (PdfDictionary)parser.ReadObject(dictionaryText, 0, 0, true);
 
             operandStack.Clear();
             operandStack.Push(imageDictionary);

@@ -304,6 +304,48 @@ namespace PdfRendering
 			return TopLeft.X <= m_rightTop.X && BottomRight.X >= m_leftBottom.X &&  TopLeft.Y <= m_rightTop.Y && BottomRight.Y >= m_leftBottom.Y;
 		}
 		
+		/// <summary>
+		/// Draws an image operation's bitmap into the unit square of its device matrix.
+		/// </summary>
+		private void _PDFDrawImage(ImageOperation op)
+		{
+			if (op == null || op.Image == null)
+				return;
+			Matrix imageMatrix = new PDFMatrix(op.GraphicsState.DeviceMatrix).ToGdiMatrix();
+			// The image's top row goes to y = 1 of the unit square. An unturned image is drawn into
+			// its rectangle under the unchanged transform (flipped first where that space runs
+			// upwards): under Mono's libgdiplus a clip set before is lost once the transform changes.
+			PointF[] corners = new PointF[] { new PointF(0, 1), new PointF(1, 0) };
+			imageMatrix.TransformPoints(corners);
+			float[] elements = imageMatrix.Elements;
+			if (elements[1] == 0 && elements[2] == 0 && corners[0].X < corners[1].X && corners[0].Y != corners[1].Y)
+			{
+				imageMatrix.Dispose();
+				float top = Math.Min(corners[0].Y, corners[1].Y);
+				RectangleF target = new RectangleF(corners[0].X, top, corners[1].X - corners[0].X, Math.Abs(corners[1].Y - corners[0].Y));
+				if (corners[0].Y < corners[1].Y)
+					m_graphics.DrawImage(op.Image, target);
+				else
+					using (Image flipped = (Image)op.Image.Clone())
+					{
+						flipped.RotateFlip(RotateFlipType.RotateNoneFlipY);
+						m_graphics.DrawImage(flipped, target);
+					}
+				return;
+			}
+			Matrix saved = m_graphics.Transform;
+			m_graphics.MultiplyTransform(imageMatrix, MatrixOrder.Prepend);
+			imageMatrix.Dispose();
+			// Drawn at its pixel size under a scale, because a 1x1 destination draws nothing under
+			// libgdiplus.
+			int imageWidth = op.Image.Width;
+			int imageHeight = op.Image.Height;
+			m_graphics.ScaleTransform(1f / imageWidth, -1f / imageHeight);
+			m_graphics.TranslateTransform(0, -imageHeight);
+			m_graphics.DrawImage(op.Image, 0, 0, imageWidth, imageHeight);
+			m_graphics.Transform = saved;
+		}
+
 		private void _PDFDrawPath(PdfGraphicsState state, Graphics graphics, GraphicsPath path1)
 		{
 			_PDFDrawPath(state, graphics, path1, false); // false indicates we don't use the text line matrix
@@ -422,8 +464,17 @@ namespace PdfRendering
 					// drawn with a zero-width pen, which GDI+ renders as a one-pixel line.
 					if(path1.PointCount>2 && rectangleF.Height>0 && rectangleF.Width>0)
 					{
+						// The path is taken to the page's space and filled there: under Mono's
+						// libgdiplus a clip set before stops matching once a text matrix is
+						// prepended, and clipped text then vanished.
 						Brush brush=state.CreateBrush();
-						graphics.FillPath(brush, path1);
+						graphics.Transform = tempGraphicsMatrix;
+						using (GraphicsPath devicePath = (GraphicsPath)path1.Clone())
+						using (Matrix pathMatrix = matrix.ToGdiMatrix())
+						{
+							devicePath.Transform(pathMatrix);
+							graphics.FillPath(brush, devicePath);
+						}
 						brush.Dispose();
 					}
 					else
@@ -565,21 +616,17 @@ namespace PdfRendering
 			{
 				try
 				{
-					Matrix originalMatrix=m_graphics.Transform;
-			
-					using (Matrix transformMatrix = cpath.State.DeviceMatrix.ToGdiMatrix())
-					{
-						m_graphics.MultiplyTransform(transformMatrix, MatrixOrder.Prepend);															
-					}
-			
 					m_graphics.Save();
-					// The clip is set while the device matrix is active, so it stays fixed in page
-					// space after the transform is restored. Only a restore of saved state removes
-					// it.
-					m_graphics.SetClip(cpath.Path, CombineMode.Intersect);
-
-					m_graphics.Transform=originalMatrix;
-					originalMatrix.Dispose();
+					// The clip path is taken to page space by the device matrix and set there, so
+					// it stays fixed in page space; only a restore of saved state removes it. The
+					// graphics transform is left alone: under Mono's libgdiplus a clip set under
+					// another transform is lost when the transform is set back.
+					using (Matrix transformMatrix = cpath.State.DeviceMatrix.ToGdiMatrix())
+					using (GraphicsPath pagePath = (GraphicsPath)cpath.Path.Clone())
+					{
+						pagePath.Transform(transformMatrix);
+						m_graphics.SetClip(pagePath, CombineMode.Intersect);
+					}
 				}
 				catch{}
 			}
@@ -591,20 +638,19 @@ namespace PdfRendering
 
 			if (rectangle.Width < 65536 && rectangle.Height < 65536)
 			{
-				Matrix originalMatrix = m_graphics.Transform;
-				Matrix transformMatrix = cpath.State.DeviceMatrix.ToGdiMatrix();
-				m_graphics.MultiplyTransform(transformMatrix, MatrixOrder.Prepend);
-				transformMatrix.Dispose();
 				m_graphics.Save();
 
 				// This sets the fill mode on the shared path object, so the change stays on that
 				// PathOperation.
 				cpath.Path.FillMode = FillMode.Alternate;
 
-				m_graphics.SetClip(cpath.Path, CombineMode.Intersect);
-
-				m_graphics.Transform = originalMatrix;
-				originalMatrix.Dispose();
+				// Set in page space, as in _PDFClipPath.
+				using (Matrix transformMatrix = cpath.State.DeviceMatrix.ToGdiMatrix())
+				using (GraphicsPath pagePath = (GraphicsPath)cpath.Path.Clone())
+				{
+					pagePath.Transform(transformMatrix);
+					m_graphics.SetClip(pagePath, CombineMode.Intersect);
+				}
 			}
 		}
 

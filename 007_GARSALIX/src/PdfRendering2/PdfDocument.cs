@@ -1433,7 +1433,7 @@ namespace PdfRendering2
 
 		private event EventHandler<QueryPageSettingsEventArgs> QueryPageSettings;
 
-		private event EventHandler<PageRenderingEventArgs> PageRenderingError;
+		internal event EventHandler<PageRenderingEventArgs> PageRenderingError;
 
 		/// <summary>
 		/// Serial number of PDFView4NET
@@ -1518,6 +1518,19 @@ namespace PdfRendering2
 		}
 
 		private System.Collections.Generic.Dictionary<string, string> substituteFonts;
+
+		/// <summary>
+		/// Fonts drawn instead of ones that are not installed (key: the font named, value: the
+		/// font used), handed to the page renderer of each page drawn.
+		/// </summary>
+		internal System.Collections.Generic.Dictionary<string, string> SubstituteFonts
+		{
+			set
+			{
+				substituteFonts = value;
+			}
+		}
+
 		/// <summary>
 		/// Method gets page size in inches
 		/// </summary>

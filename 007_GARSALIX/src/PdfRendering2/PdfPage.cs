@@ -113,7 +113,7 @@ namespace PdfRendering2
             // appearance. If the builder returns null, the annotation is left without /AP.
             if (appearance == null)
             {
-                PdfStreamObject normalAppearance = AppearanceBuilder.BuildAppearanceStream(annotation, null, resources);
+                PdfStreamObject normalAppearance = AppearanceBuilder.BuildAppearance(annotation, null, resources);
                 if (normalAppearance != null)
                 {
                     appearance = new PdfDictionary(new Hashtable

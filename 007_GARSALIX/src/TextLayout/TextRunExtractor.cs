@@ -540,7 +540,7 @@ namespace TextLayout
 
                         //try to get width from the font program
                         if (charWidth == 0 && font.Program != null)
-                            charWidth = font.Program.CIDWidth16(j);
+                            charWidth = font.Program.GetGlyphWidth(j) / font.Program.Scale;
 
                         //take the default width for this Font object
                         if (charWidth == 0)

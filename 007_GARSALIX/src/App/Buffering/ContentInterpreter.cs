@@ -9,6 +9,7 @@ using App.Internals;
 using App.Buffering;
 using ErrorCorrection;
 using PageRenderingErrorEventArgs = GARSALIX.Components.PDFView4NET.PageRenderingErrorEventArgs;
+using PDFPageRenderingError = GARSALIX.Components.PDFView4NET.PDFPageRenderingError;
 using GARSALIX.Components.PDFRender4NET;
 using System;
 using System.Collections;
@@ -219,7 +220,7 @@ namespace App.Buffering
             // back so it matches resource keys.
             string string1 = ASCIIEncoding.ASCII.GetString((byte[])this.operands.Pop());
 
-            string1 = "/" + UtilityHelper.DecodeName(string1.Substring(1));
+            string1 = "/" + StreamFilters.StreamDecoder.DecodeName(string1.Substring(1));
             if (this.resources != null)
             {
                 PDFDictionary dic;
@@ -233,7 +234,7 @@ namespace App.Buffering
                     if (obj != null)
                     {
                         // Forms are rendered as nested content and any other subtype as an image.
-                        if (obj.GetDictionary().GetName("/Subtype", "") == "/Form")
+                        if (obj.Dictionary.GetString("/Subtype", "") == "/Form")
                             this.RenderForm(obj);
                         else
                             this.RenderXObject(string1, obj);
@@ -294,8 +295,8 @@ namespace App.Buffering
                 PDFDictionary pDFDictionary = this.operands.Pop() as PDFDictionary;
                 if (pDFDictionary != null)
                 {
-                    pDFDictionary.GetInteger("/W", 0);
-                    PDFCosObject obj = this.CreateInlineImageObject(pDFDictionary, data);
+                    pDFDictionary.GetInt("/W", 0);
+                    PDFCosObject obj = new PDFCosObject(pDFDictionary) { StreamData = data };
                     this.RenderXObject("EmbeddedImage", obj);
                 }
             }
@@ -357,10 +358,10 @@ namespace App.Buffering
         private void SetTextRenderingMode()
         {
             double value = StreamFilters.DateFormatter.ParseNumber((byte[])this.operands.Pop());
-            this.CurrentState().SetTextRenderingMode((App.Digest.BlendMode)((int)value));
+            this.CurrentState().SetTextRenderingMode((PdfRendering2.TextRenderMode)((int)value));
 
             // Clipping text is not drawn as a clip here; it is reported through a rendering error.
-            if (this.CurrentState().GetTextRenderingMode() == App.Digest.BlendMode.Clip)
+            if (this.CurrentState().GetTextRenderingMode() == PdfRendering2.TextRenderMode.Clip)
                 this.RaiseRenderingError(PDFPageRenderingError.TextClipPath, "");
         }
 
@@ -392,7 +393,7 @@ namespace App.Buffering
                         PDFCosObject pDFCosObject = pDFDictionary[text] as PDFCosObject;
                         if (pDFCosObject != null)
                         {
-                            long objectNumber = pDFCosObject.GetObjectNumber();
+                            long objectNumber = pDFCosObject.ObjectNumber;
                             string pDFCosObjectKey = objectNumber.ToString(CultureInfo.InvariantCulture);
                             // Object number 0 marks a direct object, so it is never used as a
                             // cache key to read from.
@@ -404,11 +405,11 @@ namespace App.Buffering
                                 // Simple Type1 WinAnsi fonts without a descriptor are keyed by
                                 // base font, subtype and encoding, so identical fonts from
                                 // different objects share one load.
-                                if (pDFCosObject.GetDictionary()["/FontDescriptor"] == null)
+                                if (pDFCosObject.Dictionary["/FontDescriptor"] == null)
                                 {
-                                    string text3 = pDFCosObject.GetDictionary().GetName("/Subtype", "");
-                                    string text4 = pDFCosObject.GetDictionary().GetName("/BaseFont", "");
-                                    string text5 = pDFCosObject.GetDictionary().GetName("/Encoding", "");
+                                    string text3 = pDFCosObject.Dictionary.GetString("/Subtype", "");
+                                    string text4 = pDFCosObject.Dictionary.GetString("/BaseFont", "");
+                                    string text5 = pDFCosObject.Dictionary.GetString("/Encoding", "");
                                     if (text3 == "/Type1" && text5 == "/WinAnsiEncoding")
                                         text2 = text4 + text3 + text5;
                                 }
@@ -416,7 +417,7 @@ namespace App.Buffering
                                     font = this.sharedFonts[text2] as App.Digest.GraphicsState2;
                                 else
                                 {
-                                    font = App.Digest.GraphicsState2.Load(pDFCosObject.GetDictionary(), true, this.fontSubstitutions);
+                                    font = App.Digest.GraphicsState2.Load(pDFCosObject.Dictionary, true, this.fontSubstitutions);
                                     this.sharedFonts[pDFCosObjectKey] = font;
                                     this.localFonts[pDFCosObjectKey] = font;
                                     if (text2 != "")
@@ -585,9 +586,9 @@ namespace App.Buffering
                 {
                     PDFCosObject pDFCosObject = pDFDictionary[text] as PDFCosObject;
                     bool flag2 = true;
-                    PDFBoolean pDFBoolean = pDFCosObject != null ? pDFCosObject.GetDictionary()["/Visible"] as PDFBoolean : null;
+                    PDFBoolean pDFBoolean = pDFCosObject != null ? pDFCosObject.Dictionary["/Visible"] as PDFBoolean : null;
                     if (pDFBoolean != null)
-                        flag2 = pDFBoolean.GetValue();
+                        flag2 = pDFBoolean.Value;
                     if (pDFCosObject != null && !flag2 && this.hideOptionalContent)
                     {
                         // Hiding is triggered once: the flag is cleared and the depth starts at 1.

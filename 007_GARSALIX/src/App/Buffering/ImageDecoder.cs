@@ -22,6 +22,21 @@ namespace App.Buffering
 			this.xObjectImage = xObjectImage;
 			this.disposed = false;
 		}
+
+		/// <summary>
+		/// The image as a bitmap, decoded by the viewer engine's image decoder.
+		/// </summary>
+		public System.Drawing.Bitmap GetBitmap()
+		{
+			GARSALIX.Components.PDFEngine.PDFObjects.PdfStreamObject image = (GARSALIX.Components.PDFEngine.PDFObjects.PdfStreamObject)Content.CosObjectConverter.ToEngineObject(
+				this.xObjectImage, new System.Collections.Generic.Dictionary<PDFObject, GARSALIX.Components.PDFEngine.PDFObjects.PdfObject>());
+			using (Fax.ImageDecoder decoder = new Fax.ImageDecoder(image))
+			{
+				bool imageMask;
+				int error;
+				return decoder.ToBitmap(out imageMask, true, out error);
+			}
+		}
 		
 		public void Dispose()
 		{

@@ -37,5 +37,39 @@ namespace App.Buffers
                     fileSpecification = new Cloning.FileSpecification(assetObject);
             }
 		}
+
+		internal PDFCosObject RichMediaAssetsObject
+		{
+			get { return this.richMediaAssetsObject; }
+		}
+
+		/// <summary>
+		/// The file of the only asset: the value of the /Names pair.
+		/// </summary>
+		internal Cloning.FileSpecification FileAsset
+		{
+			get { return this.fileSpecification; }
+			set
+			{
+				this.fileSpecification = value;
+				PDFArray names = new PDFArray();
+				names.Add(new PDFString(""));
+				names.Add(value.FileSpecificationObject);
+				this.richMediaAssetsObject.Dictionary["/Names"] = names;
+			}
+		}
+
+		/// <summary>
+		/// The name of the only asset: the key of the /Names pair.
+		/// </summary>
+		internal string AssetName
+		{
+			set
+			{
+				PDFArray names = this.richMediaAssetsObject.Dictionary.GetArray("/Names", null);
+				if (names != null && names.Length > 0)
+					names[0] = new PDFString(value);
+			}
+		}
 	}
 }

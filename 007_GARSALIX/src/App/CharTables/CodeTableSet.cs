@@ -8,14 +8,14 @@ namespace App.CharTables
 		
 		protected CodeTableSet()
 		{
-			// Builds the only table: ccd gets 2, start bytes are 00 00 and end bytes FF FF.
+			// Builds the only table: code length 2, start bytes are 00 00 and end bytes FF FF.
 			Encoding.Tables.HuffmanTable table = new Encoding.Tables.HuffmanTable();
-			table.ccd(2);
+			table.SetCodeLength(2);
 			byte[] lowBytes = new byte[2];
-			table.ccd(lowBytes);
+			table.SetStart(lowBytes);
 			byte[] highBytes = new byte[] { 255, 255 };
-			table.cce(highBytes);
-			table.zto();
+			table.SetEnd(highBytes);
+			table.ClearEntries();
 			this.tables = new Encoding.Tables.HuffmanTable[] { table };
 		}
 	}

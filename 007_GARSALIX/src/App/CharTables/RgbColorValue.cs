@@ -27,6 +27,24 @@ namespace App.CharTables
             this.SetGreen(G);
             this.SetBlue(B);
         }
+
+        /// <summary>
+        /// Components are kept in the range 0 to 1.
+        /// </summary>
+        internal void SetRed(double value)
+        {
+            this.R = Math.Max(0, Math.Min(1, value));
+        }
+
+        internal void SetGreen(double value)
+        {
+            this.G = Math.Max(0, Math.Min(1, value));
+        }
+
+        internal void SetBlue(double value)
+        {
+            this.B = Math.Max(0, Math.Min(1, value));
+        }
         #endregion
 
         #region Object Methods

@@ -138,9 +138,9 @@ namespace App.Buffering
 	/// </summary>
 	internal enum KeySizeOption
 	{
-		Forty = 40,
-		OneTwentyEight = 128,
-		TwoFiftySix = 256,
+		Bits40 = 40,
+		Bits128 = 128,
+		Bits256 = 256,
 	}
 
 	internal interface IPointCalculator
@@ -292,9 +292,9 @@ namespace App.Utilities
 {
 	internal enum CipherMode
 	{
-		Flow = 0,
-		Fixed = 1,
-		Auto = 2,
+		Revision2 = 0,
+		Revision3 = 1,
+		Revision4 = 2,
 	}
 
 	internal interface ILayoutMetrics : App.Buffering.IPointCalculator
@@ -630,14 +630,14 @@ namespace App.Digest
 {
 	internal enum BlendMode
 	{
-		Fill = 0,
-		Stroke = 1,
-		FillStroke = 2,
-		Invisible = 3,
-		FillClip = 4,
-		StrokeClip = 5,
-		FillStrokeClip = 6,
-		Clip = 7,
+		Normal = 0,
+		Multiply = 1,
+		Screen = 2,
+		Overlay = 3,
+		Darken = 4,
+		Lighten = 5,
+		ColorDodge = 6,
+		ColorBurn = 7,
 	}
 }
 
@@ -934,24 +934,24 @@ namespace Annotations
 namespace FontFileParsers
 {
 	/// <summary>
-	/// This has the same fields as Annotations.FormRecord but is a separate type, with no
-	/// conversion between the two. Copies share one Payload array.
+	/// The PFM extension table. It has the same layout as Annotations.FormRecord but is a
+	/// separate type, with no conversion between the two. Copies share one ScaleData array.
 	/// </summary>
 	internal struct PfmExtensionHeader
 	{
-		public ushort Version;
-		public byte[] Payload;
-		public ushort Length;
-		public ushort Checksum;
-		public ushort Reserved1;
-		public ushort Reserved2;
-		public short OffsetX;
-		public short OffsetY;
-		public short Scale;
-		public short Tilt;
-		public short Rotation;
-		public short Depth;
-		public short Margin;
+		public ushort Size;
+		public byte[] ScaleData;
+		public ushort CapHeight;
+		public ushort XHeight;
+		public ushort LowerCaseAscent;
+		public ushort LowerCaseDescent;
+		public short Slant;
+		public short SuperScript;
+		public short SubScript;
+		public short SuperScriptSize;
+		public short SubScriptSize;
+		public short UnderlineOffset;
+		public short UnderlineWidth;
 	}
 }
 
@@ -1003,14 +1003,21 @@ namespace PdfFormGraphics
 {
 	internal enum LayoutMode
 	{
-		Marker0 = 0,
-		Marker1 = 1,
-		Marker2 = 2,
+		Left = 0,
+		Center = 1,
+		Right = 2,
 	}
 }
 
 namespace PdfRendering
 {
+	/// <summary>
+	/// Content-stream operator codes. End, DrawImage, DrawTextPath and Unknown are second names
+	/// of None, PaintXObject, ShowTextArray and Operand: endobj/endstream stop the interpreter,
+	/// the image and text path the interpreter records are the ones the renderer draws (and a
+	/// form's /Group alpha reaches), and an unrecognised long keyword (true, false, null) is
+	/// pushed as an operand.
+	/// </summary>
 	internal enum Operator
 	{
 		None = 0,
@@ -1028,61 +1035,61 @@ namespace PdfRendering
 		CurveTo = 12,
 		CurveToV = 13,
 		CurveToY = 14,
-		DrawImage = 15,
-		DrawTextPath = 16,
-		End = 17,
-		EndInlineImage = 18,
-		EndMarkedContent = 19,
-		EndPath = 20,
-		EndText = 21,
-		Fill = 22,
-		FillEvenOdd = 23,
-		FillStroke = 24,
-		FillStrokeEvenOdd = 25,
-		InlineImageData = 26,
-		LineTo = 27,
-		MoveText = 28,
-		MoveTextSetLeading = 29,
-		MoveTo = 30,
-		NextLine = 31,
-		NextLineShowText = 32,
-		NextLineShowTextSpaced = 33,
-		Operand = 34,
-		PaintShading = 35,
-		PaintXObject = 36,
-		Rectangle = 37,
-		RestoreState = 38,
-		SaveState = 39,
-		SetCharSpacing = 40,
-		SetDash = 41,
-		SetExtGState = 42,
-		SetFillCmyk = 43,
-		SetFillColor = 44,
-		SetFillColorN = 45,
-		SetFillColorSpace = 46,
-		SetFillGray = 47,
-		SetFillRgb = 48,
-		SetFont = 49,
-		SetHorizontalScaling = 50,
-		SetLineCap = 51,
-		SetLineJoin = 52,
-		SetLineWidth = 53,
-		SetMiterLimit = 54,
-		SetStrokeCmyk = 55,
-		SetStrokeColor = 56,
-		SetStrokeColorN = 57,
-		SetStrokeColorSpace = 58,
-		SetStrokeGray = 59,
-		SetStrokeRgb = 60,
-		SetTextLeading = 61,
-		SetTextMatrix = 62,
-		SetTextRenderMode = 63,
-		SetTextRise = 64,
-		SetWordSpacing = 65,
-		ShowText = 66,
-		ShowTextArray = 67,
-		Stroke = 68,
-		Unknown = 69,
+		EndInlineImage = 15,
+		EndMarkedContent = 16,
+		EndPath = 17,
+		EndText = 18,
+		Fill = 19,
+		FillEvenOdd = 20,
+		FillStroke = 21,
+		FillStrokeEvenOdd = 22,
+		InlineImageData = 23,
+		LineTo = 24,
+		MoveText = 25,
+		MoveTextSetLeading = 26,
+		MoveTo = 27,
+		NextLine = 28,
+		NextLineShowText = 29,
+		NextLineShowTextSpaced = 30,
+		Operand = 31,
+		PaintShading = 32,
+		PaintXObject = 33,
+		Rectangle = 34,
+		RestoreState = 35,
+		SaveState = 36,
+		SetCharSpacing = 37,
+		SetDash = 38,
+		SetExtGState = 39,
+		SetFillCmyk = 40,
+		SetFillColor = 41,
+		SetFillColorN = 42,
+		SetFillColorSpace = 43,
+		SetFillGray = 44,
+		SetFillRgb = 45,
+		SetFont = 46,
+		SetHorizontalScaling = 47,
+		SetLineCap = 48,
+		SetLineJoin = 49,
+		SetLineWidth = 50,
+		SetMiterLimit = 51,
+		SetStrokeCmyk = 52,
+		SetStrokeColor = 53,
+		SetStrokeColorN = 54,
+		SetStrokeColorSpace = 55,
+		SetStrokeGray = 56,
+		SetStrokeRgb = 57,
+		SetTextLeading = 58,
+		SetTextMatrix = 59,
+		SetTextRenderMode = 60,
+		SetTextRise = 61,
+		SetWordSpacing = 62,
+		ShowText = 63,
+		ShowTextArray = 64,
+		Stroke = 65,
+		End = None,
+		DrawImage = PaintXObject,
+		DrawTextPath = ShowTextArray,
+		Unknown = Operand,
 	}
 
 	internal enum LineCapStyle
@@ -1299,16 +1306,23 @@ namespace OptionalContentModel
 {
 	internal enum OcgViewState
 	{
-		Level0 = 0,
-		Level1 = 1,
-		Level2 = 2,
+		On = 0,
+		Off = 1,
+		Unchanged = 2,
 	}
 
+	/// <summary>
+	/// Three values. All, the intent a group read from a file starts with, is On: a group that the
+	/// default configuration's /OFF array does not name stays visible (base state ON). View, the
+	/// intent of a new group, is Pending until a configuration sets it.
+	/// </summary>
 	internal enum OcgIntent
 	{
 		Off = 0,
 		On = 1,
 		Pending = 2,
+		View = Pending,
+		All = On,
 	}
 }
 
@@ -1392,6 +1406,10 @@ namespace Masks
 
 namespace Fonts
 {
+	/// <summary>
+	/// A font's encoding. CIDFontType2 and IdentityV are second names of the two-byte Identity-H
+	/// and Identity-V encodings: a TrueType CID font's codes under Identity-H are glyph ids.
+	/// </summary>
 	internal enum FontType
 	{
 		Standard = 0,
@@ -1403,16 +1421,16 @@ namespace Fonts
 		Custom = 6,
 		Unicode = 7,
 		ShiftJIS = 8,
-		IdentityV = 9,
-		Font_1ByteIdentityH = 10,
-		Font_1ByteIdentityV = 11,
-		Font_2ByteIdentityH = 12,
-		Font_2ByteIdentityV = 13,
-		Font_DLIdent_H = 14,
-		CIDFontType1 = 15,
-		CIDFontType2 = 16,
-		TrueType = 17,
-		Type3 = 18,
+		Font_1ByteIdentityH = 9,
+		Font_1ByteIdentityV = 10,
+		Font_2ByteIdentityH = 11,
+		Font_2ByteIdentityV = 12,
+		Font_DLIdent_H = 13,
+		CIDFontType1 = 14,
+		TrueType = 15,
+		Type3 = 16,
+		CIDFontType2 = Font_2ByteIdentityH,
+		IdentityV = Font_2ByteIdentityV,
 	}
 
 	[Flags]
@@ -1484,12 +1502,12 @@ namespace PdfContent
 	/// </summary>
 	internal enum LineCapStyle
 	{
-		Kind7 = 7,
-		Kind1 = 1,
-		Kind3 = 3,
-		Kind4 = 4,
-		Kind2 = 2,
-		Kind0 = 0,
+		Custom = 7,
+		Dash = 1,
+		DashDot = 3,
+		DashDotDot = 4,
+		Dot = 2,
+		Solid = 0,
 	}
 
 	/// <summary>
@@ -1501,20 +1519,40 @@ namespace PdfContent
 		Winding = 1,
 	}
 
+	/// <summary>
+	/// None, All (move) and the eight handles clockwise from the left edge, then a polygon vertex
+	/// and a link. The viewer's callers name the same values as the screen sees them: Move, Shift
+	/// and Center are All, MiddleLeft is Left, TopLeft is LeftTop and so on round the box,
+	/// Crosshair is Vertex and Hand is Link.
+	/// </summary>
 	internal enum ResizeHandle
 	{
-		Code0 = 0,
-		Code1 = 1,
-		Code2 = 2,
-		Code3 = 3,
-		Code4 = 4,
-		Code5 = 5,
-		Code6 = 6,
-		Code7 = 7,
-		Code8 = 8,
-		Code9 = 9,
-		Code10 = 10,
-		Code11 = 11,
+		None = 0,
+		All = 1,
+		Left = 2,
+		LeftTop = 3,
+		Top = 4,
+		RightTop = 5,
+		Right = 6,
+		RightBottom = 7,
+		Bottom = 8,
+		LeftBottom = 9,
+		Vertex = 10,
+		Link = 11,
+		Move = All,
+		Shift = All,
+		Center = All,
+		MiddleLeft = Left,
+		TopLeft = LeftTop,
+		TopCenter = Top,
+		TopRight = RightTop,
+		MiddleRight = Right,
+		BottomRight = RightBottom,
+		BottomCenter = Bottom,
+		BottomLeft = LeftBottom,
+		FloatingMiddleLeft = LeftBottom,
+		Crosshair = Vertex,
+		Hand = Link,
 	}
 
 	internal enum LineCapStyle2

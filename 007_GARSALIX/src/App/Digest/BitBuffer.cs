@@ -19,6 +19,14 @@ namespace App.Digest
 			this.bits = new byte[BitBuffer.ARRAY_SIZE];
 		}
 
+		/// <summary>
+		/// The bit at an index, high bit of each byte first.
+		/// </summary>
+		internal int Get(int index)
+		{
+			return (this.bits[index >> 3] >> (7 - (index & 7))) & 1;
+		}
+
 		public override System.String ToString()
 		{
 			System.Text.StringBuilder result = new System.Text.StringBuilder(size);

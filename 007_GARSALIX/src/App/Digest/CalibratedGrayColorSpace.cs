@@ -23,25 +23,25 @@ namespace App.Digest
             this.alternate = "/DeviceRGB";
             // Element 1, if present, holds the parameter dictionary, given either directly or
             // through a COS object.
-            if (defs.bqh() > 1)
+            if (defs.Count > 1)
             {
                 var dict = defs[1] as GARSALIX.Components.PDFEngine.PDFObjects.PDFDictionary;
                 if (dict == null)
                 {
                     var dictObj = defs[1] as GARSALIX.Components.PDFEngine.PDFObjects.PDFCosObject;
                     if (dictObj != null)
-                        dict = dictObj.bqs();
+                        dict = dictObj.Dictionary;
                 }
                 if (dict != null)
                 {
                     var W = dict["/WhitePoint"] as GARSALIX.Components.PDFEngine.PDFObjects.PDFArray;
                     if (W != null)
-                        this.whitePoint = W.bqi();
+                        this.whitePoint = W.ToDoubleArray();
                     var B = dict["/BlackPoint"] as GARSALIX.Components.PDFEngine.PDFObjects.PDFArray;
                     if (B != null)
-                        this.blackPoint = B.bqi();
+                        this.blackPoint = B.ToDoubleArray();
                     // Gamma defaults to 1 when the key is absent.
-                    this.gamma = dict.bqx("/Gamma", 1);
+                    this.gamma = dict.GetDouble("/Gamma", 1);
                 }
             }
             // Default white point in XYZ, used when the dictionary gives none. The black point

@@ -39,5 +39,30 @@ namespace App.Digest
 		public GraphicsState2()
 		{
 		}
+
+		internal static GraphicsState2 Load(GARSALIX.Components.PDFEngine.PDFObjects.PDFDictionary dictionary)
+		{
+			return Load(dictionary, true, null);
+		}
+
+		/// <summary>
+		/// Reads the font's names, encoding and widths from its dictionary; the base name drops a
+		/// subset prefix such as "ABCDEF+". No font program is read here, so neither the flag nor
+		/// the substitute font files are used.
+		/// </summary>
+		internal static GraphicsState2 Load(GARSALIX.Components.PDFEngine.PDFObjects.PDFDictionary dictionary, bool loadProgram, System.Collections.Generic.Dictionary<string, string> substitutions)
+		{
+			GraphicsState2 font = new GraphicsState2();
+			string baseFont = dictionary.GetString("/BaseFont", "");
+			font.name = baseFont.Length > 0 ? StreamFilters.StreamDecoder.DecodeName(baseFont.Substring(1)) : "";
+			font.baseName = font.name.Substring(font.name.IndexOf('+') + 1);
+			font.encoding = dictionary.GetString("/Encoding", "");
+			font.firstChar = dictionary.GetInt("/FirstChar", 0);
+			font.lastChar = dictionary.GetInt("/LastChar", 0);
+			GARSALIX.Components.PDFEngine.PDFObjects.PDFArray widths = dictionary.GetArray("/Widths", null);
+			if (widths != null)
+				font.widths = widths.ToDoubleArray();
+			return font;
+		}
 	}	
 }

@@ -33,6 +33,24 @@ namespace App.Digest
 			this.Initialize();
 		}
 
+		/// <summary>
+		/// Starts a new MD5 digest: the four initial state words, zero counts, an empty buffer.
+		/// </summary>
+		internal void Initialize()
+		{
+			Initialize(false);
+		}
+
+		internal void Initialize(bool disposing)
+		{
+			this.state[0] = 0x67452301;
+			this.state[1] = 0xEFCDAB89;
+			this.state[2] = 0x98BADCFE;
+			this.state[3] = 0x10325476;
+			this.count[0] = this.count[1] = 0;
+			System.Array.Clear(this.buffer, 0, this.buffer.Length);
+		}
+
 		public void Dispose()
 		{
 			// Dispose re-runs Initialize with true rather than freeing memory.

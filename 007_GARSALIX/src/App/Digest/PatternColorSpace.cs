@@ -18,7 +18,7 @@ namespace App.Digest
             var defs = def as GARSALIX.Components.PDFEngine.PDFObjects.PDFArray;
             // Element 1, when present, is the underlying color space for uncolored patterns, and
             // its name becomes the alternate. Otherwise RGB is used.
-            if (defs.bqh() > 1)
+            if (defs.Count > 1)
             {
                 Annotations.ColorSpace2 b = Annotations.ColorSpace2.Create("", defs[1]);
                 this.alternate = b.GetName();

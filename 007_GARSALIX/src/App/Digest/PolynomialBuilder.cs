@@ -4,18 +4,18 @@ namespace App.Digest
 {
 	internal sealed class PolynomialBuilder
 	{
-		private App.Utilities.GaloisField galoisField;
-		private List<ErrorCorrection.Polynomial> generators;
+		private BarcodeInternals.GaloisField galoisField;
+		private List<BarcodeInternals.GenericGFPoly> generators;
 
-		internal PolynomialBuilder(App.Utilities.GaloisField bits)
+		internal PolynomialBuilder(BarcodeInternals.GaloisField bits)
 		{
-			App.Utilities.GaloisField.qik.Equals(bits);
+			BarcodeInternals.GaloisField.QrCodeField.Equals(bits);
 
 			galoisField = bits;
-			generators = new List<ErrorCorrection.Polynomial>();
+			generators = new List<BarcodeInternals.GenericGFPoly>();
 
 			// The generator list starts with the constant polynomial 1.
-			generators.Add(new ErrorCorrection.Polynomial(bits, new int[] { 1 }));
+			generators.Add(new BarcodeInternals.GenericGFPoly(bits, new int[] { 1 }));
 		}
 	}
 }

@@ -20,26 +20,26 @@ namespace App.Internals
         {
             var defs = defArr as GARSALIX.Components.PDFEngine.PDFObjects.PDFArray;
             this.alternate = "/DeviceRGB";
-            if (defs.bqh() > 1)
+            if (defs.Count > 1)
             {
                 var dict = defs[1] as GARSALIX.Components.PDFEngine.PDFObjects.PDFDictionary;
                 if (dict == null)
                 {
                     var dictObj = defs[1] as GARSALIX.Components.PDFEngine.PDFObjects.PDFCosObject;
                     if (dictObj != null)
-                        dict = dictObj.bqs();
+                        dict = dictObj.Dictionary;
                 }
                 if (dict != null)
                 {
                     var W = dict["/WhitePoint"] as GARSALIX.Components.PDFEngine.PDFObjects.PDFArray;
                     if (W != null)
-                        this.whitePoint = W.bqi();
+                        this.whitePoint = W.ToDoubleArray();
                     var B = dict["/BlackPoint"] as GARSALIX.Components.PDFEngine.PDFObjects.PDFArray;
                     if (B != null)
-                        this.blackPoint = B.bqi();
+                        this.blackPoint = B.ToDoubleArray();
                     var R = dict["/Range"] as GARSALIX.Components.PDFEngine.PDFObjects.PDFArray;
                     if (R != null)
-                        this.range = R.bqi();
+                        this.range = R.ToDoubleArray();
                 }
             }
             if (this.whitePoint == null)

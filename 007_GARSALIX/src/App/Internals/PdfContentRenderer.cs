@@ -224,13 +224,13 @@ namespace App.Internals
             if (parentDict != null)
             {
 
-                PDFDictionary xobject = parentDict.ZGetItemAsDictionary("/XObject");
+                PDFDictionary xobject = parentDict.GetDictionary("/XObject", null);
                 if (xobject != null)
                 {
                     PDFCosObject cosObject = xobject[param] as PDFCosObject;
                     if (cosObject != null)
                     {
-                        string subType = cosObject.ZGetStreamDictionary().ZGetItemValue<string>("/Subtype", "");
+                        string subType = cosObject.Dictionary.GetString("/Subtype", "");
                         if (subType == "/Form")
                         {
                             LOParseForm(cosObject);
@@ -283,7 +283,7 @@ namespace App.Internals
             tempStack[current + 1] = 0x3e;
 
             PdfDocument p2 = new PdfDocument();
-            PDFDictionary dic = (PDFDictionary)p2.ParseExpression(tempStack, 0, 0, true);
+            PDFDictionary dic = (PDFDictionary)p2.ParseObject(tempStack, 0, 0, true);
 
             // The stack is left holding only the parsed dictionary, which ID expects to find under
             // the image bytes.
@@ -299,9 +299,9 @@ namespace App.Internals
             PDFDictionary imageDictionary = (PDFDictionary)myStack.Pop();
 
 
-            imageDictionary.ZGetItemValue<int>("/W", 0);
+            imageDictionary.GetInt("/W", 0);
 
-            PDFCosObject image = LOParseCosObject(imageDictionary, imageContent);
+            PDFCosObject image = new PDFCosObject(imageDictionary) { StreamData = imageContent };
             LOParseImage("EmbeddedImage", image);
 
         }
@@ -423,7 +423,7 @@ namespace App.Internals
             else
             {
 
-                PDFDictionary fonts = parentDict.ZGetItemAsDictionary("/Font");
+                PDFDictionary fonts = parentDict.GetDictionary("/Font", null);
                 if (fonts != null)
                 {
 
@@ -437,9 +437,9 @@ namespace App.Internals
                             // Only indirect fonts get a non-zero object number. Direct
                             // dictionaries keep key "0", which is never read back from the shared
                             // cache.
-                            objNum = tFontCos.ZGetObjectNumber();
+                            objNum = tFontCos.ObjectNumber;
 
-                            tFont = tFontCos.ZGetStreamDictionary();
+                            tFont = tFontCos.Dictionary;
                         }
                     }
 
@@ -453,7 +453,7 @@ namespace App.Internals
                     else
                     {
                         if (tFont != null)
-                            font = App.Digest.GraphicsState2.ZGetInstance(tFont, true, fallbackFontDictionary);
+                            font = App.Digest.GraphicsState2.Load(tFont, true, fallbackFontDictionary);
                         else
                         {
                             // An /Arial name with no resource entry is given a synthetic Helvetica
@@ -467,7 +467,7 @@ namespace App.Internals
                                 tFont["/Subtype"] = new PDFName("/Type1");
                             }
                             if (tFont != null)
-                                font = App.Digest.GraphicsState2.ZGetInstance(tFont);
+                                font = App.Digest.GraphicsState2.Load(tFont);
                         }
                         if (font != null)
                             embeddedFonts[key] = font;

@@ -1,4 +1,5 @@
 using Images;
+using Bookmarks;
 
 namespace App.Util
 {

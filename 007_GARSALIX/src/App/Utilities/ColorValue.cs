@@ -11,6 +11,14 @@ namespace App.Utilities
         protected ColorValue()
         {
         }
+
+        /// <summary>
+        /// A copy of the colour, so a saved graphics state keeps its own.
+        /// </summary>
+        internal virtual ColorValue Clone()
+        {
+            return (ColorValue)MemberwiseClone();
+        }
         #endregion
     }
     #endregion

@@ -28,5 +28,10 @@ namespace App.Utilities
         }
 
         private GARSALIX.Components.PDF4NET.Cos.PDFCosObject cosObject;
+
+        internal GARSALIX.Components.PDF4NET.Cos.PDFCosObject RichMediaParametersObject
+        {
+            get { return this.cosObject; }
+        }
     }
 }

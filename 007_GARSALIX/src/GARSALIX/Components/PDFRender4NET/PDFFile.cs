@@ -63,6 +63,8 @@ namespace GARSALIX.Components.PDFRender4NET
 
 		internal PDFFile(PdfDocument p_PDFDocument, string p_FileName, Stream p_Stream) {
 			m_PDFDocument = p_PDFDocument;
+			// Rendering errors of the engine reach this file's PageRenderingError event.
+			m_PDFDocument.PageRenderingError += (sender, e) => OnPageRenderingError(sender, new PageRenderingErrorEventArgs(e.PageNumber, (GARSALIX.Components.PDFView4NET.PDFPageRenderingError)e.PageRenderingError, e.ErrorMessage));
 			m_ImageStreams = new Hashtable();
 			m_FileName = p_FileName;
 			m_Stream = p_Stream;
@@ -160,6 +162,7 @@ namespace GARSALIX.Components.PDFRender4NET
 		internal void DrawPageContent(int p_PageNumber, Graphics p_Graphics, double x, double y, bool p_Rotated, PDFPrintContent printContent, bool printing, bool downscaleLargeImages, double penAdjust)
 		{
 			m_CurrentPageNumber = p_PageNumber;
+			m_PDFDocument.SubstituteFonts = substituteFonts;
 			// The engine document draws the page content in points at the position, converted from
 			// device units, and restores the graphics unit and transform.
 			m_PDFDocument.RenderPageFull(p_PageNumber, p_Graphics, x, y, true, printContent, printing, downscaleLargeImages, penAdjust);

@@ -178,10 +178,10 @@ namespace GARSALIX.Components.PDFView4NET
                 value = "";
 
             if (key.StartsWith("/"))
-                key = "/" + StreamDecoder.CreateEncodingToOctalNumberField(key.Substring(1));
+                key = "/" + StreamDecoder.EncodeName(key.Substring(1));
             else
             {
-                key = StreamDecoder.CreateEncodingToOctalNumberField(key);
+                key = StreamDecoder.EncodeName(key);
                 key = "/" + key;
             }
 
@@ -201,10 +201,10 @@ namespace GARSALIX.Components.PDFView4NET
             // Uses the same key encoding as SetCustomKey, so a key given to either method finds
             // the same entry. Returns null when the key is absent.
             if (key.StartsWith("/"))
-                key = "/" + StreamDecoder.CreateEncodingToOctalNumberField(key.Substring(1));
+                key = "/" + StreamDecoder.EncodeName(key.Substring(1));
             else
             {
-                key = StreamDecoder.CreateEncodingToOctalNumberField(key);
+                key = StreamDecoder.EncodeName(key);
                 key = "/" + key;
             }
 

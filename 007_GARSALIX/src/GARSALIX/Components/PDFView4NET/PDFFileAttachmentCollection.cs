@@ -110,7 +110,7 @@ namespace GARSALIX.Components.PDFView4NET
           {
             string filter = attachmentStream.GetDictionary().GetObjectText("/Filter", "");
             // A missing /Filter reads as an empty string, which is then handed to the decoder.
-            vData = StreamFilters.StreamDecoder.DecodeStream(attachmentStream.GetRawStream(), filter);
+            vData = StreamFilters.StreamDecoder.Decode(attachmentStream.GetRawStream(), filter);
           }
         }
         return vData;
@@ -147,7 +147,7 @@ namespace GARSALIX.Components.PDFView4NET
           attachmentStream.GetDictionary()["/Params"] = fileparams;
         }
         // write the data
-        attachmentStream.SetRawStream(StreamFilters.StreamDecoder.EncodeStream(value, null, 0));
+        attachmentStream.SetRawStream(StreamFilters.StreamDecoder.Encode(value, null, 0));
         attachmentStream.GetDictionary()["/Filter"] = new PdfName("/FlateDecode");
         // set the params
         PdfNumber fileSize = fileparams["/Size"] as PdfNumber;

@@ -4022,7 +4022,7 @@ namespace GARSALIX.Components.PDFView4NET
                             distance += Math.Sqrt(lastX * lastX + lastY * lastY);
 
                             string unit;
-                            distance = AppearanceBuilder.ConvertMeasurement(this.defaultMeasureAnnotationScaleAndUnit, distance, out unit);
+                            distance = AppearanceBuilder.ConvertPointToUnit(this.defaultMeasureAnnotationScaleAndUnit, distance, out unit);
 
                             // Invariant culture keeps "." as the decimal separator, with up to
                             // three decimals.

@@ -49,13 +49,13 @@ namespace GARSALIX.Components.PDFView4NET
 			{
 				if (value == EncryptionAlgorithm.Aes)
 				{
-                    this.security.EncryptionAlgorithm = Cryptography.EncryptionMethod.AESV2;
-                    this.security.KeySize = Cryptography.KeyBits.SIZE_256;
+                    this.security.EncryptionAlgorithm = Cryptography.EncryptionMethod.AES128;
+                    this.security.KeySize = Cryptography.KeyBits.Bits256;
 				}
 				else
 				{
                     this.security.EncryptionAlgorithm = Cryptography.EncryptionMethod.RC4;
-                    this.security.KeySize = Cryptography.KeyBits.SIZE_128;
+                    this.security.KeySize = Cryptography.KeyBits.Bits128;
 				}
 			}
 		}
@@ -119,16 +119,16 @@ namespace GARSALIX.Components.PDFView4NET
 				if (this.EncryptionAlgorithm == PDFView4NET.EncryptionAlgorithm.Aes)
 				{
 					if (value == EncryptionKeySize.Use128BitKey)
-                        this.security.KeySize = Cryptography.KeyBits.SIZE_128;
+                        this.security.KeySize = Cryptography.KeyBits.Bits128;
 					else
-                        this.security.KeySize = Cryptography.KeyBits.SIZE_256;
+                        this.security.KeySize = Cryptography.KeyBits.Bits256;
 				}
 				else
 				{
 					if (value == EncryptionKeySize.Use40BitKey)
-                        this.security.KeySize = Cryptography.KeyBits.SIZE_40;
+                        this.security.KeySize = Cryptography.KeyBits.Bits40;
 					else
-                        this.security.KeySize = Cryptography.KeyBits.SIZE_128;
+                        this.security.KeySize = Cryptography.KeyBits.Bits128;
 				}
 			}
 		}

@@ -500,7 +500,7 @@ namespace GARSALIX.Components.PDF4NET.Cos
                 {
                     // /Length must be the encrypted length, because that is the number of bytes
                     // that lie between stream and endstream.
-                    encryptedStreamData = sm.EncryptObject(streamData, (int)this.objectId, 0);
+                    encryptedStreamData = sm != null ? sm.EncryptObject(streamData, (int)this.objectId, 0) : streamData;
                     this.dictionary.SetInteger("/Length", encryptedStreamData.Length);
                 }
 

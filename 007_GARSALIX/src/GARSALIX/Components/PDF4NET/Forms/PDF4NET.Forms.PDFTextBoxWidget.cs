@@ -126,7 +126,7 @@ namespace GARSALIX.Components.PDF4NET.Forms
             Dictionary<string, object> fontCache = Field.Form != null ? Field.Form.Document.SharedObjectsCache : null;
             // A substitute font may be picked when the set font cannot show the text. That
             // substitute takes the set size and is told which text it will show.
-            PDFFontBase font = ByteGrids.CharacterMap.SelectFont(Font, text, fontCache);
+            PDFFontBase font = ByteGrids.CharacterMap.GetEncodedFontForText(Font, text, fontCache);
             if (font != Font)
             {
                 font.Size = Font.Size;

@@ -469,8 +469,8 @@ namespace GARSALIX.Components.PDF4NET.Forms
 			if(this.Font == null || string.IsNullOrEmpty(caption))
 				return;
 			Dictionary<string, object> sharedFonts = this.Field.Form != null ? this.Field.Form.Document.SharedObjectsCache : null;
-			PDFFontBase textFont = CharacterMap.CreateFont(this.Font, caption, sharedFonts);
-			// CreateFont may return a different font object that covers the caption's characters.
+			PDFFontBase textFont = CharacterMap.GetEncodedFontForText(this.Font, caption, sharedFonts);
+			// GetEncodedFontForText may return a different font object that covers the caption's characters.
 			// That font is told which text it must be able to show.
 			if(textFont != this.Font)
 				textFont.OnTextShown(caption);

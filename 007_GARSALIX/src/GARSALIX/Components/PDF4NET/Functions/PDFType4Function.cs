@@ -111,7 +111,7 @@ namespace GARSALIX.Components.PDF4NET.Functions
 			int N = this.Range.Length/2;  //N = number of output dimensions from the output range.
 			
 			// Fixed 128-slot stack shared by every nested procedure in this run.
-			RingBuffer stack = new RingBuffer(128);	 // Stack is used to exec postScript.
+			global::TextSupport.DoubleStack stack = new global::TextSupport.DoubleStack(128);	 // Stack is used to exec postScript.
 
 			double[] vY= new double[N];       //The output of float array with same length of input array.
 			
@@ -141,7 +141,7 @@ namespace GARSALIX.Components.PDF4NET.Functions
 		/// <summary>
 		/// Exec post script- This is a very tough task.
 		/// </summary>
-		private void DoPostScript(byte[] psCode, int startPosition, RingBuffer stack)
+		private void DoPostScript(byte[] psCode, int startPosition, global::TextSupport.DoubleStack stack)
 		{
 			double v1;
 			double v2;
@@ -417,7 +417,7 @@ namespace GARSALIX.Components.PDF4NET.Functions
 				{
 					int cnt = (int)stack.Pop();
 					int roll = (int)stack.Pop();
-					stack.Roll(roll, cnt);
+					stack.Rotate(roll, cnt);
 				}
 				else 
 				{
@@ -430,7 +430,7 @@ namespace GARSALIX.Components.PDF4NET.Functions
 			} 
 		}
 
-		private void RunProcedure(byte[] psSubCode, RingBuffer stack)
+		private void RunProcedure(byte[] psSubCode, global::TextSupport.DoubleStack stack)
 		{
 			// Past the depth limit the procedure is skipped without any error, leaving the stack
 			// as it was.

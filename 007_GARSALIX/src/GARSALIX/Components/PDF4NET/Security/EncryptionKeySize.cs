@@ -2,8 +2,8 @@ namespace GARSALIX.Components.PDF4NET.Security
 {
 	public enum EncryptionKeySize
 	{
-		Use40BitKey = 0,
-		Use128BitKey = 1,
-		Use256BitKey = 2
+		Use40BitKey = 40,
+		Use128BitKey = 128,
+		Use256BitKey = 256
 	}
 }

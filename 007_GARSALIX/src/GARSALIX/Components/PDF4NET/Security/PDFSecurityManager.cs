@@ -827,9 +827,9 @@ namespace GARSALIX.Components.PDF4NET.Security
 			    // key directly for every object.
 			    byte[] key=this._encryptionKeySize == EncryptionKeySize.Use128BitKey ? ComputeRC4Key(objectNumber, generationNumber) : this.aes256FileEncryptionKey;
 
-			    CipherTransform aes=new CipherTransform(true,key,iv);
+			    global::Cryptography.CipherTransform aes=new global::Cryptography.CipherTransform(true,key,iv);
 			    // Output is expected to carry the IV at its front, which DecryptObject strips.
-			    data2=aes.Process(data);			    
+			    data2=aes.TransformAll(data);			    
 			}
 			return data2;	
         }
@@ -863,10 +863,10 @@ namespace GARSALIX.Components.PDF4NET.Security
 					Array.Copy(data,iv.Length,datanew,0,datanew.Length);
              
 					byte[] key=this._encryptionKeySize == EncryptionKeySize.Use128BitKey ? ComputeRC4Key(objectNumber, generationNumber) : this.aes256FileEncryptionKey;
-					CipherTransform aes=new CipherTransform(false,key,iv);
+					global::Cryptography.CipherTransform aes=new global::Cryptography.CipherTransform(false,key,iv);
 					try 
 					{
-						data2=aes.Process(datanew);
+						data2=aes.TransformAll(datanew);
 					}
 					catch {}
 				}

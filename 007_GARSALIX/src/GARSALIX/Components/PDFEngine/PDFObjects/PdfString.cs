@@ -106,7 +106,7 @@ namespace GARSALIX.Components.PDFEngine.PDFObjects
                 uniBytes = m_content;
 
             // Encrypt string
-            uniBytes = StreamFilters.StreamDecoder.gos(securityHandler, (int)objectIndex, 0, uniBytes);
+            uniBytes = StreamFilters.StreamDecoder.Encrypt(securityHandler, (int)objectIndex, 0, uniBytes);
 
             // Writes a literal string in parentheses; the backslash, both parentheses and the
             // control characters below are escaped so the encrypted bytes cannot end the string

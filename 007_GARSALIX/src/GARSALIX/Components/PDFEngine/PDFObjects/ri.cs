@@ -133,7 +133,7 @@ namespace GARSALIX.Components.PDFEngine.PDFObjects
 			// The filter is taken as the text of the /Filter entry, or the empty string when the
 			// key is absent.
 			string filter = this.GetDictionary().GetObjectText("/Filter", "");
-			return StreamFilters.StreamDecoder.gon(this.GetRawStream(), filter);
+			return StreamFilters.StreamDecoder.Decode(this.GetRawStream(), filter);
 		}
 
 		// --------------------------------------------------------------------------
@@ -195,7 +195,7 @@ namespace GARSALIX.Components.PDFEngine.PDFObjects
 			{
 				// The encoded bytes replace the raw ones and /Length is set from their size, so
 				// the length written always matches what follows "stream".
-				data = StreamFilters.StreamDecoder.gos(security, (int) this.objectOffset, 0, data);
+				data = StreamFilters.StreamDecoder.Encrypt(security, (int) this.objectOffset, 0, data);
 				this.dictionary["/Length"] = new PdfNumber((double) data.Length);
 			}
 			// Recorded before the "obj" header, because the xref entry must point at the start of
@@ -468,8 +468,8 @@ namespace GARSALIX.Components.PDFEngine.PDFObjects
 			{
 				string key = (string) entry.Key;
                 // The first character, taken as the slash, is cut off before the rest of the key
-                // goes through goa, then put back; an empty key throws here.
-                key = "/" + StreamFilters.StreamDecoder.goa(key.Substring(1));
+                // goes through EncodeName, then put back; an empty key throws here.
+                key = "/" + StreamFilters.StreamDecoder.EncodeName(key.Substring(1));
 				PdfStreamObject streamObject = entry.Value as PdfStreamObject;
 					// Stream values are always written as indirect references to their assigned
 					// offset, never inline.

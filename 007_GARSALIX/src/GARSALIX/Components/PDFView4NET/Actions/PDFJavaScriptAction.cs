@@ -31,7 +31,7 @@ namespace GARSALIX.Components.PDFView4NET.Actions
 				byte[] array = System.Text.Encoding.BigEndianUnicode.GetBytes("\ufeff" + value);
 				if (array.Length > 64)
 				{
-					stream.SetRawStream(StreamFilters.StreamDecoder.goq(array, null, 0));
+					stream.SetRawStream(StreamFilters.StreamDecoder.Encode(array, null, 0));
 					stream.GetDictionary()["/Filter"] = new PdfName("/FlateDecode");
 					return;
 				}
@@ -54,7 +54,7 @@ namespace GARSALIX.Components.PDFView4NET.Actions
 					byte[] array = System.Text.Encoding.BigEndianUnicode.GetBytes("\ufeff" + text);
 					if (array.Length > 64)
 					{
-						stream.SetRawStream(StreamFilters.StreamDecoder.goq(array, null, 0));
+						stream.SetRawStream(StreamFilters.StreamDecoder.Encode(array, null, 0));
 						stream.GetDictionary()["/Filter"] = new PdfName("/FlateDecode");
 					}
 					else

@@ -696,9 +696,9 @@ namespace GARSALIX.Components.PDFView4NET.Annotations
 					if (dictN["/BBox"] == null)
 					{
 						string appState = GetDictionary().GetObjectText("/AS", "/Off");
-						// The state name is converted by ToPureName before lookup, so "/On" finds
+						// The state name is converted by DecodeName before lookup, so "/On" finds
 						// the "On" entry. A missing state returns null.
-						appState = StreamFilters.StreamDecoder.ToPureName(appState);
+						appState = StreamFilters.StreamDecoder.DecodeName(appState);
                         stmApperance = dictN[appState] as PdfStreamObject;
 					}
 				}

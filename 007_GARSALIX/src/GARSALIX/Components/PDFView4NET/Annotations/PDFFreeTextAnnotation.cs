@@ -579,7 +579,7 @@ namespace GARSALIX.Components.PDFView4NET.Annotations
 			if( rect.Width > 0 ) this.Appearance.Width = rect.Width;
 			if( rect.Height > 0 ) this.Appearance.Height = rect.Height;
 
-			appearance.GetAppearanceData().BeginText();
+			appearance.GetAppearanceData().Reset();
 			
 			PdfArray bbox = GetRotationMatrix();
 			appearance.GetAnnotationDictionary().GetDictionary().SetArray( "/Matrix", bbox );
@@ -587,7 +587,7 @@ namespace GARSALIX.Components.PDFView4NET.Annotations
 			if( this.Color != null )
 			{
 				PaintSource brush = new PaintSource( this.Color );
-				appearance.GetAppearanceData().FillRectangle( brush, 0, 0, appearance.Width, appearance.Height );
+				appearance.GetAppearanceData().DrawLine( brush, 0, 0, appearance.Width, appearance.Height );
 			}
 
 			// This stays 0, so text insets are a fixed 2 points from the edge, whatever border
@@ -643,7 +643,7 @@ namespace GARSALIX.Components.PDFView4NET.Annotations
 			procset.Add( new PdfName( "/ImageI" ) );
 			resources1.SetArray( "/ProcSet", procset );
 
-			StreamFilters.StreamDecoder.ToStream( appearance.GetAppearanceData().GetContent().GetStreamBuffer(), "/Tx BMC\nBT\n" );
+			StreamFilters.StreamDecoder.WriteString( appearance.GetAppearanceData().GetContent().GetStreamBuffer(), "/Tx BMC\nBT\n" );
 			da = GetTextTemplateAppereance( txt_font, this.TextColor );
 			// A zero size would give zero line height and no visible text, so 10 points is used
 			// instead.
@@ -652,8 +652,8 @@ namespace GARSALIX.Components.PDFView4NET.Annotations
 				txt_font.Size = 10;
 				da = GetTextTemplateAppereance( txt_font, this.TextColor );
 			}
-			StreamFilters.StreamDecoder.ToStream( appearance.GetAppearanceData().GetContent().GetStreamBuffer(), da );
-			StreamFilters.StreamDecoder.ToStream( appearance.GetAppearanceData().GetContent().GetStreamBuffer(), "\n" );
+			StreamFilters.StreamDecoder.WriteString( appearance.GetAppearanceData().GetContent().GetStreamBuffer(), da );
+			StreamFilters.StreamDecoder.WriteString( appearance.GetAppearanceData().GetContent().GetStreamBuffer(), "\n" );
 
 			List<string> text_lines = null;
 			double text_vertical_pos = 0;
@@ -694,24 +694,24 @@ namespace GARSALIX.Components.PDFView4NET.Annotations
 				// from the previous x. The first line's y is absolute, and later lines step down
 				// by one line height.
 				string s = string.Format( CultureInfo.InvariantCulture, "{0:0.######} {1:0.######} Td\n", txx - txd, ty );
-				StreamFilters.StreamDecoder.ToStream( appearance.GetAppearanceData().GetContent().GetStreamBuffer(), s );
+				StreamFilters.StreamDecoder.WriteString( appearance.GetAppearanceData().GetContent().GetStreamBuffer(), s );
 
 				byte[] b = txt_font.EncodeText( text_lines[i].TrimEnd( '\r', '\n' ) );
 				appearance.GetAppearanceData().GetContent().GetStreamBuffer().Write( b, 0, b.Length );
 
-				StreamFilters.StreamDecoder.ToStream( appearance.GetAppearanceData().GetContent().GetStreamBuffer(), " Tj\n" );
+				StreamFilters.StreamDecoder.WriteString( appearance.GetAppearanceData().GetContent().GetStreamBuffer(), " Tj\n" );
 
 				txd = txx;
 				// After the first line, y holds only the downward step, not an absolute position.
 				ty = -txt_font.Size * lineLeadMul;
 			}
 
-			StreamFilters.StreamDecoder.ToStream( appearance.GetAppearanceData().GetContent().GetStreamBuffer(), "ET\nEMC\n" );
+			StreamFilters.StreamDecoder.WriteString( appearance.GetAppearanceData().GetContent().GetStreamBuffer(), "ET\nEMC\n" );
 
 			appearance.GetAppearanceData().GetContent().SetRawStream( 
-				StreamFilters.StreamDecoder.FinalizeStream( appearance.GetAppearanceData().GetContent().GetRawStream(), null, 0 ) );
+				StreamFilters.StreamDecoder.Encode( appearance.GetAppearanceData().GetContent().GetRawStream(), null, 0 ) );
 
-			// FinalizeStream is called with these arguments to produce Flate-compressed data, so
+			// Encode is called with these arguments to produce Flate-compressed data, so
 			// the filter name must match it.
 			appearance.GetAppearanceData().GetContent().GetDictionary().SetName( "/Filter", "/FlateDecode" );
 		}
@@ -793,7 +793,7 @@ namespace GARSALIX.Components.PDFView4NET.Annotations
 					new PDFPoint( minX + borderWidth, minY + borderWidth )
 				};
 
-				appearance.GetAppearanceData().FillPath( null, brushDark, pdfPoints, PaintMode.WindingNumber );
+				appearance.GetAppearanceData().DrawPolygon( null, brushDark, pdfPoints, PaintMode.Winding );
 				
 				pdfPoints = new PDFPoint[]
 				{
@@ -805,7 +805,7 @@ namespace GARSALIX.Components.PDFView4NET.Annotations
 					new PDFPoint( minX + borderWidth, minY + borderWidth )
 				};
 
-				appearance.GetAppearanceData().FillPath( null, brushLight, pdfPoints, PaintMode.WindingNumber );
+				appearance.GetAppearanceData().DrawPolygon( null, brushLight, pdfPoints, PaintMode.Winding );
 
 				minX += borderWidth;
 				minY += borderWidth;

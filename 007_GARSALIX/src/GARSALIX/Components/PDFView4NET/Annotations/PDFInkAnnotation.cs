@@ -464,7 +464,7 @@ namespace GARSALIX.Components.PDFView4NET.Annotations
         internal override void CreateAppearance()
         {
             // create appearance stream
-            PdfStreamObject appearanceStream = AppearanceBuilder.CreatePDFInkAppearanceStream(GetDictionary(), null, null);
+            PdfStreamObject appearanceStream = AppearanceBuilder.BuildAppearance(GetDictionary(), null, null);
 
             appearance = new PDFAnnotationAppearance(appearanceStream);
             // set the necessary information in the annotation dictionary 

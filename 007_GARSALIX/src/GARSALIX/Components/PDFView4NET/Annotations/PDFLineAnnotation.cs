@@ -93,7 +93,7 @@ namespace GARSALIX.Components.PDFView4NET.Annotations
 
         internal override void CreateAppearance()
         {
-            PdfStreamObject form = AppearanceBuilder.CreateAnnotationAppearance(this.GetDictionary(), null, null);
+            PdfStreamObject form = AppearanceBuilder.BuildAppearance(this.GetDictionary(), null, null);
             this.appearance = new PDFAnnotationAppearance(form);
             PdfDictionary dictionary = new PdfDictionary {
                 ["/N"] = this.appearance.GetAnnotationDictionary()
@@ -365,7 +365,7 @@ namespace GARSALIX.Components.PDFView4NET.Annotations
                     // The direction code depends on the rotation, so the same "/L" can map to
                     // different directions on a rotated annotation. Unknown codes fall back to
                     // BottomLeftToTopRight.
-                    switch (AppearanceBuilder.AnnotationLineToDirection(pdfCoordinates, (int) this.Rotation))
+                    switch (CharacterSets.AppearanceStreamResolver.GetLineDirection(pdfCoordinates, (int) this.Rotation))
                     {
                         case "TLBR":
                             return PDFLineDirection.TopLeftToBottomRight;

@@ -121,7 +121,7 @@ namespace GARSALIX.Components.PDFView4NET.Annotations
 
         internal override void CreateAppearance()
         {
-            PdfStreamObject form = AppearanceBuilder.CreateAnnotationAppearance(this.GetDictionary(), null, null);
+            PdfStreamObject form = AppearanceBuilder.BuildAppearance(this.GetDictionary(), null, null);
             this.appearance = new PDFAnnotationAppearance(form);
             PdfDictionary dictionary = new PdfDictionary {
                 ["/N"] = this.appearance.GetAnnotationDictionary()

@@ -430,7 +430,7 @@ namespace GARSALIX.Components.PDFView4NET.Annotations
 					// annotation rotation. The pure horizontal and vertical codes use a blank in
 					// place of the missing axis. Any code not listed here leaves the default
 					// BottomLeftToTopRight.
-					switch (PdfRendering2.AppearanceBuilder.AdjustDrawingDirections(points, (int)this.Rotation))
+					switch (CharacterSets.AppearanceStreamResolver.GetLineDirection(points, (int)this.Rotation))
 					{
 						case "TLBR":
 							result = PDFLineDirection.TopLeftToBottomRight;
@@ -1755,7 +1755,7 @@ namespace GARSALIX.Components.PDFView4NET.Annotations
 		internal override void CreateAppearance()
 		{
 			// ..create appearance stream data
-			PDFeObjs.PdfStreamObject oFormXObject = PdfRendering2.AppearanceBuilder.DrawPdfIndiObjForFormXObject(this.GetDictionary(), null, null);
+			PDFeObjs.PdfStreamObject oFormXObject = PdfRendering2.AppearanceBuilder.BuildAppearance(this.GetDictionary(), null, null);
 
 			// ..wrap the appearance stream
 			this.appearance = new PDFAnnotationAppearance(oFormXObject);

@@ -241,7 +241,7 @@ namespace GARSALIX.Components.PDFView4NET.Annotations
         internal override void CreateAppearance()
         {
             //Normal Appearance
-            GARSALIX.Components.PDFEngine.PDFObjects.PdfStreamObject normalAppearance = AppearanceBuilder.CreateAppearanceStream(this.GetDictionary(), null, null);
+            GARSALIX.Components.PDFEngine.PDFObjects.PdfStreamObject normalAppearance = AppearanceBuilder.BuildAppearance(this.GetDictionary(), null, null);
             this.appearance = new PDFAnnotationAppearance(normalAppearance);
 
             GARSALIX.Components.PDFEngine.PDFObjects.PdfDictionary apdict = new GARSALIX.Components.PDFEngine.PDFObjects.PdfDictionary();
@@ -543,7 +543,7 @@ namespace GARSALIX.Components.PDFView4NET.Annotations
                     string unit = "pt";
                     // Called only to extract the unit from the ratio string; the length for 1 is
                     // thrown away.
-                    AppearanceBuilder.GetLengthFromUnit(value, 1, out unit);
+                    AppearanceBuilder.ConvertPointToUnit(value, 1, out unit);
                     PdfDictionary d01 = new PdfDictionary();
                     d01["/U"] = new PdfString(unit);
                     d01["/C"] = new PdfNumber(1.0);
@@ -594,7 +594,7 @@ namespace GARSALIX.Components.PDFView4NET.Annotations
                 string scale = measure.GetObjectText("/R", "1 pt = 1 pt");
                 // The point length is converted through the ratio string, which also supplies the
                 // unit shown.
-                length = AppearanceBuilder.GetLengthFromUnit(scale, length, out unit);
+                length = AppearanceBuilder.ConvertPointToUnit(scale, length, out unit);
             }
 
             // Invariant culture keeps a dot decimal separator and at most three decimals, for

@@ -413,7 +413,7 @@ namespace GARSALIX.Components.PDFView4NET.Annotations
         {
             // The appearance stream is built from the annotation dictionary and then stored both
             // as the appearance object and as the /N entry of /AP.
-            GARSALIX.Components.PDFEngine.PDFObjects.PdfStreamObject normalAppearance = AppearanceBuilder.CreateAppearanceStream(this.GetDictionary(), null, null);
+            GARSALIX.Components.PDFEngine.PDFObjects.PdfStreamObject normalAppearance = AppearanceBuilder.BuildAppearance(this.GetDictionary(), null, null);
             this.appearance = new PDFAnnotationAppearance(normalAppearance);
 
             GARSALIX.Components.PDFEngine.PDFObjects.PdfDictionary apdict = new GARSALIX.Components.PDFEngine.PDFObjects.PdfDictionary();

@@ -102,7 +102,7 @@ namespace GARSALIX.Components.PDFView4NET.Annotations
                 // A missing name reads as "Custom"; the leading slash is dropped and literal
                 // escapes are decoded.
                 string iconName = GetDictionary().GetObjectText("/Name", "/Custom").Substring(1);
-                return StreamFilters.StreamDecoder.DecodeLiteralString(iconName);
+                return StreamFilters.StreamDecoder.DecodeName(iconName);
             }
             set
             {
@@ -121,7 +121,7 @@ namespace GARSALIX.Components.PDFView4NET.Annotations
                         isStandardAppearance = true; // stamp annotation is of standard type
                     }
                     else
-                        GetDictionary().SetName("/Name", "/" + StreamFilters.StreamDecoder.EncodeLiteralString(value));
+                        GetDictionary().SetName("/Name", "/" + StreamFilters.StreamDecoder.EncodeName(value));
 
                     this.NotifyPropertyChanged("IconName", isStandardAppearance);
                 }

@@ -173,7 +173,7 @@ namespace GARSALIX.Components.PDFView4NET.Annotations
             {
                 // A missing name reads as "Custom"; the first character is always dropped.
                 string iconName = GetDictionary().GetObjectText("/Name", "/Custom").Substring(1);
-                return StreamFilters.StreamDecoder.DecodeLiteralString(iconName);
+                return StreamFilters.StreamDecoder.DecodeName(iconName);
             }
             set
             {
@@ -191,7 +191,7 @@ namespace GARSALIX.Components.PDFView4NET.Annotations
                         isStandardAppearance = true; // text annotation is of standard type
                     }
                     else
-                        GetDictionary().SetName("/Name", "/" + StreamFilters.StreamDecoder.EncodeLiteralString(value));
+                        GetDictionary().SetName("/Name", "/" + StreamFilters.StreamDecoder.EncodeName(value));
                     this.NotifyPropertyChanged("IconName", isStandardAppearance);
                 }
             }

@@ -61,7 +61,7 @@ namespace GARSALIX.Components.PDFView4NET.Forms
                 this.Appearance.Height = rect.Height;
 
             // set up content stream
-            this.appearance.GetAppearanceData().OpenStream();
+            this.appearance.GetAppearanceData().Reset();
 
             PdfArray matrix = this.GetRotationMatrix();
             this.appearance.GetAnnotationDictionary().GetDictionary().SetArray("/Matrix", matrix);

@@ -777,7 +777,7 @@ namespace GARSALIX.Components.PDFView4NET.Forms
 					if (fieldValue.StartsWith("/"))
 					{
 						fieldValue = fieldValue.Substring(1);
-						fieldValue = StreamFilters.StreamDecoder.DecodeString(fieldValue);
+						fieldValue = StreamFilters.StreamDecoder.DecodeName(fieldValue);
 					}
 
 					writer.WriteString(fieldValue);
@@ -857,7 +857,7 @@ namespace GARSALIX.Components.PDFView4NET.Forms
 					if (fieldValue.StartsWith("/"))
 					{
 						fieldValue = fieldValue.Substring(1);
-						fieldValue = StreamFilters.StreamDecoder.DecodeString(fieldValue);
+						fieldValue = StreamFilters.StreamDecoder.DecodeName(fieldValue);
 					}
 
 					writer.WriteString(fieldValue);

@@ -124,7 +124,7 @@ namespace GARSALIX.Components.PDFView4NET.Forms
 				{
 					if (bs == PDFBorderStyle.Dashed)
 					{
-						sc.SetDashStyle(LineCapStyle.Circle);
+						sc.SetDashStyle(LineCapStyle.Dash);
 						sc.SetDashArray(new double[]{3*bw});
 					}
 						

@@ -169,13 +169,13 @@ namespace GARSALIX.Components.PDF4NET.Graphics.Barcodes
 		}
 
 		/// <summary>
-		/// The width in modules that RenderSymbol takes: one module a bar, one between bars. The bar
-		/// values are heights, not widths.
+		/// The width in modules that RenderSymbol takes: one module a bar, one between bars (the bar
+		/// values are heights, not widths), as a height bar symbol counts it.
 		/// </summary>
 		internal override double GetSymbolWidth(char symbol)
 		{
 			StandardBarcodeSymbol symRepr = (StandardBarcodeSymbol)barcodeSymbols[symbol];
-			return symRepr == null ? 0 : 2 * symRepr.Bars.Length - 1;
+			return symRepr == null ? 0 : new BarcodeInternals.HeightBarSymbol(symbol, 0, symRepr.Bars).CalculateWidth(1);
 		}
 
 		#endregion

@@ -335,10 +335,10 @@ namespace GARSALIX.Components.PDFView4NET.Graphics.Barcodes
 
                 if (this.dataDisplayLocation == BarcodeTextLocation.Above || this.dataDisplayLocation == BarcodeTextLocation.AboveEmbedded)
                 {
-                    textOptions = PdfContent.TextAlignment.AlignCentreBottom;
+                    textOptions = PdfContent.TextAlignment.BottomCenter;
                 }
                 else
-                    textOptions = PdfContent.TextAlignment.AlignCentreTop;
+                    textOptions = PdfContent.TextAlignment.TopCenter;
 
                 // The caption is laid out across the full width, quiet zones included, and over
                 // the inner height.

@@ -367,7 +367,7 @@ namespace GARSALIX.Components.PDFView4NET.Graphics.Fonts
 
 			if(descriptor != null)
 			{
-				StreamFilters.StreamDecoder._StandardFontStyle(descriptor.GetObjectText("/FontName", "/").Substring(1));
+				StreamFilters.StreamDecoder.DecodeName(descriptor.GetObjectText("/FontName", "/").Substring(1));
 				descriptor.GetObjectText("/FontBBox", "[0 0 0 0]");
 				descriptor.GetNumber("/Ascent", 0);
 				descriptor.GetNumber("/Descent", 0);
@@ -595,7 +595,7 @@ namespace GARSALIX.Components.PDFView4NET.Graphics.Fonts
 								fontdescriptor.SetName("/FontName", base_font);
 
 								PdfStreamObject fontfile2 = new PdfStreamObject();
-								fontfile2.SetRawStream(StreamFilters.StreamDecoder._CompressStreamCompile(font));
+								fontfile2.SetRawStream(StreamFilters.StreamDecoder.FlateEncode(font));
 								fontfile2.GetDictionary().SetName("/Filter", "/FlateDecode");
 								// Length1 holds the uncompressed size of the font program. The
 								// stream itself is stored Flate-compressed.
@@ -607,7 +607,7 @@ namespace GARSALIX.Components.PDFView4NET.Graphics.Fonts
 								if(fontdescriptor["/CIDSet"] != null)
 								{
 									PdfStreamObject cid = new PdfStreamObject();
-									cid.SetRawStream(StreamFilters.StreamDecoder._CompressStreamCompile(cidset));
+									cid.SetRawStream(StreamFilters.StreamDecoder.FlateEncode(cidset));
 									cid.GetDictionary().SetName("/Filter", "/FlateDecode");
 									fontdescriptor["/CIDSet"] = cid;
 								}
