@@ -346,7 +346,7 @@ namespace AnnotationPopups
         {
             // 0x11 is the virtual-key code for Ctrl. The high bit of GetKeyState means the key is
             // down.
-            short keyState = GetKeyState(0x11);
+            short keyState = (short)((Control.ModifierKeys & Keys.Control) != 0 ? 0x8000 : 0);
             bool controlDown = (keyState & 0x8000) == 0x8000;
             if ((this.selectionLength != 0) && !controlDown)
             {

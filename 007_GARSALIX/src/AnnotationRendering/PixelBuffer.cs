@@ -44,6 +44,8 @@ internal class PixelBuffer : IDisposable
         this.bitmap = new Bitmap(width, height,
             width * 4, PixelFormat.Format32bppArgb,
                 this.pixelsAddress);
+        // GDI+ gives a new bitmap the display's resolution; libgdiplus (Mono) leaves it 0.
+        using (System.Drawing.Graphics g = System.Drawing.Graphics.FromImage(this.bitmap)) this.bitmap.SetResolution(g.DpiX, g.DpiY);
         // Despite the parameter name, the value is written to every pixel; the default 0xffffffff
         // gives opaque white.
         this.FillPixels((int)firstPixel);

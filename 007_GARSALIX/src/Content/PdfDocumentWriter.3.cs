@@ -34,6 +34,7 @@ namespace Content
         private void Load(Stream stream, byte[] password)
         {
             global::PdfCore.PdfDocument source = new global::PdfCore.PdfDocument();
+            source.PasswordRequired += (sender, e) => e.Cancel = true;
             if (!source.Parse(stream, password))
                 throw new GARSALIX.Components.PDF4NET.PDFInvalidPasswordException("The password is not valid.");
 

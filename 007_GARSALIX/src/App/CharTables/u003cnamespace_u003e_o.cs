@@ -400,9 +400,9 @@ namespace ColorSpaceModels
 	/// </summary>
 	internal enum LineCapStyle
 	{
-		ModeA = 0,
-		ModeB = 1,
-		ModeC = 2,
+		Butt = 0,
+		Round = 1,
+		Square = 2,
 	}
 
 	/// <summary>

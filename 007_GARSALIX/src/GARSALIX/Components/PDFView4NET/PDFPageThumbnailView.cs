@@ -268,7 +268,7 @@ namespace GARSALIX.Components.PDFView4NET
           						// A click with Ctrl toggles one page, with Shift extends a block,
           						// and otherwise selects the page unless it is already selected,
           						// which keeps a multi-page selection intact for dragging.
-          						int i = GetKeyState((int)System.Windows.Forms.Keys.ControlKey);
+          						int i = (Control.ModifierKeys & System.Windows.Forms.Keys.Control) != 0 ? 4096 : 0;
 
 					if ((i & 4096) == 4096)
 					{
@@ -276,7 +276,7 @@ namespace GARSALIX.Components.PDFView4NET
 					}
 					else
 					{
-						i = GetKeyState((int)System.Windows.Forms.Keys.ShiftKey);
+						i = (Control.ModifierKeys & System.Windows.Forms.Keys.Shift) != 0 ? 4096 : 0;
                     
 						if ((i & 4096) == 4096)
 						{

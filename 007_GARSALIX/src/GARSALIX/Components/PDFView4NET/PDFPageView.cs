@@ -1594,8 +1594,8 @@ namespace GARSALIX.Components.PDFView4NET
             // Index 3 is the horizontal scroll bar height and 20 the vertical scroll bar width
             // (SM_CYHSCROLL and SM_CXVSCROLL). UpdateScrollSize uses them to allow for the space
             // the bars take.
-            this.horizontalScrollBarHeight = GetSystemMetrics(3);
-            this.verticalScrollBarWidth = GetSystemMetrics(20);
+            this.horizontalScrollBarHeight = SystemInformation.HorizontalScrollBarHeight;
+            this.verticalScrollBarWidth = SystemInformation.VerticalScrollBarArrowHeight;
 
             // All painting goes through PaintView into an off-screen bitmap. Opaque together with
             // the empty OnPaintBackground stops the background being erased first, which would
@@ -3906,7 +3906,7 @@ namespace GARSALIX.Components.PDFView4NET
                     // holding Shift constrains lines to horizontal or vertical
                     if (this.annotationControl is MeasureArrow || this.annotationControl is LineAnnotationTool)
                     {
-                        int keyState = GetKeyState(16);
+                        int keyState = (Control.ModifierKeys & Keys.Shift) != 0 ? 0x8000 : 0;
 
                         // The high bit of GetKeyState means the key is down. Key 16 is Shift. With
                         // Shift held, the line snaps to whichever axis has the larger move from

@@ -69,8 +69,8 @@ namespace GARSALIX.Components.WinForms
 
 			// System metric 3 is the height of a horizontal scroll bar and 20 is the width of a
 			// vertical one; UpdateDimensions uses both to decide when one bar forces the other.
-			hsbHeight = GetSystemMetrics(3);
-			vsbWidth = GetSystemMetrics(20);
+			hsbHeight = SystemInformation.HorizontalScrollBarHeight;
+			vsbWidth = SystemInformation.VerticalScrollBarArrowHeight;
 
 			canUpdate = true;
 		}

@@ -1082,8 +1082,8 @@ namespace GARSALIX.Components.PDF4NET.Security
 			encrpytDict["/P"]=new PDFNumber((int)this.Permissions);
 			encrpytDict["/V"]=new PDFNumber(v);
 			encrpytDict["/R"]=new PDFNumber(r);
-			// Crypt filters are written only for V4/R4 and V5/R5. V5 with R6 gets no /CF entries.
-			if ((v == 4 && r == 4) ||(v == 5 && r == 5))
+			// Crypt filters are written for V4/R4 and for V5 (R5 and R6).
+			if ((v == 4 && r == 4) || v == 5)
 			{ // crypt filter dictionary
 
 				encrpytDict["/StmF"] = new PDFName("/StdCF");

@@ -209,6 +209,53 @@ namespace GARSALIX.Components.PDF4NET.Graphics.Barcodes
 		#endregion
 
 		#region Methods
+
+		/// <summary>
+		/// Sets up the EAN symbol set: the digits 0-9 as left-hand odd (L, characters 0-9), left-hand
+		/// even (G, characters 16-25) and right-hand (R, '0'-'9') symbols, the guards, and the parity
+		/// patterns chosen by the first digit and by the supplement checksum.
+		/// </summary>
+		protected override void Initialize()
+		{
+			base.Initialize();
+			allowedSymbols = "0123456789";
+			enableCheckSum = true;
+			intercharacterGapSize = 0;
+			gapWeight = 7;
+			extensionOffset = 9;
+			supplementYDimension = yDimension;
+			// L widths, space first; R is the same widths bar first; G is R reversed.
+			byte[][] widths = { new byte[] {3, 2, 1, 1}, new byte[] {2, 2, 2, 1}, new byte[] {2, 1, 2, 2}, new byte[] {1, 4, 1, 1}, new byte[] {1, 1, 3, 2},
+				new byte[] {1, 2, 3, 1}, new byte[] {1, 1, 1, 4}, new byte[] {1, 3, 1, 2}, new byte[] {1, 2, 1, 3}, new byte[] {3, 1, 1, 2} };
+			for (int d = 0; d < 10; d++)
+			{
+				byte[] w = widths[d];
+				barcodeSymbols[(char)d] = new BarcodeSymbol((char)d, d, new byte[] {0, w[0], w[1], w[2], w[3]});
+				barcodeSymbols[(char)(d + 16)] = new BarcodeSymbol((char)(d + 16), d, new byte[] {0, w[3], w[2], w[1], w[0]});
+				barcodeSymbols[(char)('0' + d)] = new BarcodeSymbol((char)('0' + d), d, new byte[] {w[0], w[1], w[2], w[3]});
+			}
+			startSymbol = stopSymbol = (char)242;
+			middleSymbol = (char)243;
+			barcodeSymbols[startSymbol] = new BarcodeSymbol(startSymbol, 0, new byte[] {1, 1, 1});
+			barcodeSymbols[middleSymbol] = new BarcodeSymbol(middleSymbol, 0, new byte[] {0, 1, 1, 1, 1, 1});
+			barcodeSymbols[(char)240] = new BarcodeSymbol((char)240, 0, new byte[] {1, 1, 2});
+			barcodeSymbols[(char)241] = new BarcodeSymbol((char)241, 0, new byte[] {0, 1, 1});
+			rightEncodingTable = Parities("LLLLLL", "LLGLGG", "LLGGLG", "LLGGGL", "LGLLGG", "LGGLLG", "LGGGLL", "LGLGLG", "LGLGGL", "LGGLGL");
+			rightEncoding = Parities("LL", "LG", "GL", "GG");
+			rightExtensionEncoding = Parities("GGLLL", "GLGLL", "GLLGL", "GLLLG", "LGGLL", "LLGGL", "LLLGG", "LGLGL", "LGLLG", "LLGLG");
+		}
+
+		private static byte[][] Parities(params string[] rows)
+		{
+			byte[][] table = new byte[rows.Length][];
+			for (int i = 0; i < rows.Length; i++)
+			{
+				table[i] = new byte[rows[i].Length];
+				for (int j = 0; j < rows[i].Length; j++)
+					table[i][j] = (byte)(rows[i][j] == 'G' ? 16 : 0);
+			}
+			return table;
+		}
 		
 		/// <summary>
 		/// Retrieves the first digit of the barcode.
