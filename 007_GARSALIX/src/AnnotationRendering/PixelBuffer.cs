@@ -41,8 +41,10 @@ internal class PixelBuffer : IDisposable
         this.pixelsAddress = Marshal.UnsafeAddrOfPinnedArrayElement(this.pixels, 0);
         // The stride is width * 4 because each pixel is one 32-bit ARGB int and rows have no
         // padding.
+        // Premultiplied, which equals ARGB for the opaque and fully clear fills used here: only
+        // with it does libgdiplus (Mono) draw straight into the shared memory.
         this.bitmap = new Bitmap(width, height,
-            width * 4, PixelFormat.Format32bppArgb,
+            width * 4, PixelFormat.Format32bppPArgb,
                 this.pixelsAddress);
         // GDI+ gives a new bitmap the display's resolution; libgdiplus (Mono) leaves it 0.
         using (System.Drawing.Graphics g = System.Drawing.Graphics.FromImage(this.bitmap)) this.bitmap.SetResolution(g.DpiX, g.DpiY);
@@ -87,7 +89,7 @@ internal class PixelBuffer : IDisposable
         // Each call makes a new bitmap over the same pixel memory, so drawing through one shows in
         // all of them; they are kept in a list so Dispose can release them.
         Bitmap bitmap = new Bitmap(this.width, this.height,
-   this.width * 4, PixelFormat.Format32bppArgb,
+   this.width * 4, PixelFormat.Format32bppPArgb,
                this.pixelsAddress);
         bitmap.SetResolution((float)xdpi, (float)ydpi);
         bitmaps.Add(bitmap);

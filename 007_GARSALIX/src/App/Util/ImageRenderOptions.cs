@@ -28,7 +28,7 @@ namespace App.Util
 		/// </summary>
 		public ImageRenderOptions()
 		{
-			this.direction = BitGrids.RuleDirection.Horizontal;
+			this.direction = BitGrids.RuleDirection.Forward;
 			this.resolutionX = 96;
 			this.resolutionY = 96;
 		}

@@ -71,7 +71,7 @@ namespace GARSALIX.Components.PDF4NET.Forms
                 appearance.GraphicsContainerObject.Dictionary["/BBox"] = new PDFArray(new double[] { 0, 0, rct.Width, rct.Height });
             }
 
-            appearance.Canvas.Clear();
+            appearance.Canvas.ResetContentStream();
 
             PDFArray matrix = GetAppearanceMatrix();
             appearance.GraphicsContainerObject.Dictionary.SetArray("/Matrix", matrix);

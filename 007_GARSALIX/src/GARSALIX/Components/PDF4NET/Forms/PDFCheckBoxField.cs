@@ -65,6 +65,7 @@ namespace GARSALIX.Components.PDF4NET.Forms
             // ZapfDingbats supplies the check glyph; size 0 is the PDF convention for auto size.
             Widgets[0].Font = new PDFFont(PDFFontFace.ZapfDingbats, 0.0);
             Widgets[0].TextColor = new PDFRgbColor((byte)0, (byte)0, (byte)0);
+            (Widgets[0] as PDFCheckBoxWidget).CheckSymbolStyle = PDFCheckSymbolStyle.Check;
 
             (Widgets[0] as PDFCheckBoxWidget).CheckedNormalAppearance = new PDFAnnotationAppearance();
             (Widgets[0] as PDFCheckBoxWidget).UncheckedNormalAppearance = new PDFAnnotationAppearance();             

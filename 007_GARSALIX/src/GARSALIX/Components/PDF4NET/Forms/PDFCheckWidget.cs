@@ -684,7 +684,7 @@ namespace GARSALIX.Components.PDF4NET.Forms
 				annAppearance.Height = rectangle.Height;
 
 
-			annAppearance.Canvas.Clear();
+			annAppearance.Canvas.ResetContentStream();
 
 			// The Matrix for scaling the appearance conent.
 			PDFArray matrix = GetAppearanceMatrix();
