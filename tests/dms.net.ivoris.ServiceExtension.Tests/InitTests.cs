@@ -107,7 +107,9 @@ namespace dms.net.ivoris.ServiceExtension.Tests
 
             SaveSettings(System(1, Transfer("A")), System(2, Transfer("B")));
 
-            for (int i = 0; i < 100 && (OperationPluginConfigs(2).Length == 0 || new DmsNetApiConnectionsHelper(Path.GetDirectoryName(Cfg)).ReadConfiguration().RegisteredSystems.Count < 2); i++) Thread.Sleep(100);
+            // The plug-in applies the change on the watcher's thread; the file may be half written while it is polled.
+            Func<int> written = () => { try { return new DmsNetApiConnectionsHelper(Path.GetDirectoryName(Cfg)).ReadConfiguration().RegisteredSystems.Count; } catch (Exception) { return 0; } };
+            for (int i = 0; i < 100 && (OperationPluginConfigs(2).Length == 0 || written() < 2); i++) Thread.Sleep(100);
             Assert.NotEmpty(OperationPluginConfigs(2));
             Assert.Equal("dms.net.ivoris", ImportUser(2).Username);
             Assert.Equal(new[] { 1, 2 }, new DmsNetApiConnectionsHelper(Path.GetDirectoryName(Cfg)).ReadConfiguration().RegisteredSystems.Select(s => s.DmsId));

@@ -57,7 +57,12 @@ namespace dms.net.ivoris.ServiceExtension.Tests
 
         protected static void SaveSettings(params CKSystemSettings[] systems)
         {
-            new SettingsHelper(SettingsFile).SaveSettings(new CKSettings { SystemSettings = systems.ToList() });
+            // The plug-ins of earlier tests still watch the file and may be reading it just now.
+            for (int i = 0; ; i++)
+            {
+                try { new SettingsHelper(SettingsFile).SaveSettings(new CKSettings { SystemSettings = systems.ToList() }); return; }
+                catch (IOException) when (i < 20) { global::System.Threading.Thread.Sleep(100); }
+            }
         }
 
         /// <summary>Starts a server with the given registered systems (admin group 100 times the id) and loads the plug-in.</summary>

@@ -74,6 +74,8 @@ namespace AnnotationPopups
         public static extern int DestroyCaret();
         [DllImport("user32.dll")]
         public static extern short GetKeyState(short KeyCode);
+        // The caret calls above exist only in Windows' user32; Mono's Windows Forms has no caret API.
+        private static readonly bool systemCaret = Environment.OSVersion.Platform == PlatformID.Win32NT;
 
         /// <summary>
         /// Seeds one empty glyph list and one line offset so caret placement works before the first
@@ -194,8 +196,8 @@ namespace AnnotationPopups
                 caretWidth = this.GetLineHeightPixels();
                 nHeight = 1;
             }
-            CreateCaret(this.Handle, IntPtr.Zero, caretWidth, nHeight);
-            ShowCaret(this.Handle);
+            if (systemCaret) CreateCaret(this.Handle, IntPtr.Zero, caretWidth, nHeight);
+            if (systemCaret) ShowCaret(this.Handle);
             this.ResetLineOffsets();
             KeyEventArgs args = new KeyEventArgs(Keys.Left);
             this.OnKeyDown(args);
@@ -209,7 +211,7 @@ namespace AnnotationPopups
         /// </summary>
         protected override void OnLostFocus(EventArgs e)
         {
-            DestroyCaret();
+            if (systemCaret) DestroyCaret();
             if (!this.IsHighlighted)
             {
                 this.Field.Value = this.textBuffer.ToString();
@@ -293,7 +295,7 @@ namespace AnnotationPopups
             }
             this.caretIndex += column;
             Point point = this.GetCaretLocation();
-            SetCaretPos(point.X, point.Y);
+            if (systemCaret) SetCaretPos(point.X, point.Y);
             base.OnMouseDown(e);
         }
         /// <summary>
@@ -310,7 +312,7 @@ namespace AnnotationPopups
             {
                 return;
             }
-            DestroyCaret();
+            if (systemCaret) DestroyCaret();
             if (this.editCommitted != null)
             {
                 this.editCommitted(this, new PointerStateEventArgs(true, backward, new Point(0, 0)));
@@ -1284,7 +1286,7 @@ namespace AnnotationPopups
                     scrolled = true;
                 }
             }
-            SetCaretPos(caret.X, caret.Y);
+            if (systemCaret) SetCaretPos(caret.X, caret.Y);
             return scrolled;
         }
 

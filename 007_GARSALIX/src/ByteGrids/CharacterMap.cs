@@ -62,7 +62,9 @@ namespace ByteGrids
 			MemoryStream output = new MemoryStream();
 			output.WriteByte(0x78);
 			output.WriteByte(0x9C);
-			using (DeflateStream deflate = new DeflateStream(output, CompressionMode.Compress, true))
+			if (data.Length == 0)
+				output.Write(new byte[] { 3, 0 }, 0, 2); // an empty final block: Mono's DeflateStream writes none for no input
+			else using (DeflateStream deflate = new DeflateStream(output, CompressionMode.Compress, true))
 				deflate.Write(data, 0, data.Length);
 			uint a = 1, b = 0;
 			foreach (byte d in data)

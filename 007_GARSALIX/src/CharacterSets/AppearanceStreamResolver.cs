@@ -81,7 +81,7 @@ namespace CharacterSets
                 case "/FileAttachment":
                     // A note (lines on a sheet) or an attached sheet (a sheet with a folded
                     // corner), filled in the annotation colour (yellow without one).
-                    if (!stroke)
+                    if (!AppendColor(content, annotation.GetArray("/C", null), false))
                         content.Append("1 0.9 0 rg\n");
                     content.Append("0 G 1 w\n").Append(Format(0.5, 0.5, width - 1, height - 1)).Append(" re\nB\n");
                     if (annotation.GetText("/Subtype", "") == "/Text")
@@ -97,6 +97,8 @@ namespace CharacterSets
                 case "/Squiggly":
                     if (!AppendTextMarkup(content, annotation, llx, lly))
                         return null;
+                    if (resources == null && annotation.GetText("/Subtype", "") == "/Highlight")
+                        resources = MultiplyResources();
                     break;
                 default:
                     return null;
@@ -110,6 +112,21 @@ namespace CharacterSets
                 form.Dictionary.SetDictionary("/Resources", resources);
             form.Stream = System.Text.Encoding.ASCII.GetBytes(content.ToString());
             return form;
+        }
+
+        /// <summary>
+        /// Resources with the graphics state /GS0 that multiplies its colours with the page, so
+        /// the text under a highlight stays readable.
+        /// </summary>
+        private static PDFDictionary MultiplyResources()
+        {
+            PDFDictionary multiply = new PDFDictionary();
+            multiply.SetName("/BM", "/Multiply");
+            PDFDictionary states = new PDFDictionary();
+            states.SetDictionary("/GS0", multiply);
+            PDFDictionary resources = new PDFDictionary();
+            resources.SetDictionary("/ExtGState", states);
+            return resources;
         }
 
         /// <summary>
@@ -223,6 +240,8 @@ namespace CharacterSets
                         break;
                 }
             }
+            if (subtype == "/Highlight")
+                AppendColor(content.Append("/GS0 gs\n"), annotation.GetArray("/C", null), false);
             content.Append(subtype == "/Highlight" ? "f\n" : "S\n");
             return true;
         }

@@ -119,13 +119,15 @@ namespace Content
             EngineObjects.PdfString text = item as EngineObjects.PdfString;
             if (text != null)
             {
-                // A string that reads back to the same bytes stays text; others stay bytes.
+                // A string that reads back to the same bytes, or a UTF-16 text string, stays text;
+                // others stay bytes.
                 byte[] bytes = text.GetRawBytes();
                 if (bytes == null)
                     return new PDFString(text.Value);
                 string value = global::StreamFilters.DateFormatter.DecodeText(bytes);
                 byte[] encoded = global::StreamFilters.DateFormatter.EncodeText(value);
-                return SameBytes(bytes, encoded) ? new PDFString(value) : new PDFString(bytes);
+                bool unicode = bytes.Length >= 2 && bytes[0] == 0xFE && bytes[1] == 0xFF;
+                return unicode || SameBytes(bytes, encoded) ? new PDFString(value) : new PDFString(bytes);
             }
             return new PDFNull();
         }
@@ -138,6 +140,9 @@ namespace Content
             cosObject.SequenceNumber = streamObject.GetGeneration();
             cosObject.Dictionary = ImportDictionary(source, streamObject.GetDictionary(), imported);
             cosObject.Stream = streamObject.GetRawStream();
+            // The parser keeps no data for a stream of /Length 0: it stays a stream, empty.
+            if (cosObject.Stream == null && cosObject.Dictionary["/Length"] != null)
+                cosObject.Stream = new byte[0];
         }
 
         private PDFDictionary ImportDictionary(global::PdfCore.PdfDocument source, EngineObjects.PdfDictionary dictionary, Hashtable imported)

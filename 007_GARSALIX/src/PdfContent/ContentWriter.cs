@@ -92,7 +92,7 @@ streamOffset=0;
 states.Clear();
 states.Push(new GraphicsState2());
 }
-internal void DrawRectangle(StrokeStyle stroke,double x,double y,double width,double height)
+internal void DrawLine(StrokeStyle stroke,double x,double y,double width,double height)
 {
 if(stroke!=null&&stroke.Color!=null)
 {
@@ -102,7 +102,7 @@ PdfWriter.WriteStrokePath(content.GetStreamBuffer());
 }
 }
 
-internal void DrawLine(StrokeStyle stroke,double x,double y,double width,double height)
+internal void DrawRectangle(StrokeStyle stroke,double x,double y,double width,double height)
 {
 DrawLine(stroke,null,x,y,width,height,0);
 }

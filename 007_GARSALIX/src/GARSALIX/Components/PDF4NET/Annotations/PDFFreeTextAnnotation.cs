@@ -456,7 +456,7 @@ namespace GARSALIX.Components.PDF4NET.Annotations
       if (lr.Width > 0) this.Appearance.Width = lr.Width;
       if (lr.Height > 0) this.Appearance.Height = lr.Height;
 
-      (this.appearance).Canvas.Clear();
+      (this.appearance).Canvas.ResetContentStream();
 
       PDFArray matrix = GetAppearanceMatrix();
       this.appearance.GraphicsContainerObject.Dictionary.SetArray("/Matrix", matrix);

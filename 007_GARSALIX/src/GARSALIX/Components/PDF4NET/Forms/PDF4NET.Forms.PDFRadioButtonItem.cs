@@ -36,6 +36,7 @@ namespace GARSALIX.Components.PDF4NET.Forms
             TextColor = new PDFRgbColor(0, 0, 0);
             CheckedNormalAppearance = new PDFAnnotationAppearance();
             UncheckedNormalAppearance = new PDFAnnotationAppearance();
+            CheckSymbolStyle = PDFCheckSymbolStyle.Circle;
         }
 
         internal PDFRadioButtonItem(PDFCosObject rawWidget) : base (rawWidget)

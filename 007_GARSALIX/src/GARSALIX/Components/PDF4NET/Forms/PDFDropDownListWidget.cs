@@ -57,14 +57,14 @@ namespace GARSALIX.Components.PDF4NET.Forms
 			}
             // The canvas is cleared first so each rebuild replaces the earlier drawing instead of
             // adding to it.
-            this.appearance.Canvas.Clear();
+            this.appearance.Canvas.ResetContentStream();
             PDFArray matrixArray = this.GetAppearanceMatrix();
             this.appearance.GraphicsContainerObject.Dictionary.SetArray("/Matrix", matrixArray);
             base.DrawBackground(this.appearance);
             PDFRectangle newRectangle = base.DrawBorder(this.appearance, false);
-            // The rectangle inside the border is added as a closed path for the text area.
+            // The rectangle inside the border is set as the clip for the text area.
             ColorSpaceInfo.WriteRectangle(this.appearance.Canvas.RawStream.InternalStream, newRectangle.LLX , newRectangle.LLY, newRectangle.Width, newRectangle.Height, 0);
-            ColorSpaceInfo.ClosePath(this.appearance.Canvas.RawStream.InternalStream);
+            ColorSpaceInfo.ClipNonZero(this.appearance.Canvas.RawStream.InternalStream);
 			if (this.Font == null || DropDownListField.SelectedIndex == -1)
 				return;
             PDFDictionary pdfResourcesDictionary = this.appearance.GraphicsContainerObject.Dictionary.GetDictionary("/Resources", null);

@@ -61,18 +61,18 @@ namespace GARSALIX.Components.PDF4NET.Forms
 					appearance.Height = logicalRectangle.Height;
 			}
 			// Erase all 
-			appearance.Canvas.Clear();
+			appearance.Canvas.ResetContentStream();
 			// Adjust the matrix
 			PDFArray aMatrix = GetAppearanceMatrix();
 			this.appearance.GraphicsContainerObject.Dictionary.SetArray("/Matrix", aMatrix);
-			// The border call returns the area inside the border, which is then filled and used as
-			// the clip for the text rows below.
+			// The border call returns the area inside the border, which is then used as the clip for
+			// the text rows below.
 			this.DrawBackground(appearance);
 			PDFRectangle visibleClip = this.DrawBorder(appearance, false);
 			global::App.Digest.ColorSpaceInfo.WriteRectangle(this.appearance.Canvas.RawStream.InternalStream, visibleClip.LLX,visibleClip.LLY,
 				visibleClip.Width,
 				visibleClip.Height, 0);
-			global::App.Digest.ColorSpaceInfo.Fill(this.appearance.Canvas.RawStream.InternalStream);
+			global::App.Digest.ColorSpaceInfo.ClipNonZero(this.appearance.Canvas.RawStream.InternalStream);
 
 			// Without a font no text or selection can be written, so only background and border
 			// are kept.

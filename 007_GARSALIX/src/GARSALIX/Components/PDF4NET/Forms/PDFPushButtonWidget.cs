@@ -445,7 +445,7 @@ namespace GARSALIX.Components.PDF4NET.Forms
 				appearance.Height = logicalBounds.Height;				
 
 			// clear canvas
-			appearance.Canvas.Clear();
+			appearance.Canvas.ResetContentStream();
 
 			// set matrix
 			PDFArray matrix = this.GetAppearanceMatrix();
@@ -457,10 +457,10 @@ namespace GARSALIX.Components.PDF4NET.Forms
 			// draw border
 			PDFRectangle clipRect = this.DrawBorder(appearance, appearanceType == "/D");
 
-			// Writes the clip rectangle and restores graphics state straight to the raw stream.
-			// This pairs with state saved inside DrawBorder, so the order must stay.
+			// Writes the clip rectangle straight to the raw stream, so the caption stays inside the
+			// border.
 			ColorSpaceInfo.WriteRectangle(appearance.Canvas.RawStream.InternalStream, clipRect.LLX, clipRect.LLY, clipRect.Width, clipRect.Height, 0);
-			ColorSpaceInfo.RestoreState(appearance.Canvas.RawStream.InternalStream);
+			ColorSpaceInfo.ClipNonZero(appearance.Canvas.RawStream.InternalStream);
 
 			// draw caption
 			string caption = this.Caption;

@@ -278,7 +278,10 @@ namespace GARSALIX.Components.PDF4NET.Graphics.Barcodes
 
 			int actualRows = ComputeActualRows(dataCodewords);
 			int actualColumns = ComputeActualColumns(dataCodewords);
-			short[] codewords = GetCodewordsStream(dataCodewords, actualRows, actualColumns);
+			// ZXing.Net encodes the symbol with these rows and columns, row by row.
+			byte[][] rowRuns = BarcodeInternals.PDF417Encoder.Encode(GetData(), compactionMode, errorCorrectionLevel, actualRows, actualColumns);
+			if (rowRuns == null)
+				throw new BarcodeEncodingException("The data can not be encoded as a PDF 417 barcode.");
 
 			double barWidth = xDimension;
 			double barHeight = yDimension;
@@ -291,40 +294,8 @@ namespace GARSALIX.Components.PDF4NET.Graphics.Barcodes
 			double currentLeft = left + 2 * barWidth;
 			double currentTop = top + 2 * barWidth;
 
-			// The start and stop patterns are drawn once, at the full height of all rows.
-			RenderCodeword(currentLeft, currentTop, barWidth, barHeight * actualRows, leftStopRowCodewords, barColor);
-			// The stop pattern goes after the start pattern, the left indicator, the data columns
-			// and the right indicator, which is 17 * (columns + 3) modules along.
-			RenderCodeword(currentLeft + 17 * (actualColumns + 3) * barWidth, currentTop, barWidth, barHeight * actualRows, rightStopRowCodewords, barColor);
-
-			for (int rowIndex = 0; rowIndex < actualRows; rowIndex++)
-			{
-				int clusterIndex = rowIndex % 3;
-				// The base class table is named explicitly, because the clusters field of this
-				// class hides it and holds error-correction coefficients, not bar patterns.
-				int[] cluster = PDFBasePDF417Barcode.clusters[clusterIndex];
-
-				int clusterCodewordIndex = GetClusterCodewordIndex(
-					rowIndex, actualRows, actualColumns, (int)errorCorrectionLevel, clusterIndex);
-				int firstCodeword = cluster[clusterCodewordIndex];
-
-				int clusterCodewordIndex2 = GetClusterCodewordIndex2(
-					rowIndex, actualRows, actualColumns, (int)errorCorrectionLevel, clusterIndex);
-				int lastCodeword = cluster[clusterCodewordIndex2];
-
-				RenderCodeword(currentLeft + 17 * barWidth, currentTop + rowIndex * barHeight, barWidth, barHeight, GetCodewordBars(firstCodeword), barColor);
-				RenderCodeword(currentLeft + 34 * barWidth + 17 * barWidth * actualColumns, currentTop + rowIndex * barHeight, barWidth, barHeight, GetCodewordBars(lastCodeword), barColor);
-
-				for (int columnIndex = 0; columnIndex < actualColumns; columnIndex++)
-				{
-					// The codeword value is used as an index into the row's cluster, which gives
-					// its bar pattern. The data columns start 34 modules after the start pattern.
-					int codeword = codewords[rowIndex * actualColumns + columnIndex];
-                    RenderCodeword(
-						currentLeft + 17 * barWidth * (2 + columnIndex), currentTop + rowIndex * barHeight, 
-						barWidth, barHeight, GetCodewordBars(cluster[codeword]), barColor);			
-				}
-			}
+			for (int rowIndex = 0; rowIndex < rowRuns.Length; rowIndex++)
+				RenderCodeword(currentLeft, currentTop + rowIndex * barHeight, barWidth, barHeight, rowRuns[rowIndex], barColor);
 		}
 		#endregion
 	}

@@ -46,7 +46,7 @@ namespace GARSALIX.Components.PDF4NET.Graphics.Barcodes
             barcodeSymbols['.'] = new BitGrids.BarcodeSymbol('.', 0, new byte[] {2, 1, 2, 1, 2, 1, 1});
             barcodeSymbols['+'] = new BitGrids.BarcodeSymbol('+', 0, new byte[] {1, 1, 2, 1, 2, 1, 2});
             barcodeSymbols['A'] = new BitGrids.BarcodeSymbol('A', 0, new byte[] {1, 1, 2, 2, 1, 2, 1});
-            barcodeSymbols['B'] = new BitGrids.BarcodeSymbol('B', 0, new byte[] {1, 1, 1, 2, 1, 2, 2});
+            barcodeSymbols['B'] = new BitGrids.BarcodeSymbol('B', 0, new byte[] {1, 2, 1, 2, 1, 1, 2});
         }
     }
 }

@@ -245,6 +245,17 @@ namespace GARSALIX.Components.PDF4NET.Graphics.Barcodes
 			rightExtensionEncoding = Parities("GGLLL", "GLGLL", "GLLGL", "GLLLG", "LGGLL", "LLGGL", "LLLGG", "LGLGL", "LGLLG", "LLGLG");
 		}
 
+		// The viewer's EAN barcodes take over this symbol set and these parity tables.
+		internal char MiddleSymbol
+		{
+			get { return middleSymbol; }
+		}
+
+		internal byte[][][] ParityTables
+		{
+			get { return new byte[][][] { rightEncodingTable, rightEncoding, rightExtensionEncoding }; }
+		}
+
 		private static byte[][] Parities(params string[] rows)
 		{
 			byte[][] table = new byte[rows.Length][];

@@ -22,6 +22,31 @@ namespace GARSALIX.Components.PDF4NET.Graphics.Barcodes
 		{
 		}
 
+		protected override void Initialize()
+		{
+			base.Initialize();
+			separateCheckDigit = true;
+			requiredLength = new int[] {7};
+			// Six left-hand digits and no middle guard; the end guard is 010101.
+			stopSymbol = (char)244;
+			barcodeSymbols[stopSymbol] = new BitGrids.BarcodeSymbol(stopSymbol, 0, new byte[] {0, 1, 1, 1, 1, 1, 1});
+			// Parity rows by check digit for number system 0 (E: even, the G symbols at +16; O: odd);
+			// rows 10-19, for number system 1, are their inverse.
+			string[] parities = { "EEEOOO", "EEOEOO", "EEOOEO", "EEOOOE", "EOEEOO", "EOOEEO", "EOOOEE", "EOEOEO", "EOEOOE", "EOOEOE" };
+			parityOffsets = new byte[20][];
+			for (int i = 0; i < 20; i++)
+			{
+				parityOffsets[i] = new byte[6];
+				for (int j = 0; j < 6; j++)
+					parityOffsets[i][j] = (byte)((parities[i % 10][j] == 'E') == (i < 10) ? 16 : 0);
+			}
+		}
+
+		internal byte[][] ParityOffsets
+		{
+			get { return parityOffsets; }
+		}
+
 		protected override string GetBarcodeText() 
 		{
 			// expand the code to the UPC-A form

@@ -230,7 +230,10 @@ namespace GARSALIX.Components.PDFView4NET.Graphics.Barcodes {
 
             int actualRows = this.ComputeActualRows(dataCodewords);
             int actualColumns = this.ComputeActualColumns(dataCodewords);
-            short[] words = this.GetCodewordsStream(dataCodewords, actualRows, actualColumns);
+            // ZXing.Net encodes the symbol with these rows and columns, row by row.
+            byte[][] rowRuns = BarcodeInternals.PDF417Encoder.Encode(this.GetData(), this.compactionMode, this.errorCorrectionLevel, actualRows, actualColumns);
+            if (rowRuns == null)
+                throw new BarcodeEncodingException("The data can not be encoded as a PDF 417 barcode.");
 
             double barWidth = this.xDimension;
             double barHeight = this.yDimension;
@@ -244,36 +247,8 @@ namespace GARSALIX.Components.PDFView4NET.Graphics.Barcodes {
             double left = this.left + 2 * barWidth;
             double top = this.top + 2 * barWidth;
 
-            this.RenderCodeword(left, top, barWidth, barHeight * actualRows, clusterZeroUpCodeword, this.barColor);
-            // The stop pattern comes after the start pattern, the left indicator, the data columns
-            // and the right indicator, which is 17 times (columns + 3) modules in.
-            this.RenderCodeword(left + 17 * (actualColumns + 3) * barWidth, top, barWidth, barHeight * actualRows, clusterZeroDownCodeword, this.barColor);
-
-            for (int i = 0; i < actualRows; i++) {
-                // Rows cycle through three clusters, and both indicators and data codewords are
-                // looked up in the current row's cluster table.
-                int cluster = i % 3;
-                var dvalues = clusters[cluster];
-
-                int index1 = this.GetLeftRowIndicator(i, actualRows, actualColumns, (int)this.errorCorrectionLevel, cluster);
-                int index2 = this.GetRightRowIndicator(i, actualRows, actualColumns, (int)this.errorCorrectionLevel, cluster);
-                int value1 = dvalues[index1];
-           
-                int value2 = dvalues[index2];
-
-                this.RenderCodeword(left + 17 * barWidth, top + i * barHeight, barWidth, barHeight, this.GetCodewordBars(value1), this.barColor);
-                this.RenderCodeword(left + 34 * barWidth + 17 * barWidth * actualColumns, top + i * barHeight, barWidth, barHeight, this.GetCodewordBars(value2), this.barColor);
-
-                for (int j = 0; j < actualColumns; j++) {
-                    var wIndex = i * actualColumns + j;
-                    var wordI = words[wIndex];
-                    // Codewords index the cluster table directly, so each value must be inside its
-                    // range.
-                    int value = dvalues[wordI];
-                    var codeword = this.GetCodewordBars(value);
-                    this.RenderCodeword(left + 17 * barWidth * (2 + j), top + i * barHeight, barWidth, barHeight, codeword, this.barColor);
-                }
-            }
+            for (int i = 0; i < rowRuns.Length; i++)
+                this.RenderCodeword(left, top + i * barHeight, barWidth, barHeight, rowRuns[i], this.barColor);
         }
     }
 }

@@ -64,6 +64,25 @@ namespace GARSALIX.Components.PDFView4NET.Graphics.Barcodes {
 
         #region Constructors and Destructors
 
+        // The constants and the text submode tables are PDF4NET's.
+        static PDFBasePDF417Barcode() {
+            MaxDataCodewords = PDF4NET.Graphics.Barcodes.PDFBasePDF417Barcode.MaxDataCodewords;
+            PrimeModulusPolynomial = PDF4NET.Graphics.Barcodes.PDFBasePDF417Barcode.PrimeModulusPolynomial;
+            ByteShiftMode = PDF4NET.Graphics.Barcodes.PDFBasePDF417Barcode.ByteShiftMode;
+            ByteShift = PDF4NET.Graphics.Barcodes.PDFBasePDF417Barcode.ByteShift;
+            PadValue = PDF4NET.Graphics.Barcodes.PDFBasePDF417Barcode.PadValue;
+            LowerLatch = PDF4NET.Graphics.Barcodes.PDFBasePDF417Barcode.LowerLatch;
+            MixedLatch = PDF4NET.Graphics.Barcodes.PDFBasePDF417Barcode.MixedLatch;
+            PunctuationShift = PDF4NET.Graphics.Barcodes.PDFBasePDF417Barcode.PunctuationShift;
+            AlphaShift = PDF4NET.Graphics.Barcodes.PDFBasePDF417Barcode.AlphaShift;
+            MixedAlphaLatch = PDF4NET.Graphics.Barcodes.PDFBasePDF417Barcode.MixedAlphaLatch;
+            PunctuationAlphaLatch = PDF4NET.Graphics.Barcodes.PDFBasePDF417Barcode.PunctuationAlphaLatch;
+            alphaModeChars = PDF4NET.Graphics.Barcodes.PDFBasePDF417Barcode.alphaModeChars;
+            lowerModeChars = PDF4NET.Graphics.Barcodes.PDFBasePDF417Barcode.lowerModeChars;
+            mixedModeChars = PDF4NET.Graphics.Barcodes.PDFBasePDF417Barcode.mixedModeChars;
+            punctuationModeChars = PDF4NET.Graphics.Barcodes.PDFBasePDF417Barcode.punctuationModeChars;
+        }
+
         /// <summary>
         /// Creates a new instance of <see cref="PDFBasePDF417Barcode"/>.
         /// </summary>

@@ -155,6 +155,29 @@ namespace GARSALIX.Components.PDFView4NET.Graphics.Barcodes
 		}
 
 		/// <summary>
+		/// Takes over the symbol set and the parity tables that PDF4NET's EAN barcodes set up.
+		/// </summary>
+		protected override void Initialize()
+		{
+			base.Initialize();
+			PDF4NET.Graphics.Barcodes.PDFEAN13Barcode ean = new PDF4NET.Graphics.Barcodes.PDFEAN13Barcode();
+			foreach (System.Collections.DictionaryEntry entry in ean.BarcodeSymbols)
+				barcodeSymbols[entry.Key] = new BarcodeSymbol((char)entry.Key, ((BitGrids.BarcodeSymbol)entry.Value).CheckValue, ((BitGrids.BarcodeSymbol)entry.Value).Bars);
+			allowedSymbols = ean.AllowedSymbols;
+			enableCheckSum = true;
+			intercharacterGapSize = 0;
+			symbolModuleCount = 7;
+			supplementSpacing = 9;
+			supplementYDimension = yDimension;
+			startSymbol = ean.StartSymbol;
+			stopSymbol = ean.StopSymbol;
+			middleSymbol = ean.MiddleSymbol;
+			dataParityPatterns = ean.ParityTables[0];
+			twoDigitSupplementParity = ean.ParityTables[1];
+			fiveDigitSupplementParity = ean.ParityTables[2];
+		}
+
+		/// <summary>
 		/// The first character of the display text is drawn outside the bars when the text is
 		/// embedded; EAN8 overrides this to return nothing.
 		/// </summary>

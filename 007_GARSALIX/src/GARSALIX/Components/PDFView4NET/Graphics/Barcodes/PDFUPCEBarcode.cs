@@ -92,6 +92,20 @@ namespace GARSALIX.Components.PDFView4NET.Graphics.Barcodes
 		}
 
 		/// <summary>
+		/// Takes over the end guard and the parity rows of PDF4NET's UPC-E barcode.
+		/// </summary>
+		protected override void Initialize()
+		{
+			base.Initialize();
+			PDF4NET.Graphics.Barcodes.PDFUPCEBarcode upce = new PDF4NET.Graphics.Barcodes.PDFUPCEBarcode();
+			separateCheckDigit = true;
+			requiredLength = upce.RequiredLength;
+			stopSymbol = upce.StopSymbol;
+			barcodeSymbols[stopSymbol] = new BarcodeInternals.BarcodeSymbol(stopSymbol, 0, ((BitGrids.BarcodeSymbol)upce.BarcodeSymbols[stopSymbol]).Bars);
+			evenPatterns = upce.ParityOffsets;
+		}
+
+		/// <summary>
 		/// Algorithm to extract valid UPCA code from an UPCE.
 		/// </summary>
 		/// <param name="upce"></param>

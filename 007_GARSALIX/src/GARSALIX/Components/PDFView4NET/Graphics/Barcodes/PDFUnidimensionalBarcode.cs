@@ -335,10 +335,10 @@ namespace GARSALIX.Components.PDFView4NET.Graphics.Barcodes
 
                 if (this.dataDisplayLocation == BarcodeTextLocation.Above || this.dataDisplayLocation == BarcodeTextLocation.AboveEmbedded)
                 {
-                    textOptions = PdfContent.TextAlignment.BottomCenter;
+                    textOptions = PdfContent.TextAlignment.TopCenter;
                 }
                 else
-                    textOptions = PdfContent.TextAlignment.TopCenter;
+                    textOptions = PdfContent.TextAlignment.BottomCenter;
 
                 // The caption is laid out across the full width, quiet zones included, and over
                 // the inner height.
