@@ -17,40 +17,11 @@ namespace ByteGrids
 		internal static readonly System.Text.Encoding TextEncoding = System.Text.Encoding.GetEncoding(28591);
 
 		/// <summary>
-		/// Writes a PDF name without its leading slash: characters outside '!'..'~', the delimiters
-		/// and '#' become #xx (PDF 1.7, 7.3.5).
+		/// Writes a PDF name without its leading slash (StreamDecoder.EncodeName).
 		/// </summary>
 		internal static string EncodeName(string name)
 		{
-			StringBuilder result = new StringBuilder();
-			foreach (byte b in System.Text.Encoding.UTF8.GetBytes(name))
-			{
-				if (b < 0x21 || b > 0x7E || "#()<>[]{}/%".IndexOf((char)b) >= 0)
-					result.Append('#').Append(b.ToString("X2"));
-				else
-					result.Append((char)b);
-			}
-			return result.ToString();
-		}
-
-		/// <summary>
-		/// Reverses EncodeName: #xx sequences become the bytes they stand for, read as UTF-8.
-		/// </summary>
-		internal static string DecodeName(string name)
-		{
-			MemoryStream bytes = new MemoryStream();
-			for (int i = 0; i < name.Length; i++)
-			{
-				int code;
-				if (name[i] == '#' && i + 2 < name.Length && int.TryParse(name.Substring(i + 1, 2), System.Globalization.NumberStyles.HexNumber, null, out code))
-				{
-					bytes.WriteByte((byte)code);
-					i += 2;
-				}
-				else
-					bytes.WriteByte((byte)name[i]);
-			}
-			return System.Text.Encoding.UTF8.GetString(bytes.ToArray());
+			return StreamFilters.StreamDecoder.EncodeName(name);
 		}
 
 		/// <summary>

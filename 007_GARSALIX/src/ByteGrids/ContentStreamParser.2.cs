@@ -67,7 +67,7 @@ namespace ByteGrids
                     if (name != "BI" && name != "ID")
                         this.operators.Add(op);
                     if (name == "ID")
-                        index = SkipInlineImageData(index);
+                        index = Content.ContentParserBase.SkipInlineImageData(this.contentStream, index);
                     operands.Clear();
                     numeric = true;
                 }
@@ -78,20 +78,6 @@ namespace ByteGrids
                 }
                 type = PdfTokenizer.PeekTokenType(this.contentStream, index);
             }
-        }
-
-        /// <summary>
-        /// The position after the EI that ends the inline image data starting at index.
-        /// </summary>
-        private int SkipInlineImageData(int index)
-        {
-            for (int i = index + 1; i + 1 < this.contentStream.Length; i++)
-            {
-                if (this.contentStream[i] == 'E' && this.contentStream[i + 1] == 'I' && PdfTokenizer.IsWhitespace(this.contentStream[i - 1]) &&
-                    (i + 2 == this.contentStream.Length || PdfTokenizer.IsWhitespace(this.contentStream[i + 2])))
-                    return i + 2;
-            }
-            return this.contentStream.Length;
         }
 
         /// <summary>

@@ -331,8 +331,8 @@ namespace ByteGrids
                 if (pdfFontCosObject != null)
                 {
                     // Fonts are cached by source object ID across pages, so one font object is
-                    // parsed only once.
-                    string fontObjectID = pdfFontCosObject.SourceObjectID.ToString(System.Globalization.CultureInfo.InvariantCulture);
+                    // parsed only once; a copied font (source ID 0, as in an extracted page) is keyed by itself.
+                    object fontObjectID = pdfFontCosObject.SourceObjectID == 0 ? (object)pdfFontCosObject : pdfFontCosObject.SourceObjectID.ToString(System.Globalization.CultureInfo.InvariantCulture);
                     if (GlobalCache[fontObjectID] != null)
                         pdfFont = GlobalCache[fontObjectID] as FontMetricsData;
                     else

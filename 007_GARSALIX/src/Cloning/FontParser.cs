@@ -131,7 +131,7 @@ namespace Cloning
 		private static PDFCosObject CompressedStream(byte[] data, bool withLength1)
 		{
 			PDFCosObject stream = new PDFCosObject();
-			stream.Stream = StreamFilters.StreamDecoder.FlateEncode(data);
+			stream.Stream = ByteGrids.CharacterMap.EncodeStream(data);
 			stream.Dictionary.SetName("/Filter", "/FlateDecode");
 			if (withLength1)
 				stream.Dictionary.SetInteger("/Length1", data.Length);

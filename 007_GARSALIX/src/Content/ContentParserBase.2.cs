@@ -30,7 +30,7 @@ namespace Content
                 {
                     OperatorType op = OperatorResolver.GetOperatorType(token);
                     if (op == OperatorType.ID)
-                        index = SkipInlineImageData(index);
+                        index = SkipInlineImageData(this.contentStream, index);
                     else
                         ProcessOperator(op);
                     this.Operands.Clear();
@@ -45,15 +45,15 @@ namespace Content
         /// The position after the EI that ends the inline image data starting at index: an EI with
         /// white space before it and white space or the end of the data after it.
         /// </summary>
-        private int SkipInlineImageData(int index)
+        internal static int SkipInlineImageData(byte[] contentStream, int index)
         {
-            for (int i = index + 1; i + 1 < this.contentStream.Length; i++)
+            for (int i = index + 1; i + 1 < contentStream.Length; i++)
             {
-                if (this.contentStream[i] == 'E' && this.contentStream[i + 1] == 'I' && PdfTokenizer.IsWhitespace(this.contentStream[i - 1]) &&
-                    (i + 2 == this.contentStream.Length || PdfTokenizer.IsWhitespace(this.contentStream[i + 2])))
+                if (contentStream[i] == 'E' && contentStream[i + 1] == 'I' && PdfTokenizer.IsWhitespace(contentStream[i - 1]) &&
+                    (i + 2 == contentStream.Length || PdfTokenizer.IsWhitespace(contentStream[i + 2])))
                     return i + 2;
             }
-            return this.contentStream.Length;
+            return contentStream.Length;
         }
 
         /// <summary>

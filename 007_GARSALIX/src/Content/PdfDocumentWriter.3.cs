@@ -151,7 +151,7 @@ namespace Content
             if (dictionary == null)
                 return result;
             foreach (string key in dictionary.GetKeys())
-                result.SetItem(key, ImportObject(source, dictionary[key], imported));
+                result.SetItem("/" + global::StreamFilters.StreamDecoder.EncodeName(key.Substring(1)), ImportObject(source, dictionary[key], imported));
             return result;
         }
 

@@ -52,7 +52,7 @@ namespace Fax
 				else
 				{
 					writer.SetField(TiffTag.COMPRESSION, TiffCompression.CCITTFAX3);
-					Group3Opt options = k > 0 ? Group3Opt.ENCODING2D : Group3Opt.UNKNOWN;
+					Group3Opt options = k > 0 ? Group3Opt.ENCODING2D : 0;
 					if (byteAlign)
 						options |= Group3Opt.FILLBITS;
 					writer.SetField(TiffTag.GROUP3OPTIONS, options);

@@ -343,7 +343,7 @@ namespace FontFileParsers
 			{
 				byte[] program = BuildFontFile();
 				PdfStreamObject fontFile = new PdfStreamObject();
-				fontFile.SetRawStream(StreamFilters.StreamDecoder.FlateEncode(program));
+				fontFile.SetRawStream(ByteGrids.CharacterMap.EncodeStream(program));
 				fontFile.GetDictionary().SetName("/Filter", "/FlateDecode");
 				fontFile.GetDictionary().SetInt("/Length1", program.Length);
 				fd.SetStreamObject("/FontFile2", fontFile);
@@ -396,7 +396,7 @@ namespace FontFileParsers
 		private PdfStreamObject CreateToUnicode()
 		{
 			PdfStreamObject stream = new PdfStreamObject();
-			stream.SetRawStream(StreamFilters.StreamDecoder.FlateEncode(System.Text.Encoding.ASCII.GetBytes(CreateToUnicodeCMap())));
+			stream.SetRawStream(ByteGrids.CharacterMap.EncodeStream(System.Text.Encoding.ASCII.GetBytes(CreateToUnicodeCMap())));
 			stream.GetDictionary().SetName("/Filter", "/FlateDecode");
 			return stream;
 		}

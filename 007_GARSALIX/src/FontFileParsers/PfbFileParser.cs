@@ -77,7 +77,7 @@ namespace FontFileParsers
 				MemoryStream encodedStream = new MemoryStream();
 				// The joined segments are compressed with Deflate, which the caller marks as
 				// /FlateDecode.
-				byte[] deflated = StreamFilters.StreamDecoder.FlateEncode(streamRead.ToArray());
+				byte[] deflated = ByteGrids.CharacterMap.EncodeStream(streamRead.ToArray());
 				encodedStream.Write(deflated, 0, deflated.Length);
 
 				return encodedStream;

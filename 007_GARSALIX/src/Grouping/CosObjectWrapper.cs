@@ -49,9 +49,9 @@ namespace Grouping
 			get
 			{
 				string subtype = _streamObject.Dictionary.GetText("/Subtype", "");
-				return subtype.Length > 0 ? ByteGrids.CharacterMap.DecodeName(subtype.Substring(1)) : "";
+				return subtype.Length > 0 ? StreamFilters.StreamDecoder.DecodeName(subtype.Substring(1)) : "";
 			}
-			set { _streamObject.Dictionary.SetName("/Subtype", "/" + ByteGrids.CharacterMap.EncodeName(value)); }
+			set { _streamObject.Dictionary.SetName("/Subtype", "/" + StreamFilters.StreamDecoder.EncodeName(value)); }
 		}
 	}
 }

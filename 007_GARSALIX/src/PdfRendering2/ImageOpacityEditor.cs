@@ -45,7 +45,7 @@ namespace PdfRendering2
 			dictionary.SetName("/ColorSpace", colorSpace);
 			dictionary.SetInt("/BitsPerComponent", 8);
 			dictionary.SetName("/Filter", "/FlateDecode");
-			image.SetRawStream(StreamFilters.StreamDecoder.FlateEncode(samples));
+			image.SetRawStream(ByteGrids.CharacterMap.EncodeStream(samples));
 			return image;
 		}
 

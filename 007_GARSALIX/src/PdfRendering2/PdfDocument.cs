@@ -577,9 +577,11 @@ namespace PdfRendering2
 		/// <summary>
 		/// Drops the cached page of that index (and its metafile), so the next use reads it again
 		/// from the page dictionary. An index outside the pages, such as -1, does nothing.
+		/// The page's objects are read from the file first, so a copy of its dictionary holds them.
 		/// </summary>
 		internal void RefreshPage(int pageNumber)
 		{
+			if (pageNumber >= 0 && pageNumber < pdfFile.PageCount) pdfFile.GetPage(pageNumber);
 			if (pageNumber < 0 || pageNumber >= pages.Length || pages[pageNumber] == null) return;
 			if (pages[pageNumber].GetMetafile() != null) pages[pageNumber].GetMetafile().Dispose();
 			pages[pageNumber] = null;
@@ -1081,7 +1083,8 @@ namespace PdfRendering2
 
 				// bounds are returned in hundredths of an inch
 
-				RectangleF printArea = e.PageSettings.PrintableArea;
+				// Mono reports an empty printable area: the whole paper is printable then.
+				RectangleF printArea = e.PageSettings.PrintableArea.IsEmpty ? new RectangleF(0, 0, e.PageSettings.PaperSize.Width, e.PageSettings.PaperSize.Height) : e.PageSettings.PrintableArea;
 				// PrintableArea is reported in portrait orientation, so width and height are
 				// swapped for landscape to match PageBounds.
 				if (e.PageSettings.Landscape)

@@ -88,30 +88,6 @@ namespace StreamFilters
 		}
 
 		/// <summary>
-		/// Deflates data into a zlib stream (header, deflate data, Adler-32).
-		/// </summary>
-		internal static byte[] FlateEncode(byte[] data)
-		{
-			MemoryStream output = new MemoryStream();
-			output.WriteByte(0x78);
-			output.WriteByte(0x9C);
-			using (DeflateStream deflater = new DeflateStream(output, CompressionMode.Compress, true))
-				deflater.Write(data, 0, data.Length);
-			uint a = 1, b = 0;
-			foreach (byte value in data)
-			{
-				a = (a + value) % 65521;
-				b = (b + a) % 65521;
-			}
-			uint adler = (b << 16) | a;
-			output.WriteByte((byte)(adler >> 24));
-			output.WriteByte((byte)(adler >> 16));
-			output.WriteByte((byte)(adler >> 8));
-			output.WriteByte((byte)adler);
-			return output.ToArray();
-		}
-
-		/// <summary>
 		/// Compresses a stream's data with Flate, and encrypts it for objectNumber when a security
 		/// handler is given.
 		/// </summary>
@@ -119,7 +95,7 @@ namespace StreamFilters
 		{
 			if (data == null)
 				return null;
-			return Encrypt(security, objectNumber, 0, FlateEncode(data));
+			return Encrypt(security, objectNumber, 0, ByteGrids.CharacterMap.EncodeStream(data));
 		}
 
 		internal static byte[] LzwDecode(byte[] data, PdfDictionary parameters)

@@ -28,7 +28,7 @@ namespace GARSALIX.Components.PDF4NET
 			{
 				// Names are escaped and prefixed with '/' to form the dictionary key; a missing
 				// property reads as null.
-				propertyName = '/' + CharacterMap.EncodeName(propertyName);
+				propertyName = '/' + StreamFilters.StreamDecoder.EncodeName(propertyName);
 
 				return _propertiesDictionary.GetText(propertyName, null);
 			}
@@ -45,7 +45,7 @@ namespace GARSALIX.Components.PDF4NET
 					throw new ArgumentException("Property \""+propertyName+"\" cannot be set because it is a builtin property.","propertyName");
 				}
 
-				propertyName = '/' + CharacterMap.EncodeName(propertyName);
+				propertyName = '/' + StreamFilters.StreamDecoder.EncodeName(propertyName);
 				// Assigning null deletes the property instead of storing an empty value.
 				if (value != null)
 				{

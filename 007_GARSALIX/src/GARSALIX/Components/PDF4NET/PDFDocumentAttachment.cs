@@ -255,7 +255,7 @@ namespace GARSALIX.Components.PDF4NET
 				{
 					// The stored name has its leading "/" removed and is decoded back to a plain
 					// MIME string. The setter encodes it the same way.
-					subtype = CharacterMap.DecodeName(subtype.Substring(1));
+					subtype = StreamFilters.StreamDecoder.DecodeName(subtype.Substring(1));
 				}
 
 				return subtype;
@@ -263,7 +263,7 @@ namespace GARSALIX.Components.PDF4NET
 			set
 			{
                 PDFCosObject stream = this.GetEmbeddedStream();
-                string s = CharacterMap.EncodeName(value);
+                string s = StreamFilters.StreamDecoder.EncodeName(value);
 				stream.Dictionary.SetName("/Subtype", "/" + s);
 			}
 		}

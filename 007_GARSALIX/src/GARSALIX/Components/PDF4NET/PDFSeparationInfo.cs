@@ -77,7 +77,7 @@ namespace GARSALIX.Components.PDF4NET
                 if ((str.Length > 0) && (str[0] == '/'))
                 {
                     str = str.Substring(1);
-                    str = ByteGrids.CharacterMap.DecodeName(str);
+                    str = StreamFilters.StreamDecoder.DecodeName(str);
                 }
                 return str;
             }

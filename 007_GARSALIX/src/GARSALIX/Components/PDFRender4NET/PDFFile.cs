@@ -399,7 +399,8 @@ namespace GARSALIX.Components.PDFRender4NET
 					m_BeforePrintPage(this, e);
 
 				// write padding correction
-				RectangleF l_PrintMargins = e.PageSettings.PrintableArea;
+				// Mono reports no printable area: the whole paper is printable there.
+				RectangleF l_PrintMargins = e.PageSettings.PrintableArea.IsEmpty ? new RectangleF(0, 0, e.PageSettings.PaperSize.Width, e.PageSettings.PaperSize.Height) : e.PageSettings.PrintableArea;
 				// PrintableArea is reported in portrait orientation, so width and height are
 				// swapped to match a landscape page.
 				if (e.PageSettings.Landscape)

@@ -116,7 +116,7 @@ namespace GARSALIX.Components.PDF4NET.Annotations
 				// A missing name reads as Custom; the leading slash is dropped before mapping to a
 				// caption.
 				string result = RawAnnotation.GetText("/Name", "/Custom").Substring(1);
-				result = CharacterMap.DecodeName(result);
+				result = StreamFilters.StreamDecoder.DecodeName(result);
 				return result;
 			}
 
@@ -133,7 +133,7 @@ namespace GARSALIX.Components.PDF4NET.Annotations
 						RebuildStandardAppearance();
 					}
 					else
-						RawAnnotation.SetName("/Name", "/" + CharacterMap.EncodeName(value));
+						RawAnnotation.SetName("/Name", "/" + StreamFilters.StreamDecoder.EncodeName(value));
 				}
 			}
 		}

@@ -91,7 +91,7 @@ namespace GARSALIX.Components.PDF4NET.Annotations
 				// The stored name includes its leading slash, which is stripped before decoding; a
 				// missing /Name reads as "Custom".
 				iconName = this.RawAnnotation.GetText("/Name", iconName).Substring(1);
-				iconName = CharacterMap.DecodeName(iconName);
+				iconName = StreamFilters.StreamDecoder.DecodeName(iconName);
 				return iconName;
 			}
 
@@ -110,7 +110,7 @@ namespace GARSALIX.Components.PDF4NET.Annotations
 						this.RebuildStandardAppearance();
 					}
 					else
-						this.RawAnnotation.SetName("/Name", "/" + CharacterMap.EncodeName(value));
+						this.RawAnnotation.SetName("/Name", "/" + StreamFilters.StreamDecoder.EncodeName(value));
 				}
 			}
 		}

@@ -143,7 +143,7 @@ namespace GARSALIX.Components.PDF4NET.Annotations
 			{
 				string iconName = "/Custom";
 				iconName = this.RawAnnotation.GetText("/Name", iconName).Substring(1);
-				iconName = CharacterMap.DecodeName(iconName);
+				iconName = StreamFilters.StreamDecoder.DecodeName(iconName);
 				return iconName;
 			}
 
@@ -160,7 +160,7 @@ namespace GARSALIX.Components.PDF4NET.Annotations
 						this.RebuildStandardAppearance();
 					}
 					else
-						this.RawAnnotation.SetName("/Name", "/" + CharacterMap.EncodeName(value));
+						this.RawAnnotation.SetName("/Name", "/" + StreamFilters.StreamDecoder.EncodeName(value));
 				}
 			}
 		}

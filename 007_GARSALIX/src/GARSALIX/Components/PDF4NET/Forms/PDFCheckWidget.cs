@@ -62,7 +62,7 @@ namespace GARSALIX.Components.PDF4NET.Forms
 						
 						// Key names carry a leading slash, which is stripped before decoding;
 						// exportValue keeps "Yes" if /N holds only /Off.
-						exportValue = CharacterMap.DecodeName(key.Substring(1));
+						exportValue = StreamFilters.StreamDecoder.DecodeName(key.Substring(1));
                         PDFDictionary parentDictionary = RawAnnotation.GetDictionary("/Parent", null);
                         if (parentDictionary == null)
                             break;
@@ -101,7 +101,7 @@ namespace GARSALIX.Components.PDF4NET.Forms
                 // encoding that the constructor decoded.
                 string result = "";
                 if (associatedWidgetIndex == -1)
-                    result = "/" + CharacterMap.EncodeName(ExportValue); 
+                    result = "/" + StreamFilters.StreamDecoder.EncodeName(ExportValue); 
                 else
                     result = "/" + associatedWidgetIndex;
                 return result;
@@ -266,7 +266,7 @@ namespace GARSALIX.Components.PDF4NET.Forms
                 if (associatedWidgetIndex == -1)
                 {
                     // Update the AP dictionary also.
-                    string oldAppStateName = "/" + CharacterMap.EncodeName(exportValue);
+                    string oldAppStateName = "/" + StreamFilters.StreamDecoder.EncodeName(exportValue);
                     exportValue = value;
                     PDFDictionary apDictionary = RawAnnotation.GetDictionary("/AP", null);
                     if (apDictionary == null)
@@ -277,7 +277,7 @@ namespace GARSALIX.Components.PDF4NET.Forms
                     // Only /N is renamed; /R and /D entries keep the old state name.
                     PDFObject cosObj = nDictionary.GetItem(oldAppStateName);
                     nDictionary.RemoveItem(oldAppStateName);
-                    nDictionary.SetItem("/" + CharacterMap.EncodeName(exportValue), cosObj);
+                    nDictionary.SetItem("/" + StreamFilters.StreamDecoder.EncodeName(exportValue), cosObj);
                 }
                 else
                 {
@@ -297,7 +297,7 @@ namespace GARSALIX.Components.PDF4NET.Forms
 			get
 			{
                 if (associatedWidgetIndex == -1)
-				    return AppearanceState == "/" + CharacterMap.EncodeName(ExportValue);
+				    return AppearanceState == "/" + StreamFilters.StreamDecoder.EncodeName(ExportValue);
                 else 
                     return AppearanceState == "/" + associatedWidgetIndex;  
             }
@@ -491,7 +491,7 @@ namespace GARSALIX.Components.PDF4NET.Forms
 		{
 			// Just make sure you got an appearance key in the AP dictionary.
 			appearanceState = appearanceState.Substring(1);
-			appearanceState = CharacterMap.EncodeName(appearanceState);
+			appearanceState = StreamFilters.StreamDecoder.EncodeName(appearanceState);
 			appearanceState = "/" + appearanceState;
 
 			if(annotationAppearance != null)

@@ -644,11 +644,13 @@ namespace GARSALIX.Components.PDF4NET.Forms
 				PDFArray kidsArray = fieldObject.Dictionary.GetArray("/Kids", (PDFArray)null);
 				if (kidsArray != null)
 				{
+					fdfSaveSession.DestinationStream.Write(CharacterMap.TextEncoding.GetBytes("/Kids ["), 0, 7);
 					for (int j = 0; j < kidsArray.Length; j++)
 					{
 						PDFCosObject kidFieldObject = kidsArray.GetCosObject(j);
 						ExportFDFField(fdfSaveSession, kidFieldObject);
 					}
+					fdfSaveSession.DestinationStream.Write(CharacterMap.TextEncoding.GetBytes("]\n"), 0, 2);
 				}
 				if (fieldObject.Dictionary["/V"] != null)
 				{
@@ -720,7 +722,7 @@ namespace GARSALIX.Components.PDF4NET.Forms
 					if (fieldValue.StartsWith("/"))
 					{
 						fieldValue = fieldValue.Substring(1);
-						fieldValue = CharacterMap.DecodeName(fieldValue);
+						fieldValue = StreamFilters.StreamDecoder.DecodeName(fieldValue);
 					}
 					xtw.WriteString(fieldValue);
 					xtw.WriteEndElement();
@@ -758,10 +760,10 @@ namespace GARSALIX.Components.PDF4NET.Forms
 			PDFArray kidsArray = fieldObject.Dictionary.GetArray("/Kids", (PDFArray)null);
 			if (fieldName != "")
 			{
-				// Names starting with a digit are not valid XML element names, so these are
+				// Names that are not valid XML element names (a leading digit, brackets) are
 				// written as "field" elements carrying the real name in xfdf:original, which the
 				// import reads back.
-				if (Char.IsDigit(fieldName[0]))
+				if (XmlConvert.EncodeLocalName(fieldName) != fieldName)
 				{
 					xtw.WriteStartElement("field");
 					xtw.WriteAttributeString("xfdf:original", fieldName);
@@ -781,7 +783,7 @@ namespace GARSALIX.Components.PDF4NET.Forms
 					if (fieldValue.StartsWith("/"))
 					{
 						fieldValue = fieldValue.Substring(1);
-						fieldValue = CharacterMap.DecodeName(fieldValue);
+						fieldValue = StreamFilters.StreamDecoder.DecodeName(fieldValue);
 					}
 					xtw.WriteString(fieldValue);
 				}

@@ -268,7 +268,7 @@ namespace GARSALIX.Components.PDF4NET.Forms
 				// FDF values may arrive as names with a leading '/'. That is stripped and the name
 				// is decoded before matching export values.
 				int k = (fdfField.Value.StartsWith("/") ? 1 : 0);
-				this.SelectedValue = CharacterMap.DecodeName(fdfField.Value.Substring(k));
+				this.SelectedValue = StreamFilters.StreamDecoder.DecodeName(fdfField.Value.Substring(k));
 			}
 			ReadOnly = r;
 

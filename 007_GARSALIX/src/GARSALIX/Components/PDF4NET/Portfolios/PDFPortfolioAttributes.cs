@@ -54,7 +54,7 @@ namespace GARSALIX.Components.PDF4NET.Portfolios
 
                 // Public keys are bare names; stored keys carry a leading "/" and escaping, so
                 // "Size" is looked up as "/Size".
-                attributeKey = "/" + ByteGrids.CharacterMap.EncodeName(attributeKey);
+                attributeKey = "/" + StreamFilters.StreamDecoder.EncodeName(attributeKey);
                 PDFObject pdfObject = attributesDictionary[attributeKey];
                 return pdfObject;
             }
@@ -67,7 +67,7 @@ namespace GARSALIX.Components.PDF4NET.Portfolios
                 if (attributeKey == "Type")
                     throw new ArgumentException("'Type' is a reserved key, it cannot be used as an attribute key.", "attributeKey");
 
-                attributeKey = "/" + ByteGrids.CharacterMap.EncodeName(attributeKey);
+                attributeKey = "/" + StreamFilters.StreamDecoder.EncodeName(attributeKey);
 
                 // Assigning null removes the key rather than storing a null value.
                 if (value != null)
@@ -94,7 +94,7 @@ namespace GARSALIX.Components.PDF4NET.Portfolios
                     if (allKeys[i] == "/Type")
                         continue;
 
-                    string key = ByteGrids.CharacterMap.DecodeName(allKeys[i].Substring(1));
+                    string key = StreamFilters.StreamDecoder.DecodeName(allKeys[i].Substring(1));
                     keys.Add(key);
                 }
 

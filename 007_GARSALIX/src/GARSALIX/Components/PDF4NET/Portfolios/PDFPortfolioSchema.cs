@@ -51,7 +51,7 @@ namespace GARSALIX.Components.PDF4NET.Portfolios
                 }
                 // Callers pass plain names; escape and add the slash so the lookup matches the
                 // stored keys.
-                fieldKey = "/" + ByteGrids.CharacterMap.EncodeName(fieldKey);
+                fieldKey = "/" + StreamFilters.StreamDecoder.EncodeName(fieldKey);
                 if (this.fields.ContainsKey(fieldKey))
                 {
                     return this.fields[fieldKey];
@@ -70,7 +70,7 @@ namespace GARSALIX.Components.PDF4NET.Portfolios
                 {
                     throw new ArgumentException("'Type' is a reserved key, it cannot be used as a field key.", "fieldKey");
                 }
-                fieldKey = "/" + ByteGrids.CharacterMap.EncodeName(fieldKey);
+                fieldKey = "/" + StreamFilters.StreamDecoder.EncodeName(fieldKey);
                 // Null removes the field from both the map and the dictionary; a non-null value is
                 // written to both.
                 if (value != null)
@@ -99,7 +99,7 @@ namespace GARSALIX.Components.PDF4NET.Portfolios
                 {
                     // Reverses the stored form: drop the slash, then unescape, so "/Size" gives
                     // "Size".
-                    array[i] = ByteGrids.CharacterMap.DecodeName(array[i].Substring(1));
+                    array[i] = StreamFilters.StreamDecoder.DecodeName(array[i].Substring(1));
                 }
                 return array;
             }

@@ -110,7 +110,7 @@ namespace GARSALIX.Components.PDF4NET.Portfolios
                         {
                             str = str.Substring(1);
                         }
-                        str = ByteGrids.CharacterMap.DecodeName(str);
+                        str = StreamFilters.StreamDecoder.DecodeName(str);
                         strArray[i] = str;
                     }
                 }
@@ -128,7 +128,7 @@ namespace GARSALIX.Components.PDF4NET.Portfolios
                 for (int i = 0; i < value.Length; i++)
                 {
                     // Each plain name is escaped and given a slash, e.g. "Size" becomes "/Size".
-                    string str = "/" + ByteGrids.CharacterMap.EncodeName(value[i]);
+                    string str = "/" + StreamFilters.StreamDecoder.EncodeName(value[i]);
                     array.Add(new PDFName(str));
                 }
                 this.sortDictionary["/S"] = array;

@@ -23,7 +23,8 @@ namespace GARSALIX.Components.PDF4NET.Text
         private DisplayRectangle displayBounds;
 
         /// <summary>
-        /// The run's bounds are the union of the glyph bounds (null when no glyph has bounds).
+        /// The run's bounds reach from the first glyph's origin to the end of the last glyph, as the
+        /// glyph boxes do along the text direction (null when no glyph has bounds).
         /// </summary>
         internal PDFTextRun(string text, string fontName, string fontEncoding, double fontSize, double scaledFontSize,
             PDFMatrix textMatrix, PDFColor strokeColor, PDFColor fillColor, List<PDFGlyph> glyphs)
@@ -37,13 +38,21 @@ namespace GARSALIX.Components.PDF4NET.Text
             this.strokeColor = strokeColor;
             this.fillColor = fillColor;
             this.glyphs = glyphs;
+            PDFRectangle first = null, last = null;
+            double height = 0;
             foreach (PDFGlyph glyph in glyphs)
             {
                 PDFRectangle b = glyph.PDFBounds;
                 if (b == null)
                     continue;
-                pdfBounds = pdfBounds == null ? new PDFRectangle(b.LLX, b.LLY, b.URX, b.URY) :
-                    new PDFRectangle(Math.Min(pdfBounds.LLX, b.LLX), Math.Min(pdfBounds.LLY, b.LLY), Math.Max(pdfBounds.URX, b.URX), Math.Max(pdfBounds.URY, b.URY));
+                first = first ?? b;
+                last = b;
+                height = Math.Max(height, b.URY - b.LLY);
+            }
+            if (first != null)
+            {
+                double length = Math.Sqrt((last.LLX - first.LLX) * (last.LLX - first.LLX) + (last.LLY - first.LLY) * (last.LLY - first.LLY)) + last.URX - last.LLX;
+                pdfBounds = new PDFRectangle(first.LLX, first.LLY, first.LLX + length, first.LLY + height);
             }
         }
 

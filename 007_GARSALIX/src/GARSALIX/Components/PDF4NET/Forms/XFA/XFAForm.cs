@@ -176,7 +176,7 @@ namespace GARSALIX.Components.PDF4NET.Forms.XFA
 			// this part imports the data, using the root datasets XML node.
 			// base the import on the data node.
 			if (datasetData != null)
-				PopulateFieldsFromDataset(Subforms[0], datasetData.FirstChild, true);
+				PopulateFieldsFromDataset(Subforms[0], datasetData, true);
 		}
 
 		private string GetDatasetModel()
@@ -755,7 +755,7 @@ namespace GARSALIX.Components.PDF4NET.Forms.XFA
 			xfaData.AppendChild(data);
 			ArrayList datasetList = XfaAttributeReader.GetAllChildren(xfaData.ChildNodes);
 			PopulateFieldsFromDataset(datasetList, true);
-			PopulateFieldsFromDataset(Subforms[0], data, true);
+			PopulateFieldsFromDataset(Subforms[0], xfaData, true);
 			xmlDatasets = null;
 		}
 
@@ -773,7 +773,7 @@ namespace GARSALIX.Components.PDF4NET.Forms.XFA
 					XmlNode data = nodeList[i].FirstChild;
 					ArrayList datasetList = XfaAttributeReader.GetAllChildren(data.ChildNodes);
 					PopulateFieldsFromDataset(datasetList, true);
-					PopulateFieldsFromDataset(Subforms[0], xdpNode, true);
+					PopulateFieldsFromDataset(Subforms[0], data, true);
 					xdpDoc = null;
 				}
 			}

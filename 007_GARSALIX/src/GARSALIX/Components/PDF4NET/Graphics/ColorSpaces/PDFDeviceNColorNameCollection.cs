@@ -22,7 +22,7 @@ namespace GARSALIX.Components.PDF4NET.Graphics.ColorSpaces
 				PDFName name = rawNames.GetItem(i) as PDFName;
 				if(name != null)
 				{
-					string converted = ByteGrids.CharacterMap.DecodeName(name.Value.Substring(1));
+					string converted = StreamFilters.StreamDecoder.DecodeName(name.Value.Substring(1));
 					// base.InsertItem is called so the array is not written back into while it is
 					// being read.
 					base.InsertItem(index, converted);
@@ -35,13 +35,13 @@ namespace GARSALIX.Components.PDF4NET.Graphics.ColorSpaces
 		{
 			base.InsertItem(index, newItem);
 			// Names are stored encoded with a leading slash and decoded when read.
-			namesArray.Insert(index, new PDFName("/" + ByteGrids.CharacterMap.EncodeName(newItem)));
+			namesArray.Insert(index, new PDFName("/" + StreamFilters.StreamDecoder.EncodeName(newItem)));
 		}
 
 		protected override void SetItem(int index, System.String newItem)
 		{
 			base.SetItem(index, newItem);
-			namesArray[index] = new PDFName("/" + ByteGrids.CharacterMap.EncodeName(newItem));
+			namesArray[index] = new PDFName("/" + StreamFilters.StreamDecoder.EncodeName(newItem));
 		}
 			
 		protected override void RemoveItem(int index)

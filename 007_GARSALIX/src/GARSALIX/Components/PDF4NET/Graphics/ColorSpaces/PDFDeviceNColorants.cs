@@ -43,7 +43,7 @@ namespace GARSALIX.Components.PDF4NET.Graphics.ColorSpaces
 		public void AddColorant(PDFSeparationColorSpace colorant)
 		{
 			// Adding a colorant with an existing name replaces that entry.
-			this.rawColorants.SetArray("/" + ByteGrids.CharacterMap.EncodeName(colorant.Colorant),
+			this.rawColorants.SetArray("/" + StreamFilters.StreamDecoder.EncodeName(colorant.Colorant),
 				colorant.RawSeparationColorSpace);
 		}
 
@@ -53,7 +53,7 @@ namespace GARSALIX.Components.PDF4NET.Graphics.ColorSpaces
 		/// <param name="colorantName">Name of the colorant.</param>
 		public void RemoveColorant(string colorantName)
 		{
-			this.rawColorants.RemoveItem("/" + ByteGrids.CharacterMap.EncodeName(colorantName));
+			this.rawColorants.RemoveItem("/" + StreamFilters.StreamDecoder.EncodeName(colorantName));
 		}
 
 		/// <summary>
@@ -66,7 +66,7 @@ namespace GARSALIX.Components.PDF4NET.Graphics.ColorSpaces
 
 			// Returns null when the name is absent or when the array does not form a Separation
 			// color space.
-			GARSALIX.Components.PDF4NET.Cos.PDFArray arrayColorant = this.rawColorants.GetArray("/" + ByteGrids.CharacterMap.EncodeName(colorantName), null);
+			GARSALIX.Components.PDF4NET.Cos.PDFArray arrayColorant = this.rawColorants.GetArray("/" + StreamFilters.StreamDecoder.EncodeName(colorantName), null);
 			if (arrayColorant != null)
 				result = PDFColorSpace.CreateFromObject(arrayColorant) as PDFSeparationColorSpace;
 
@@ -83,7 +83,7 @@ namespace GARSALIX.Components.PDF4NET.Graphics.ColorSpaces
 			string[] result = new string[stringKeys.Length];
 
 			for (int i = 0; i < stringKeys.Length; i++)
-				result[i] = ByteGrids.CharacterMap.DecodeName(stringKeys[i].Substring(1));
+				result[i] = StreamFilters.StreamDecoder.DecodeName(stringKeys[i].Substring(1));
 
 			return result;
 		}

@@ -44,11 +44,11 @@ namespace GARSALIX.Components.PDF4NET.Graphics.ColorSpaces
 			get
 			{
 				PDFName name = RawSeparationColorSpace.GetItem(1) as PDFName;
-				return name != null ? ByteGrids.CharacterMap.DecodeName(name.Value.Substring(1)) : null;
+				return name != null ? StreamFilters.StreamDecoder.DecodeName(name.Value.Substring(1)) : null;
 			}
 			set
 			{
-				RawSeparationColorSpace[1] = new PDFName("/" + ByteGrids.CharacterMap.EncodeName(value));
+				RawSeparationColorSpace[1] = new PDFName("/" + StreamFilters.StreamDecoder.EncodeName(value));
 			}
 		}
 

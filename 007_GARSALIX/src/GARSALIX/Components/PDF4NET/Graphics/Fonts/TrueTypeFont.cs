@@ -763,7 +763,7 @@ namespace GARSALIX.Components.PDF4NET.Graphics.Fonts
 			{
 				// The leading "/" is stripped before decoding; a missing /FontName gives an empty
 				// name.
-				string fontName = CharacterMap.DecodeName(fontDictionary.GetText("/FontName", "/").Substring(1));
+				string fontName = StreamFilters.StreamDecoder.DecodeName(fontDictionary.GetText("/FontName", "/").Substring(1));
 				string fontfontBBoxString = fontDictionary.GetText("/FontBBox", "[0 0 0 0]");
 				double ascent = fontDictionary.GetDouble("/Ascent", 0);
 				double descent = fontDictionary.GetDouble("/Descent", 0);

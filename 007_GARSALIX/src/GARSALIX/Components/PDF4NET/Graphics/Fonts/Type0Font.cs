@@ -101,7 +101,7 @@ namespace GARSALIX.Components.PDF4NET.Graphics.Fonts
             if (descFont != null)
             {
                 // The default "/" leaves an empty name after the leading slash is stripped.
-                string fontName = CharacterMap.DecodeName(descFont.GetText("/FontName", "/").Substring(1));
+                string fontName = StreamFilters.StreamDecoder.DecodeName(descFont.GetText("/FontName", "/").Substring(1));
                 
                 // The text default gives a zero box when the key is absent.
                 string bBox = descFont.GetText("/FontBBox", "[0 0 0 0]");

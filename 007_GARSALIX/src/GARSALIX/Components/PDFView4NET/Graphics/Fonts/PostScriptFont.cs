@@ -156,7 +156,7 @@ namespace GARSALIX.Components.PDFView4NET.Graphics.Fonts
                 System.IO.MemoryStream stream = FontFileParsers.PfbFileParser.Parse(fontDataFile, out sectionLenghts);
 
                 PdfStreamObject ff = new PdfStreamObject();
-                ff.SetRawStream(StreamDecoder.FlateEncode(stream.ToArray()));
+                ff.SetRawStream(ByteGrids.CharacterMap.EncodeStream(stream.ToArray()));
                 stream.Close();
 
                 ff.GetDictionary().SetName("/Filter", "/FlateDecode");

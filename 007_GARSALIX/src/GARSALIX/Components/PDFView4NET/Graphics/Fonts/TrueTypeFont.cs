@@ -595,7 +595,7 @@ namespace GARSALIX.Components.PDFView4NET.Graphics.Fonts
 								fontdescriptor.SetName("/FontName", base_font);
 
 								PdfStreamObject fontfile2 = new PdfStreamObject();
-								fontfile2.SetRawStream(StreamFilters.StreamDecoder.FlateEncode(font));
+								fontfile2.SetRawStream(ByteGrids.CharacterMap.EncodeStream(font));
 								fontfile2.GetDictionary().SetName("/Filter", "/FlateDecode");
 								// Length1 holds the uncompressed size of the font program. The
 								// stream itself is stored Flate-compressed.
@@ -607,7 +607,7 @@ namespace GARSALIX.Components.PDFView4NET.Graphics.Fonts
 								if(fontdescriptor["/CIDSet"] != null)
 								{
 									PdfStreamObject cid = new PdfStreamObject();
-									cid.SetRawStream(StreamFilters.StreamDecoder.FlateEncode(cidset));
+									cid.SetRawStream(ByteGrids.CharacterMap.EncodeStream(cidset));
 									cid.GetDictionary().SetName("/Filter", "/FlateDecode");
 									fontdescriptor["/CIDSet"] = cid;
 								}

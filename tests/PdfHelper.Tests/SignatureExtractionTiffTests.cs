@@ -1,0 +1,186 @@
+using System;
+using System.Drawing;
+using System.IO;
+using System.Security.Cryptography;
+using System.Security.Cryptography.X509Certificates;
+using System.Text.RegularExpressions;
+using GARSALIX.Components.PDF4NET;
+using GARSALIX.Components.PDF4NET.Converters;
+using GARSALIX.Components.PDF4NET.Forms;
+using GARSALIX.Components.PDF4NET.Graphics;
+using GARSALIX.Components.PDF4NET.Graphics.Fonts;
+using GARSALIX.Components.PDF4NET.Security;
+using Xunit;
+using PDFFile = GARSALIX.Components.PDF4NET.PDFFile.PDFFile;
+
+namespace PdfHelper.Tests
+{
+    using LibTiff = BitMiracle.LibTiff.Classic.Tiff;
+    using TiffTag = BitMiracle.LibTiff.Classic.TiffTag;
+
+    /// <summary>Issue 11, jobs 3 to 5: signatures, text and images of a page, TIFF to PDF.</summary>
+    public class SignatureExtractionTiffTests : Tools
+    {
+        // issue 11, job 3
+        [Fact]
+        public void Signature_ByteRangeAndContentsVerifyWithSignedCms()
+        {
+            string key = PathOf("key.pem"), cert = PathOf("cert.pem"), pfx = PathOf("cert.pfx");
+            Run("openssl", "req -x509 -newkey rsa:2048 -nodes -days 2 -subj /CN=Signer/emailAddress=signer@example.com -keyout \"" + key + "\" -out \"" + cert + "\"");
+            // Mono reads PKCS#12 files encrypted with 3DES only
+            Run("openssl", "pkcs12 -export -keypbe PBE-SHA1-3DES -certpbe PBE-SHA1-3DES -macalg sha1 -passout pass:pw -inkey \"" + key + "\" -in \"" + cert + "\" -out \"" + pfx + "\"");
+            var certificate = new X509Certificate2(pfx, "pw", X509KeyStorageFlags.Exportable);
+
+            var document = new PDFDocument();
+            PDFPage page = document.AddPage();
+            var field = new PDFSignatureField("sig");
+            field.Widgets[0].DisplayRectangle = new DisplayRectangle(300, 250, 150, 40);
+            page.Fields.Add(field);
+            field.Signature = new PDFDigitalSignature { Certificate = certificate, Reason = "Approval" };
+            string file = PathOf("signed.pdf");
+            document.Save(file);
+
+            byte[] bytes = File.ReadAllBytes(file);
+            string raw = System.Text.Encoding.GetEncoding(28591).GetString(bytes);
+            Match range = Regex.Match(raw, @"/ByteRange\s*\[0 (\d+) (\d+) (\d+)\s*\]");
+            Assert.True(range.Success, "no /ByteRange");
+            int contentsStart = int.Parse(range.Groups[1].Value), rest = int.Parse(range.Groups[2].Value), restLength = int.Parse(range.Groups[3].Value);
+            Assert.Equal(bytes.Length, rest + restLength);
+            Assert.Matches(@"^<[0-9A-Fa-f]+>$", raw.Substring(contentsStart, rest - contentsStart));
+            byte[] signedBytes = new byte[contentsStart + restLength];
+            Array.Copy(bytes, signedBytes, contentsStart);
+            Array.Copy(bytes, rest, signedBytes, contentsStart, restLength);
+            byte[] pkcs7 = new byte[(rest - contentsStart - 2) / 2];
+            for (int i = 0; i < pkcs7.Length; i++)
+                pkcs7[i] = Convert.ToByte(raw.Substring(contentsStart + 1 + 2 * i, 2), 16);
+            Array.Resize(ref pkcs7, 4 + (pkcs7[2] << 8 | pkcs7[3]));  // DER 30 82 length: the zero padding left out
+
+            var cms = new System.Security.Cryptography.Pkcs.SignedCms();
+            cms.Decode(pkcs7);
+            cms.CheckSignature(true);
+            Assert.Equal(SHA1.Create().ComputeHash(signedBytes), cms.ContentInfo.Content);
+            Assert.Equal(certificate.Thumbprint, cms.Certificates[0].Thumbprint);
+        }
+
+        // issue 11, job 4
+        [Fact]
+        public void ImportedPage_ExtractsTextRunsSearchAndImages()
+        {
+            var document = new PDFDocument();
+            PDFPage page = document.AddPage();
+            var black = new PDFBrush(new PDFRgbColor(0, 0, 0));
+            page.Canvas.DrawText("Hello extraction world", new PDFFont(PDFFontFace.Helvetica, 12), black, 72, 72);
+            page.Canvas.DrawText("Second line", new PDFFont(PDFFontFace.Courier, 10), black, 72, 144);
+            using (var green = new Bitmap(40, 20))
+            {
+                using (var g = System.Drawing.Graphics.FromImage(green))
+                    g.Clear(Color.Lime);
+                page.Canvas.DrawImage(green, 72, 200, 80, 40);
+            }
+            string file = PathOf("page.pdf");
+            document.Save(file);
+
+            var imported = PDFFile.FromFile(file).ExtractPage(0);
+            string text = imported.ExtractText();
+            Assert.Contains("Hello extraction world", text);
+            Assert.Matches(@"world\s*\r?\n\s*Second line", text);
+            var runs = System.Linq.Enumerable.ToList(imported.ExtractTextRuns());
+            var hello = runs.Find(r => r.Text == "Hello extraction world");
+            Assert.Equal("Helvetica", hello.FontName);
+            Assert.Equal(12, hello.FontSize, 1);
+            Assert.InRange(hello.DisplayBounds.Left, 71, 73);
+            Assert.Equal("Courier", runs.Find(r => r.Text == "Second line").FontName);  // each run with its own font
+            var found = imported.SearchText("line");
+            Assert.Single(found);
+            Assert.Equal("line", found[0].TextRuns[0].Text);
+            Assert.InRange(found[0].TextRuns[0].DisplayBounds.Left, 72 + 7 * 6 - 1, 72 + 7 * 6 + 1);  // Courier: 6 points a character at 10
+            Assert.Null(imported.SearchText("missing"));
+
+            Bitmap[] images = imported.ExtractImages();  // unlicensed: the notice the code draws on them is empty
+            Assert.Single(images);
+            Assert.Equal(new Size(40, 20), images[0].Size);
+            Color pixel = images[0].GetPixel(30, 15);
+            Assert.True(pixel.G > 200 && pixel.R < 60 && pixel.B < 60, pixel.ToString());
+        }
+
+        [Fact]
+        public void ExtractTextRuns_OnARotatedPage_StandWherePopplerShowsThem()
+        {
+            var document = new PDFDocument();
+            PDFPage page = document.AddPage();
+            page.Rotation = PDFRotationMode.Rotate90Degrees;
+            page.Canvas.DrawText("Rotated", new PDFFont(PDFFontFace.Helvetica, 12), new PDFBrush(new PDFRgbColor(0, 0, 0)), 100, 50);
+            string file = PathOf("rotated.pdf");
+            document.Save(file);
+            var run = System.Linq.Enumerable.First(PDFFile.FromFile(file).ExtractPage(0).ExtractTextRuns(), r => r.Text == "Rotated");
+            double[] box = WordBox(file, "Rotated");
+            Assert.Equal(0, run.Orientation);
+            Assert.InRange(run.DisplayBounds.Left, box[0] - 1, box[0] + 1);
+            Assert.InRange(run.DisplayBounds.Top, box[1] - 1, box[1] + 1);
+            Assert.InRange(run.DisplayBounds.Width, box[2] - box[0] - 1, box[2] - box[0] + 1);
+        }
+
+        /// <summary>A TIFF of 200 x 100 one-bit frames, each with a black block 80 wide that starts 48 pixels further right, made into a PDF.</summary>
+        string FramesPdf(params BitMiracle.LibTiff.Classic.Compression[] compressions)
+        {
+            string tiff = PathOf("frames.tif"), pdf = PathOf("frames.pdf");
+            using (LibTiff writer = LibTiff.Open(tiff, "w"))
+                for (int frame = 0; frame < compressions.Length; frame++)
+                {
+                    writer.SetField(TiffTag.IMAGEWIDTH, 200);
+                    writer.SetField(TiffTag.IMAGELENGTH, 100);
+                    writer.SetField(TiffTag.BITSPERSAMPLE, 1);
+                    writer.SetField(TiffTag.SAMPLESPERPIXEL, 1);
+                    writer.SetField(TiffTag.PHOTOMETRIC, BitMiracle.LibTiff.Classic.Photometric.MINISWHITE);
+                    writer.SetField(TiffTag.COMPRESSION, compressions[frame]);
+                    writer.SetField(TiffTag.ROWSPERSTRIP, frame == 0 ? 30 : 100);  // the first frame in four strips
+                    writer.SetField(TiffTag.XRESOLUTION, 72.0);
+                    writer.SetField(TiffTag.YRESOLUTION, 72.0);
+                    writer.SetField(TiffTag.RESOLUTIONUNIT, BitMiracle.LibTiff.Classic.ResUnit.INCH);
+                    writer.SetField(TiffTag.SUBFILETYPE, BitMiracle.LibTiff.Classic.FileType.PAGE);
+                    writer.SetField(TiffTag.PAGENUMBER, frame, compressions.Length);
+                    for (int row = 0; row < 100; row++)
+                    {
+                        var line = new byte[25];
+                        if (row >= 25 && row < 75)
+                            for (int b = 0; b < 10; b++)
+                                line[2 + 6 * frame + b] = 0xFF;
+                        writer.WriteScanline(line, row);
+                    }
+                    writer.WriteDirectory();
+                }
+            PDFConverter.ConvertTiffToPDF(tiff, pdf);
+            return pdf;
+        }
+
+        // issue 11, job 5
+        [Fact]
+        public void TiffToPdf_GivesOnePagePerFrame()
+        {
+            string pdf = FramesPdf(BitMiracle.LibTiff.Classic.Compression.CCITTFAX4, BitMiracle.LibTiff.Classic.Compression.LZW);
+            Assert.Matches(@"Pages:\s+2\b", Info(pdf));
+            for (int frame = 0; frame < 2; frame++)
+            {
+                string png = PathOf("frame" + frame);
+                Run("pdftoppm", "-png -singlefile -scale-to-x 200 -scale-to-y 100 -f " + (frame + 1) + " \"" + pdf + "\" \"" + png + "\"");
+                using (var image = new Bitmap(png + ".png"))
+                {
+                    AssertColor(image, 56 + 48 * frame, 50, 0, 0, 0);
+                    AssertColor(image, 156 - 152 * frame, 50, 255, 255, 255);
+                    AssertColor(image, 100, 10, 255, 255, 255);
+                }
+            }
+        }
+
+        [Fact]
+        public void ExtractImages_DecodesCcittGroup3AndGroup4()
+        {
+            string pdf = FramesPdf(BitMiracle.LibTiff.Classic.Compression.CCITTFAX4, BitMiracle.LibTiff.Classic.Compression.CCITTFAX3);
+            PDFFile file = PDFFile.FromFile(pdf);
+            Assert.Equal(4, file.ExtractPage(0).ExtractImages().Length);  // a strip each
+            Bitmap image = Assert.Single(file.ExtractPage(1).ExtractImages());
+            AssertColor(image, 104, 50, 0, 0, 0);
+            AssertColor(image, 4, 50, 255, 255, 255);
+        }
+    }
+}
