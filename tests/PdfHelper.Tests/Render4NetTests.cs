@@ -12,7 +12,7 @@ namespace PdfHelper.Tests
     {
         // job 1: the rest of the renderings, on a locked file opened with its password
         [Fact]
-        public void Render4Net_LockedFile_RendersToGraphicsBlackAndWhiteAndTiff()
+        public void Render4Net_LockedFile_RendersToGraphicsAndBlackAndWhite()
         {
             string pdf = GhostscriptPdf("locked.pdf", "user", "First page");
             using (PDFFile file = PDFFile.Open(pdf, System.Text.Encoding.ASCII.GetBytes("user")))
@@ -29,14 +29,6 @@ namespace PdfHelper.Tests
                 Assert.True(HasRed(drawn));
                 Assert.Equal(PixelFormat.Format1bppIndexed, bw.PixelFormat);
                 AssertSameDrawing(BelowNotice(expected), BelowNotice(bw));  // the notice turns black
-                // libgdiplus saves no 1bpp TIFF and adds no frames (SaveAdd): the one-page colour export runs under Mono
-                string tiff = PathOf("page.tif");
-                file.GetPageImagesAsMultipageTiff(tiff, 72);
-                using (var image = new Bitmap(tiff))
-                {
-                    Assert.Equal(ImageFormat.Tiff.Guid, image.RawFormat.Guid);
-                    AssertSameDrawing(expected, image);
-                }
             }
         }
 

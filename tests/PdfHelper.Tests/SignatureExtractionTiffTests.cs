@@ -25,11 +25,7 @@ namespace PdfHelper.Tests
         [Fact]
         public void Signature_ByteRangeAndContentsVerifyWithSignedCms()
         {
-            string key = PathOf("key.pem"), cert = PathOf("cert.pem"), pfx = PathOf("cert.pfx");
-            Run("openssl", "req -x509 -newkey rsa:2048 -nodes -days 2 -subj /CN=Signer/emailAddress=signer@example.com -keyout \"" + key + "\" -out \"" + cert + "\"");
-            // Mono reads PKCS#12 files encrypted with 3DES only
-            Run("openssl", "pkcs12 -export -keypbe PBE-SHA1-3DES -certpbe PBE-SHA1-3DES -macalg sha1 -passout pass:pw -inkey \"" + key + "\" -in \"" + cert + "\" -out \"" + pfx + "\"");
-            var certificate = new X509Certificate2(pfx, "pw", X509KeyStorageFlags.Exportable);
+            var certificate = SigningCertificate();
 
             var document = new PDFDocument();
             PDFPage page = document.AddPage();
@@ -40,26 +36,7 @@ namespace PdfHelper.Tests
             string file = PathOf("signed.pdf");
             document.Save(file);
 
-            byte[] bytes = File.ReadAllBytes(file);
-            string raw = System.Text.Encoding.GetEncoding(28591).GetString(bytes);
-            Match range = Regex.Match(raw, @"/ByteRange\s*\[0 (\d+) (\d+) (\d+)\s*\]");
-            Assert.True(range.Success, "no /ByteRange");
-            int contentsStart = int.Parse(range.Groups[1].Value), rest = int.Parse(range.Groups[2].Value), restLength = int.Parse(range.Groups[3].Value);
-            Assert.Equal(bytes.Length, rest + restLength);
-            Assert.Matches(@"^<[0-9A-Fa-f]+>$", raw.Substring(contentsStart, rest - contentsStart));
-            byte[] signedBytes = new byte[contentsStart + restLength];
-            Array.Copy(bytes, signedBytes, contentsStart);
-            Array.Copy(bytes, rest, signedBytes, contentsStart, restLength);
-            byte[] pkcs7 = new byte[(rest - contentsStart - 2) / 2];
-            for (int i = 0; i < pkcs7.Length; i++)
-                pkcs7[i] = Convert.ToByte(raw.Substring(contentsStart + 1 + 2 * i, 2), 16);
-            Array.Resize(ref pkcs7, 4 + (pkcs7[2] << 8 | pkcs7[3]));  // DER 30 82 length: the zero padding left out
-
-            var cms = new System.Security.Cryptography.Pkcs.SignedCms();
-            cms.Decode(pkcs7);
-            cms.CheckSignature(true);
-            Assert.Equal(SHA1.Create().ComputeHash(signedBytes), cms.ContentInfo.Content);
-            Assert.Equal(certificate.Thumbprint, cms.Certificates[0].Thumbprint);
+            AssertSignatureVerifies(file, certificate);
         }
 
         // issue 11, job 4

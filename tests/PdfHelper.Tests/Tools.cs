@@ -2,6 +2,11 @@ using System;
 using System.Diagnostics;
 using System.Drawing;
 using System.IO;
+using System.Linq;
+using System.Security.Cryptography;
+using System.Security.Cryptography.Pkcs;
+using System.Security.Cryptography.X509Certificates;
+using System.Text.RegularExpressions;
 using Xunit;
 
 [assembly: CollectionBehavior(DisableTestParallelization = true)]
@@ -28,6 +33,33 @@ namespace PdfHelper.Tests
                 process.WaitForExit();
                 return output;
             }
+        }
+
+        /// <summary>A self-signed certificate with its key, made with openssl.</summary>
+        protected X509Certificate2 SigningCertificate()
+        {
+            string key = PathOf("key.pem"), cert = PathOf("cert.pem"), pfx = PathOf("cert.pfx");
+            Run("openssl", "req -x509 -newkey rsa:2048 -nodes -days 2 -subj /CN=Signer/emailAddress=signer@example.com -keyout \"" + key + "\" -out \"" + cert + "\"");
+            // Mono reads PKCS#12 files encrypted with 3DES only
+            Run("openssl", "pkcs12 -export -keypbe PBE-SHA1-3DES -certpbe PBE-SHA1-3DES -macalg sha1 -passout pass:pw -inkey \"" + key + "\" -in \"" + cert + "\" -out \"" + pfx + "\"");
+            return new X509Certificate2(pfx, "pw", X509KeyStorageFlags.Exportable);
+        }
+
+        /// <summary>The file's /ByteRange covers the whole file but /Contents, and /Contents is a PKCS#7 signature of the certificate over the SHA-1 of those bytes.</summary>
+        protected static void AssertSignatureVerifies(string pdf, X509Certificate2 certificate)
+        {
+            byte[] bytes = File.ReadAllBytes(pdf);
+            string raw = System.Text.Encoding.GetEncoding(28591).GetString(bytes);
+            int[] range = Regex.Match(raw, @"/ByteRange\s*\[([\d ]+)\]").Groups[1].Value.Split(new[] { ' ' }, StringSplitOptions.RemoveEmptyEntries).Select(int.Parse).ToArray();
+            Assert.Equal(new[] { 0, bytes.Length }, new[] { range[0], range[2] + range[3] });
+            Match contents = Regex.Match(raw.Substring(range[1], range[2] - range[1]), "^<((?:[0-9A-Fa-f]{2})+)>$");
+            Assert.True(contents.Success, "/Contents is no hex string that fills the gap of /ByteRange");
+            byte[] pkcs7 = Enumerable.Range(0, contents.Groups[1].Length / 2).Select(i => Convert.ToByte(contents.Groups[1].Value.Substring(2 * i, 2), 16)).ToArray();
+            var cms = new SignedCms();
+            cms.Decode(pkcs7.Take(4 + (pkcs7[2] << 8 | pkcs7[3])).ToArray());  // DER 30 82 length: the zero padding left out
+            cms.CheckSignature(true);
+            Assert.Equal(SHA1.Create().ComputeHash(bytes.Take(range[1]).Concat(bytes.Skip(range[2])).ToArray()), cms.ContentInfo.Content);
+            Assert.Equal(certificate.Thumbprint, cms.Certificates[0].Thumbprint);
         }
 
         protected static string Text(string pdf, string password = null)

@@ -83,6 +83,9 @@ namespace AnnotationPopups
         /// </summary>
         public PdfTextBoxEditor()
         {
+            // Render already paints through its own off-screen image; under Mono the framework's
+            // double buffer leaves that image off the screen.
+            this.SetStyle(ControlStyles.OptimizedDoubleBuffer, false);
             this.textBuffer = new StringBuilder();
             this.lines = new List<string>();
             this.selectionStart = 0;

@@ -36,5 +36,21 @@ namespace BitSequences
 			}
 			return result.ToString();
 		}
+
+		/// <summary>
+		/// One int holds 32 bits, so size bits need (size + 31) / 32 ints.
+		/// </summary>
+		private static int[] MakeArray(int size)
+		{
+			return new int[(size + 31) >> 5];
+		}
+
+		/// <summary>
+		/// Bit i lies in int i / 32, at position i % 32 counted from the low bit.
+		/// </summary>
+		internal bool Get(int i)
+		{
+			return (bits[i >> 5] & (1 << (i & 0x1F))) != 0;
+		}
 	}
 }

@@ -33,7 +33,7 @@ namespace Encoding.Tables
             // once.
             if (!this.disposed)
             {
-                this.dictionary.ReleaseReference();
+                this.dictionary.Release();
                 // The metafile may never have been created, so it is disposed only if present.
                 if (this.metafile != null)
                 {

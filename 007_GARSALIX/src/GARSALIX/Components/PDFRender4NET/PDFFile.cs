@@ -8,6 +8,9 @@ using System.Drawing.Printing;
 using System.Reflection;
 using System.IO;
 using System.Runtime.InteropServices;
+using BitMiracle.LibTiff.Classic;
+using LibTiff = BitMiracle.LibTiff.Classic.Tiff;
+using TiffCompression = BitMiracle.LibTiff.Classic.Compression;
 
 using GARSALIX.Components.PDFRender4NET.Exceptions;
 using GARSALIX.Components.PDFRender4NET.Printing;
@@ -1190,62 +1193,7 @@ namespace GARSALIX.Components.PDFRender4NET
 		/// <param name="resolution">Resolution of the resulting bitmap.</param>
 		public void GetPageImagesAsMultipageTiff(Stream stream, double resolution)
 		{
-			EncoderParameters l_EncoderParameters;
-			System.Drawing.Imaging.Encoder l_SaveFlagEncoder = System.Drawing.Imaging.Encoder.SaveFlag;
-			ImageCodecInfo l_TiffCodecInfo = null;
-			ImageCodecInfo[] l_ImageEncoders = ImageCodecInfo.GetImageEncoders();
-
-			int j;
-			for (j = 0; j < l_ImageEncoders.Length; j++)
-				if (l_ImageEncoders[j].MimeType == "image/tiff")
-				{
-					l_TiffCodecInfo = l_ImageEncoders[j];
-					break;
-				}
-
-			// Save multi page tiff file
-			if (this.PageCount > 1)
-			{
-				l_EncoderParameters = new EncoderParameters(2); // 2 EncoderParameter objects in EncoderParameterArray 
-
-				l_EncoderParameters.Param[0] = new EncoderParameter(l_SaveFlagEncoder, (long)EncoderValue.MultiFrame);
-				l_EncoderParameters.Param[1] = new EncoderParameter(System.Drawing.Imaging.Encoder.Compression, (long)EncoderValue.CompressionLZW);
-
-				// The first frame is saved with MultiFrame. Later frames are added with
-				// FrameDimensionPage, and the Flush after the last frame finalizes the file.
-				Bitmap l_BitmapTopLevel = GetPageImage(0, resolution);
-				l_BitmapTopLevel.Save(stream, l_TiffCodecInfo, l_EncoderParameters);
-
-				for (int i = 1; i < this.PageCount; i++)
-				{
-					l_EncoderParameters.Param[0] = new EncoderParameter(l_SaveFlagEncoder, (long)EncoderValue.FrameDimensionPage);
-
-					Bitmap l_Bitmap2ndLevel = GetPageImage(i, resolution);
-					l_BitmapTopLevel.SaveAdd(l_Bitmap2ndLevel, l_EncoderParameters);
-					l_Bitmap2ndLevel.Dispose();
-					l_Bitmap2ndLevel = null;
-
-					if (i == (this.PageCount - 1))
-					{
-						l_EncoderParameters.Param[0] = new EncoderParameter(l_SaveFlagEncoder, (long)EncoderValue.Flush);
-						l_BitmapTopLevel.SaveAdd(l_EncoderParameters);
-						l_BitmapTopLevel.Dispose();
-						l_BitmapTopLevel = null;
-					}
-				}
-			}
-			else
-			{
-				l_EncoderParameters = new EncoderParameters(1); // 1 EncoderParameter objects in EncoderParameterArray
-
-				l_EncoderParameters.Param[0] = new EncoderParameter(System.Drawing.Imaging.Encoder.Compression, (long)EncoderValue.CompressionLZW);
-
-				Bitmap l_Bitmap = GetPageImage(0, resolution);
-				l_Bitmap.Save(stream, l_TiffCodecInfo, l_EncoderParameters);
-
-				l_Bitmap.Dispose();
-				l_Bitmap = null;
-			}
+			WriteMultipageTiff(stream, resolution, GetPageImage);
 		}
 
 		/// <summary>
@@ -1286,59 +1234,53 @@ namespace GARSALIX.Components.PDFRender4NET
 		/// <param name="resolution">Resolution of the resulting bitmap.</param>
 		public void GetBWPageImagesAsMultipageTiff(Stream stream, double resolution)
 		{
-			ImageCodecInfo l_TiffCodecInfo = null;
-			ImageCodecInfo[] l_ImageEncoders = ImageCodecInfo.GetImageEncoders();
+			WriteMultipageTiff(stream, resolution, GetBWPageImage);
+		}
 
-			int j;
-			for (j = 0; j < l_ImageEncoders.Length; j++)
-				if (l_ImageEncoders[j].MimeType == "image/tiff") {
-					l_TiffCodecInfo = l_ImageEncoders[j];
-					break;
-				}
-
-			// Save multi page tiff file
-			if (this.PageCount > 1)
-			{
-				EncoderParameters l_EncoderParameters = new EncoderParameters(2); // 2 EncoderParameter objects in EncoderParameterArray 
-
-                l_EncoderParameters.Param[0] = new EncoderParameter(System.Drawing.Imaging.Encoder.SaveFlag, (long)EncoderValue.MultiFrame);
-				// CCITT4 compression accepts only 1bpp images, which is why the frames come from
-				// GetBWPageImage.
-				l_EncoderParameters.Param[1] = new EncoderParameter(System.Drawing.Imaging.Encoder.Compression, (long)EncoderValue.CompressionCCITT4);
-
-				Bitmap l_BitmapTopLevel = GetBWPageImage(0, resolution);
-				l_BitmapTopLevel.Save(stream, l_TiffCodecInfo, l_EncoderParameters);
-
-				for (int i = 1; i < this.PageCount; i++)
-				{
-					l_EncoderParameters.Param[0] = new EncoderParameter(System.Drawing.Imaging.Encoder.SaveFlag, (long)EncoderValue.FrameDimensionPage);
-
-					Bitmap l_Bitmap2ndLevel = GetBWPageImage(i, resolution);
-					l_BitmapTopLevel.SaveAdd(l_Bitmap2ndLevel, l_EncoderParameters);
-					l_Bitmap2ndLevel.Dispose();
-					l_Bitmap2ndLevel = null;
-
-					if (i == (this.PageCount - 1))
+		/// <summary>
+		/// Writes every page, as render gives it, as one frame of a TIFF to the stream through LibTiff.NET
+		/// (libgdiplus adds no frames with SaveAdd and saves no 1bpp TIFF): 1bpp pages with CCITT group 4,
+		/// the others as 24bpp RGB with LZW, the compressions the GDI+ encoder was asked for.
+		/// </summary>
+		private void WriteMultipageTiff(Stream stream, double resolution, Func<int, double, Bitmap> render)
+		{
+			// LibTiff closes its stream and writes at absolute offsets: the file is made in memory first.
+			MemoryStream l_Buffer = new MemoryStream();
+			using (LibTiff l_Tiff = LibTiff.ClientOpen("tiff", "w", l_Buffer, new TiffStream()))
+				for (int i = 0; i < this.PageCount; i++)
+					using (Bitmap l_Bitmap = render(i, resolution))
 					{
-						l_EncoderParameters.Param[0] = new EncoderParameter(System.Drawing.Imaging.Encoder.SaveFlag, (long)EncoderValue.Flush);
-						l_BitmapTopLevel.SaveAdd(l_EncoderParameters);
-						l_BitmapTopLevel.Dispose();
-						l_BitmapTopLevel = null;
+						bool l_BW = l_Bitmap.PixelFormat == PixelFormat.Format1bppIndexed;
+						BitmapData l_Data = l_Bitmap.LockBits(new Rectangle(Point.Empty, l_Bitmap.Size), ImageLockMode.ReadOnly, l_BW ? PixelFormat.Format1bppIndexed : PixelFormat.Format24bppRgb);
+						byte[] l_Rows = new byte[l_Data.Stride * l_Data.Height];
+						Marshal.Copy(l_Data.Scan0, l_Rows, 0, l_Rows.Length);
+						l_Bitmap.UnlockBits(l_Data);
+						l_Tiff.SetField(TiffTag.IMAGEWIDTH, l_Bitmap.Width);
+						l_Tiff.SetField(TiffTag.IMAGELENGTH, l_Bitmap.Height);
+						l_Tiff.SetField(TiffTag.BITSPERSAMPLE, l_BW ? 1 : 8);
+						l_Tiff.SetField(TiffTag.SAMPLESPERPIXEL, l_BW ? 1 : 3);
+						l_Tiff.SetField(TiffTag.PLANARCONFIG, PlanarConfig.CONTIG);
+						// GetBWPageImage's palette has black at index 0
+						l_Tiff.SetField(TiffTag.PHOTOMETRIC, l_BW ? Photometric.MINISBLACK : Photometric.RGB);
+						l_Tiff.SetField(TiffTag.COMPRESSION, l_BW ? TiffCompression.CCITTFAX4 : TiffCompression.LZW);
+						l_Tiff.SetField(TiffTag.XRESOLUTION, l_Bitmap.HorizontalResolution);
+						l_Tiff.SetField(TiffTag.YRESOLUTION, l_Bitmap.VerticalResolution);
+						l_Tiff.SetField(TiffTag.RESOLUTIONUNIT, ResUnit.INCH);
+						for (int y = 0; y < l_Data.Height; y++)
+						{
+							// GDI+ keeps a 24bpp pixel as blue, green, red
+							for (int x = y * l_Data.Stride; !l_BW && x < y * l_Data.Stride + l_Data.Width * 3; x += 3)
+							{
+								byte l_Blue = l_Rows[x];
+								l_Rows[x] = l_Rows[x + 2];
+								l_Rows[x + 2] = l_Blue;
+							}
+							l_Tiff.WriteScanline(l_Rows, y * l_Data.Stride, y, 0);
+						}
+						l_Tiff.WriteDirectory();
 					}
-				}
-			}
-			else
-			{
-				EncoderParameters l_EncoderParameters = new EncoderParameters(1);
-
-				l_EncoderParameters.Param[0] = new EncoderParameter(System.Drawing.Imaging.Encoder.Compression, (long)EncoderValue.CompressionCCITT4);
-
-				Bitmap l_Bitmap = GetBWPageImage(0, resolution);
-				l_Bitmap.Save(stream, l_TiffCodecInfo, l_EncoderParameters);
-
-				l_Bitmap.Dispose();
-				l_Bitmap = null;
-			}
+			byte[] l_File = l_Buffer.ToArray();
+			stream.Write(l_File, 0, l_File.Length);
 		}
 
 		/// <summary>

@@ -27,7 +27,7 @@ namespace GARSALIX.Components.PDFView4NET
 			this.pdfObject.GetDictionary().SetName("/SubFilter", "/adbe.pkcs7.sha1");
 			this.pdfObject.GetDictionary().SetDate("/M", DateTime.Now);
 
-			string contents = DateFormatter.DecodeText(new Byte[dataSize]);
+			string contents = DateFormatter.ToHexString(new Byte[dataSize]);
 			this.pdfObject.GetDictionary().SetText("/Contents", contents);
 		}
 

@@ -746,7 +746,7 @@ namespace GARSALIX.Components.PDFView4NET
                                 certs = certs2;
                             }
 
-                            string sCerts = StreamFilters.DateFormatter.ToHex(certs);
+                            string sCerts = StreamFilters.DateFormatter.ToHexString(certs);
                             stream.Seek(lbr, SeekOrigin.Begin);
                             byte[] bSigCerts = System.Text.Encoding.ASCII.GetBytes(sCerts);
                             stream.Write(bSigCerts, 0, bSigCerts.Length);
