@@ -5,9 +5,9 @@ using System.Text;
 namespace ByteGrids
 {
 	/// <summary>
-	/// Conversions between text and the bytes of PDF files: the byte-per-character text encoding,
-	/// PDF names and Flate streams. The class is partial so that the other conversions of this name
-	/// can live in their own files.
+	/// Conversions between text and the bytes of PDF files: the byte-per-character text encoding
+	/// and Flate streams. The class is partial so that the other conversions of this name can live
+	/// in their own files.
 	/// </summary>
 	internal static partial class CharacterMap
 	{
@@ -15,14 +15,6 @@ namespace ByteGrids
 		/// Maps each character 0 to 255 to the byte of the same value and back (ISO-8859-1).
 		/// </summary>
 		internal static readonly System.Text.Encoding TextEncoding = System.Text.Encoding.GetEncoding(28591);
-
-		/// <summary>
-		/// Writes a PDF name without its leading slash (StreamDecoder.EncodeName).
-		/// </summary>
-		internal static string EncodeName(string name)
-		{
-			return StreamFilters.StreamDecoder.EncodeName(name);
-		}
 
 		/// <summary>
 		/// Compresses data for the FlateDecode filter: a zlib stream (RFC 1950) around the deflate

@@ -127,7 +127,7 @@ namespace Content
                 string value = global::StreamFilters.DateFormatter.DecodeText(bytes);
                 byte[] encoded = global::StreamFilters.DateFormatter.EncodeText(value);
                 bool unicode = bytes.Length >= 2 && bytes[0] == 0xFE && bytes[1] == 0xFF;
-                return unicode || SameBytes(bytes, encoded) ? new PDFString(value) : new PDFString(bytes);
+                return unicode || PDFCosObject.EqualBytes(bytes, encoded) ? new PDFString(value) : new PDFString(bytes);
             }
             return new PDFNull();
         }
@@ -153,16 +153,6 @@ namespace Content
             foreach (string key in dictionary.GetKeys())
                 result.SetItem("/" + global::StreamFilters.StreamDecoder.EncodeName(key.Substring(1)), ImportObject(source, dictionary[key], imported));
             return result;
-        }
-
-        private static bool SameBytes(byte[] first, byte[] second)
-        {
-            if (first.Length != second.Length)
-                return false;
-            for (int i = 0; i < first.Length; i++)
-                if (first[i] != second[i])
-                    return false;
-            return true;
         }
 
         /// <summary>

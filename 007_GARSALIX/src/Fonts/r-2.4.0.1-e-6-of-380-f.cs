@@ -119,7 +119,8 @@ namespace Fonts
                 }
             }
 
-            return w;
+            // hmtx holds font units; callers take thousandths of the em, as in /Widths.
+            return w * LineSpacing;
         }
 
         internal override GraphicsPath GetCharPath(char chr)

@@ -847,7 +847,7 @@ namespace GARSALIX.Components.PDF4NET.Cos
 			return EqualBytes(this.Stream, converted.Stream);
 		}
 
-		private static bool EqualBytes(byte[] first, byte[] second)
+		internal static bool EqualBytes(byte[] first, byte[] second)
 		{
 			if (first == null || second == null)
 				return first == second;
