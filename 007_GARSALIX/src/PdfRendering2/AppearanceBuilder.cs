@@ -309,7 +309,7 @@ namespace PdfRendering2
 			return true;
 		}
 
-		private static string Format(params double[] values)
+		internal static string Format(params double[] values)
 		{
 			string[] parts = new string[values.Length];
 			for (int i = 0; i < values.Length; i++)
