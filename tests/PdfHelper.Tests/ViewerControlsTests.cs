@@ -1,0 +1,67 @@
+using System;
+using System.Diagnostics;
+using System.Drawing;
+using System.IO;
+using System.Windows.Forms;
+using GARSALIX.Components.PDFView4NET;
+using Xunit;
+
+namespace PdfHelper.Tests
+{
+    /// <summary>PDFView4NET's Windows Forms controls (issue 13), in a Form under Xvfb.</summary>
+    public class ViewerControlsTests : Tools
+    {
+        static Bitmap Capture(Control control)
+        {
+            var image = new Bitmap(control.Width, control.Height);
+            control.DrawToBitmap(image, new Rectangle(Point.Empty, control.Size));
+            return image;
+        }
+
+        /// <summary>Whether the image of the view is black where the text of the line at (72, y) on the page stands.</summary>
+        static bool TextShown(Bitmap image, PDFPageView view, int page, double y)
+        {
+            Point start = view.ConvertPDFPointToScreenPoint(page, new PDFPoint(72, y));
+            var area = Rectangle.Intersect(new Rectangle(start.X, start.Y - 40, 250, 40), view.ClientRectangle);
+            return !area.IsEmpty && !DarkBox(image.Clone(area, image.PixelFormat)).IsEmpty;
+        }
+
+        static void Pump(Func<bool> done)
+        {
+            var watch = Stopwatch.StartNew();
+            while (!done() && watch.ElapsedMilliseconds < 10000)
+                Application.DoEvents();
+        }
+
+        // issue 13, job 1
+        [Fact]
+        public void PageViewPaintsPagesAndMovesToTheNext_BookmarksFill()
+        {
+            string ps = PathOf("book.ps"), pdf = PathOf("book.pdf");
+            File.WriteAllText(ps, "%!PS\n[ /Title (One) /Page 1 /OUT pdfmark\n[ /Title (Two) /Page 2 /OUT pdfmark\n[ /Title (Three) /Page 3 /OUT pdfmark\n" +
+                "/Helvetica findfont 48 scalefont setfont\n72 700 moveto (Page one) show showpage\n72 400 moveto (Page two) show showpage\n72 100 moveto (Page three) show showpage\n");
+            Run("gs", "-q -dNOPAUSE -dBATCH -sDEVICE=pdfwrite -sPAPERSIZE=a4 -sOutputFile=\"" + pdf + "\" \"" + ps + "\"");
+            var document = new PDFDocument();
+            var view = new PDFPageView { Dock = DockStyle.Fill };
+            var thumbnails = new PDFPageThumbnailView { Dock = DockStyle.Left, Width = 150, PageView = view, Document = document };
+            var bookmarks = new PDFBookmarksView { Dock = DockStyle.Left, Width = 150, PageView = view, Document = document };
+            using (var form = new Form { Width = 900, Height = 700 })
+            {
+                form.Controls.AddRange(new Control[] { view, thumbnails, bookmarks });
+                view.Document = document;
+                document.Load(pdf);
+                form.Show();
+                Bitmap first = null, next = null;
+                Pump(() => TextShown(first = Capture(view), view, 0, 700));
+                Assert.True(TextShown(first, view, 0, 700));
+                Assert.True(HasRed(first.Clone(new Rectangle(0, 0, first.Width, 50), first.PixelFormat)));  // the notice, above the progress bar
+                Assert.Equal(new[] { "One", "Two", "Three" }, new[] { bookmarks.Nodes[0].Text, bookmarks.Nodes[1].Text, bookmarks.Nodes[2].Text });
+                view.GoToNextPage();
+                Pump(() => TextShown(next = Capture(view), view, 1, 400));
+                Assert.Equal(1, view.PageNumber);
+                Assert.True(TextShown(next, view, 1, 400));
+                Assert.False(TextShown(first, view, 1, 400));
+            }
+        }
+    }
+}
