@@ -54,6 +54,20 @@ namespace PdfHelper.Tests
             }
         }
 
+        // issue 19: with no printer settings (null, or settings made without any) every page goes to the default printer
+        [Fact]
+        public void Render4Net_Print_WithoutPrinterSettingsPrintsEveryPageOnTheDefaultPrinter()
+        {
+            var printed = new System.Collections.Generic.List<int>();
+            using (PDFFile file = PDFFile.Open(GhostscriptPdf("three.pdf", null, "One", "Two", "Three")))
+            {
+                file.PrintProgress += (s, e) => printed.Add(e.PageNumber);
+                file.Print(null);
+                file.Print(new PDFPrintSettings());
+            }
+            Assert.Equal(new[] { 1, 2, 3, 1, 2, 3 }, printed);
+        }
+
         static Bitmap BelowNotice(Bitmap image)
         {
             return Part(image, Rectangle.FromLTRB(0, 40, image.Width, image.Height));

@@ -151,5 +151,17 @@ namespace PdfHelper.Tests
                 Assert.True(cell(second, true).IsEmpty);
             }
         }
+
+        // issue 19: with no printer settings (null, or settings made without any) every page goes to the default printer
+        [Fact]
+        public void Print_WithoutPrinterSettings_EveryPageGoesToTheDefaultPrinter()
+        {
+            var printed = new System.Collections.Generic.List<int>();
+            ViewDocument document = Load(GhostscriptPdf("print.pdf", null, "One", "Two", "Three"));
+            document.PrintProgress += (s, e) => printed.Add(e.PageNumber);
+            document.Print(null);
+            document.Print(new PDFPrintSettings());
+            Assert.Equal(new[] { 1, 2, 3, 1, 2, 3 }, printed);
+        }
     }
 }

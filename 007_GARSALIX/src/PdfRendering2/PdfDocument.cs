@@ -914,27 +914,29 @@ namespace PdfRendering2
 		private void OnBeginPrint(Object sender, PrintEventArgs e)
 		{
 			printIndex = 0;
+			// Settings made without printer settings print on the print document's, the default printer's.
+			PrinterSettings printerSettings = printSettings.PrinterSettings ?? ((PrintDocument)sender).PrinterSettings;
 
 			string printRanges = printSettings.PrintRanges;
 			if (printRanges == null || printRanges.Length == 0)
 			{
-				if (printSettings.PrinterSettings.PrintRange == PrintRange.AllPages)
+				if (printerSettings.PrintRange == PrintRange.AllPages)
 				{
 					printPages = new int[PageCount];
 					for (int i = 0; i < printPages.Length; i++)
 						printPages[i] = i;
 				}
 
-				if (printSettings.PrinterSettings.PrintRange == PrintRange.CurrentPage || printSettings.PrinterSettings.PrintRange == PrintRange.Selection)
+				if (printerSettings.PrintRange == PrintRange.CurrentPage || printerSettings.PrintRange == PrintRange.Selection)
 				{
 					printPages = new int[1];
 					printPages[0] = 0;
 				}
 
-				if (printSettings.PrinterSettings.PrintRange == PrintRange.SomePages)
+				if (printerSettings.PrintRange == PrintRange.SomePages)
 				{
-					int fromPage = printSettings.PrinterSettings.FromPage;
-					int toPage = printSettings.PrinterSettings.ToPage;
+					int fromPage = printerSettings.FromPage;
+					int toPage = printerSettings.ToPage;
 
 					if (fromPage > toPage)
 					{
@@ -1005,14 +1007,14 @@ namespace PdfRendering2
 
 			// When the driver cannot make this many copies itself, the page list is repeated and
 			// the driver is asked for one copy. With 3 pages and 2 copies this gives 0,1,2,0,1,2.
-			if (printSettings.PrinterSettings.Copies > printSettings.PrinterSettings.MaximumCopies)
+			if (printerSettings.Copies > printerSettings.MaximumCopies)
 			{
-				int needed = printSettings.PrinterSettings.Copies;
+				int needed = printerSettings.Copies;
 				int[] newPrintPages = null;
 				// In duplex mode an odd page count would make each following copy start on the
 				// back of the previous copy's last sheet. A -1 blank is appended after each copy
 				// instead: 3 pages and 2 copies give 0,1,2,-1,0,1,2,-1.
-				if (printSettings.PrinterSettings.CanDuplex && printSettings.PrinterSettings.Duplex != Duplex.Simplex && (printPages.Length % 2) == 1)
+				if (printerSettings.CanDuplex && printerSettings.Duplex != Duplex.Simplex && (printPages.Length % 2) == 1)
 				{
 					newPrintPages = new int[(printPages.Length + 1) * needed];
 					for (int i = 0; i < needed; i++)
@@ -1028,7 +1030,7 @@ namespace PdfRendering2
 						newPrintPages[i] = printPages[i % printPages.Length];
 				}
 
-				printSettings.PrinterSettings.Copies = 1;
+				printerSettings.Copies = 1;
 				printPages = newPrintPages;
 			}
 

@@ -256,26 +256,28 @@ namespace GARSALIX.Components.PDFRender4NET
 		private void OnBeginPrint(object sender, PrintEventArgs e)
 		{
 			m_CurrentPage = 0;
+			// Settings made without printer settings print on the print document's, the default printer's.
+			PrinterSettings l_PrinterSettings = m_PrintSettings.PrinterSettings ?? ((PrintDocument)sender).PrinterSettings;
 
 			string l_Ranges = m_PrintSettings.PrintRanges;
 			if (l_Ranges == null || l_Ranges.Length == 0)
 			{
-				if (m_PrintSettings.PrinterSettings.PrintRange == System.Drawing.Printing.PrintRange.AllPages)
+				if (l_PrinterSettings.PrintRange == System.Drawing.Printing.PrintRange.AllPages)
 				{
 					m_PagesToPrint = new int[PageCount];
 					for (int i = 0; i < m_PagesToPrint.Length; i++)
 						m_PagesToPrint[i] = i;
 				}
-				if (m_PrintSettings.PrinterSettings.PrintRange == System.Drawing.Printing.PrintRange.CurrentPage ||
-					m_PrintSettings.PrinterSettings.PrintRange == System.Drawing.Printing.PrintRange.Selection)
+				if (l_PrinterSettings.PrintRange == System.Drawing.Printing.PrintRange.CurrentPage ||
+					l_PrinterSettings.PrintRange == System.Drawing.Printing.PrintRange.Selection)
 				{
 					m_PagesToPrint = new int[1];
 					m_PagesToPrint[0] = 0;
 				}
-				if (m_PrintSettings.PrinterSettings.PrintRange == System.Drawing.Printing.PrintRange.SomePages)
+				if (l_PrinterSettings.PrintRange == System.Drawing.Printing.PrintRange.SomePages)
 				{
-					int l_FromPage = m_PrintSettings.PrinterSettings.FromPage;
-					int l_ToPage = m_PrintSettings.PrinterSettings.ToPage;
+					int l_FromPage = l_PrinterSettings.FromPage;
+					int l_ToPage = l_PrinterSettings.ToPage;
 
 					// A reversed From/To pair is normalized, so printing pages 5 to 2 prints 2
 					// through 5.
@@ -338,11 +340,11 @@ namespace GARSALIX.Components.PDFRender4NET
 
 			// When the printer cannot produce the requested copies itself, the page list is
 			// repeated and the driver copy count is set to 1, so copies are rendered page by page.
-			if (m_PrintSettings.PrinterSettings.Copies > m_PrintSettings.PrinterSettings.MaximumCopies) {
-				short l_NumberOfCopies = m_PrintSettings.PrinterSettings.Copies;
+			if (l_PrinterSettings.Copies > l_PrinterSettings.MaximumCopies) {
+				short l_NumberOfCopies = l_PrinterSettings.Copies;
 				int[] l_PagesToPrintCopied = null;
 
-				if (m_PrintSettings.PrinterSettings.CanDuplex && m_PrintSettings.PrinterSettings.Duplex != Duplex.Simplex &&
+				if (l_PrinterSettings.CanDuplex && l_PrinterSettings.Duplex != Duplex.Simplex &&
 					(m_PagesToPrint.Length & 1) == 1) {
 					// With duplex on and an odd page count, each copy is padded to an even length
 					// with a -1 blank slot so that the next copy starts on a fresh sheet. For
@@ -361,7 +363,7 @@ namespace GARSALIX.Components.PDFRender4NET
 						l_PagesToPrintCopied[i] = m_PagesToPrint[i % m_PagesToPrint.Length];
 				}
 
-				m_PrintSettings.PrinterSettings.Copies = 1;
+				l_PrinterSettings.Copies = 1;
 				m_PagesToPrint = l_PagesToPrintCopied; 
 			}
 
