@@ -140,7 +140,6 @@ namespace PdfCore
                 keySize++;
                 if (infoObjId > 0)
                     keySize++;
-                _lastObjectId = this.infoObject.UpdateOffset(rootId, keySize);
             }
             this.UpdateFieldParents(false);
             byte[] b = System.Text.Encoding.UTF8.GetBytes("%PDF-1.5\n%");
@@ -182,6 +181,7 @@ namespace PdfCore
             }
             if (this.infoObject != null)
             {
+                num = this.infoObject.UpdateOffset(writeKey, num);
                 this.infoObject.Write(writeKey, handler, stream, num);
             }
             num = this.AssignObjectNumbers(writeKey, this.root, num);

@@ -494,24 +494,27 @@ namespace GARSALIX.Components.PDFView4NET
                 bookmark.Document = this;
                 PDFGoToAction action = bookmark.Action as PDFGoToAction;
                 if (action != null)
-                {
-                    if (action.Destination != null)
-                    {
-                        PdfStreamObject refObject = action.Destination.GetDestinationArray()[0] as PdfStreamObject;
-                        if (refObject != null)
-                        {
-                            int indexOfPage = GetCatalog().Pages.IndexOf(refObject);
-                            if (indexOfPage != -1 && indexOfPage < PageCount)
-                                action.Destination.Page = this.Pages[indexOfPage];
-                        }
-                    }
-                }
+                    ResolveDestinationPage(action.Destination);
                 PdfStreamObject child = bookmarkObject.GetDictionary()["/First"] as PdfStreamObject;
                 if (child != null && child.GetObjectId() != bookmarkObject.GetObjectId())
                     LoadBookmarks(bookmarkObject.GetDictionary()["/First"] as PdfStreamObject, bookmark.Bookmarks);
             }
         }
         
+        private void ResolveDestinationPage(PDFPageDestination destination)
+        {
+            if (destination != null)
+            {
+                PdfStreamObject refObject = destination.GetDestinationArray()[0] as PdfStreamObject;
+                if (refObject != null)
+                {
+                    int indexOfPage = GetCatalog().Pages.IndexOf(refObject);
+                    if (indexOfPage != -1 && indexOfPage < PageCount)
+                        destination.Page = this.Pages[indexOfPage];
+                }
+            }
+        }
+
         private void SaveBookmarks(PdfStreamObject targetDictionary, PDFBookmarkCollection bookmarks)
         {
             if (bookmarks.Count > 0)
@@ -1022,6 +1025,8 @@ namespace GARSALIX.Components.PDFView4NET
         {
             PDFNamedDestinationCollection destNames = new PDFNamedDestinationCollection(this);
             PdfNameTreeReader.LoadNamedDestinations(GetCatalog().Root, destNames);
+            foreach (PDFNamedDestination destName in destNames)
+                ResolveDestinationPage(destName.Destination as PDFPageDestination);
             return destNames;
         }
 
