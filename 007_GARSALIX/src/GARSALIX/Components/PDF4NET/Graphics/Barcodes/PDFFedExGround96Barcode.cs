@@ -55,7 +55,7 @@ namespace GARSALIX.Components.PDF4NET.Graphics.Barcodes
 		/// <returns>Returns a string that represents the text to be displayed below barcode.</returns>
 		protected override string GetBarcodeText()
 		{
-			string dataForChecksum = this.GetDataForChecksum();
+			string dataForChecksum = this.GetDataForChecksum().Substring(1);
 			// The text is grouped as seven digits in parentheses, then seven digits, then the rest
 			// including the check digit, so it needs at least 14 characters from the data and
 			// check digit.
@@ -66,7 +66,7 @@ namespace GARSALIX.Components.PDF4NET.Graphics.Barcodes
 		/// Gets the data that is encoded by the barcode for checksum calculation.
 		/// </summary>
 		/// <returns>
-		/// A string that contains the barcode data followed by its check digit.
+		/// A string that contains FNC1, the barcode data and its check digit.
 		/// </returns>
 		internal protected override string GetDataForChecksum()
 		{
@@ -89,7 +89,7 @@ namespace GARSALIX.Components.PDF4NET.Graphics.Barcodes
 			// The outer modulo maps a remainder of 0 to check digit 0 instead of 10; for example a
 			// weighted sum of 47 gives (10 - 7) % 10 = 3.
 			checksum = (10 - checksum) % 10;
-			return this.data + (char) (checksum + '0');
+			return "\u00f0" + this.data + (char) (checksum + '0');
 		}
 
 		/// <summary>
@@ -101,8 +101,8 @@ namespace GARSALIX.Components.PDF4NET.Graphics.Barcodes
 		protected override string GetBarcodeSymbols()
 		{
 			string startSymbolPart = (this.startSymbol != '\0' && this.displayStartStopSymbols) ? new string(this.startSymbol, 1) : "";
-			// The FNC1 function character goes right after the start symbol and before the data.
-			string functionSymbolPart = new string((char)0xF0, 1);	// FNC1
+			// The FNC1 function character, first in GetDataForChecksum, goes right after the start
+			// symbol and before the data.
 			string dataSymbolPart = this.GetDataToEncode(this.GetDataForChecksum());
 			string stopSymbolPart = (this.stopSymbol != '\0' && this.displayStartStopSymbols) ? new string(this.stopSymbol, 1) : "";
 			char[] checkSumSymbols = this.GetCheckSumSymbols();
@@ -110,7 +110,7 @@ namespace GARSALIX.Components.PDF4NET.Graphics.Barcodes
 			// array when checksums are off, this line throws.
 			string checkSumSymbolPart = new string(checkSumSymbols[0], 1);
 
-			string data = startSymbolPart + functionSymbolPart + dataSymbolPart + checkSumSymbolPart + stopSymbolPart;
+			string data = startSymbolPart + dataSymbolPart + checkSumSymbolPart + stopSymbolPart;
 			return data;
 		}
 	}

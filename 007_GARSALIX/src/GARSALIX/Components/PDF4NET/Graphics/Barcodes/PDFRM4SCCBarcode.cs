@@ -53,6 +53,41 @@ namespace GARSALIX.Components.PDF4NET.Graphics.Barcodes
 		#region Properties and Methods
 
 		/// <summary>
+		/// Initializes the barcode: the 36 characters 0-9, A-Z of the symbology, an ascender bar to
+		/// start and a full bar to stop.
+		/// </summary>
+		protected override void Initialize()
+		{
+			base.Initialize();
+			this.startSymbol = '(';
+			this.stopSymbol = ')';
+			this.allowedSymbols = "0123456789ABCDEFGHIJKLMNOPQRSTUVWXYZ";
+			// The characters fill a 6 x 6 table row by row. The row (1 to 6) tells which two of the
+			// four bars have an ascender and the column which two have a descender, in the order
+			// 0011, 0101, 0110, 1001, 1010, 1100: '0' is tracker, tracker, full, full.
+			int[] halves = { 3, 5, 6, 9, 10, 12 };
+			correctionMatrix = new char[6][];
+			for (int i = 0; i < 36; i++)
+			{
+				int row = i / 6, column = i % 6;
+				byte[] bars = new byte[4];
+				for (int b = 0; b < 4; b++)
+				{
+					bool up = (halves[row] >> (3 - b) & 1) == 1, down = (halves[column] >> (3 - b) & 1) == 1;
+					bars[b] = (byte)(up ? (down ? 2 : 3) : (down ? 6 : 0));
+				}
+				char symbol = allowedSymbols[i];
+				// Row and column are counted from 1, so a sum of 0 mod 6 points at row or column 6.
+				this.barcodeSymbols[symbol] = new StandardBarcodeSymbol(symbol, (row + 1) << 8 | (column + 1), bars);
+				if (column == 0)
+					correctionMatrix[(row + 1) % 6] = new char[6];
+				correctionMatrix[(row + 1) % 6][(column + 1) % 6] = symbol;
+			}
+			this.barcodeSymbols['('] = new StandardBarcodeSymbol('(', 0, new byte[]{3});	// Start
+			this.barcodeSymbols[')'] = new StandardBarcodeSymbol(')', 0, new byte[]{2});	// Stop
+		}
+
+		/// <summary>
 		/// Gets checksum digits as an array of chars.
 		/// </summary>
 		/// <returns>Char array containing checksum symbols</returns>

@@ -109,14 +109,19 @@ namespace GARSALIX.Components.PDF4NET.Graphics.Barcodes
 		{
 			string startSymbolPart = (this.startSymbol != '\0' && this.displayStartStopSymbols) ? new string(this.startSymbol, 1) : "";
 			string stopSymbolPart = (this.stopSymbol != '\0' && this.displayStartStopSymbols) ? new string(this.stopSymbol, 1) : "";
-			string functionSymbolPart = new string((char)0xF0, 1);	// FNC1
-			char[] checkSumSymbols = this.GetCheckSumSymbols();
-			// Only the first checksum symbol is used; if checksums are switched off this line
+			// FNC1, 01, the data and the check digit are encoded as set C digit pairs, followed
+			// by the Code 128 check symbol over them; if checksums are switched off this line
 			// throws.
-			string checkSumSymbolPart = new string(checkSumSymbols[0], 1);
-			// FNC1 comes before 01 and the data, with the check digit last, just before the stop
-			// symbol.
-			return startSymbolPart + functionSymbolPart + "01" + this.data + checkSumSymbolPart + stopSymbolPart;
+			return startSymbolPart + this.GetDataToEncode(this.GetDataForChecksum()) + base.GetCheckSumSymbols()[0] + stopSymbolPart;
+		}
+
+		/// <summary>
+		/// Gets the data that the Code 128 check symbol is computed over.
+		/// </summary>
+		/// <returns>FNC1, 01, the data and its check digit.</returns>
+		internal protected override string GetDataForChecksum()
+		{
+			return "\u00f0" + "01" + this.data + this.GetCheckSumSymbols()[0];
 		}
 	}
 }

@@ -83,7 +83,7 @@ namespace GARSALIX.Components.PDF4NET.Graphics.Barcodes
 			}
 
 			// The "(00)" prefix appears only in the text; the bars encode "00" separately in
-			// GetBarcodeSymbols.
+			// GetDataForChecksum.
 			return "(00)" + data + checksumText;
 		}
 
@@ -92,18 +92,18 @@ namespace GARSALIX.Components.PDF4NET.Graphics.Barcodes
 			string startString =  (startSymbol > 0 && displayStartStopSymbols) ? new string(startSymbol, 1) : "";
 			string stopString =   (stopSymbol > 0 && displayStartStopSymbols) ? new string(stopSymbol, 1) : "";
 
-			// code set c
-			string starthex99 = new String ('\u00f0',1);
-			// Indexed without a null check, so this relies on enableCheckSum staying true as
-			// Initialize sets it.
-			char[] csString = GetCheckSumSymbols();
-			string checkSumsString = new string(csString[0], 1);
-
-			// The set C start symbol comes before the "00" identifier, data and check digit so
-			// that they are encoded as digit pairs.
-			string barcodeDataSymbols = startString + starthex99 + "00" + data + checkSumsString + stopString ;
+			// The FNC1, "00" identifier, data and check digit are encoded as set C digit pairs,
+			// followed by the Code 128 check symbol over them. Indexed without a null check, so
+			// this relies on enableCheckSum staying true as Initialize sets it.
+			string barcodeDataSymbols = startString + GetDataToEncode(GetDataForChecksum()) + base.GetCheckSumSymbols()[0] + stopString ;
 
 			return barcodeDataSymbols;
+		}
+
+		protected internal override string GetDataForChecksum()
+		{
+			// FNC1, the "00" identifier, the data and its mod 10 check digit
+			return "\u00f0" + "00" + data + GetCheckSumSymbols()[0];
 		}
 	}
 }

@@ -32,7 +32,7 @@ namespace GARSALIX.Components.PDF4NET.Graphics.Barcodes
 
 		protected override string GetBarcodeText() 
 		{
-			string data = GetDataForChecksum();
+			string data = GetDataForChecksum().Substring(1);
 
 			// A "91" prefix means 22 characters grouped 4-4-4-4-4-2; otherwise 30 characters
 			// grouped 3-5-4-4-4-4-4-rest.
@@ -88,7 +88,7 @@ namespace GARSALIX.Components.PDF4NET.Graphics.Barcodes
 			// The outer % 10 turns a remainder of 0 into the check digit 0 instead of 10.
 			checksum = (10 - checksum) % 10;
 
-			return data + (char)(checksum+'0');
+			return "\u00f0" + data + (char)(checksum+'0');
 		}
 
 		protected override string GetBarcodeSymbols() 
@@ -96,14 +96,12 @@ namespace GARSALIX.Components.PDF4NET.Graphics.Barcodes
 			string startString =  (startSymbol > 0 && displayStartStopSymbols) ? new string(startSymbol, 1) : "";
 			string stopString =   (stopSymbol > 0 && displayStartStopSymbols) ? new string(stopSymbol, 1) : "";
 
-			// code set c
-			string starthex99 = new string ('\u00f0',1);
 			char[] csString = GetCheckSumSymbols();
 
 			string toEncode = GetDataForChecksum();
-			// The check digit is already in toEncode; csString[0] is a separate Code 128 checksum
-			// symbol.
-			toEncode = startString + starthex99 + GetDataToEncode(toEncode) + csString[0] + stopString;
+			// FNC1 and the check digit are already in toEncode; csString[0] is a separate Code 128
+			// checksum symbol.
+			toEncode = startString + GetDataToEncode(toEncode) + csString[0] + stopString;
 
 			return toEncode;
 		}

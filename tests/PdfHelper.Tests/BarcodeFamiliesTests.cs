@@ -1,0 +1,76 @@
+using System;
+using System.Collections.Generic;
+using System.Drawing;
+using System.Linq;
+using GARSALIX.Components.PDF4NET;
+using GARSALIX.Components.PDF4NET.Graphics.Barcodes;
+using Xunit;
+
+namespace PdfHelper.Tests
+{
+    /// <summary>Barcode families of issue 17 drawn on a page, rendered by pdftoppm and read back.</summary>
+    public class BarcodeFamiliesTests : Tools
+    {
+        /// <summary>The first page at 300 dpi with the barcodes drawn down it, 100 points apart.</summary>
+        Bitmap Draw(params PDFBarcode[] barcodes)
+        {
+            var document = new PDFDocument();
+            PDFPage page = document.AddPage();
+            for (int i = 0; i < barcodes.Length; i++)
+                page.Canvas.DrawBarcode(barcodes[i], 40, 40 + 100 * i);
+            document.Save(PathOf("barcodes.pdf"));
+            return Poppler(PathOf("barcodes.pdf"), 300);
+        }
+
+        // issue 17, parts 3 and 4: FNC1, the digits in pairs and the mod 103 check symbol over them all
+        [Fact]
+        public void Gs1Code128Families_ReadBackByZbarimg()
+        {
+            using (Bitmap image = Draw(new PDFSSCC18Barcode("00123456789012345"), new PDFSCC14Barcode("1234567890123"),
+                new PDFFedExGround96Barcode("961234567123456789012"), new PDFUSPSPICBarcode("912345678901234567890")))
+                image.Save(PathOf("barcodes.png"));
+            string[] read = Run("zbarimg", "-q --raw \"" + PathOf("barcodes.png") + "\"").Split('\n');
+            foreach (string expected in new[] { "00001234567890123452", "0112345678901231", "9612345671234567890121", "9123456789012345678903" })
+                Assert.Contains(expected, read);
+        }
+
+        // issue 17, part 1: no reader knows RM4SCC, so the bars are read here by their heights
+        [Fact]
+        public void Rm4sccFamilies_DrawTheRoyalMailTable()
+        {
+            using (Bitmap image = Draw(new PDFRM4SCCBarcode("SN34RD1A"), new PDFKixBarcode("2500GG30250")))
+            {
+                Assert.Equal("(SN34RD1AK)", ReadFourState(image, 40));
+                Assert.Equal("2500GG30250", ReadFourState(image, 140));
+            }
+        }
+
+        /// <summary>The bars drawn at the top given, in points, read by the published table: the characters fill a 6 x 6 table by
+        /// rows, the row tells which two of the four bars rise, the column which two descend (0011, 0101, 0110, 1001, 1010, 1100);
+        /// a lone ascender before them reads as "(", a lone full bar after them as ")".</summary>
+        static string ReadFourState(Bitmap image, int top)
+        {
+            var bars = new List<int[]>();
+            for (int x = 0, last = -1; x < image.Width; x++)
+                for (int y = top * 300 / 72; y < (top + 42) * 300 / 72; y++)
+                    if (image.GetPixel(x, y).R < 100)
+                    {
+                        if (last < x - 1)
+                            bars.Add(new[] { y, y });
+                        bars.Last()[1] = Math.Max(bars.Last()[1], y);
+                        last = x;
+                    }
+            int high = bars.Min(b => b[0]), low = bars.Max(b => b[1]), quarter = (low - high) / 4;
+            int[] states = bars.Select(b => (b[0] < high + quarter ? 2 : 0) + (b[1] > low - quarter ? 1 : 0)).ToArray();
+            int[] halves = { 3, 5, 6, 9, 10, 12 };
+            string text = "";
+            int frame = states.Length % 4 / 2;
+            for (int i = frame; i + 4 <= states.Length - frame; i += 4)
+            {
+                int up = states.Skip(i).Take(4).Aggregate(0, (v, s) => 2 * v + s / 2), down = states.Skip(i).Take(4).Aggregate(0, (v, s) => 2 * v + s % 2);
+                text += "0123456789ABCDEFGHIJKLMNOPQRSTUVWXYZ"[Array.IndexOf(halves, up) * 6 + Array.IndexOf(halves, down)];
+            }
+            return frame == 0 ? text : (states[0] == 2 ? "(" : "?") + text + (states.Last() == 3 ? ")" : "?");
+        }
+    }
+}
