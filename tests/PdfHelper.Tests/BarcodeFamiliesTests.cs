@@ -4,7 +4,9 @@ using System.Drawing;
 using System.Linq;
 using GARSALIX.Components.PDF4NET;
 using GARSALIX.Components.PDF4NET.Graphics.Barcodes;
+using GARSALIX.Components.PDFView4NET.Annotations;
 using Xunit;
+using Viewer = GARSALIX.Components.PDFView4NET.Graphics.Barcodes;
 
 namespace PdfHelper.Tests
 {
@@ -26,8 +28,29 @@ namespace PdfHelper.Tests
         [Fact]
         public void Gs1Code128Families_ReadBackByZbarimg()
         {
-            using (Bitmap image = Draw(new PDFSSCC18Barcode("00123456789012345"), new PDFSCC14Barcode("1234567890123"),
-                new PDFFedExGround96Barcode("961234567123456789012"), new PDFUSPSPICBarcode("912345678901234567890")))
+            AssertReadsGs1(Draw(new PDFSSCC18Barcode("00123456789012345"), new PDFSCC14Barcode("1234567890123"),
+                new PDFFedExGround96Barcode("961234567123456789012"), new PDFUSPSPICBarcode("912345678901234567890")));
+        }
+
+        // the viewer's own classes, as its PDFBarcodeAnnotation draws them on a loaded page and saves them
+        [Fact]
+        public void ViewerGs1Code128Families_ReadBackByZbarimg()
+        {
+            var document = new GARSALIX.Components.PDFView4NET.PDFDocument();
+            document.Load(GhostscriptPdf("page.pdf", null, " "));
+            var barcodes = new Viewer.PDFBarcode[] { new Viewer.PDFSSCC18Barcode("00123456789012345"), new Viewer.PDFSCC14Barcode("1234567890123"),
+                new Viewer.PDFFedExGround96Barcode("961234567123456789012"), new Viewer.PDFUSPSPICBarcode("912345678901234567890") };
+            for (int i = 0; i < barcodes.Length; i++)
+                document.Pages[0].Annotations.Add(new PDFBarcodeAnnotation
+                    { DisplayRectangle = new GARSALIX.Components.PDFView4NET.DisplayRectangle(40, 100 + 100 * i, 10, 10), Barcode = barcodes[i] });
+            document.Save(PathOf("viewer.pdf"));
+            AssertReadsGs1(Poppler(PathOf("viewer.pdf"), 300));
+        }
+
+        /// <summary>zbarimg reads the four GS1 symbols of the tests above from the image.</summary>
+        void AssertReadsGs1(Bitmap image)
+        {
+            using (image)
                 image.Save(PathOf("barcodes.png"));
             string[] read = Run("zbarimg", "-q --raw \"" + PathOf("barcodes.png") + "\"").Split('\n');
             foreach (string expected in new[] { "00001234567890123452", "0112345678901231", "9612345671234567890121", "9123456789012345678903" })

@@ -33,7 +33,7 @@ namespace GARSALIX.Components.PDFView4NET.Graphics.Barcodes
         {
             // The text is cut from the 22-digit checksummed string as "(7) 7 8", so the last group
             // includes the check digit.
-            string text = GetDataForChecksum();
+            string text = GetDataForChecksum().Substring(1);
             string text2 = string.Concat(new string[]
             {
                 "(",
@@ -73,9 +73,9 @@ namespace GARSALIX.Components.PDFView4NET.Graphics.Barcodes
             // 107 the remainder is 7 and the digit is 3.
             num3 = (10 - num3) % 10;
 
-            // The returned string is the whole 21-digit input plus the check character, not just
-            // the 14-digit slice.
-            return data + (char)(num3 + 48);
+            // The returned string is FNC1, the whole 21-digit input and the check character, not
+            // just the 14-digit slice.
+            return "ð" + data + (char)(num3 + 48);
         }
 
         protected override string GetBarcodeSymbols()
@@ -84,14 +84,13 @@ namespace GARSALIX.Components.PDFView4NET.Graphics.Barcodes
             // turned off.
             string text = (startSymbol == '\0' || !displayStartStopSymbols) ? "" : new string(startSymbol, 1);
             string text2 = (stopSymbol == '\0' || !displayStartStopSymbols) ? "" : new string(stopSymbol, 1);
-            // This fixed symbol is always placed right after the start symbol, ahead of the data.
-            string str = new string('ð', 1);
             char[] checkSumSymbols = GetCheckSumSymbols();
-            // Checksummed data is encoded here, so the check digit is part of the encoded data.
-            // checkSumSymbols[0] then follows as a further symbol before the stop symbol.
+            // Checksummed data is encoded here, so FNC1, right after the start symbol, and the
+            // check digit are part of the encoded data. checkSumSymbols[0] then follows as a
+            // further symbol before the stop symbol.
             string dataForChecksum = GetDataForChecksum();
 
-            text = text + str + GetDataToEncode(dataForChecksum) + checkSumSymbols[0] + text2;
+            text = text + GetDataToEncode(dataForChecksum) + checkSumSymbols[0] + text2;
 
             return text;
         }
@@ -1588,15 +1587,17 @@ namespace GARSALIX.Components.PDFView4NET.Graphics.Barcodes
         {
             string text = (startSymbol == '\0' || !displayStartStopSymbols) ? "" : new string(startSymbol, 1);
             string text2 = (stopSymbol == '\0' || !displayStartStopSymbols) ? "" : new string(stopSymbol, 1);
-            string str = new string('ð', 1);
-            char[] checkSumSymbols = GetCheckSumSymbols();
-            // This reads checkSumSymbols[0] directly, so the value returned with enableCheckSum
-            // turned off would be used as is here.
-            string text3 = new string(checkSumSymbols[0], 1);
-            // The encoded string is the fixed leading symbol, then "01", the 13 data digits and
-            // the check digit. This matches the "(01)" shown in the caption.
-            text = text + str + "01" + data + text3 + text2;
-            return text;
+            // FNC1, "01", the 13 data digits and the check digit are encoded as set C digit
+            // pairs, followed by the Code 128 check symbol over them. This matches the "(01)"
+            // shown in the caption. It is read without a null check, so it relies on
+            // enableCheckSum staying true as Initialize sets it.
+            return text + GetDataToEncode(GetDataForChecksum()) + base.GetCheckSumSymbols()[0] + text2;
+        }
+
+        protected internal override string GetDataForChecksum()
+        {
+            // FNC1, the "01" identifier, the data and its mod 10 check digit
+            return "ð" + "01" + data + GetCheckSumSymbols()[0];
         }
     }
 

@@ -96,7 +96,7 @@ namespace GARSALIX.Components.PDFView4NET.Graphics.Barcodes
 		            checkSum = new string(cs[0], 1);
 		    }
 			// The "(00)" prefix appears only in the displayed text; the encoded symbols carry "00"
-			// after FNC1 instead.
+			// after FNC1 instead, from GetDataForChecksum.
 			return "(00)"+data+ checkSum;
 		}
 		
@@ -109,15 +109,16 @@ namespace GARSALIX.Components.PDFView4NET.Graphics.Barcodes
 		    string start = displayStartStopSymbols && (startSymbol != (char) 0) ? new string(startSymbol, 1) : "";
 		    string stop = displayStartStopSymbols && (stopSymbol != (char) 0) ? new string(stopSymbol, 1) : "";
 
-		    // Character 0xF0 is the FNC1 code that precedes the "00" prefix in the encoded stream.
-		    string fnc1 = new string(((char)0xF0), 1);
+		    // FNC1, "00", the data and the check digit are encoded as set C digit pairs, followed by
+		    // the Code 128 check symbol over them. This indexes the result without a null check, so
+		    // it relies on enableCheckSum staying true as set in Initialize.
+		    return start + GetDataToEncode(GetDataForChecksum()) + base.GetCheckSumSymbols()[0] + stop;
+		}
 
-		    // This indexes the result without a null check, so it relies on enableCheckSum staying
-		    // true as set in Initialize.
-		    char[] csc = this.GetCheckSumSymbols();
-		    string checkSumChar = new string(csc[0], 1);
-
-		    return start + fnc1 + "00" + data + checkSumChar + stop;
+		protected internal override string GetDataForChecksum()
+		{
+			// Character 0xF0 is FNC1, then the "00" identifier, the data and its mod 10 check digit
+			return "\u00f0" + "00" + data + GetCheckSumSymbols()[0];
 		}
 	}
 }

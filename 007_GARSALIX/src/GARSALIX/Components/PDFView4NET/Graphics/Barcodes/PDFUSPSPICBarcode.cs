@@ -53,7 +53,7 @@ namespace GARSALIX.Components.PDFView4NET.Graphics.Barcodes
 		/// <returns></returns>
 		protected override string GetBarcodeText()
 		{
-            string dataChecked = this.GetDataForChecksum();
+            string dataChecked = this.GetDataForChecksum().Substring(1);
             // Data beginning with "91" is grouped in fours. Other data is grouped 3, 5 and then
             // fours, which needs at least 29 characters with the check digit.
             if (dataChecked.StartsWith("91"))
@@ -87,7 +87,7 @@ namespace GARSALIX.Components.PDFView4NET.Graphics.Barcodes
             // The second modulo turns a remainder of 0 into check digit 0 instead of 10. Example:
             // a sum of 57 gives 3.
             _checkSum = (10 - _checkSum) % 10;
-            return data + (char)(_checkSum + 48);
+            return "\u00f0" + data + (char)(_checkSum + 48);
 		}
 
 		/// <summary>
@@ -98,12 +98,11 @@ namespace GARSALIX.Components.PDFView4NET.Graphics.Barcodes
 		{
 			string start = displayStartStopSymbols && (startSymbol != (char)0) ? new string(startSymbol, 1) : "";
 			string stop = displayStartStopSymbols && (stopSymbol != (char)0) ? new string(stopSymbol, 1) : "";
-			string fnc1 = ""+((char)0xF0);
 			char[] csc = GetCheckSumSymbols();
 			string d = GetDataForChecksum();
-			// The returned string already ends with the computed digit, and the base check-sum
-			// symbol is appended after it.
-			d = start + fnc1 + GetDataToEncode(d) + csc[0] + stop;
+			// The returned string already starts with FNC1 and ends with the computed digit, and the
+			// base check-sum symbol is appended after it.
+			d = start + GetDataToEncode(d) + csc[0] + stop;
 			return d;
 		}
 	}
