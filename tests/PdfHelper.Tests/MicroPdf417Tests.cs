@@ -7,6 +7,7 @@ using GARSALIX.Components.PDF4NET.Graphics.Barcodes;
 using Xunit;
 using Mode = GARSALIX.Components.PDFView4NET.Graphics.Barcodes.PDF417DataCompactionMode;
 using Size = GARSALIX.Components.PDFView4NET.Graphics.Barcodes.MicroPDF417SymbolSize;
+using Viewer = GARSALIX.Components.PDFView4NET;
 
 namespace PdfHelper.Tests
 {
@@ -19,16 +20,30 @@ namespace PdfHelper.Tests
         static readonly MethodInfo Codeword = typeof(ZXing.PDF417.PDF417Reader).Assembly.GetType("ZXing.PDF417.PDF417Common").GetMethod("getCodeword");
 
         // issue 17, part 2: text in the size chosen by capacity (one column); over 15 digits in a
-        // four-column size, whose center row address pattern moves the right half
+        // four-column size, whose center row address pattern moves the right half; the same from
+        // the viewer's twin, as its PDFBarcodeAnnotation draws it on a loaded page
         [Theory]
-        [InlineData("HELLO MICRO PDF", Mode.Text, Size.Auto, 1, 7)]
-        [InlineData("12345678901234567890123456789", Mode.Numeric, Size.Size8x4, 4, 14)]
-        public void MicroPdf417_ReadsBackAsTheData(string data, Mode mode, Size size, int columns, int eccCount)
+        [InlineData(false, "HELLO MICRO PDF", Mode.Text, Size.Auto, 1, 7)]
+        [InlineData(false, "12345678901234567890123456789", Mode.Numeric, Size.Size8x4, 4, 14)]
+        [InlineData(true, "HELLO MICRO PDF", Mode.Text, Size.Auto, 1, 7)]
+        [InlineData(true, "12345678901234567890123456789", Mode.Numeric, Size.Size8x4, 4, 14)]
+        public void MicroPdf417_ReadsBackAsTheData(bool viewer, string data, Mode mode, Size size, int columns, int eccCount)
         {
-            var document = new PDFDocument();
-            document.AddPage().Canvas.DrawBarcode(new PDFMicroPDF417Barcode { Data = data, CompactionMode = mode, SymbolSize = size, XDimension = 3, YDimension = 6 }, 40, 40);
             string file = PathOf("micro.pdf");
-            document.Save(file);
+            if (viewer)
+            {
+                var document = new Viewer.PDFDocument();
+                document.Load(GhostscriptPdf("page.pdf", null, " "));
+                document.Pages[0].Annotations.Add(new Viewer.Annotations.PDFBarcodeAnnotation { DisplayRectangle = new Viewer.DisplayRectangle(40, 40, 10, 10),
+                    Barcode = new Viewer.Graphics.Barcodes.PDFMicroPDF417Barcode { Data = data, CompactionMode = mode, SymbolSize = size, XDimension = 3, YDimension = 6 } });
+                document.Save(file);
+            }
+            else
+            {
+                var document = new PDFDocument();
+                document.AddPage().Canvas.DrawBarcode(new PDFMicroPDF417Barcode { Data = data, CompactionMode = mode, SymbolSize = size, XDimension = 3, YDimension = 6 }, 40, 40);
+                document.Save(file);
+            }
             int[] codewords;
             using (Bitmap image = Poppler(file, 72))
             {
@@ -44,9 +59,9 @@ namespace PdfHelper.Tests
             Assert.True(new ZXing.PDF417.Internal.EC.ErrorCorrection().decode(codewords, eccCount, new int[0], out int errors));
             Assert.Equal(0, errors);
             int[] dataPart = codewords.Take(codewords.Length - eccCount).ToArray();
-            // Numeric follows a text latch (900) and the numeric latch (902): base 900 digits of "1" and the digits.
+            // Numeric follows the numeric latch (902), in PDF4NET's after a text latch (900): base 900 digits of "1" and the digits.
             string read = mode == Mode.Numeric
-                ? dataPart.Skip(2).TakeWhile(c => c < 900).Aggregate(BigInteger.Zero, (n, c) => 900 * n + c).ToString().Substring(1)
+                ? dataPart.SkipWhile(c => c >= 900).TakeWhile(c => c < 900).Aggregate(BigInteger.Zero, (n, c) => 900 * n + c).ToString().Substring(1)
                 : string.Concat(dataPart.SelectMany(c => new[] { c / 30, c % 30 }).TakeWhile(v => v < 27).Select(v => "ABCDEFGHIJKLMNOPQRSTUVWXYZ "[v]));
             Assert.Equal(data, read);
         }

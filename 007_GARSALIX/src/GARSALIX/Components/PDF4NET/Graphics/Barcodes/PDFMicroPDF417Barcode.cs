@@ -14,7 +14,7 @@ namespace GARSALIX.Components.PDF4NET.Graphics.Barcodes
         /// The 52 left and right row address patterns of ISO/IEC 24728, in row address order: ten
         /// modules each, bar first, the leftmost module in the most significant bit.
         /// </summary>
-        private static short[] rapPatterns = new short[52] {
+        internal static short[] rapPatterns = new short[52] {
             0x322, 0x3A2, 0x3B2, 0x332, 0x372, 0x37A, 0x33A, 0x3BA, 0x39A, 0x3DA, 0x3CA, 0x38A, 0x30A,
             0x31A, 0x312, 0x392, 0x3D2, 0x3D6, 0x3D4, 0x394, 0x3B4, 0x3A4, 0x3A6, 0x3AE, 0x3AC, 0x3A8,
             0x328, 0x32C, 0x32E, 0x326, 0x336, 0x3B6, 0x396, 0x316, 0x314, 0x334, 0x374, 0x364, 0x366,
@@ -24,7 +24,7 @@ namespace GARSALIX.Components.PDF4NET.Graphics.Barcodes
         /// <summary>
         /// The 52 center row address patterns, written as rapPatterns.
         /// </summary>
-        private static short[] centerRapPatterns = new short[52] {
+        internal static short[] centerRapPatterns = new short[52] {
             0x2CE, 0x24E, 0x26E, 0x22E, 0x226, 0x236, 0x216, 0x212, 0x21A, 0x23A, 0x232, 0x222, 0x262,
             0x272, 0x27A, 0x2FA, 0x2F2, 0x2F6, 0x276, 0x274, 0x264, 0x266, 0x246, 0x242, 0x2C2, 0x2E2,
             0x2E6, 0x2E4, 0x2EC, 0x26C, 0x22C, 0x228, 0x268, 0x2E8, 0x2C8, 0x2CC, 0x2C4, 0x2C6, 0x286,
@@ -37,7 +37,7 @@ namespace GARSALIX.Components.PDF4NET.Graphics.Barcodes
         /// none, right; counted from 0), the cluster of the first row (0, 1, 2 for clusters 0, 3, 6)
         /// and the index into eccCoefficients, which is the error correction codeword count.
         /// </summary>
-        private static App.Utilities.ClusterTableEntry[] symbolTable = new App.Utilities.ClusterTableEntry[] {
+        internal static App.Utilities.ClusterTableEntry[] symbolTable = new App.Utilities.ClusterTableEntry[] {
             new App.Utilities.ClusterTableEntry(1, 11, 7, 0, 255, 8, 0, 7),
             new App.Utilities.ClusterTableEntry(1, 14, 7, 7, 255, 7, 1, 7),
             new App.Utilities.ClusterTableEntry(1, 17, 7, 35, 255, 35, 2, 7),
@@ -74,7 +74,7 @@ namespace GARSALIX.Components.PDF4NET.Graphics.Barcodes
             new App.Utilities.ClusterTableEntry(4, 44, 50, 0, 24, 48, 0, 50)
         };
 
-        private static int[][] eccCoefficients;
+        internal static int[][] eccCoefficients;
 
         private MicroPDF417SymbolSize symbolSize;
 

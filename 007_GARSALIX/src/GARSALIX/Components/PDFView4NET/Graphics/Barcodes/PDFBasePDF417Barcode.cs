@@ -64,7 +64,7 @@ namespace GARSALIX.Components.PDFView4NET.Graphics.Barcodes {
 
         #region Constructors and Destructors
 
-        // The constants and the text submode tables are PDF4NET's.
+        // The constants, the text submode tables and the codeword clusters are PDF4NET's.
         static PDFBasePDF417Barcode() {
             MaxDataCodewords = PDF4NET.Graphics.Barcodes.PDFBasePDF417Barcode.MaxDataCodewords;
             PrimeModulusPolynomial = PDF4NET.Graphics.Barcodes.PDFBasePDF417Barcode.PrimeModulusPolynomial;
@@ -81,6 +81,7 @@ namespace GARSALIX.Components.PDFView4NET.Graphics.Barcodes {
             lowerModeChars = PDF4NET.Graphics.Barcodes.PDFBasePDF417Barcode.lowerModeChars;
             mixedModeChars = PDF4NET.Graphics.Barcodes.PDFBasePDF417Barcode.mixedModeChars;
             punctuationModeChars = PDF4NET.Graphics.Barcodes.PDFBasePDF417Barcode.punctuationModeChars;
+            clusters = PDF4NET.Graphics.Barcodes.PDFBasePDF417Barcode.clusters;
         }
 
         /// <summary>
@@ -555,13 +556,12 @@ namespace GARSALIX.Components.PDFView4NET.Graphics.Barcodes {
                 Array.Copy(buffer, index, bytes, 1, bytes.Length - 1);
 
                 string rawData = System.Text.Encoding.UTF8.GetString(bytes, 0, bytes.Length);
-                // The chunk becomes a double; a 45-digit number exceeds double precision, so
-                // low-order digits may be rounded. Non-digit bytes make Parse throw.
-                double null1 = double.Parse(rawData);
-                while (null1 != 0.0) {
-                    double null2 = null1 / 900.0;
-                    var data = (short)(null1 - Math.Floor(null2) * 900.0);
-                    null1 = Math.Floor(null2);
+                // The chunk becomes an exact integer: 45 digits are more than a double holds.
+                // Non-digit bytes make Parse throw.
+                System.Numerics.BigInteger null1 = System.Numerics.BigInteger.Parse(rawData);
+                while (null1 != 0) {
+                    var data = (short)(null1 % 900);
+                    null1 /= 900;
 
                     // Digits come out least significant first, so each is inserted at the chunk's
                     // start to end up most significant first.
@@ -681,8 +681,12 @@ namespace GARSALIX.Components.PDFView4NET.Graphics.Barcodes {
         /// <param name="dataLength">Scheme length.</param>
         /// <returns>Sequence of barcode group words.</returns>
         protected internal short[] GetErrorCorrectionCodewords(short[] dataCodewords, int dataLength) {
-            int[] correctionCoefficients = this.GetErrorCorrectionCoefficients(dataCodewords);
-            int eccCount = this.GetEccCount(dataCodewords);
+            // The size is looked up from the codewords before the error correction, as everywhere
+            // else: the whole grid given to a size chosen by capacity would choose a larger one.
+            var dataPart = new short[dataLength];
+            Array.Copy(dataCodewords, dataPart, dataLength);
+            int[] correctionCoefficients = this.GetErrorCorrectionCoefficients(dataPart);
+            int eccCount = this.GetEccCount(dataPart);
             // The buffer has one spare slot past eccCount, so the look-ahead read at the last
             // index stays in range.
             var eccBuffer = new short[eccCount + 1];

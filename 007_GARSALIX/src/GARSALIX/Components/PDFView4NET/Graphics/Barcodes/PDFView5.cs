@@ -475,10 +475,15 @@ namespace GARSALIX.Components.PDFView4NET.Graphics.Barcodes {
                 return 0;
             return info.GetTotalDataCodewords();
         }
-        private static short[] lrindics;
-        private static short[] rindics;
-        private static EccBlockSpec[] microPDF417Infos;
-        private static int[][] errorCorrectionCoefficients;
+        // PDF4NET's tables. Its row address patterns are written as GetCodeword reads them; its sizes
+        // go into EccBlockSpec in the same order: columns, rows, error correction codewords, the left,
+        // center (255 for none) and right row address patterns, the first cluster, the coefficient index.
+        private static short[] lrindics = PDF4NET.Graphics.Barcodes.PDFMicroPDF417Barcode.rapPatterns;
+        private static short[] rindics = PDF4NET.Graphics.Barcodes.PDFMicroPDF417Barcode.centerRapPatterns;
+        private static EccBlockSpec[] microPDF417Infos = Array.ConvertAll(PDF4NET.Graphics.Barcodes.PDFMicroPDF417Barcode.symbolTable, e =>
+            new EccBlockSpec((byte)e.SymbolColumns, (byte)e.SymbolRows, (byte)e.ErrorCorrectionCodewords, (byte)e.LeftRAPStartIndex,
+                (byte)e.CenterRAPStartIndex, (byte)e.RightRAPStartIndex, (byte)e.StartClusterIndex, (byte)e.EccIndex));
+        private static int[][] errorCorrectionCoefficients = PDF4NET.Graphics.Barcodes.PDFMicroPDF417Barcode.eccCoefficients;
 
         /// <summary>
         /// Turns the low ten bits of codeword, read from bit 0 upward, into run widths written from
