@@ -68,21 +68,28 @@ namespace PdfHelper.Tests
             }
         }
 
+        // Planet's digits are PostNet's with the tall and short bars swapped: the weights 7, 4, 2, 1, 0 of the short
+        // bars add up to the digit (11 to 0), between two tall frame bars
+        [Fact]
+        public void Planet_DrawsTheUspsTable()
+        {
+            using (Bitmap image = Draw(new PDFPlanetBarcode("123456789012")))
+            {
+                List<int[]> bars = Bars(image, 40);
+                int middle = (bars.Min(b => b[0]) + bars.Max(b => b[0])) / 2;
+                bool[] low = bars.Select(b => b[0] > middle).ToArray();
+                Assert.False(low[0] || low.Last());
+                Assert.Equal("1234567890122", string.Concat(Enumerable.Range(0, (low.Length - 2) / 5)
+                    .Select(d => new[] { 7, 4, 2, 1, 0 }.Where((w, i) => low[1 + 5 * d + i]).Sum() % 11)));
+            }
+        }
+
         /// <summary>The bars drawn at the top given, in points, read by the published table: the characters fill a 6 x 6 table by
         /// rows, the row tells which two of the four bars rise, the column which two descend (0011, 0101, 0110, 1001, 1010, 1100);
         /// a lone ascender before them reads as "(", a lone full bar after them as ")".</summary>
         static string ReadFourState(Bitmap image, int top)
         {
-            var bars = new List<int[]>();
-            for (int x = 0, last = -1; x < image.Width; x++)
-                for (int y = top * 300 / 72; y < (top + 42) * 300 / 72; y++)
-                    if (image.GetPixel(x, y).R < 100)
-                    {
-                        if (last < x - 1)
-                            bars.Add(new[] { y, y });
-                        bars.Last()[1] = Math.Max(bars.Last()[1], y);
-                        last = x;
-                    }
+            List<int[]> bars = Bars(image, top);
             int high = bars.Min(b => b[0]), low = bars.Max(b => b[1]), quarter = (low - high) / 4;
             int[] states = bars.Select(b => (b[0] < high + quarter ? 2 : 0) + (b[1] > low - quarter ? 1 : 0)).ToArray();
             int[] halves = { 3, 5, 6, 9, 10, 12 };
@@ -94,6 +101,22 @@ namespace PdfHelper.Tests
                 text += "0123456789ABCDEFGHIJKLMNOPQRSTUVWXYZ"[Array.IndexOf(halves, up) * 6 + Array.IndexOf(halves, down)];
             }
             return frame == 0 ? text : (states[0] == 2 ? "(" : "?") + text + (states.Last() == 3 ? ")" : "?");
+        }
+
+        /// <summary>The top and bottom pixel of each bar drawn at the top given, in points, from left to right.</summary>
+        static List<int[]> Bars(Bitmap image, int top)
+        {
+            var bars = new List<int[]>();
+            for (int x = 0, last = -1; x < image.Width; x++)
+                for (int y = top * 300 / 72; y < (top + 42) * 300 / 72; y++)
+                    if (image.GetPixel(x, y).R < 100)
+                    {
+                        if (last < x - 1)
+                            bars.Add(new[] { y, y });
+                        bars.Last()[1] = Math.Max(bars.Last()[1], y);
+                        last = x;
+                    }
+            return bars;
         }
     }
 }

@@ -59,16 +59,16 @@ namespace GARSALIX.Components.PDF4NET.Graphics.Barcodes
 			this.requiredLength = new int[]{12, 14};
 
 			// Set the symbols for each character
-			this.barcodeSymbols['0'] = new StandardBarcodeSymbol('0', 0, new byte[]{2, 2, 1, 1, 1});
-			this.barcodeSymbols['1'] = new StandardBarcodeSymbol('1', 1, new byte[]{1, 1, 1, 2, 2});
-			this.barcodeSymbols['2'] = new StandardBarcodeSymbol('2', 2, new byte[]{1, 1, 2, 1, 2});
-			this.barcodeSymbols['3'] = new StandardBarcodeSymbol('3', 3, new byte[]{1, 1, 2, 2, 1});
-			this.barcodeSymbols['4'] = new StandardBarcodeSymbol('4', 4, new byte[]{1, 2, 1, 1, 2});
-			this.barcodeSymbols['5'] = new StandardBarcodeSymbol('5', 5, new byte[]{1, 2, 1, 2, 1});
-			this.barcodeSymbols['6'] = new StandardBarcodeSymbol('6', 6, new byte[]{1, 2, 2, 1, 1});
-			this.barcodeSymbols['7'] = new StandardBarcodeSymbol('7', 7, new byte[]{2, 1, 1, 1, 2});
-			this.barcodeSymbols['8'] = new StandardBarcodeSymbol('8', 8, new byte[]{2, 1, 1, 2, 1});
-			this.barcodeSymbols['9'] = new StandardBarcodeSymbol('9', 9, new byte[]{2, 1, 2, 1, 1});
+			this.barcodeSymbols['0'] = new StandardBarcodeSymbol('0', 0, new byte[]{1, 1, 2, 2, 2});
+			this.barcodeSymbols['1'] = new StandardBarcodeSymbol('1', 1, new byte[]{2, 2, 2, 1, 1});
+			this.barcodeSymbols['2'] = new StandardBarcodeSymbol('2', 2, new byte[]{2, 2, 1, 2, 1});
+			this.barcodeSymbols['3'] = new StandardBarcodeSymbol('3', 3, new byte[]{2, 2, 1, 1, 2});
+			this.barcodeSymbols['4'] = new StandardBarcodeSymbol('4', 4, new byte[]{2, 1, 2, 2, 1});
+			this.barcodeSymbols['5'] = new StandardBarcodeSymbol('5', 5, new byte[]{2, 1, 2, 1, 2});
+			this.barcodeSymbols['6'] = new StandardBarcodeSymbol('6', 6, new byte[]{2, 1, 1, 2, 2});
+			this.barcodeSymbols['7'] = new StandardBarcodeSymbol('7', 7, new byte[]{1, 2, 2, 2, 1});
+			this.barcodeSymbols['8'] = new StandardBarcodeSymbol('8', 8, new byte[]{1, 2, 2, 1, 2});
+			this.barcodeSymbols['9'] = new StandardBarcodeSymbol('9', 9, new byte[]{1, 2, 1, 2, 2});
 			this.barcodeSymbols['*'] = new StandardBarcodeSymbol('*', 0, new byte[]{2});				// Start/Stop
 		}
 
