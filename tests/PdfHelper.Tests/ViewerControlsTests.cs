@@ -11,7 +11,7 @@ namespace PdfHelper.Tests
     /// <summary>PDFView4NET's Windows Forms controls (issue 13), in a Form under Xvfb.</summary>
     public class ViewerControlsTests : Tools
     {
-        static Bitmap Capture(Control control)
+        internal static Bitmap Capture(Control control)
         {
             var image = new Bitmap(control.Width, control.Height);
             control.DrawToBitmap(image, new Rectangle(Point.Empty, control.Size));
@@ -26,7 +26,7 @@ namespace PdfHelper.Tests
             return !area.IsEmpty && !DarkBox(image.Clone(area, image.PixelFormat)).IsEmpty;
         }
 
-        static void Pump(Func<bool> done)
+        internal static void Pump(Func<bool> done)
         {
             var watch = Stopwatch.StartNew();
             while (!done() && watch.ElapsedMilliseconds < 10000)

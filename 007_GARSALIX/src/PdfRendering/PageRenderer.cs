@@ -443,22 +443,17 @@ namespace PdfRendering
 			{
 				state.SetBlendDisabled(m_blendDisabled);
               
-				// This matrix contains state of the page befor drawing
-				// We will restore that state in the end
-				Matrix tempGraphicsMatrix = graphics.Transform;
-
 				PatternColor patternColor = state.FillColor as PatternColor;
-				
+				// If a pattern name is set but there is no pattern colour, nothing is filled.
+				if(patternColor == null && state.PatternName != "")
+					return;
+
+				// The state of the page before drawing, restored whole in the end: under Mono's
+				// libgdiplus, setting Graphics.Transform back under a y-flip moves the clip away.
+				GraphicsState tempGraphicsState = graphics.Save();
+
 				if(patternColor == null)
 				{
-					// If a pattern name is set but there is no pattern colour, nothing is filled.
-					if(state.PatternName != "")
-						return;
-
-					Matrix transformMatrix=matrix.ToGdiMatrix();
-					graphics.MultiplyTransform(transformMatrix, MatrixOrder.Prepend);
-					transformMatrix.Dispose();
-
 					RectangleF rectangleF = path1.GetBounds();
 					// A path with fewer than 3 points or with no area cannot be filled, so it is
 					// drawn with a zero-width pen, which GDI+ renders as a one-pixel line.
@@ -468,7 +463,6 @@ namespace PdfRendering
 						// libgdiplus a clip set before stops matching once a text matrix is
 						// prepended, and clipped text then vanished.
 						Brush brush=state.CreateBrush();
-						graphics.Transform = tempGraphicsMatrix;
 						using (GraphicsPath devicePath = (GraphicsPath)path1.Clone())
 						using (Matrix pathMatrix = matrix.ToGdiMatrix())
 						{
@@ -479,6 +473,10 @@ namespace PdfRendering
 					}
 					else
 					{
+						Matrix transformMatrix=matrix.ToGdiMatrix();
+						graphics.MultiplyTransform(transformMatrix, MatrixOrder.Prepend);
+						transformMatrix.Dispose();
+
 						Brush brush=state.CreateBrush();
               
 						Pen pen = new Pen(brush, 0);
@@ -529,8 +527,7 @@ namespace PdfRendering
 				}
               
 				//Restoring the state
-				graphics.Transform=tempGraphicsMatrix;
-				tempGraphicsMatrix.Dispose();
+				graphics.Restore(tempGraphicsState);
 			}		
 		}
 		
@@ -620,11 +617,14 @@ namespace PdfRendering
 					// The clip path is taken to page space by the device matrix and set there, so
 					// it stays fixed in page space; only a restore of saved state removes it. The
 					// graphics transform is left alone: under Mono's libgdiplus a clip set under
-					// another transform is lost when the transform is set back.
+					// another transform is lost when the transform is set back. Its figures are
+					// closed, as a fill closes them: there, too, a clip of an open figure (a form's
+					// /BBox drawn as four lines) comes out empty once another clip meets it.
 					using (Matrix transformMatrix = cpath.State.DeviceMatrix.ToGdiMatrix())
 					using (GraphicsPath pagePath = (GraphicsPath)cpath.Path.Clone())
 					{
 						pagePath.Transform(transformMatrix);
+						pagePath.CloseAllFigures();
 						m_graphics.SetClip(pagePath, CombineMode.Intersect);
 					}
 				}
@@ -649,6 +649,7 @@ namespace PdfRendering
 				using (GraphicsPath pagePath = (GraphicsPath)cpath.Path.Clone())
 				{
 					pagePath.Transform(transformMatrix);
+					pagePath.CloseAllFigures();
 					m_graphics.SetClip(pagePath, CombineMode.Intersect);
 				}
 			}

@@ -297,8 +297,11 @@ namespace PdfRendering2
             PDFMatrix cm = new PDFMatrix(item[0], item[1], item[2], item[3], item[4], item[5]);
             
             this.CurrentState().GetPathMatrix().Multiply(cm);
-            Matrix miMat = cm.ToGdiMatrix();
-            graphics.MultiplyTransform(miMat, MatrixOrder.Prepend);
+            // Set whole: under Mono's libgdiplus, MultiplyTransform moves a clip already set.
+            Matrix miMat = graphics.Transform;
+            using (Matrix step = cm.ToGdiMatrix())
+                miMat.Multiply(step, MatrixOrder.Prepend);
+            graphics.Transform = miMat;
             miMat.Dispose();
             this.CurrentState().GetCtm().Multiply(cm);
             textLineMatrix = new PDFMatrix(this.CurrentState().GetCtm());
@@ -1309,13 +1312,11 @@ namespace PdfRendering2
             if (item[3] == 0)
                 item[3] = 0.000009999999747378752;
             this.CurrentState().SetTextMatrix(new PDFMatrix(item[0], item[1], item[2], item[3], item[4], item[5]));
+            // Set whole, as in ConcatMatrix.
             Matrix mtx = this.CurrentState().GetCtm().ToGdiMatrix();
+            using (Matrix step = this.CurrentState().TextMatrix.ToGdiMatrix())
+                mtx.Multiply(step, MatrixOrder.Prepend);
             graphics.Transform = mtx;
-            mtx.Dispose();
-            mtx = this.CurrentState().TextMatrix.ToGdiMatrix();
-            graphics.MultiplyTransform(mtx, MatrixOrder.Prepend);
-            mtx.Dispose();
-            mtx = graphics.Transform;
             textLineMatrix = new PDFMatrix(mtx);
             mtx.Dispose();
         }

@@ -317,7 +317,11 @@ namespace PdfRendering2
                                                     // drawing to the annotation's Rect size at that
                                                     // origin.
                                                     G.TranslateTransform((float)location.X, (float)location.Y, System.Drawing.Drawing2D.MatrixOrder.Prepend);
-                                                    G.SetClip(new RectangleF(0f, 0f, (float)rectangle.Width, (float)rectangle.Height));
+                                                    // A path, not a RectangleF: under Mono's libgdiplus a rectangle
+                                                    // clip under the flipped page comes out empty once intersected.
+                                                    System.Drawing.Drawing2D.GraphicsPath clip = new System.Drawing.Drawing2D.GraphicsPath();
+                                                    clip.AddRectangle(new RectangleF(0f, 0f, (float)rectangle.Width, (float)rectangle.Height));
+                                                    G.SetClip(clip);
                                                     this.DrawAppearance(annotation, normalStream, G, false);
                                                     G.Restore(state2);
                                                 }
