@@ -2,6 +2,7 @@ using System.Drawing;
 using System.Linq;
 using System.Windows.Forms;
 using GARSALIX.Components.PDF4NET;
+using GARSALIX.Components.PDF4NET.Cos;
 using GARSALIX.Components.PDF4NET.Forms;
 using GARSALIX.Components.PDF4NET.Graphics;
 using GARSALIX.Components.PDF4NET.Graphics.Shapes;
@@ -11,17 +12,23 @@ using PDFPageView = GARSALIX.Components.PDFView4NET.PDFPageView;
 using PDFRenderingProgressDisplayMode = GARSALIX.Components.PDFView4NET.PDFRenderingProgressDisplayMode;
 using ViewDocument = GARSALIX.Components.PDFView4NET.PDFDocument;
 using ViewPoint = GARSALIX.Components.PDFView4NET.PDFPoint;
+using PDFAnnotationAppearance = GARSALIX.Components.PDF4NET.Annotations.PDFAnnotationAppearance;
+using PDFRubberStampAnnotation = GARSALIX.Components.PDF4NET.Annotations.PDFRubberStampAnnotation;
 
 namespace PdfHelper.Tests
 {
-    /// <summary>PDFView4NET draws clipped content under Mono (issue 18): field values, a check mark, a barcode annotation, a form's own clip.</summary>
+    /// <summary>PDFView4NET draws clipped content under Mono (issue 18): field values, a check mark, a barcode annotation, a form's own clip,
+    /// a turned line, image and field, a form in a stamp.</summary>
     public class ViewerClipTests : Tools
     {
-        // in points from the top left: the text field, the check box, the drop-down's text (its button left out), the barcode, the form
+        // in points from the top left: the text field, the check box, the drop-down's text (its button left out), the barcode, the form,
+        // the turned line, the turned image, the stamp, the turned text field
         static readonly Rectangle[] Areas = { new Rectangle(50, 50, 200, 20), new Rectangle(300, 50, 20, 20), new Rectangle(300, 150, 100, 20),
-            new Rectangle(300, 400, 120, 60), new Rectangle(50, 400, 200, 100) };
+            new Rectangle(300, 400, 120, 60), new Rectangle(50, 400, 200, 100), new Rectangle(50, 550, 200, 100), new Rectangle(330, 530, 80, 80),
+            new Rectangle(450, 530, 100, 60), new Rectangle(470, 400, 20, 120) };
 
-        /// <summary>A page of PDF4NET with the fields and a form that fills its whole box under a clip of 100 x 50 at (10, 10); the viewer adds the barcode.</summary>
+        /// <summary>A page of PDF4NET with the fields, a form that fills its whole box under a clip of 100 x 50 at (10, 10), a line and an image turned
+        /// under clips, a stamp that draws a form moved by its /Matrix and a text field turned by 90 degrees; the viewer adds the barcode.</summary>
         string ClippedPage()
         {
             var document = new PDFDocument();
@@ -42,6 +49,36 @@ namespace PdfHelper.Tests
             form.Canvas.SetClipRegion(clip);
             form.Canvas.DrawRectangle(new PDFBrush(new PDFRgbColor(0, 0, 0)), 0, 0, 200, 100);
             page.Canvas.DrawFormXObject(form, 50, 400, 200, 100);
+            page.Canvas.SaveGraphicState();
+            clip = new PDFPath();
+            clip.Rectangle(60, 560, 180, 80);
+            page.Canvas.SetClipRegion(clip);
+            page.Canvas.TranslateTransform(150, 600);
+            page.Canvas.RotateTransform(30);
+            page.Canvas.DrawLine(new PDFPen(new PDFRgbColor(0, 0, 0), 8), -150, 0, 150, 0);
+            page.Canvas.RestoreGraphicState();
+            clip = new PDFPath();
+            clip.Rectangle(350, 550, 36, 36);
+            page.Canvas.SetClipRegion(clip);
+            using (var image = new Bitmap(8, 8))
+            {
+                Graphics.FromImage(image).Clear(Color.Black);
+                page.Canvas.DrawImage(image, 300, 550, 100, 100, 30);
+            }
+            var moved = new PDFFormXObject { Width = 50, Height = 50 };
+            moved.Canvas.DrawRectangle(new PDFBrush(new PDFRgbColor(0, 0, 0)), 0, 0, 50, 25);
+            var matrix = new PDFArray();
+            foreach (double value in new double[] { 1, 0, 0, 1, 10, 10 })
+                matrix.Add(new PDFNumber(value));
+            moved.Dictionary["/Matrix"] = matrix;
+            var stamp = new PDFRubberStampAnnotation { DisplayRectangle = new DisplayRectangle(450, 530, 100, 60),
+                Appearance = new PDFAnnotationAppearance { Width = 100, Height = 60 } };
+            stamp.Appearance.Canvas.DrawFormXObject(moved, 0, 0, 50, 50);
+            page.Annotations.Add(stamp);
+            var turned = new PDFTextBoxField("turned") { Value = "Turned" };
+            turned.Widgets[0].DisplayRectangle = new DisplayRectangle(470, 400, 20, 120);
+            turned.Widgets[0].Rotation = PDFRotationMode.Rotate90Degrees;
+            page.Fields.Add(turned);
             string made = PathOf("made.pdf"), pdf = PathOf("clipped.pdf");
             document.Save(made);
             var view = new ViewDocument();

@@ -334,16 +334,28 @@ namespace PdfRendering
 				return;
 			}
 			Matrix saved = m_graphics.Transform;
-			m_graphics.MultiplyTransform(imageMatrix, MatrixOrder.Prepend);
-			imageMatrix.Dispose();
 			// Drawn at its pixel size under a scale, because a 1x1 destination draws nothing under
 			// libgdiplus.
 			int imageWidth = op.Image.Width;
 			int imageHeight = op.Image.Height;
-			m_graphics.ScaleTransform(1f / imageWidth, -1f / imageHeight);
-			m_graphics.TranslateTransform(0, -imageHeight);
+			imageMatrix.Scale(1f / imageWidth, -1f / imageHeight);
+			imageMatrix.Translate(0, -imageHeight);
+			PrependTransform(m_graphics, imageMatrix);
+			imageMatrix.Dispose();
 			m_graphics.DrawImage(op.Image, 0, 0, imageWidth, imageHeight);
 			m_graphics.Transform = saved;
+		}
+
+		/// <summary>
+		/// Prepends m to the transform, set whole: under Mono's libgdiplus, MultiplyTransform moves
+		/// a clip already set, and what is drawn under that clip vanished.
+		/// </summary>
+		private static void PrependTransform(Graphics graphics, Matrix m)
+		{
+			Matrix whole = graphics.Transform;
+			whole.Multiply(m, MatrixOrder.Prepend);
+			graphics.Transform = whole;
+			whole.Dispose();
 		}
 
 		private void _PDFDrawPath(PdfGraphicsState state, Graphics graphics, GraphicsPath path1)
@@ -376,7 +388,7 @@ namespace PdfRendering
 				{
 					// text outlines: apply the combined matrix and scale the pen to match
 					Matrix transformMatrix=matrix.ToGdiMatrix();
-					graphics.MultiplyTransform(transformMatrix, MatrixOrder.Prepend);
+					PrependTransform(graphics, transformMatrix);
 					transformMatrix.Dispose();
 					Matrix pageMatrix=graphics.Transform;
 					// The pen width is adjusted by the horizontal scale of the full transform. For
@@ -403,7 +415,7 @@ namespace PdfRendering
 						if(matrix.M12 != 0 || matrix.M21 != 0 || matrix.M22!= 0)
 						{
 							Matrix transformMatrix=matrix.ToGdiMatrix();
-							graphics.MultiplyTransform(transformMatrix, MatrixOrder.Prepend);
+							PrependTransform(graphics, transformMatrix);
 							transformMatrix.Dispose();
 						}
 					}
@@ -474,7 +486,7 @@ namespace PdfRendering
 					else
 					{
 						Matrix transformMatrix=matrix.ToGdiMatrix();
-						graphics.MultiplyTransform(transformMatrix, MatrixOrder.Prepend);
+						PrependTransform(graphics, transformMatrix);
 						transformMatrix.Dispose();
 
 						Brush brush=state.CreateBrush();
@@ -510,7 +522,7 @@ namespace PdfRendering
 				
 					// set the transformation matrix
 					Matrix transformMatrix=state.DeviceMatrix.ToGdiMatrix();
-					graphics.MultiplyTransform(transformMatrix, MatrixOrder.Prepend);
+					PrependTransform(graphics, transformMatrix);
 					transformMatrix.Dispose();
 					colorSpaceMatrix.Dispose();
 

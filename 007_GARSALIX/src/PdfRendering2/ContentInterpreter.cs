@@ -967,8 +967,14 @@ namespace PdfRendering2
 
             GraphicsState saved = graphics.Save();
             var formMatrix = new Matrix((float)matrix[0], (float)matrix[1], (float)matrix[2], (float)matrix[3], (float)matrix[4], (float)matrix[5]);
-            graphics.MultiplyTransform(formMatrix, MatrixOrder.Prepend);
-            var clip = new RectangleF((float)bound[0], (float)bound[1], (float)(bound[2] - bound[0]), (float)(bound[3] - bound[1]));
+            // Set whole and clipped with a path, as in ConcatMatrix and the annotation clip: under
+            // Mono's libgdiplus a RectangleF clip under the flipped page comes out empty once
+            // intersected.
+            using (Matrix current = graphics.Transform)
+                formMatrix.Multiply(current, MatrixOrder.Append);
+            graphics.Transform = formMatrix;
+            var clip = new GraphicsPath();
+            clip.AddRectangle(new RectangleF((float)bound[0], (float)bound[1], (float)(bound[2] - bound[0]), (float)(bound[3] - bound[1])));
             graphics.SetClip(clip, CombineMode.Intersect);
 
             var formOpacity = 1.0;

@@ -388,10 +388,11 @@ namespace PdfRendering2
             values[2] = DateFormatter.ParseNumber((byte[])this.operandStack.Pop());
             values[1] = DateFormatter.ParseNumber((byte[])this.operandStack.Pop());
             values[0] = DateFormatter.ParseNumber((byte[])this.operandStack.Pop());
-            Matrix matrix = new Matrix((float)values[0], (float)values[1], (float)values[2], (float)values[3], (float)values[4], (float)values[5]);
-            this.graphics.MultiplyTransform(matrix, MatrixOrder.Prepend);
-            matrix.Dispose();
-            matrix = this.graphics.Transform;
+            // Set whole: under Mono's libgdiplus, MultiplyTransform moves a clip already set.
+            Matrix matrix = this.graphics.Transform;
+            using (Matrix step = new Matrix((float)values[0], (float)values[1], (float)values[2], (float)values[3], (float)values[4], (float)values[5]))
+                matrix.Multiply(step, MatrixOrder.Prepend);
+            this.graphics.Transform = matrix;
             this.textLineMatrix = new PDFMatrix(matrix);
             matrix.Dispose();
         }
@@ -866,7 +867,13 @@ namespace PdfRendering2
                     {
                         this.graphics.MultiplyTransform(matrix, MatrixOrder.Prepend);
                     }
-                    this.graphics.SetClip(this.currentPath, CombineMode.Intersect);
+                    // Its figures closed, as a fill closes them: under Mono's libgdiplus a clip of an
+                    // open figure comes out empty once another clip meets it.
+                    using (GraphicsPath closed = (GraphicsPath)this.currentPath.Clone())
+                    {
+                        closed.CloseAllFigures();
+                        this.graphics.SetClip(closed, CombineMode.Intersect);
+                    }
                     this.graphics.Transform = transform;
                     transform.Dispose();
                 }
@@ -886,7 +893,12 @@ namespace PdfRendering2
                 this.graphics.MultiplyTransform(matrix, MatrixOrder.Prepend);
                 matrix.Dispose();
                 this.currentPath.FillMode = FillMode.Alternate;
-                this.graphics.SetClip(this.currentPath, CombineMode.Intersect);
+                // Closed, as in ClipNonZero.
+                using (GraphicsPath closed = (GraphicsPath)this.currentPath.Clone())
+                {
+                    closed.CloseAllFigures();
+                    this.graphics.SetClip(closed, CombineMode.Intersect);
+                }
                 this.graphics.Transform = transform;
                 transform.Dispose();
             }
@@ -1062,8 +1074,12 @@ namespace PdfRendering2
             PdfDictionary formResources = ResourceMerger.MergeResources(form.GetDictionary().GetSubDictionary("/Resources", null), this.resources);
             GraphicsState gstate = this.graphics.Save();
             Matrix matrix = new Matrix((float)matrixValues[0], (float)matrixValues[1], (float)matrixValues[2], (float)matrixValues[3], (float)matrixValues[4], (float)matrixValues[5]);
-            this.graphics.MultiplyTransform(matrix, MatrixOrder.Prepend);
-            RectangleF clipBound = new RectangleF((float)bbox[0], (float)bbox[1], (float)(bbox[2] - bbox[0]), (float)(bbox[3] - bbox[1]));
+            // Set whole and clipped with a path, as in ContentInterpreter.
+            using (Matrix current = this.graphics.Transform)
+                matrix.Multiply(current, MatrixOrder.Append);
+            this.graphics.Transform = matrix;
+            GraphicsPath clipBound = new GraphicsPath();
+            clipBound.AddRectangle(new RectangleF((float)bbox[0], (float)bbox[1], (float)(bbox[2] - bbox[0]), (float)(bbox[3] - bbox[1])));
             this.graphics.SetClip(clipBound, CombineMode.Intersect);
             double alpha = 1.0;
             if (this.CurrentState().GetBlendMode() == "/Multiply")
@@ -1493,13 +1509,11 @@ namespace PdfRendering2
             values[1] = DateFormatter.ParseNumber((byte[])this.operandStack.Pop());
             values[0] = DateFormatter.ParseNumber((byte[])this.operandStack.Pop());
             this.CurrentState().SetTextMatrix(new PDFMatrix(values[0], values[1], values[2], values[3], values[4], values[5]));
+            // Set whole, as in ConcatMatrix.
             Matrix matrix = this.CurrentState().GetCtm().ToGdiMatrix();
+            using (Matrix step = this.CurrentState().TextMatrix.ToGdiMatrix())
+                matrix.Multiply(step, MatrixOrder.Prepend);
             this.graphics.Transform = matrix;
-            matrix.Dispose();
-            matrix = this.CurrentState().TextMatrix.ToGdiMatrix();
-            this.graphics.MultiplyTransform(matrix, MatrixOrder.Prepend);
-            matrix.Dispose();
-            matrix = this.graphics.Transform;
             this.textLineMatrix = new PDFMatrix(matrix);
             matrix.Dispose();
         }
