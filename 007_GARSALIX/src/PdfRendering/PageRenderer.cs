@@ -350,7 +350,7 @@ namespace PdfRendering
 		/// Prepends m to the transform, set whole: under Mono's libgdiplus, MultiplyTransform moves
 		/// a clip already set, and what is drawn under that clip vanished.
 		/// </summary>
-		private static void PrependTransform(Graphics graphics, Matrix m)
+		internal static void PrependTransform(Graphics graphics, Matrix m)
 		{
 			Matrix whole = graphics.Transform;
 			whole.Multiply(m, MatrixOrder.Prepend);

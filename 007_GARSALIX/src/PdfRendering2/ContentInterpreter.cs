@@ -297,12 +297,8 @@ namespace PdfRendering2
             PDFMatrix cm = new PDFMatrix(item[0], item[1], item[2], item[3], item[4], item[5]);
             
             this.CurrentState().GetPathMatrix().Multiply(cm);
-            // Set whole: under Mono's libgdiplus, MultiplyTransform moves a clip already set.
-            Matrix miMat = graphics.Transform;
-            using (Matrix step = cm.ToGdiMatrix())
-                miMat.Multiply(step, MatrixOrder.Prepend);
-            graphics.Transform = miMat;
-            miMat.Dispose();
+            using (Matrix miMat = cm.ToGdiMatrix())
+                PdfRendering.PageRenderer.PrependTransform(graphics, miMat);
             this.CurrentState().GetCtm().Multiply(cm);
             textLineMatrix = new PDFMatrix(this.CurrentState().GetCtm());
         }
@@ -967,12 +963,9 @@ namespace PdfRendering2
 
             GraphicsState saved = graphics.Save();
             var formMatrix = new Matrix((float)matrix[0], (float)matrix[1], (float)matrix[2], (float)matrix[3], (float)matrix[4], (float)matrix[5]);
-            // Set whole and clipped with a path, as in ConcatMatrix and the annotation clip: under
-            // Mono's libgdiplus a RectangleF clip under the flipped page comes out empty once
-            // intersected.
-            using (Matrix current = graphics.Transform)
-                formMatrix.Multiply(current, MatrixOrder.Append);
-            graphics.Transform = formMatrix;
+            PdfRendering.PageRenderer.PrependTransform(graphics, formMatrix);
+            // Clipped with a path, as the annotation clip: under Mono's libgdiplus a RectangleF
+            // clip under the flipped page comes out empty once intersected.
             var clip = new GraphicsPath();
             clip.AddRectangle(new RectangleF((float)bound[0], (float)bound[1], (float)(bound[2] - bound[0]), (float)(bound[3] - bound[1])));
             graphics.SetClip(clip, CombineMode.Intersect);

@@ -388,11 +388,10 @@ namespace PdfRendering2
             values[2] = DateFormatter.ParseNumber((byte[])this.operandStack.Pop());
             values[1] = DateFormatter.ParseNumber((byte[])this.operandStack.Pop());
             values[0] = DateFormatter.ParseNumber((byte[])this.operandStack.Pop());
-            // Set whole: under Mono's libgdiplus, MultiplyTransform moves a clip already set.
-            Matrix matrix = this.graphics.Transform;
-            using (Matrix step = new Matrix((float)values[0], (float)values[1], (float)values[2], (float)values[3], (float)values[4], (float)values[5]))
-                matrix.Multiply(step, MatrixOrder.Prepend);
-            this.graphics.Transform = matrix;
+            Matrix matrix = new Matrix((float)values[0], (float)values[1], (float)values[2], (float)values[3], (float)values[4], (float)values[5]);
+            PdfRendering.PageRenderer.PrependTransform(this.graphics, matrix);
+            matrix.Dispose();
+            matrix = this.graphics.Transform;
             this.textLineMatrix = new PDFMatrix(matrix);
             matrix.Dispose();
         }
@@ -1074,10 +1073,8 @@ namespace PdfRendering2
             PdfDictionary formResources = ResourceMerger.MergeResources(form.GetDictionary().GetSubDictionary("/Resources", null), this.resources);
             GraphicsState gstate = this.graphics.Save();
             Matrix matrix = new Matrix((float)matrixValues[0], (float)matrixValues[1], (float)matrixValues[2], (float)matrixValues[3], (float)matrixValues[4], (float)matrixValues[5]);
-            // Set whole and clipped with a path, as in ContentInterpreter.
-            using (Matrix current = this.graphics.Transform)
-                matrix.Multiply(current, MatrixOrder.Append);
-            this.graphics.Transform = matrix;
+            PdfRendering.PageRenderer.PrependTransform(this.graphics, matrix);
+            // Clipped with a path, as in ContentInterpreter.
             GraphicsPath clipBound = new GraphicsPath();
             clipBound.AddRectangle(new RectangleF((float)bbox[0], (float)bbox[1], (float)(bbox[2] - bbox[0]), (float)(bbox[3] - bbox[1])));
             this.graphics.SetClip(clipBound, CombineMode.Intersect);

@@ -471,11 +471,8 @@ namespace PdfRendering2
 		double num4 = rectangle.Height / Math.Abs((double) (argv[1].Y - argv[0].Y));
         if (num3 > 0.0 && num4 > 0.0)
             G.ScaleTransform((float)num3, (float)num4, System.Drawing.Drawing2D.MatrixOrder.Prepend);
-        // Set whole: under Mono's libgdiplus, MultiplyTransform moves the annotation clip.
-        System.Drawing.Drawing2D.Matrix matrix2 = G.Transform;
-        using (System.Drawing.Drawing2D.Matrix step = matrix.ToGdiMatrix())
-            matrix2.Multiply(step, System.Drawing.Drawing2D.MatrixOrder.Prepend);
-        G.Transform = matrix2;
+        System.Drawing.Drawing2D.Matrix matrix2 = matrix.ToGdiMatrix();
+		PdfRendering.PageRenderer.PrependTransform(G, matrix2);
 		matrix2.Dispose();
 		// With an identity matrix, the BBox origin is shifted to 0,0, so a BBox starting at
 		// (10,10) still lands at the Rect corner.
