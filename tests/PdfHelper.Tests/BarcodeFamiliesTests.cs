@@ -84,6 +84,27 @@ namespace PdfHelper.Tests
             }
         }
 
+        // issue 22: rows computed from the data (Rows = 0) are at least 3, in PDF4NET's class and in the viewer's
+        [Theory]
+        [InlineData("AB", 10)]
+        [InlineData("Hello", 4)]
+        public void Pdf417ComputedRows_AtLeastThreeAndReadByZXing(string data, int columns)
+        {
+            var barcode = new PDF417Barcode { Data = data, Columns = columns, Rows = 0 };
+            var viewerBarcode = new Viewer.PDF417Barcode { Data = data, Columns = columns, Rows = 0 };
+            Assert.Equal(3, barcode.ActualRows);
+            Assert.Equal(3, viewerBarcode.ActualRows);
+            var document = new GARSALIX.Components.PDFView4NET.PDFDocument();
+            document.Load(GhostscriptPdf("page.pdf", null, " "));
+            document.Pages[0].Annotations.Add(new PDFBarcodeAnnotation
+                { DisplayRectangle = new GARSALIX.Components.PDFView4NET.DisplayRectangle(40, 100, 10, 10), Barcode = viewerBarcode });
+            document.Save(PathOf("viewer.pdf"));
+            var reader = new ZXing.BarcodeReader { Options = { PossibleFormats = new[] { ZXing.BarcodeFormat.PDF_417 }, TryHarder = true } };
+            foreach (Bitmap image in new[] { Draw(barcode), Poppler(PathOf("viewer.pdf"), 300) })
+                using (image)
+                    Assert.Equal(data, reader.Decode(image)?.Text);
+        }
+
         /// <summary>The bars drawn at the top given, in points, read by the published table: the characters fill a 6 x 6 table by
         /// rows, the row tells which two of the four bars rise, the column which two descend (0011, 0101, 0110, 1001, 1010, 1100);
         /// a lone ascender before them reads as "(", a lone full bar after them as ")".</summary>

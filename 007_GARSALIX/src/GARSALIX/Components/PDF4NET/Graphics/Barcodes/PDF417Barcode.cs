@@ -191,6 +191,9 @@ namespace GARSALIX.Components.PDF4NET.Graphics.Barcodes
             int row = totalWords / columns;
 			if (totalWords % columns != 0)
 				row++;
+			// A symbol has at least 3 rows.
+			if (row < 3)
+				row = 3;
 			// Above 90 rows the data cannot fit, so -1 is returned as the failure signal.
 			if (row > 90)
 				row = -1;

@@ -133,6 +133,9 @@ namespace GARSALIX.Components.PDFView4NET.Graphics.Barcodes {
             int actualRows = length / this.columns;
             if (length % this.columns != 0)
                 actualRows++;
+            // A symbol has at least 3 rows.
+            if (actualRows < 3)
+                actualRows = 3;
 
             if (actualRows > 90)
                 actualRows = -1;
