@@ -245,7 +245,7 @@ namespace DevExpress.XtraRichEdit.API.Native
         internal Document()
         {
             Items.Add(new Item(Item.ParagraphMark));
-            Sections = new SectionCollection();
+            Sections = new SectionCollection(this);
         }
 
         public SectionCollection Sections { get; }
@@ -259,6 +259,12 @@ namespace DevExpress.XtraRichEdit.API.Native
     public class Section
     {
         internal SubDocument Header, Footer;
+        private readonly Document document;
+
+        internal Section(Document document) { this.document = document; }
+
+        // The stand-in's one section spans the whole body.
+        public DocumentRange Range { get { return document.Range; } }
 
         public SubDocument BeginUpdateHeader(HeaderFooterType type = HeaderFooterType.Primary)
         {
@@ -285,7 +291,9 @@ namespace DevExpress.XtraRichEdit.API.Native
     // The stand-in keeps one section: the document's last, which holds the primary header and footer.
     public class SectionCollection : IEnumerable<Section>
     {
-        private readonly List<Section> list = new List<Section> { new Section() };
+        private readonly List<Section> list;
+
+        internal SectionCollection(Document document) { list = new List<Section> { new Section(document) }; }
 
         public Section this[int index] { get { return list[index]; } }
 
