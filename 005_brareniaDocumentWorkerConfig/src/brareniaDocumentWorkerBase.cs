@@ -92,6 +92,7 @@ namespace brarenia.DocumentWorker.Config
         public brareniaDocumentWorkerBase(brareniaDocumentWorkerValues brareniaDocumentValue)
         {
             LogVersion();
+            brareniaDocumentValues = brareniaDocumentValue;
             Log.Debug("Create a new instance of DocumentServer");
             this.documentServer = new DevExpress.XtraRichEdit.RichEditDocumentServer();
             CheckFileExits(brareniaDocumentValue.InputFile);
@@ -278,7 +279,7 @@ namespace brarenia.DocumentWorker.Config
             // With type docx, "C:\out\report.pdf" becomes "C:\out\report.pdf.docx".
             if (string.Compare(outputExtension, outputfile.Extension, true) != 0)
             {
-                if (string.IsNullOrEmpty(GetOutputFileFormat()))
+                if (string.IsNullOrEmpty(outputExtension))
                 {
                     return outputfile.FullName + GetInputFileFormat();
                 }
@@ -490,11 +491,12 @@ namespace brarenia.DocumentWorker.Config
                                 }
                             }
                         }
-                        this.documentServer.Document.Sections[0].EndUpdateHeader(document);
+                        this.documentServer.Document.Sections[0].EndUpdateHeader(headerDocument);
                     }
                     catch (Exception e)
                     {
-                        Log.ErrorFormat("On {0}: {1} {2}", e.Message, e.InnerException);
+                        Log.ErrorFormat("Replace bookmark in header.{0} {1}", e.Message, e.InnerException);
+                        throw;
                     }
                     Log.Debug("End searching bookmarks in header");
                 }
@@ -561,6 +563,7 @@ namespace brarenia.DocumentWorker.Config
                     catch (Exception e)
                     {
                         Log.ErrorFormat("Replace bookmark in body.{0} {1}", e.Message, e.InnerException);
+                        throw;
                     }
                     Log.Debug("End searching bookmarks in body");
                 }
@@ -623,11 +626,12 @@ namespace brarenia.DocumentWorker.Config
                             }
 
                         }
-                        this.documentServer.Document.Sections[0].EndUpdateHeader(document);
+                        this.documentServer.Document.Sections[0].EndUpdateFooter(footer);
                     }
                     catch (Exception e)
                     {
                         Log.ErrorFormat("Replace bookmark in footer.{0} {1}", e.Message, e.InnerException);
+                        throw;
                     }
                     Log.Debug("End searching bookmarks in footer.");
                 }
@@ -683,7 +687,7 @@ namespace brarenia.DocumentWorker.Config
                             Log.DebugFormat("Text '{0}' not found in header.", item.FieldName);
                         }
                     }
-                    this.documentServer.Document.Sections[0].EndUpdateHeader(document);
+                    this.documentServer.Document.Sections[0].EndUpdateHeader(header);
                 }
 
                 if (brareniaDocumentValues.ReplaceTextBody)
@@ -725,7 +729,7 @@ namespace brarenia.DocumentWorker.Config
                             Log.DebugFormat("Text '{0}' not found in footer.", item.FieldName);
                         }
                     }
-                    this.documentServer.Document.Sections[0].EndUpdateFooter(document);
+                    this.documentServer.Document.Sections[0].EndUpdateFooter(footer);
                 }
 
                 Log.Debug("End searching replace text.");
@@ -791,7 +795,7 @@ namespace brarenia.DocumentWorker.Config
                                     section.EndUpdateFooter(footerSource);
                                 }
 
-                                DocumentRange DocsRange = this.documentServer.Document.Range;
+                                DocumentRange DocsRange = section.Range;
                                 strRtfDoc = documentServer.Document.GetRtfText(DocsRange);
                                 destDoc.Document.AppendRtfText(strRtfHeader);
                                 destDoc.Document.AppendRtfText(strRtfDoc);
@@ -861,8 +865,8 @@ namespace brarenia.DocumentWorker.Config
         /// </summary>
         public void ReplaceBookmarks()
         {
-            // Values are set only by InitDocumentWorker or the BrareniaDocumentValues setter.
-            // Until then every public step throws.
+            // Values are set only by InitDocumentWorker, the BrareniaDocumentValues setter or the
+            // constructor that takes them. Until then every public step throws.
             if (brareniaDocumentValues == null)
             {
                 Log.WarnFormat("Use the init methode before replace booksmarks");
@@ -875,8 +879,7 @@ namespace brarenia.DocumentWorker.Config
             catch
             {
                 // Any inner exception is replaced by this fixed message, which FullService(string)
-                // maps to -10. Failures caught inside the header, body and footer blocks never get
-                // here.
+                // maps to -10.
                 throw new Exception("ErrorOnRepalceBookmarks");
             }
         }
