@@ -69,10 +69,16 @@ namespace AnnotationPopups
 				annotation = value;
 				if (annotation != null)
 				{
+					if (!Controls.Contains(pnlEditors))
+					{
+						Controls.Add(pnlEditors);
+						Controls.Add(btnClose);
+					}
 					(pnlEditors.Controls[0] as ReplyEditorPanel).SetAnnotation(annotation);
 
 					// The linked popup is found by object identity among the page's annotations;
-					// if none matches, popupAnnotation keeps its previous value.
+					// if none matches, popupAnnotation is null.
+					popupAnnotation = null;
 					PdfStreamObject popupObject = annotation.GetDictionary()["/Popup"] as PdfStreamObject;
 					for (int i = 0; i < annotation.Page.Annotations.Count; i++)
 					{
@@ -103,9 +109,9 @@ namespace AnnotationPopups
 		/// </summary>
 		void OnCloseButtonClick(object sender, EventArgs e)
 		{
-			// popupAnnotation must be non-null here; the popup is marked closed in the PDF before
+			// If a popup annotation exists, it is marked closed in the PDF before
 			// the window state is reset.
-			popupAnnotation.GetDictionary().SetBool("/Open", false);
+			popupAnnotation?.GetDictionary().SetBool("/Open", false);
 			Reset();
 
 			Closed?.Invoke(this, null);
@@ -180,7 +186,7 @@ namespace AnnotationPopups
 					// percentage, e.g. 96 px at zoom 100 becomes 72 points.
 					var r = PageGeometry.ScaleToPoints(x, 96, zoom / 100);
 					var g = PageGeometry.ScaleToPoints(y, 96, zoom / 100);
-					popupAnnotation.ResizeByHandle(ResizeHandle.Center, r, g);
+					popupAnnotation?.ResizeByHandle(ResizeHandle.Center, r, g);
 				}				
 			}
 
@@ -218,11 +224,11 @@ namespace AnnotationPopups
 				{
 					// Width and height are applied separately through the Right and Bottom
 					// handles, so the left and top edges stay fixed.
-					popupAnnotation.ResizeByHandle(ResizeHandle.Right, r, 0);
+					popupAnnotation?.ResizeByHandle(ResizeHandle.Right, r, 0);
 				}
 				if (y != 0)
 				{
-					popupAnnotation.ResizeByHandle(ResizeHandle.Bottom, 0, g);
+					popupAnnotation?.ResizeByHandle(ResizeHandle.Bottom, 0, g);
 				}
 			}
 
@@ -254,6 +260,10 @@ namespace AnnotationPopups
 		{
 			annotation = null;
 			popupAnnotation = null;
+			lastLeft = -99999;
+			lastTop = -99999;
+			lastWidth = -99999;
+			lastHeight = -99999;
 			(pnlEditors.Controls[0] as ReplyEditorPanel).SetAnnotation(null);
 			// Removes every child, including the editor panel and the close button, so code that
 			// later indexes pnlEditors.Controls[0] depends on what still exists.
