@@ -88,6 +88,7 @@ namespace AnnotationPopups {
 			// The popup is sized for seven rows of the control height.
 			nItemCount = 7;
 
+			if (dropDown == null) dropDown = new ControlDropDown(new PdfListBoxControl());
 			var selectionBox = dropDown.GetContent() as PdfListBoxControl;
 
 			selectionBox.PageView = this.PageView;
@@ -407,9 +408,9 @@ namespace AnnotationPopups {
 
 			if (defaultApStr.Length > 0) {
 				// Operands come before their operator, so each operator reads the tokens just
-				// before it: "0 0 1 rg" gives red 0, green 0, blue 1. The split is on single
-				// spaces only, so doubled spaces yield empty tokens.
-				string[] apTokens = defaultApStr.Split(' ');
+				// before it: "0 0 1 rg" gives red 0, green 0, blue 1. The split is on spaces
+				// and drops empty tokens, so doubled spaces are skipped.
+				string[] apTokens = defaultApStr.Split(new char[] { ' ' }, StringSplitOptions.RemoveEmptyEntries);
 
 				for (int j = 0; j < apTokens.Length; j++) {
 					if (apTokens[j] == "Tf") {
