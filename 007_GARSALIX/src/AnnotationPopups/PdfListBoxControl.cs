@@ -386,7 +386,10 @@ internal class PdfListBoxControl : FormFieldControl, IPdfFieldControl
                 {
                     backgroundColor = new CmykColor(components[0], components[1], components[2], components[3]);
                 }
-                BackColor = backgroundColor.ToGdiColor();
+                if (backgroundColor != null)
+                {
+                    BackColor = backgroundColor.ToGdiColor();
+                }
             }
             if (characteristics["/BC"] is PdfArray borderArray)
             {
@@ -404,7 +407,10 @@ internal class PdfListBoxControl : FormFieldControl, IPdfFieldControl
                 {
                     borderColor = new CmykColor(borderComponents[0], borderComponents[1], borderComponents[2], borderComponents[3]);
                 }
-                BorderColor = borderColor.ToGdiColor();
+                if (borderColor != null)
+                {
+                    BorderColor = borderColor.ToGdiColor();
+                }
             }
         }
         BorderWidth = 1.0;
