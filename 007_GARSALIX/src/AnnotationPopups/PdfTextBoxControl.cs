@@ -168,7 +168,10 @@ internal class PdfTextBoxControl : FormFieldControl, IPdfFieldControl
                 {
                     backgroundColor = new CmykColor(backgroundComponents[0], backgroundComponents[1], backgroundComponents[2], backgroundComponents[3]);
                 }
-                BackColor = backgroundColor.ToGdiColor();
+                if (backgroundColor != null)
+                {
+                    BackColor = backgroundColor.ToGdiColor();
+                }
             }
             if (dictionary["/BC"] is PdfArray borderArray)
             {
@@ -186,7 +189,10 @@ internal class PdfTextBoxControl : FormFieldControl, IPdfFieldControl
                 {
                     space = new CmykColor(borderComponents[0], borderComponents[1], borderComponents[2], borderComponents[3]);
                 }
-                BorderColor = space.ToGdiColor();
+                if (space != null)
+                {
+                    BorderColor = space.ToGdiColor();
+                }
             }
         }
         BorderWidth = 1.0;
