@@ -249,7 +249,7 @@ namespace AnnotationPopups
                 }
             }
             // A click outside every line goes to the last line when that line's baseline lies
-            // above the point, and otherwise to line 0.
+            // above the point, and otherwise to the first visible line.
             if (line == -1)
             {
                 if (this.lineBaselines[this.lineBaselines.Count - 1] > y)
@@ -258,7 +258,7 @@ namespace AnnotationPopups
                 }
                 else
                 {
-                    line = 0;
+                    line = this.firstVisibleLine;
                 }
             }
             int column = -1;
@@ -737,11 +737,10 @@ namespace AnnotationPopups
                             {
                                 int length = text.Length;
                                 // With a MaxLength set, the paste is cut to the room left. If the
-                                // buffer is already over the limit, this count would be negative,
-                                // which Substring does not accept.
+                                // buffer is already over the limit, nothing is inserted.
                                 if (this.Field.MaxLength > 0)
                                 {
-                                    length = Math.Min(this.Field.MaxLength - this.GetTextBuffer().Length, text.Length);
+                                    length = Math.Max(0, Math.Min(this.Field.MaxLength - this.GetTextBuffer().Length, text.Length));
                                 }
                                 this.GetTextBuffer().Insert(this.caretIndex, text.Substring(0, length));
                                 this.caretIndex += length;
@@ -1164,7 +1163,7 @@ namespace AnnotationPopups
             // rendered.
             if ((point.Y - this.firstVisibleLine) >= this.glyphPositions.Count)
             {
-                point.Y = (this.glyphPositions.Count - this.firstVisibleLine) - 1;
+                point.Y = (this.glyphPositions.Count + this.firstVisibleLine) - 1;
             }
             List<double> list = this.glyphPositions[point.Y - this.firstVisibleLine];
             int left = 0;
