@@ -45,8 +45,9 @@ namespace AnnotationRendering
         /// </summary>
         private volatile bool stopAnnotationRendering;
         /// <summary>
-        /// Starts true so CancelAnnotationRender returns at once when no worker has run. The worker
-        /// clears it at its start and sets it again when done, even after a stop.
+        /// Starts true so CancelAnnotationRender returns at once when no worker has run.
+        /// StartAnnotationRender clears it before the worker starts, and the worker sets it again
+        /// when done, even after a stop.
         /// </summary>
         private volatile bool annotationRenderingDone;
         /// <summary>
@@ -492,6 +493,7 @@ namespace AnnotationRendering
             // annotation.
             CancelAnnotationRender();
             this.stopAnnotationRendering = false; // if true, stop regenerating annotations
+            this.annotationRenderingDone = false;
             // ParameterizedThreadStart takes one object, so the arguments travel boxed in this
             // order and RenderAnnotations unpacks them by position.
             object[] stateInfo = new object[] { annotations, customProperties, zoom, completedEventRequired };
