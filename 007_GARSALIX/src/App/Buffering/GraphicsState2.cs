@@ -85,8 +85,8 @@ namespace App.Buffering
 
             this.strokeColorSet = true;
             this.lineWidth = 1;
-            // A miter limit of 1 is used here as the starting value.
-            this.miterLimit = 1;
+            // A miter limit of 10 is used here as the starting value.
+            this.miterLimit = 10;
             this.fillColorSet = true;
             this.penScale = 1;
             this.lineCap = ColorSpaceModels.LineCapStyle.Butt;
