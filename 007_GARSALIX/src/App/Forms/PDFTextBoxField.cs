@@ -399,7 +399,8 @@ namespace GARSALIX.Components.PDF4NET.Forms
 			this.ReadOnly = isReadOnly;
 			base.ApplyFdfField(fdfField);
 			// Int64.MaxValue means absent. A full /Ff value wins and returns; otherwise SetFf
-			// applies, and then the clear step, which reads FieldFlags.
+			// applies, and then the clear step, which reads ClearFieldFlags and clears only the
+			// flags it names.
 			if (fdfField.FieldFlags !=  Int64.MaxValue)
 			{
 				this.Multiline = (fdfField.FieldFlags & FFMultiline) == FFMultiline;
@@ -420,11 +421,11 @@ namespace GARSALIX.Components.PDF4NET.Forms
 
 			if (fdfField.ClearFieldFlags != Int64.MaxValue)
 			{
-				this.Multiline = !((fdfField.FieldFlags & FFMultiline) == FFMultiline);
-				this.Password = !((fdfField.FieldFlags & FFPassword) == FFPassword);
-				this.CheckSpelling = (fdfField.FieldFlags & FFDoNotSpellCheck ) == FFDoNotSpellCheck;
-				this.ScrollLongText = (fdfField.FieldFlags & FFDoNotScroll) == FFDoNotScroll;
-				this.Comb = !((fdfField.FieldFlags & FFComb) == FFComb);			
+				if ((fdfField.ClearFieldFlags & FFMultiline) == FFMultiline) this.Multiline = false;
+				if ((fdfField.ClearFieldFlags & FFPassword) == FFPassword) this.Password = false;
+				if ((fdfField.ClearFieldFlags & FFDoNotSpellCheck) == FFDoNotSpellCheck) this.CheckSpelling = true;
+				if ((fdfField.ClearFieldFlags & FFDoNotScroll) == FFDoNotScroll) this.ScrollLongText = true;
+				if ((fdfField.ClearFieldFlags & FFComb) == FFComb) this.Comb = false;
 			}
 		}
 
