@@ -350,14 +350,9 @@ namespace App.Internals
 
             GetTopGraphicsContainer().Rotation = new Matrix2(f[0], f[1], f[2], f[3], f[4], f[5]);
 
-            // The transform is rebuilt from the container's saved transformation with this operand
-            // prepended, so it replaces any earlier cm2 since the last q rather than stacking on
-            // it. The field matrix caches the result.
-            Matrix ma = GetTopGraphicsContainer().Transformation.toMatrix();
-            gr.Transform = ma;
-            ma.Dispose();
-
-            ma = GetTopGraphicsContainer().Rotation.toMatrix();
+            // This operand is prepended to the current graphics transform, so it stacks on any
+            // earlier cm2 since the last q. The field matrix caches the result.
+            Matrix ma = GetTopGraphicsContainer().Rotation.toMatrix();
             gr.MultiplyTransform(ma, MatrixOrder.Prepend);
             ma.Dispose();
 
@@ -595,6 +590,7 @@ namespace App.Internals
                 {
                     MemoryStream ms = new MemoryStream();
                     object[] p = myStack.ToArray();
+                    myStack.Clear();
                     for (int i = p.Length - 1; i >= 0; i--)
                     {
                         param = (byte[]) p[i];
