@@ -12,7 +12,7 @@ namespace BarcodeInternals
 		}
 
 		/// <summary>
-		/// Bytes below 127 are written as value+1, e.g. 'A' (65) becomes 66.
+		/// Bytes below 128 are written as value+1, e.g. 'A' (65) becomes 66.
 		/// </summary>
 		public byte[] Transform(byte[] data)
 		{
@@ -21,11 +21,11 @@ namespace BarcodeInternals
 
 			for(int i=0;i<data.Length;i++)
 			{
-				if(data[i]<127)
+				if(data[i]<128)
 					outputStream.WriteByte((byte)(data[i]+1));
 				else
 				{
-					// Bytes from 127 up take two codewords: 235, then value-127, e.g. 200 gives
+					// Bytes from 128 up take two codewords: 235, then value-127, e.g. 200 gives
 					// 235, 73.
 					outputStream.WriteByte((byte)235);
 					outputStream.WriteByte((byte)(data[i]-128+1));
