@@ -17,10 +17,10 @@ namespace Cloning
 		internal const float Beta = - 0.052980117F;
 		
 		/// <summary>Third lifting step constant </summary>
-		internal const float Gamma = 0.44350687F;
+		internal const float Gamma = 0.8829111F;
 		
 		/// <summary>Fourth lifting step constant </summary>
-		internal const float Delta = 0.8829111F;
+		internal const float Delta = 0.44350687F;
 		
 		/// <summary>Normalizing constant. </summary>
 		internal const float Scale = 1.2301741F;
