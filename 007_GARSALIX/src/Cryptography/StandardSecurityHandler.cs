@@ -1209,7 +1209,7 @@ namespace Cryptography
 			root["/R"] = new PdfNumber(R);
 
 			// /CF is only present if /V is 4 or 5
-			if (V == 4 && R == 4 || V == 5 && R == 5)
+			if (V == 4 && R == 4 || V == 5 && (R == 5 || R == 6))
 			{
 				root["/StmF"] = new PdfName("/StdCF");
 				root["/StrF"] = new PdfName("/StdCF");
