@@ -1,4 +1,5 @@
 using System;
+using System.Globalization;
 using System.IO;
 using System.Text;
 
@@ -26,6 +27,8 @@ namespace FontFileParsers
 				throw new System.Exception("Can not open file '" + fileName + "' for reading. Error: " + ex.Message);
 			}
 
+			using (stream)
+			{
 			// The first line must start with StartFontMetrics, otherwise the file is rejected
 			// before any parsing.
 			string line = stream.ReadLine();
@@ -67,8 +70,8 @@ namespace FontFileParsers
 							break;
 						case "FontBBox":
 							// FontBBox needs four numbers; fewer throws IndexOutOfRangeException.
-							// double.Parse follows the current culture.
-							fm.SetFontBBox(new double[] { double.Parse(chunks[1]), double.Parse(chunks[2]), double.Parse(chunks[3]), double.Parse(chunks[4]) });
+							// double.Parse uses the invariant culture.
+							fm.SetFontBBox(new double[] { double.Parse(chunks[1], CultureInfo.InvariantCulture), double.Parse(chunks[2], CultureInfo.InvariantCulture), double.Parse(chunks[3], CultureInfo.InvariantCulture), double.Parse(chunks[4], CultureInfo.InvariantCulture) });
 							break;
 						case "EncodingScheme":
 							fm.SetEncodingScheme(chunks[1]);
@@ -77,31 +80,31 @@ namespace FontFileParsers
 							fm.set_CharacterSet(chunks[1]);
 							break;
 						case "CapHeight":
-							fm.SetCapHeight(double.Parse(chunks[1]));
+							fm.SetCapHeight(double.Parse(chunks[1], CultureInfo.InvariantCulture));
 							break;
 						case "XHeight":
-							fm.SetXHeight(double.Parse(chunks[1]));
+							fm.SetXHeight(double.Parse(chunks[1], CultureInfo.InvariantCulture));
 							break;
 						case "Ascender":
-							fm.SetAscender(double.Parse(chunks[1]));
+							fm.SetAscender(double.Parse(chunks[1], CultureInfo.InvariantCulture));
 							break;
 						case "Descender":
-							fm.SetDescender(double.Parse(chunks[1]));
+							fm.SetDescender(double.Parse(chunks[1], CultureInfo.InvariantCulture));
 							break;
 						case "StdHW":
-							fm.SetStdHw(double.Parse(chunks[1]));
+							fm.SetStdHw(double.Parse(chunks[1], CultureInfo.InvariantCulture));
 							break;
 						case "StdVW":
-							fm.SetStdVw(double.Parse(chunks[1]));
+							fm.SetStdVw(double.Parse(chunks[1], CultureInfo.InvariantCulture));
 							break;
 						case "UnderlinePosition":
-							fm.SetUnderlinePosition(double.Parse(chunks[1]));
+							fm.SetUnderlinePosition(double.Parse(chunks[1], CultureInfo.InvariantCulture));
 							break;
 						case "UnderlineThickness":
-							fm.SetUnderlineThickness(double.Parse(chunks[1]));
+							fm.SetUnderlineThickness(double.Parse(chunks[1], CultureInfo.InvariantCulture));
 							break;
 						case "ItalicAngle":
-							fm.SetItalicAngle(double.Parse(chunks[1]));
+							fm.SetItalicAngle(double.Parse(chunks[1], CultureInfo.InvariantCulture));
 							break;
 						case "IsFixedPitch":
 							fm.SetIsFixedPitch(chunks[1] == "true");
@@ -154,7 +157,7 @@ namespace FontFileParsers
 							charCode = int.Parse(chunks[i + 1]);
 							break;
 						case "WX":
-							fm.GetCharWidths()[charCode] = double.Parse(chunks[i + 1]);
+							fm.GetCharWidths()[charCode] = double.Parse(chunks[i + 1], CultureInfo.InvariantCulture);
 							breakParent = true;
 							break;
 						default:
@@ -204,6 +207,7 @@ namespace FontFileParsers
 			if (!_endOfFontMetrics) throw new System.Exception("The EndFontMetrics section is missing in '" + fileName + "' file.");
 
 			return fm;
+			}
 		}
 
 		#endregion
