@@ -38,6 +38,7 @@ namespace FontFileParsers
 
 		protected override void Load()
 		{
+			IntPtr previousFont = IntPtr.Zero;
 			try
 			{
 				// A display device context is needed because GetFontData reads from whatever font
@@ -46,7 +47,7 @@ namespace FontFileParsers
 				this.fontHandle = this.font.ToHfont();
 				// The font handle must be selected before any GetFontData call, or the reads
 				// target the DC's default font.
-				GdiFontTableReader.SelectObject(this.deviceContext, this.fontHandle);
+				previousFont = GdiFontTableReader.SelectObject(this.deviceContext, this.fontHandle);
 				this.Tables = new Dictionary<string, TableEntry>();
 				this.ReadFontTables();
 				// These tables are fetched by tag and stored with their bytes, since they are
@@ -62,6 +63,10 @@ namespace FontFileParsers
 			{
 				// Runs even if reading throws, so the HFONT from ToHfont and the DC are always
 				// released.
+				if (previousFont != IntPtr.Zero)
+				{
+					GdiFontTableReader.SelectObject(this.deviceContext, previousFont);
+				}
 				GdiFontTableReader.DeleteObject(this.fontHandle);
 				GdiFontTableReader.DeleteDC(this.deviceContext);
 			}
