@@ -52,13 +52,13 @@ namespace FontFileParsers
 			AfmFontMetrics fm = new AfmFontMetrics();
 
 			fm.SetFontName(faceName);
-			// The font counts as fixed pitch if bit 0 of PitchAndFamily is set or if its average
+			// The font counts as fixed pitch if bit 0 of PitchAndFamily is clear or if its average
 			// and maximum widths are equal.
-			fm.SetIsFixedPitch((((header.PitchAndFamily & 1) == 1) || (header.AverageWidth == header.MaximumWidth)) ? true : false);
+			fm.SetIsFixedPitch((((header.PitchAndFamily & 1) == 0) || (header.AverageWidth == header.MaximumWidth)) ? true : false);
 
 			fm.SetAscender(header.Ascent);
 			fm.SetCapHeight(extension.CapHeight);
-			fm.SetDescender(extension.LowerCaseDescent);
+			fm.SetDescender(-extension.LowerCaseDescent);
 			// The bounding box is estimated from metrics, not read from the file. Example:
 			// proportional, descent 200, max width 1000, ascent 900 gives [-100, -205, 1010, 905].
 			fm.SetFontBBox(new double[] { (fm.IsFixedPitch()) ? -20 : -100, -(extension.LowerCaseDescent + 5), header.MaximumWidth + 10, header.Ascent + 5 });
