@@ -769,7 +769,7 @@ namespace Fonts
             double a5 = operators.Dequeue();
             double a6 = operators.Dequeue();
             graphics.AddRelativeCurve(a0, 0, a1, a2, a3, 0);
-            graphics.AddRelativeCurve(a4, 0, a5, 0, a6, 0);
+            graphics.AddRelativeCurve(a4, 0, a5, -a2, a6, 0);
             operators.Clear();
         }
 
@@ -791,16 +791,22 @@ namespace Fonts
             double a9 = operators.Dequeue();
             // The total displacement of the five point pairs decides the axis of the last value.
             // For example, sums of dx=40 and dy=5 make the final operand a horizontal offset with
-            // dy 0; with dx=5 and dy=40 it becomes vertical.
+            // dy -5 to return to the start height; with dx=5 and dy=40 it becomes vertical.
             double a10 = a0 + a2 + a4 + a6 + a8;
             double a11 = a1 + a3 + a5 + a7 + a9;
             double a12 = operators.Dequeue();
             double a13 = 0;
             double a14 = 0;
             if(Math.Abs(a10) > Math.Abs(a11))
+            {
                 a13 = a12;
+                a14 = -a11;
+            }
             else
+            {
+                a13 = -a10;
                 a14 = a12;
+            }
 
             graphics.AddRelativeCurve(a0, a1, a2, a3, a4, a5);
             graphics.AddRelativeCurve(a6, a7, a8, a9, a13, a14);
@@ -823,7 +829,7 @@ namespace Fonts
             double a7 = operators.Dequeue();
             double a8 = operators.Dequeue();
             graphics.AddRelativeCurve(a0, a1, a2, a3, a4, 0);
-            graphics.AddRelativeCurve(a5, 0, a6, a7, a8, 0);
+            graphics.AddRelativeCurve(a5, 0, a6, a7, a8, -(a1 + a3 + a7));
             operators.Clear();
         }
 
