@@ -475,11 +475,11 @@ namespace Fonts
 		{
 			int subrIndex = (int)operands.Pop();
 			byte[] subr = parser.GetSubr(subrIndex);
-			if (subr != null)
+			if (subr != null && level < 10)
 			{
 				try
 				{
-					Interpret(subr, level, operands, psStack, path);
+					Interpret(subr, level + 1, operands, psStack, path);
 				}
 				catch
 				{
