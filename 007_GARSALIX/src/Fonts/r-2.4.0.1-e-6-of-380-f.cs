@@ -296,7 +296,7 @@ namespace Fonts
 
                 bool isCIDToGlyph = ((glyphIndex != -1) && (ActiveEncoding == FontType.CIDFontType2));
 
-                if (encodingKey != null)
+                if (encodingKey != null && CID >= 0 && CID < encodingKey.Length)
                 {
                     glyphIndex = (int)encodingKey[CID];
                     isCIDToGlyph = true;
