@@ -64,8 +64,15 @@ namespace GARSALIX.Components.PDF4NET.Actions
         /// <param name="newItem">The new value for the element at the specified index.</param>
         protected override void SetItem(int index, PDFAction newItem)
         {
-            // Only the managed list is replaced; the raw /Next array is left as it was.
+            // The managed list is replaced and the raw /Next array is updated to match.
+            PDFAction oldItem = this[index];
             base.SetItem(index, newItem);
+            int rawIndex = (oldItem != null) ? actions.IndexOf(oldItem.Dictionary) : -1;
+            if (rawIndex != -1)
+            {
+                actions.Remove(oldItem.Dictionary);
+                actions.Insert(rawIndex, newItem.Dictionary);
+            }
         }
         /// <summary>
         /// Removes the element at the specified index of the Collection&lt;T&gt;.
@@ -76,7 +83,8 @@ namespace GARSALIX.Components.PDF4NET.Actions
             PDFAction removedItem = this[index];
             base.RemoveItem(index);
             // The item is removed from the raw array by its dictionary, not by its index.
-            actions.Remove(removedItem.Dictionary);
+            if (removedItem != null)
+                actions.Remove(removedItem.Dictionary);
         }
         /// <summary>
         /// Removes all elements from the Collection&lt;T&gt;.
