@@ -70,9 +70,13 @@ namespace GARSALIX.Components.PDF4NET.Actions
                 }
 
                 fields = value;
-				// The new names are written only when a /Fields array already exists; otherwise
-				// the list is changed only in memory.
+				// The new names are written to the /Fields array, which is created when missing.
 				PDFArray fieldsArray = Dictionary.GetArray("/Fields", (PDFArray)null);
+                if (fieldsArray == null)
+                {
+                    fieldsArray = new PDFArray();
+                    Dictionary.SetItem("/Fields", fieldsArray);
+                }
                 if (fieldsArray != null)
                 {
                     fieldsArray.Clear();
