@@ -153,8 +153,13 @@ namespace GARSALIX.Components.PDF4NET.Actions
 				}
 				fields = value;
 				PDFArray farray = Dictionary.GetArray("/Fields", null);
-				// The stored array is refreshed only when /Fields already exists; otherwise the
-				// new list is kept in memory and no /Fields entry is created.
+				// The stored array is refreshed when /Fields already exists; otherwise a new
+				// /Fields entry is created.
+				if (farray == null)
+				{
+					farray = new PDFArray();
+					Dictionary.SetArray("/Fields", farray);
+				}
 				if (farray != null)
 				{
 					farray.Clear();
