@@ -23,11 +23,6 @@ namespace GARSALIX.Components.PDF4NET.Annotations
         internal PDF3DCrossSection(PDFCosObject entityObject)
             : base(entityObject)
         {
-            // This constructor wraps an existing object, yet it still writes /PO and /IV,
-            // replacing whatever values that object held.
-            Opacity = 50;
-
-            IntersectionIsVisible = false;
         }
 
         /// <summary>
