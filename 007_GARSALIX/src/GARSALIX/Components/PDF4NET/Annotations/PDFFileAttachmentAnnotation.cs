@@ -127,7 +127,7 @@ namespace GARSALIX.Components.PDF4NET.Annotations
 				if (value != IconName)
 				{
 					// check for standard icons
-					if (Enum.IsDefined(typeof(PDFTextAnnotationIcon), value) && value != "Custom")
+					if (Enum.IsDefined(typeof(PDFFileAttachmentAnnotationIcon), value) && value != "Custom")
 					{
 						RawAnnotation.SetName("/Name", "/" + value);
 						RebuildStandardAppearance();
