@@ -274,10 +274,11 @@ namespace GARSALIX.Components.PDF4NET.Annotations
 							if (appearanceCharacteristics.Count == 0)
 								RawAnnotation.RemoveItem("/MK");
 						}
+						Appearance = null;
 					}
-					// Any poster change marks the appearance as custom, so a later rebuild only
-					// updates the matrix.
-					isStandardAppearance = false;
+					// Setting a poster marks the appearance as custom, so a later rebuild only
+					// updates the matrix; removing it returns to the standard appearance.
+					isStandardAppearance = m_poster == null;
 				}
 			}
 		}
