@@ -30,8 +30,7 @@ namespace GARSALIX.Components.PDF4NET.Annotations
       this.annotationType = PDFAnnotationType.Ink;
 
       this._points = new PDFPointsCollection(this);
-      // The handler is attached only in this constructor. Collections loaded from a file do not
-      // resync /InkList when they change.
+      // The handler keeps /InkList in sync with the collection when it changes.
       this._points.CollectionChanged += _points_CollectionChanged;
       this.RebuildStandardAppearance();
     }
@@ -60,6 +59,8 @@ namespace GARSALIX.Components.PDF4NET.Annotations
           this._points.Add(path);
         }
       }
+
+      this._points.CollectionChanged += _points_CollectionChanged;
 
       this.annotationType = PDFAnnotationType.Ink;
     }
