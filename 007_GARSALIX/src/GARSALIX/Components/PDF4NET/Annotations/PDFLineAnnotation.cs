@@ -350,9 +350,17 @@ namespace GARSALIX.Components.PDF4NET.Annotations
                 }
                 // Coordinates are recomputed only when the direction actually changes or /L is
                 // unset. Setting the same direction leaves the existing endpoints untouched.
-                if ((value != this.LineDirection) || (array == null))
+                PDFLineDirection currentDirection = this.LineDirection;
+                if ((value != currentDirection) || (array == null))
                 {
-                    double[] coordinates = this.ComputeLineCoordinates(value, this.LineBoundingRectangle);
+                    // A horizontal or vertical /L has zero height or zero width, so the annotation
+                    // rectangle is used instead, as in the Rotation setter.
+                    PDFRectangle boundingRect = this.LineBoundingRectangle;
+                    if (currentDirection >= PDFLineDirection.LeftToRight)
+                    {
+                        boundingRect = base.PDFRectangle;
+                    }
+                    double[] coordinates = this.ComputeLineCoordinates(value, boundingRect);
                     base.RawAnnotation.SetArray("/L", new PDFArray(coordinates));
                     // Only directions ordered before LeftToRight get a new /Rect here. This
                     // matches the Rotation setter and UpdateAppearanceSize.
