@@ -192,8 +192,9 @@ namespace GARSALIX.Components.PDF4NET.Cos
 		/// </summary>
 		public void Clear()
 		{
-			// Clear does not set the modified flag.
+			// Clear sets the modified flag.
 			_items.Clear();
+			_modified = true;
 		}
 			/// <summary>
 			/// Removes the array item at specified index.
