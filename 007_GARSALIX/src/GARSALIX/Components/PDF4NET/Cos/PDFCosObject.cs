@@ -302,7 +302,7 @@ namespace GARSALIX.Components.PDF4NET.Cos
 
 					// Only /Contents given as an array is walked here.
 					PDFArray contents = page.Dictionary["/Contents"] as PDFArray;
-					for (int j = 0; j < contents.Length; j++)
+					for (int j = 0; contents != null && j < contents.Length; j++)
 					{
 						PDFCosObject content = contents[j] as PDFCosObject;
 						if (content != null)
