@@ -46,7 +46,7 @@ namespace GARSALIX.Components.PDF4NET.Cos
         {
             // The date uses the PDF "D:" prefix followed by the 14-digit local time, for example 2
             // March 2024 at 14:05:09 gives "D:20240302140509".
-            string date = "D:" + dateTime.ToString("yyyyMMddHHmmss");
+            string date = "D:" + dateTime.ToString("yyyyMMddHHmmss", System.Globalization.CultureInfo.InvariantCulture);
             
             // The offset comes from the machine's current time zone, evaluated for this date, so
             // daylight saving at that date is taken into account.
