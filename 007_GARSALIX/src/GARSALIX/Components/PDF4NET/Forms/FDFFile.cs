@@ -135,6 +135,12 @@ namespace GARSALIX.Components.PDF4NET.Forms
         }
 
 
+        private static long ReadFlags(PDFDictionary dict, string key)
+        {
+            double value = dict.GetDouble(key, double.NaN);
+            return double.IsNaN(value) ? Int64.MaxValue : (long)value;
+        }
+
         internal void ReadFields(PDFArray srcFieldsArray, string parentName, FDFFieldCollection destFieldCollection)
         {
             for (int i = 0; i < srcFieldsArray.Length; i++)
@@ -159,12 +165,12 @@ namespace GARSALIX.Components.PDF4NET.Forms
                     fdfField.Value = fieldDict.GetText("/V", "");
                     // Flags are read as double and cast to long; a missing key keeps the
                     // Int64.MaxValue sentinel.
-                    fdfField.FieldFlags = (long)fieldDict.GetDouble("/Ff", Int64.MaxValue);
-                    fdfField.SetFf = (long)fieldDict.GetDouble("/SetFf", Int64.MaxValue);
-                    fdfField.ClearFieldFlags = (long)fieldDict.GetDouble("/ClrFf", Int64.MaxValue);
-                    fdfField.Flags = (long)fieldDict.GetDouble("/F", Int64.MaxValue);
-                    fdfField.SetF = (long)fieldDict.GetDouble("/SetF", Int64.MaxValue);
-                    fdfField.ClearFlags = (long)fieldDict.GetDouble("/ClrF", Int64.MaxValue);
+                    fdfField.FieldFlags = ReadFlags(fieldDict, "/Ff");
+                    fdfField.SetFf = ReadFlags(fieldDict, "/SetFf");
+                    fdfField.ClearFieldFlags = ReadFlags(fieldDict, "/ClrFf");
+                    fdfField.Flags = ReadFlags(fieldDict, "/F");
+                    fdfField.SetF = ReadFlags(fieldDict, "/SetF");
+                    fdfField.ClearFlags = ReadFlags(fieldDict, "/ClrF");
 
                     destFieldCollection.Add(fdfField);
                 }
