@@ -158,20 +158,20 @@ namespace GARSALIX.Components.PDF4NET.Forms
 			}
 			else if (fdfField.SetFf != Int64.MaxValue)
 			{
-				this.Edit =  (fdfField.SetFf & FFEditable) == FFEditable;
-				this.Sort =  (fdfField.SetFf & FFSort) == FFSort;
-				this.CheckSpelling = (fdfField.SetFf & FFDoNotSpellCheck) != FFDoNotSpellCheck;
-				this.CommitOnSelChange = (fdfField.SetFf & FFCommitOnSelChange) == FFCommitOnSelChange;
+				if ((fdfField.SetFf & FFEditable) == FFEditable) this.Edit = true;
+				if ((fdfField.SetFf & FFSort) == FFSort) this.Sort = true;
+				if ((fdfField.SetFf & FFDoNotSpellCheck) == FFDoNotSpellCheck) this.CheckSpelling = false;
+				if ((fdfField.SetFf & FFCommitOnSelChange) == FFCommitOnSelChange) this.CommitOnSelChange = true;
 			}
 
 			// Runs after SetFf too, so a clear entry overrides what SetFf just applied. The flags
-			// are read from FieldFlags here, not from ClearFieldFlags.
+			// are read from ClearFieldFlags, and only the named flags are cleared.
 			if (fdfField.ClearFieldFlags != Int64.MaxValue)
 			{
-				this.Edit = !((fdfField.FieldFlags & FFEditable) == FFEditable);
-				this.Sort =  !((fdfField.FieldFlags & FFSort) == FFSort);
-				this.CheckSpelling = (fdfField.FieldFlags & FFDoNotSpellCheck) == FFDoNotSpellCheck;
-				this.CommitOnSelChange = !((fdfField.FieldFlags & FFCommitOnSelChange) == FFCommitOnSelChange);
+				if ((fdfField.ClearFieldFlags & FFEditable) == FFEditable) this.Edit = false;
+				if ((fdfField.ClearFieldFlags & FFSort) == FFSort) this.Sort = false;
+				if ((fdfField.ClearFieldFlags & FFDoNotSpellCheck) == FFDoNotSpellCheck) this.CheckSpelling = true;
+				if ((fdfField.ClearFieldFlags & FFCommitOnSelChange) == FFCommitOnSelChange) this.CommitOnSelChange = false;
 			}		
 		}
 	}
