@@ -610,19 +610,18 @@ namespace GARSALIX.Components.PDF4NET.Forms
 			{
 				if(fdfField.SetFf != long.MaxValue)
 				{
-					this.ReadOnly = (fdfField.SetFf & 1) == 1;
-					this.Required = (fdfField.SetFf & 2) == 2;
-					this.NoExport = (fdfField.SetFf & 4) == 4;
+					if((fdfField.SetFf & 1) == 1) this.ReadOnly = true;
+					if((fdfField.SetFf & 2) == 2) this.Required = true;
+					if((fdfField.SetFf & 4) == 4) this.NoExport = true;
 				}
 
 				if(fdfField.ClearFieldFlags != long.MaxValue)
 				{
 					// Each clear mask is applied after the set mask and turns off the bits it
-					// lists. It also turns on the bits it does not list, overriding what the set
-					// mask did.
-					this.ReadOnly = !((fdfField.ClearFieldFlags & 1) == 1);
-					this.Required = !((fdfField.ClearFieldFlags & 2) == 2);
-					this.NoExport = !((fdfField.ClearFieldFlags & 4) == 4);
+					// lists. Bits it does not list are left as they are.
+					if((fdfField.ClearFieldFlags & 1) == 1) this.ReadOnly = false;
+					if((fdfField.ClearFieldFlags & 2) == 2) this.Required = false;
+					if((fdfField.ClearFieldFlags & 4) == 4) this.NoExport = false;
 				}
 			}
 		}
