@@ -330,8 +330,8 @@ namespace GARSALIX.Components.PDF4NET.Forms
         {
             get
             {
-                // Black gray is returned when there is no default appearance string or its last
-                // token is not a color operator.
+                // Black gray is returned when there is no default appearance string or it holds
+                // no color operator.
                 PDFDeviceColor textColor = new PDFGrayColor(0);
                 string fnt = ActionHandler.GetDefaultAppearance(RawAnnotation);
                 if(fnt != "")
@@ -402,10 +402,9 @@ namespace GARSALIX.Components.PDF4NET.Forms
                                 }
                                 break;
                         }
-                        // textColor starts as a non-null gray, so this check is always true and
-                        // the loop stops after the last token whatever it is. A color is only
-                        // picked up when the final token is a color operator.
-                        if (textColor != null)
+                        // The loop stops at the first color operator met while scanning backward,
+                        // so the last color operator in the string is the one used.
+                        if (words[i] == "g" || words[i] == "rg" || words[i] == "k" || words[i] == "sc")
                             break;
                     }
                 }
