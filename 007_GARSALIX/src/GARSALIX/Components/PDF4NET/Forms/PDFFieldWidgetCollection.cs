@@ -78,10 +78,8 @@ namespace GARSALIX.Components.PDF4NET.Forms
         /// </summary>
         protected override void SetItem(int index, PDFFieldWidget newItem)
 		{
-			PDFFieldWidget fw = this.Items[index];
-			fw.Field = null;
-			base.SetItem(index, newItem);
-			newItem.Field = this.parent;
+			this.RemoveItem(index);
+			this.InsertItem(index, newItem);
 		}
 		/// <summary>
 		/// Unlinks the widget from /Kids, its /Parent, and its page before removing it from the
@@ -101,6 +99,8 @@ namespace GARSALIX.Components.PDF4NET.Forms
 		}
 		protected override void ClearItems()
 		{
+			for (int i = this.Count - 1; i >= 0; i--)
+				this.RemoveItem(i);
 			base.ClearItems();
 		}
 	}
