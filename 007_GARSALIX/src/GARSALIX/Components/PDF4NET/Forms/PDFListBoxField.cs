@@ -71,8 +71,8 @@ namespace GARSALIX.Components.PDF4NET.Forms
 
 
 		/// <summary>
-		/// Same order and absent-value rule as the drop-down import. The clear step also reads
-		/// FieldFlags, not ClearFieldFlags.
+		/// Same order and absent-value rule as the drop-down import. The clear step reads
+		/// ClearFieldFlags.
 		/// </summary>
 		internal override void ApplyFdfField(FDFField fdfField)
 		{
@@ -89,14 +89,14 @@ namespace GARSALIX.Components.PDF4NET.Forms
 			}
 			else if (fdfField.SetFf != Int64.MaxValue)
 			{
-				this.Sort =  (fdfField.SetFf & FFSort) == FFSort;
-				this.CommitOnSelChange = (fdfField.SetFf & FFCommitOnSelChange) == FFCommitOnSelChange;
+				if ((fdfField.SetFf & FFSort) == FFSort) this.Sort = true;
+				if ((fdfField.SetFf & FFCommitOnSelChange) == FFCommitOnSelChange) this.CommitOnSelChange = true;
 			}
 
 			if (fdfField.ClearFieldFlags != Int64.MaxValue)
 			{
-				this.Sort =  !((fdfField.FieldFlags & FFSort) == FFSort);
-				this.CommitOnSelChange = !((fdfField.FieldFlags & FFCommitOnSelChange) == FFCommitOnSelChange);
+				if ((fdfField.ClearFieldFlags & FFSort) == FFSort) this.Sort = false;
+				if ((fdfField.ClearFieldFlags & FFCommitOnSelChange) == FFCommitOnSelChange) this.CommitOnSelChange = false;
 			}		
 		}
 	}
