@@ -188,7 +188,7 @@ namespace GARSALIX.Components.PDF4NET.Forms
 			get
 			{
 				if (isUnlistedValue)
-					return value == null ? "" : value.ToString();
+					return Value == null ? "" : Value.ToString();
 				else
 					return selectedIndex == -1 ? null : itemCollection[selectedIndex].Value;
 
@@ -219,15 +219,15 @@ namespace GARSALIX.Components.PDF4NET.Forms
 
 				if (!itemFound)
 				{
+					// Runs before SetFieldValue, so the null it writes is replaced by the unlisted
+					// value.
+					InternalSelectedIndex = -1;
 					// Non-editable fields drop an unmatched value and only clear the selection.
 					if (edit)
 					{
 						isUnlistedValue = true;
 						base.SetFieldValue(value);
 					}
-					// Runs after SetFieldValue, so when the index actually changes it writes null
-					// over the unlisted value.
-					InternalSelectedIndex = -1;
 				}
 			}
 		}
@@ -311,6 +311,7 @@ namespace GARSALIX.Components.PDF4NET.Forms
 				}
 			}
 			itemCollection.IsLoading = false;
+			isUnlistedValue = edit && selectedIndex == -1 && selectedValue != null;
 		}
 
 		protected override void SetFieldValue(object value)
