@@ -87,7 +87,7 @@ namespace GARSALIX.Components.PDF4NET.Forms.XFA
         public bool MoveNext()
         {
             index++;
-            // On reaching the end the cursor is reset, so the next foreach starts again from the
+            // On reaching the end the cursor is reset, so the next MoveNext loop starts again from the
             // beginning.
             if (index >= list.Count)
             {
@@ -106,11 +106,11 @@ namespace GARSALIX.Components.PDF4NET.Forms.XFA
         }
 
         /// <summary>
-        /// Returns this instance and not a new enumerator; see the class note.
+        /// Returns a new enumerator over the areas, independent of this instance's cursor.
         /// </summary>
         public IEnumerator GetEnumerator()
         {
-            return (IEnumerator)this;
+            return list.GetEnumerator();
         }
 
         internal void Add(XFAArea area) { Insert((list).Count, area); }
