@@ -47,9 +47,9 @@ namespace GARSALIX.Components.PDF4NET.Forms.XFA
         {
             get
             {
-                // This fails with a null reference if locale was never set, because the
-                // constructor leaves it null.
-                if (locale.Length > 0)
+                // Falls back to the parent when locale is empty or was never set (the
+                // constructor leaves it null).
+                if (!string.IsNullOrEmpty(locale))
                     return locale;
                 else
                     return ((XFABasicContainer)parent).Locale;
