@@ -76,6 +76,8 @@ namespace GARSALIX.Components.PDF4NET.Forms.XFA
                 if (access == XFAContentAccess.ReadOnly || access == XFAContentAccess.Protected)
                     return;
 
+                hasCustomValue = false;
+                customValue = null;
                 selectedIndex = value;
                 UpdateXmlNode();
                 this.SynchronizeAcroFormField();
@@ -255,13 +257,13 @@ namespace GARSALIX.Components.PDF4NET.Forms.XFA
                     XFAListItem item = items[i];
                     if (itemsSaveNode != null)
                     {
-                        XmlNode tNode = xmlNode.OwnerDocument.CreateElement("text");
+                        XmlNode tNode = xmlNode.OwnerDocument.CreateElement("text", itemsSaveNode.NamespaceURI);
                         tNode.InnerText = item.Value;
                         itemsSaveNode.AppendChild(tNode);
                     }
                     if (itemsRefNode != null)
                     {
-                        XmlNode tNode = xmlNode.OwnerDocument.CreateElement("text");
+                        XmlNode tNode = xmlNode.OwnerDocument.CreateElement("text", itemsRefNode.NamespaceURI);
                         tNode.InnerText = item.Name;
                         itemsRefNode.AppendChild(tNode);
                     }
