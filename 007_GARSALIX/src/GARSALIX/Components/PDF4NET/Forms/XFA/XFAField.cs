@@ -646,13 +646,21 @@ namespace GARSALIX.Components.PDF4NET.Forms.XFA
                     node = node.Parent;
 
                 int itemIndex = 0;
-                // Follows the existing path as far as it matches by exact name, including any
-                // "[n]" suffix.
+                // Follows the existing path as far as it matches by name; a "[n]" suffix selects
+                // the n-th node of that name.
                 for (itemIndex = 0; itemIndex < items.Length ; itemIndex++)
                 {
                     bool found = false;
+                    string itemName = items[itemIndex];
+                    int itemPos = 0;
+                    Int32 br = itemName.IndexOf("[");
+                    if (br > 0)
+                    {
+                        Int32.TryParse(itemName.Substring(br + 1).TrimEnd(']'), out itemPos);
+                        itemName = itemName.Substring(0, br);
+                    }
                     for (int i = 0; i < node.Nodes.Count; i++)
-                        if (node.Nodes[i].Name == items[itemIndex])
+                        if (node.Nodes[i].Name == itemName && itemPos-- == 0)
                         {
                             node = node.Nodes[i];
                             found = true;
@@ -704,7 +712,7 @@ namespace GARSALIX.Components.PDF4NET.Forms.XFA
                 {
                     if (childNode.FirstChild == null)
                     {
-                        XmlNode vNode = childNode.OwnerDocument.CreateElement("text");
+                        XmlNode vNode = childNode.OwnerDocument.CreateElement("text", childNode.NamespaceURI);
                         childNode.AppendChild(vNode);
                     }
                     childNode.FirstChild.InnerText = GetCanonicalValue();
@@ -740,10 +748,10 @@ namespace GARSALIX.Components.PDF4NET.Forms.XFA
             if (nodeName == "datetime")
                 nodeName = "dateTime";
 
-            XmlNode vNode = xmlNode.OwnerDocument.CreateElement("value");
+            XmlNode vNode = xmlNode.OwnerDocument.CreateElement("value", xmlNode.NamespaceURI);
             xmlNode.AppendChild(vNode);
 
-            XmlNode tNode = xmlNode.OwnerDocument.CreateElement(nodeName);
+            XmlNode tNode = xmlNode.OwnerDocument.CreateElement(nodeName, xmlNode.NamespaceURI);
             vNode.AppendChild(tNode);
             tNode.InnerText = GetCanonicalValue();
         }
