@@ -103,7 +103,7 @@ namespace GARSALIX.Components.PDF4NET.Forms.XFA
 		{
 			if (access == XFAContentAccess.ReadOnly || access == XFAContentAccess.Protected)
 				return;
-			if (internalValue is string || internalValue is byte[])
+			if (internalValue == null || internalValue is string || internalValue is byte[])
 			{
 				this.internalValue = internalValue;
 				SynchronizeAcroFormField();
