@@ -79,7 +79,7 @@ namespace GARSALIX.Components.PDF4NET.Forms.XFA
 		/// <summary>Returns an enumerator that can iterate through the page set collection.</summary>
 		public System.Collections.IEnumerator GetEnumerator()
 		{
-			return this;
+			return pageSetArray.GetEnumerator();
 		}
 		//NON GETSET
 
