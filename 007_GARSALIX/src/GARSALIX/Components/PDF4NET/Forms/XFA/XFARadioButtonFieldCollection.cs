@@ -73,7 +73,7 @@ namespace GARSALIX.Components.PDF4NET.Forms.XFA
 		/// <summary>Returns an enumerator that can iterate through the element collection.</summary>
 		public System.Collections.IEnumerator GetEnumerator()
 		{
-			return this;
+			return items.GetEnumerator();
 		}
 
 		//NON GETSET METHODS
