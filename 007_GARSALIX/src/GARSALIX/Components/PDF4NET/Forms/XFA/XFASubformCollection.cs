@@ -4,8 +4,8 @@ using System.Collections;
 namespace GARSALIX.Components.PDF4NET.Forms.XFA
 {
 	/// <summary>
-	/// The collection is its own enumerator, so it keeps one shared position; two loops over it at
-	/// once, or a nested loop, move the same cursor and disturb each other.
+	/// The collection also implements IEnumerator with one shared position; GetEnumerator hands out
+	/// a separate enumerator, so loops over the collection do not disturb each other.
 	/// </summary>
 	public class XFASubformCollection:IEnumerator,IEnumerable
 	{
@@ -110,7 +110,7 @@ namespace GARSALIX.Components.PDF4NET.Forms.XFA
 			
 			if(this.position>=this.items.Count)
 			{
-				// Resetting here lets a later foreach start from the beginning without calling
+				// Resetting here lets a later MoveNext loop start from the beginning without calling
 				// Reset first.
 				Reset();
 
@@ -139,9 +139,8 @@ namespace GARSALIX.Components.PDF4NET.Forms.XFA
 		/// <returns>An IEnumerator object that can be used to iterate through the collection.</returns>
 		public IEnumerator GetEnumerator()
 		{
-			// Returns this instance rather than a new enumerator, so every caller shares the same
-			// position.
-			return this;
+			// Returns a new enumerator over the items, so every caller has its own position.
+			return this.items.GetEnumerator();
 		}
 
 		#endregion
