@@ -105,9 +105,8 @@ namespace GARSALIX.Components.PDF4NET.Forms
 		/// </summary>
 		public static XFDFFile FromStream(Stream stream)
 		{
-			// Passes an empty string, not null, so Load's non-null test still closes the caller's
-			// stream.
-			return Load("",stream); //Open from the input stream.
+			// Passes null so that Load leaves the caller's stream open.
+			return Load(null,stream); //Open from the input stream.
 		}
 
 
