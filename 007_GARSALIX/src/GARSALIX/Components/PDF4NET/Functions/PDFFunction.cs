@@ -206,8 +206,8 @@ namespace GARSALIX.Components.PDF4NET.Functions
 		#region Private fields
 
 		/// <summary>
-		/// Mirror of the items: insert, remove and clear on the collection are repeated on this raw
-		/// array so the two stay in step.
+		/// Mirror of the items: insert, set, remove and clear on the collection are repeated on this
+		/// raw array so the two stay in step.
 		/// </summary>
 		PDFArray rawFunctions;			// Represents pdf functions.
 
@@ -245,7 +245,7 @@ namespace GARSALIX.Components.PDF4NET.Functions
 					PDFFunction function = PDFFunction.CreateFunction(functionObject);
 					// Calls base.InsertItem directly so the loaded raw objects are not inserted a
 					// second time into the array they came from.
-					base.InsertItem(i,function);
+					base.InsertItem(this.Count,function);
 				}
 			}
 		}
@@ -276,9 +276,16 @@ namespace GARSALIX.Components.PDF4NET.Functions
 		/// </summary>
 		protected override void SetItem(int index, PDFFunction newItem)
 		{
-            // Replacing an item changes only the managed list; the raw array keeps the old
-            // function object.
+            // Replacing an item also replaces the old raw function object in the raw array.
+            PDFFunction oldItem = this[index];
             base.SetItem(index, newItem);
+
+            int rawIndex = this.rawFunctions.IndexOf(oldItem.RawFunction);
+            if (rawIndex != -1)
+            {
+                this.rawFunctions.Remove(oldItem.RawFunction);
+                this.rawFunctions.Insert(rawIndex, newItem.RawFunction);
+            }
 		}
 
 		/// <summary>
