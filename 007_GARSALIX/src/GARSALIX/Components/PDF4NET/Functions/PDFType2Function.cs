@@ -171,7 +171,9 @@ namespace GARSALIX.Components.PDF4NET.Functions
 
 			//Traverse all values array and return the values.
 			double[] c0 = C0;			// Get the C0 and C1 here.
+			if (c0 == null) c0 = new double[N];
 			double[] c1 = C1;
+			if (c1 == null) { c1 = new double[N]; for (int j=0; j<N; j++) c1[j] = 1.0; }
 			double exponent = Exponent;	// Get the exponent here.
 			double[] vY = new double[N];// Create the results.
 
