@@ -351,7 +351,7 @@ namespace GARSALIX.Components.PDF4NET
             if (this.fields != null)
             {
                 // Removes each field that this page owns.
-                for (int i = 0; i < this.fields.Count; i++)
+                for (int i = this.fields.Count - 1; i >= 0; i--)
                     this.fields.RemoveFieldIfPresent(this.fields[i]);
                 this.fields = null;
             }
