@@ -101,6 +101,8 @@ namespace GARSALIX.Components.PDF4NET.Graphics.Barcodes
 				// Let's see if our number is divisible by 11
 				if (sum % 11 == 0)
 					checkSums[0] = '0';
+				else if (sum % 11 == 1)
+					checkSums = new char[]{'1', '0'};
 				else
 					checkSums[0] = (char)('0' + (11 - sum % 11));
 				return checkSums;
