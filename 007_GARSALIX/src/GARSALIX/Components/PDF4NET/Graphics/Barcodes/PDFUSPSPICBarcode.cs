@@ -34,9 +34,9 @@ namespace GARSALIX.Components.PDF4NET.Graphics.Barcodes
 		{
 			string data = GetDataForChecksum().Substring(1);
 
-			// A "91" prefix means 22 characters grouped 4-4-4-4-4-2; otherwise 30 characters
+			// A "91" prefix or 22 characters means grouping 4-4-4-4-4-rest; otherwise 30 characters
 			// grouped 3-5-4-4-4-4-4-rest.
-			if (data.StartsWith("91"))
+			if (data.StartsWith("91") || data.Length == 22)
 			{
 				return data.Substring(0, 4) + " " +
 					data.Substring(4, 4) + " " +
