@@ -109,7 +109,7 @@ namespace GARSALIX.Components.PDF4NET.Graphics.ColorSpaces
 			get
 			{
 				PDFDictionary calGray = RawCalGrayColorSpace.GetDictionary(1);
-				// A missing /Gamma reads as 1.0. It is not used in ConvertToRgb.
+				// A missing /Gamma reads as 1.0. ConvertToRgb raises the gray value to this power.
 				return calGray.GetDouble("/Gamma", 1.0);
 			}
 			set
@@ -132,13 +132,14 @@ namespace GARSALIX.Components.PDF4NET.Graphics.ColorSpaces
 				double[] wp = this.WhitePoint;
 
 				// compute the XYZ values (page 227 from 1.5 pdfreference)
-				double X = wp[0] * colorComponents[0];
-				double Y = wp[1] * colorComponents[0];
-				double Z = wp[2] * colorComponents[0];
+				double ag = Math.Pow(colorComponents[0], this.Gamma);
+				double X = wp[0] * ag;
+				double Y = wp[1] * ag;
+				double Z = wp[2] * ag;
 
 				// conversion D65 XYZ -> sRGB
 				double[] gsValues = {X*3.241 - Y*1.5374 - Z*0.4986,
-										-X*0.9692+Y*1.876- Z*0.0416,
+										-X*0.9692+Y*1.876+ Z*0.0416,
 										X*0.0556-Y*0.204+Z*1.0570};
 			
 				// Brightness / Gamma correction
