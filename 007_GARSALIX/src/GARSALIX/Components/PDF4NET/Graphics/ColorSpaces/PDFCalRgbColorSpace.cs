@@ -27,7 +27,7 @@ namespace GARSALIX.Components.PDF4NET.Graphics.ColorSpaces
 			RawCalRgbColorSpace.Add(new PDFName("/CalRGB"));
 			RawCalRgbColorSpace.Add(new PDFDictionary());
 			// The constructor sets only the white point; Gamma and Matrix are left unset, and
-			// ConvertToRgb needs both.
+			// ConvertToRgb uses the defaults for both.
 			WhitePoint = new double[] {0.9505, 1.000, 1.0890};
 
 			type = PDFColorSpaceType.CalRGB;
@@ -180,7 +180,7 @@ namespace GARSALIX.Components.PDF4NET.Graphics.ColorSpaces
 				// this is a CalRGB colorspace, so we have 3 vales
 
 				// get the gamma values
-				double[] gammaValues = this.Gamma;
+				double[] gammaValues = this.Gamma ?? new double[] {1, 1, 1};
 
 				// Writes back into the caller's array, so the passed components are changed.
 				for(int i=0; i<colorComponents.Length; i++) 
@@ -196,7 +196,7 @@ namespace GARSALIX.Components.PDF4NET.Graphics.ColorSpaces
 				}
 
 				// get the cie->xyz matrix
-				double[] matrix = this.Matrix;
+				double[] matrix = this.Matrix ?? new double[] {1, 0, 0, 0, 1, 0, 0, 0, 1};
 
 				// compute the XYZ values (page 227 from 1.5 pdfreference)
 				double X = matrix[0] * colorComponents[0] + matrix[3] * colorComponents[1] + matrix[6] * colorComponents[2];
