@@ -127,9 +127,9 @@ namespace GARSALIX.Components.PDF4NET.Graphics.Fonts
 				// text is left unjustified.
 				extraCharSpace = 1000 * (width - this.MeasureString(text)) / space / Size;
 				string extraCharSpaceStr = string.Format(CultureInfo.InvariantCulture,
-					")-{0:0.######}( ",
-					extraCharSpace);
-				// Each space ends the string, places a negative TJ offset that widens the gap, and
+					"){0:0.######}( ",
+					-extraCharSpace);
+				// Each space ends the string, places a TJ offset that widens or narrows the gap, and
 				// opens a new string.
 				text = text.Replace(" ", extraCharSpaceStr);
 			}
