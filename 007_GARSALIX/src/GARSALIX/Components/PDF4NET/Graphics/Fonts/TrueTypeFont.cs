@@ -97,6 +97,7 @@ namespace GARSALIX.Components.PDF4NET.Graphics.Fonts
 					{
 						MemoryStream memStream = new MemoryStream(decodedStream);
 						this.ttParser = new StreamFontParser(memStream);
+						this.ttParser.ReadFontTables();
 						memStream.Close();
 						this.friendlyFontName = ttParser.FriendlyName;
 					}
@@ -849,7 +850,7 @@ namespace GARSALIX.Components.PDF4NET.Graphics.Fonts
 				fontName = fontName.Replace("-Italic", ",Italic");
 			// Runs after the BoldItalic checks, so plain "-Oblique" is the only match left.
 			if (fontName.IndexOf("-Oblique") != -1)
-				fontName = fontName.Replace("-Oblique", ",BoldItalic");
+				fontName = fontName.Replace("-Oblique", ",Italic");
 
 			//no bold and no italic by default.
 			FontStyle fontStyle = FontStyle.Regular;
