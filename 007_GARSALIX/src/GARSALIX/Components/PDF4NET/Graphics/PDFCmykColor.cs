@@ -134,12 +134,12 @@ namespace GARSALIX.Components.PDF4NET.Graphics
 		/// </summary>
 		public override object Clone()
 		{
-            // Copying goes through the setters, so each value is checked against 0..1 again.
+            // Copying assigns the fields directly, so each value is kept exactly as stored.
             PDFCmykColor c = new PDFCmykColor();
-            c.C = this.C;
-            c.M = this.M;
-            c.Y = this.Y;
-            c.K = this.K;
+            c._c = this._c;
+            c._m = this._m;
+            c._y = this._y;
+            c._k = this._k;
             return c;
 		}
 
