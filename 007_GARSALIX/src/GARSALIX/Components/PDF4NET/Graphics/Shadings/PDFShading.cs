@@ -199,7 +199,8 @@ namespace GARSALIX.Components.PDF4NET.Graphics.Shadings
 				// The cast returns null if Function was replaced by something other than a
 				// PDFType2Function.
 				Functions.PDFType2Function ft = Function as Functions.PDFType2Function;
-				ft.C0 = startColor.GetComponents();
+				if (ft != null)
+					ft.C0 = startColor.GetComponents();
 			}
 		}
 
@@ -218,7 +219,8 @@ namespace GARSALIX.Components.PDF4NET.Graphics.Shadings
 				ColorSpace = endColor.ColorSpace;
 
 				Functions.PDFType2Function ft = Function as Functions.PDFType2Function;
-				ft.C1 = endColor.GetComponents();
+				if (ft != null)
+					ft.C1 = endColor.GetComponents();
 			}
 		}
 
@@ -554,7 +556,8 @@ namespace GARSALIX.Components.PDF4NET.Graphics.Shadings
 				ColorSpace = startColor.ColorSpace;
 
 				Functions.PDFType2Function ft = Function as Functions.PDFType2Function;
-				ft.C0 = startColor.GetComponents();
+				if (ft != null)
+					ft.C0 = startColor.GetComponents();
 			}
 		}
 
@@ -573,7 +576,8 @@ namespace GARSALIX.Components.PDF4NET.Graphics.Shadings
 				ColorSpace = endColor.ColorSpace;
 
 				Functions.PDFType2Function ft = Function as Functions.PDFType2Function;
-				ft.C1 = endColor.GetComponents();
+				if (ft != null)
+					ft.C1 = endColor.GetComponents();
 			}
 		}
 
