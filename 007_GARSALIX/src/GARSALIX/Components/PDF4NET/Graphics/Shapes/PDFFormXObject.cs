@@ -198,8 +198,8 @@ namespace GARSALIX.Components.PDF4NET.Graphics.Shapes
             // Flips top-down input into the upward-pointing PDF space: in a form 100 high with a
             // box starting at 0, top 10 and height 20 give a lower edge of 70.
             rectTop = Height - top - height + innerBBox[1];
-            rectRight = rectLeft + Width;
-            rectBottom = rectTop + Height;
+            rectRight = rectLeft + width;
+            rectBottom = rectTop + height;
             return new double[] { rectLeft, rectTop, rectRight, rectBottom };
         }
     }
