@@ -245,12 +245,12 @@ namespace GARSALIX.Components.PDF4NET.Graphics.Shapes
 
 					MemoryStream output = new MemoryStream();
 					image.Save(output, codec, ep);
-					// Width, Height, Decode and ColorSpace entries are not refreshed after
-					// re-encoding.
+					// Width, Height, Decode and ColorSpace entries are refreshed from the
+					// re-encoded data.
 					image.Dispose();
 
 					byte[] imageData = output.ToArray();
-					ImageObject.Stream = imageData;
+					Init(imageData);
 
 					output.Dispose();
 					ms.Dispose();
