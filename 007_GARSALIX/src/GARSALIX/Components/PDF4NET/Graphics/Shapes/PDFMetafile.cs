@@ -1281,7 +1281,7 @@ namespace GARSALIX.Components.PDF4NET.Graphics.Shapes
                 sweepAngle += 360;
 
             PDFPen pen = GetCurrentPen();
-            Canvas.DrawArc(pen, left, top, right - left, right - left, startAngle, sweepAngle);
+            Canvas.DrawArc(pen, left, top, right - left, bottom - top, startAngle, sweepAngle);
 
             UpdateBounds(left, top);
             UpdateBounds(right, bottom);
@@ -1310,7 +1310,7 @@ namespace GARSALIX.Components.PDF4NET.Graphics.Shapes
                 sweepAngle += 360;
 
             PDFPen pen = GetCurrentPen();
-            Canvas.DrawPie(pen, left, top, right - left, right - left, startAngle, sweepAngle);
+            Canvas.DrawPie(pen, left, top, right - left, bottom - top, startAngle, sweepAngle);
 
             UpdateBounds(left, top);
             UpdateBounds(right, bottom);
@@ -1339,7 +1339,7 @@ namespace GARSALIX.Components.PDF4NET.Graphics.Shapes
                 sweepAngle += 360;
 
             PDFPen pen = GetCurrentPen();
-            Canvas.DrawChord(pen, left, top, right - left, right - left, startAngle, sweepAngle);
+            Canvas.DrawChord(pen, left, top, right - left, bottom - top, startAngle, sweepAngle);
 
             UpdateBounds(left, top);
             UpdateBounds(right, bottom);
@@ -1559,7 +1559,7 @@ namespace GARSALIX.Components.PDF4NET.Graphics.Shapes
                 lineJoin = PDFLineJoin.Miter;
 
             lineWidth = ((penStyle & 0xF) == 5) ? 0 : Sentinel.GetUInt32(data, 24);
-            if (lineWidth <= 0)
+            if (lineWidth <= 0 && (penStyle & 0xF) != 5)
                 lineWidth = 0.1f;
 
             if (lineWidth != 0)
@@ -1593,7 +1593,7 @@ namespace GARSALIX.Components.PDF4NET.Graphics.Shapes
             index += 4;
 
             lineWidth = (style == 5) ? 0 : Sentinel.GetUInt32(data, index);
-            if (lineWidth <= 0)
+            if (lineWidth <= 0 && style != 5)
                 lineWidth = 0.1f;
 
             if (lineWidth != 0)
@@ -2358,7 +2358,9 @@ namespace GARSALIX.Components.PDF4NET.Graphics.Shapes
             }
 
             curPath.MoveTo(points[0].X, points[0].Y);
-            curPath.PolyBezierTo(points);
+            PDFPoint[] controlPoints = new PDFPoint[count - 1];
+            Array.Copy(points, 1, controlPoints, 0, controlPoints.Length);
+            curPath.PolyBezierTo(controlPoints);
         }
 
         private void EmfPolyBezier16(byte[] data)
@@ -3836,7 +3838,10 @@ namespace GARSALIX.Components.PDF4NET.Graphics.Shapes
 
                     IntPtr scan0 = Marshal.AllocHGlobal(data.Length - index);
                     Marshal.Copy(data, index, scan0, data.Length - index);
-                    bitmap = new Bitmap(width, height, stride, format, scan0);
+                    Bitmap wrapped = new Bitmap(width, height, stride, format, scan0);
+                    bitmap = new Bitmap(wrapped);
+                    wrapped.Dispose();
+                    Marshal.FreeHGlobal(scan0);
                 }
 
                 PDFImage image = new PDFImage(bitmap);
@@ -4721,7 +4726,7 @@ namespace GARSALIX.Components.PDF4NET.Graphics.Shapes
             float y = BitConverter.ToSingle(data, index) * 72 / emfPlusDpiX;
             index += 4;
 
-            PDFFont textFont = emfPlusObjects[fontIndex.ToString(CultureInfo.InvariantCulture)] as PDFFont;
+            PDFFontBase textFont = emfPlusObjects[fontIndex.ToString(CultureInfo.InvariantCulture)] as PDFFontBase;
             Canvas.DrawText(effectiveString, textFont, null, brush, x, y, 0, PDFTextAlign.BottomLeft);
         }
 
