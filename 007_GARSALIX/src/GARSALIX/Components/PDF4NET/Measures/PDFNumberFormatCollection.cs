@@ -31,8 +31,7 @@ namespace GARSALIX.Components.PDF4NET.Measures
 		internal PDFNumberFormatCollection(PDFArray cosNumberFormats)
 		{
 			this.cosNumberFormats = cosNumberFormats;
-			// The item index follows the array index, so a non-dictionary entry shifts later items
-			// and the two lists can drift apart.
+			// Items are appended in array order; non-dictionary entries are skipped.
 			for (int i = 0; i < cosNumberFormats.Length; i++)
 			{
 				PDFDictionary item = cosNumberFormats[i] as PDFDictionary;
@@ -41,7 +40,7 @@ namespace GARSALIX.Components.PDF4NET.Measures
 					PDFNumberFormat viewport = new PDFNumberFormat(item);
 					// Calls the base insert to skip the override, which would otherwise re-insert
 					// entries already in the array.
-					base.InsertItem(i, viewport);
+					base.InsertItem(this.Count, viewport);
 				}
 			}
 		}
@@ -75,9 +74,15 @@ namespace GARSALIX.Components.PDF4NET.Measures
 		/// <param name="viewport">The PDFNumberForma instance to be replaced in collection.</param>
 		protected override void SetItem(int index, PDFNumberFormat viewport)
 		{
-			// The stored array is not updated on replace, so it keeps the old dictionary at this
-			// index.
+			// The stored array replaces the old dictionary at its position with the new one.
+			PDFNumberFormat old = this[index];
 			base.SetItem(index, viewport);
+			int cosIndex = this.cosNumberFormats.IndexOf(old.CosNumberFormat);
+			if (cosIndex != -1)
+			{
+				this.cosNumberFormats.Remove(old.CosNumberFormat);
+				this.cosNumberFormats.Insert(cosIndex, viewport.CosNumberFormat);
+			}
 		}
 
 		/// <summary>
