@@ -78,9 +78,11 @@ namespace GARSALIX.Components.PDF4NET.Measures
 		/// <param name="viewport">The PDFViewport instance to be replaced in collection.</param>
 		protected override void SetItem(int index, PDFViewport viewport)
 		{
-			// The stored array is not updated on replace and keeps the previous viewport's
-			// dictionary.
+			// The stored array is updated on replace so it holds the new viewport's dictionary.
+			PDFViewport replaced = this[index];
 			base.SetItem(index, viewport); 
+			this.cosViewports.Remove(replaced.CosViewport);
+			this.cosViewports.Insert(index, viewport.CosViewport);
 		}
 
 		/// <summary>
