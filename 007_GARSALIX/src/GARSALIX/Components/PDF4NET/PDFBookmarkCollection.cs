@@ -255,8 +255,8 @@ namespace GARSALIX.Components.PDF4NET
 				{
 					newItem.RawBookmark.Dictionary.SetItem("/Next", this.Items[1].RawBookmark);
 					this.Items[1].RawBookmark.Dictionary.SetItem("/Prev", newItem.RawBookmark);
-					// The neighbour's Modified flag is reset after it is relinked.
-					this.Items[1].RawBookmark.Dictionary.Modified = false;
+					// The neighbour's Modified flag is set after it is relinked.
+					this.Items[1].RawBookmark.Dictionary.Modified = true;
 				}
 				else
 				{
@@ -280,7 +280,7 @@ namespace GARSALIX.Components.PDF4NET
 				{
 					newItem.RawBookmark.Dictionary.SetItem("/Prev", this.Items[index - 1].RawBookmark);
 					this.Items[index - 1].RawBookmark.Dictionary.SetItem("/Next", newItem.RawBookmark);
-					this.Items[index - 1].RawBookmark.Dictionary.Modified = false;
+					this.Items[index - 1].RawBookmark.Dictionary.Modified = true;
 				}
 				else
 				{
@@ -303,10 +303,10 @@ namespace GARSALIX.Components.PDF4NET
 			{
 				newItem.RawBookmark.Dictionary.SetItem("/Prev", this.Items[index - 1].RawBookmark);
 				this.Items[index - 1].RawBookmark.Dictionary.SetItem("/Next", newItem.RawBookmark);
-				this.Items[index - 1].RawBookmark.Dictionary.Modified = false;
+				this.Items[index - 1].RawBookmark.Dictionary.Modified = true;
 				newItem.RawBookmark.Dictionary.SetItem("/Next", this.Items[index + 1].RawBookmark);
 				this.Items[index + 1].RawBookmark.Dictionary.SetItem("/Prev", newItem.RawBookmark);
-				this.Items[index + 1].RawBookmark.Dictionary.Modified = false;
+				this.Items[index + 1].RawBookmark.Dictionary.Modified = true;
 			}
 		}
 
