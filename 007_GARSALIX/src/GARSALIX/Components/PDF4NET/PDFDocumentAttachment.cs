@@ -54,11 +54,7 @@ namespace GARSALIX.Components.PDF4NET
 				this.portfolioAttributes = new PDFPortfolioAttributes(aipCollection);
 			}
 
-			// Both dates are overwritten with the current time even when the attachment is loaded
-			// from a document.
-			DateTime now = DateTime.Now;
-			this.CreationDate = now;
-			this.ModifyDate = now;
+			// Dates stored in the loaded attachment are kept as they are.
 			this.compress = true;
 		}
 
@@ -223,6 +219,7 @@ namespace GARSALIX.Components.PDF4NET
 				else
 				{
 					stream.Stream = value;
+					stream.Dictionary.RemoveItem("/Filter");
 				}
 
 				// Specifies the size (in bytes) for the data length
