@@ -160,6 +160,8 @@ namespace GARSALIX.Components.PDF4NET
             base.SetItem(index, newItem);
             // Only the object slot is replaced; the pair keeps its existing name key.
             _embeddedFilesArray[index * 2 + 1] = newItem.AttachmentObject;
+            if (_associatedFilesArray != null && _associatedFilesArray.IndexOf(oldItem.AttachmentObject) != -1)
+                _associatedFilesArray.Remove(oldItem.AttachmentObject);
             if (_associatedFilesArray != null && _associatedFilesArray.IndexOf(newItem.AttachmentObject) == -1)
                 _associatedFilesArray.Add(newItem.AttachmentObject);
         }
