@@ -896,6 +896,8 @@ namespace GARSALIX.Components.PDF4NET.PDFFile
         {
             PDFDocument destDocument = EncryptFile(securityManager, srcFileName);
             destDocument.Save( destFileName );
+
+            destDocument.Dispose();
         }
 
         /// <summary>
