@@ -112,9 +112,8 @@ namespace GARSALIX.Components.PDF4NET
             if (resourcesDictionary != null)
             {
                 PDFDictionary fontsDictionary = resourcesDictionary.GetDictionary("/Font", null);
-                // Assumes /Font exists whenever resources are given; there is no null check here
-                // as there is for /XObject.
-                string[] keys = fontsDictionary.Keys;
+                // A missing /Font subdictionary is treated as holding no fonts.
+                string[] keys = fontsDictionary != null ? fontsDictionary.Keys : new string[0];
                 foreach (string key in keys)
                 {
                     PDFCosObject ft = fontsDictionary.GetCosObject(key, null);
