@@ -71,6 +71,8 @@ namespace GARSALIX.Components.PDF4NET
             // The flat list replaces /Names on the root, so later edits to the returned array go
             // straight to the document's name tree.
             javaScriptDictionary["/Names"] = flattenedProperties;
+            // The child nodes are already in the flat list, so the root keeps none of them.
+            javaScriptDictionary.RemoveItem("/Kids");
             return flattenedProperties;
         }
 
