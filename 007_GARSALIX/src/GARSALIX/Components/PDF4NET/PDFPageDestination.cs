@@ -145,7 +145,7 @@ namespace GARSALIX.Components.PDF4NET
             {
                 double t = 0, l = 0;
                 // Only pages with a raw page object are adjusted for rotation; otherwise the value
-                // is stored as given and Left is set to 0.
+                // is flipped to bottom-up when a page is set and Left is set to 0.
                 if (Page != null && (this._page.RawPage != null))
                 {
                     switch (Page.Rotation)
@@ -175,7 +175,7 @@ namespace GARSALIX.Components.PDF4NET
                 }
                 else
                 {
-                    t = value;
+                    t = Page != null ? Page.Height - value : value;
                 }
                 base.Top = t;
                 // Left is always overwritten, so setting Top after Left loses the earlier Left
