@@ -51,6 +51,10 @@ namespace GARSALIX.Components.PDF4NET
                                     for (int j = 0; j < kidNums.Length; j++)
                                         nums.Add(kidNums[j]);
                                 }
+                                else
+                                {
+                                    AppendNestedNums(kid, nums);
+                                }
                             }
                         }
 
@@ -87,6 +91,34 @@ namespace GARSALIX.Components.PDF4NET
                             }
                         }
                     }
+                }
+            }
+        }
+
+        /// <summary>
+        /// Appends, in /Kids order, the /Nums entries of every leaf below an intermediate node.
+        /// </summary>
+        static void AppendNestedNums(PDFDictionary node, PDFArray nums)
+        {
+            PDFArray kids = node.GetArray("/Kids", null);
+            if (kids == null)
+                return;
+
+            for (int i = 0; i < kids.Length; i++)
+            {
+                PDFDictionary kid = kids.GetDictionary(i);
+                if (kid == null)
+                    continue;
+
+                PDFArray kidNums = kid.GetArray("/Nums", null);
+                if (kidNums != null)
+                {
+                    for (int j = 0; j < kidNums.Length; j++)
+                        nums.Add(kidNums[j]);
+                }
+                else
+                {
+                    AppendNestedNums(kid, nums);
                 }
             }
         }
