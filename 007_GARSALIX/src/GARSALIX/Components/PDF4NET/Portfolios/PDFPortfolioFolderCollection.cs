@@ -124,7 +124,11 @@ namespace GARSALIX.Components.PDF4NET.Portfolios
 			// taken apart too.
 			parent.Dictionary.RemoveItem("/Child");
 			foreach (PDFPortfolioFolder folder in Items)
+			{
 				folder.Folders.Clear();
+				folder.Dictionary.RemoveItem("/Next");
+				folder.Parent = null;
+			}
 
 			base.ClearItems();
 		}
