@@ -247,7 +247,7 @@ namespace GARSALIX.Components.PDFEngine.PDFObjects
         public PdfCore.Rectangle2 ToRectangle()
         {
             PdfCore.Rectangle2 rectangle = null;
-            if (items.Count == 4)
+            if (items.Count == 4 && items[0] is PdfNumber && items[1] is PdfNumber && items[2] is PdfNumber && items[3] is PdfNumber)
             {
                 double left = (float)(items[0] as PdfNumber).Value;
                 double bottom = (float)(items[1] as PdfNumber).Value;
