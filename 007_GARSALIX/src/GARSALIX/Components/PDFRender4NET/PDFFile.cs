@@ -1105,6 +1105,7 @@ namespace GARSALIX.Components.PDFRender4NET
 			byte[] l_LockData = new byte[l_LockDataAllocationSize];  
 			Marshal.Copy(lockData.Scan0, l_LockData, 0, l_LockDataAllocationSize);
 			l_Bitmap.UnlockBits(lockData);
+			l_Bitmap.Dispose();
 
 
 			// A new 1bpp bitmap uses the default two-entry palette, black at index 0 and white at
