@@ -35,6 +35,8 @@ namespace GARSALIX.Components.PDFView4NET.Actions
 					stream.GetDictionary()["/Filter"] = new PdfName("/FlateDecode");
 					return;
 				}
+				stream = new PdfStreamObject();
+				base.ActionDictionary.SetStreamObject("/JS", stream);
 				stream.SetRawStream(array);
 			}
 		}
