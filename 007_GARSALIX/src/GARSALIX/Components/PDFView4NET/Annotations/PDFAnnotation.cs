@@ -829,7 +829,7 @@ namespace GARSALIX.Components.PDFView4NET.Annotations
 				if(start != -1)
 				{
 					result += text.Substring(0, start);
-					int end = text.IndexOf("}");
+					int end = text.IndexOf("}", start);
 
 					if(end != -1)
 					{
