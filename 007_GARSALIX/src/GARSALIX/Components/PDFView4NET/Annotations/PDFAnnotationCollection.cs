@@ -80,6 +80,7 @@ namespace GARSALIX.Components.PDFView4NET.Annotations
             // The replaced item is unsubscribed so later changes to it no longer raise ItemUpdate
             // on this collection.
             old_item.PropertyChanged -= this.OnItemChanged;
+            newItem.PropertyChanged += this.OnItemChanged;
             base.SetItem(index, newItem);
             newItem.Page = parent;
             newItem.ApplyDisplayRectangle();
@@ -101,12 +102,14 @@ namespace GARSALIX.Components.PDFView4NET.Annotations
 
             // A popup whose Parent is the removed annotation is removed with it; only the first
             // such popup is removed. base.RemoveItem is used so this override does not run again
-            // for it.
+            // for it: the page views drop its renderer with the parent's Remove event. It is
+            // unsubscribed here, so its later changes no longer raise ItemUpdate.
             for (int i = 0; i < this.Count; i++)
             {
                 PDFPopupAnnotation an = this[i] as PDFPopupAnnotation;
                 if (an != null && an.Parent == item)
                 {
+                    an.PropertyChanged -= this.OnItemChanged;
                     an.Page = null;
                     base.RemoveItem(i);
                     break;
