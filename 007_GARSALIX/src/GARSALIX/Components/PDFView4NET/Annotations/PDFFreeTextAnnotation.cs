@@ -448,7 +448,7 @@ namespace GARSALIX.Components.PDFView4NET.Annotations
 			string da = FormFieldHelper.GetInheritedDefaultAppearance( GetDictionary() );
 			if( da != "" )
 			{
-				string [] arr_da = da.Split( new char[]{' '}, StringSplitOptions.RemoveEmptyEntries );
+				string [] arr_da = da.Split( new char[]{ ' ', '\r', '\n' }, StringSplitOptions.RemoveEmptyEntries );
 
 				// Scans the whole string, and every later match overwrites an earlier one, so the
 				// first "Tf" in /DA wins. The size token is read without a bounds check, which
