@@ -175,9 +175,9 @@ namespace GARSALIX.Components.PDFView4NET.Annotations
                         }
                     }
                 }
-                // If there is neither a display list nor a page, points stays null and ToArray
-                // throws.
-                return points.ToArray();
+                // If there is neither a display list nor a page, points stays null and an empty
+                // array is returned.
+                return points != null ? points.ToArray() : new PDFPoint[0][];
             }
             set
             {                
@@ -200,7 +200,8 @@ namespace GARSALIX.Components.PDFView4NET.Annotations
                     // we want to update them and update bounding box.
                     if (page != null)
                     {
-                        PdfArray array = GetDictionary()["/InkList"] as PdfArray;
+                        PdfArray array = new PdfArray();
+                        GetDictionary()["/InkList"] = array;
                         // The handler is detached so that each Add does not append a second copy
                         // to /InkList and recompute /Rect once per stroke.
                         points.CollectionChanged -= points_CollectionChanged;
@@ -384,6 +385,11 @@ namespace GARSALIX.Components.PDFView4NET.Annotations
             // Add, Insert and Replace mirror only the single changed stroke into /InkList. Remove
             // rebuilds the whole array, because the removed index is not used.
             PdfArray oldPoints = this.GetDictionary()["/InkList"] as PdfArray;
+            if (oldPoints == null)
+            {
+                oldPoints = new PdfArray();
+                this.GetDictionary()["/InkList"] = oldPoints;
+            }
             if (e.ChangeType == ChangeType.Add)
             {
                 PdfArray newInkArray = new PdfArray(e.NewItem);
@@ -556,9 +562,14 @@ namespace GARSALIX.Components.PDFView4NET.Annotations
                 boundingBox[2] = boundingBox[2] + inkWidth;
                 boundingBox[3] = boundingBox[3] + inkWidth;
                 GetDictionary().SetNumberArray("/Rect", boundingBox);
-                // /InkList is replaced as a whole. The points collection is not rebuilt here, and
+                // /InkList is replaced as a whole. The points collection is rebuilt from it, and
                 // the display list is left in place.
                 GetDictionary().SetArray("/InkList", newInkList);
+                points.CollectionChanged -= points_CollectionChanged;
+                points.Clear();
+                for (int i = 0; i < newInkList.Length; i++)
+                    points.Add((newInkList[i] as PdfArray).ToDoubleArray());
+                points.CollectionChanged += points_CollectionChanged;
                 NotifyPropertyChanged("Points", true);
             }
         }
