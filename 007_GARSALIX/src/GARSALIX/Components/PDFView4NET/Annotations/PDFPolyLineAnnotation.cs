@@ -53,7 +53,10 @@ namespace GARSALIX.Components.PDFView4NET.Annotations
         {
             GARSALIX.Components.PDFEngine.PDFObjects.PdfDictionary borderDictionary = this.GetDictionary().GetSubDictionary("/BS", null);
             if (borderDictionary != null)
+            {
                 this._border = new PDFAnnotationBorder(borderDictionary);
+                this._border.PropertyChanged += new PropertyChangedEventHandler(_border_PropertyChanged);
+            }
 
 			annotationType = PDFAnnotationType.PolyLine;
 			isResizable = false;
@@ -68,7 +71,10 @@ namespace GARSALIX.Components.PDFView4NET.Annotations
         {
             GARSALIX.Components.PDFEngine.PDFObjects.PdfDictionary borderDictionary = this.GetDictionary().GetSubDictionary("/BS", null);
             if (borderDictionary != null)
+            {
                 this._border = new PDFAnnotationBorder(borderDictionary);
+                this._border.PropertyChanged += new PropertyChangedEventHandler(_border_PropertyChanged);
+            }
 			annotationType = PDFAnnotationType.PolyLine;
 			isResizable = false;
         }
