@@ -101,10 +101,8 @@ namespace GARSALIX.Components.PDFView4NET.Forms
 
         protected override void SetItem(int index, PDFFieldWidget newItem)
         {
-            PDFFieldWidget oldItem = this.Items[index];
-            oldItem.Field = null;
-            base.SetItem(index, newItem);
-            newItem.Field = this.parent;
+            this.RemoveItem(index);
+            this.InsertItem(index, newItem);
         }
 
 		/// <summary>
@@ -120,7 +118,8 @@ namespace GARSALIX.Components.PDFView4NET.Forms
             PdfArray widgets = this.parent.GetPdfObject().GetDictionary().GetArray("/Kids", null);
             widgets.Remove(item.GetPdfObject());
 
-			item.GetPdfObject().GetDictionary().Remove("/Parent");
+			if (item.GetPdfObject() != this.parent.GetPdfObject())
+				item.GetPdfObject().GetDictionary().Remove("/Parent");
 
 			if (item.Page != null)
                 item.Page.Annotations.Remove(item);
@@ -131,6 +130,8 @@ namespace GARSALIX.Components.PDFView4NET.Forms
         protected override void ClearItems()
         {
             this.Parent.RebuildWidgetAnnotations();
+            while (this.Count > 0)
+                this.RemoveItem(this.Count - 1);
             base.ClearItems();
         }
     }
