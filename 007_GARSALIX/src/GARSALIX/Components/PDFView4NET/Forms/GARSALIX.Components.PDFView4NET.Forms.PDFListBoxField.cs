@@ -100,8 +100,8 @@ namespace GARSALIX.Components.PDFView4NET.Forms
             }
             if (field.GetRight() != long.MaxValue)
             {
-                this.Sort = !((field.GetLeft() & (int)PDFFormFlags.Sort) == (int)PDFFormFlags.Sort);
-                this.CommitOnSelChange = !((field.GetLeft() & (int)PDFFormFlags.CommitOnSelChange) == (int)PDFFormFlags.CommitOnSelChange);
+                this.Sort = !((field.GetRight() & (int)PDFFormFlags.Sort) == (int)PDFFormFlags.Sort);
+                this.CommitOnSelChange = !((field.GetRight() & (int)PDFFormFlags.CommitOnSelChange) == (int)PDFFormFlags.CommitOnSelChange);
             }
         }
     }
