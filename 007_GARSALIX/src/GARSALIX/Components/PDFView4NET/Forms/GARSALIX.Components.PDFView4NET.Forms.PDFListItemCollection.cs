@@ -67,10 +67,19 @@ namespace GARSALIX.Components.PDFView4NET.Forms
 		}
 
         /// <summary>
-        /// Clearing leaves /Opt unchanged, unlike single-item removal.
+        /// Clearing removes the matching /Opt entries, like single-item removal.
         /// </summary>
         protected override void ClearItems()
         {
+            if (!readOnly)
+            {
+                PdfArray arr = this.parent.GetPdfObject().GetDictionary().GetArray("/Opt", null);
+                for (int i = this.Count - 1; i >= 0; i--)
+                {
+                    arr.RemoveAt(i);
+                }
+            }
+
             base.ClearItems();
         }
     }
