@@ -322,11 +322,11 @@ namespace GARSALIX.Components.PDFView4NET.Forms
             }
             if (field.GetRight() != long.MaxValue)
             {
-                this.Multiline = !((field.GetLeft() & (int)PDFFormFlags.Multiline) == (int)PDFFormFlags.Multiline);
-                this.Password = !((field.GetLeft() & (int)PDFFormFlags.Password) == (int)PDFFormFlags.Password);
-                this.CheckSpelling = (field.GetLeft() & (int)PDFFormFlags.DontSpellCheck) == (int)PDFFormFlags.DontSpellCheck;
-                this.ScrollLongText = (field.GetLeft() & (int)PDFFormFlags.DontScroll) == (int)PDFFormFlags.DontScroll;
-                this.Comb = !((field.GetLeft() & (int)PDFFormFlags.Comb) == (int)PDFFormFlags.Comb);
+                this.Multiline = !((field.GetRight() & (int)PDFFormFlags.Multiline) == (int)PDFFormFlags.Multiline);
+                this.Password = !((field.GetRight() & (int)PDFFormFlags.Password) == (int)PDFFormFlags.Password);
+                this.CheckSpelling = (field.GetRight() & (int)PDFFormFlags.DontSpellCheck) == (int)PDFFormFlags.DontSpellCheck;
+                this.ScrollLongText = (field.GetRight() & (int)PDFFormFlags.DontScroll) == (int)PDFFormFlags.DontScroll;
+                this.Comb = !((field.GetRight() & (int)PDFFormFlags.Comb) == (int)PDFFormFlags.Comb);
             }
         }
 
