@@ -242,9 +242,8 @@ namespace GARSALIX.Components.PDFView4NET.Forms
 			get { return exportValue; }
 			set
 			{
-				// This checks the current export value, not the new one, so a null or empty value
-				// can still be assigned and only fails on the next set.
-				if (exportValue == null || exportValue.Length == 0)
+				// A null or empty value is rejected before anything is changed.
+				if (value == null || value.Length == 0)
 					throw new ArgumentException("ExportValue cannot be null or an empty string for a check widget.");
 				// The checked state is read while the old key is still in place, because Checked
 				// compares /AS with the current export value.
@@ -274,7 +273,7 @@ namespace GARSALIX.Components.PDFView4NET.Forms
 		/// </summary>
 		public bool Checked
 		{
-			// The export value passes through ToValidName so names with characters not allowed in
+			// The export value passes through EncodeName so names with characters not allowed in
 			// a PDF name still match /AS.
 			get { return this.GetAppearanceState() == "/" + StreamDecoder.EncodeName(this.ExportValue); }
 			set
@@ -351,9 +350,9 @@ namespace GARSALIX.Components.PDFView4NET.Forms
 				if (appearance != value)
 				{
 					appearance = value;
-					// The key is built from the raw export value without ToValidName, unlike
-					// Checked and ExportValue, so it matches only names that are already valid.
-					SetPushButtonAppearance("/N", "/" + this.exportValue, appearance);
+					// The key passes the export value through EncodeName, like Checked and
+					// ExportValue, so it matches /AS.
+					SetPushButtonAppearance("/N", "/" + StreamDecoder.EncodeName(this.exportValue), appearance);
 					// While CreateAppearance sets appearances it turns this flag off so a rebuild
 					// raises no notification.
 					if (enableAppearanceChangedNotification) NotifyPropertyChanged("CheckedNormalAppearance", false);
