@@ -160,7 +160,7 @@ namespace GARSALIX.Components.PDFView4NET.Forms
 					if (value == null)
 					{
 						isUnlistedValue = false;
-						SetSelectedIndex(-1);
+						SelectedIndex = -1;
 						return;
 					}
 					bool flag = false;
@@ -177,12 +177,12 @@ namespace GARSALIX.Components.PDFView4NET.Forms
 					{
 						// An unmatched value is kept as typed text only when edit is set. In
 						// either case the selection is cleared.
+						SelectedIndex = -1;
 						if (edit)
 						{
 							isUnlistedValue = true;
 							base.SetFieldValue(value);
 						}
-						SetSelectedIndex(-1);
 					}
 				}
 			}
@@ -254,6 +254,8 @@ namespace GARSALIX.Components.PDFView4NET.Forms
 			// range-checked.
 			if ((selectedIndexes != null) && (selectedIndexes.Length > 0))
 				selectedIndex = selectedIndexes.GetInt(0);
+			if (edit && selectedIndex == -1 && fieldValue != null)
+				isUnlistedValue = true;
 		}
 
 		/// <summary>
@@ -410,17 +412,17 @@ namespace GARSALIX.Components.PDFView4NET.Forms
 			}
 			else if (fdfField.GetTop() != Int64.MaxValue)
 			{
-				Edit = (fdfField.GetLeft() & (1L << 18)) == (1L << 18) ? true : false;
-				Sort = (fdfField.GetLeft() & (1L << 19)) == (1L << 19) ? true : false;
-				CheckSpelling = (fdfField.GetLeft() & (1L << 22)) == (1L << 22) ? false : true;
-				CommitOnSelChange = (fdfField.GetLeft() & (1L << 26)) == (1L << 26) ? true : false;
+				Edit = (fdfField.GetTop() & (1L << 18)) == (1L << 18) ? true : false;
+				Sort = (fdfField.GetTop() & (1L << 19)) == (1L << 19) ? true : false;
+				CheckSpelling = (fdfField.GetTop() & (1L << 22)) == (1L << 22) ? false : true;
+				CommitOnSelChange = (fdfField.GetTop() & (1L << 26)) == (1L << 26) ? true : false;
 			}
 			if (fdfField.GetRight() != Int64.MaxValue)
 			{
-				Edit = (fdfField.GetLeft() & (1L << 18)) == (1L << 18) ? false : true;
-				Sort = (fdfField.GetLeft() & (1L << 19)) == (1L << 19) ? false : true;
-				CheckSpelling = (fdfField.GetLeft() & (1L << 22)) == (1L << 22) ? true : false;
-				CommitOnSelChange = (fdfField.GetLeft() & (1L << 26)) == (1L << 26) ? false : true;
+				Edit = (fdfField.GetRight() & (1L << 18)) == (1L << 18) ? false : true;
+				Sort = (fdfField.GetRight() & (1L << 19)) == (1L << 19) ? false : true;
+				CheckSpelling = (fdfField.GetRight() & (1L << 22)) == (1L << 22) ? true : false;
+				CommitOnSelChange = (fdfField.GetRight() & (1L << 26)) == (1L << 26) ? false : true;
 			}
 		}
 	}
