@@ -245,10 +245,9 @@ namespace GARSALIX.Components.PDFView4NET.Graphics.Barcodes {
             if (this.backColor != null)
                 this.Canvas.FillBar(this.left, this.top, this.Width, this.Height, this.backColor);
 
-            // The drawing starts two X-dimension units in, matching the default quiet zone rather
-            // than the quiet zone properties.
-            double left = this.left + 2 * barWidth;
-            double top = this.top + 2 * barWidth;
+            // The drawing starts after the left and top quiet zones, measured in X-dimension units.
+            double left = this.left + this.leftQuietZone * barWidth;
+            double top = this.top + this.topQuietZone * barWidth;
 
             for (int i = 0; i < rowRuns.Length; i++)
                 this.RenderCodeword(left, top + i * barHeight, barWidth, barHeight, rowRuns[i], this.barColor);
