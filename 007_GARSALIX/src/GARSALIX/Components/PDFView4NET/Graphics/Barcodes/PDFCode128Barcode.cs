@@ -119,6 +119,9 @@ namespace GARSALIX.Components.PDFView4NET.Graphics.Barcodes
                     checkSum = (checkSum + symbol.GetValue()) % 103;
                     char checkSymbolA = codeA.GetSymbolByValue(checkSum);
                     barcodeSymbols[checkSymbolA] = codeA.BarcodeSymbols[checkSymbolA];
+                    char offsetCheckSymbolA = this.GetOffsetSymbol((char)checkSum);
+                    checkSumOffset = offsetCheckSymbolA - (char)checkSum;
+                    barcodeSymbols[offsetCheckSymbolA] = codeA.BarcodeSymbols[checkSymbolA];
                     return originalData;
                 }
                 checkSum = 104;
@@ -131,6 +134,9 @@ namespace GARSALIX.Components.PDFView4NET.Graphics.Barcodes
                 checkSum = (checkSum + symbol.GetValue()) % 103;
                 char checkSymbolB = codeB.GetSymbolByValue(checkSum);
                 barcodeSymbols[checkSymbolB] = codeB.BarcodeSymbols[checkSymbolB];
+                char offsetCheckSymbolB = this.GetOffsetSymbol((char)checkSum);
+                checkSumOffset = offsetCheckSymbolB - (char)checkSum;
+                barcodeSymbols[offsetCheckSymbolB] = codeB.BarcodeSymbols[checkSymbolB];
                 return originalData;
             }
             else
