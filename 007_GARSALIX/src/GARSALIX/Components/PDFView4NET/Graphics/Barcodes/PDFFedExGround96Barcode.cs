@@ -148,7 +148,7 @@ namespace GARSALIX.Components.PDFView4NET.Graphics.Barcodes
                 if (this.dataDisplayLocation == BarcodeTextLocation.Above || this.dataDisplayLocation == BarcodeTextLocation.AboveEmbedded)
                 {
                     // With the caption above, bars start below the text band.
-                    y = this.top + num + 1.0;
+                    y = this.top + this.topQuietZone * this.xDimension + num + 1.0;
                 }
             }
             if (this.backColor != null)
@@ -1172,83 +1172,83 @@ namespace GARSALIX.Components.PDFView4NET.Graphics.Barcodes
             };
             this.barcodeSymbols['0'] = new BarcodeInternals.HeightBarSymbol('0', 0, new byte[]
             {
-                2,
-                2,
                 1,
                 1,
-                1
+                2,
+                2,
+                2
             });
             this.barcodeSymbols['1'] = new BarcodeInternals.HeightBarSymbol('1', 1, new byte[]
             {
-                1,
-                1,
-                1,
                 2,
-                2
+                2,
+                2,
+                1,
+                1
             });
             this.barcodeSymbols['2'] = new BarcodeInternals.HeightBarSymbol('2', 2, new byte[]
             {
-                1,
-                1,
+                2,
                 2,
                 1,
-                2
+                2,
+                1
             });
             this.barcodeSymbols['3'] = new BarcodeInternals.HeightBarSymbol('3', 3, new byte[]
             {
-                1,
-                1,
                 2,
                 2,
-                1
+                1,
+                1,
+                2
             });
             this.barcodeSymbols['4'] = new BarcodeInternals.HeightBarSymbol('4', 4, new byte[]
             {
-                1,
                 2,
                 1,
-                1,
-                2
+                2,
+                2,
+                1
             });
             this.barcodeSymbols['5'] = new BarcodeInternals.HeightBarSymbol('5', 5, new byte[]
             {
-                1,
                 2,
                 1,
                 2,
-                1
-            });
-            this.barcodeSymbols['6'] = new BarcodeInternals.HeightBarSymbol('6', 6, new byte[]
-            {
-                1,
-                2,
-                2,
-                1,
-                1
-            });
-            this.barcodeSymbols['7'] = new BarcodeInternals.HeightBarSymbol('7', 7, new byte[]
-            {
-                2,
-                1,
-                1,
                 1,
                 2
             });
-            this.barcodeSymbols['8'] = new BarcodeInternals.HeightBarSymbol('8', 8, new byte[]
+            this.barcodeSymbols['6'] = new BarcodeInternals.HeightBarSymbol('6', 6, new byte[]
             {
                 2,
                 1,
                 1,
+                2,
+                2
+            });
+            this.barcodeSymbols['7'] = new BarcodeInternals.HeightBarSymbol('7', 7, new byte[]
+            {
+                1,
+                2,
+                2,
                 2,
                 1
             });
+            this.barcodeSymbols['8'] = new BarcodeInternals.HeightBarSymbol('8', 8, new byte[]
+            {
+                1,
+                2,
+                2,
+                1,
+                2
+            });
             this.barcodeSymbols['9'] = new BarcodeInternals.HeightBarSymbol('9', 9, new byte[]
             {
-                2,
                 1,
                 2,
                 1,
-                1
+                2,
+                2
             });
             this.barcodeSymbols['*'] = new BarcodeInternals.HeightBarSymbol('*', 0, new byte[]
             {
