@@ -54,9 +54,10 @@ namespace GARSALIX.Components.PDFView4NET.Graphics.Barcodes
 		protected override string GetBarcodeText()
 		{
             string dataChecked = this.GetDataForChecksum().Substring(1);
-            // Data beginning with "91" is grouped in fours. Other data is grouped 3, 5 and then
-            // fours, which needs at least 29 characters with the check digit.
-            if (dataChecked.StartsWith("91"))
+            // Data beginning with "91", or shorter than 29 characters with the check digit, is
+            // grouped in fours. Other data is grouped 3, 5 and then fours, which needs at least
+            // 29 characters with the check digit.
+            if (dataChecked.StartsWith("91") || dataChecked.Length < 29)
                 return dataChecked.Substring(0, 4) + " " + dataChecked.Substring(4, 4) + " " + dataChecked.Substring(8, 4) + " " + dataChecked.Substring(12, 4) + " " + dataChecked.Substring(16, 4) + " " + dataChecked.Substring(20);
             else
                 return dataChecked.Substring(0, 3) + " " + dataChecked.Substring(3, 5) + " " + dataChecked.Substring(8, 4) + " " + dataChecked.Substring(12, 4) + " " + dataChecked.Substring(16, 4) + " " + dataChecked.Substring(20, 4) + " " + dataChecked.Substring(24, 4) + " " + dataChecked.Substring(28);
