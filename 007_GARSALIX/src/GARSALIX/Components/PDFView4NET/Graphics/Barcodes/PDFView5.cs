@@ -268,8 +268,8 @@ namespace GARSALIX.Components.PDFView4NET.Graphics.Barcodes {
             if (backColor != null)
                 this.Canvas.FillBar(startX, startY, Width, Height, backColor);
 
-            startX += leftQuietZone;
-            startY += topQuietZone;
+            startX += leftQuietZone * dotW;
+            startY += topQuietZone * dotH;
             // The region cell size in modules is the region count plus two border modules.
             double w = (info.GetVerticalRegionCount() + 2) * dotW;
             double h = (info.GetHorizontalRegionCount() + 2) * dotH;
@@ -298,10 +298,9 @@ namespace GARSALIX.Components.PDFView4NET.Graphics.Barcodes {
                 }
             }
 
-            // The module grid starts at a fixed two-module offset from left and top, whatever the
-            // quiet-zone fields hold.
-            startX = left + 2 * dotW;
-            startY = top + 2 * dotH;
+            // The module grid starts one module past the quiet zone, inside the finder border.
+            startX = left + (leftQuietZone + 1) * dotW;
+            startY = top + (topQuietZone + 1) * dotH;
 
             for (int i = 0; i < info.GetMappingWidth(); i++)
             {
