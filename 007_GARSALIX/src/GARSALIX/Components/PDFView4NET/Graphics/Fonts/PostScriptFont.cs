@@ -63,8 +63,9 @@ namespace GARSALIX.Components.PDFView4NET.Graphics.Fonts
             this.Overline = font.Overline;
 
             // The font dictionary object is shared with the source font, not copied, so changes to
-            // it affect both fonts; charWidths is not carried over, so GetCharWidth returns 0.
+            // it affect both fonts; the character widths are shared with the source font as well.
             this.SetFontObject(font.GetFontObject());
+            this.charWidths = font.charWidths;
         }
 
         internal PostScriptFont(PdfStreamObject indirectObject)
@@ -217,9 +218,11 @@ namespace GARSALIX.Components.PDFView4NET.Graphics.Fonts
         {
             double retVal = 750;
 
-            // Throws if the font has no /FontDescriptor, which only the first constructor
-            // guarantees.
+            // Falls back to the default when the font has no /FontDescriptor, which only the
+            // first constructor guarantees.
             PdfDictionary fontDescriptor = this.GetFontObject().GetDictionary().GetSubDictionary("/FontDescriptor", null);
+            if (fontDescriptor == null)
+                return this.Size * retVal / 1000;
 
             retVal = fontDescriptor.GetNumber("/CapHeight", -1);
             if (retVal < 0)
