@@ -101,11 +101,12 @@ namespace GARSALIX.Components.PDFView4NET.Graphics.Fonts
         internal override byte[] EncodeText(string text)
         {
             byte[] bytes = null;
-            // The text is wrapped as a PDF literal string in parentheses after escaping, then
-            // encoded as code page 1252.
-            text = "(" + this.EscapeText(text) + ")";
-            System.Text.Encoding encoding = System.Text.Encoding.GetEncoding(1252);
-            bytes = encoding.GetBytes(text);
+            // The text is written as a PDF hex string with one two-byte code per character.
+            System.Text.StringBuilder hex = new System.Text.StringBuilder("<");
+            foreach (char c in text)
+                hex.Append(((int)c).ToString("X4"));
+            hex.Append(">");
+            bytes = System.Text.Encoding.ASCII.GetBytes(hex.ToString());
 
             return bytes;
         }
