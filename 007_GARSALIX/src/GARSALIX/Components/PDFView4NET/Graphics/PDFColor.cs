@@ -276,6 +276,15 @@ namespace GARSALIX.Components.PDFView4NET.Graphics
             return retval;
         }
 
+        public override System.Drawing.Color ToGdiColor(double alpha)
+        {
+            double k1 = 1 - black;
+            byte r = (byte)(255 * (1 - cyan) * k1 + 0.5);
+            byte g = (byte)(255 * (1 - magenta) * k1 + 0.5);
+            byte b = (byte)(255 * (1 - yellow) * k1 + 0.5);
+            return Color.FromArgb((byte)Math.Round(255 * alpha), r, g, b);
+        }
+
     }
 
     /// <summary>
@@ -415,6 +424,12 @@ namespace GARSALIX.Components.PDFView4NET.Graphics
             double[] retval = new double[1];
             retval[0] = gray;
             return retval;
+        }
+
+        public override System.Drawing.Color ToGdiColor(double alpha)
+        {
+            byte g = (byte)(255 * gray + 0.5);
+            return Color.FromArgb((byte)Math.Round(255 * alpha), g, g, g);
         }
 
 
