@@ -262,10 +262,13 @@ namespace GARSALIX.Components.PDFView4NET
 				if (annotation != null)
 				{
 					TreeListNode node = GetNodeForValue(annotation, Nodes);
+					if (e.ChangeType == ChangeType.Replace)
+						annotation = e.NewItem as PDFMarkupAnnotation;
 
 					// update the column data
-					if (node != null)
+					if (node != null && annotation != null)
 					{
+						node.Tag = annotation;
 						node.ColumnData[0] = String.Format("{0}", annotation.Author);
 						node.ColumnData[1] = String.Format("{0}", annotation.Contents);
 					}
