@@ -139,6 +139,12 @@ namespace GARSALIX.Components.PDFView4NET
 			}
 			base.ClearItems();
 
+			if (parent != null)
+			{
+				parent.GetRawObject().GetDictionary().Remove("/First");
+				parent.GetRawObject().GetDictionary().Remove("/Last");
+			}
+
 			if (CollectionChanged != null)
 				CollectionChanged(this, new PDFCollectionChangedEventArgs<PDFBookmark>(ChangeType.Clear, null, null));
 		}
