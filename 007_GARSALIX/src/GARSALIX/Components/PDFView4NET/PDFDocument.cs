@@ -60,6 +60,8 @@ namespace GARSALIX.Components.PDFView4NET
         private EventHandler<PrintPageEventArgs> pdfAfterPrintPage;
 
         private OptionalContentConfig pdfOptionalContentProperties;
+
+        private Dictionary<PdfStreamObject, Byte> loadedBookmarkObjects;
         
         #endregion
 
@@ -392,6 +394,12 @@ namespace GARSALIX.Components.PDFView4NET
 
         protected override void Dispose(bool disposing)
         {
+            if (disposing && pdfParser != null)
+            {
+                pdfParser.FileName = pdfFilePath;
+                pdfParser.Dispose();
+                pdfParser = null;
+            }
             base.Dispose(disposing);
         }
 
@@ -454,7 +462,9 @@ namespace GARSALIX.Components.PDFView4NET
             if (outlines != null)
             {
                 PdfStreamObject first = outlines["/First"] as PdfStreamObject;
+                loadedBookmarkObjects = new Dictionary<PdfStreamObject, Byte>();
                 LoadBookmarks(first, pdfBookmarks);
+                loadedBookmarkObjects = null;
             }
             for (int i = 0; i < pdfBookmarksViews.Count; i++)
             {
@@ -468,6 +478,9 @@ namespace GARSALIX.Components.PDFView4NET
             PdfStreamObject next;
             for (; bookmarkObject != null; bookmarkObject = next)
             {
+                if (loadedBookmarkObjects.ContainsKey(bookmarkObject))
+                    break;
+                loadedBookmarkObjects[bookmarkObject] = 1;
                 next = bookmarkObject.GetDictionary()["/Next"] as PdfStreamObject;
                 PdfStreamObject prev = bookmarkObject.GetDictionary()["/Prev"] as PdfStreamObject;
                 bool bookmarkLoop = false;
@@ -748,6 +761,8 @@ namespace GARSALIX.Components.PDFView4NET
                                 Array.Copy(certs, certs2, certs.Length);
                                 certs = certs2;
                             }
+                            else if (certs.Length > digitalSig.GetContentsLength())
+                                throw new InvalidOperationException("The encoded signature does not fit in the reserved contents space.");
 
                             string sCerts = StreamFilters.DateFormatter.ToHexString(certs);
                             stream.Seek(lbr, SeekOrigin.Begin);
