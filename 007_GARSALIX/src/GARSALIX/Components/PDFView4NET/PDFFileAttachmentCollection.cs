@@ -472,6 +472,7 @@ namespace GARSALIX.Components.PDFView4NET
       oldItem.PropertyChanged -= new PropertyChangedEventHandler(OnPropertyChanged);
       // set
       base.SetItem(index, newItem);
+      newItem.PropertyChanged += new PropertyChangedEventHandler(OnPropertyChanged);
       newItem.Document = this.parent;      
       // event
       if (CollectionChanged != null)
