@@ -278,11 +278,12 @@ namespace GARSALIX.Components.PDFView4NET
 					}
 				if (item != null)
 				{
-					item.Text = this.GetColumnText(0, e.OldItem);
-					item.Tag = e.OldItem;
+					PDFFileAttachment attachment = e.ChangeType == ChangeType.Replace ? e.NewItem : e.OldItem;
+					item.Text = this.GetColumnText(0, attachment);
+					item.Tag = attachment;
 					for (int i = 1; i < this.Columns.Count; i++)
 					{
-						string text = this.GetColumnText(i, e.OldItem);
+						string text = this.GetColumnText(i, attachment);
 						// Assumes the row has one sub-item per column, as built when it was
 						// created.
 						item.SubItems[i].Text = text;
