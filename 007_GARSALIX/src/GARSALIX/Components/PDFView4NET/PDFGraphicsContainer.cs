@@ -32,7 +32,7 @@ namespace GARSALIX.Components.PDFView4NET
 			if (resDict != null)
 			{
 				PdfDictionary fonts = resDict.GetSubDictionary("/Font", null);
-				string[] fontNames = fonts.GetKeys();
+				string[] fontNames = fonts != null ? fonts.GetKeys() : new string[0];
 				foreach (string fontName in fontNames)
 				{
 					PdfStreamObject font = fonts.GetStreamObject(fontName, null);
