@@ -118,6 +118,7 @@ namespace GARSALIX.Components.PDFView4NET
 		{
 			PDFNamedDestination oldItem = this.Items[index];
 			oldItem.PropertyChanged -= new PropertyChangedEventHandler(this.OnNamedDestinationPropertyChanged);
+			newItem.PropertyChanged += new PropertyChangedEventHandler(this.OnNamedDestinationPropertyChanged);
 			base.SetItem(index, newItem);
 			// Replace carries both the old and the new destination.
 			if (this.onCollectionChanged != null) this.onCollectionChanged(this, new PDFCollectionChangedEventArgs<PDFNamedDestination>(ChangeType.Replace, oldItem, newItem));			
