@@ -295,6 +295,10 @@ namespace GARSALIX.Components.PDFView4NET
             {
                 cropBox = new PDFRectangle(this.GetCropBoxValues());
             }
+            else
+            {
+                cropBox = new PDFRectangle(this.GetMediaBoxValues());
+            }
 
             double left = cropBox.LLX;
             double bottom = cropBox.LLY;
@@ -519,6 +523,8 @@ namespace GARSALIX.Components.PDFView4NET
             double mediaTop = media[3];
 
             double[] cropBox = page.GetCropBoxValues();
+            if (cropBox == null)
+                cropBox = media;
             double left = cropBox[0];
             double bottom = cropBox[1];
             double right = cropBox[2];
@@ -529,7 +535,7 @@ namespace GARSALIX.Components.PDFView4NET
             int rotate = page.GetPageDictionary().GetInt("/Rotate", 0);
             if (rotate == 0)
             {
-                pdfX1 = left + r.Left;
+                pdfX1 = left - mediaLeft + r.Left;
                 pdfY1 = height - r.Top - r.Height - (mediaTop - cropBox[3]);
                 pdfX2 = pdfX1 + r.Width;
                 pdfY2 = pdfY1 + r.Height;
@@ -537,8 +543,8 @@ namespace GARSALIX.Components.PDFView4NET
 
             if ((rotate == 90) || (rotate == -270))
             {
-                pdfX1 = left + r.Top;
-                pdfY1 = bottom + r.Left;
+                pdfX1 = left - mediaLeft + r.Top;
+                pdfY1 = bottom - mediaBottom + r.Left;
                 pdfX2 = pdfX1 + r.Height;
                 pdfY2 = pdfY1 + r.Width;
             }
@@ -546,7 +552,7 @@ namespace GARSALIX.Components.PDFView4NET
             if ((rotate == 180) || (rotate == -180))
             {
                 pdfX1 = width - (r.Left + r.Width) - (mediaRight - cropBox[2]);
-                pdfY1 = bottom + r.Top;
+                pdfY1 = bottom - mediaBottom + r.Top;
                 pdfX2 = pdfX1 + r.Width;
                 pdfY2 = pdfY1 + r.Height;
             }
@@ -659,6 +665,8 @@ namespace GARSALIX.Components.PDFView4NET
             get
             {
                 double[] cropBox = this.GetCropBoxValues();
+                if (cropBox == null)
+                    cropBox = this.GetMediaBoxValues();
                 double visibleWidth = Math.Abs(cropBox[2] - cropBox[0]);
                 // At 90 or 270 degrees the crop box is shown on its side, so the visible width is
                 // its height.
@@ -673,6 +681,8 @@ namespace GARSALIX.Components.PDFView4NET
             get
             {
                 double[] cropBox = this.GetCropBoxValues();
+                if (cropBox == null)
+                    cropBox = this.GetMediaBoxValues();
                 double visibleHeight = Math.Abs(cropBox[3] - cropBox[1]);
                 // Same swap as VisibleWidth.
                 if ((Rotation == PDFPageRotation.Rotate90Degrees) || (Rotation == PDFPageRotation.Rotate270Degrees))
@@ -970,19 +980,21 @@ namespace GARSALIX.Components.PDFView4NET
             tempDict.Remove("/Annots");
             PdfStreamObject obj = new PdfStreamObject(tempDict);
             info.AddValue("PageObject", obj);
-            info.AddValue("AnnotationCount", this.Annotations.Count);
+            int annotationCount = 0;
             for (int i = 0; i < this.Annotations.Count; i++)
             {
                 string subType = this.Annotations[i].GetDictionary().GetObjectText("/Subtype", "");
                 // Only non-widget, non-popup annotations are written, each as a clone under a key
-                // built from its position in the collection.
+                // built from its position among the written annotations.
                 if (subType != "/Widget" && subType != "/Popup")
                 {
                     PDFAnnotation annotation = this.Annotations[i].Clone() as PDFAnnotation;
-                    info.AddValue("Annotation[" + i.ToString() + "]", annotation);
+                    info.AddValue("Annotation[" + annotationCount.ToString() + "]", annotation);
+                    annotationCount++;
                     annotation = null;
                 }
             }
+            info.AddValue("AnnotationCount", annotationCount);
             obj = null;
         }
 
