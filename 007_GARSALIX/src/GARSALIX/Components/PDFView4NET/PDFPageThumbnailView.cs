@@ -203,6 +203,8 @@ namespace GARSALIX.Components.PDFView4NET
 					// Extra row height reserved under each thumbnail for its number; every layout
 					// calculation adds it, so changing it needs a repaint.
 					iPageNumberToTextSpace = showPageNumbers ? 15 : 0;
+					if (document != null && thumbnails != null)
+						AutoScrollMinSize = new Size(0, document.PageCount * (ThumbnailExpectedHeight + iPageNumberToTextSpace) + (document.PageCount + 1) * 5);
 					Refresh();
 				}
 			}
@@ -400,6 +402,7 @@ namespace GARSALIX.Components.PDFView4NET
 					// DoDragDrop blocks until the drop finishes, and OnDragDrop runs within this
 					// call when the target is this control.
 					this.DoDragDrop(dataObject, DragDropEffects.Copy | DragDropEffects.Move);
+					fPreviousPagesSelected = false;
 				}
                 
 			}
@@ -563,7 +566,7 @@ namespace GARSALIX.Components.PDFView4NET
 					cancel = args.Cancel;
 				}
 
-				if (!cancel)
+				if (!cancel && selectedPages.Count > 0)
 				{
 					// Sorted so the lowest selected page is remembered and, after the move, its
 					// new index starts the reported block.
@@ -933,6 +936,7 @@ namespace GARSALIX.Components.PDFView4NET
 				{
 					int newLoc = location - selectedPages[i];
 					document.Pages.MoveItem(current, newLoc);
+					location++;
 				}
 			}
 		}
