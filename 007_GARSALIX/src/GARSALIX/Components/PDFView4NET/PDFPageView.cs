@@ -1290,8 +1290,8 @@ namespace GARSALIX.Components.PDFView4NET
                 PDFPoint end = list[list.Count - 1];
 
                 // The polygon counts as closed when the last point is within 4 units of the first
-                // in X or in Y. Otherwise false is returned and drawing goes on.
-                if (Math.Abs(start.X - end.X) <= 4 || Math.Abs(start.Y - end.Y) <= 4)
+                // in both X and Y. Otherwise false is returned and drawing goes on.
+                if (Math.Abs(start.X - end.X) <= 4 && Math.Abs(start.Y - end.Y) <= 4)
                 {
                     retVal = true;
 
@@ -2552,7 +2552,7 @@ namespace GARSALIX.Components.PDFView4NET
             // Wraps around: stepping back from the first result on the first page with results
             // goes to the last result on the last page with results. Pages with no results are
             // skipped.
-            if (this.searchResults.Length > 0 && this.currentSearchPage != -1)
+            if (this.searchResults != null && this.searchResults.Length > 0 && this.currentSearchPage != -1)
             {
                 if (this.currentSearchResult > 0)
                 {
@@ -2596,7 +2596,7 @@ namespace GARSALIX.Components.PDFView4NET
 
             // Wraps around: stepping past the last result goes to the first result on the first
             // page with results.
-            if (this.searchResults.Length > 0 && this.currentSearchPage != -1)
+            if (this.searchResults != null && this.searchResults.Length > 0 && this.currentSearchPage != -1)
             {
                 PDFSearchTextResultCollection pageResults = this.searchResults[this.currentSearchPage];
 
@@ -2642,7 +2642,7 @@ namespace GARSALIX.Components.PDFView4NET
         /// </summary>
         public void HighlightSearchResult(PDFSearchTextResult searchTextResult, Color searchResultHighlightColor)
         {
-            if (this.searchResults.Length > 0)
+            if (this.searchResults != null && this.searchResults.Length > 0)
             {
                 bool found = false;
 
@@ -2685,7 +2685,7 @@ namespace GARSALIX.Components.PDFView4NET
         {
             bool found = false;
 
-            if (this.searchResults.Length > 0)
+            if (this.searchResults != null && this.searchResults.Length > 0)
             {
                 for (int i = 0; i < this.searchResults.Length; i++)
                 {
