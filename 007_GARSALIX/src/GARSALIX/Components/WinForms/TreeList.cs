@@ -394,7 +394,7 @@ namespace GARSALIX.Components.WinForms
 			foreach (TreeListColumn column in columns)
 				treeSize.Width = treeSize.Width + column.RealWidth;
 
-			treeSize.Height = ComputeTreeHeight(nodes) + RuntimeColumnHeaderHeight;
+			treeSize.Height = ComputeTreeHeight(nodes);
 
 			// A scroll area is requested only when content overflows. Once one bar appears it
 			// narrows the other dimension, so the bar's size is added to the other side.
@@ -403,7 +403,7 @@ namespace GARSALIX.Components.WinForms
 				Size patchSize = new Size(0, 0);
 				if (treeSize.Height > ClientRectangle.Height - RuntimeColumnHeaderHeight)
 				{
-					patchSize.Height = treeSize.Height;
+					patchSize.Height = treeSize.Height + RuntimeColumnHeaderHeight;
 					if (treeSize.Width > ClientRectangle.Width - vsbWidth)
 						patchSize.Width = treeSize.Width + vsbWidth;
 				}
