@@ -118,10 +118,10 @@ namespace GARSALIX.Components.WinForms
 		
 		internal string GetColumnText(int columnIndex)
 		{
-			// The dictionary indexer throws if no data was set for this column; only a stored null
-			// gives "".
-			object value = columnData[columnIndex];
-			if (value == null)
+			// If no data was set for this column, or a stored null is found, the text
+			// is "".
+			object value;
+			if (!columnData.TryGetValue(columnIndex, out value) || value == null)
 				return "";
 			return value.ToString();
 		}
