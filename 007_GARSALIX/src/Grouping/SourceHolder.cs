@@ -36,7 +36,7 @@ namespace Grouping
 
         protected internal override bool IsLogicalMatch(PDFObject objectToMatch)
         {
-            return !((object)(objectToMatch as SourceHolder) == (object)this);
+            return (object)(objectToMatch as SourceHolder) == (object)this;
         }
     }
 }
