@@ -500,9 +500,9 @@ namespace PdfContent
 
 			// halfAng is half of one part, in radians. a = 4/3·(1−cos h)/sin h is the
 			// control-handle length for a unit circle. Example: a 90° part gives a ≈ 0.5523.
-			// Values are rounded through float. An extent of 0 gives sin 0 = 0, so a becomes NaN.
+			// Values are rounded through float. An extent of 0 gives sin 0 = 0, so a is set to 0.
 			double halfAng = (float)(fragAngle * System.Math.PI/360.0);
-			double a = (float)System.Math.Abs(4/3.0*(1-System.Math.Cos(halfAng))/System.Math.Sin(halfAng));
+			double a = halfAng == 0 ? 0 : (float)System.Math.Abs(4/3.0*(1-System.Math.Cos(halfAng))/System.Math.Sin(halfAng));
 			bool firstPoint = true;
 			for (int idx = 0; idx < Nfrag; idx++)
 			{
