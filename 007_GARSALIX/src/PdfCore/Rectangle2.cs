@@ -94,7 +94,7 @@ namespace PdfCore
         /// </summary>
         public override string ToString()
         {
-            return String.Format("[{0:0.#####} {1:0.#####} {2:0.#####} {3:0.#####}]", m_llx, m_lly, m_urx, m_ury);
+            return String.Format(System.Globalization.CultureInfo.InvariantCulture, "[{0:0.#####} {1:0.#####} {2:0.#####} {3:0.#####}]", m_llx, m_lly, m_urx, m_ury);
         }
     }
 }
