@@ -33,6 +33,8 @@ namespace PdfCore
 		{
             get
             {
+                lock (syncRoot)
+                {
                 // A thread that has not set a position starts at 0.
                 long position = 0;
                 if (positions.ContainsKey(System.Threading.Thread.CurrentThread.ManagedThreadId))
@@ -40,9 +42,10 @@ namespace PdfCore
                     position = positions[System.Threading.Thread.CurrentThread.ManagedThreadId];
                 }
                 return position;
+                }
             }
-            // Setting the position takes no lock, while Read and ReadByte do.
-            set { positions[System.Threading.Thread.CurrentThread.ManagedThreadId] = value; }
+            // Setting the position takes the same lock as Read and ReadByte.
+            set { lock (syncRoot) { positions[System.Threading.Thread.CurrentThread.ManagedThreadId] = value; } }
         }
 
 		public override bool CanRead
@@ -91,14 +94,31 @@ namespace PdfCore
 		}
 
 		/// <summary>
-		/// Writes bypass the per-thread positions and the lock, and go to wherever the base stream
-		/// now stands.
+		/// Writes go to this thread's position under the lock, as reads do.
 		/// </summary>
 		public override void Write(byte[] buffer, int offset, int count)
-		{ baseStream.Write(buffer, offset, count); }
+		{
+            lock (syncRoot)
+            {
+                long position;
+                positions.TryGetValue(System.Threading.Thread.CurrentThread.ManagedThreadId, out position);
+                baseStream.Position = position;
+                baseStream.Write(buffer, offset, count);
+                positions[System.Threading.Thread.CurrentThread.ManagedThreadId] = baseStream.Position;
+            }
+		}
 
 		public override void WriteByte(byte value)
-		{ baseStream.WriteByte(value); }
+		{
+            lock (syncRoot)
+            {
+                long position;
+                positions.TryGetValue(System.Threading.Thread.CurrentThread.ManagedThreadId, out position);
+                baseStream.Position = position;
+                baseStream.WriteByte(value);
+                positions[System.Threading.Thread.CurrentThread.ManagedThreadId] = baseStream.Position;
+            }
+		}
 
 		public override void SetLength(long value)
 		{ baseStream.SetLength(value); }
