@@ -1405,6 +1405,7 @@ namespace PdfCore
                         case TokenKind.Ev_Start_Of_Object:
                         case TokenKind.Ev_End_Of_Object:
                         case TokenKind.Ev_PostScript_Open:
+                        case TokenKind.Ev_Trailer:
                             {                                                    
                                 PdfTokenizer.ParseKeywordToken(pdfObject, start, out nextTokenStart);                            
                                 start = nextTokenStart;
