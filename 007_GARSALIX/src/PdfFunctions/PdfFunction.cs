@@ -408,8 +408,8 @@ namespace PdfFunctions
 	{
 		private double[] c0;
 		private double[] c1;
-		private int n;
-		public ExponentialFunction(double[] c0, double[] c1, int n)
+		private double n;
+		public ExponentialFunction(double[] c0, double[] c1, double n)
 		{
 			this.c0 = c0;
 			this.c1 = c1;
@@ -426,7 +426,7 @@ namespace PdfFunctions
 					CATALOG = functionStream.GetDictionary();
 			}
 			
-			int n = CATALOG.GetInt("/N", 1);
+			double n = CATALOG.GetNumber("/N", 1);
 			double[] c0 = null;
 			if (CATALOG["/C0"] != null)
 				c0 = (CATALOG["/C0"] as PdfArray).ToDoubleArray();
@@ -446,7 +446,7 @@ namespace PdfFunctions
 			double[] range = new double[c0.Length*2];
 			for (int i = 0; i < range.Length; i++) 
 			{
-				range[i] = i % 2;
+				range[i] = (i % 2 == 0) ? double.NegativeInfinity : double.PositiveInfinity;
 			}
 				
 			ExponentialFunction Type2Result = new ExponentialFunction(c0, c1, n);
