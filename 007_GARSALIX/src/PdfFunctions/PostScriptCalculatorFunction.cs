@@ -167,7 +167,10 @@ namespace PdfFunctions
 				{
 					second = stack.Pop();
 					first = stack.Pop();
-					stack.Push((float)Math.Atan2(first, second));
+					var angle = Math.Atan2(first, second) * 180 / Math.PI;
+					if(angle < 0)
+						angle += 360;
+					stack.Push((float)angle);
 				}
 				else if(text == "exp")
 				{
@@ -188,7 +191,7 @@ namespace PdfFunctions
 				else if(text == "cvi")
 				{
 					first = stack.Pop();
-					stack.Push((float)Math.Round(first));
+					stack.Push((float)Math.Truncate(first));
 				}
 				else if(text == "cvr")
 				{
@@ -252,7 +255,10 @@ namespace PdfFunctions
 				else if(text == "not")
 				{
 					first = stack.Pop();
-					stack.Push(~(int)first);
+					if(first == 0 || first == 1)
+						stack.Push(1 - first);
+					else
+						stack.Push(~(int)first);
 				}
 				else if(text == "bitshift")
 				{
