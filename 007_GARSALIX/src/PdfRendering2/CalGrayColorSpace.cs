@@ -7,7 +7,7 @@ namespace PdfRendering2
 	{
 		private double[] whitePoint;
 		private double[] blackPoint;
-		private double gamma;
+		private double gamma = 1;
 		private string baseSpaceName;
 
 		public CalGrayColorSpace(string name, PdfObject obj) : base(name, obj)
@@ -32,7 +32,7 @@ namespace PdfRendering2
 					var blackPointArray = dictionary["/BlackPoint"] as PdfArray;
 					if(blackPointArray != null)
 						blackPoint = blackPointArray.ToDoubleArray();
-					gamma = dictionary.GetInt("/Gamma", 1);
+					gamma = dictionary.GetNumber("/Gamma", 1);
 				}
 			}
 
@@ -56,12 +56,12 @@ namespace PdfRendering2
 			var color = new RgbColor(0.0, 0.0, 0.0);
 			if(components != null && components.Length == 1)
 			{
-				var x = whitePoint[0] * components[0];
-				var y = whitePoint[1] * components[0];
-				var z = whitePoint[2] * components[0];
+				var x = whitePoint[0] * Math.Pow(components[0], gamma);
+				var y = whitePoint[1] * Math.Pow(components[0], gamma);
+				var z = whitePoint[2] * Math.Pow(components[0], gamma);
 				var array = new double[3];
 				array[0] = x * 3.241 - y * 1.5374 - z * 0.4986;
-				array[1] = - x * 0.9692 + y * 1.876 - z * 0.0416;
+				array[1] = - x * 0.9692 + y * 1.876 + z * 0.0416;
 				array[2] = x * 0.0556 - y * 0.204 + z * 1.057;
 				for(var i = 0; i < 3; i++)
 				{
