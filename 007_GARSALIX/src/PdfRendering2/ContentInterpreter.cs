@@ -1762,7 +1762,7 @@ namespace PdfRendering2
 
             Matrix fontMatrix = new Matrix((float)type3Font.Matrix[0], (float)type3Font.Matrix[1], (float)type3Font.Matrix[2], (float)type3Font.Matrix[3], (float)type3Font.Matrix[4], (float)type3Font.Matrix[5]);
             graphics.MultiplyTransform(fontMatrix, MatrixOrder.Prepend);
-            fontMatrix.Dispose();
+            fontMatrix.Invert();
 
             for (int x = 0; x < items.Count; x++)
             {
@@ -1815,6 +1815,10 @@ namespace PdfRendering2
                     graphics.TranslateTransform((float)(width * state.FontSize * state.GetHorizontalScaling() / 100.0), 0, MatrixOrder.Prepend);
                 }
             }
+
+            // Remove the font matrix again, keeping the advance of the drawn glyphs.
+            graphics.MultiplyTransform(fontMatrix, MatrixOrder.Prepend);
+            fontMatrix.Dispose();
         }
 
         void AppendGlyph(GraphicsPath path, GraphicsPath glyph, double x, double y)
