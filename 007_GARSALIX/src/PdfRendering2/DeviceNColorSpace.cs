@@ -58,7 +58,7 @@ namespace PdfRendering2
 		public override Color2 ToColor(double[] components)
 		{
 			Color2 color = new RgbColor(0.0, 0.0, 0.0);
-			if(colorCache.ContainsKey(components[0]))
+			if(components.Length == 1 && colorCache.ContainsKey(components[0]))
 			{
 				color = colorCache[components[0]];
 			}
@@ -78,7 +78,8 @@ namespace PdfRendering2
 						color = alternateSpace.ToColor(values);
 				}
 
-				colorCache[components[0]] = color;
+				if(components.Length == 1)
+					colorCache[components[0]] = color;
 			}
 
 			return color;
