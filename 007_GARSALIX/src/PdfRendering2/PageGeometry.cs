@@ -362,8 +362,8 @@ namespace PdfRendering2
             }
         }
         /// <summary>
-        /// A page with no crop box or media box falls back to a 612 × 792 box. Only /Rotate on the
-        /// page itself is read here, not an inherited one.
+        /// A page with no crop box or media box falls back to a 612 × 792 box. /Rotate is taken
+        /// from the page or its nearest ancestor that sets it.
         /// </summary>
         internal static void ApplyPageRotation(PdfDictionary pageDictionary, System.Drawing.Graphics G)
         {
@@ -376,7 +376,7 @@ namespace PdfRendering2
                 mediaBox2[3] = 792;
                 mediaBox = mediaBox2;
             }
-            int rotateValue = pageDictionary.GetInt( "/Rotate", 0);
+            int rotateValue = GetRotation(pageDictionary);
             ApplyPageRotation(mediaBox[0], mediaBox[1], mediaBox[2], mediaBox[3], rotateValue, G);
         }
 
