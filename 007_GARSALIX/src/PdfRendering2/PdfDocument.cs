@@ -380,7 +380,7 @@ namespace PdfRendering2
 
 							if (fi)
 							{
-								sji = sji + actualN;
+								sji = sji + actualN - 1;
 
 								// The whole rest of the query fit in this run, so the match is
 								// complete. The state is reset so later matches are found too, and
