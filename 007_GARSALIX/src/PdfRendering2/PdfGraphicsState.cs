@@ -113,6 +113,7 @@ namespace PdfRendering2
             strokeAlpha = other.GetStrokeAlpha();
             fillAlpha = other.GetFillAlpha();
             fillAlphaChanged = true;
+            overprintEnabled = other.overprintEnabled;
             flatness = other.GetFlatness();
             lineWidth = other.LineWidth;
             lineCap = other.GetLineCap();
