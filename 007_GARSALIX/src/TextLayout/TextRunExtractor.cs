@@ -253,7 +253,7 @@ namespace TextLayout
                             //Extract text runs for form
                             byte[] buffer = StreamDecoder.Decode(xObject.GetRawStream(), xObject.GetDictionary().GetObjectText("/Filter", ""));
 
-                            TextRunExtractor extractor = new TextRunExtractor(buffer, xObject.GetDictionary().GetSubDictionary("/Resources", null), m_CachedResources);
+                            TextRunExtractor extractor = new TextRunExtractor(buffer, xObject.GetDictionary().GetSubDictionary("/Resources", m_Resources), m_CachedResources);
                             extractor.m_FormIds = new List<long>(m_FormIds);
                             extractor.m_FormIds.Add(formId);
                             extractor.CurrentState().SetCtm(new PDFMatrix(this.CurrentState().GetCtm()));
@@ -349,7 +349,7 @@ namespace TextLayout
             double size = DateFormatter.ParseNumber((byte[])(m_StackObjects.Pop()));
             string name = System.Text.Encoding.ASCII.GetString((byte[])(m_StackObjects.Pop()));
             PdfFont font = null;
-            GARSALIX.Components.PDFEngine.PDFObjects.PdfDictionary fontDictionary = m_Resources.GetSubDictionary("/Font", null);
+            GARSALIX.Components.PDFEngine.PDFObjects.PdfDictionary fontDictionary = m_Resources != null ? m_Resources.GetSubDictionary("/Font", null) : null;
             if (fontDictionary != null)
             {
                 GARSALIX.Components.PDFEngine.PDFObjects.PdfStreamObject fontObject = fontDictionary[name] as GARSALIX.Components.PDFEngine.PDFObjects.PdfStreamObject;
