@@ -439,8 +439,8 @@ internal class PdfListBoxControl : FormFieldControl, IPdfFieldControl
             return;
         }
         // "/DA" is read as a postfix content stream: each operator takes the operands just before
-        // it, as in "0 0 1 rg".
-        string[] tokens = text.Split(new char[1] { ' ' });
+        // it, as in "0 0 1 rg". Empty tokens from doubled spaces are dropped.
+        string[] tokens = text.Split(new char[1] { ' ' }, StringSplitOptions.RemoveEmptyEntries);
         for (int i = 0; i < tokens.Length; i++)
         {
             if (tokens[i] == "Tf")
