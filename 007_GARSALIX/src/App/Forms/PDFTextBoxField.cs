@@ -399,8 +399,8 @@ namespace GARSALIX.Components.PDF4NET.Forms
 			this.ReadOnly = isReadOnly;
 			base.ApplyFdfField(fdfField);
 			// Int64.MaxValue means absent. A full /Ff value wins and returns; otherwise SetFf
-			// applies, and then the clear step, which reads ClearFieldFlags and clears only the
-			// flags it names.
+			// sets the flags it names, and then the clear step, which reads ClearFieldFlags,
+			// clears only the flags it names.
 			if (fdfField.FieldFlags !=  Int64.MaxValue)
 			{
 				this.Multiline = (fdfField.FieldFlags & FFMultiline) == FFMultiline;
@@ -412,11 +412,11 @@ namespace GARSALIX.Components.PDF4NET.Forms
 			}
 			else if (fdfField.SetFf != Int64.MaxValue)
 			{
-				this.Multiline = (fdfField.SetFf & FFMultiline) == FFMultiline;
-				this.Password = (fdfField.SetFf & FFPassword) == FFPassword;
-				this.CheckSpelling = (fdfField.SetFf & FFDoNotSpellCheck) != FFDoNotSpellCheck;
-				this.ScrollLongText = (fdfField.SetFf & FFDoNotScroll) != FFDoNotScroll;
-				this.Comb = (fdfField.SetFf & FFComb) == FFComb;				
+				if ((fdfField.SetFf & FFMultiline) == FFMultiline) this.Multiline = true;
+				if ((fdfField.SetFf & FFPassword) == FFPassword) this.Password = true;
+				if ((fdfField.SetFf & FFDoNotSpellCheck) == FFDoNotSpellCheck) this.CheckSpelling = false;
+				if ((fdfField.SetFf & FFDoNotScroll) == FFDoNotScroll) this.ScrollLongText = false;
+				if ((fdfField.SetFf & FFComb) == FFComb) this.Comb = true;
 			}
 
 			if (fdfField.ClearFieldFlags != Int64.MaxValue)
