@@ -366,10 +366,10 @@ namespace GARSALIX.Components.PDFView4NET.Forms
 				this.NoToggleToOff = (field.GetLeft() & 16384L) == 16384L;
 				return;
 			}
-			if (field.GetTop() != long.MaxValue)
-				this.NoToggleToOff = (field.GetTop() & 16384L) == 16384L;
-			if (field.GetRight() != long.MaxValue)
-				this.NoToggleToOff = (field.GetRight() & 16384L) != 16384L;
+			if (field.GetTop() != long.MaxValue && (field.GetTop() & 16384L) == 16384L)
+				this.NoToggleToOff = true;
+			if (field.GetRight() != long.MaxValue && (field.GetRight() & 16384L) == 16384L)
+				this.NoToggleToOff = false;
 		}
 
 		internal override void ImportFromXfdf(XFDFField field)
