@@ -281,10 +281,10 @@ namespace GARSALIX.Components.PDF4NET.Forms
                 this.NoToggleToOff = (fdfField.FieldFlags & 16384L) == 16384L;                
 			else
 			{
-				if (fdfField.SetFf != long.MaxValue)
-                    this.NoToggleToOff = (fdfField.SetFf & 16384L) == 16384L;                
-				if (fdfField.ClearFieldFlags != long.MaxValue)
-                    this.NoToggleToOff = !((fdfField.ClearFieldFlags & 16384L) == 16384L);                
+				if (fdfField.SetFf != long.MaxValue && (fdfField.SetFf & 16384L) == 16384L)
+                    this.NoToggleToOff = true;
+				if (fdfField.ClearFieldFlags != long.MaxValue && (fdfField.ClearFieldFlags & 16384L) == 16384L)
+                    this.NoToggleToOff = false;
 			}
 		}
 
