@@ -346,18 +346,18 @@ namespace GARSALIX.Components.PDFView4NET.Forms
             }
             else if (field.GetTop() != long.MaxValue)
             {
-                ReadOnly = (field.GetTop() & 1) == 1;
-                Required = (field.GetTop() & 2) == 2;
-                NoExport = (field.GetTop() & 4) == 4;
+                if ((field.GetTop() & 1) == 1) ReadOnly = true;
+                if ((field.GetTop() & 2) == 2) Required = true;
+                if ((field.GetTop() & 4) == 4) NoExport = true;
             }
 
-            // /ClrFf runs after /SetFf and overrides it. Each flag becomes the inverse of its bit,
-            // so /ClrFf 1 gives ReadOnly false while Required and NoExport become true.
+            // /ClrFf runs after /SetFf and overrides it. Only the flags whose bits it lists are
+            // cleared, so /ClrFf 1 gives ReadOnly false and leaves Required and NoExport.
             if (field.GetRight() != long.MaxValue)
             {
-                ReadOnly = !((field.GetRight() & 1) == 1);
-                Required = !((field.GetRight() & 2) == 2);
-                NoExport = !((field.GetRight() & 4) == 4);
+                if ((field.GetRight() & 1) == 1) ReadOnly = false;
+                if ((field.GetRight() & 2) == 2) Required = false;
+                if ((field.GetRight() & 4) == 4) NoExport = false;
             }
         }
 
