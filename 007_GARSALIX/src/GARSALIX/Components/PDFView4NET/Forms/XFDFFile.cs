@@ -66,9 +66,8 @@ namespace GARSALIX.Components.PDFView4NET.Forms
 		/// <returns></returns>
 		public static XFDFFile FromStream(Stream stream)
 		{
-			// Passing an empty name, not null, means the caller's stream is still closed once
-			// parsing ends.
-			return FromStream("",stream);
+			// Passes null so that the caller's stream is left open.
+			return FromStream(null,stream);
 		}		
 
 		/// <summary>
@@ -90,8 +89,8 @@ namespace GARSALIX.Components.PDFView4NET.Forms
 			}
 			finally
 			{
-				// Both public entry points pass a non-null name, so the stream is closed whether
-				// parsing succeeds or throws.
+				// Only a stream opened from a file name is closed, whether parsing succeeds or
+				// throws.
 				if (filename != null) stream.Close();
 			}
 			return xfdf;
