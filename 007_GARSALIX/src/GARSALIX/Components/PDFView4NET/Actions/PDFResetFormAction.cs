@@ -22,6 +22,11 @@ namespace GARSALIX.Components.PDFView4NET.Actions
 				}
 				this.fields = value;
 				PdfArray array = base.ActionDictionary.GetArray("/Fields", null);
+				if (array == null)
+				{
+					array = new PdfArray();
+					base.ActionDictionary.SetArray("/Fields", array);
+				}
 				if (array != null)
 				{
 					array.Clear();
