@@ -111,8 +111,11 @@ namespace GARSALIX.Components.PDFView4NET.Actions {
                 }
                 fields = value;
                 GARSALIX.Components.PDFEngine.PDFObjects.PdfArray array = ActionDictionary.GetArray("/Fields", null);
-                // Names are written only into an existing /Fields array, and no array is created
-                // when none exists.
+                // Names are written into the /Fields array, which is created when none exists.
+                if (array == null) {
+                    array = new GARSALIX.Components.PDFEngine.PDFObjects.PdfArray();
+                    ActionDictionary.SetArray("/Fields", array);
+                }
                 if (array != null) {
                     array.Clear();
                     for (int i = 0; i < fields.Count; i++) {
