@@ -101,11 +101,11 @@ namespace GARSALIX.Components.PDF4NET.Forms.XFA
 			if (internalValue != null)
 			{
 				if (valueType == XFAContentType.Date)
-					return DateTimeValue.ToString("yyyy-MM-dd");
+					return DateTimeValue.ToString("yyyy-MM-dd", CultureInfo.InvariantCulture);
 				if (valueType == XFAContentType.DateTime)
-					return DateTimeValue.ToString("yyyy-MM-ddTHH:mm:ss");
+					return DateTimeValue.ToString("yyyy-MM-ddTHH:mm:ss", CultureInfo.InvariantCulture);
 				if (valueType == XFAContentType.Time)
-					return DateTimeValue.ToString("HH:mm:ss");
+					return DateTimeValue.ToString("HH:mm:ss", CultureInfo.InvariantCulture);
 			}
 			return "";
 		}
@@ -248,7 +248,7 @@ namespace GARSALIX.Components.PDF4NET.Forms.XFA
 		/// <returns></returns>
 		public IEnumerator GetEnumerator()
 		{
-			return this;
+			return innerList.GetEnumerator();
 		}
 
 		internal XFAFieldCollection()
