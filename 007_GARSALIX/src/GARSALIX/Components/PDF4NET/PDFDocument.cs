@@ -2003,6 +2003,7 @@ namespace GARSALIX.Components.PDF4NET
 
                 PDFArray sortedAttachments = documentAttachments.GetSortedAttachmentArray();
                 embeddedFilesObject.Dictionary.SetArray("/Names", sortedAttachments);
+                embeddedFilesObject.Dictionary.RemoveItem("/Kids");
                 catalogObject.Dictionary.SetArray("/AF", documentAttachments.AssociatedFilesArray);
             }
             else
