@@ -617,7 +617,7 @@ namespace GARSALIX.Components.PDF4NET.Graphics.Fonts
 					double spaceWidth = 1000 * (width - MeasureString(text)) / (double)spaceCount / Size;
 					// In a TJ array a negative adjustment moves the next glyph right, so the sign
 					// is inverted here. The hex string is closed and reopened around the number.
-					spaceString = String.Format(CultureInfo.InvariantCulture, ">-{0:0.######}<", spaceWidth);
+					spaceString = String.Format(CultureInfo.InvariantCulture, ">{0:0.######}<", -spaceWidth);
 				}
 
 				StringBuilder encodedTextBuilder = new StringBuilder("<");
