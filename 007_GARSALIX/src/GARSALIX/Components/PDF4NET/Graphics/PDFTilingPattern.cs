@@ -197,8 +197,7 @@ namespace GARSALIX.Components.PDF4NET.Graphics
 		
 		/// <summary>
 		/// The top is flipped against the cell height, so with Height 10, a top of 2 and a height
-		/// of 3, the y value is 5 + BBox[1]. Width and height of the result come from the cell
-		/// size, not from the arguments.
+		/// of 3, the y value is 5 + BBox[1].
 		/// </summary>
 		internal override double[] TransformRectangle(double left, double top, double width, double height)
 		{
@@ -215,9 +214,9 @@ namespace GARSALIX.Components.PDF4NET.Graphics
 			// Adjust bounding rectangle Y
 			adjustedTop = (this.Height - top - height) + bbox[1];
 			// Adjust bounding rectangle width
-			adjustedRight = (adjustedLeft + this.Width);
+			adjustedRight = (adjustedLeft + width);
 			// Adjust bounding rectangle height
-			adjustedBotton = (adjustedTop + this.Height);
+			adjustedBotton = (adjustedTop + height);
 
 			return (new double[] { adjustedLeft, adjustedTop, adjustedRight, adjustedBotton });
 		}
