@@ -44,7 +44,7 @@ namespace GARSALIX.Components.PDF4NET.Measures
 					PDFViewport viewport = new PDFViewport(cosViewport);
 					// The base insert avoids the override re-adding entries already present in the
 					// array.
-					base.InsertItem(i, viewport);
+					base.InsertItem(this.Count, viewport);
 				}
 			}
 		}
