@@ -256,9 +256,8 @@ namespace GARSALIX.Components.PDF4NET.Forms
 		
 			set
 			{
-				// This checks the current value, not the incoming one, so a null or empty new
-				// value is accepted once.
-				if (exportValue == null || exportValue.Length == 0)
+				// A null or empty value is rejected before anything is changed.
+				if (value == null || value.Length == 0)
 					throw new ArgumentException("ExportValue cannot be null or an empty string for a check widget.");
 
                 // Without an /Opt mapping the state name is derived from the export value, so the
