@@ -133,15 +133,17 @@ namespace GARSALIX.Components.PDF4NET.Graphics.Fonts
         #region Override Helper functions
 
         /// <summary>
-        /// Wraps the escaped text as a literal string with parentheses, then converts it with the
-        /// shared character map encoding.
+        /// Writes the text as a hex string with one two-byte code per character.
         /// </summary>
         internal override byte[] GetEncodedBytes(string text)
         {
             byte[] rawText = null;
 
-            text = "(" + EscapeString(text) + ")";
-            rawText = CharacterMap.TextEncoding.GetBytes(text);
+            StringBuilder hexText = new StringBuilder("<");
+            foreach (char c in text)
+                hexText.Append(((int)c).ToString("X4"));
+            hexText.Append(">");
+            rawText = System.Text.Encoding.ASCII.GetBytes(hexText.ToString());
 
             return rawText;
         }
