@@ -2145,6 +2145,8 @@ namespace GARSALIX.Components.PDF4NET
                         Array.Copy(encodedSignature, paddedSignature, encodedSignature.Length);
                         encodedSignature = paddedSignature;
                     }
+                    else if (encodedSignature.Length > signature.ContentsLength)
+                        throw new InvalidOperationException("The encoded signature does not fit in the reserved contents space.");
 
                     string hexSignature = global::StreamFilters.DateFormatter.ToHexString(encodedSignature);
                     pdfStream.Seek(contentsStart, SeekOrigin.Begin);
