@@ -92,7 +92,10 @@ namespace GARSALIX.Components.PDF4NET.Actions
 					js.Dictionary["/Filter"] = new PDFName("/FlateDecode");
                 }
                 else
+                {
                     js.Stream = bytes;
+                    js.Dictionary.RemoveItem("/Filter");
+                }
             }
         }
         #endregion
