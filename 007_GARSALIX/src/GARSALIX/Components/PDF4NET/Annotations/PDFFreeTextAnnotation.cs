@@ -366,7 +366,7 @@ namespace GARSALIX.Components.PDF4NET.Annotations
       string da = ActionHandler.GetDefaultAppearance(this.RawAnnotation);
       if (da != "")
       {
-        string[] tokens = da.Split(new char[] { ' ' }, StringSplitOptions.RemoveEmptyEntries);
+        string[] tokens = da.Split(new char[] { ' ', '\r', '\n' }, StringSplitOptions.RemoveEmptyEntries);
         for (int i = tokens.Length - 1; i >= 0; i--)
         {
           if (tokens[i] == "Tf")
