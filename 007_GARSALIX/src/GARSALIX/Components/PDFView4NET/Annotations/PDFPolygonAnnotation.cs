@@ -58,7 +58,10 @@ namespace GARSALIX.Components.PDFView4NET.Annotations
         {
             GARSALIX.Components.PDFEngine.PDFObjects.PdfDictionary borderDictionary = this.GetDictionary().GetSubDictionary("/BS", null);
             if (borderDictionary != null)
+            {
                 _border = new PDFAnnotationBorder(borderDictionary);
+                _border.PropertyChanged += new PropertyChangedEventHandler(_border_PropertyChanged);
+            }
 
 			annotationType = PDFAnnotationType.Polygon;
 			isResizable = false;
@@ -74,7 +77,10 @@ namespace GARSALIX.Components.PDFView4NET.Annotations
 			annotationType = PDFAnnotationType.Polygon;
             GARSALIX.Components.PDFEngine.PDFObjects.PdfDictionary borderDictionary = this.GetDictionary().GetSubDictionary("/BS", null);
             if (borderDictionary != null)
+            {
                 _border = new PDFAnnotationBorder(borderDictionary);
+                _border.PropertyChanged += new PropertyChangedEventHandler(_border_PropertyChanged);
+            }
 			isResizable = false;
         }
         #endregion
