@@ -178,6 +178,9 @@ namespace GARSALIX.Components.PDF4NET.Graphics.Barcodes
 					checkValue = (checkValue + barsWidth.CheckValue) % 103;
 					char singleCheckSymbol = code128ABarcode.GetSymbolByValue(checkValue);
 					barcodeSymbols[singleCheckSymbol] = code128ABarcode.BarcodeSymbols[singleCheckSymbol];
+					char singleCheckCharacter = GetRightCharacter((char)checkValue);
+					checkValueDifference = singleCheckCharacter - checkValue;
+					barcodeSymbols[singleCheckCharacter] = code128ABarcode.BarcodeSymbols[singleCheckSymbol];
 					return originalData;
 				}
 				else
@@ -192,6 +195,9 @@ namespace GARSALIX.Components.PDF4NET.Graphics.Barcodes
 					checkValue = (checkValue + barsWidth.CheckValue) % 103;
 					char singleCheckSymbol = code128BBarcode.GetSymbolByValue(checkValue);
 					barcodeSymbols[singleCheckSymbol] = code128BBarcode.BarcodeSymbols[singleCheckSymbol];
+					char singleCheckCharacter = GetRightCharacter((char)checkValue);
+					checkValueDifference = singleCheckCharacter - checkValue;
+					barcodeSymbols[singleCheckCharacter] = code128BBarcode.BarcodeSymbols[singleCheckSymbol];
 					return originalData;
 				}
 			}
