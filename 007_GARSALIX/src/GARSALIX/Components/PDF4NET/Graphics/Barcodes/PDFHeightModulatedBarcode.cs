@@ -94,7 +94,7 @@ namespace GARSALIX.Components.PDF4NET.Graphics.Barcodes
 				barsHeight = barsHeight - textSize - 1.0f;
 				if (this.dataDisplayLocation == BarcodeTextLocation.Above ||
 					this.dataDisplayLocation == BarcodeTextLocation.AboveEmbedded)
-					modulesTop = this.Top + textSize + 1.0f;
+					modulesTop = this.Top + this.topQuietZone * this.xDimension + textSize + 1.0f;
 			}
 			// Draw the background
 			if (backColor != null)
