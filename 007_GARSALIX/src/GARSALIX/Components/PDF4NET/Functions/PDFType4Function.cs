@@ -283,7 +283,7 @@ namespace GARSALIX.Components.PDF4NET.Functions
 					stack.Push(Math.Log10(v2));
 				}
 				else if(op== "cvi") 
-					stack.Push(Math.Round( stack.Pop()));
+					stack.Push(Math.Truncate( stack.Pop()));
 				else if(op== "cvr") {
 					v2 = stack.Pop();
 					stack.Push(v2);
@@ -336,7 +336,10 @@ namespace GARSALIX.Components.PDF4NET.Functions
 				else if(op== "not") 
 				{
 					v2 = stack.Pop();
-					stack.Push(~(int)v2);
+					if (v2 == 0 || v2 == 1)
+						stack.Push(1 - v2);
+					else
+						stack.Push(~(int)v2);
 				} 
 				else if(op== "bitshift") 
 				{
