@@ -264,6 +264,26 @@ namespace brarenia.DocumentWorker.Tests
 
             Assert.Throws<ArgumentNullException>(() => new brareniaDocumentWorkerBase().ReplaceText());
         }
+
+        [Fact]
+        public void AnExplicitTypeKeepsItsFormatUnderAnUnlistedExtension()
+        {
+            Assert.Equal(0, RunJob(Values("letter.txt", brareniaOutPutFileType.pdf).ToJsonString()));
+            using (var pdf = PdfDocument.Open(Path.Combine(dir, "letter.txt.pdf")))
+                Assert.Contains("Dear Anna", pdf.GetPage(1).Text);
+        }
+
+        [Theory]
+        [InlineData(6)] // header
+        [InlineData(1)] // body
+        [InlineData(7)] // footer
+        public void ABookmarkValueThatCannotBeReadFailsTheJob(int bookmark)
+        {
+            var values = Values("fail.docx", brareniaOutPutFileType.docx);
+            values.Bookmarks[bookmark].FieldType = "N";
+            values.Bookmarks[bookmark].FieldValueNumeric = null;
+            Assert.Equal(-10, RunJob(values.ToJsonString()));
+        }
     }
 
     internal static class StreamExtensions
