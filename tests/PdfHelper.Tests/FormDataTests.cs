@@ -107,6 +107,27 @@ namespace PdfHelper.Tests
             Assert.Throws<ArgumentException>(() => document.Form.ImportData(xfdf, PDFFormDataFormat.XML));
         }
 
+        // an FDF's /SetFf and /ClrFf turn on or off only the flags they name
+        [Theory]
+        [InlineData("/SetFf 8388608", true, false)]
+        [InlineData("/ClrFf 4096", false, true)]
+        public void ImportData_FdfSetAndClearFlags_ChangeOnlyTheNamedFlags(string entry, bool multiline, bool scroll)
+        {
+            var document = new PDFDocument(FormPdf("form.pdf", false));
+            var name = (PDFTextBoxField)document.Form.Fields["form1[0].sub[0].name[0]"];
+            name.Multiline = true;
+            name.CheckSpelling = false;
+            string fdf = PathOf("flags.fdf");
+            File.WriteAllText(fdf, "%FDF-1.2\n1 0 obj\n<< /FDF << /Fields [<< /T (form1[0].sub[0].name[0]) /V (New) " + entry + " >> << /T (form1[0].sub[0].pick) " +
+                entry + " >>] >> >>\nendobj\ntrailer\n<< /Root 1 0 R >>\n%%EOF\n");
+            document.Form.ImportData(fdf, PDFFormDataFormat.FDF);
+            Assert.Equal(multiline, name.Multiline);
+            Assert.Equal(scroll, name.ScrollLongText);
+            Assert.False(name.Password);
+            Assert.False(name.CheckSpelling);
+            Assert.True(((PDFRadioButtonListField)document.Form.Fields["form1[0].sub[0].pick"]).NoToggleToOff);
+        }
+
         // XFA: the data sets and XDP go out and come back into the fields on both sides, survive a save,
         // follow an AcroForm edit, and XDPPackage carries the document
         [Fact]
