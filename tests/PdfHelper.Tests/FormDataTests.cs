@@ -128,6 +128,53 @@ namespace PdfHelper.Tests
             Assert.True(((PDFRadioButtonListField)document.Form.Fields["form1[0].sub[0].pick"]).NoToggleToOff);
         }
 
+        // FDF flags: a field whose entry names none keeps its flags, /SetFf sets and /ClrFf clears only the
+        // flags its mask names
+        [Theory]
+        [InlineData("", true, false)]
+        [InlineData("/SetFf 2", true, true)]
+        [InlineData("/ClrFf 1", false, false)]
+        public void FdfImport_ChangesOnlyTheFlagsTheDataNames(string mask, bool readOnly, bool required)
+        {
+            var document = new PDFDocument();
+            PDFPage page = document.AddPage();
+            var text = new PDFTextBoxField("text") { ReadOnly = true };
+            var drop = new PDFDropDownListField("drop") { Edit = true, Sort = true };
+            var list = new PDFListBoxField("list") { Sort = true };
+            foreach (PDFField field in new PDFField[] { text, drop, list })
+                page.Fields.Add(field);
+            list.Items.Add(new PDFListItem("A", "a"));
+            string fdf = PathOf("flags.fdf");
+            File.WriteAllText(fdf, "%FDF-1.2\n1 0 obj\n<< /FDF << /Fields [<< /T (text) /V (x) " + mask + " >> << /T (drop) /V (y) " + mask +
+                " >> << /T (list) /V (a) " + mask + " >>] >> >>\nendobj\ntrailer\n<< /Root 1 0 R >>\n%%EOF\n");
+
+            document.Form.ImportData(fdf, PDFFormDataFormat.FDF);
+            Assert.Equal(new[] { readOnly, required, false }, new[] { text.ReadOnly, text.Required, text.NoExport });
+            Assert.True(drop.Edit && drop.Sort && list.Sort, "list flags the mask does not name");
+        }
+
+        // XFDF read from a stream of the caller's, in both products: the stream stays open
+        [Theory]
+        [InlineData(false)]
+        [InlineData(true)]
+        public void XfdfImport_FromAStream_LeavesItOpen(bool viewer)
+        {
+            string form = FormPdf("form.pdf", false);
+            using (var stream = new MemoryStream(System.Text.Encoding.UTF8.GetBytes("<xfdf xmlns=\"http://ns.adobe.com/xfdf/\"><fields><field name=\"form1[0]\"><field name=\"sub[0]\">" +
+                "<field name=\"name[0]\"><value>New</value></field></field></field></fields></xfdf>")))
+            {
+                if (viewer)
+                {
+                    var document = new GARSALIX.Components.PDFView4NET.PDFDocument();
+                    document.Load(form);
+                    document.Form.ImportData(stream, GARSALIX.Components.PDFView4NET.Forms.PDFFormDataFormat.XFDF);
+                }
+                else
+                    new PDFDocument(form).Form.ImportData(stream, PDFFormDataFormat.XFDF);
+                Assert.True(stream.CanRead, "the caller's stream was closed");
+            }
+        }
+
         // XFA: the data sets and XDP go out and come back into the fields on both sides, survive a save,
         // follow an AcroForm edit, and XDPPackage carries the document
         [Fact]
