@@ -73,6 +73,20 @@ namespace PdfHelper.Tests
                 Assert.Contains(word, text);
         }
 
+        // an editable drop-down keeps a typed value that is no item, also after a reload
+        [Fact]
+        public void DropDown_TypedValue_StaysAfterReload()
+        {
+            var document = new PDFDocument();
+            var drop = Place(new PDFDropDownListField("drop") { Edit = true }, document.AddPage(), 50, 50, 150, 20);
+            drop.Items.Add(new PDFListItem("Red", "r"));
+            drop.SelectedValue = "Typed";
+            Assert.Equal("Typed", drop.SelectedValue);
+            string file = PathOf("typed.pdf");
+            document.Save(file);
+            Assert.Equal("Typed", ((PDFDropDownListField)new PDFDocument(file).Form.Fields["drop"]).SelectedValue);
+        }
+
         // issue 10, job 3
         [Fact]
         public void Annotations_StandWithTheirAppearances_AndFlatten()
