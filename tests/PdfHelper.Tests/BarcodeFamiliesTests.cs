@@ -57,6 +57,24 @@ namespace PdfHelper.Tests
                 Assert.Contains(expected, read);
         }
 
+        // 21 digits without the "91" prefix: the text under the bars is grouped in fours as well
+        [Fact]
+        public void UspsPicWithoutThe91Prefix_ReadBackByZbarimg()
+        {
+            using (Bitmap image = Draw(new PDFUSPSPICBarcode("123456789012345678901")))
+                image.Save(PathOf("barcodes.png"));
+            Assert.Contains("1234567890123456789017", Run("zbarimg", "-q --raw \"" + PathOf("barcodes.png") + "\"").Split('\n'));
+        }
+
+        // MSI Plessey's mod 11 check value 10 is drawn as the digits 1 and 0
+        [Fact]
+        public void MsiPlesseyCheckValueTen_ReadByZXing()
+        {
+            var reader = new ZXing.BarcodeReader { Options = { PossibleFormats = new[] { ZXing.BarcodeFormat.MSI }, TryHarder = true } };
+            using (Bitmap image = Draw(new PDFMSIPlesseyBarcode("123451")))
+                Assert.Equal("12345110", reader.Decode(image)?.Text);
+        }
+
         // issue 17, part 1: no reader knows RM4SCC, so the bars are read here by their heights
         [Fact]
         public void Rm4sccFamilies_DrawTheRoyalMailTable()
