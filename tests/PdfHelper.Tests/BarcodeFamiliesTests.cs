@@ -123,6 +123,24 @@ namespace PdfHelper.Tests
                     Assert.Equal(data, reader.Decode(image)?.Text);
         }
 
+        // the viewer's Code 128 of one character keeps its check symbol, and its USPS PIC of 21 digits not starting "91"
+        // builds its text
+        [Theory]
+        [InlineData(false, "A", "A")]
+        [InlineData(true, "123456789012345678901", "1234567890123456789017")]
+        public void ViewerCode128_ReadBackByZXing(bool uspsPic, string data, string expected)
+        {
+            Viewer.PDFBarcode barcode = uspsPic ? new Viewer.PDFUSPSPICBarcode(data) : new Viewer.PDFCode128Barcode(data);
+            var document = new GARSALIX.Components.PDFView4NET.PDFDocument();
+            document.Load(GhostscriptPdf("page.pdf", null, " "));
+            document.Pages[0].Annotations.Add(new PDFBarcodeAnnotation
+                { DisplayRectangle = new GARSALIX.Components.PDFView4NET.DisplayRectangle(40, 100, 10, 10), Barcode = barcode });
+            document.Save(PathOf("viewer.pdf"));
+            var reader = new ZXing.BarcodeReader { Options = { PossibleFormats = new[] { ZXing.BarcodeFormat.CODE_128 }, TryHarder = true } };
+            using (Bitmap image = Poppler(PathOf("viewer.pdf"), 300))
+                Assert.Equal(expected, reader.Decode(image)?.Text);
+        }
+
         /// <summary>The bars drawn at the top given, in points, read by the published table: the characters fill a 6 x 6 table by
         /// rows, the row tells which two of the four bars rise, the column which two descend (0011, 0101, 0110, 1001, 1010, 1100);
         /// a lone ascender before them reads as "(", a lone full bar after them as ")".</summary>
