@@ -122,6 +122,21 @@ namespace PdfHelper.Tests
             Assert.Equal("rectangle", loaded.Pages[0].Annotations.Cast<PDFAnnotation>().First(a => a.Type == PDFAnnotationType.Rectangle).Contents);
         }
 
+        // an ink annotation drawn again on its page keeps only the new strokes in the saved /InkList
+        [Fact]
+        public void InkAnnotation_DrawnAgain_SavesOnlyTheNewStrokes()
+        {
+            ViewDocument document = Load(GhostscriptPdf("ink.pdf", null, " "));
+            var ink = new PDFInkAnnotation();
+            document.Pages[0].Annotations.Add(ink);
+            ink.DisplayPoints = new[] { new[] { new PDFPoint(50, 50), new PDFPoint(100, 80) } };
+            ink.DisplayPoints = new[] { new[] { new PDFPoint(200, 200), new PDFPoint(250, 230), new PDFPoint(300, 200) } };
+            document.Save(PathOf("ink-saved.pdf"));
+
+            var saved = (PDFInkAnnotation)Load(PathOf("ink-saved.pdf")).Pages[0].Annotations.Cast<PDFAnnotation>().Single(a => a.Type == PDFAnnotationType.Ink);
+            Assert.Equal(6, Assert.Single(saved.Points).Length);
+        }
+
         // issue 12, job 5: the default printer, a CUPS queue, prints to a PostScript file; Ghostscript renders each sheet
         [Fact]
         public void Print_RangesRowsAndColumns_EachSheetComesOut()
