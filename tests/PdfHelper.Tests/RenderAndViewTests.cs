@@ -1,4 +1,6 @@
 using System.Drawing;
+using System.IO;
+using System.Text;
 using GARSALIX.Components.PDFRender4NET;
 using Xunit;
 using RenderPasswordException = GARSALIX.Components.PDFRender4NET.Exceptions.InvalidPasswordException;
@@ -28,6 +30,46 @@ namespace PdfHelper.Tests
                     Assert.True(HasRed(image));  // the evaluation notice
                 }
             }
+        }
+
+        /// <summary>A PDF written by hand from its objects, numbered from 1; the first is the catalog.</summary>
+        string HandPdf(string name, params string[] objects)
+        {
+            var pdf = new StringBuilder("%PDF-1.4\n");
+            var xref = new StringBuilder("xref\n0 " + (objects.Length + 1) + "\n0000000000 65535 f \n");
+            for (int i = 0; i < objects.Length; i++)
+            {
+                xref.Append(pdf.Length.ToString("D10")).Append(" 00000 n \n");
+                pdf.Append(i + 1).Append(" 0 obj\n").Append(objects[i]).Append("\nendobj\n");
+            }
+            pdf.Append(xref).Append("trailer\n<< /Size " + (objects.Length + 1) + " /Root 1 0 R >>\nstartxref\n").Append(pdf.Length - xref.Length).Append("\n%%EOF\n");
+            File.WriteAllText(PathOf(name), pdf.ToString(), System.Text.Encoding.ASCII);
+            return PathOf(name);
+        }
+
+        static string Stream(string entries, string content)
+        {
+            return "<< " + entries + " /Length " + content.Length + " >>\nstream\n" + content + "\nendstream";
+        }
+
+        // DeviceN cyan and magenta through a PostScript function into CMYK: cyan, then blue, which shares cyan's first tint; and a
+        // function that takes cyan only where the cyan tint is not above one half
+        [Theory]
+        [InlineData("{ 0 0 }", "1 0", "1 1")]
+        [InlineData("{ pop 0.5 gt not { 1 } { 0 } ifelse 0 0 0 }", "1 0", "0 1")]
+        public void Render4Net_PageImage_PaintsDeviceNColoursAsPdftoppmDoes(string function, string left, string right)
+        {
+            string pdf = HandPdf("devicen.pdf", "<< /Type /Catalog /Pages 2 0 R >>", "<< /Type /Pages /Kids [3 0 R] /Count 1 >>",
+                "<< /Type /Page /Parent 2 0 R /MediaBox [0 0 612 792] /Contents 4 0 R /Resources << /ColorSpace << /CS0 [/DeviceN [/Cyan /Magenta] /DeviceCMYK 5 0 R] >> >> >>",
+                Stream("", "/CS0 cs " + left + " scn 72 600 100 100 re f " + right + " scn 300 600 100 100 re f"),
+                Stream("/FunctionType 4 /Domain [0 1 0 1] /Range [0 1 0 1 0 1 0 1]", function));
+            using (PDFFile file = PDFFile.Open(pdf))
+            using (Bitmap expected = Poppler(pdf, 72), image = file.GetPageImage(0, 72))
+                foreach (var spot in new[] { new Point(122, 142), new Point(350, 142) })
+                {
+                    Color c = expected.GetPixel(spot.X, spot.Y);
+                    AssertColor(image, spot.X, spot.Y, c.R, c.G, c.B);
+                }
         }
 
         [Fact]
@@ -99,6 +141,14 @@ namespace PdfHelper.Tests
             var bounds = results[0].TextRuns[0].DisplayBounds;
             Assert.InRange(bounds.Left - word[0], -2, 2);
             Assert.InRange(bounds.Top - word[1], -4, 4);
+        }
+
+        [Fact]
+        public void View4Net_SearchText_FindsAWordRightAfterItself()
+        {
+            var document = new ViewDocument();
+            document.Load(GhostscriptPdf("twice.pdf", null, "Hello dodo"));
+            Assert.Equal(2, document.Pages[0].SearchText("do").Count);
         }
     }
 }
