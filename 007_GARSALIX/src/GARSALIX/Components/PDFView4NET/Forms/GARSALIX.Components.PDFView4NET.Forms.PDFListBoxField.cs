@@ -95,13 +95,13 @@ namespace GARSALIX.Components.PDFView4NET.Forms
             }
             if (field.GetTop() != long.MaxValue)
             {
-                this.Sort = (field.GetTop() & (int)PDFFormFlags.Sort) == (int)PDFFormFlags.Sort;
-                this.CommitOnSelChange = (field.GetTop() & (int)PDFFormFlags.CommitOnSelChange) == (int)PDFFormFlags.CommitOnSelChange;
+                if ((field.GetTop() & (int)PDFFormFlags.Sort) == (int)PDFFormFlags.Sort) this.Sort = true;
+                if ((field.GetTop() & (int)PDFFormFlags.CommitOnSelChange) == (int)PDFFormFlags.CommitOnSelChange) this.CommitOnSelChange = true;
             }
             if (field.GetRight() != long.MaxValue)
             {
-                this.Sort = !((field.GetRight() & (int)PDFFormFlags.Sort) == (int)PDFFormFlags.Sort);
-                this.CommitOnSelChange = !((field.GetRight() & (int)PDFFormFlags.CommitOnSelChange) == (int)PDFFormFlags.CommitOnSelChange);
+                if ((field.GetRight() & (int)PDFFormFlags.Sort) == (int)PDFFormFlags.Sort) this.Sort = false;
+                if ((field.GetRight() & (int)PDFFormFlags.CommitOnSelChange) == (int)PDFFormFlags.CommitOnSelChange) this.CommitOnSelChange = false;
             }
         }
     }

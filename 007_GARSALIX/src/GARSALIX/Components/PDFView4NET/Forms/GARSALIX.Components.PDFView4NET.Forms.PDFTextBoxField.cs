@@ -314,19 +314,19 @@ namespace GARSALIX.Components.PDFView4NET.Forms
             }
             if (field.GetTop() != long.MaxValue)
             {
-                this.Multiline = (field.GetTop() & (int)PDFFormFlags.Multiline) == (int)PDFFormFlags.Multiline;
-                this.Password = (field.GetTop() & (int)PDFFormFlags.Password) == (int)PDFFormFlags.Password;
-                this.CheckSpelling = !((field.GetTop() & (int)PDFFormFlags.DontSpellCheck) == (int)PDFFormFlags.DontSpellCheck);
-                this.ScrollLongText = !((field.GetTop() & (int)PDFFormFlags.DontScroll) == (int)PDFFormFlags.DontScroll);
-                this.Comb = (field.GetTop() & (int)PDFFormFlags.Comb) == (int)PDFFormFlags.Comb;
+                if ((field.GetTop() & (int)PDFFormFlags.Multiline) == (int)PDFFormFlags.Multiline) this.Multiline = true;
+                if ((field.GetTop() & (int)PDFFormFlags.Password) == (int)PDFFormFlags.Password) this.Password = true;
+                if ((field.GetTop() & (int)PDFFormFlags.DontSpellCheck) == (int)PDFFormFlags.DontSpellCheck) this.CheckSpelling = false;
+                if ((field.GetTop() & (int)PDFFormFlags.DontScroll) == (int)PDFFormFlags.DontScroll) this.ScrollLongText = false;
+                if ((field.GetTop() & (int)PDFFormFlags.Comb) == (int)PDFFormFlags.Comb) this.Comb = true;
             }
             if (field.GetRight() != long.MaxValue)
             {
-                this.Multiline = !((field.GetRight() & (int)PDFFormFlags.Multiline) == (int)PDFFormFlags.Multiline);
-                this.Password = !((field.GetRight() & (int)PDFFormFlags.Password) == (int)PDFFormFlags.Password);
-                this.CheckSpelling = (field.GetRight() & (int)PDFFormFlags.DontSpellCheck) == (int)PDFFormFlags.DontSpellCheck;
-                this.ScrollLongText = (field.GetRight() & (int)PDFFormFlags.DontScroll) == (int)PDFFormFlags.DontScroll;
-                this.Comb = !((field.GetRight() & (int)PDFFormFlags.Comb) == (int)PDFFormFlags.Comb);
+                if ((field.GetRight() & (int)PDFFormFlags.Multiline) == (int)PDFFormFlags.Multiline) this.Multiline = false;
+                if ((field.GetRight() & (int)PDFFormFlags.Password) == (int)PDFFormFlags.Password) this.Password = false;
+                if ((field.GetRight() & (int)PDFFormFlags.DontSpellCheck) == (int)PDFFormFlags.DontSpellCheck) this.CheckSpelling = true;
+                if ((field.GetRight() & (int)PDFFormFlags.DontScroll) == (int)PDFFormFlags.DontScroll) this.ScrollLongText = true;
+                if ((field.GetRight() & (int)PDFFormFlags.Comb) == (int)PDFFormFlags.Comb) this.Comb = false;
             }
         }
 

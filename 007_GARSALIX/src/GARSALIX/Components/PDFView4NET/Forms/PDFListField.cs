@@ -148,7 +148,7 @@ namespace GARSALIX.Components.PDFView4NET.Forms
 		{
 			get
 			{
-				if (isUnlistedValue) return value == null ? "" : value.ToString();
+				if (isUnlistedValue) return Value == null ? "" : Value.ToString();
 				return (selectedIndex == -1) ? null : itemCollection[selectedIndex].Value;
 			}
 			set
@@ -412,17 +412,17 @@ namespace GARSALIX.Components.PDFView4NET.Forms
 			}
 			else if (fdfField.GetTop() != Int64.MaxValue)
 			{
-				Edit = (fdfField.GetTop() & (1L << 18)) == (1L << 18) ? true : false;
-				Sort = (fdfField.GetTop() & (1L << 19)) == (1L << 19) ? true : false;
-				CheckSpelling = (fdfField.GetTop() & (1L << 22)) == (1L << 22) ? false : true;
-				CommitOnSelChange = (fdfField.GetTop() & (1L << 26)) == (1L << 26) ? true : false;
+				if ((fdfField.GetTop() & (1L << 18)) == (1L << 18)) Edit = true;
+				if ((fdfField.GetTop() & (1L << 19)) == (1L << 19)) Sort = true;
+				if ((fdfField.GetTop() & (1L << 22)) == (1L << 22)) CheckSpelling = false;
+				if ((fdfField.GetTop() & (1L << 26)) == (1L << 26)) CommitOnSelChange = true;
 			}
 			if (fdfField.GetRight() != Int64.MaxValue)
 			{
-				Edit = (fdfField.GetRight() & (1L << 18)) == (1L << 18) ? false : true;
-				Sort = (fdfField.GetRight() & (1L << 19)) == (1L << 19) ? false : true;
-				CheckSpelling = (fdfField.GetRight() & (1L << 22)) == (1L << 22) ? true : false;
-				CommitOnSelChange = (fdfField.GetRight() & (1L << 26)) == (1L << 26) ? false : true;
+				if ((fdfField.GetRight() & (1L << 18)) == (1L << 18)) Edit = false;
+				if ((fdfField.GetRight() & (1L << 19)) == (1L << 19)) Sort = false;
+				if ((fdfField.GetRight() & (1L << 22)) == (1L << 22)) CheckSpelling = true;
+				if ((fdfField.GetRight() & (1L << 26)) == (1L << 26)) CommitOnSelChange = false;
 			}
 		}
 	}
