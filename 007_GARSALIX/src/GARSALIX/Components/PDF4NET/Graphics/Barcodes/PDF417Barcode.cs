@@ -292,10 +292,9 @@ namespace GARSALIX.Components.PDF4NET.Graphics.Barcodes
 			if (backColor != null)
 				Renderer.FillRectangle(left, top, Width, Height, backColor);
 			
-			// The drawing starts two modules in from the corner. The top offset also uses
-			// barWidth.
-			double currentLeft = left + 2 * barWidth;
-			double currentTop = top + 2 * barWidth;
+			// The drawing starts after the left and top quiet zones, measured in X-dimension units.
+			double currentLeft = left + leftQuietZone * barWidth;
+			double currentTop = top + topQuietZone * barWidth;
 
 			for (int rowIndex = 0; rowIndex < rowRuns.Length; rowIndex++)
 				RenderCodeword(currentLeft, currentTop + rowIndex * barHeight, barWidth, barHeight, rowRuns[rowIndex], barColor);
