@@ -528,8 +528,8 @@ namespace PdfRendering2
             pen.LineJoin = lineJoin;
             pen.StartCap = lineCap;
             pen.EndCap = lineCap;
-            // The miter limit is fixed at 1 whatever the state holds.
-            pen.MiterLimit = 1.0f;
+            // The state holds no miter limit, so the pen takes PDF's default of 10.
+            pen.MiterLimit = 10.0f;
             // GDI+ dash lengths and offset are in multiples of the pen width, so PDF lengths in
             // user units are divided by the width. For example, a dash of 6 with width 2 becomes
             // 3.
