@@ -905,7 +905,7 @@ namespace GARSALIX.Components.PDF4NET.Graphics.Fonts
 			//now create font and select it
 
 			IntPtr fHnd = f.ToHfont();
-			SelectObject(dc, fHnd);
+			IntPtr previousFont = SelectObject(dc, fHnd);
 
 			// A table value of 0 asks for the whole font file, starting from offset 0.
 			uint dwTable = 0;
@@ -919,7 +919,9 @@ namespace GARSALIX.Components.PDF4NET.Graphics.Fonts
 			//retrieve the font data into the allocated variable
 			GetFontData(dc, dwTable, dwOffset, fontData, length);
 
-			// The GDI handles are released only after the data is copied.
+			// The GDI handles are released only after the data is copied; a font is deleted only
+			// once the device context no longer has it selected.
+			SelectObject(dc, previousFont);
 			DeleteObject(fHnd);
 			DeleteDC(dc);
 			f.Dispose();
