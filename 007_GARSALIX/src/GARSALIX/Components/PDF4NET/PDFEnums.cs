@@ -67,7 +67,7 @@ namespace GARSALIX.Components.PDF4NET
 		None = 5,
 	}
 
-#if PDF4NET_SECOND_OUTPUTINTENTTYPE // second copy: pqbj.cs holds the one that is built
+#if PDF4NET_SECOND_OUTPUTINTENTTYPE // second copy: PDFOutputIntent.cs holds the one that is built
 	public enum PDFOutputIntentType
 	{
 		PDFX = 0,
