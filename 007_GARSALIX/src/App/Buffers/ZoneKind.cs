@@ -1,0 +1,8 @@
+namespace App.Buffers
+{
+	internal enum ZoneKind
+	{
+		Zone0 = 0,
+		Zone1 = 1,
+	}
+}

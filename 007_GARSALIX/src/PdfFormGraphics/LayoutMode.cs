@@ -1,0 +1,9 @@
+namespace PdfFormGraphics
+{
+	internal enum LayoutMode
+	{
+		Left = 0,
+		Center = 1,
+		Right = 2,
+	}
+}
