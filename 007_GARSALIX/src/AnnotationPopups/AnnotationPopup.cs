@@ -4,7 +4,7 @@ using System.Windows.Forms;
 using GARSALIX.Components.PDFView4NET;
 using GARSALIX.Components.PDFView4NET.Annotations;
 using GARSALIX.Components.PDFEngine.PDFObjects;
-using PdfRendering2;
+using ViewerRendering;
 using PdfContent;
 
 namespace AnnotationPopups

@@ -1,4 +1,4 @@
-using PdfRendering2;
+using ViewerRendering;
 using System;
 using System.Drawing;
 using System.Drawing.Imaging;

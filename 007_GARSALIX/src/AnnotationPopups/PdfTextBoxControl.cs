@@ -5,7 +5,7 @@ using System.Globalization;
 using System.Windows.Forms;
 using GARSALIX.Components.PDFEngine.PDFObjects;
 using GARSALIX.Components.PDFView4NET.Forms;
-using PdfRendering2;
+using ViewerRendering;
 
 namespace AnnotationPopups;
 

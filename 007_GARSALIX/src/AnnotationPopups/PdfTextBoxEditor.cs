@@ -1,6 +1,6 @@
 namespace AnnotationPopups
 {
-    using PdfRendering2;
+    using ViewerRendering;
     using GARSALIX.Components.PDFEngine;
     using GARSALIX.Components.PDFEngine.PDFObjects;
     using GARSALIX.Components.PDFView4NET;

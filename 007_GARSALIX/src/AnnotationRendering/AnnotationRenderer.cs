@@ -101,7 +101,7 @@ namespace AnnotationRendering
                     double[] identity = new double[] { 1, 0, 0, 1, 0, 0 };
                     PdfArray matrixArray = appearanceDictionary.GetArray(key, new PdfArray(identity));
                     PDFMatrix appearanceMatrix = new PDFMatrix(matrixArray.ToDoubleArray());
-                    double angle = PdfRendering2.MatrixGeometry.GetRotationAngle(appearanceMatrix);
+                    double angle = ViewerRendering.MatrixGeometry.GetRotationAngle(appearanceMatrix);
 
                     rectWidth = width;
                     rectHeight = height;

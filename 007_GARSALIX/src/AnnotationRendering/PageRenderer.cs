@@ -297,15 +297,15 @@ namespace AnnotationRendering
                     }
                 }
                 this.page.Document.GetEngineDocument().GetOrLoadPage(this.page.Document.Pages.IndexOf(this.page));
-                byte[] content = PdfRendering2.PageGeometry.GetPageContentBytes(this.page.GetPageDictionary());
-                PdfDictionary resources = PdfRendering2.PageGeometry.GetMergedResources(this.page.GetPageDictionary());
+                byte[] content = ViewerRendering.PageGeometry.GetPageContentBytes(this.page.GetPageDictionary());
+                PdfDictionary resources = ViewerRendering.PageGeometry.GetMergedResources(this.page.GetPageDictionary());
                 this.operators = new List<PdfRendering.OperatorContext>();
                 // The interpreter fills this.operators in the background, and the rasterizer is
                 // built over this same list. Reset later removes resourceCache's keys from the
                 // document table passed here as supplierData.
                 this.contentInterpreter = new PdfRendering.ContentStreamInterpreter(content, true, resources, supplierData, this.resourceCache, new PdfRendering.PdfGraphicsState(), this.operators, true);
                 this.contentInterpreter.AddCompletedHandler(new EventHandler<EventArgs>(this.OnContentLoadCompleted));
-                this.contentInterpreter.AddMessageHandler(new EventHandler<PdfRendering2.PageRenderingEventArgs>(this.OnRenderingError));
+                this.contentInterpreter.AddMessageHandler(new EventHandler<ViewerRendering.PageRenderingEventArgs>(this.OnRenderingError));
                 this.contentInterpreter.StartAsync();
             }
         }
@@ -313,7 +313,7 @@ namespace AnnotationRendering
         /// <summary>
         /// Passes a rendering error to the page view.
         /// </summary>
-        private void OnRenderingError(object sender, PdfRendering2.PageRenderingEventArgs e)
+        private void OnRenderingError(object sender, ViewerRendering.PageRenderingEventArgs e)
         {
             this.pageView.OnPageRenderingError(e);
         }
@@ -327,7 +327,7 @@ namespace AnnotationRendering
             // A new delegate instance removes the earlier one because delegate equality compares
             // target and method.
             if (this.contentInterpreter != null)
-                this.contentInterpreter.RemoveMessageHandler(new EventHandler<PdfRendering2.PageRenderingEventArgs>(this.OnRenderingError));
+                this.contentInterpreter.RemoveMessageHandler(new EventHandler<ViewerRendering.PageRenderingEventArgs>(this.OnRenderingError));
         }
 
         /// <summary>
@@ -362,7 +362,7 @@ namespace AnnotationRendering
                 this.pageRasterizer = new PdfRendering.PageRenderer(this.operators, 1d, 0d, false, false);
                 this.pageRasterizer.Completed += new EventHandler<EventArgs>(this.OnRenderCompleted);
                 this.pageRasterizer.Progress += new EventHandler<EventArgs>(this.OnImageRendered);
-                this.pageRasterizer.ErrorOccurred += new EventHandler<PdfRendering2.PageRenderingEventArgs>(this.OnRenderingError);
+                this.pageRasterizer.ErrorOccurred += new EventHandler<ViewerRendering.PageRenderingEventArgs>(this.OnRenderingError);
             }
             // Copied before every render so a change to the view's setting applies to the next
             // pass.
@@ -413,7 +413,7 @@ namespace AnnotationRendering
             // "annotations" as sender, so handlers must not assume the sender is the rasterizer.
             if (this.pageRasterizer != null)
             {
-                this.pageRasterizer.ErrorOccurred -= new EventHandler<PdfRendering2.PageRenderingEventArgs>(this.OnRenderingError);
+                this.pageRasterizer.ErrorOccurred -= new EventHandler<ViewerRendering.PageRenderingEventArgs>(this.OnRenderingError);
             }
 
             // Marked current before any renderFinished handler runs.
@@ -586,7 +586,7 @@ namespace AnnotationRendering
             double width = ((pageBounds.Width * 72d) / (horizontalResolution * (zoom / 100d)));
             double height = ((pageBounds.Height * 72d) / (verticalResolution * (zoom / 100d)));
             // Maps the visible rectangle into page space using the crop box and page rotation.
-            double[] visibleValues = PdfRendering2.PageGeometry.TransformRectangleForRotation(left, top, width, height, this.page.GetCropBoxValues(), ((int)this.page.Rotation));
+            double[] visibleValues = ViewerRendering.PageGeometry.TransformRectangleForRotation(left, top, width, height, this.page.GetCropBoxValues(), ((int)this.page.Rotation));
             PDFRectangle visibleArea = new PDFRectangle(visibleValues);
             // Defaults for a partial render; they are overwritten when the bitmap holds the whole
             // page.
@@ -1103,7 +1103,7 @@ namespace AnnotationRendering
             // Uses the bitmap's horizontal dpi for both axes, or 96 when no bitmap exists.
             float resolution = ((this.pageBitmap != null) && (this.pageBitmap.GetBitmap() != null)) ? this.pageBitmap.GetBitmap().HorizontalResolution : 96f;
             DisplayRectangle displayArea = new DisplayRectangle(this.displayLocation.X, this.displayLocation.Y, this.displaySize.Width, this.displaySize.Height);
-            PDFPoint devicePoint = PdfRendering2.PageGeometry.PagePointToDevice(point, displayArea, resolution, (this.currentZoom / 100d), ((int)this.page.Rotation), this.page.GetCropBoxValues());
+            PDFPoint devicePoint = ViewerRendering.PageGeometry.PagePointToDevice(point, displayArea, resolution, (this.currentZoom / 100d), ((int)this.page.Rotation), this.page.GetCropBoxValues());
             // Adding 0.5 before the cast rounds non-negative coordinates to nearest. Negative ones
             // truncate toward zero, so -2.3 becomes -1.
             return new System.Drawing.Point((int)(devicePoint.X + 0.5), (int)(devicePoint.Y + 0.5));
@@ -1119,7 +1119,7 @@ namespace AnnotationRendering
             // Inverse of ToDisplayPoint, using the same display rectangle, resolution and zoom.
             float resolution = (this.pageBitmap != null) ? this.pageBitmap.GetBitmap().HorizontalResolution : 96f;
             DisplayRectangle displayArea = new DisplayRectangle(this.displayLocation.X, this.displayLocation.Y, this.displaySize.Width, this.displaySize.Height);
-            return PdfRendering2.PageGeometry.DeviceToPagePoint(new PDFPoint(point), displayArea, resolution, (this.currentZoom / 100d), ((int)this.page.Rotation), this.page.GetCropBoxValues());
+            return ViewerRendering.PageGeometry.DeviceToPagePoint(new PDFPoint(point), displayArea, resolution, (this.currentZoom / 100d), ((int)this.page.Rotation), this.page.GetCropBoxValues());
         }
 
         /// <summary>
@@ -1135,8 +1135,8 @@ namespace AnnotationRendering
             DisplayRectangle displayArea = new DisplayRectangle(this.displayLocation.X, this.displayLocation.Y, this.displaySize.Width, this.displaySize.Height);
             System.Drawing.Point origin = new System.Drawing.Point(0, 0);
             System.Drawing.Point corner = new System.Drawing.Point(size.Width, size.Height);
-            PDFPoint pageOrigin = PdfRendering2.PageGeometry.DeviceToPagePoint(new PDFPoint(origin), displayArea, resolution, (this.currentZoom / 100d), ((int)this.page.Rotation), this.page.GetCropBoxValues());
-            PDFPoint pageCorner = PdfRendering2.PageGeometry.DeviceToPagePoint(new PDFPoint(corner), displayArea, resolution, (this.currentZoom / 100d), ((int)this.page.Rotation), this.page.GetCropBoxValues());
+            PDFPoint pageOrigin = ViewerRendering.PageGeometry.DeviceToPagePoint(new PDFPoint(origin), displayArea, resolution, (this.currentZoom / 100d), ((int)this.page.Rotation), this.page.GetCropBoxValues());
+            PDFPoint pageCorner = ViewerRendering.PageGeometry.DeviceToPagePoint(new PDFPoint(corner), displayArea, resolution, (this.currentZoom / 100d), ((int)this.page.Rotation), this.page.GetCropBoxValues());
             return new PDFSize((pageCorner.X - pageOrigin.X), (pageCorner.Y - pageOrigin.Y));
         }
 

@@ -151,7 +151,7 @@ namespace AnnotationTools
                 string unit;
                 // The call returns the converted distance and sets the unit text from the
                 // scale-and-unit string.
-                distance = PdfRendering2.AppearanceBuilder.ConvertPointToUnit(this.scaleAndUnit, distance, out unit);
+                distance = ViewerRendering.AppearanceBuilder.ConvertPointToUnit(this.scaleAndUnit, distance, out unit);
                 // Invariant culture keeps the decimal point fixed; up to three decimals are shown
                 // and trailing zeros are dropped.
                 string label = string.Format(System.Globalization.CultureInfo.InvariantCulture, "{0:0.###} {1}", new object[]

@@ -11,7 +11,7 @@ using GARSALIX.Components.PDF4NET.Text;
 
 using ErrorCorrection;
 using PdfCore;
-using PdfRendering2;
+using ViewerRendering;
 
 namespace ByteGrids
 {

@@ -30,13 +30,13 @@ namespace CharacterSets
             StringBuilder content = new StringBuilder();
             bool stroke = AppendColor(content, annotation.GetArray("/C", null), true);
             bool fill = AppendColor(content, annotation.GetArray("/IC", null), false);
-            content.Append(PdfRendering2.AppearanceBuilder.Format(lineWidth)).Append(" w\n");
+            content.Append(ViewerRendering.AppearanceBuilder.Format(lineWidth)).Append(" w\n");
             string paint = fill ? (stroke ? "B\n" : "f\n") : "S\n";
 
             switch (annotation.GetText("/Subtype", ""))
             {
                 case "/Square":
-                    content.Append(PdfRendering2.AppearanceBuilder.Format(lineWidth / 2, lineWidth / 2, width - lineWidth, height - lineWidth)).Append(" re\n").Append(paint);
+                    content.Append(ViewerRendering.AppearanceBuilder.Format(lineWidth / 2, lineWidth / 2, width - lineWidth, height - lineWidth)).Append(" re\n").Append(paint);
                     break;
                 case "/Circle":
                     AppendEllipse(content, lineWidth / 2, lineWidth / 2, width - lineWidth, height - lineWidth);
@@ -70,9 +70,9 @@ namespace CharacterSets
                     if (!stroke)
                         content.Append("0.8 0 0 RG 0.8 0 0 rg\n");
                     double fontSize = Math.Max(1, Math.Min(height * 0.6, (width - 8) / (0.65 * Math.Max(1, stampText.Length))));
-                    content.Append("2 w\n").Append(PdfRendering2.AppearanceBuilder.Format(2, 2, width - 4, height - 4)).Append(" re\nS\n");
-                    content.Append("BT\n/Helv ").Append(PdfRendering2.AppearanceBuilder.Format(fontSize)).Append(" Tf\n");
-                    content.Append(PdfRendering2.AppearanceBuilder.Format((width - 0.6 * fontSize * stampText.Length) / 2, (height - 0.7 * fontSize) / 2)).Append(" Td\n(");
+                    content.Append("2 w\n").Append(ViewerRendering.AppearanceBuilder.Format(2, 2, width - 4, height - 4)).Append(" re\nS\n");
+                    content.Append("BT\n/Helv ").Append(ViewerRendering.AppearanceBuilder.Format(fontSize)).Append(" Tf\n");
+                    content.Append(ViewerRendering.AppearanceBuilder.Format((width - 0.6 * fontSize * stampText.Length) / 2, (height - 0.7 * fontSize) / 2)).Append(" Td\n(");
                     content.Append(stampText.ToString().Replace("\\", "\\\\").Replace("(", "\\(").Replace(")", "\\)")).Append(") Tj\nET\n");
                     if (resources == null)
                         resources = StandardFontResources();
@@ -83,12 +83,12 @@ namespace CharacterSets
                     // corner), filled in the annotation colour (yellow without one).
                     if (!AppendColor(content, annotation.GetArray("/C", null), false))
                         content.Append("1 0.9 0 rg\n");
-                    content.Append("0 G 1 w\n").Append(PdfRendering2.AppearanceBuilder.Format(0.5, 0.5, width - 1, height - 1)).Append(" re\nB\n");
+                    content.Append("0 G 1 w\n").Append(ViewerRendering.AppearanceBuilder.Format(0.5, 0.5, width - 1, height - 1)).Append(" re\nB\n");
                     if (annotation.GetText("/Subtype", "") == "/Text")
                         for (double y = height * 0.75; y > height * 0.2; y -= height * 0.2)
-                            content.Append(PdfRendering2.AppearanceBuilder.Format(width * 0.2, y)).Append(" m ").Append(PdfRendering2.AppearanceBuilder.Format(width * 0.8, y)).Append(" l\n");
+                            content.Append(ViewerRendering.AppearanceBuilder.Format(width * 0.2, y)).Append(" m ").Append(ViewerRendering.AppearanceBuilder.Format(width * 0.8, y)).Append(" l\n");
                     else
-                        content.Append(PdfRendering2.AppearanceBuilder.Format(width * 0.65, height - 0.5)).Append(" m ").Append(PdfRendering2.AppearanceBuilder.Format(width * 0.65, height * 0.65)).Append(" l ").Append(PdfRendering2.AppearanceBuilder.Format(width - 0.5, height * 0.65)).Append(" l\n");
+                        content.Append(ViewerRendering.AppearanceBuilder.Format(width * 0.65, height - 0.5)).Append(" m ").Append(ViewerRendering.AppearanceBuilder.Format(width * 0.65, height * 0.65)).Append(" l ").Append(ViewerRendering.AppearanceBuilder.Format(width - 0.5, height * 0.65)).Append(" l\n");
                     content.Append("S\n");
                     break;
                 case "/Highlight":
@@ -180,7 +180,7 @@ namespace CharacterSets
                 case 4: op = "k"; break;
                 default: return false;
             }
-            content.Append(PdfRendering2.AppearanceBuilder.Format(color.ToDoubleArray())).Append(' ').Append(stroking ? op.ToUpperInvariant() : op).Append('\n');
+            content.Append(ViewerRendering.AppearanceBuilder.Format(color.ToDoubleArray())).Append(' ').Append(stroking ? op.ToUpperInvariant() : op).Append('\n');
             return true;
         }
 
@@ -190,7 +190,7 @@ namespace CharacterSets
                 return;
             double[] p = points.ToDoubleArray();
             for (int i = 0; i + 1 < p.Length; i += 2)
-                content.Append(PdfRendering2.AppearanceBuilder.Format(p[i] - llx, p[i + 1] - lly)).Append(i == 0 ? " m\n" : " l\n");
+                content.Append(ViewerRendering.AppearanceBuilder.Format(p[i] - llx, p[i + 1] - lly)).Append(i == 0 ? " m\n" : " l\n");
             if (close)
                 content.Append("h\n");
         }
@@ -200,11 +200,11 @@ namespace CharacterSets
             // Four Bezier arcs; 0.5523 is the control point distance of a quarter circle.
             double rx = width / 2, ry = height / 2, cx = x + rx, cy = y + ry;
             double kx = rx * 0.5523, ky = ry * 0.5523;
-            content.Append(PdfRendering2.AppearanceBuilder.Format(cx + rx, cy)).Append(" m\n");
-            content.Append(PdfRendering2.AppearanceBuilder.Format(cx + rx, cy + ky, cx + kx, cy + ry, cx, cy + ry)).Append(" c\n");
-            content.Append(PdfRendering2.AppearanceBuilder.Format(cx - kx, cy + ry, cx - rx, cy + ky, cx - rx, cy)).Append(" c\n");
-            content.Append(PdfRendering2.AppearanceBuilder.Format(cx - rx, cy - ky, cx - kx, cy - ry, cx, cy - ry)).Append(" c\n");
-            content.Append(PdfRendering2.AppearanceBuilder.Format(cx + kx, cy - ry, cx + rx, cy - ky, cx + rx, cy)).Append(" c\nh\n");
+            content.Append(ViewerRendering.AppearanceBuilder.Format(cx + rx, cy)).Append(" m\n");
+            content.Append(ViewerRendering.AppearanceBuilder.Format(cx + rx, cy + ky, cx + kx, cy + ry, cx, cy + ry)).Append(" c\n");
+            content.Append(ViewerRendering.AppearanceBuilder.Format(cx - kx, cy + ry, cx - rx, cy + ky, cx - rx, cy)).Append(" c\n");
+            content.Append(ViewerRendering.AppearanceBuilder.Format(cx - rx, cy - ky, cx - kx, cy - ry, cx, cy - ry)).Append(" c\n");
+            content.Append(ViewerRendering.AppearanceBuilder.Format(cx + kx, cy - ry, cx + rx, cy - ky, cx + rx, cy)).Append(" c\nh\n");
         }
 
         /// <summary>
@@ -227,16 +227,16 @@ namespace CharacterSets
                 switch (subtype)
                 {
                     case "/Highlight":
-                        content.Append(PdfRendering2.AppearanceBuilder.Format(left, bottom, right - left, top - bottom)).Append(" re\n");
+                        content.Append(ViewerRendering.AppearanceBuilder.Format(left, bottom, right - left, top - bottom)).Append(" re\n");
                         break;
                     case "/Squiggly":
                         double step = (top - bottom) / 8;
-                        content.Append(PdfRendering2.AppearanceBuilder.Format(left, lineY)).Append(" m\n");
+                        content.Append(ViewerRendering.AppearanceBuilder.Format(left, lineY)).Append(" m\n");
                         for (int k = 1; step > 0 && left + k * step <= right; k++)
-                            content.Append(PdfRendering2.AppearanceBuilder.Format(left + k * step, lineY + (k % 2) * step)).Append(" l\n");
+                            content.Append(ViewerRendering.AppearanceBuilder.Format(left + k * step, lineY + (k % 2) * step)).Append(" l\n");
                         break;
                     default:
-                        content.Append(PdfRendering2.AppearanceBuilder.Format(left, lineY)).Append(" m\n").Append(PdfRendering2.AppearanceBuilder.Format(right, lineY)).Append(" l\n");
+                        content.Append(ViewerRendering.AppearanceBuilder.Format(left, lineY)).Append(" m\n").Append(ViewerRendering.AppearanceBuilder.Format(right, lineY)).Append(" l\n");
                         break;
                 }
             }

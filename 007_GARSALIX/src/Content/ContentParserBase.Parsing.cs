@@ -1,6 +1,6 @@
 using GARSALIX.Components.PDF4NET.Graphics;
 using PdfCore;
-using PdfRendering2;
+using ViewerRendering;
 
 namespace Content
 {

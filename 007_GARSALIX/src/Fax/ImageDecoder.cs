@@ -10,7 +10,7 @@ using GARSALIX.Components.PDFEngine.PDFObjects;
 
 using PdfCore;
 using Compression;
-using PdfRendering2;
+using ViewerRendering;
 using PdfDictionary = GARSALIX.Components.PDFEngine.PDFObjects.PdfDictionary;
 
 namespace Fax

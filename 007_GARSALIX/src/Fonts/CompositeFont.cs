@@ -1,7 +1,7 @@
 using System.Collections;
 using System.Drawing.Drawing2D;
 using GARSALIX.Components.PDFEngine.PDFObjects;
-using PdfRendering2;
+using ViewerRendering;
 
 namespace Fonts
 {

@@ -4,7 +4,7 @@ using System.Drawing.Drawing2D;
 
 using GARSALIX.Components.PDFEngine.PDFObjects;
 using GARSALIX.Components.PDFView4NET;
-using PdfRendering2;
+using ViewerRendering;
 using Bits;
 
 namespace Fonts

@@ -1,7 +1,7 @@
 using System;
 using System.Collections;
 using System.Drawing.Drawing2D;
-using PdfRendering2;
+using ViewerRendering;
 
 namespace Fonts
 {

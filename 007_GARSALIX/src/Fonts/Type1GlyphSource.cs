@@ -4,7 +4,7 @@ using System.Drawing;
 using System.Drawing.Drawing2D;
 using System.IO;
 using TextSupport;
-using PdfRendering2;
+using ViewerRendering;
 
 namespace Fonts
 {

@@ -2,7 +2,7 @@ using System;
 using System.Collections;
 using System.Drawing.Drawing2D;
 using GARSALIX.Components.PDFView4NET;
-using PdfRendering2;
+using ViewerRendering;
 using TextSupport;
 
 namespace Fonts

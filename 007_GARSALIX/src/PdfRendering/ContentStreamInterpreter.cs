@@ -11,7 +11,7 @@ using System.Threading;
 using GARSALIX.Components.PDFEngine.PDFObjects;
 using GARSALIX.Components.PDFView4NET;
 using Fax;
-using PdfRendering2;
+using ViewerRendering;
 using Scales;
 using Fonts;
 using PdfCore;

@@ -6,7 +6,7 @@ using System.IO;
 using System.Threading;
 using GARSALIX.Components.PDFView4NET;
 using Scales;
-using PdfRendering2;
+using ViewerRendering;
 
 namespace PdfRendering
 {

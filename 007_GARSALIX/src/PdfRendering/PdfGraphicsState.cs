@@ -7,7 +7,7 @@ using System.Drawing;
 using System.Drawing.Drawing2D;
 using System.Drawing.Imaging;
 using PdfFunctions;
-using PdfRendering2;
+using ViewerRendering;
 using Fonts;
 
 namespace PdfRendering

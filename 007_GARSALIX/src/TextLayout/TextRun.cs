@@ -135,8 +135,8 @@ namespace TextLayout
 			slice.Text = this.text.Substring(start, length);
 			slice.FontName = this.fontName;
 			slice.FontSize = this.FontSize;
-			double angle = PdfRendering2.MatrixGeometry.GetRotationAngle(this.TextMatrix);
-			PdfRendering2.MatrixGeometry.GetScale(this.TextMatrix);
+			double angle = ViewerRendering.MatrixGeometry.GetRotationAngle(this.TextMatrix);
+			ViewerRendering.MatrixGeometry.GetScale(this.TextMatrix);
 			if (start + length >= this.glyphBounds.Length)
 			{
 				length = this.glyphBounds.Length - start;
@@ -170,8 +170,8 @@ namespace TextLayout
 		}
 		internal void RecalculateGlyphBounds()
 		{
-			double angle = PdfRendering2.MatrixGeometry.GetRotationAngle(this.TextMatrix);
-			PDFPoint scale = PdfRendering2.MatrixGeometry.GetScale(this.TextMatrix);
+			double angle = ViewerRendering.MatrixGeometry.GetRotationAngle(this.TextMatrix);
+			PDFPoint scale = ViewerRendering.MatrixGeometry.GetScale(this.TextMatrix);
 			this.scaledFontSize = scale.Y * this.fontSize;
 			List<PdfCore.Rectangle2> list = new List<PdfCore.Rectangle2>();
 			double totalWidth = 0.0;

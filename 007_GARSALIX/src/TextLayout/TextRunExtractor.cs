@@ -7,7 +7,7 @@ using GARSALIX.Components.PDFView4NET;
 using System.Collections.Generic;
 using StreamFilters;
 using PdfCore;
-using PdfRendering2;
+using ViewerRendering;
 using Fonts;
 
 namespace TextLayout

@@ -6,7 +6,7 @@ namespace App.Buffering
 {
     /// <summary>
     /// The members the operators of this interpreter call. Its operator loop is not in the tree and
-    /// nothing creates this class (the viewer renders through PdfRendering2.ContentInterpreter), so
+    /// nothing creates this class (the viewer renders through ViewerRendering.ContentInterpreter), so
     /// RenderForm and DrawText are plain stand-ins that record nothing.
     /// </summary>
     partial class ContentInterpreter

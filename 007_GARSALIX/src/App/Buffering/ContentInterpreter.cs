@@ -358,10 +358,10 @@ namespace App.Buffering
         private void SetTextRenderingMode()
         {
             double value = StreamFilters.DateFormatter.ParseNumber((byte[])this.operands.Pop());
-            this.CurrentState().SetTextRenderingMode((PdfRendering2.TextRenderMode)((int)value));
+            this.CurrentState().SetTextRenderingMode((ViewerRendering.TextRenderMode)((int)value));
 
             // Clipping text is not drawn as a clip here; it is reported through a rendering error.
-            if (this.CurrentState().GetTextRenderingMode() == PdfRendering2.TextRenderMode.Clip)
+            if (this.CurrentState().GetTextRenderingMode() == ViewerRendering.TextRenderMode.Clip)
                 this.RaiseRenderingError(PDFPageRenderingError.TextClipPath, "");
         }
 

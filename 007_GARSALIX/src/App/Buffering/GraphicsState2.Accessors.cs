@@ -20,8 +20,8 @@ namespace App.Buffering
         internal double[] GetDashArray() { return this.dashArray; }
         internal Annotations.ColorSpace2 GetStrokeColorSpace() { return this.strokeColorSpace; }
         internal Annotations.ColorSpace2 GetFillColorSpace() { return this.fillColorSpace; }
-        internal PdfRendering2.TextRenderMode GetTextRenderingMode() { return this.textRenderingMode; }
-        internal void SetTextRenderingMode(PdfRendering2.TextRenderMode value) { this.textRenderingMode = value; }
+        internal ViewerRendering.TextRenderMode GetTextRenderingMode() { return this.textRenderingMode; }
+        internal void SetTextRenderingMode(ViewerRendering.TextRenderMode value) { this.textRenderingMode = value; }
         internal App.Digest.GraphicsState2 GetFont() { return this.font; }
         internal void SetFont(App.Digest.GraphicsState2 value) { this.font = value; }
         internal double GetFontSize() { return this.fontSize; }

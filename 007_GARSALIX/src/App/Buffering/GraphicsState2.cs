@@ -41,7 +41,7 @@ namespace App.Buffering
         double[] dashArray;
         double dashPhase;
 
-        PdfRendering2.TextRenderMode textRenderingMode;
+        ViewerRendering.TextRenderMode textRenderingMode;
 
         double characterSpacing;
         double wordSpacing;
@@ -94,7 +94,7 @@ namespace App.Buffering
             this.dashPhase = 0.0;
             this.dashArray = null;
             this.savedGraphicsState = null;
-            this.textRenderingMode = PdfRendering2.TextRenderMode.Fill;
+            this.textRenderingMode = ViewerRendering.TextRenderMode.Fill;
             this.font = null;
             this.fontSize = 0.0;
             this.fontName = "";

@@ -4,7 +4,7 @@ namespace App.Internals
 {
     /// <summary>
     /// The members the operators of this renderer call. Its operator loop is not in the tree and
-    /// nothing creates this class (the viewer renders through PdfRendering2.ContentInterpreter), so
+    /// nothing creates this class (the viewer renders through ViewerRendering.ContentInterpreter), so
     /// the form, image and text drawing are plain stand-ins that draw nothing.
     /// </summary>
     internal partial class PdfContentRenderer

@@ -25,7 +25,7 @@ using PDFPrintContent = GARSALIX.Components.PDFView4NET.Printing.PDFPrintContent
 using PageScaling = GARSALIX.Components.PDFView4NET.Printing.PageScaling;
 using PageRenderingErrorEventArgs = GARSALIX.Components.PDFView4NET.PageRenderingErrorEventArgs;
 using PasswordRequestEventArgs = PdfCore.PasswordRequestEventArgs;
-using PdfDocument = PdfRendering2.PdfDocument;
+using PdfDocument = ViewerRendering.PdfDocument;
 
 namespace GARSALIX.Components.PDFRender4NET
 {

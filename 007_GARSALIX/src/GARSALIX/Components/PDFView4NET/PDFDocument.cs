@@ -23,7 +23,7 @@ namespace GARSALIX.Components.PDFView4NET
     {
         #region Private fields
 
-        private PdfRendering2.PdfDocument pdfParser;
+        private ViewerRendering.PdfDocument pdfParser;
         private Hashtable pdfParserContext;
         private Dictionary<string, object> pdfViewContext;
 
@@ -97,7 +97,7 @@ namespace GARSALIX.Components.PDFView4NET
             container.Add((System.ComponentModel.IComponent)this);
         }
 
-        internal PdfRendering2.PdfDocument GetEngineDocument()
+        internal ViewerRendering.PdfDocument GetEngineDocument()
         {
             return pdfParser;
         }
@@ -907,7 +907,7 @@ namespace GARSALIX.Components.PDFView4NET
             pdfFilePath = "";
             if (stream != null)
             {
-                PdfRendering2.PdfDocument p = new PdfRendering2.PdfDocument();
+                ViewerRendering.PdfDocument p = new ViewerRendering.PdfDocument();
                 p.PasswordRequired += new EventHandler<PdfCore.PasswordRequestEventArgs>(OnPasswordRequired);
                 p.RepairDamaged = true;
                 p.CompressStreams = true;

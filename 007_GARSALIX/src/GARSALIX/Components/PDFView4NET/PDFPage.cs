@@ -11,7 +11,7 @@ using GARSALIX.Components.PDFView4NET.Printing;
 using GARSALIX.Components.PDFView4NET.Text;
 using GARSALIX.Components.PDFEngine;
 using GARSALIX.Components.PDFEngine.PDFObjects;
-using PdfRendering2;
+using ViewerRendering;
 using TextLayout;
 
 namespace GARSALIX.Components.PDFView4NET

@@ -20,7 +20,7 @@ using PdfCore;
 using PdfFormInternals;
 using PdfFormsCompat;
 using PdfNavigation;
-using PdfRendering2;
+using ViewerRendering;
 using TextLayout;
 using PageRenderer = AnnotationRendering.PageRenderer;
 using ViewUpdateKind = AnnotationRendering.PageRenderer.ViewUpdateKind;

@@ -1,6 +1,6 @@
 using GARSALIX.Components.PDFEngine.PDFObjects;
 using Cryptography;
-using PdfRendering2;
+using ViewerRendering;
 using StreamFilters;
 using System;
 using System.IO;

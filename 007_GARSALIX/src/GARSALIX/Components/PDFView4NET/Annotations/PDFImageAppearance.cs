@@ -3,7 +3,7 @@ using GARSALIX.Components.PDFEngine;
 using GARSALIX.Components.PDFEngine.PDFObjects;
 using GARSALIX.Components.PDFView4NET.Graphics;
 using PdfFormGraphics;
-using PdfRendering2;
+using ViewerRendering;
 
 namespace GARSALIX.Components.PDFView4NET.Annotations
 {

@@ -4,7 +4,7 @@ using GARSALIX.Components.PDFEngine.PDFObjects;
 using GARSALIX.Components.PDFView4NET.Graphics;
 using System.Runtime.Serialization;
 using PdfContent;
-using PdfRendering2;
+using ViewerRendering;
 
 namespace GARSALIX.Components.PDFView4NET.Annotations
 {

@@ -4,7 +4,7 @@ namespace GARSALIX.Components.PDFView4NET.Annotations
     using GARSALIX.Components.PDFEngine.PDFObjects;
     using GARSALIX.Components.PDFView4NET;
     using GARSALIX.Components.PDFView4NET.Actions;
-    using PdfRendering2;
+    using ViewerRendering;
     using System;
     using System.Runtime.Serialization;
 

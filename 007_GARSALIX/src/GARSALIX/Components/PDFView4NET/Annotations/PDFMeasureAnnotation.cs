@@ -234,7 +234,7 @@ namespace GARSALIX.Components.PDFView4NET.Annotations
 					string matchesValue = "pt";
 
 					// ...parse distance unit and real distance value
-					PdfRendering2.AppearanceBuilder.ConvertPointToUnit(value, 1.0, out matchesValue);
+					ViewerRendering.AppearanceBuilder.ConvertPointToUnit(value, 1.0, out matchesValue);
 
 					// /X, /D and /A are replaced with new arrays instead of being edited in place,
 					// so any extra format items from a loaded document are dropped.
@@ -619,7 +619,7 @@ namespace GARSALIX.Components.PDFView4NET.Annotations
 				string scaleValue = MEASURE_VP.GetObjectText("/R", "1 pt = 1 pt");
 				// The scale text converts points into the user's unit. If there is no /Measure
 				// dictionary, the distance stays in "pt".
-				distance = PdfRendering2.AppearanceBuilder.ConvertPointToUnit(scaleValue, distance, out unit);
+				distance = ViewerRendering.AppearanceBuilder.ConvertPointToUnit(scaleValue, distance, out unit);
 			}
 
 			// InvariantCulture keeps a dot as the decimal separator on every locale. "0.###" keeps
@@ -1755,7 +1755,7 @@ namespace GARSALIX.Components.PDFView4NET.Annotations
 		internal override void CreateAppearance()
 		{
 			// ..create appearance stream data
-			PDFeObjs.PdfStreamObject oFormXObject = PdfRendering2.AppearanceBuilder.BuildAppearance(this.GetDictionary(), null, null);
+			PDFeObjs.PdfStreamObject oFormXObject = ViewerRendering.AppearanceBuilder.BuildAppearance(this.GetDictionary(), null, null);
 
 			// ..wrap the appearance stream
 			this.appearance = new PDFAnnotationAppearance(oFormXObject);

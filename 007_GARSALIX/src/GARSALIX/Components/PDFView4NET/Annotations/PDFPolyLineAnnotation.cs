@@ -6,7 +6,7 @@ using GARSALIX.Components.PDFView4NET.Graphics;
 using GARSALIX.Components.PDFEngine.PDFObjects;
 using GARSALIX.Components.PDFEngine;
 using PdfContent;
-using PdfRendering2;
+using ViewerRendering;
 
 namespace GARSALIX.Components.PDFView4NET.Annotations
 {

@@ -4,7 +4,7 @@ using System.ComponentModel;
 using System.Runtime.Serialization;
 using GARSALIX.Components.PDFView4NET.Graphics;
 using PdfContent;
-using PdfRendering2;
+using ViewerRendering;
 
 namespace GARSALIX.Components.PDFView4NET.Annotations
 {

@@ -219,7 +219,7 @@ namespace GARSALIX.Components.PDFView4NET.Annotations
 		{
 			// A fresh appearance is built from the current dictionary each call, replacing any
 			// /AP.
-			PdfStreamObject appStream = PdfRendering2.AppearanceBuilder.BuildAppearance(GetDictionary(), null, null);
+			PdfStreamObject appStream = ViewerRendering.AppearanceBuilder.BuildAppearance(GetDictionary(), null, null);
 			appearance = new PDFAnnotationAppearance(appStream);
 			PdfDictionary normScheme = new PdfDictionary();
 			normScheme["/N"] = appearance.GetAnnotationDictionary();

@@ -174,7 +174,7 @@ namespace GARSALIX.Components.PDFView4NET.Annotations
                                     {
                                         // The image pixels get the opacity too, and the cached
                                         // metafile is cleared so the next draw uses the new image.
-                                        PdfRendering2.ImageOpacityEditor.SetImageOpacity(img, value / 100);
+                                        ViewerRendering.ImageOpacityEditor.SetImageOpacity(img, value / 100);
                                         normal.SetMetafile(null);
                                     }
                                 }
@@ -298,7 +298,7 @@ namespace GARSALIX.Components.PDFView4NET.Annotations
             // again.
             if (Icon != PDFStampAnnotationIcon.Custom)
             {
-                PdfStreamObject apdict = PdfRendering2.AppearanceBuilder.BuildAppearance(GetDictionary(), null, null);
+                PdfStreamObject apdict = ViewerRendering.AppearanceBuilder.BuildAppearance(GetDictionary(), null, null);
                 appearance = new PDFAnnotationAppearance(apdict);
                 PdfDictionary an = new PdfDictionary();
                 an["/N"] = appearance.GetAnnotationDictionary();

@@ -243,7 +243,7 @@ namespace GARSALIX.Components.PDFView4NET.Annotations
                                     {
                                         // The cached metafile is cleared so the next draw uses the
                                         // new image opacity.
-                                        PdfRendering2.ImageOpacityEditor.SetImageOpacity(img, value/100);
+                                        ViewerRendering.ImageOpacityEditor.SetImageOpacity(img, value/100);
                                         normal.SetMetafile(null);
                                     }
                                 }
@@ -328,7 +328,7 @@ namespace GARSALIX.Components.PDFView4NET.Annotations
             // Custom icons keep their existing appearance.
             if (Icon != PDFTextAnnotationIcon.Custom)
             {
-                PdfStreamObject apdict = PdfRendering2.AppearanceBuilder.BuildAppearance(GetDictionary(), null, null);
+                PdfStreamObject apdict = ViewerRendering.AppearanceBuilder.BuildAppearance(GetDictionary(), null, null);
                 appearance = new PDFAnnotationAppearance(apdict);
                 PdfDictionary an = new PdfDictionary();
                 an["/N"] = appearance.GetAnnotationDictionary();

@@ -1,6 +1,6 @@
 using System;
 using System.Runtime.Serialization;
-using PdfRendering2;
+using ViewerRendering;
 using GARSALIX.Components.PDFEngine.PDFObjects;
 using GARSALIX.Components.PDFView4NET.Annotations;
 using GARSALIX.Components.PDFView4NET.Graphics;

@@ -28,14 +28,14 @@ namespace GARSALIX.Components.PDFView4NET.Text {
 			for (int i = 0; i < this.textRuns.Count; i++) {
 				// The rotation angle is converted from radians to degrees; for example, pi/2 gives
 				// 90.
-				double radiance = PdfRendering2.MatrixGeometry.GetRotationAngle(this.textRuns[i].TextMatrix);
+				double radiance = ViewerRendering.MatrixGeometry.GetRotationAngle(this.textRuns[i].TextMatrix);
 				this.textRuns[i].Orientation = 180.0 * radiance / Math.PI;
 				PDFRectangle bounds = this.textRuns[i].Bounds;
 				double x, y;
 				// The upper-right corner is rotated back about the lower-left corner to undo the
 				// text rotation, and the corners are swapped if they end up reversed so that LL
 				// stays the minimum.
-				PdfRendering2.MatrixGeometry.RotatePoint(bounds.LLX, bounds.LLY, bounds.URX, bounds.URY, -this.textRuns[i].Orientation, out x, out y);
+				ViewerRendering.MatrixGeometry.RotatePoint(bounds.LLX, bounds.LLY, bounds.URX, bounds.URY, -this.textRuns[i].Orientation, out x, out y);
 				bounds.URX = x;
                 if (bounds.LLX > bounds.URX) {
 					double tmp = bounds.LLX;
@@ -55,7 +55,7 @@ namespace GARSALIX.Components.PDFView4NET.Text {
 
 				for (int j = 0; j < this.textRuns[i].GlyphBounds.Length; j++) {
 					bounds = this.textRuns[i].GlyphBounds[j];
-					PdfRendering2.MatrixGeometry.RotatePoint(bounds.LLX, bounds.LLY, bounds.URX, bounds.URY, -this.textRuns[i].Orientation, out x, out y);
+					ViewerRendering.MatrixGeometry.RotatePoint(bounds.LLX, bounds.LLY, bounds.URX, bounds.URY, -this.textRuns[i].Orientation, out x, out y);
 					bounds.URX = x;
 					if (bounds.LLX > bounds.URX) {
 						double tmp = bounds.LLX;

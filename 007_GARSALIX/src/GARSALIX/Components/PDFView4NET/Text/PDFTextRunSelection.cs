@@ -94,7 +94,7 @@ namespace GARSALIX.Components.PDFView4NET.Text {
 		/// </summary>
 		public PDFMatrix TextMatrix {
 			get {
-				double radiance = PdfRendering2.MatrixGeometry.GetRotationAngle(TextRun.TextMatrix);
+				double radiance = ViewerRendering.MatrixGeometry.GetRotationAngle(TextRun.TextMatrix);
 				// This is a pure rotation by the run's angle, placed at the first selected glyph's
 				// lower-left corner.
 				return new PDFMatrix(Math.Cos(radiance), Math.Sin(radiance), -Math.Sin(radiance), Math.Cos(radiance), textRun.GlyphBounds[selectionStart].LLX, textRun.GlyphBounds[selectionStart].LLY);

@@ -61,7 +61,7 @@ namespace GARSALIX.Components.PDFView4NET.Text
 			double[] cropBox = page.GetCropBoxValues();
 			int rotation = (int)page.Rotation;
 			PDFMatrix pageRotation = new PDFMatrix();
-			PdfRendering2.PageGeometry.ApplyPageRotation(cropBox[0], cropBox[1], cropBox[2], cropBox[3], rotation, pageRotation);
+			ViewerRendering.PageGeometry.ApplyPageRotation(cropBox[0], cropBox[1], cropBox[2], cropBox[3], rotation, pageRotation);
 			// This is a copy of the page rotation matrix, used below as the transform into page
 			// space.
 			PDFMatrix invPageRotation = new PDFMatrix(pageRotation);

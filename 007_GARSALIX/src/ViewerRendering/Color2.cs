@@ -1,0 +1,24 @@
+using System.Drawing;
+
+namespace ViewerRendering
+{
+	internal abstract class Color2
+	{
+		public virtual Color ToGdiColor()
+		{
+			return ToGdiColor(1.0);
+		}
+
+		public virtual Color ToGdiColor(double alpha)
+		{
+			var b = (byte)(255.0 * alpha + 0.5);
+			return Color.FromArgb(b, 0, 0, 0);
+		}
+
+		internal virtual Color2 Clone()
+		{
+			return this;
+		}
+
+	}
+}

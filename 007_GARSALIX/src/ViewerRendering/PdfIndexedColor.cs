@@ -1,0 +1,61 @@
+namespace ViewerRendering
+{
+    using System;
+    using System.Globalization;
+    using System.Drawing;
+
+    /// <summary>
+    /// A colour given as an index into an IndexedColorSpace. The colour space resolves it to a base
+    /// colour when it is drawn.
+    /// </summary>
+    internal class PdfIndexedColor : Color2
+    {
+        private IndexedColorSpace colorSpace;
+        private int colorIndex;
+
+        public PdfIndexedColor(IndexedColorSpace colorSpace)
+        {
+            this.colorSpace = colorSpace;
+        }
+
+        public PdfIndexedColor(int colorIndex, IndexedColorSpace colorSpace) : this(colorSpace)
+        {
+            this.colorIndex = colorIndex;
+        }
+
+        public void SetColorIndex(int value)
+        {
+            // This check tests the index that is already stored, not the new value.
+            if (colorIndex < 0 || colorIndex > colorSpace.GetHighValue())
+            {
+                throw new ArgumentOutOfRangeException("ColorIndex", value, "ColorIndex cannot be less than zero or greater than the number of samples in the base colorspace.");
+            }
+            colorIndex = value;
+        }
+
+        public override string ToString()
+        {
+            return string.Format(CultureInfo.InvariantCulture, "{0:0.######}", new object[]
+            {
+                colorIndex
+            });
+        }
+
+        public override Color ToGdiColor(double alpha)
+        {
+            double[] components = new double[1];
+            // The index is passed as the single component to the colour space's ToColor.
+            components[0] = colorIndex;
+            return colorSpace.ToColor(components).ToGdiColor(alpha);
+        }
+
+        internal override Color2 Clone()
+        {
+            // Copies through SetColorIndex, so the range check runs against the new object's
+            // starting index of 0.
+            var indexedColor = new PdfIndexedColor(colorSpace);
+            indexedColor.SetColorIndex(colorIndex);
+            return indexedColor;
+        }
+    }
+}

@@ -1,0 +1,14 @@
+namespace ViewerRendering
+{
+	internal enum TextRenderMode
+	{
+		Fill = 0,
+		Stroke = 1,
+		FillStroke = 2,
+		Invisible = 3,
+		FillClip = 4,
+		StrokeClip = 5,
+		FillStrokeClip = 6,
+		Clip = 7,
+	}
+}
