@@ -1,6 +1,6 @@
 namespace Transforms
 {
-	internal interface ITransformSource : Filters2.IGlyphSource
+	internal interface ITransformSource : WaveletFilters.IGlyphSource
 	{
 		/// <summary>
 		/// new hides IGlyphSource.GetFont, which has the same signature. A call made through

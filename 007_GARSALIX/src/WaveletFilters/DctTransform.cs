@@ -1,4 +1,4 @@
-namespace Filters2
+namespace WaveletFilters
 {
 	/// <summary>
 	/// Two-band lifting transform on double arrays. Each pass reads values written by the pass

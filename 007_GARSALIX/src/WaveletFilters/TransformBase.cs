@@ -1,4 +1,4 @@
-namespace Filters2
+namespace WaveletFilters
 {
 	/// <summary>
 	/// Base of the two-band wavelet lifting transforms (DctTransform): the forward (jly) and

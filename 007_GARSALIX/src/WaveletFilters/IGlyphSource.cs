@@ -1,4 +1,4 @@
-namespace Filters2
+namespace WaveletFilters
 {
 	internal interface IGlyphSource
 	{
