@@ -4,7 +4,7 @@ using GARSALIX.Components.PDF4NET.Graphics;
 
 namespace App.Util
 {	
-	class ContextDecoder:Forms2.StreamDecoderBase
+	class ContextDecoder:CanvasTextLayout.StreamDecoderBase
 	{
        internal int[,] CodeTable;
 

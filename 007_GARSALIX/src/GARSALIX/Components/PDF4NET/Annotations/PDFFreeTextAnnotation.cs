@@ -8,7 +8,7 @@ using System.Globalization;
 using App.Digest;
 using ByteGrids;
 using Content;
-using Forms2;
+using CanvasTextLayout;
 
 namespace GARSALIX.Components.PDF4NET.Annotations
 {

@@ -197,7 +197,7 @@ namespace GARSALIX.Components.PDF4NET.Forms
                 pdfTextFormatOptions.BreakLongWords = true;
                 // Long words are broken so that no wrapped line goes past the inner width, which
                 // is the box width minus the border and 2 units of padding on each side.
-                lines = Forms2.FormField.PartitionText(text, font, rct.Width - 2 * (visibleRectangle.LLX + 2), pdfTextFormatOptions);
+                lines = CanvasTextLayout.FormField.PartitionText(text, font, rct.Width - 2 * (visibleRectangle.LLX + 2), pdfTextFormatOptions);
                 if (!isXFA)
                     fy = rct.Height - 2 - font.Size * lineSpace;
                 else fy = rct.Height - 1 - font.AbsoluteHeight;

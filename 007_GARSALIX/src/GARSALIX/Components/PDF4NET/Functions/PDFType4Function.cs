@@ -3,7 +3,7 @@ using System.Collections.Generic;
 using System.Globalization;
 using GARSALIX.Components.PDF4NET;
 using GARSALIX.Components.PDF4NET.Cos;
-using Forms2;
+using CanvasTextLayout;
 using ByteGrids;
 
 

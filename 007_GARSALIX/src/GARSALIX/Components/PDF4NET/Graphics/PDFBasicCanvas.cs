@@ -6,7 +6,7 @@ using Content;
 using GraphicsState2 = Content.GraphicsState2;
 using ByteGrids;
 using Grouping;
-using Forms2;
+using CanvasTextLayout;
 using GARSALIX.Components.PDF4NET.Actions;
 using GARSALIX.Components.PDF4NET.Annotations;
 using GARSALIX.Components.PDF4NET.Cos;

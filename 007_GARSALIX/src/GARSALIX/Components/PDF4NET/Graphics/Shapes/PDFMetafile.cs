@@ -46,7 +46,7 @@ namespace GARSALIX.Components.PDF4NET.Graphics.Shapes
         private PDFLineCap lineCap;
         private PDFLineJoin lineJoin;
         private PDFRgbColor brushColor = new PDFRgbColor(255, 255, 255);
-        private Forms2.BrushStyle brushStyle;
+        private CanvasTextLayout.BrushStyle brushStyle;
         private PDFHatchType hatchStyle;
         private PDFRgbColor bkColor = new PDFRgbColor(255, 255, 255);
         private Filters.BackgroundMode bkMode = Filters.BackgroundMode.Opaque;
@@ -1044,16 +1044,16 @@ namespace GARSALIX.Components.PDF4NET.Graphics.Shapes
 
         private void WmfCreateBrushIndirect(byte[] data)
         {
-            brushStyle = (Forms2.BrushStyle)Sentinel.GetUInt16(data, 0);
+            brushStyle = (CanvasTextLayout.BrushStyle)Sentinel.GetUInt16(data, 0);
 
             brushColor = new PDFRgbColor(data[2], data[3], data[4]);
 
-            if (brushStyle == Forms2.BrushStyle.BS_HATCHED)
+            if (brushStyle == CanvasTextLayout.BrushStyle.BS_HATCHED)
             {
                 hatchStyle = (PDFHatchType)Sentinel.GetUInt16(data, 6);
             }
 
-            if (brushStyle == Forms2.BrushStyle.BS_NULL)
+            if (brushStyle == CanvasTextLayout.BrushStyle.BS_NULL)
             {
                 brushColor = null;
             }
@@ -1625,25 +1625,25 @@ namespace GARSALIX.Components.PDF4NET.Graphics.Shapes
             int brushIndex = Sentinel.GetUInt32(data, index);
             index += sizeof(int);
 
-            brushStyle = (Forms2.BrushStyle)Sentinel.GetUInt32(data, index);
+            brushStyle = (CanvasTextLayout.BrushStyle)Sentinel.GetUInt32(data, index);
             index += sizeof(int);
 
             brushColor = new PDFRgbColor(data[index], data[index + 1], data[index + 2]);
             index += sizeof(uint);
 
-            if (brushStyle == Forms2.BrushStyle.BS_HATCHED)
+            if (brushStyle == CanvasTextLayout.BrushStyle.BS_HATCHED)
             {
                 hatchStyle = (PDFHatchType)(Sentinel.GetUInt32(data, index));
             }
 
-            if (brushStyle == Forms2.BrushStyle.BS_NULL)
+            if (brushStyle == CanvasTextLayout.BrushStyle.BS_NULL)
             {
                 brushColor = null;
             }
 
             PDFBrush brush = null;
 
-            if (brushStyle == Forms2.BrushStyle.BS_HATCHED)
+            if (brushStyle == CanvasTextLayout.BrushStyle.BS_HATCHED)
             {
                 PDFHatchBrush hatchBrush = new PDFHatchBrush(hatchStyle);
                 hatchBrush.HatchHorizontalSize = this.Width / 100.0;

@@ -1,4 +1,4 @@
-namespace Forms2
+namespace CanvasTextLayout
 {
 	/// <summary>
 	/// A fixed array of doubles; m_top is -1 and m_count is 0 while it is empty.

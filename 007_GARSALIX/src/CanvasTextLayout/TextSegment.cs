@@ -1,7 +1,7 @@
 using GARSALIX.Components.PDF4NET.Graphics;
 using GARSALIX.Components.PDF4NET.Graphics.Fonts;
 
-namespace Forms2
+namespace CanvasTextLayout
 {
 	/// <summary>
 	/// A run of HTML text drawn with one font, pen and brush.

@@ -4,7 +4,7 @@ using GARSALIX.Components.PDF4NET.Graphics;
 using GARSALIX.Components.PDF4NET.Graphics.Fonts;
 using GARSALIX.Components.PDF4NET.Graphics.Shapes;
 
-namespace Forms2
+namespace CanvasTextLayout
 {
 	/// <summary>
 	/// Text layout for the PDF4NET canvas: the text rendering mode, the placement of aligned text

@@ -4,7 +4,7 @@ using Cloning;
 using GARSALIX.Components.PDF4NET.Graphics;
 using GARSALIX.Components.PDF4NET.Graphics.Fonts;
 
-namespace Forms2
+namespace CanvasTextLayout
 {
 	/// <summary>
 	/// Splits simple HTML into runs: &lt;b&gt;, &lt;i&gt;, &lt;u&gt;, &lt;s&gt;, &lt;sup&gt;,

@@ -2,7 +2,7 @@ using GARSALIX.Components.PDF4NET.Cos;
 using GARSALIX.Components.PDF4NET.Graphics.ColorSpaces;
 using GARSALIX.Components.PDF4NET.Graphics;
 
-namespace Forms2
+namespace CanvasTextLayout
 {
     /// <summary>
     /// Shared base for decoders that reuse the Huffman, arithmetic and MMR decoders owned by one

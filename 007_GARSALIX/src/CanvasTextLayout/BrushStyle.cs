@@ -1,4 +1,4 @@
-namespace Forms2
+namespace CanvasTextLayout
 {
 	/// <summary>
 	/// GDI brush styles (lbStyle of a LOGBRUSH) read from metafile records.

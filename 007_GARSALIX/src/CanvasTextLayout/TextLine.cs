@@ -1,7 +1,7 @@
 using System.Collections.Generic;
 using GARSALIX.Components.PDF4NET.Graphics.Fonts;
 
-namespace Forms2
+namespace CanvasTextLayout
 {
 	/// <summary>
 	/// One line of an HTML text box: its runs, their total width and the largest of their fonts.
