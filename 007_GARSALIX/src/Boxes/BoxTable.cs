@@ -14,7 +14,7 @@ namespace Boxes {
 
         private readonly ArrayList entries = ArrayList.Synchronized(new ArrayList(10));
         protected internal BoxTable(byte[] data) {
-            entryCount = cf.yb.iqs(data, CountOffset);
+            entryCount = ByteOrder.yb.iqs(data, CountOffset);
             // Bounds the count so every 12-byte record lies inside data. A 200-byte buffer allows
             // at most (200 − 132) / 12 = 5 entries. Any buffer under 144 bytes makes the limit
             // zero or negative, so it admits no entries.
@@ -29,9 +29,9 @@ namespace Boxes {
             // Each record holds type, offset and length, four bytes each. The step of 12 below
             // must equal BoxEntry.RecordSize.
             for (index = 0; index < entryCount; index++) {
-                type = cf.yb.iqs(data, position);
-                offset = cf.yb.iqs(data, position + 4);
-                length = cf.yb.iqs(data, position + 8);
+                type = ByteOrder.yb.iqs(data, position);
+                offset = ByteOrder.yb.iqs(data, position + 4);
+                length = ByteOrder.yb.iqs(data, position + 8);
                 entries.Add(new BoxEntry(type, offset, length));
                 position += 12;
             }
@@ -74,11 +74,11 @@ namespace Boxes {
         internal int Length;
         internal int Code;
         protected internal DataBox(int type, byte[] data, int offset, int length) : base(type, data, offset, length) {
-            Code = cf.yb.iqs(data, offset);
+            Code = ByteOrder.yb.iqs(data, offset);
             offset = offset + 4;
-            Flags = cf.yb.iqs(data, offset);
+            Flags = ByteOrder.yb.iqs(data, offset);
             offset = offset + 4;
-            Length = cf.yb.iqs(data, offset);
+            Length = ByteOrder.yb.iqs(data, offset);
             offset = offset + 4;
             // The stored length counts one more than the payload, so Length 5 copies 4 bytes. Zero
             // or negative lengths, and payloads running past the end of data, are rejected before
@@ -96,9 +96,9 @@ namespace Boxes {
         internal int Flags;
         internal int Code;
         protected internal StringBox(int type, byte[] data, int offset, int length) : base(type, data, offset, length) {
-            Code = cf.yb.iqs(data, offset);
+            Code = ByteOrder.yb.iqs(data, offset);
             offset = offset + 4;
-            Flags = cf.yb.iqs(data, offset);
+            Flags = ByteOrder.yb.iqs(data, offset);
             offset = offset + 4;
             int nameLength = 0;
             // The name runs to the first zero byte, which is not copied. Without a zero byte
@@ -119,11 +119,11 @@ namespace Boxes {
         internal int Offset;
         internal int Id;
         protected internal DescriptorBox(int type, byte[] data, int offset) : base(type, data, offset, offset + 8) {
-            Id = cf.yb.iqs(data, offset);
-            Offset = cf.yb.iqs(data, offset + 4);
-            Primary = cf.yb.iqo(data, offset + 4);
-            Secondary = cf.yb.iqo(data, offset + 12);
-            Flags = cf.yb.iqs(data, offset + 12);
+            Id = ByteOrder.yb.iqs(data, offset);
+            Offset = ByteOrder.yb.iqs(data, offset + 4);
+            Primary = ByteOrder.yb.iqo(data, offset + 4);
+            Secondary = ByteOrder.yb.iqo(data, offset + 12);
+            Flags = ByteOrder.yb.iqs(data, offset + 12);
         }
     }
 
@@ -132,9 +132,9 @@ namespace Boxes {
         internal long Vertical;
         internal long Scale;
         protected internal FixedPointBox(int type, byte[] data, int offset, int length) : base(type, data, offset, length) {
-            Horizontal = cf.yb.iqs(data, offset + 8);
-            Vertical = cf.yb.iqs(data, offset + 12);
-            Scale = cf.yb.iqs(data, offset + 16);
+            Horizontal = ByteOrder.yb.iqs(data, offset + 8);
+            Vertical = ByteOrder.yb.iqs(data, offset + 12);
+            Scale = ByteOrder.yb.iqs(data, offset + 16);
         }
 
         /// <summary>
@@ -150,9 +150,9 @@ namespace Boxes {
         internal long Maximum;
         internal long Minimum;
         protected internal ExtendedFixedPointBox(int type, byte[] data, int offset, int length) : base(type, data, offset, length) {
-            Minimum = cf.yb.iqs(data, offset + 8);
-            Maximum = cf.yb.iqs(data, offset + 12);
-            Mean = cf.yb.iqs(data, offset + 16);
+            Minimum = ByteOrder.yb.iqs(data, offset + 8);
+            Maximum = ByteOrder.yb.iqs(data, offset + 12);
+            Mean = ByteOrder.yb.iqs(data, offset + 16);
         }
     }
 }
@@ -228,27 +228,27 @@ namespace Headers {
         private static readonly int ExtentOffset = BandsOffset + 4;
         private static readonly int PrecisionOffset = ExtentOffset + IntTriple.Size;
         private static readonly int ReservedOffset = PrecisionOffset + 4;
-        internal static int Signature = cf.yb.iqs(System.Text.Encoding.ASCII.GetBytes("psca"), 0);
+        internal static int Signature = ByteOrder.yb.iqs(System.Text.Encoding.ASCII.GetBytes("psca"), 0);
 
         internal StreamHeader(byte[] data) {
             LengthOffset = 0;
-            Length = cf.yb.iqs(data, LengthOffset);
-            Width = cf.yb.iqs(data, WidthOffset);
-            Height = cf.yb.iqs(data, HeightOffset);
-            Depth = cf.yb.iqs(data, DepthOffset);
-            Rows = cf.yb.iqs(data, RowsOffset);
-            Columns = cf.yb.iqs(data, ColumnsOffset);
-            Tiles = cf.yb.iqs(data, TilesOffset);
-            Flags = cf.yb.iqs(data, FlagsOffset);
-            Origin = cf.yb.iqs(data, OriginOffset);
-            Stride = cf.yb.iqs(data, StrideOffset);
-            Quality = cf.yb.iqs(data, QualityOffset);
-            Mode = cf.yb.iqs(data, ModeOffset);
-            Bands = cf.yb.iqs(data, BandsOffset);
-            Precision = cf.yb.iqs(data, PrecisionOffset);
-            Markers = cf.yb.iqp(data, MarkersOffset);
-            Info = cf.yb.iqq(data, InfoOffset);
-            Extent = cf.yb.iqo(data, ExtentOffset);
+            Length = ByteOrder.yb.iqs(data, LengthOffset);
+            Width = ByteOrder.yb.iqs(data, WidthOffset);
+            Height = ByteOrder.yb.iqs(data, HeightOffset);
+            Depth = ByteOrder.yb.iqs(data, DepthOffset);
+            Rows = ByteOrder.yb.iqs(data, RowsOffset);
+            Columns = ByteOrder.yb.iqs(data, ColumnsOffset);
+            Tiles = ByteOrder.yb.iqs(data, TilesOffset);
+            Flags = ByteOrder.yb.iqs(data, FlagsOffset);
+            Origin = ByteOrder.yb.iqs(data, OriginOffset);
+            Stride = ByteOrder.yb.iqs(data, StrideOffset);
+            Quality = ByteOrder.yb.iqs(data, QualityOffset);
+            Mode = ByteOrder.yb.iqs(data, ModeOffset);
+            Bands = ByteOrder.yb.iqs(data, BandsOffset);
+            Precision = ByteOrder.yb.iqs(data, PrecisionOffset);
+            Markers = ByteOrder.yb.iqp(data, MarkersOffset);
+            Info = ByteOrder.yb.iqq(data, InfoOffset);
+            Extent = ByteOrder.yb.iqo(data, ExtentOffset);
             int index;
             for (index = 0; index < Reserved.Length; index++) {
                 Reserved[index] = data[ReservedOffset + index];
@@ -566,15 +566,15 @@ namespace Bookmarks {
         private DataBlock firstBlock;
         private DataBlock secondBlock;
         private DataBlock thirdBlock;
-        private readonly dl.aae transformSpec;
+        private readonly Jpeg2000Specs.aae transformSpec;
         private readonly bool transformDisabled;
         private readonly IBookmarkSource source;
         private int transformType = 0;
         private readonly int[] bitDepths;
-        private readonly dl.aam reversibleSpec;
+        private readonly Jpeg2000Specs.aam reversibleSpec;
         private readonly IntDataBlock cache = new IntDataBlock();
         private readonly int[][] outputs = new int[3][];
-        internal ColorTransform(IBookmarkSource source, dl.aaf specs, int[] bitDepths, bh.aap parameters) : base(source) {
+        internal ColorTransform(IBookmarkSource source, Jpeg2000Specs.aaf specs, int[] bitDepths, Jpeg2000Util.aap parameters) : base(source) {
             transformSpec = specs.jif;
             reversibleSpec = specs.jiv;
             this.source = source;
@@ -666,9 +666,9 @@ namespace Bookmarks {
                     // The argument is 2^d0 + 2·2^d1 + 2^d2 − 1, which is 1023 for three 8-bit
                     // components. Rows 1 and 2 use 2^d2 + 2^d1 − 1 and 2^d0 + 2^d1 − 1, which is
                     // 511 at 8 bits.
-                    result[0] = bh.aao.jji(((1 << depths[0]) + (2 << depths[1]) + (1 << depths[2])) - 1) - 2 + 1;
-                    result[1] = bh.aao.jji((1 << depths[2]) + (1 << depths[1]) - 1) + 1;
-                    result[2] = bh.aao.jji((1 << depths[0]) + (1 << depths[1]) - 1) + 1;
+                    result[0] = Jpeg2000Util.aao.jji(((1 << depths[0]) + (2 << depths[1]) + (1 << depths[2])) - 1) - 2 + 1;
+                    result[1] = Jpeg2000Util.aao.jji((1 << depths[2]) + (1 << depths[1]) - 1) + 1;
+                    result[2] = Jpeg2000Util.aao.jji((1 << depths[0]) + (1 << depths[1]) - 1) + 1;
                     break;
                 case 2:
                     if (depths.Length > 3) {
@@ -676,9 +676,9 @@ namespace Bookmarks {
                     }
                     // Each weight set sums to 1.0, so the weighted sum stays within the largest of
                     // the three input ranges.
-                    result[0] = bh.aao.jji((int) Math.Floor((1 << depths[0]) * 0.299072 + (1 << depths[1]) * 0.586914 + (1 << depths[2]) * 0.114014) - 1) + 1;
-                    result[1] = bh.aao.jji((int) Math.Floor((1 << depths[0]) * 0.168701 + (1 << depths[1]) * 0.331299 + (1 << depths[2]) * 0.5) - 1) + 1;
-                    result[2] = bh.aao.jji((int) Math.Floor((1 << depths[0]) * 0.5 + (1 << depths[1]) * 0.418701 + (1 << depths[2]) * 0.081299) - 1) + 1;
+                    result[0] = Jpeg2000Util.aao.jji((int) Math.Floor((1 << depths[0]) * 0.299072 + (1 << depths[1]) * 0.586914 + (1 << depths[2]) * 0.114014) - 1) + 1;
+                    result[1] = Jpeg2000Util.aao.jji((int) Math.Floor((1 << depths[0]) * 0.168701 + (1 << depths[1]) * 0.331299 + (1 << depths[2]) * 0.5) - 1) + 1;
+                    result[2] = Jpeg2000Util.aao.jji((int) Math.Floor((1 << depths[0]) * 0.5 + (1 << depths[1]) * 0.418701 + (1 << depths[2]) * 0.081299) - 1) + 1;
                     break;
             }
             return result;

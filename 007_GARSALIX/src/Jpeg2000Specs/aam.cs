@@ -1,6 +1,6 @@
 using System.Collections.Generic;
 
-namespace dl
+namespace Jpeg2000Specs
 {
 	/// <summary>
 	/// Whether the wavelet filter of a tile component is reversible, with a default for those

@@ -1,4 +1,4 @@
-namespace bh
+namespace Jpeg2000Util
 {
 	internal static class aao
 	{

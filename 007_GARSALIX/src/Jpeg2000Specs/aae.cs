@@ -1,6 +1,6 @@
 using System.Collections.Generic;
 
-namespace dl
+namespace Jpeg2000Specs
 {
 	/// <summary>
 	/// Component transform of each tile (0 none, 1 reversible, 2 irreversible), with a default for

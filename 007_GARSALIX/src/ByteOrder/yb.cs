@@ -1,4 +1,4 @@
-namespace cf
+namespace ByteOrder
 {
 	/// <summary>
 	/// Big-endian readers for the ICC profile and JPEG 2000 header records (Boxes, Headers).

@@ -1,6 +1,6 @@
 using System.Collections.Generic;
 
-namespace bh
+namespace Jpeg2000Util
 {
 	/// <summary>
 	/// Decoder options by name; a flag is on when its value is "on" or "true".

@@ -1,4 +1,4 @@
-namespace dl
+namespace Jpeg2000Specs
 {
 	/// <summary>
 	/// The decoding specifications the component transform reads: the transform of each tile
