@@ -14,7 +14,7 @@ namespace Boxes {
 
         private readonly ArrayList entries = ArrayList.Synchronized(new ArrayList(10));
         protected internal BoxTable(byte[] data) {
-            entryCount = ByteOrder.yb.iqs(data, CountOffset);
+            entryCount = ByteOrder.BigEndian.ReadInt(data, CountOffset);
             // Bounds the count so every 12-byte record lies inside data. A 200-byte buffer allows
             // at most (200 − 132) / 12 = 5 entries. Any buffer under 144 bytes makes the limit
             // zero or negative, so it admits no entries.
@@ -29,9 +29,9 @@ namespace Boxes {
             // Each record holds type, offset and length, four bytes each. The step of 12 below
             // must equal BoxEntry.RecordSize.
             for (index = 0; index < entryCount; index++) {
-                type = ByteOrder.yb.iqs(data, position);
-                offset = ByteOrder.yb.iqs(data, position + 4);
-                length = ByteOrder.yb.iqs(data, position + 8);
+                type = ByteOrder.BigEndian.ReadInt(data, position);
+                offset = ByteOrder.BigEndian.ReadInt(data, position + 4);
+                length = ByteOrder.BigEndian.ReadInt(data, position + 8);
                 entries.Add(new BoxEntry(type, offset, length));
                 position += 12;
             }
@@ -74,11 +74,11 @@ namespace Boxes {
         internal int Length;
         internal int Code;
         protected internal DataBox(int type, byte[] data, int offset, int length) : base(type, data, offset, length) {
-            Code = ByteOrder.yb.iqs(data, offset);
+            Code = ByteOrder.BigEndian.ReadInt(data, offset);
             offset = offset + 4;
-            Flags = ByteOrder.yb.iqs(data, offset);
+            Flags = ByteOrder.BigEndian.ReadInt(data, offset);
             offset = offset + 4;
-            Length = ByteOrder.yb.iqs(data, offset);
+            Length = ByteOrder.BigEndian.ReadInt(data, offset);
             offset = offset + 4;
             // The stored length counts one more than the payload, so Length 5 copies 4 bytes. Zero
             // or negative lengths, and payloads running past the end of data, are rejected before
@@ -96,9 +96,9 @@ namespace Boxes {
         internal int Flags;
         internal int Code;
         protected internal StringBox(int type, byte[] data, int offset, int length) : base(type, data, offset, length) {
-            Code = ByteOrder.yb.iqs(data, offset);
+            Code = ByteOrder.BigEndian.ReadInt(data, offset);
             offset = offset + 4;
-            Flags = ByteOrder.yb.iqs(data, offset);
+            Flags = ByteOrder.BigEndian.ReadInt(data, offset);
             offset = offset + 4;
             int nameLength = 0;
             // The name runs to the first zero byte, which is not copied. Without a zero byte
@@ -119,11 +119,11 @@ namespace Boxes {
         internal int Offset;
         internal int Id;
         protected internal DescriptorBox(int type, byte[] data, int offset) : base(type, data, offset, offset + 8) {
-            Id = ByteOrder.yb.iqs(data, offset);
-            Offset = ByteOrder.yb.iqs(data, offset + 4);
-            Primary = ByteOrder.yb.iqo(data, offset + 4);
-            Secondary = ByteOrder.yb.iqo(data, offset + 12);
-            Flags = ByteOrder.yb.iqs(data, offset + 12);
+            Id = ByteOrder.BigEndian.ReadInt(data, offset);
+            Offset = ByteOrder.BigEndian.ReadInt(data, offset + 4);
+            Primary = ByteOrder.BigEndian.ReadIntTriple(data, offset + 4);
+            Secondary = ByteOrder.BigEndian.ReadIntTriple(data, offset + 12);
+            Flags = ByteOrder.BigEndian.ReadInt(data, offset + 12);
         }
     }
 
@@ -132,9 +132,9 @@ namespace Boxes {
         internal long Vertical;
         internal long Scale;
         protected internal FixedPointBox(int type, byte[] data, int offset, int length) : base(type, data, offset, length) {
-            Horizontal = ByteOrder.yb.iqs(data, offset + 8);
-            Vertical = ByteOrder.yb.iqs(data, offset + 12);
-            Scale = ByteOrder.yb.iqs(data, offset + 16);
+            Horizontal = ByteOrder.BigEndian.ReadInt(data, offset + 8);
+            Vertical = ByteOrder.BigEndian.ReadInt(data, offset + 12);
+            Scale = ByteOrder.BigEndian.ReadInt(data, offset + 16);
         }
 
         /// <summary>
@@ -150,9 +150,9 @@ namespace Boxes {
         internal long Maximum;
         internal long Minimum;
         protected internal ExtendedFixedPointBox(int type, byte[] data, int offset, int length) : base(type, data, offset, length) {
-            Minimum = ByteOrder.yb.iqs(data, offset + 8);
-            Maximum = ByteOrder.yb.iqs(data, offset + 12);
-            Mean = ByteOrder.yb.iqs(data, offset + 16);
+            Minimum = ByteOrder.BigEndian.ReadInt(data, offset + 8);
+            Maximum = ByteOrder.BigEndian.ReadInt(data, offset + 12);
+            Mean = ByteOrder.BigEndian.ReadInt(data, offset + 16);
         }
     }
 }
@@ -228,27 +228,27 @@ namespace Headers {
         private static readonly int ExtentOffset = BandsOffset + 4;
         private static readonly int PrecisionOffset = ExtentOffset + IntTriple.Size;
         private static readonly int ReservedOffset = PrecisionOffset + 4;
-        internal static int Signature = ByteOrder.yb.iqs(System.Text.Encoding.ASCII.GetBytes("psca"), 0);
+        internal static int Signature = ByteOrder.BigEndian.ReadInt(System.Text.Encoding.ASCII.GetBytes("psca"), 0);
 
         internal StreamHeader(byte[] data) {
             LengthOffset = 0;
-            Length = ByteOrder.yb.iqs(data, LengthOffset);
-            Width = ByteOrder.yb.iqs(data, WidthOffset);
-            Height = ByteOrder.yb.iqs(data, HeightOffset);
-            Depth = ByteOrder.yb.iqs(data, DepthOffset);
-            Rows = ByteOrder.yb.iqs(data, RowsOffset);
-            Columns = ByteOrder.yb.iqs(data, ColumnsOffset);
-            Tiles = ByteOrder.yb.iqs(data, TilesOffset);
-            Flags = ByteOrder.yb.iqs(data, FlagsOffset);
-            Origin = ByteOrder.yb.iqs(data, OriginOffset);
-            Stride = ByteOrder.yb.iqs(data, StrideOffset);
-            Quality = ByteOrder.yb.iqs(data, QualityOffset);
-            Mode = ByteOrder.yb.iqs(data, ModeOffset);
-            Bands = ByteOrder.yb.iqs(data, BandsOffset);
-            Precision = ByteOrder.yb.iqs(data, PrecisionOffset);
-            Markers = ByteOrder.yb.iqp(data, MarkersOffset);
-            Info = ByteOrder.yb.iqq(data, InfoOffset);
-            Extent = ByteOrder.yb.iqo(data, ExtentOffset);
+            Length = ByteOrder.BigEndian.ReadInt(data, LengthOffset);
+            Width = ByteOrder.BigEndian.ReadInt(data, WidthOffset);
+            Height = ByteOrder.BigEndian.ReadInt(data, HeightOffset);
+            Depth = ByteOrder.BigEndian.ReadInt(data, DepthOffset);
+            Rows = ByteOrder.BigEndian.ReadInt(data, RowsOffset);
+            Columns = ByteOrder.BigEndian.ReadInt(data, ColumnsOffset);
+            Tiles = ByteOrder.BigEndian.ReadInt(data, TilesOffset);
+            Flags = ByteOrder.BigEndian.ReadInt(data, FlagsOffset);
+            Origin = ByteOrder.BigEndian.ReadInt(data, OriginOffset);
+            Stride = ByteOrder.BigEndian.ReadInt(data, StrideOffset);
+            Quality = ByteOrder.BigEndian.ReadInt(data, QualityOffset);
+            Mode = ByteOrder.BigEndian.ReadInt(data, ModeOffset);
+            Bands = ByteOrder.BigEndian.ReadInt(data, BandsOffset);
+            Precision = ByteOrder.BigEndian.ReadInt(data, PrecisionOffset);
+            Markers = ByteOrder.BigEndian.ReadByteTuple(data, MarkersOffset);
+            Info = ByteOrder.BigEndian.ReadShortHeader(data, InfoOffset);
+            Extent = ByteOrder.BigEndian.ReadIntTriple(data, ExtentOffset);
             int index;
             for (index = 0; index < Reserved.Length; index++) {
                 Reserved[index] = data[ReservedOffset + index];

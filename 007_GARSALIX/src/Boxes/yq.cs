@@ -23,7 +23,7 @@ namespace Boxes
 		/// </summary>
 		internal static yq itr(int signature, byte[] data, int offset, int length)
 		{
-			switch (ByteOrder.yb.iqs(data, offset))
+			switch (ByteOrder.BigEndian.ReadInt(data, offset))
 			{
 				case 0x74657874:
 					return new StringBox(signature, data, offset, length);
