@@ -566,22 +566,22 @@ namespace Bookmarks {
         private DataBlock firstBlock;
         private DataBlock secondBlock;
         private DataBlock thirdBlock;
-        private readonly Jpeg2000Specs.aae transformSpec;
+        private readonly Jpeg2000Specs.ComponentTransformSpec transformSpec;
         private readonly bool transformDisabled;
         private readonly IBookmarkSource source;
         private int transformType = 0;
         private readonly int[] bitDepths;
-        private readonly Jpeg2000Specs.aam reversibleSpec;
+        private readonly Jpeg2000Specs.FilterReversibilitySpec reversibleSpec;
         private readonly IntDataBlock cache = new IntDataBlock();
         private readonly int[][] outputs = new int[3][];
-        internal ColorTransform(IBookmarkSource source, Jpeg2000Specs.aaf specs, int[] bitDepths, Jpeg2000Util.aap parameters) : base(source) {
-            transformSpec = specs.jif;
-            reversibleSpec = specs.jiv;
+        internal ColorTransform(IBookmarkSource source, Jpeg2000Specs.DecoderSpecs specs, int[] bitDepths, Jpeg2000Util.DecoderParameters parameters) : base(source) {
+            transformSpec = specs.ComponentTransforms;
+            reversibleSpec = specs.ReversibleFilters;
             this.source = source;
             this.bitDepths = bitDepths;
             // This is fixed at construction. When set, every component passes straight through,
             // whatever SelectTileMode decides.
-            transformDisabled = !parameters.jjn("comp_transf");
+            transformDisabled = !parameters.GetBooleanParameter("comp_transf");
         }
 
         internal override int GetShift(int component) {
@@ -622,7 +622,7 @@ namespace Bookmarks {
             idz = ItemCount();
             // A zero from the tile's transform spec turns the transform off for this tile only;
             // the type is recomputed at every tile change.
-            if (transformSpec.jht(idz) == 0) {
+            if (transformSpec.GetTileValue(idz) == 0) {
                 transformType = 0;
                 return;
             }
@@ -631,7 +631,7 @@ namespace Bookmarks {
             // Counts the first min(Depth, 3) components for which reversibleSpec reports true. All
             // three selects type 1 and none selects type 2; a mix throws. With fewer than three
             // components, any such component also ends in the throw.
-            for (int component = 0; component < componentCount; reversibleCount += reversibleSpec.jjg(idz, component) ? 1 : 0, component++) {
+            for (int component = 0; component < componentCount; reversibleCount += reversibleSpec.IsReversible(idz, component) ? 1 : 0, component++) {
             }
             if (reversibleCount == 3) {
                 transformType = 1;
@@ -666,9 +666,9 @@ namespace Bookmarks {
                     // The argument is 2^d0 + 2·2^d1 + 2^d2 − 1, which is 1023 for three 8-bit
                     // components. Rows 1 and 2 use 2^d2 + 2^d1 − 1 and 2^d0 + 2^d1 − 1, which is
                     // 511 at 8 bits.
-                    result[0] = Jpeg2000Util.aao.jji(((1 << depths[0]) + (2 << depths[1]) + (1 << depths[2])) - 1) - 2 + 1;
-                    result[1] = Jpeg2000Util.aao.jji((1 << depths[2]) + (1 << depths[1]) - 1) + 1;
-                    result[2] = Jpeg2000Util.aao.jji((1 << depths[0]) + (1 << depths[1]) - 1) + 1;
+                    result[0] = Jpeg2000Util.MathUtil.Log2(((1 << depths[0]) + (2 << depths[1]) + (1 << depths[2])) - 1) - 2 + 1;
+                    result[1] = Jpeg2000Util.MathUtil.Log2((1 << depths[2]) + (1 << depths[1]) - 1) + 1;
+                    result[2] = Jpeg2000Util.MathUtil.Log2((1 << depths[0]) + (1 << depths[1]) - 1) + 1;
                     break;
                 case 2:
                     if (depths.Length > 3) {
@@ -676,9 +676,9 @@ namespace Bookmarks {
                     }
                     // Each weight set sums to 1.0, so the weighted sum stays within the largest of
                     // the three input ranges.
-                    result[0] = Jpeg2000Util.aao.jji((int) Math.Floor((1 << depths[0]) * 0.299072 + (1 << depths[1]) * 0.586914 + (1 << depths[2]) * 0.114014) - 1) + 1;
-                    result[1] = Jpeg2000Util.aao.jji((int) Math.Floor((1 << depths[0]) * 0.168701 + (1 << depths[1]) * 0.331299 + (1 << depths[2]) * 0.5) - 1) + 1;
-                    result[2] = Jpeg2000Util.aao.jji((int) Math.Floor((1 << depths[0]) * 0.5 + (1 << depths[1]) * 0.418701 + (1 << depths[2]) * 0.081299) - 1) + 1;
+                    result[0] = Jpeg2000Util.MathUtil.Log2((int) Math.Floor((1 << depths[0]) * 0.299072 + (1 << depths[1]) * 0.586914 + (1 << depths[2]) * 0.114014) - 1) + 1;
+                    result[1] = Jpeg2000Util.MathUtil.Log2((int) Math.Floor((1 << depths[0]) * 0.168701 + (1 << depths[1]) * 0.331299 + (1 << depths[2]) * 0.5) - 1) + 1;
+                    result[2] = Jpeg2000Util.MathUtil.Log2((int) Math.Floor((1 << depths[0]) * 0.5 + (1 << depths[1]) * 0.418701 + (1 << depths[2]) * 0.081299) - 1) + 1;
                     break;
             }
             return result;

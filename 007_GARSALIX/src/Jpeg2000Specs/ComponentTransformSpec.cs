@@ -6,12 +6,12 @@ namespace Jpeg2000Specs
 	/// Component transform of each tile (0 none, 1 reversible, 2 irreversible), with a default for
 	/// tiles not listed.
 	/// </summary>
-	internal class aae
+	internal class ComponentTransformSpec
 	{
 		internal int Default;
 		internal Dictionary<int, int> Tiles = new Dictionary<int, int>();
 
-		internal int jht(int tile)
+		internal int GetTileValue(int tile)
 		{
 			int value;
 			return Tiles.TryGetValue(tile, out value) ? value : Default;

@@ -1,11 +1,11 @@
 namespace Jpeg2000Util
 {
-	internal static class aao
+	internal static class MathUtil
 	{
 		/// <summary>
 		/// The integer base-2 logarithm: the position of the highest set bit, 8 gives 3.
 		/// </summary>
-		internal static int jji(int value)
+		internal static int Log2(int value)
 		{
 			int log = -1;
 			while (value > 0)

@@ -6,12 +6,12 @@ namespace Jpeg2000Specs
 	/// Whether the wavelet filter of a tile component is reversible, with a default for those
 	/// not listed.
 	/// </summary>
-	internal class aam
+	internal class FilterReversibilitySpec
 	{
 		internal bool Default;
 		internal Dictionary<long, bool> Entries = new Dictionary<long, bool>();
 
-		internal bool jjg(int tile, int component)
+		internal bool IsReversible(int tile, int component)
 		{
 			bool value;
 			return Entries.TryGetValue(((long)tile << 32) | (uint)component, out value) ? value : Default;
