@@ -37,14 +37,14 @@ namespace Boxes {
             }
             
             // Boxes are built only after the whole table has been read. The indexer replaces an
-            // existing key, so a later box with the same itp wins over an earlier one.
+            // existing key, so a later box with the same Signature wins over an earlier one.
             var enumerator = entries.GetEnumerator();
             BoxEntry entry;
-            yq box;
+            TaggedBox box;
             while(enumerator.MoveNext()) {
                 entry = (BoxEntry)enumerator.Current;
-                box = yq.itr(entry.Type, data, entry.Offset, entry.Length);
-                this[box.itp] = box;
+                box = TaggedBox.Create(entry.Type, data, entry.Offset, entry.Length);
+                this[box.Signature] = box;
             }
         }
         
@@ -68,7 +68,7 @@ namespace Boxes {
         }
     }
 
-    internal class DataBox : yq {
+    internal class DataBox : TaggedBox {
         internal byte[] Payload;
         internal int Flags;
         internal int Length;
@@ -91,7 +91,7 @@ namespace Boxes {
         }
     }
 
-    internal class StringBox : yq {
+    internal class StringBox : TaggedBox {
         internal byte[] Name;
         internal int Flags;
         internal int Code;
@@ -112,7 +112,7 @@ namespace Boxes {
         }
     }
 
-    internal class DescriptorBox : yq {
+    internal class DescriptorBox : TaggedBox {
         internal Headers.IntTriple Primary;
         internal Headers.IntTriple Secondary;
         internal int Flags;
@@ -127,7 +127,7 @@ namespace Boxes {
         }
     }
 
-    internal class FixedPointBox : yq {
+    internal class FixedPointBox : TaggedBox {
         internal long Horizontal;
         internal long Vertical;
         internal long Scale;

@@ -1,18 +1,18 @@
 namespace Boxes
 {
 	/// <summary>
-	/// A tagged element of a profile's tag table: its signature (itp) and where its data lies.
-	/// itr builds the element class that the signature's type calls for.
+	/// A tagged element of a profile's tag table: its Signature and where its data lies.
+	/// Create builds the element class that the signature's type calls for.
 	/// </summary>
-	internal class yq
+	internal class TaggedBox
 	{
-		internal int itp;
+		internal int Signature;
 		internal int Offset;
 		internal int Length;
 
-		protected internal yq(int type, byte[] data, int offset, int length)
+		protected internal TaggedBox(int type, byte[] data, int offset, int length)
 		{
-			itp = type;
+			Signature = type;
 			Offset = offset;
 			Length = length;
 		}
@@ -21,7 +21,7 @@ namespace Boxes
 		/// The element type is the four bytes at its offset: 'text', 'desc', 'XYZ ' and 'curv'
 		/// have their own classes, any other stays a plain element.
 		/// </summary>
-		internal static yq itr(int signature, byte[] data, int offset, int length)
+		internal static TaggedBox Create(int signature, byte[] data, int offset, int length)
 		{
 			switch (ByteOrder.BigEndian.ReadInt(data, offset))
 			{
@@ -34,7 +34,7 @@ namespace Boxes
 				case 0x63757276:
 					return new DataBox(signature, data, offset, length);
 				default:
-					return new yq(signature, data, offset, length);
+					return new TaggedBox(signature, data, offset, length);
 			}
 		}
 	}
