@@ -408,7 +408,7 @@ namespace Bookmarks {
         }
     }
 
-    internal class InverseQuantizer : xe {
+    internal class InverseQuantizer : ComponentStage {
         private int shift = 0;
         private readonly IBookmarkSource source;
         private DataBlock converted = new IntDataBlock();
@@ -562,7 +562,7 @@ namespace Bookmarks {
         }
     }
 
-    internal class ColorTransform : xe {
+    internal class ColorTransform : ComponentStage {
         private DataBlock firstBlock;
         private DataBlock secondBlock;
         private DataBlock thirdBlock;
@@ -619,10 +619,10 @@ namespace Bookmarks {
 
         internal override void SelectTileMode(int x, int y) {
             source.SetStyle(x, y);
-            idz = ItemCount();
+            tileIndex = ItemCount();
             // A zero from the tile's transform spec turns the transform off for this tile only;
             // the type is recomputed at every tile change.
-            if (transformSpec.GetTileValue(idz) == 0) {
+            if (transformSpec.GetTileValue(tileIndex) == 0) {
                 transformType = 0;
                 return;
             }
@@ -631,7 +631,7 @@ namespace Bookmarks {
             // Counts the first min(Depth, 3) components for which reversibleSpec reports true. All
             // three selects type 1 and none selects type 2; a mix throws. With fewer than three
             // components, any such component also ends in the throw.
-            for (int component = 0; component < componentCount; reversibleCount += reversibleSpec.IsReversible(idz, component) ? 1 : 0, component++) {
+            for (int component = 0; component < componentCount; reversibleCount += reversibleSpec.IsReversible(tileIndex, component) ? 1 : 0, component++) {
             }
             if (reversibleCount == 3) {
                 transformType = 1;
@@ -641,7 +641,7 @@ namespace Bookmarks {
                 transformType = 2;
                 return;
             }
-            throw new ArgumentException("Wavelet transformation and component transformation not coherent in tile" + idz);
+            throw new ArgumentException("Wavelet transformation and component transformation not coherent in tile" + tileIndex);
         }
 
         internal static int[] ComputeBitDepths(int[] depths, int transform, int[] result) {

@@ -4,12 +4,12 @@ namespace Bookmarks
 	/// A stage of the JPEG 2000 component pipeline over the source it reads from; what a derived
 	/// stage does not change is answered by the source.
 	/// </summary>
-	internal abstract class xe
+	internal abstract class ComponentStage
 	{
 		private readonly IBookmarkSource source;
-		protected int idz;
+		protected int tileIndex;
 
-		protected internal xe(IBookmarkSource source)
+		protected internal ComponentStage(IBookmarkSource source)
 		{
 			this.source = source;
 		}
