@@ -10,7 +10,7 @@ using Viewer = GARSALIX.Components.PDFView4NET.Graphics.Barcodes;
 
 namespace PdfHelper.Tests
 {
-    /// <summary>Barcode families of issue 17 drawn on a page, rendered by pdftoppm and read back.</summary>
+    /// <summary>Barcode families drawn on a page, rendered by pdftoppm and read back.</summary>
     public class BarcodeFamiliesTests : Tools
     {
         /// <summary>The first page at 300 dpi with the barcodes drawn down it, 100 points apart.</summary>
@@ -24,7 +24,7 @@ namespace PdfHelper.Tests
             return Poppler(PathOf("barcodes.pdf"), 300);
         }
 
-        // issue 17, parts 3 and 4: FNC1, the digits in pairs and the mod 103 check symbol over them all
+        // FNC1, the digits in pairs and the mod 103 check symbol over them all
         [Fact]
         public void Gs1Code128Families_ReadBackByZbarimg()
         {
@@ -75,7 +75,7 @@ namespace PdfHelper.Tests
                 Assert.Equal("12345110", reader.Decode(image)?.Text);
         }
 
-        // issue 17, part 1: no reader knows RM4SCC, so the bars are read here by their heights
+        // No reader knows RM4SCC, so the bars are read here by their heights
         [Fact]
         public void Rm4sccFamilies_DrawTheRoyalMailTable()
         {
@@ -102,7 +102,7 @@ namespace PdfHelper.Tests
             }
         }
 
-        // issue 22: rows computed from the data (Rows = 0) are at least 3, in PDF4NET's class and in the viewer's
+        // Rows computed from the data (Rows = 0) are at least 3, in PDF4NET's class and in the viewer's
         [Theory]
         [InlineData("AB", 10)]
         [InlineData("Hello", 4)]

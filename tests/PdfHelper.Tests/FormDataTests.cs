@@ -60,7 +60,7 @@ namespace PdfHelper.Tests
             return PathOf(name);
         }
 
-        // issue 10, job 2: the values of nested fields go out as FDF, XFDF and XML, the readers load them, and
+        // The values of nested fields go out as FDF, XFDF and XML, the readers load them, and
         // another copy of the form takes them in and keeps them through a save
         [Fact]
         public void FormData_FdfXfdfXml_CarryValuesOver()

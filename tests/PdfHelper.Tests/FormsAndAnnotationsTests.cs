@@ -18,7 +18,7 @@ namespace PdfHelper.Tests
             return field;
         }
 
-        // issue 10, job 1: every field kind, values back after a reload, appearances upright, flattening
+        // Every field kind, values back after a reload, appearances upright, flattening
         [Fact]
         public void FormFields_AllKinds_ReloadRenderAndFlatten()
         {
@@ -87,7 +87,6 @@ namespace PdfHelper.Tests
             Assert.Equal("Typed", ((PDFDropDownListField)new PDFDocument(file).Form.Fields["drop"]).SelectedValue);
         }
 
-        // issue 10, job 3
         [Fact]
         public void Annotations_StandWithTheirAppearances_AndFlatten()
         {

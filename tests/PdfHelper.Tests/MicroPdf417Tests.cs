@@ -19,7 +19,7 @@ namespace PdfHelper.Tests
     {
         static readonly MethodInfo Codeword = typeof(ZXing.PDF417.PDF417Reader).Assembly.GetType("ZXing.PDF417.PDF417Common").GetMethod("getCodeword");
 
-        // issue 17, part 2: text in the size chosen by capacity (one column); over 15 digits in a
+        // Text in the size chosen by capacity (one column); over 15 digits in a
         // four-column size, whose center row address pattern moves the right half; the same from
         // the viewer's twin, as its PDFBarcodeAnnotation draws it on a loaded page
         [Theory]

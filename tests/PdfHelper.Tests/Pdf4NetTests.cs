@@ -17,7 +17,7 @@ using PDFFile = GARSALIX.Components.PDF4NET.PDFFile.PDFFile;
 
 namespace PdfHelper.Tests
 {
-    /// <summary>Jobs of PDF4NET (issues 8 to 11): each document is made here and checked with poppler-utils.</summary>
+    /// <summary>Jobs of PDF4NET: each document is made here and checked with poppler-utils.</summary>
     public class Pdf4NetTests : Tools
     {
         internal const string TrueTypeFile = "/usr/share/fonts/truetype/dejavu/DejaVuSans.ttf";
@@ -42,7 +42,6 @@ namespace PdfHelper.Tests
 
         static string Raw(string file) { return System.Text.Encoding.GetEncoding(28591).GetString(File.ReadAllBytes(file)); }
 
-        // issue 8, job 1
         [Fact]
         public void Create_DrawsTextShapesAndImages_AndSavesToFileAndStream()
         {
@@ -105,7 +104,6 @@ namespace PdfHelper.Tests
             return bitmap;
         }
 
-        // issue 8, job 2
         [Fact]
         public void SavePageByPage_GivesTheSameDocument()
         {
@@ -125,7 +123,6 @@ namespace PdfHelper.Tests
             Assert.Equal(Text(whole), Text(paged));
         }
 
-        // issue 8, job 3
         [Fact]
         public void PdfA_WritesOutputIntentAndXmpMetadata()
         {
@@ -152,7 +149,6 @@ namespace PdfHelper.Tests
                 document.Save(new MemoryStream(), new PDFDocumentSaveOptions { SaveFormat = PDFDocumentSaveFormat.PDFA1b }));
         }
 
-        // issue 9, job 1
         [Fact]
         public void Barcodes_ReadBackByZbarimg()
         {
@@ -176,7 +172,6 @@ namespace PdfHelper.Tests
                 Assert.Contains(expected, read);
         }
 
-        // issue 9, job 2
         [Fact]
         public void SeparationColours_WriteTheInk_AndRenderInItsProcessColour()
         {
@@ -202,7 +197,6 @@ namespace PdfHelper.Tests
             }
         }
 
-        // issue 11, job 1
         [Fact]
         public void OpenChangeMergeAndSplit()
         {
@@ -231,7 +225,6 @@ namespace PdfHelper.Tests
             Assert.DoesNotContain("Ghost one", Text(PathOf("extracted.pdf")));
         }
 
-        // issue 11, job 2
         [Fact]
         public void Security_PasswordsProtectTheSavedFile()
         {

@@ -7,10 +7,10 @@ using Xunit;
 
 namespace PdfHelper.Tests
 {
-    /// <summary>PDFRender4NET's PDFFile (issue 14): the renderings, the TIFF exports and printing.</summary>
+    /// <summary>PDFRender4NET's PDFFile: the renderings, the TIFF exports and printing.</summary>
     public class Render4NetTests : Tools
     {
-        // job 1: the rest of the renderings, on a locked file opened with its password
+        // The rest of the renderings, on a locked file opened with its password
         [Fact]
         public void Render4Net_LockedFile_RendersToGraphicsAndBlackAndWhite()
         {
@@ -32,7 +32,7 @@ namespace PdfHelper.Tests
             }
         }
 
-        // job 2: pages 2 and 3 side by side on one sheet, each scaled to half; Mono's StandardPrintController writes the sheets as PostScript
+        // Pages 2 and 3 side by side on one sheet, each scaled to half; Mono's StandardPrintController writes the sheets as PostScript
         [Fact]
         public void Render4Net_Print_PutsTheRangeOnOneSheetInTwoColumns()
         {
@@ -54,7 +54,7 @@ namespace PdfHelper.Tests
             }
         }
 
-        // issue 19: with no printer settings (null, or settings made without any) every page goes to the default printer
+        // With no printer settings (null, or settings made without any) every page goes to the default printer
         [Fact]
         public void Render4Net_Print_WithoutPrinterSettingsPrintsEveryPageOnTheDefaultPrinter()
         {

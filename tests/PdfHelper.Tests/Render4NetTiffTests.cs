@@ -5,10 +5,10 @@ using Xunit;
 
 namespace PdfHelper.Tests
 {
-    /// <summary>PDFRender4NET's multipage TIFF exports (issue 14, job 1), written through LibTiff.NET.</summary>
+    /// <summary>PDFRender4NET's multipage TIFF exports, written through LibTiff.NET.</summary>
     public class Render4NetTiffTests : Tools
     {
-        // job 1: each page is one frame, in order, as pdftoppm renders it (below the evaluation notice, which turns black in the BW export)
+        // Each page is one frame, in order, as pdftoppm renders it (below the evaluation notice, which turns black in the BW export)
         [Fact]
         public void Render4Net_MultipageTiffExports_HoldEveryPage()
         {

@@ -9,12 +9,11 @@ using ViewPasswordException = GARSALIX.Components.PDFView4NET.InvalidPasswordExc
 
 namespace PdfHelper.Tests
 {
-    /// <summary>Jobs of PDFRender4NET (issue 14) and PDFView4NET's document (issue 12) on PDFs that Ghostscript writes.</summary>
+    /// <summary>Jobs of PDFRender4NET and PDFView4NET's document on PDFs that Ghostscript writes.</summary>
     public class RenderAndViewTests : Tools
     {
         static readonly byte[] User = System.Text.Encoding.ASCII.GetBytes("user"), Wrong = System.Text.Encoding.ASCII.GetBytes("wrong");
 
-        // issue 14, job 1
         [Fact]
         public void Render4Net_PageImage_ShowsThePageAsPdftoppmDoes()
         {
@@ -81,7 +80,6 @@ namespace PdfHelper.Tests
                 Assert.Equal(1, file.PageCount);
         }
 
-        // issue 12, job 1
         [Fact]
         public void View4Net_LoadsRemovesAPageAndSaves()
         {
@@ -113,7 +111,6 @@ namespace PdfHelper.Tests
             Assert.Equal(1, document.PageCount);
         }
 
-        // issue 12, job 2
         [Fact]
         public void View4Net_PageImage_ShowsThePageAsPdftoppmDoes()
         {
@@ -127,7 +124,6 @@ namespace PdfHelper.Tests
             }
         }
 
-        // issue 12, job 3
         [Fact]
         public void View4Net_ExtractsAndSearchesText_WithPositions()
         {

@@ -18,10 +18,9 @@ namespace PdfHelper.Tests
     using LibTiff = BitMiracle.LibTiff.Classic.Tiff;
     using TiffTag = BitMiracle.LibTiff.Classic.TiffTag;
 
-    /// <summary>Issue 11, jobs 3 to 5: signatures, text and images of a page, TIFF to PDF.</summary>
+    /// <summary>Signatures, text and images of a page, TIFF to PDF.</summary>
     public class SignatureExtractionTiffTests : Tools
     {
-        // issue 11, job 3
         [Fact]
         public void Signature_ByteRangeAndContentsVerifyWithSignedCms()
         {
@@ -39,7 +38,6 @@ namespace PdfHelper.Tests
             AssertSignatureVerifies(file, certificate);
         }
 
-        // issue 11, job 4
         [Fact]
         public void ImportedPage_ExtractsTextRunsSearchAndImages()
         {
@@ -130,7 +128,6 @@ namespace PdfHelper.Tests
             return pdf;
         }
 
-        // issue 11, job 5
         [Fact]
         public void TiffToPdf_GivesOnePagePerFrame()
         {

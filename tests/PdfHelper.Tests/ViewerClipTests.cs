@@ -17,7 +17,7 @@ using PDFRubberStampAnnotation = GARSALIX.Components.PDF4NET.Annotations.PDFRubb
 
 namespace PdfHelper.Tests
 {
-    /// <summary>PDFView4NET draws clipped content under Mono (issue 18): field values, a check mark, a barcode annotation, a form's own clip,
+    /// <summary>PDFView4NET draws clipped content under Mono: field values, a check mark, a barcode annotation, a form's own clip,
     /// a turned line, image and field, a form in a stamp.</summary>
     public class ViewerClipTests : Tools
     {

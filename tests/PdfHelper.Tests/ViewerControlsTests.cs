@@ -8,7 +8,7 @@ using Xunit;
 
 namespace PdfHelper.Tests
 {
-    /// <summary>PDFView4NET's Windows Forms controls (issue 13), in a Form under Xvfb.</summary>
+    /// <summary>PDFView4NET's Windows Forms controls, in a Form under Xvfb.</summary>
     public class ViewerControlsTests : Tools
     {
         internal static Bitmap Capture(Control control)
@@ -68,7 +68,6 @@ namespace PdfHelper.Tests
             }
         }
 
-        // issue 13, job 1
         [Fact]
         public void PageViewPaintsPagesAndMovesToTheNext_BookmarksFill()
         {

@@ -15,7 +15,7 @@ using ViewPage = GARSALIX.Components.PDFView4NET.PDFPage;
 
 namespace PdfHelper.Tests
 {
-    /// <summary>PDFView4NET's document (issue 12): outline, destinations, attachments, page edits, forms, annotations and print.</summary>
+    /// <summary>PDFView4NET's document: outline, destinations, attachments, page edits, forms, annotations and print.</summary>
     public class ViewerDocumentTests : Tools
     {
         static ViewDocument Load(string file)
@@ -40,7 +40,7 @@ namespace PdfHelper.Tests
             return pdf;
         }
 
-        // issue 12, job 1 (load/remove/save is in RenderAndViewTests)
+        // Load/remove/save is in RenderAndViewTests
         [Fact]
         public void ReadsOutlineDestinationsAttachments_InsertsAndMovesPages()
         {
@@ -70,7 +70,6 @@ namespace PdfHelper.Tests
             Assert.Contains("\"Second\"", Info(saved, "-dests"));
         }
 
-        // issue 12, job 4
         [Fact]
         public void FieldsAndAnnotations_ExportImportFdfXfdf_AndStayAfterSaveAndLoad()
         {
@@ -137,7 +136,7 @@ namespace PdfHelper.Tests
             Assert.Equal(6, Assert.Single(saved.Points).Length);
         }
 
-        // issue 12, job 5: the default printer, a CUPS queue, prints to a PostScript file; Ghostscript renders each sheet
+        // The default printer, a CUPS queue, prints to a PostScript file; Ghostscript renders each sheet
         [Fact]
         public void Print_RangesRowsAndColumns_EachSheetComesOut()
         {
@@ -167,7 +166,7 @@ namespace PdfHelper.Tests
             }
         }
 
-        // issue 19: with no printer settings (null, or settings made without any) every page goes to the default printer
+        // With no printer settings (null, or settings made without any) every page goes to the default printer
         [Fact]
         public void Print_WithoutPrinterSettings_EveryPageGoesToTheDefaultPrinter()
         {

@@ -5,7 +5,7 @@ using Xunit;
 
 namespace PdfHelper.Tests
 {
-    /// <summary>PDFView4NET's document (issue 18): an encrypted save of a file with /Info, and the pages of named destinations.</summary>
+    /// <summary>PDFView4NET's document: an encrypted save of a file with /Info, and the pages of named destinations.</summary>
     public class ViewerSaveAndDestinationsTests : Tools
     {
         static readonly byte[] Pw = System.Text.Encoding.ASCII.GetBytes("pw");

@@ -4,7 +4,7 @@ using Xunit;
 
 namespace PdfHelper.Tests
 {
-    /// <summary>PDFView4NET's document (issue 12, job 4): a signature field signed on save.</summary>
+    /// <summary>PDFView4NET's document: a signature field signed on save.</summary>
     public class ViewerSignatureTests : Tools
     {
         [Fact]
