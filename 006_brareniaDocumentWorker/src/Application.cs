@@ -24,17 +24,17 @@ namespace brarenia.DocumentWorker
 
 			//Check parameters
 			if (args == null || args.Length == 0) {
-				return -1; //no parameters
+				return (int)brareniaReturnValues.NoStartparamerter; //no parameters
 			}
 
 			//Check path
 			if (string.IsNullOrEmpty (args [0])) {
-				return -1; //no path
+				return (int)brareniaReturnValues.NoStartparamerter; //no path
 			}
 
 			//Check file
 			if (!File.Exists (args [0])) {
-				return -2; //Filepath doesn't exist
+				return (int)brareniaReturnValues.JsonFileNotFound; //Filepath doesn't exist
 			}
 
 			//Check debug option
@@ -50,11 +50,11 @@ namespace brarenia.DocumentWorker
 				s = sr.ReadToEnd ();
 				sr.Close ();
 			} catch (Exception) {
-				return -3;
+				return (int)brareniaReturnValues.JsonFileNotRead;
 			}
 
 			if (string.IsNullOrEmpty (s)) {
-				return -4; //no json
+				return (int)brareniaReturnValues.JsonFileEmpty; //no json
 			}
 
 			//Initialize main process
@@ -64,11 +64,11 @@ namespace brarenia.DocumentWorker
 			}
 			catch (Exception) {
 				// Any exception from the service run, not only from its construction, returns -5.
-				return -5; //error in initialization
+				return (int)brareniaReturnValues.Error; //error in initialization
 			}
 
 			//everything went fine
-			return 0;
+			return (int)brareniaReturnValues.OK;
 		}
 
 		#endregion Methods
