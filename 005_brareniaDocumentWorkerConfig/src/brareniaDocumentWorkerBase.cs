@@ -946,7 +946,7 @@ namespace brarenia.DocumentWorker.Config
                 ReplaceText();
                 ReplaceBookmarks();
                 CreateOutputFile();
-                return 0;
+                return (int)brareniaReturnValues.OK;
             }
             catch (Exception)
             {
@@ -969,7 +969,7 @@ namespace brarenia.DocumentWorker.Config
                 ReplaceText();
                 ReplaceBookmarks();
                 CreateOutputFile();
-                return 0;
+                return (int)brareniaReturnValues.OK;
             }
             catch (Exception e)
             {
@@ -982,21 +982,21 @@ namespace brarenia.DocumentWorker.Config
                     // -6 is returned only when deserialization fails with exactly this message
                     // text.
                     case "DeserializeFromString":
-                        return -6;
+                        return (int)brareniaReturnValues.DeserializeFromString;
                     case "ErrorOnCreateDocumentServer":
-                        return -7;
+                        return (int)brareniaReturnValues.ErrorOnCreateDocumentServer;
                     case "InputfileWasNotFound":
-                        return -8;
+                        return (int)brareniaReturnValues.InputfileWasNotFound;
                     case "ErrorOnRepalceText":
-                        return -9;
+                        return (int)brareniaReturnValues.ErrorOnRepalceText;
                     case "ErrorOnRepalceBookmarks":
-                        return -10;
+                        return (int)brareniaReturnValues.ErrorOnRepalceBookmarks;
                     case "ErrorCreateOutputFile":
-                        return -11;
+                        return (int)brareniaReturnValues.ErrorCreateOutputFile;
                 }
                 // Any message not listed, such as the format errors from CheckOutputFile, gives
                 // -5.
-                return -5;
+                return (int)brareniaReturnValues.Error;
             }
         }
         /// <summary>
