@@ -221,7 +221,7 @@ namespace GARSALIX.Components.PDF4NET.Functions
 			get
 			{
 				//Get the BitsPerSample.
-				return this.RawFunction.Dictionary.GetInt("/BitsPerSample", (int)0);
+				return this.RawFunction.Dictionary.GetInt("/BitsPerSample", 0);
 			}
 
 			set
