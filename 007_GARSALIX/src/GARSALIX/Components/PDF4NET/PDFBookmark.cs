@@ -27,7 +27,7 @@ namespace GARSALIX.Components.PDF4NET
         public PDFBookmark() : this(new PDFCosObject())
         {
             // A new bookmark starts with /Count 0, meaning it has no visible children.
-            rawBookmark.Dictionary.SetInteger("/Count", (int)0);
+            rawBookmark.Dictionary.SetInteger("/Count", 0);
         }
 
         /// <summary>
