@@ -43,7 +43,7 @@ namespace GARSALIX.Components.PDF4NET.Annotations
 			{
 				// The stored value is a 0..1 fraction and is clamped on read, so an out-of-range
 				// /CA from a loaded file still yields 0..100; e.g. 1.7 reads as 100.
-				double opacity = RawAnnotation.GetDouble("/CA", (double)1.0);
+				double opacity = RawAnnotation.GetDouble("/CA", 1.0);
 				if (opacity > 1)
 					opacity = 1;
 				if (opacity < 0)
