@@ -1342,7 +1342,7 @@ namespace PdfCore
         {
             int count = 0x400;
             byte[] bytes = new byte[10];
-            this.reader.BaseStream.Seek(Math.Max((long)(this.reader.BaseStream.Length - count), (long)0L), SeekOrigin.Begin);
+            this.reader.BaseStream.Seek(Math.Max(this.reader.BaseStream.Length - count, 0L), SeekOrigin.Begin);
             byte[] buffer = this.reader.ReadBytes(count);
             int index = ByteSequenceSearch.IndexOf(System.Text.Encoding.ASCII.GetBytes("startxref"), buffer);
             if (index != -1)
