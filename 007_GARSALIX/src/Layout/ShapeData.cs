@@ -14,7 +14,7 @@ namespace Layout
         public ushort[] Indices;
         public GARSALIX.Components.PDF4NET.PDFPoint[] Points;
         public byte[] Payload;
-        public Buffers.TreeNode2[] Children;
+        public Buffers.ShapeNode[] Children;
         /// <summary>
         /// Adds nothing over the base, so the result is only the type name.
         /// </summary>

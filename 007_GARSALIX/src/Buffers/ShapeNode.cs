@@ -3,7 +3,7 @@ namespace Buffers
 	/// <summary>
 	/// A child node of a ShapeData tree; nothing reads it yet.
 	/// </summary>
-	internal class TreeNode2
+	internal class ShapeNode
 	{
 	}
 }
