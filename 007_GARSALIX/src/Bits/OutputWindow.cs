@@ -1,6 +1,6 @@
 namespace Bits
 {
-	internal class SlidingWindow2
+	internal class OutputWindow
 	{
 		byte[] window = new byte[WindowSize];
 		int windowEnd;
@@ -12,7 +12,7 @@ namespace Bits
 		/// </summary>
 		static int WindowMask = WindowSize - 1;
 
-		public SlidingWindow2()
+		public OutputWindow()
 		{
 		}
 	}

@@ -1,8 +1,8 @@
 namespace PdfWriting
 {
-    internal class SlidingWindow2
+    internal class OutputWindow
     {
-        public SlidingWindow2()
+        public OutputWindow()
         {
         }
 
@@ -12,9 +12,9 @@ namespace PdfWriting
         /// Static initializers run in textual order, so if this line were placed above windowSize,
         /// windowMask would become -1.
         /// </summary>
-        private static int windowMask = SlidingWindow2.windowSize - 1;
+        private static int windowMask = OutputWindow.windowSize - 1;
 
-        private byte[] window = new byte[SlidingWindow2.windowSize];
+        private byte[] window = new byte[OutputWindow.windowSize];
 
         private int windowEnd;
 

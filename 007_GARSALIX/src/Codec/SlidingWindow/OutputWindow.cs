@@ -5,7 +5,7 @@ namespace Codec.SlidingWindow
     /// <summary>
     /// Circular output window used while inflating data.
     /// </summary>
-    internal class SlidingWindow2
+    internal class OutputWindow
     {
         /// <summary>
         /// The size must stay a power of two so that WindowMask wraps a position with one AND:
@@ -21,7 +21,7 @@ namespace Codec.SlidingWindow
         /// </summary>
         private int windowFilled;
 
-        public SlidingWindow2()
+        public OutputWindow()
         {
         }
 
