@@ -19,7 +19,7 @@ private PDFColor strokeColor;
 private double lineWidth;
 private LineCapStyle2 lineCap;
 private LineJoinStyle lineJoin;
-private LineCapStyle dashPattern;
+private StrokeDashStyle dashPattern;
 private double dashPhase;
 private double[]dashArray;
 internal GraphicsState2()
@@ -78,12 +78,12 @@ internal void SetLineJoin(LineJoinStyle value)
 lineJoin=value;
 }
 
-internal LineCapStyle GetDashPattern()
+internal StrokeDashStyle GetDashPattern()
 {
 return dashPattern;
 }
 
-internal void SetDashPattern(LineCapStyle value)
+internal void SetDashPattern(StrokeDashStyle value)
 {
 dashPattern=value;
 }
@@ -153,11 +153,11 @@ switch(GetDashPattern())
 {
 // Named dash styles map to fixed on and off lengths, and Solid gives an empty array, which is a
 // solid line.
-case LineCapStyle.Dash:{pattern=new double[]{3};break;}
-case LineCapStyle.DashDot:{pattern=new double[]{3,3,1,3};break;}
-case LineCapStyle.DashDotDot:{pattern=new double[]{3,3,1,3,1,3};break;}
-case LineCapStyle.Dot:{pattern=new double[]{1};break;}
-case LineCapStyle.Solid:{pattern=new double[0];break;}
+case StrokeDashStyle.Dash:{pattern=new double[]{3};break;}
+case StrokeDashStyle.DashDot:{pattern=new double[]{3,3,1,3};break;}
+case StrokeDashStyle.DashDotDot:{pattern=new double[]{3,3,1,3,1,3};break;}
+case StrokeDashStyle.Dot:{pattern=new double[]{1};break;}
+case StrokeDashStyle.Solid:{pattern=new double[0];break;}
 }
 PdfWriter.WriteDashPattern(stream,pattern,0);
 }

@@ -13,7 +13,7 @@ namespace PdfContent
 	/// <summary>
 	/// Members are declared out of order, and only the values matter. No member has 5 or 6.
 	/// </summary>
-	internal enum LineCapStyle
+	internal enum StrokeDashStyle
 	{
 		Custom = 7,
 		Dash = 1,

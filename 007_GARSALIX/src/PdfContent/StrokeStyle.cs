@@ -13,7 +13,7 @@ namespace PdfContent
 		private double width;
 		private LineJoinStyle lineJoin;
 		private LineCapStyle2 lineCap;
-		private LineCapStyle dashStyle;
+		private StrokeDashStyle dashStyle;
 		private double dashPhase;
 		private double[] dashArray;
 		/**	<summary>	Constructs the stroke.	</summary>
@@ -29,7 +29,7 @@ namespace PdfContent
 			// array and phase 0.
 			SetLineJoin(default(LineJoinStyle));
 			SetLineCap(default(LineCapStyle2));
-			SetDashStyle(default(LineCapStyle));
+			SetDashStyle(default(StrokeDashStyle));
 			SetDashPhase(0);
 			SetDashArray(null);
 		}
@@ -103,7 +103,7 @@ namespace PdfContent
 		/**	<summary>	The dash style.	</summary>
 		    <returns>	The dash style.  </returns>
 		    <remarks>	The method retrieves the dash style. </remarks>*/
-		public LineCapStyle GetDashStyle()
+		public StrokeDashStyle GetDashStyle()
 		{
 			return dashStyle;
 		}
@@ -112,7 +112,7 @@ namespace PdfContent
 		    <param name="value">	The dash style.  </param>
 		    <returns>	Nothing  </returns>
 		    <remarks>	Nothing </remarks>*/
-		public void SetDashStyle(LineCapStyle value)
+		public void SetDashStyle(StrokeDashStyle value)
 		{
 			dashStyle = value;
 		}
@@ -153,10 +153,10 @@ namespace PdfContent
 			// null resets both the style and the phase.
 			dashArray = value;
 			if(dashArray != null)
-				SetDashStyle(LineCapStyle.Custom);
+				SetDashStyle(StrokeDashStyle.Custom);
 			else
 			{
-				SetDashStyle(default(LineCapStyle));
+				SetDashStyle(default(StrokeDashStyle));
 				SetDashPhase(0);
 			}
 		}

@@ -746,7 +746,7 @@ namespace GARSALIX.Components.PDFView4NET.Annotations
 				{
 					if( borderStyle == PDFBorderStyle.Dashed )
 					{
-						pen.SetDashStyle( LineCapStyle.Dash );
+						pen.SetDashStyle( StrokeDashStyle.Dash );
 						// The dash length grows with the stroke width, so dashes keep their
 						// proportion. Example: width 2 gives dashes of 6.
 						pen.SetDashArray( new double[] { 3 * borderWidth } );

@@ -815,7 +815,7 @@ namespace GARSALIX.Components.PDFView4NET.Forms
 				{
 					if (style == PDFBorderStyle.Dashed)
 					{
-						pen.SetDashStyle(LineCapStyle.Custom);
+						pen.SetDashStyle(StrokeDashStyle.Custom);
 						// The dash length scales with the width, e.g. width 2 gives dashes of 6.
 						// This is separate from the fixed /D of 3 written by the BorderStyle
 						// setter.

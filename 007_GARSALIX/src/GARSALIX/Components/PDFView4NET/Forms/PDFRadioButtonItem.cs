@@ -124,7 +124,7 @@ namespace GARSALIX.Components.PDFView4NET.Forms
 				{
 					if (bs == PDFBorderStyle.Dashed)
 					{
-						sc.SetDashStyle(LineCapStyle.Dash);
+						sc.SetDashStyle(StrokeDashStyle.Dash);
 						sc.SetDashArray(new double[]{3*bw});
 					}
 						
