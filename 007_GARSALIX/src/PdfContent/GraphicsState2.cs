@@ -17,7 +17,7 @@ private double yScale;
 private PDFColor fillColor;
 private PDFColor strokeColor;
 private double lineWidth;
-private LineCapStyle2 lineCap;
+private LineCapStyle lineCap;
 private LineJoinStyle lineJoin;
 private StrokeDashStyle dashPattern;
 private double dashPhase;
@@ -27,7 +27,7 @@ internal GraphicsState2()
 fillColor=new PDFGrayColor();
 strokeColor=new PDFGrayColor();
 lineWidth=1;
-lineCap=LineCapStyle2.Butt;
+lineCap=LineCapStyle.Butt;
 lineJoin=LineJoinStyle.Miter;
 dashPhase=0;
 dashArray=null;
@@ -58,12 +58,12 @@ strokeColor=value;
 }
 
 internal double LineWidth{get{return lineWidth;}set{lineWidth=value;}}
-internal LineCapStyle2 GetLineCap()
+internal LineCapStyle GetLineCap()
 {
 return lineCap;
 }
 
-internal void SetLineCap(LineCapStyle2 value)
+internal void SetLineCap(LineCapStyle value)
 {
 lineCap=value;
 }

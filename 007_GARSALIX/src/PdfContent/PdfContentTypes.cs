@@ -68,7 +68,7 @@ namespace PdfContent
 		Hand = Link,
 	}
 
-	internal enum LineCapStyle2
+	internal enum LineCapStyle
 	{
 		Butt = 0,
 		Round = 1,

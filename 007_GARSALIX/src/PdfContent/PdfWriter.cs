@@ -101,10 +101,10 @@ namespace PdfContent
 			<param name="cap">	line cap style  </param>
 		    <returns>	Nothing  </returns> 
 		    <remarks>	Nothing </remarks>*/
-		internal static void WriteLineCap(MemoryStream contentStream,LineCapStyle2 cap)
+		internal static void WriteLineCap(MemoryStream contentStream,LineCapStyle cap)
 		{
 			CultureInfo inv = CultureInfo.InvariantCulture;
-			// The enum's integer value is written straight as the J operand, so LineCapStyle2
+			// The enum's integer value is written straight as the J operand, so LineCapStyle
 			// values must match the PDF cap codes.
 			string toWrite = string.Format(inv,"{0} J\n",(int)cap);
 			byte[] texta = System.Text.Encoding.ASCII.GetBytes(toWrite);

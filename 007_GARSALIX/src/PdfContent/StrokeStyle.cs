@@ -12,7 +12,7 @@ namespace PdfContent
 		private GARSALIX.Components.PDFView4NET.Graphics.PDFColor color;
 		private double width;
 		private LineJoinStyle lineJoin;
-		private LineCapStyle2 lineCap;
+		private LineCapStyle lineCap;
 		private StrokeDashStyle dashStyle;
 		private double dashPhase;
 		private double[] dashArray;
@@ -28,7 +28,7 @@ namespace PdfContent
 			// Goes through the setters so every field starts from a known default, with no dash
 			// array and phase 0.
 			SetLineJoin(default(LineJoinStyle));
-			SetLineCap(default(LineCapStyle2));
+			SetLineCap(default(LineCapStyle));
 			SetDashStyle(default(StrokeDashStyle));
 			SetDashPhase(0);
 			SetDashArray(null);
@@ -86,7 +86,7 @@ namespace PdfContent
 		/**	<summary>	The line cap.	</summary>
 		    <returns>	The line cap.  </returns>
 		    <remarks>	The method retrieves the line cap </remarks>*/
-		public LineCapStyle2 GetLineCap()
+		public LineCapStyle GetLineCap()
 		{
 			return lineCap;
 		}
@@ -95,7 +95,7 @@ namespace PdfContent
 		    <param name="value">	The line cap.  </param>
 		    <returns>	Nothing  </returns>
 		    <remarks>	Nothing </remarks>*/
-		public void SetLineCap(LineCapStyle2 value)
+		public void SetLineCap(LineCapStyle value)
 		{
 			lineCap = value;
 		}
