@@ -277,10 +277,10 @@ if(font.FontName=="")
 font.GetFontObject().GetDictionary().SetName("/ResName",font.GetFontObject().GetDictionary().GetObjectText("/BaseFont","/Font_"+System.Guid.NewGuid().ToString("N").ToUpper()));
 }
 fonts.SetStreamObject(font.FontName,font.GetFontObject());
-int renderMode=TextLayout2.GetPriority(stroke,fill);
+int renderMode=TextLayoutHelper.GetPriority(stroke,fill);
 byte[]encodedText=font.EncodeText(text);
 // The x and y values are moved here by alignment before the text operator is written.
-TextLayout2.AlignTextByString(text,font,alignment,ref x,ref y,width);
+TextLayoutHelper.AlignTextByString(text,font,alignment,ref x,ref y,width);
 PdfWriter.WriteText(content.GetStreamBuffer(),encodedText,font.FontName,font.Size,renderMode,x,y,width);
 }
 internal void DrawFormXObject(PdfFormGraphics.FormXObject formXObject,double x,double y,double width,double height)

@@ -659,7 +659,7 @@ namespace GARSALIX.Components.PDFView4NET.Annotations
 			double text_vertical_pos = 0;
 			double lineLeadMul = 1.2f;
 
-			text_lines = TextLayout2.WrapTextLines( this.Contents, txt_font,
+			text_lines = TextLayoutHelper.WrapTextLines( this.Contents, txt_font,
 			                                      	rect.Width, new TextOptions() );
 			// The first baseline sits 2 points below the top plus one line of leading. Example:
 			// with height 100, size 10 and lead 1.2, the baseline is at 86. A box shorter than one

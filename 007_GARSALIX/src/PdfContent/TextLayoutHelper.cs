@@ -11,7 +11,7 @@ using GARSALIX.Components.PDFView4NET.Graphics.Fonts;
 
 using PdfFormGraphics;
 
-internal class TextLayout2
+internal class TextLayoutHelper
 {
     /// <summary>
     /// Gets a priority value from the colors of a stroke style and a paint source.
