@@ -92,12 +92,12 @@ streamOffset=0;
 states.Clear();
 states.Push(new GraphicsState2());
 }
-internal void DrawLine(StrokeStyle stroke,double x,double y,double width,double height)
+internal void DrawLine(StrokeStyle stroke,double x1,double y1,double x2,double y2)
 {
 if(stroke!=null&&stroke.Color!=null)
 {
 CurrentState().Update(content.GetStreamBuffer(),stroke,graphicsContainer);
-PdfWriter.WriteLine(content.GetStreamBuffer(),x,y,width,height);
+PdfWriter.WriteLine(content.GetStreamBuffer(),x1,y1,x2,y2);
 PdfWriter.WriteStrokePath(content.GetStreamBuffer());
 }
 }
