@@ -36,9 +36,9 @@ namespace Fonts
 			}
 		}
 
-		internal override bool IsItalic
+		internal override bool IsSymbolic
 		{
-			get { return glyphs.IsItalic; }
+			get { return glyphs.IsSymbolic; }
 		}
 
 		internal override GraphicsPath GetTextPath(string text, int strike)

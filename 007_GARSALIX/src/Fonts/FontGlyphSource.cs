@@ -54,7 +54,7 @@ namespace Fonts
             encodingKey = enc;
         }
 
-        internal override bool IsItalic
+        internal override bool IsSymbolic
         {
             get { return isSymbolic; }
         }

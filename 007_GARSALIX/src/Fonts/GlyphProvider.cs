@@ -27,7 +27,7 @@ namespace Fonts
 		#endregion
 
 		#region Property
-		internal virtual bool IsItalic
+		internal virtual bool IsSymbolic
 		{
 			get { return false; }
 		}

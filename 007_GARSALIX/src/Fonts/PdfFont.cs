@@ -534,7 +534,7 @@ namespace Fonts
                                 {
                                     FontGlyphSource glyphSource = new FontGlyphSource(parser, flags, param0, font.FontName, true);
                                     font.Program = glyphSource;
-                                    if (glyphSource.IsItalic && font.EncodingType != FontType.Standard)
+                                    if (glyphSource.IsSymbolic && font.EncodingType != FontType.Standard)
                                     {
                                         for (int j = 0; j < 256; j++)
                                         {
@@ -572,7 +572,7 @@ namespace Fonts
                                     }
                                     else
                                     {
-                                        if (compositeFont.IsItalic)
+                                        if (compositeFont.IsSymbolic)
                                         {
                                             for (int k = 0; k < 256; k++)
                                             {
@@ -622,7 +622,7 @@ namespace Fonts
 								}
 								else
 								{
-									if (((CompositeFont)program).IsItalic)
+									if (((CompositeFont)program).IsSymbolic)
 									{
 										for (int l = 0; l < 256; l++)
 										{
@@ -744,7 +744,7 @@ namespace Fonts
 								}
 								else
 								{
-									if (((CompositeFont)program).IsItalic)
+									if (((CompositeFont)program).IsSymbolic)
 									{
 										for (int m = 0; m < 256; m++)
 										{
