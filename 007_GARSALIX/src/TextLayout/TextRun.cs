@@ -11,8 +11,8 @@ namespace TextLayout
 		private PDFMatrix textMatrix;
 		private TextRun sourceRun;
 		private int sourceRunIndex;
-		private PdfCore.Rectangle2 bounds;
-		private PdfCore.Rectangle2[] glyphBounds;
+		private PdfCore.PdfRectangle bounds;
+		private PdfCore.PdfRectangle[] glyphBounds;
 		private string text;
 		internal TextRun()
 		{
@@ -78,7 +78,7 @@ namespace TextLayout
 				this.sourceRunIndex = value;
 			}
 		}
-		internal PdfCore.Rectangle2 Bounds
+		internal PdfCore.PdfRectangle Bounds
 		{
 			get
 			{
@@ -89,7 +89,7 @@ namespace TextLayout
 				this.bounds = value;
 			}
 		}
-		internal PdfCore.Rectangle2[] GlyphBounds
+		internal PdfCore.PdfRectangle[] GlyphBounds
 		{
 			get
 			{
@@ -145,12 +145,12 @@ namespace TextLayout
 					return null;
 				}
 			}
-			slice.GlyphBounds = new PdfCore.Rectangle2[length];
+			slice.GlyphBounds = new PdfCore.PdfRectangle[length];
 			for (int i = start; i < start + length; i++)
 			{
 				slice.GlyphBounds[i - start] = this.glyphBounds[i];
 			}
-			slice.Bounds = new PdfCore.Rectangle2(0.0, 0.0, 0.0, 0.0);
+			slice.Bounds = new PdfCore.PdfRectangle(0.0, 0.0, 0.0, 0.0);
 			slice.Bounds.LLX = slice.GlyphBounds[0].LLX;
 			slice.Bounds.LLY = slice.GlyphBounds[0].LLY;
 			slice.Bounds.URY = slice.GlyphBounds[0].URY;
@@ -173,11 +173,11 @@ namespace TextLayout
 			double angle = ViewerRendering.MatrixGeometry.GetRotationAngle(this.TextMatrix);
 			PDFPoint scale = ViewerRendering.MatrixGeometry.GetScale(this.TextMatrix);
 			this.scaledFontSize = scale.Y * this.fontSize;
-			List<PdfCore.Rectangle2> list = new List<PdfCore.Rectangle2>();
+			List<PdfCore.PdfRectangle> list = new List<PdfCore.PdfRectangle>();
 			double totalWidth = 0.0;
 			for (int i = 0; i < this.glyphBounds.Length; i++)
 			{
-				PdfCore.Rectangle2 glyph = new PdfCore.Rectangle2(this.glyphBounds[i].ToArray());
+				PdfCore.PdfRectangle glyph = new PdfCore.PdfRectangle(this.glyphBounds[i].ToArray());
 				double width = glyph.Width;
 				double height = glyph.Height;
 				double llx = glyph.LLX;
@@ -192,7 +192,7 @@ namespace TextLayout
 				}
 			}
 			this.GlyphBounds = list.ToArray();
-			PdfCore.Rectangle2 runBounds = new PdfCore.Rectangle2(0.0, 0.0, 0.0, 0.0);
+			PdfCore.PdfRectangle runBounds = new PdfCore.PdfRectangle(0.0, 0.0, 0.0, 0.0);
 			if (this.GlyphBounds.Length > 0)
 			{
 				runBounds.LLX = this.GlyphBounds[0].LLX;

@@ -445,7 +445,7 @@ namespace TextLayout
                 run.FontSize = (float) this.CurrentState().FontSize;
                 run.TextMatrix = (new PDFMatrix(this.CurrentState().GetTextLineMatrix()));
 
-                List<Rectangle2> charBounds = this.GetCharsBounds(textBytes);
+                List<PdfRectangle> charBounds = this.GetCharsBounds(textBytes);
 
                 run.Bounds = charBounds[0];
                 charBounds.RemoveAt(0);
@@ -453,7 +453,7 @@ namespace TextLayout
 
                 for (int i = 0; i < nls.Count; i++)
                     if (nls[i] <= charBounds.Count)
-                        charBounds.Insert(nls[i], new Rectangle2(0, 0, 0, 0));
+                        charBounds.Insert(nls[i], new PdfRectangle(0, 0, 0, 0));
 
                 run.GlyphBounds = charBounds.ToArray();
                 run.RecalculateGlyphBounds();
@@ -463,15 +463,15 @@ namespace TextLayout
         }
 
 
-        private List<Rectangle2> GetCharsBounds(byte[] textBytes)
+        private List<PdfRectangle> GetCharsBounds(byte[] textBytes)
         {
-            List<Rectangle2> charsBounds = new List<Rectangle2>();
+            List<PdfRectangle> charsBounds = new List<PdfRectangle>();
             PdfGraphicsState state = this.CurrentState();
             PdfFont font = state.GetFont();
             //default
             if (font == null)
             {
-                charsBounds.Add(new Rectangle2(0, 0, 0, 0));
+                charsBounds.Add(new PdfRectangle(0, 0, 0, 0));
                 return charsBounds;
             }
 
@@ -554,7 +554,7 @@ namespace TextLayout
 
                         width += charWidth;
 
-                        Rectangle2 box = new Rectangle2(0, 0, 0, 0);
+                        PdfRectangle box = new PdfRectangle(0, 0, 0, 0);
                         box.LLX = state.GetTextLineMatrix().TX + (width - charWidth) * charUnitWidth;
                         box.LLY = state.GetTextLineMatrix().TY + state.GetTextRise();
                         box.URX = state.GetTextLineMatrix().TX + width * charUnitWidth;
@@ -581,7 +581,7 @@ namespace TextLayout
 
                         width += charWidth;
 
-                        Rectangle2 box = new Rectangle2(0, 0, 0, 0);
+                        PdfRectangle box = new PdfRectangle(0, 0, 0, 0);
                         box.LLX = state.GetTextLineMatrix().TX + (width - charWidth) * charUnitWidth;
                         box.LLY = state.GetTextLineMatrix().TY + state.GetTextRise();
                         box.URX = state.GetTextLineMatrix().TX + width * charUnitWidth;
@@ -595,7 +595,7 @@ namespace TextLayout
             }
 
             //init the whole neatline
-            Rectangle2 neatLine = new Rectangle2(0, 0, 0, 0);
+            PdfRectangle neatLine = new PdfRectangle(0, 0, 0, 0);
             neatLine.LLX = state.GetTextLineMatrix().TX;
             neatLine.LLY = state.GetTextLineMatrix().TY + state.GetTextRise();
             neatLine.URX = neatLine.LLX + Math.Abs(width * charUnitWidth);

@@ -310,7 +310,7 @@ namespace ViewerRendering
                                                 }
                                                 if (array3 != null)
                                                 {
-                                                    Rectangle2 rectangle = array3.ToRectangle();
+                                                    PdfRectangle rectangle = array3.ToRectangle();
                                                     PDFPoint location = AppearanceBuilder.GetAnnotationLocation(annotation);
                                                     // Prepended, so the offset applies in page space
                                                     // under the current rotation. The clip then limits
@@ -394,7 +394,7 @@ namespace ViewerRendering
                             if (rotateValue > 0) 
                                 rotateValue = 360 - rotateValue;    //Adobe reader rotates clockwise whereas G.RotateTransform goes counter clockwise
                         }
-                        Rectangle2 annotRectangle = (pAnnot["/Rect"] as PdfArray).ToRectangle();
+                        PdfRectangle annotRectangle = (pAnnot["/Rect"] as PdfArray).ToRectangle();
                         // Rects smaller than 1 point in either dimension get no metafile.
                         if (annotRectangle.Width >= 1.0 && annotRectangle.Height >= 1.0)
                         {
@@ -427,7 +427,7 @@ namespace ViewerRendering
 	{
 	    string text1 = pAnnot.GetObjectText("/Subtype", "");
 		bool flag = text1 == "/Highlight";
-		Rectangle2 rectangle = (pAnnot["/Rect"] as PdfArray).ToRectangle();
+		PdfRectangle rectangle = (pAnnot["/Rect"] as PdfArray).ToRectangle();
 		int num = 0;
 		PdfDictionary dictionary = pAnnot.GetSubDictionary( "/MK", null);
 		if (dictionary != null)
@@ -457,7 +457,7 @@ namespace ViewerRendering
 			matrix = new PDFMatrix(numArray);
 		}
 		double num2 = matrix.GetRotationAngle();
-		Rectangle2 r = (normalAppearance.GetDictionary()["/BBox"] as PdfArray).ToRectangle();
+		PdfRectangle r = (normalAppearance.GetDictionary()["/BBox"] as PdfArray).ToRectangle();
 		// An empty BBox would make the scale divide by zero, so nothing is drawn.
 		if ((r.Width == 0) || (r.Height == 0))
 		{

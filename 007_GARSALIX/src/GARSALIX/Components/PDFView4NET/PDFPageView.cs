@@ -779,7 +779,7 @@ namespace GARSALIX.Components.PDFView4NET
             // The popup's /Rect is in PDF points of the unrotated page.
             PdfArray array =
                 popupResourceDictionary["/Rect"] as PdfArray;
-            Rectangle2 pdfRect = array.ToRectangle();
+            PdfRectangle pdfRect = array.ToRectangle();
 
             RectangleF rect = new RectangleF(
                 (float)pdfRect.LLX,

@@ -244,9 +244,9 @@ namespace GARSALIX.Components.PDFEngine.PDFObjects
         /// Needs exactly four numbers, otherwise gives null. Corners are reordered so left &lt;=
         /// right and bottom &lt;= top: [10 20 0 5] gives left 0, bottom 5, right 10, top 20.
         /// </summary>
-        public PdfCore.Rectangle2 ToRectangle()
+        public PdfCore.PdfRectangle ToRectangle()
         {
-            PdfCore.Rectangle2 rectangle = null;
+            PdfCore.PdfRectangle rectangle = null;
             if (items.Count == 4 && items[0] is PdfNumber && items[1] is PdfNumber && items[2] is PdfNumber && items[3] is PdfNumber)
             {
                 double left = (float)(items[0] as PdfNumber).Value;
@@ -265,7 +265,7 @@ namespace GARSALIX.Components.PDFEngine.PDFObjects
                     bottom = top;
                     top = swap;
                 }
-                rectangle = new PdfCore.Rectangle2(left, bottom, right, top);
+                rectangle = new PdfCore.PdfRectangle(left, bottom, right, top);
             }
             return rectangle;
         }

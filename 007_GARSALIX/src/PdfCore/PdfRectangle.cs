@@ -6,14 +6,14 @@ namespace PdfCore
     /// Rectangle held as lower-left (llx, lly) and upper-right (urx, ury) corners; nothing here
     /// reorders them, so width or height can come out negative.
     /// </summary>
-    internal class Rectangle2
+    internal class PdfRectangle
     {
         double m_llx;
         double m_lly;
         double m_urx;
         double m_ury;
 
-        internal Rectangle2(double llx, double lly, double urx, double ury)
+        internal PdfRectangle(double llx, double lly, double urx, double ury)
         {
             m_llx = llx;
             m_lly = lly;
@@ -25,7 +25,7 @@ namespace PdfCore
         /// Reads only the first four entries in llx, lly, urx, ury order; a shorter array throws
         /// IndexOutOfRangeException and extra entries are ignored.
         /// </summary>
-        internal Rectangle2(double[] arr)
+        internal PdfRectangle(double[] arr)
         {
             m_llx = arr[0];
             m_lly = arr[1];
