@@ -14,7 +14,7 @@ namespace BitGrids
         public int Descent;
         public int Advance;
         public ushort[] Indices;
-        public ColorSpaces.Point2[] Points;
+        public ColorSpaces.Point[] Points;
 
         public byte[] Commands;
         public App.Forms.ViewportBounds[] Viewports;

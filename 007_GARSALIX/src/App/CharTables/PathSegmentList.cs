@@ -9,7 +9,7 @@ namespace App.CharTables
     internal partial class PathSegmentList
     {
         #region Object Fields
-        private ColorSpaces.Point2 lastPoint;
+        private ColorSpaces.Point lastPoint;
         private ArrayList tokens;
         #endregion
 
@@ -19,7 +19,7 @@ namespace App.CharTables
             this.tokens = new ArrayList();
             // The path opens with a move to the origin, so it always has a starting point.
             this.moveTo(0, 0);
-            this.lastPoint = new ColorSpaces.Point2(0, 0);
+            this.lastPoint = new ColorSpaces.Point(0, 0);
         }
         #endregion
 

@@ -15,7 +15,7 @@ namespace App.Internals
         private double[] fm;
         private bool fHasCustomEncoding;
 
-        private ColorSpaces.Point2[] fPoints;
+        private ColorSpaces.Point[] fPoints;
         private int numPoints;
 
         /// <summary>
@@ -50,7 +50,7 @@ namespace App.Internals
             this.Cache = new Hashtable();
             this.Aliases = new Hashtable();
             // Seven points are allocated up front.
-            this.fPoints = new ColorSpaces.Point2[7];
+            this.fPoints = new ColorSpaces.Point[7];
             this.Scale = 1d;
             this.fm = new double[32];
             this.fonts = new object();

@@ -23,8 +23,8 @@ namespace Encoding.Tables
         private System.Drawing.Graphics graphics;
         private System.Collections.Generic.Stack<GraphicsState> graphicsStates;
 
-        private ColorSpaces.Point2 origin;
-        private ColorSpaces.Point2 scale;
+        private ColorSpaces.Point origin;
+        private ColorSpaces.Point scale;
 
         private bool disposed;
 

@@ -3,18 +3,18 @@ using System.Globalization;
 
 namespace ColorSpaces
 {
-    class Point2
+    class Point
     {
         private double x;
         private double y;
 
-        public Point2()
+        public Point()
         {
             this.x = 0;
             this.y = 0;
         }
 
-        public Point2(double x, double y)
+        public Point(double x, double y)
         {
             this.x = x;
             this.y = y;
