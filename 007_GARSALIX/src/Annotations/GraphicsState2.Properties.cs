@@ -14,9 +14,9 @@ namespace Annotations
         internal double Scaling { set { this.currentY = value; } }
         internal double ScalingY { set { this.deltaStep = value; } }
         internal GraphicsState State { get { return this.gs; } set { this.gs = value; } }
-        internal Matrix2 Transformation { get { return this.gsCTM; } set { this.gsCTM = value; } }
-        internal Matrix2 Rotation { get { return this.gsCTM1; } set { this.gsCTM1 = value; } }
-        internal Matrix2 Text { get { return this.gsTextMatrix; } }
+        internal PdfMatrix Transformation { get { return this.gsCTM; } set { this.gsCTM = value; } }
+        internal PdfMatrix Rotation { get { return this.gsCTM1; } set { this.gsCTM1 = value; } }
+        internal PdfMatrix Text { get { return this.gsTextMatrix; } }
         internal double LineWidth { set { this.gsLineWidth = value; } }
         internal double MiterLength { set { this.gsLineHeight = value; } }
         internal double LineFlatness { set { this.gsLineOpacity = value; } }

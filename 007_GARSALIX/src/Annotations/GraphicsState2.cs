@@ -20,9 +20,9 @@ namespace Annotations
         private double currentY;
         private double deltaStep;
         private System.Drawing.Drawing2D.GraphicsState gs;
-        private Matrix2 gsCTM;
+        private PdfMatrix gsCTM;
 
-        private Matrix2 gsFontMatrix;
+        private PdfMatrix gsFontMatrix;
 
         private ColorSpace2 gsNonStrokingColorSpace;
 
@@ -58,11 +58,11 @@ namespace Annotations
         private double gsFontSize;
         private string gsFontName;
         private double hscaling;
-        private Matrix2 gsCTM1;
-        private Matrix2 gsFontMatrix1;
+        private PdfMatrix gsCTM1;
+        private PdfMatrix gsFontMatrix1;
         private string gsBlendMode;
         private string OID;
-        private Matrix2 gsTextMatrix;
+        private PdfMatrix gsTextMatrix;
         private Brush save_brush;
         #endregion
 
@@ -95,17 +95,17 @@ namespace Annotations
             this.gsFontName = "";
             // Horizontal scaling is a percentage, so 100 means no scaling.
             this.hscaling = 100;
-            this.gsCTM = new Matrix2(1, 0, 0, 1, 0, 0);
-            this.gsFontMatrix = new Matrix2(1, 0, 0, 1, 0, 0);
-            this.gsFontMatrix1 = new Matrix2(1, 0, 0, 1, 0, 0);
-            this.gsCTM1 = new Matrix2(1, 0, 0, 1, 0, 0);
+            this.gsCTM = new PdfMatrix(1, 0, 0, 1, 0, 0);
+            this.gsFontMatrix = new PdfMatrix(1, 0, 0, 1, 0, 0);
+            this.gsFontMatrix1 = new PdfMatrix(1, 0, 0, 1, 0, 0);
+            this.gsCTM1 = new PdfMatrix(1, 0, 0, 1, 0, 0);
             this.gsWordSpacing = 0.0;
             this.gsCharSpacing = 0.0;
             this.leading = 0.0;
             this.textRise = 0.0;
             this.gsBlendMode = "/Normal";
             this.OID = "";
-            this.gsTextMatrix = new Matrix2(1, 0, 0, 1, 0, 0);
+            this.gsTextMatrix = new PdfMatrix(1, 0, 0, 1, 0, 0);
             this.currentX = 0.0;
             // currentY and deltaStep both start at 1.
             this.currentY = this.deltaStep = 1.0;
@@ -118,8 +118,8 @@ namespace Annotations
         {
             // The copy constructor gives the new state its own matrices, color arrays and pattern
             // clones, so later edits to the copy leave the source unchanged.
-            this.gsCTM = new Matrix2(param.gsCTM);
-            this.gsFontMatrix = new Matrix2(param.gsFontMatrix);
+            this.gsCTM = new PdfMatrix(param.gsCTM);
+            this.gsFontMatrix = new PdfMatrix(param.gsFontMatrix);
             this.gsNonStrokingColor = new double[param.gsNonStrokingColor.Length];
             System.Array.Copy(param.gsNonStrokingColor, this.gsNonStrokingColor, this.gsNonStrokingColor.Length);
             this.gsNonStrokingPattern = param.gsNonStrokingPattern.Clone();
@@ -160,11 +160,11 @@ namespace Annotations
 
             this.leading = param.leading;
             this.textRise = param.textRise;
-            this.gsFontMatrix1 = new Matrix2(param.gsFontMatrix1);
-            this.gsCTM1 = new Matrix2(param.gsCTM1);
+            this.gsFontMatrix1 = new PdfMatrix(param.gsFontMatrix1);
+            this.gsCTM1 = new PdfMatrix(param.gsCTM1);
             this.gsBlendMode = param.gsBlendMode;
             this.OID = param.OID;
-            this.gsTextMatrix = new Matrix2(param.gsTextMatrix);
+            this.gsTextMatrix = new PdfMatrix(param.gsTextMatrix);
             this.currentX = param.currentX;
             this.currentY = param.currentY;
             this.deltaStep = param.deltaStep;

@@ -305,7 +305,7 @@ namespace App.Buffering
         private void BeginText()
         {
             // Each text object starts again from an identity text matrix.
-            this.CurrentState().SetTextMatrix(new Matrix2());
+            this.CurrentState().SetTextMatrix(new PdfMatrix());
         }
 
         private void EndText()
@@ -328,7 +328,7 @@ namespace App.Buffering
                 array[0] = 0.00001f;
             if (array[3] == 0)
                 array[3] = 0.00001f;
-            this.CurrentState().SetTextMatrix(new Matrix2(array));
+            this.CurrentState().SetTextMatrix(new PdfMatrix(array));
         }
 
         private void SetCharacterSpacing()
@@ -476,14 +476,14 @@ namespace App.Buffering
             double x = StreamFilters.DateFormatter.ParseNumber((byte[])this.operands.Pop());
 
             // Moves start from the line matrix, not the current text matrix.
-            Matrix2 matrix = new Matrix2(this.CurrentState().GetTextLineMatrix());
+            PdfMatrix matrix = new PdfMatrix(this.CurrentState().GetTextLineMatrix());
             matrix.Translate(x, y);
             this.CurrentState().SetTextMatrix(matrix);
         }
 
         private void MoveToNextLine()
         {
-            Matrix2 matrix = new Matrix2(this.CurrentState().GetTextLineMatrix());
+            PdfMatrix matrix = new PdfMatrix(this.CurrentState().GetTextLineMatrix());
             matrix.Translate(0, -this.CurrentState().GetTextLeading());
             this.CurrentState().SetTextMatrix(matrix);
         }
@@ -492,7 +492,7 @@ namespace App.Buffering
         {
             double y = StreamFilters.DateFormatter.ParseNumber((byte[])this.operands.Pop());
             double x = StreamFilters.DateFormatter.ParseNumber((byte[])this.operands.Pop());
-            Matrix2 matrix = new Matrix2(this.CurrentState().GetTextLineMatrix());
+            PdfMatrix matrix = new PdfMatrix(this.CurrentState().GetTextLineMatrix());
             matrix.Translate(x, y);
             this.CurrentState().SetTextMatrix(matrix);
             // This form also sets the leading to the negative of y; moving down 12 gives a leading

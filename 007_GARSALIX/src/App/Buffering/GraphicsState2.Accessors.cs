@@ -4,8 +4,8 @@ namespace App.Buffering
 {
     partial class GraphicsState2
     {
-        internal ColorSpaces.Matrix2 GetTransform() { return this.transform; }
-        internal ColorSpaces.Matrix2 GetClipTransform() { return this.clipTransform; }
+        internal ColorSpaces.PdfMatrix GetTransform() { return this.transform; }
+        internal ColorSpaces.PdfMatrix GetClipTransform() { return this.clipTransform; }
         internal double[] GetStrokeComponents() { return this.strokeComponents; }
         internal App.Utilities.ColorValue GetStrokeColor() { return this.strokeColor; }
         internal double[] GetFillComponents() { return this.fillComponents; }
@@ -38,22 +38,22 @@ namespace App.Buffering
         internal void SetTextRise(double value) { this.textRise = value; }
         internal double GetTextLeading() { return this.textLeading; }
         internal void SetTextLeading(double value) { this.textLeading = value; }
-        internal ColorSpaces.Matrix2 GetTextLineMatrix() { return this.textLineMatrix; }
-        internal ColorSpaces.Matrix2 GetTextMatrix() { return this.textMatrix; }
+        internal ColorSpaces.PdfMatrix GetTextLineMatrix() { return this.textLineMatrix; }
+        internal ColorSpaces.PdfMatrix GetTextMatrix() { return this.textMatrix; }
 
         /// <summary>
         /// BT, Tm, Td, TD and T* all start a new line, so the line matrix takes a copy of the new
         /// text matrix.
         /// </summary>
-        internal void SetTextMatrix(ColorSpaces.Matrix2 value)
+        internal void SetTextMatrix(ColorSpaces.PdfMatrix value)
         {
             this.textMatrix = value;
-            this.textLineMatrix = new ColorSpaces.Matrix2(value);
+            this.textLineMatrix = new ColorSpaces.PdfMatrix(value);
         }
 
         internal string GetBlendModeName() { return this.blendModeName; }
         internal string GetSoftMaskName() { return this.softMaskName; }
-        internal ColorSpaces.Matrix2 GetSoftMaskMatrix() { return this.softMaskMatrix; }
+        internal ColorSpaces.PdfMatrix GetSoftMaskMatrix() { return this.softMaskMatrix; }
         internal double GetOverprintMode() { return this.overprintMode; }
         internal double GetStrokeAlpha() { return this.strokeAlpha; }
         internal double GetFillAlpha() { return this.fillAlpha; }

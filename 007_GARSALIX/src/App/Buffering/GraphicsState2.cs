@@ -17,8 +17,8 @@ namespace App.Buffering
         double strokeAlpha;
         double fillAlpha;
 
-        ColorSpaces.Matrix2 transform;
-        ColorSpaces.Matrix2 clipTransform;
+        ColorSpaces.PdfMatrix transform;
+        ColorSpaces.PdfMatrix clipTransform;
 
         Annotations.ColorSpace2 strokeColorSpace;
         Annotations.ColorSpace2 fillColorSpace;
@@ -55,11 +55,11 @@ namespace App.Buffering
 
         double horizontalScaling;
 
-        ColorSpaces.Matrix2 textMatrix;
-        ColorSpaces.Matrix2 textLineMatrix;
+        ColorSpaces.PdfMatrix textMatrix;
+        ColorSpaces.PdfMatrix textLineMatrix;
         string blendModeName;
         string softMaskName;
-        ColorSpaces.Matrix2 softMaskMatrix;
+        ColorSpaces.PdfMatrix softMaskMatrix;
         bool disposed;
         GraphicsState savedGraphicsState;
         System.Drawing.Brush brush;
@@ -101,10 +101,10 @@ namespace App.Buffering
             // Horizontal scaling is a percentage, so 100 leaves glyph widths unchanged.
             this.horizontalScaling = 100;
 
-            this.transform = new ColorSpaces.Matrix2(1, 0, 0, 1, 0, 0);
-            this.clipTransform = new ColorSpaces.Matrix2(1, 0, 0, 1, 0, 0);
-            this.textLineMatrix = new ColorSpaces.Matrix2(1, 0, 0, 1, 0, 0);
-            this.textMatrix = new ColorSpaces.Matrix2(1, 0, 0, 1, 0, 0);
+            this.transform = new ColorSpaces.PdfMatrix(1, 0, 0, 1, 0, 0);
+            this.clipTransform = new ColorSpaces.PdfMatrix(1, 0, 0, 1, 0, 0);
+            this.textLineMatrix = new ColorSpaces.PdfMatrix(1, 0, 0, 1, 0, 0);
+            this.textMatrix = new ColorSpaces.PdfMatrix(1, 0, 0, 1, 0, 0);
 
             this.characterSpacing = 0;
             this.wordSpacing = 0;
@@ -113,7 +113,7 @@ namespace App.Buffering
 
             this.blendModeName = "/Normal";
             this.softMaskName = "";
-            this.softMaskMatrix = new ColorSpaces.Matrix2(1, 0, 0, 1, 0, 0);
+            this.softMaskMatrix = new ColorSpaces.PdfMatrix(1, 0, 0, 1, 0, 0);
 
             this.overprintMode = 0;
             // Both alphas start at 1, which means fully opaque.
@@ -133,8 +133,8 @@ namespace App.Buffering
         {
             // Matrices are copied into new instances so that translating the copy cannot move the
             // saved state.
-            this.transform = new ColorSpaces.Matrix2(source.GetTransform());
-            this.clipTransform = new ColorSpaces.Matrix2(source.GetClipTransform());
+            this.transform = new ColorSpaces.PdfMatrix(source.GetTransform());
+            this.clipTransform = new ColorSpaces.PdfMatrix(source.GetClipTransform());
 
             this.strokeComponents = new double[source.GetStrokeComponents().Length];
             Array.Copy(source.GetStrokeComponents(), this.strokeComponents, this.strokeComponents.Length);
@@ -189,11 +189,11 @@ namespace App.Buffering
             this.horizontalScaling = source.GetHorizontalScaling();
             this.textRise = source.GetTextRise();
             this.textLeading = source.GetTextLeading();
-            this.textLineMatrix = new ColorSpaces.Matrix2(source.GetTextLineMatrix());
-            this.textMatrix = new ColorSpaces.Matrix2(source.GetTextMatrix());
+            this.textLineMatrix = new ColorSpaces.PdfMatrix(source.GetTextLineMatrix());
+            this.textMatrix = new ColorSpaces.PdfMatrix(source.GetTextMatrix());
             this.blendModeName = source.GetBlendModeName();
             this.softMaskName = source.GetSoftMaskName();
-            this.softMaskMatrix = new ColorSpaces.Matrix2(source.GetSoftMaskMatrix());
+            this.softMaskMatrix = new ColorSpaces.PdfMatrix(source.GetSoftMaskMatrix());
 
             this.overprintMode = source.GetOverprintMode();
             this.strokeAlpha = source.GetStrokeAlpha();

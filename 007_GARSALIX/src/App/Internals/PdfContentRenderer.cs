@@ -24,7 +24,7 @@ namespace App.Internals
         private bool removeWhiteSpace;
 
         private Stack myStackGfx;
-        private Matrix2 matrix;
+        private PdfMatrix matrix;
         /// <summary>
         /// The caller owns this surface; Dispose leaves it alone, and every transform operator here
         /// writes to it directly.
@@ -313,8 +313,8 @@ namespace App.Internals
             GetTopGraphicsContainer().State = gr.Save();
 
             Matrix m = gr.Transform;
-            GetTopGraphicsContainer().Transformation = new Matrix2(m);
-            matrix = new Matrix2(m);
+            GetTopGraphicsContainer().Transformation = new PdfMatrix(m);
+            matrix = new PdfMatrix(m);
             m.Dispose();
         }
 
@@ -348,7 +348,7 @@ namespace App.Internals
             if (f[0] == 0) f[0] = 0.000009999999747378752;
             if (f[3] == 0) f[3] = 0.000009999999747378752;
 
-            GetTopGraphicsContainer().Rotation = new Matrix2(f[0], f[1], f[2], f[3], f[4], f[5]);
+            GetTopGraphicsContainer().Rotation = new PdfMatrix(f[0], f[1], f[2], f[3], f[4], f[5]);
 
             // This operand is prepended to the current graphics transform, so it stacks on any
             // earlier cm2 since the last q. The field matrix caches the result.
@@ -357,7 +357,7 @@ namespace App.Internals
             ma.Dispose();
 
             ma = gr.Transform;
-            matrix = new Matrix2(ma);
+            matrix = new PdfMatrix(ma);
             ma.Dispose();
         }
 
@@ -498,7 +498,7 @@ namespace App.Internals
 
             gr.TranslateTransform((float) X, (float) Y, MatrixOrder.Prepend);
             m = gr.Transform;
-            matrix = new Matrix2(m);
+            matrix = new PdfMatrix(m);
             m.Dispose();
 
         }
@@ -515,7 +515,7 @@ namespace App.Internals
 
             gr.TranslateTransform(0, (float)-GetTopGraphicsContainer().LeadingWidth, MatrixOrder.Prepend);
             m = gr.Transform;
-            matrix = new Matrix2(m);
+            matrix = new PdfMatrix(m);
 
             m.Dispose();
         }
@@ -536,7 +536,7 @@ namespace App.Internals
             // The container keeps the negated vertical offset of the last move.
             GetTopGraphicsContainer().Y = -Y;
             m = gr.Transform;
-            matrix = new Matrix2(m);
+            matrix = new PdfMatrix(m);
 
             m.Dispose();
 

@@ -5,7 +5,7 @@ using System.Drawing.Drawing2D;
 
 namespace ColorSpaces
 {
-    partial class Matrix2
+    partial class PdfMatrix
     {
         /// <summary>
         /// Affine matrix in a b c d e f order: the scale and shear terms, then the translation.
@@ -20,7 +20,7 @@ namespace ColorSpaces
         /// <summary>
         /// Identity matrix, which leaves a point unchanged.
         /// </summary>
-        public Matrix2()
+        public PdfMatrix()
         {
             this.m11 = 1;
             this.m12 = 0;
@@ -30,7 +30,7 @@ namespace ColorSpaces
             this.offsetY = 0;
         }
 
-        public Matrix2(double m11, double m12, double m21, double m22, double offsetX, double offsetY)
+        public PdfMatrix(double m11, double m12, double m21, double m22, double offsetX, double offsetY)
         {
             this.m11 = m11;
             this.m12 = m12;
@@ -43,7 +43,7 @@ namespace ColorSpaces
         /// <summary>
         /// Needs at least six elements, read in a b c d e f order.
         /// </summary>
-        internal Matrix2(double[] elements)
+        internal PdfMatrix(double[] elements)
         {
             this.m11 = elements[0];
             this.m12 = elements[1];
@@ -53,7 +53,7 @@ namespace ColorSpaces
             this.offsetY = elements[5];
         }
 
-        internal Matrix2(Matrix2 other)
+        internal PdfMatrix(PdfMatrix other)
         {
             this.m11 = other.GetM11();
             this.m12 = other.GetM12();
@@ -66,7 +66,7 @@ namespace ColorSpaces
         /// <summary>
         /// Copies the six elements of a GDI+ matrix, which uses the same order.
         /// </summary>
-        internal Matrix2(Matrix matrix)
+        internal PdfMatrix(Matrix matrix)
         {
             this.m11 = matrix.Elements[0];
             this.m12 = matrix.Elements[1];
