@@ -344,7 +344,7 @@ namespace AnnotationPopups {
 
 				if (bkClrObj != null) {
 
-					Color2 bkClr = null;
+					PdfColor bkClr = null;
 
 					var vals = bkClrObj.ToDoubleArray();
 
@@ -368,7 +368,7 @@ namespace AnnotationPopups {
 
 				if (borderClrObj != null) {
 
-					Color2 bkClr = null;
+					PdfColor bkClr = null;
 
 					var vals = borderClrObj.ToDoubleArray();
 

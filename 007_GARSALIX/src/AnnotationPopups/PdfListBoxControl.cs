@@ -372,7 +372,7 @@ internal class PdfListBoxControl : FormFieldControl, IPdfFieldControl
         {
             if (characteristics["/BG"] is PdfArray backgroundArray)
             {
-                Color2 backgroundColor = null;
+                PdfColor backgroundColor = null;
                 double[] components = backgroundArray.ToDoubleArray();
                 if (components.Length == 1)
                 {
@@ -393,7 +393,7 @@ internal class PdfListBoxControl : FormFieldControl, IPdfFieldControl
             }
             if (characteristics["/BC"] is PdfArray borderArray)
             {
-                Color2 borderColor = null;
+                PdfColor borderColor = null;
                 double[] borderComponents = borderArray.ToDoubleArray();
                 if (borderComponents.Length == 1)
                 {

@@ -134,7 +134,7 @@ internal class PdfTextBoxControl : FormFieldControl, IPdfFieldControl
         BorderColor = Color.Empty;
         if (FieldWidget.GetDictionary()["/C"] is PdfArray colorArray && colorArray.Length > 0)
         {
-            Color2 color = null;
+            PdfColor color = null;
             double[] colorComponents = colorArray.ToDoubleArray();
             if (colorComponents.Length == 1)
             {
@@ -154,7 +154,7 @@ internal class PdfTextBoxControl : FormFieldControl, IPdfFieldControl
         {
             if (dictionary["/BG"] is PdfArray backgroundArray)
             {
-                Color2 backgroundColor = null;
+                PdfColor backgroundColor = null;
                 double[] backgroundComponents = backgroundArray.ToDoubleArray();
                 if (backgroundComponents.Length == 1)
                 {
@@ -175,7 +175,7 @@ internal class PdfTextBoxControl : FormFieldControl, IPdfFieldControl
             }
             if (dictionary["/BC"] is PdfArray borderArray)
             {
-                Color2 space = null;
+                PdfColor space = null;
                 double[] borderComponents = borderArray.ToDoubleArray();
                 if (borderComponents.Length == 1)
                 {

@@ -1332,7 +1332,7 @@ namespace AnnotationPopups
             PdfArray colorArray = this.FieldWidget.GetDictionary()["/C"] as PdfArray;
             if ((colorArray != null) && (colorArray.Length > 0))
             {
-                Color2 color = null;
+                PdfColor color = null;
                 double[] components = colorArray.ToDoubleArray();
                 if (components.Length == 1)
                 {
@@ -1354,7 +1354,7 @@ namespace AnnotationPopups
                 PdfArray background = characteristics["/BG"] as PdfArray;
                 if (background != null)
                 {
-                    Color2 backgroundColor = null;
+                    PdfColor backgroundColor = null;
                     double[] backgroundComponents = background.ToDoubleArray();
                     if (backgroundComponents.Length == 1)
                     {
@@ -1376,7 +1376,7 @@ namespace AnnotationPopups
                 PdfArray border = characteristics["/BC"] as PdfArray;
                 if (border != null)
                 {
-                    Color2 borderColor = null;
+                    PdfColor borderColor = null;
                     double[] borderComponents = border.ToDoubleArray();
                     if (borderComponents.Length == 1)
                     {

@@ -660,8 +660,8 @@ namespace Fax
             double[] dblDE = d.ToDoubleArray();
             bool reverseDecode = (dblDE[0] > dblDE[1]);
 
-            Color2 smaskColor = null;
-            Color2 smaskColor2 = null;
+            PdfColor smaskColor = null;
+            PdfColor smaskColor2 = null;
             PdfArray mask = image.GetDictionary()["/Mask"] as PdfArray;
             if (mask != null)
             {
@@ -1190,7 +1190,7 @@ namespace Fax
             return bitmap;
         }
 
-        private Bitmap ApplyColorKeyMaskToBitmap(Bitmap source, ColorSpace2 colorSpace, Color2 lowColor, Color2 highColor)
+        private Bitmap ApplyColorKeyMaskToBitmap(Bitmap source, ColorSpace2 colorSpace, PdfColor lowColor, PdfColor highColor)
         {
             Bitmap bitmap = new Bitmap(source.Width, source.Height, System.Drawing.Imaging.PixelFormat.Format32bppArgb);
             source.SetResolution(bitmap.HorizontalResolution, bitmap.VerticalResolution);
@@ -1519,7 +1519,7 @@ namespace Fax
                 }
             }
         }
-        private void ApplyColorKeyMask(byte[] pixels, ColorSpace2 colorSpace, Color2 lowColor, Color2 highColor)
+        private void ApplyColorKeyMask(byte[] pixels, ColorSpace2 colorSpace, PdfColor lowColor, PdfColor highColor)
         {
             Color gdiColor = lowColor.ToGdiColor();
             Color gdiColor2 = highColor.ToGdiColor();

@@ -34,10 +34,10 @@ namespace PdfRendering
 		private ColorSpace2 strokeColorSpace = new DeviceColorSpace("/DeviceGray");
 		private ColorSpace2 fillColorSpace = new DeviceColorSpace("/DeviceGray");
 		private double[] strokeColorComponents = new double[1] { 0.0 };
-		private Color2 strokeColor = new PdfGrayColor(0.0);
+		private PdfColor strokeColor = new PdfGrayColor(0.0);
 		private bool fillColorChanged = true;
 		private double[] fillColorComponents = new double[1] { 0.0 };
-		private Color2 fillColor = new PdfGrayColor(0.0);
+		private PdfColor fillColor = new PdfGrayColor(0.0);
 		private double strokeAlpha = 1.0;
 		private bool fillAlphaChanged = true;
 		private double fillAlpha = 1.0;
@@ -79,14 +79,14 @@ namespace PdfRendering
 			deviceMatrix = new PDFMatrix(source.DeviceMatrix);
 			strokeColorComponents = new double[source.StrokeColorComponents.Length];
 			Array.Copy(source.StrokeColorComponents, strokeColorComponents, strokeColorComponents.Length);
-			strokeColor = (Color2)source.StrokeColor.Clone();
+			strokeColor = (PdfColor)source.StrokeColor.Clone();
 			fillColorComponents = new double[source.FillColorComponents.Length];
 			Array.Copy(source.FillColorComponents, fillColorComponents, fillColorComponents.Length);
 			// A null fill colour stays null. CreateBrush needs a fill colour when no pattern is
 			// set.
 			if (source.FillColor != null)
 			{
-				fillColor = (Color2)source.FillColor.Clone();
+				fillColor = (PdfColor)source.FillColor.Clone();
 			}
 			else
 			{
@@ -235,7 +235,7 @@ namespace PdfRendering
 				isDirty = true;
 			}
 		}
-		internal Color2 StrokeColor
+		internal PdfColor StrokeColor
 		{
 			get
 			{
@@ -259,7 +259,7 @@ namespace PdfRendering
 				isDirty = true;
 			}
 		}
-		internal Color2 FillColor
+		internal PdfColor FillColor
 		{
 			get
 			{

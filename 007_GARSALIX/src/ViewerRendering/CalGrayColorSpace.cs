@@ -51,7 +51,7 @@ namespace ViewerRendering
 			return baseSpaceName;
 		}
 
-		public override Color2 ToColor(double[] components)
+		public override PdfColor ToColor(double[] components)
 		{
 			var color = new RgbColor(0.0, 0.0, 0.0);
 			if(components != null && components.Length == 1)

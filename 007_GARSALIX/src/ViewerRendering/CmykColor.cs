@@ -4,7 +4,7 @@ using System.Globalization;
 
 namespace ViewerRendering
 {
-	internal class CmykColor : Color2
+	internal class CmykColor : PdfColor
 	{
 		private double cyan;
 		private double magenta;
@@ -102,7 +102,7 @@ namespace ViewerRendering
 			return new RgbColor(red, green, blue);
 		}
 
-		internal override Color2 Clone()
+		internal override PdfColor Clone()
 		{
 			return new CmykColor(cyan, magenta, yellow, black);
 		}

@@ -91,7 +91,7 @@ namespace ViewerRendering
 			return colorSpace;
 		}
 
-		public virtual Color2 ToColor(byte[] components)
+		public virtual PdfColor ToColor(byte[] components)
 		{
 			var array = new double[components.Length];
 			for(var i = 0; i < array.Length; i++)
@@ -99,7 +99,7 @@ namespace ViewerRendering
 			return ToColor(array);
 		}
 
-		public virtual Color2 ToColor(double[] components)
+		public virtual PdfColor ToColor(double[] components)
 		{
 			return new RgbColor(0.0, 0.0, 0.0);
 		}

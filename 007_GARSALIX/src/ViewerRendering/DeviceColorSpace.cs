@@ -16,9 +16,9 @@ namespace ViewerRendering
 				spaceName = "/DeviceGray";
 		}
 
-		public override Color2 ToColor(double[] components)
+		public override PdfColor ToColor(double[] components)
 		{
-			Color2 color = null;
+			PdfColor color = null;
 			var count = components.Length;
 			if(spaceName == "/DeviceRGB" && count >= 3)
 				color = new RgbColor(components[count - 3], components[count - 2], components[count - 1]);

@@ -10,11 +10,11 @@ namespace ViewerRendering
 		private ColorSpace2 alternateSpace;
 		private string alternateSpaceName;
 		private PdfFunction tintTransform;
-		private Dictionary<double, Color2> colorCache;
+		private Dictionary<double, PdfColor> colorCache;
 
 		public DeviceNColorSpace(string name, PdfObject obj) : base(name, obj)
 		{
-			colorCache = new Dictionary<double, Color2>();
+			colorCache = new Dictionary<double, PdfColor>();
 			var array = obj as PdfArray;
 			colorantNames = array[1] as PdfArray;
 			alternateSpaceName = "/DeviceCMYK";
@@ -47,7 +47,7 @@ namespace ViewerRendering
 			return alternateSpaceName;
 		}
 
-		public override Color2 ToColor(byte[] components)
+		public override PdfColor ToColor(byte[] components)
 		{
 			var array = new double[components.Length];
 			for(var i = 0; i < array.Length; i++)
@@ -55,9 +55,9 @@ namespace ViewerRendering
 			return ToColor(array);
 		}
 
-		public override Color2 ToColor(double[] components)
+		public override PdfColor ToColor(double[] components)
 		{
-			Color2 color = new RgbColor(0.0, 0.0, 0.0);
+			PdfColor color = new RgbColor(0.0, 0.0, 0.0);
 			if(components.Length == 1 && colorCache.ContainsKey(components[0]))
 			{
 				color = colorCache[components[0]];

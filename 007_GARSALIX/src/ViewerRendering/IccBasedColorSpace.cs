@@ -33,7 +33,7 @@ namespace ViewerRendering
 			return alternateSpace.GetSpaceName();
 		}
 
-		public override Color2 ToColor(double[] components)
+		public override PdfColor ToColor(double[] components)
 		{
 			return alternateSpace.ToColor(components);
 		}

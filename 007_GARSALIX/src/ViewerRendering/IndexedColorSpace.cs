@@ -41,7 +41,7 @@ namespace ViewerRendering
 		/// <summary>
 		/// The colour at a palette index; an index past the lookup data gives black.
 		/// </summary>
-		public override Color2 ToColor(double[] components)
+		public override PdfColor ToColor(double[] components)
 		{
 			int count = GetBaseComponentCount();
 			int index = (int)components[0];
@@ -53,7 +53,7 @@ namespace ViewerRendering
 			return baseSpace.ToColor(values);
 		}
 
-		public override Color2 ToColor(byte[] components)
+		public override PdfColor ToColor(byte[] components)
 		{
 			return ToColor(new double[] { components[0] });
 		}

@@ -39,7 +39,7 @@ namespace ViewerRendering
 		/// <summary>
 		/// L* a* b* to XYZ under the white point, then to linear sRGB and its gamma.
 		/// </summary>
-		public override Color2 ToColor(double[] components)
+		public override PdfColor ToColor(double[] components)
 		{
 			double l = (components[0] + 16.0) / 116.0;
 			double x = whitePoint[0] * Inverse(l + components[1] / 500.0);

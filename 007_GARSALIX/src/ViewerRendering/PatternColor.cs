@@ -5,7 +5,7 @@ namespace ViewerRendering
 	/// <summary>
 	/// Color that is drawn with a pattern.
 	/// </summary>
-	internal class PatternColor : Color2
+	internal class PatternColor : PdfColor
 	{
 		/// <summary>
 		/// Byte array containing array representation. Is used to draw pattern color.
@@ -39,7 +39,7 @@ namespace ViewerRendering
 		/// <summary>
 		/// Creates a new color - copy of existing one.
 		/// </summary>
-		internal override Color2 Clone()
+		internal override PdfColor Clone()
 		{
 			// The clone holds the same byte array as the original, so changes to the data show in
 			// both.

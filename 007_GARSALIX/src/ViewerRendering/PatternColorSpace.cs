@@ -22,7 +22,7 @@ namespace ViewerRendering
 			return baseSpace;
 		}
 
-		public override Color2 ToColor(double[] components)
+		public override PdfColor ToColor(double[] components)
 		{
 			return baseSpace != null ? baseSpace.ToColor(components) : base.ToColor(components);
 		}

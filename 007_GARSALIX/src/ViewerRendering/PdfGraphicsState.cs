@@ -24,10 +24,10 @@ namespace ViewerRendering
         private ColorSpace2 fillColorSpace;
         private ColorSpace2 strokeColorSpace;
         private double[] strokeColorComponents;
-        private Color2 strokeColor;
+        private PdfColor strokeColor;
         private bool fillColorChanged;
         private double[] fillColorComponents;
-        private Color2 fillColor;
+        private PdfColor fillColor;
         private double strokeAlpha;
         private bool fillAlphaChanged;
         private double fillAlpha;
@@ -237,12 +237,12 @@ namespace ViewerRendering
             strokeColorComponents = value;
         }
 
-        internal Color2 GetStrokeColor()
+        internal PdfColor GetStrokeColor()
         {
             return strokeColor;
         }
 
-        internal void SetStrokeColor(Color2 value)
+        internal void SetStrokeColor(PdfColor value)
         {
             strokeColor = value;
         }
@@ -257,7 +257,7 @@ namespace ViewerRendering
             fillColorComponents = value;
         }
 
-        internal Color2 GetFillColor()
+        internal PdfColor GetFillColor()
         {
             return fillColor;
         }
@@ -267,7 +267,7 @@ namespace ViewerRendering
         /// the same colour keep the cached brush. A null value is ignored while no colour is set.
         /// Once a colour is set, null is stored and flagged.
         /// </summary>
-        internal void SetFillColor(Color2 value)
+        internal void SetFillColor(PdfColor value)
         {
             if (fillColor != null)
             {

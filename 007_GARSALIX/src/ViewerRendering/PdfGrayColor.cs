@@ -7,7 +7,7 @@ namespace ViewerRendering
     /// <summary>
     /// A single gray level. The value 0 is black and 1 is white.
     /// </summary>
-    internal class PdfGrayColor : Color2
+    internal class PdfGrayColor : PdfColor
     {
         private double gray;
 
@@ -41,7 +41,7 @@ namespace ViewerRendering
             return Color.FromArgb(a, r, g, b);
         }
 
-        internal override Color2 Clone()
+        internal override PdfColor Clone()
         {
             return new PdfGrayColor(gray);
         }

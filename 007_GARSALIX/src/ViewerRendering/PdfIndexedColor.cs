@@ -8,7 +8,7 @@ namespace ViewerRendering
     /// A colour given as an index into an IndexedColorSpace. The colour space resolves it to a base
     /// colour when it is drawn.
     /// </summary>
-    internal class PdfIndexedColor : Color2
+    internal class PdfIndexedColor : PdfColor
     {
         private IndexedColorSpace colorSpace;
         private int colorIndex;
@@ -49,7 +49,7 @@ namespace ViewerRendering
             return colorSpace.ToColor(components).ToGdiColor(alpha);
         }
 
-        internal override Color2 Clone()
+        internal override PdfColor Clone()
         {
             // Copies through SetColorIndex, so the range check runs against the new object's
             // starting index of 0.

@@ -4,7 +4,7 @@ using System.Globalization;
 
 namespace ViewerRendering
 {
-	internal class RgbColor : Color2
+	internal class RgbColor : PdfColor
 	{
 		#region Fields
 
@@ -90,7 +90,7 @@ namespace ViewerRendering
 		/// <summary>
 		/// Creates a new color - copy of existing one.
 		/// </summary>
-		internal override Color2 Clone()
+		internal override PdfColor Clone()
 		{
 			RgbColor newClr = new RgbColor(r, g, b);
 			return newClr;

@@ -27,7 +27,7 @@ namespace ViewerRendering
 			return alternateSpace.GetSpaceName();
 		}
 
-		public override Color2 ToColor(double[] components)
+		public override PdfColor ToColor(double[] components)
 		{
 			if (colorant == "/None")
 				return new RgbColor(1.0, 1.0, 1.0);

@@ -2,7 +2,7 @@ using System.Drawing;
 
 namespace ViewerRendering
 {
-	internal abstract class Color2
+	internal abstract class PdfColor
 	{
 		public virtual Color ToGdiColor()
 		{
@@ -15,7 +15,7 @@ namespace ViewerRendering
 			return Color.FromArgb(b, 0, 0, 0);
 		}
 
-		internal virtual Color2 Clone()
+		internal virtual PdfColor Clone()
 		{
 			return this;
 		}
