@@ -5,11 +5,11 @@ namespace Annotations
     #endregion
 
     #region forms
-    internal class DeviceNColorSpace : ColorSpace2
+    internal class DeviceNColorSpace : ColorSpace
     {
         #region Object Fields
         private GARSALIX.Components.PDFEngine.PDFObjects.PDFArray decode;
-        private ColorSpace2 @base;
+        private ColorSpace @base;
         private string blab;
         private FunctionBase fun;
         private System.Collections.Generic.Dictionary<double, App.Utilities.ColorValue> patterns;
@@ -31,9 +31,9 @@ namespace Annotations
                 var b1 = basecs as GARSALIX.Components.PDFEngine.PDFObjects.PDFArray;
                 // Both branches pass the element to Create. Only its static type differs.
                 if (b1 != null)
-                    this.@base = ColorSpace2.Create("", b1);
+                    this.@base = ColorSpace.Create("", b1);
                 else
-                    this.@base = ColorSpace2.Create("", basecs);
+                    this.@base = ColorSpace.Create("", basecs);
                 this.blab = this.@base.GetName();
                 // Element 3, if present, is the tint transform function. It is read only when a
                 // base space exists.

@@ -24,9 +24,9 @@ namespace Annotations
 
         private PdfMatrix gsFontMatrix;
 
-        private ColorSpace2 gsNonStrokingColorSpace;
+        private ColorSpace gsNonStrokingColorSpace;
 
-        private ColorSpace2 gsStrokingColorSpace;
+        private ColorSpace gsStrokingColorSpace;
 
         private double[] gsNonStrokingColor;
         private App.Utilities.ColorValue gsNonStrokingPattern;

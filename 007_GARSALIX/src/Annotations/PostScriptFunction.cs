@@ -19,7 +19,7 @@ namespace Annotations
         #endregion
     }
 
-    internal abstract partial class ColorSpace2
+    internal abstract partial class ColorSpace
     {
         #region Object Fields
         protected GARSALIX.Components.PDFEngine.PDFObjects.PDFObject sourceObject;
@@ -27,7 +27,7 @@ namespace Annotations
         #endregion
 
         #region Object Constructors
-        public ColorSpace2(string name, GARSALIX.Components.PDFEngine.PDFObjects.PDFObject def)
+        public ColorSpace(string name, GARSALIX.Components.PDFEngine.PDFObjects.PDFObject def)
         {
             this.name = name;
             this.sourceObject = def;

@@ -5,7 +5,7 @@ namespace ColorSpaceModels
     #endregion
 
     #region forms
-    internal class CalibratedRgbColorSpace : Annotations.ColorSpace2
+    internal class CalibratedRgbColorSpace : Annotations.ColorSpace
     {
         #region Object Fields
         private double[] whitePoint;

@@ -9,11 +9,11 @@ namespace ColorSpaceModels
 	/// Reads a separation colour space array: element 1 is the colorant name, element 2 the
 	/// alternate colour space, element 3 the tint function.
 	/// </summary>
-	internal class SeparationColorSpace:ColorSpace2
+	internal class SeparationColorSpace:ColorSpace
 	{
 		private string baseColorSpaceName;
 		// base color space
-		private ColorSpace2 baseColorSpace;
+		private ColorSpace baseColorSpace;
 		private FunctionBase colorTableType;
 		private Dictionary<double, ColorValue> colorTableFetchStream = new Dictionary<double, ColorValue>();
 

@@ -5,7 +5,7 @@ namespace ColorSpaces
     #endregion
 
     #region forms
-    internal class DeviceGrayColorSpace : Annotations.ColorSpace2
+    internal class DeviceGrayColorSpace : Annotations.ColorSpace
     {
         #region Object Constructors
         public DeviceGrayColorSpace(string name)

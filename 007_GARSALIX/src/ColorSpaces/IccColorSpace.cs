@@ -5,7 +5,7 @@ namespace ColorSpaces
     #endregion
 
     #region forms
-    internal class IccColorSpace : Annotations.ColorSpace2
+    internal class IccColorSpace : Annotations.ColorSpace
     {
         #region Object Fields
         private string alternate;

@@ -5,10 +5,10 @@ namespace ColorSpaces
     #endregion
 
     #region forms
-    internal class IndexedColorSpace : Annotations.ColorSpace2
+    internal class IndexedColorSpace : Annotations.ColorSpace
     {
         #region Object Fields
-        private Annotations.ColorSpace2 baseCs;
+        private Annotations.ColorSpace baseCs;
         private int hival;
         private byte[] lookup;
         #endregion
@@ -18,7 +18,7 @@ namespace ColorSpaces
             : base(name, def)
         {
             var defs = def as GARSALIX.Components.PDFEngine.PDFObjects.PDFArray;
-            this.baseCs = Annotations.ColorSpace2.Create("", defs[1]);
+            this.baseCs = Annotations.ColorSpace.Create("", defs[1]);
             // hival is the highest valid palette index, so the palette has hival + 1 entries.
             this.hival = (int)(defs[2] as GARSALIX.Components.PDFEngine.PDFObjects.PDFNumber).Value;
             var clut = defs[3] as GARSALIX.Components.PDFEngine.PDFObjects.PDFString;

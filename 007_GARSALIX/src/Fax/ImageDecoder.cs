@@ -66,7 +66,7 @@ namespace Fax
             if (familyName == "/DeviceGray" || familyName == "/CalGray") argb = GrayToArgb(samples, width, height, bitsPerComponent, invert);
             if (familyName == "/Indexed" || familyName == "/I")
             {
-                ColorSpace2 baseSpace = ColorSpace2.CreateColorSpace("", spaceArray[1]);
+                ColorSpace baseSpace = ColorSpace.CreateColorSpace("", spaceArray[1]);
                 int hival = (int)(spaceArray[2] as PdfNumber).Value;
                 byte[] lookup = null;
                 PdfString lookupString = spaceArray[3] as PdfString;
@@ -93,17 +93,17 @@ namespace Fax
             }
             if (familyName == "/CalRGB")
             {
-                ColorSpace2 calRgb = ColorSpace2.CreateColorSpace("", spaceArray);
+                ColorSpace calRgb = ColorSpace.CreateColorSpace("", spaceArray);
                 argb = CalRgbToArgb(samples, width, height, bitsPerComponent, calRgb as CalRgbColorSpace);
             }
             if (familyName == "/DeviceN")
             {
-                ColorSpace2 deviceN = ColorSpace2.CreateColorSpace("", spaceArray);
+                ColorSpace deviceN = ColorSpace.CreateColorSpace("", spaceArray);
                 argb = DeviceNToArgb(samples, width, height, bitsPerComponent, deviceN as DeviceNColorSpace);
             }
             if (familyName == "/Separation")
             {
-                ColorSpace2 separation = ColorSpace2.CreateColorSpace("", spaceArray);
+                ColorSpace separation = ColorSpace.CreateColorSpace("", spaceArray);
                 argb = SeparationToArgb(samples, width, height, bitsPerComponent, separation, invert);
             }
             if (familyName == "/ICCBased")
@@ -280,7 +280,7 @@ namespace Fax
             return argb;
         }
 
-        private byte[] IndexedToArgb(byte[] samples, int width, int height, int bitsPerComponent, ColorSpace2 baseSpace, int hival, byte[] lookup, int[] maskRange)
+        private byte[] IndexedToArgb(byte[] samples, int width, int height, int bitsPerComponent, ColorSpace baseSpace, int hival, byte[] lookup, int[] maskRange)
         {
             int maskLow = -1;
             int maskHigh = -1;
@@ -577,7 +577,7 @@ namespace Fax
             return argb;
         }
 
-        private byte[] SeparationToArgb(byte[] samples, int width, int height, int bitsPerComponent, ColorSpace2 separation, bool invert)
+        private byte[] SeparationToArgb(byte[] samples, int width, int height, int bitsPerComponent, ColorSpace separation, bool invert)
         {
             int stride = width * 4;
             byte[] argb = new byte[stride * height];
@@ -618,7 +618,7 @@ namespace Fax
             int BitsPerComponent = image.GetDictionary().GetInt("/BitsPerComponent", imageMask ? 1 : 8);
 
             //get the colorspace
-            ColorSpace2 colorSpace = imageMask ? new DeviceColorSpace("/DeviceGray") : ColorSpace2.CreateColorSpace("", image.GetDictionary()["/ColorSpace"]);
+            ColorSpace colorSpace = imageMask ? new DeviceColorSpace("/DeviceGray") : ColorSpace.CreateColorSpace("", image.GetDictionary()["/ColorSpace"]);
             //get the filters
             string filterString = image.GetDictionary().GetObjectText("/Filter", "");
             byte[] filterBytes = System.Text.Encoding.ASCII.GetBytes(filterString);
@@ -920,7 +920,7 @@ namespace Fax
                      ColorPalette newPallette = theBitmap.Palette;
                      if (image.GetDictionary()["/ColorSpace"] != null)
                      {
-                         ColorSpace2 cs = ColorSpace2.CreateColorSpace("", image.GetDictionary()["/ColorSpace"]);
+                         ColorSpace cs = ColorSpace.CreateColorSpace("", image.GetDictionary()["/ColorSpace"]);
                          IndexedColorSpace indexed = cs as IndexedColorSpace;
                          if (indexed != null)
                          {
@@ -1190,7 +1190,7 @@ namespace Fax
             return bitmap;
         }
 
-        private Bitmap ApplyColorKeyMaskToBitmap(Bitmap source, ColorSpace2 colorSpace, PdfColor lowColor, PdfColor highColor)
+        private Bitmap ApplyColorKeyMaskToBitmap(Bitmap source, ColorSpace colorSpace, PdfColor lowColor, PdfColor highColor)
         {
             Bitmap bitmap = new Bitmap(source.Width, source.Height, System.Drawing.Imaging.PixelFormat.Format32bppArgb);
             source.SetResolution(bitmap.HorizontalResolution, bitmap.VerticalResolution);
@@ -1208,7 +1208,7 @@ namespace Fax
             return bitmap;
         }
 
-        private void ApplyColorSpace(Bitmap bitmap, ColorSpace2 colorSpace, bool invert, bool isJpx)
+        private void ApplyColorSpace(Bitmap bitmap, ColorSpace colorSpace, bool invert, bool isJpx)
         {
             int width = bitmap.Width;
             int height = bitmap.Height;
@@ -1519,7 +1519,7 @@ namespace Fax
                 }
             }
         }
-        private void ApplyColorKeyMask(byte[] pixels, ColorSpace2 colorSpace, PdfColor lowColor, PdfColor highColor)
+        private void ApplyColorKeyMask(byte[] pixels, ColorSpace colorSpace, PdfColor lowColor, PdfColor highColor)
         {
             Color gdiColor = lowColor.ToGdiColor();
             Color gdiColor2 = highColor.ToGdiColor();

@@ -615,7 +615,7 @@ namespace PdfRendering
         }
         private void SetStrokeColorSpace()
         {
-            ColorSpace2 colorSpace;
+            ColorSpace colorSpace;
             PdfDictionary colorSpaces;
             PdfGraphicsState state;
 
@@ -643,7 +643,7 @@ namespace PdfRendering
                     {
                         PdfObject colorSpaceObject = colorSpaces[name];
                         if (colorSpaceObject != null)
-                            colorSpace = ColorSpace2.CreateColorSpace("", colorSpaceObject);
+                            colorSpace = ColorSpace.CreateColorSpace("", colorSpaceObject);
                     }
                 }
             }
@@ -651,7 +651,7 @@ namespace PdfRendering
         }
         private void SetFillColorSpace()
         {
-            ColorSpace2 colorSpace;
+            ColorSpace colorSpace;
             PdfDictionary colorSpaces;
             PdfGraphicsState state;
 
@@ -689,7 +689,7 @@ namespace PdfRendering
                         {
                             PdfObject colorSpaceObject = colorSpaces[name];
                             if (colorSpaceObject != null)
-                                colorSpace = ColorSpace2.CreateColorSpace("", colorSpaceObject);
+                                colorSpace = ColorSpace.CreateColorSpace("", colorSpaceObject);
                         }
                     }
                 }

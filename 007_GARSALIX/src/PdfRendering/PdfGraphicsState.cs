@@ -31,8 +31,8 @@ namespace PdfRendering
 		private double fontScaleY = 1.0;
 		private PDFMatrix userMatrix = new PDFMatrix(1.0, 0.0, 0.0, 1.0, 0.0, 0.0);
 		private PDFMatrix deviceMatrix = new PDFMatrix(1.0, 0.0, 0.0, 1.0, 0.0, 0.0);
-		private ColorSpace2 strokeColorSpace = new DeviceColorSpace("/DeviceGray");
-		private ColorSpace2 fillColorSpace = new DeviceColorSpace("/DeviceGray");
+		private ColorSpace strokeColorSpace = new DeviceColorSpace("/DeviceGray");
+		private ColorSpace fillColorSpace = new DeviceColorSpace("/DeviceGray");
 		private double[] strokeColorComponents = new double[1] { 0.0 };
 		private PdfColor strokeColor = new PdfGrayColor(0.0);
 		private bool fillColorChanged = true;
@@ -199,7 +199,7 @@ namespace PdfRendering
 				isDirty = true;
 			}
 		}
-		internal ColorSpace2 StrokeColorSpace
+		internal ColorSpace StrokeColorSpace
 		{
 			get
 			{
@@ -211,7 +211,7 @@ namespace PdfRendering
 				isDirty = true;
 			}
 		}
-		internal ColorSpace2 FillColorSpace
+		internal ColorSpace FillColorSpace
 		{
 			get
 			{

@@ -3,7 +3,7 @@ using GARSALIX.Components.PDFEngine.PDFObjects;
 
 namespace ViewerRendering
 {
-	internal class CalGrayColorSpace : ColorSpace2
+	internal class CalGrayColorSpace : ColorSpace
 	{
 		private double[] whitePoint;
 		private double[] blackPoint;

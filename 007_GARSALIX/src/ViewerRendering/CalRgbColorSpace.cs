@@ -3,7 +3,7 @@ using GARSALIX.Components.PDFEngine.PDFObjects;
 
 namespace ViewerRendering
 {
-	internal class CalRgbColorSpace : ColorSpace2
+	internal class CalRgbColorSpace : ColorSpace
 	{
 		private double[] whitePoint;
 		private double[] blackPoint;

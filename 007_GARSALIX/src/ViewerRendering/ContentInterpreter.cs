@@ -353,7 +353,7 @@ namespace ViewerRendering
             string item = System.Text.Encoding.ASCII.GetString((byte[])operands.Pop());
             
             PdfGraphicsState state = this.CurrentState();
-            ColorSpace2 colorSpace = null;
+            ColorSpace colorSpace = null;
             if (item == "/DeviceRGB" || item == "/DeviceCMYK" || item == "/DeviceGray")
             {
                 colorSpace = new DeviceColorSpace(item);
@@ -375,7 +375,7 @@ namespace ViewerRendering
                         // Obtain the object.
                         PdfObject dict = colorSpaces[item];
                         if (dict != null)
-                            colorSpace = ColorSpace2.CreateColorSpace("", dict);
+                            colorSpace = ColorSpace.CreateColorSpace("", dict);
                     }
                 }
             }
@@ -386,7 +386,7 @@ namespace ViewerRendering
             string item = System.Text.Encoding.ASCII.GetString((byte[])operands.Pop());
 
             PdfGraphicsState state = this.CurrentState();
-            ColorSpace2 colorSpace = null;
+            ColorSpace colorSpace = null;
             if (item == "/DeviceRGB" || item == "/DeviceCMYK" || item == "/DeviceGray")
             {
                 colorSpace = new DeviceColorSpace(item);
@@ -415,7 +415,7 @@ namespace ViewerRendering
                         // Obtain the object.
                         PdfObject dict = colorSpaces[item];
                         if (dict != null)
-                            colorSpace = ColorSpace2.CreateColorSpace("", dict);
+                            colorSpace = ColorSpace.CreateColorSpace("", dict);
                     }
                 }
             }

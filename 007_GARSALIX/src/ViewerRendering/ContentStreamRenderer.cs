@@ -456,7 +456,7 @@ namespace ViewerRendering
         {
             string name = System.Text.Encoding.ASCII.GetString((byte[])this.operandStack.Pop());
             PdfGraphicsState state = this.CurrentState();
-            ColorSpace2 colorSpace = null;
+            ColorSpace colorSpace = null;
             if (name == "/DeviceRGB" || name == "/DeviceCMYK" || name == "/DeviceGray")
             {
                 colorSpace = new DeviceColorSpace(name);
@@ -481,7 +481,7 @@ namespace ViewerRendering
                     PdfObject value = colorSpaces[name];
                     if (value != null)
                     {
-                        colorSpace = ColorSpace2.CreateColorSpace("", value);
+                        colorSpace = ColorSpace.CreateColorSpace("", value);
                     }
                 }
             }
@@ -492,7 +492,7 @@ namespace ViewerRendering
         {
             string name = System.Text.Encoding.ASCII.GetString((byte[])this.operandStack.Pop());
             PdfGraphicsState state = this.CurrentState();
-            ColorSpace2 colorSpace = null;
+            ColorSpace colorSpace = null;
             if (name == "/DeviceRGB" || name == "/DeviceCMYK" || name == "/DeviceGray")
             {
                 colorSpace = new DeviceColorSpace(name);
@@ -524,7 +524,7 @@ namespace ViewerRendering
                     PdfObject value = colorSpaces[name];
                     if (value != null)
                     {
-                        colorSpace = ColorSpace2.CreateColorSpace("", value);
+                        colorSpace = ColorSpace.CreateColorSpace("", value);
                     }
                 }
             }

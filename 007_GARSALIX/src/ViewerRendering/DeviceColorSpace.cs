@@ -3,7 +3,7 @@ using GARSALIX.Components.PDFEngine.PDFObjects;
 
 namespace ViewerRendering
 {
-	internal class DeviceColorSpace : ColorSpace2
+	internal class DeviceColorSpace : ColorSpace
 	{
 		public DeviceColorSpace(string name) : this(name, null)
 		{

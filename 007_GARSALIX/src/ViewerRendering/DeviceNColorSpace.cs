@@ -4,10 +4,10 @@ using PdfFunctions;
 
 namespace ViewerRendering
 {
-	internal class DeviceNColorSpace : ColorSpace2
+	internal class DeviceNColorSpace : ColorSpace
 	{
 		private PdfArray colorantNames;
-		private ColorSpace2 alternateSpace;
+		private ColorSpace alternateSpace;
 		private string alternateSpaceName;
 		private PdfFunction tintTransform;
 		private Dictionary<double, PdfColor> colorCache;
@@ -23,9 +23,9 @@ namespace ViewerRendering
 				var alternate = array[2];
 				var alternateArray = alternate as PdfArray;
 				if(alternateArray != null)
-					alternateSpace = ColorSpace2.CreateColorSpace("", alternateArray);
+					alternateSpace = ColorSpace.CreateColorSpace("", alternateArray);
 				else
-					alternateSpace = ColorSpace2.CreateColorSpace("", alternate);
+					alternateSpace = ColorSpace.CreateColorSpace("", alternate);
 				alternateSpaceName = alternateSpace.GetSpaceName();
 				if(array.Length > 3)
 					tintTransform = PdfFunction.Create(array[3]);
@@ -37,7 +37,7 @@ namespace ViewerRendering
 			return colorantNames.Length;
 		}
 
-		internal ColorSpace2 GetAlternateSpace()
+		internal ColorSpace GetAlternateSpace()
 		{
 			return alternateSpace;
 		}

@@ -6,10 +6,10 @@ namespace ViewerRendering
 	/// [/ICCBased stream]: drawn through its /Alternate space, or the device space of its /N
 	/// components (1 gray, 3 RGB, 4 CMYK).
 	/// </summary>
-	internal class IccBasedColorSpace : ColorSpace2
+	internal class IccBasedColorSpace : ColorSpace
 	{
 		private int componentCount;
-		private ColorSpace2 alternateSpace;
+		private ColorSpace alternateSpace;
 
 		public IccBasedColorSpace(string name, PdfObject obj) : base(name, obj)
 		{
@@ -18,7 +18,7 @@ namespace ViewerRendering
 			componentCount = profile != null ? profile.GetDictionary().GetInt("/N", 3) : 3;
 			PdfObject alternate = profile != null ? profile.GetDictionary()["/Alternate"] : null;
 			if (alternate != null)
-				alternateSpace = ColorSpace2.CreateColorSpace("", alternate);
+				alternateSpace = ColorSpace.CreateColorSpace("", alternate);
 			else
 				alternateSpace = new DeviceColorSpace(componentCount == 1 ? "/DeviceGray" : componentCount == 4 ? "/DeviceCMYK" : "/DeviceRGB");
 		}

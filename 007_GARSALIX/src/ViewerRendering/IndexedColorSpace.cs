@@ -7,16 +7,16 @@ namespace ViewerRendering
 	/// [/Indexed base hival lookup]: a palette of hival + 1 colours of the base space, each given by
 	/// its components in the lookup string or stream.
 	/// </summary>
-	internal class IndexedColorSpace : ColorSpace2
+	internal class IndexedColorSpace : ColorSpace
 	{
-		private ColorSpace2 baseSpace;
+		private ColorSpace baseSpace;
 		private int highValue;
 		private byte[] lookup;
 
 		public IndexedColorSpace(string name, PdfObject obj) : base(name, obj)
 		{
 			PdfArray array = obj as PdfArray;
-			baseSpace = ColorSpace2.CreateColorSpace("", array[1]);
+			baseSpace = ColorSpace.CreateColorSpace("", array[1]);
 			highValue = (int)(array[2] as PdfNumber).Value;
 			PdfString lookupString = array[3] as PdfString;
 			PdfStreamObject lookupStream = array[3] as PdfStreamObject;
@@ -33,7 +33,7 @@ namespace ViewerRendering
 			return highValue;
 		}
 
-		internal ColorSpace2 GetBaseSpace()
+		internal ColorSpace GetBaseSpace()
 		{
 			return baseSpace;
 		}

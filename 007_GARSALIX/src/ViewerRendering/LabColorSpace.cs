@@ -6,7 +6,7 @@ namespace ViewerRendering
 	/// <summary>
 	/// [/Lab dict]: CIE L*a*b* with the /WhitePoint and the a* and b* /Range of its dictionary.
 	/// </summary>
-	internal class LabColorSpace : ColorSpace2
+	internal class LabColorSpace : ColorSpace
 	{
 		private double[] whitePoint = { 0.9505, 1.0, 1.089 };
 		private double[] range = { -100, 100, -100, 100 };

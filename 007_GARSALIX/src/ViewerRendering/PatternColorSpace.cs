@@ -6,18 +6,18 @@ namespace ViewerRendering
 	/// /Pattern or [/Pattern base]: the pattern itself is painted by the content interpreter; an
 	/// uncoloured pattern takes its colour from the components in the base space.
 	/// </summary>
-	internal class PatternColorSpace : ColorSpace2
+	internal class PatternColorSpace : ColorSpace
 	{
-		private ColorSpace2 baseSpace;
+		private ColorSpace baseSpace;
 
 		public PatternColorSpace(string name, PdfObject obj) : base(name, obj)
 		{
 			PdfArray array = obj as PdfArray;
 			if (array != null && array.Length > 1)
-				baseSpace = ColorSpace2.CreateColorSpace("", array[1]);
+				baseSpace = ColorSpace.CreateColorSpace("", array[1]);
 		}
 
-		internal ColorSpace2 GetBaseSpace()
+		internal ColorSpace GetBaseSpace()
 		{
 			return baseSpace;
 		}

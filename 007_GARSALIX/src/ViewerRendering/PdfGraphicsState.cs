@@ -21,8 +21,8 @@ namespace ViewerRendering
         private GraphicsState savedGraphicsState;
         private GARSALIX.Components.PDFView4NET.PDFMatrix ctm;
         private GARSALIX.Components.PDFView4NET.PDFMatrix pathMatrix;
-        private ColorSpace2 fillColorSpace;
-        private ColorSpace2 strokeColorSpace;
+        private ColorSpace fillColorSpace;
+        private ColorSpace strokeColorSpace;
         private double[] strokeColorComponents;
         private PdfColor strokeColor;
         private bool fillColorChanged;
@@ -207,22 +207,22 @@ namespace ViewerRendering
             return pathMatrix;
         }
 
-        internal ColorSpace2 GetFillColorSpace()
+        internal ColorSpace GetFillColorSpace()
         {
             return fillColorSpace;
         }
 
-        internal void SetFillColorSpace(ColorSpace2 value)
+        internal void SetFillColorSpace(ColorSpace value)
         {
             fillColorSpace = value;
         }
 
-        internal ColorSpace2 GetStrokeColorSpace()
+        internal ColorSpace GetStrokeColorSpace()
         {
             return strokeColorSpace;
         }
 
-        internal void SetStrokeColorSpace(ColorSpace2 value)
+        internal void SetStrokeColorSpace(ColorSpace value)
         {
             strokeColorSpace = value;
         }

@@ -7,10 +7,10 @@ namespace ViewerRendering
 	/// [/Separation name alternate tintTransform]: one tint, turned into a colour of the alternate
 	/// space by the tint transform. /None paints nothing visible (white).
 	/// </summary>
-	internal class SeparationColorSpace : ColorSpace2
+	internal class SeparationColorSpace : ColorSpace
 	{
 		private string colorant;
-		private ColorSpace2 alternateSpace;
+		private ColorSpace alternateSpace;
 		private PdfFunction tintTransform;
 
 		public SeparationColorSpace(string name, PdfObject obj) : base(name, obj)
@@ -18,7 +18,7 @@ namespace ViewerRendering
 			PdfArray array = obj as PdfArray;
 			PdfName colorantName = array[1] as PdfName;
 			colorant = colorantName != null ? colorantName.Value : "";
-			alternateSpace = ColorSpace2.CreateColorSpace("", array[2]);
+			alternateSpace = ColorSpace.CreateColorSpace("", array[2]);
 			tintTransform = PdfFunction.Create(array[3]);
 		}
 

@@ -18,8 +18,8 @@ namespace App.Buffering
         internal global::Buffers.BlendModeValue GetBlendModeValue() { return this.blendModeValue; }
         internal double GetDashPhase() { return this.dashPhase; }
         internal double[] GetDashArray() { return this.dashArray; }
-        internal Annotations.ColorSpace2 GetStrokeColorSpace() { return this.strokeColorSpace; }
-        internal Annotations.ColorSpace2 GetFillColorSpace() { return this.fillColorSpace; }
+        internal Annotations.ColorSpace GetStrokeColorSpace() { return this.strokeColorSpace; }
+        internal Annotations.ColorSpace GetFillColorSpace() { return this.fillColorSpace; }
         internal ViewerRendering.TextRenderMode GetTextRenderingMode() { return this.textRenderingMode; }
         internal void SetTextRenderingMode(ViewerRendering.TextRenderMode value) { this.textRenderingMode = value; }
         internal App.Digest.GraphicsState2 GetFont() { return this.font; }

@@ -20,8 +20,8 @@ namespace App.Buffering
         ColorSpaces.PdfMatrix transform;
         ColorSpaces.PdfMatrix clipTransform;
 
-        Annotations.ColorSpace2 strokeColorSpace;
-        Annotations.ColorSpace2 fillColorSpace;
+        Annotations.ColorSpace strokeColorSpace;
+        Annotations.ColorSpace fillColorSpace;
 
         double[] strokeComponents;
         App.Utilities.ColorValue strokeColor;
@@ -177,8 +177,8 @@ namespace App.Buffering
 
             // Colour spaces, the font and the transfer functions are shared with the source, not
             // deep copied.
-            this.strokeColorSpace = (Annotations.ColorSpace2)source.GetStrokeColorSpace();
-            this.fillColorSpace = (Annotations.ColorSpace2)source.GetFillColorSpace();
+            this.strokeColorSpace = (Annotations.ColorSpace)source.GetStrokeColorSpace();
+            this.fillColorSpace = (Annotations.ColorSpace)source.GetFillColorSpace();
             this.textRenderingMode = source.GetTextRenderingMode();
             this.font = source.GetFont();
             this.fontSize = source.GetFontSize();

@@ -5,7 +5,7 @@ namespace App.Digest
     #endregion
 
     #region forms
-    internal class CalibratedGrayColorSpace : Annotations.ColorSpace2
+    internal class CalibratedGrayColorSpace : Annotations.ColorSpace
     {
         #region Object Fields
         private double[] whitePoint;

@@ -5,7 +5,7 @@ namespace App.Digest
     #endregion
 
     #region forms
-    internal class PatternColorSpace : Annotations.ColorSpace2
+    internal class PatternColorSpace : Annotations.ColorSpace
     {
         #region Object Fields
         private string alternate;
@@ -20,7 +20,7 @@ namespace App.Digest
             // its name becomes the alternate. Otherwise RGB is used.
             if (defs.Count > 1)
             {
-                Annotations.ColorSpace2 b = Annotations.ColorSpace2.Create("", defs[1]);
+                Annotations.ColorSpace b = Annotations.ColorSpace.Create("", defs[1]);
                 this.alternate = b.GetName();
             }
             else

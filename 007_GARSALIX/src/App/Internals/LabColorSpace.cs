@@ -5,7 +5,7 @@ namespace App.Internals
     #endregion
 
     #region forms
-    internal class LabColorSpace : Annotations.ColorSpace2
+    internal class LabColorSpace : Annotations.ColorSpace
     {
         #region object fields
         private double[] whitePoint;

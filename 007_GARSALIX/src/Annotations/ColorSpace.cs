@@ -2,7 +2,7 @@ namespace Annotations
 {
     using GARSALIX.Components.PDFEngine.PDFObjects;
 
-    internal abstract partial class ColorSpace2
+    internal abstract partial class ColorSpace
     {
         internal string GetName()
         {
@@ -13,7 +13,7 @@ namespace Annotations
         /// Creates the colour space that a name, or a colour space array headed by its family
         /// name, describes; null for an unknown family.
         /// </summary>
-        internal static ColorSpace2 Create(string name, PDFObject def)
+        internal static ColorSpace Create(string name, PDFObject def)
         {
             PDFName family = def as PDFName;
             PDFArray array = def as PDFArray;

@@ -2,12 +2,12 @@ using GARSALIX.Components.PDFEngine.PDFObjects;
 
 namespace ViewerRendering
 {
-	internal abstract class ColorSpace2
+	internal abstract class ColorSpace
 	{
 		protected PdfObject pdfObject;
 		protected string spaceName;
 
-		public ColorSpace2(string name, PdfObject obj)
+		public ColorSpace(string name, PdfObject obj)
 		{
 			spaceName = name;
 			pdfObject = obj;
@@ -23,9 +23,9 @@ namespace ViewerRendering
 			return spaceName;
 		}
 
-		public static ColorSpace2 CreateColorSpace(string name, PdfObject obj)
+		public static ColorSpace CreateColorSpace(string name, PdfObject obj)
 		{
-			ColorSpace2 colorSpace = null;
+			ColorSpace colorSpace = null;
 			if(name == "/DeviceRGB" || name == "/DeviceCMYK" || name == "/DeviceGray" || name == "/G")
 			{
 				colorSpace = new DeviceColorSpace(name, obj);
