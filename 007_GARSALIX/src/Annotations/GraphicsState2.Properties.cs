@@ -22,7 +22,7 @@ namespace Annotations
         internal double LineFlatness { set { this.gsLineOpacity = value; } }
         internal double LeadingWidth { get { return this.leading; } }
         internal App.Digest.BlendMode Intent { set { this.blendMode = value; } }
-        internal App.Digest.GraphicsState2 Font { set { this.gsSoftMask = value; } }
+        internal App.Digest.FontResource Font { set { this.gsSoftMask = value; } }
         internal double FontSize { set { this.gsFontSize = value; } }
         internal string FontName { set { this.gsFontName = value; } }
 

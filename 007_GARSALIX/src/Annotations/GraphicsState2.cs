@@ -53,7 +53,7 @@ namespace Annotations
         private double gsCharSpacing;
         private double leading;
         private double textRise;
-        private App.Digest.GraphicsState2 gsSoftMask;
+        private App.Digest.FontResource gsSoftMask;
 
         private double gsFontSize;
         private string gsFontName;

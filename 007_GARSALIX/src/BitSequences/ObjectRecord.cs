@@ -1,7 +1,7 @@
 namespace BitSequences 
 {
 	/// <summary>
-	/// Holds a name, type, size, PDF object and graphics state; the constructor assigns none of
+	/// Holds a name, type, size, PDF object and font; the constructor assigns none of
 	/// them.
 	/// </summary>
 	internal class ObjectRecord 
@@ -10,7 +10,7 @@ namespace BitSequences
 		private string type;
 		private double size;
 		private GARSALIX.Components.PDFEngine.PDFObjects.PDFCosObject cosObject;
-		private App.Digest.GraphicsState2 state;
+		private App.Digest.FontResource state;
 		
 		public ObjectRecord() 
 		{

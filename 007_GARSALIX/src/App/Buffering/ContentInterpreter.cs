@@ -382,9 +382,9 @@ namespace App.Buffering
             {
                 double size = StreamFilters.DateFormatter.ParseNumber((byte[])this.operands.Pop());
                 string text = ASCIIEncoding.ASCII.GetString((byte[])this.operands.Pop());
-                App.Digest.GraphicsState2 font = null;
+                App.Digest.FontResource font = null;
                 if (this.localFonts["F:" + text] != null)
-                    font = this.localFonts["F:" + text] as App.Digest.GraphicsState2;
+                    font = this.localFonts["F:" + text] as App.Digest.FontResource;
                 else
                 {
                     PDFDictionary pDFDictionary = this.resources.GetDictionary("/Font", null);
@@ -398,7 +398,7 @@ namespace App.Buffering
                             // Object number 0 marks a direct object, so it is never used as a
                             // cache key to read from.
                             if (this.sharedFonts[pDFCosObjectKey] != null && pDFCosObjectKey != "0")
-                                font = this.sharedFonts[pDFCosObjectKey] as App.Digest.GraphicsState2;
+                                font = this.sharedFonts[pDFCosObjectKey] as App.Digest.FontResource;
                             else
                             {
                                 string text2 = "";
@@ -414,10 +414,10 @@ namespace App.Buffering
                                         text2 = text4 + text3 + text5;
                                 }
                                 if (text2 != "" && this.sharedFonts[text2] != null)
-                                    font = this.sharedFonts[text2] as App.Digest.GraphicsState2;
+                                    font = this.sharedFonts[text2] as App.Digest.FontResource;
                                 else
                                 {
-                                    font = App.Digest.GraphicsState2.Load(pDFCosObject.Dictionary, true, this.fontSubstitutions);
+                                    font = App.Digest.FontResource.Load(pDFCosObject.Dictionary, true, this.fontSubstitutions);
                                     this.sharedFonts[pDFCosObjectKey] = font;
                                     this.localFonts[pDFCosObjectKey] = font;
                                     if (text2 != "")
@@ -451,7 +451,7 @@ namespace App.Buffering
                             }
                             if (pdfDici != null)
                             {
-                                font = App.Digest.GraphicsState2.Load(pdfDici);
+                                font = App.Digest.FontResource.Load(pdfDici);
                                 // Direct and built-in fonts are cached locally under an F: prefix,
                                 // which keeps them apart from the numeric object keys.
                                 this.localFonts["F:" + text] = font;

@@ -22,8 +22,8 @@ namespace App.Buffering
         internal Annotations.ColorSpace GetFillColorSpace() { return this.fillColorSpace; }
         internal ViewerRendering.TextRenderMode GetTextRenderingMode() { return this.textRenderingMode; }
         internal void SetTextRenderingMode(ViewerRendering.TextRenderMode value) { this.textRenderingMode = value; }
-        internal App.Digest.GraphicsState2 GetFont() { return this.font; }
-        internal void SetFont(App.Digest.GraphicsState2 value) { this.font = value; }
+        internal App.Digest.FontResource GetFont() { return this.font; }
+        internal void SetFont(App.Digest.FontResource value) { this.font = value; }
         internal double GetFontSize() { return this.fontSize; }
         internal void SetFontSize(double value) { this.fontSize = value; }
         internal string GetFontName() { return this.fontName; }

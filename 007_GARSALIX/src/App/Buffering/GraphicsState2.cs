@@ -48,7 +48,7 @@ namespace App.Buffering
         double textRise;
         double textLeading;
 
-        App.Digest.GraphicsState2 font;
+        App.Digest.FontResource font;
 
         double fontSize;
         string fontName;

@@ -408,12 +408,12 @@ namespace App.Internals
             double size = StreamFilters.DateFormatter.ParseNumber((byte[]) myStack.Pop());
             string fontName = System.Text.Encoding.ASCII.GetString((byte[])myStack.Pop());
 
-            App.Digest.GraphicsState2 font = null;
+            App.Digest.FontResource font = null;
             // A cached null is treated as a miss, so a name that failed to resolve is looked up
             // again on every call.
             if (widths[("F:" + fontName)] != null)
             {
-                font = widths[("F:" + fontName)] as App.Digest.GraphicsState2;
+                font = widths[("F:" + fontName)] as App.Digest.FontResource;
             }
             else
             {
@@ -443,12 +443,12 @@ namespace App.Internals
                     string key = objNum.ToString(CultureInfo.InvariantCulture);
                     if (embeddedFonts[key] != null && key != "0")
                     {
-                        font = embeddedFonts[key] as App.Digest.GraphicsState2;
+                        font = embeddedFonts[key] as App.Digest.FontResource;
                     }
                     else
                     {
                         if (tFont != null)
-                            font = App.Digest.GraphicsState2.Load(tFont, true, fallbackFontDictionary);
+                            font = App.Digest.FontResource.Load(tFont, true, fallbackFontDictionary);
                         else
                         {
                             // An /Arial name with no resource entry is given a synthetic Helvetica
@@ -462,7 +462,7 @@ namespace App.Internals
                                 tFont["/Subtype"] = new PDFName("/Type1");
                             }
                             if (tFont != null)
-                                font = App.Digest.GraphicsState2.Load(tFont);
+                                font = App.Digest.FontResource.Load(tFont);
                         }
                         if (font != null)
                             embeddedFonts[key] = font;

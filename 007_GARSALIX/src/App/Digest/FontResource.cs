@@ -3,7 +3,7 @@ using System.Runtime.CompilerServices;
 
 namespace App.Digest
 {
-    internal class GraphicsState2
+    internal class FontResource
     {
 		private string name;
 		private string baseName;
@@ -36,11 +36,11 @@ namespace App.Digest
 		private byte[] data;
 		private BitSequences.CacheBase cache;
 
-		public GraphicsState2()
+		public FontResource()
 		{
 		}
 
-		internal static GraphicsState2 Load(GARSALIX.Components.PDFEngine.PDFObjects.PDFDictionary dictionary)
+		internal static FontResource Load(GARSALIX.Components.PDFEngine.PDFObjects.PDFDictionary dictionary)
 		{
 			return Load(dictionary, true, null);
 		}
@@ -50,9 +50,9 @@ namespace App.Digest
 		/// subset prefix such as "ABCDEF+". No font program is read here, so neither the flag nor
 		/// the substitute font files are used.
 		/// </summary>
-		internal static GraphicsState2 Load(GARSALIX.Components.PDFEngine.PDFObjects.PDFDictionary dictionary, bool loadProgram, System.Collections.Generic.Dictionary<string, string> substitutions)
+		internal static FontResource Load(GARSALIX.Components.PDFEngine.PDFObjects.PDFDictionary dictionary, bool loadProgram, System.Collections.Generic.Dictionary<string, string> substitutions)
 		{
-			GraphicsState2 font = new GraphicsState2();
+			FontResource font = new FontResource();
 			string baseFont = dictionary.GetString("/BaseFont", "");
 			font.name = baseFont.Length > 0 ? StreamFilters.StreamDecoder.DecodeName(baseFont.Substring(1)) : "";
 			font.baseName = font.name.Substring(font.name.IndexOf('+') + 1);
