@@ -14,7 +14,7 @@ namespace BitSequences
 		protected Hashtable Aliases;
 		protected bool IsReady;
 		private string name;
-		protected Annotations.GraphicsState2 reader;
+		protected Annotations.ContentRendererGraphicsState reader;
 		protected double Scale = 1;
 		protected App.Forms.GraphicsMatrix context;
 

@@ -12,9 +12,9 @@ namespace App.Internals
         /// <summary>
         /// The constructor pushes the first state, so the stack is never empty.
         /// </summary>
-        private Annotations.GraphicsState2 GetTopGraphicsContainer()
+        private Annotations.ContentRendererGraphicsState GetTopGraphicsContainer()
         {
-            return (Annotations.GraphicsState2)this.myStackGfx.Peek();
+            return (Annotations.ContentRendererGraphicsState)this.myStackGfx.Peek();
         }
 
         private void LOParseForm(PDFCosObject form)

@@ -64,7 +64,7 @@ namespace App.Internals
 
             // The bottom graphics state carries the starting Y offset and the dpi scale on both
             // axes; the stack always starts with this one entry.
-            Annotations.GraphicsState2 esp = new Annotations.GraphicsState2();
+            Annotations.ContentRendererGraphicsState esp = new Annotations.ContentRendererGraphicsState();
             esp.Y = startY;
             esp.Scaling = dpi;
             esp.ScalingY = dpi;

@@ -10,7 +10,7 @@ namespace Annotations
     #endregion
 
     #region forms
-    internal partial class GraphicsState2 : System.IDisposable
+    internal partial class ContentRendererGraphicsState : System.IDisposable
     {
         #region Object Fields
         private bool clipPath;
@@ -67,7 +67,7 @@ namespace Annotations
         #endregion
 
         #region Object Constructors
-        internal GraphicsState2()
+        internal ContentRendererGraphicsState()
          : base()
         {
             // Fill and stroke both start as DeviceGray with value 0, which is black, and full
@@ -113,7 +113,7 @@ namespace Annotations
             this.currentPath = new List<FunctionBase>();
         }
 
-        internal GraphicsState2(GraphicsState2 param)
+        internal ContentRendererGraphicsState(ContentRendererGraphicsState param)
             : base()
         {
             // The copy constructor gives the new state its own matrices, color arrays and pattern

@@ -8,7 +8,7 @@ namespace Annotations
     /// The state one level of App.Internals.PdfContentRenderer reads and sets. The renderer sets
     /// the starting offset and the scale of both axes, which start at 0, 1 and 1.
     /// </summary>
-    internal partial class GraphicsState2
+    internal partial class ContentRendererGraphicsState
     {
         internal double Y { set { this.currentX = value; } }
         internal double Scaling { set { this.currentY = value; } }
