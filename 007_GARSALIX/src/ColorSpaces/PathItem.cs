@@ -9,7 +9,7 @@ namespace ColorSpaces
     class PathItem : ContentItem
     {
         private System.Drawing.Drawing2D.GraphicsPath path;
-        private GraphicsState2 state;
+        private ContentInterpreterGraphicsState state;
 
         internal PathItem()
         {
@@ -18,7 +18,7 @@ namespace ColorSpaces
         /// <summary>
         /// The path and state are kept by reference, so the caller must not change them after this.
         /// </summary>
-        internal PathItem(ContentItemKind kind, System.Drawing.Drawing2D.GraphicsPath path, GraphicsState2 state) : base(kind)
+        internal PathItem(ContentItemKind kind, System.Drawing.Drawing2D.GraphicsPath path, ContentInterpreterGraphicsState state) : base(kind)
         {
             this.path = path;
             this.state = state;

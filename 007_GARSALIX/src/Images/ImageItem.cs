@@ -17,7 +17,7 @@ namespace Images
     {
         private System.Drawing.Color[] palette;
 
-        private App.Buffering.GraphicsState2 state;
+        private App.Buffering.ContentInterpreterGraphicsState state;
         private bool isImageMask;
         private bool isColored;
         private GARSALIX.Components.PDFEngine.PDFObjects.PDFDictionary imageDictionary;
@@ -31,7 +31,7 @@ namespace Images
         /// <summary>
         /// A mask image is drawn in the current fill colour, so isColored is its negation.
         /// </summary>
-        internal ImageItem(GARSALIX.Components.PDFEngine.PDFObjects.PDFDictionary imageDictionary, System.Drawing.Bitmap bitmap, bool isImageMask, App.Buffering.GraphicsState2 state) : this()
+        internal ImageItem(GARSALIX.Components.PDFEngine.PDFObjects.PDFDictionary imageDictionary, System.Drawing.Bitmap bitmap, bool isImageMask, App.Buffering.ContentInterpreterGraphicsState state) : this()
         {
             this.imageDictionary = imageDictionary;
             this.bitmap = bitmap;

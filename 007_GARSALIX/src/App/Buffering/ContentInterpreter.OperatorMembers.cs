@@ -11,7 +11,7 @@ namespace App.Buffering
     /// </summary>
     partial class ContentInterpreter
     {
-        private GraphicsState2 CurrentState()
+        private ContentInterpreterGraphicsState CurrentState()
         {
             return this.stateStack.Peek();
         }
@@ -21,7 +21,7 @@ namespace App.Buffering
         /// </summary>
         private void AddPathItem(ContentItemKind kind, GraphicsPath path)
         {
-            this.items.Add(new ColorSpaces.PathItem(kind, (GraphicsPath)path.Clone(), new GraphicsState2(this.CurrentState())));
+            this.items.Add(new ColorSpaces.PathItem(kind, (GraphicsPath)path.Clone(), new ContentInterpreterGraphicsState(this.CurrentState())));
         }
 
         private void RaiseRenderingError(PDFPageRenderingError error, string message)
@@ -41,7 +41,7 @@ namespace App.Buffering
         private void RenderXObject(string name, PDFCosObject image)
         {
             bool isImageMask = image.Dictionary.GetBoolean("/ImageMask", false) || image.Dictionary.GetBoolean("/IM", false);
-            this.items.Add(new Images.ImageItem(image.Dictionary, null, isImageMask, new GraphicsState2(this.CurrentState())));
+            this.items.Add(new Images.ImageItem(image.Dictionary, null, isImageMask, new ContentInterpreterGraphicsState(this.CurrentState())));
         }
 
         private void RenderForm(PDFCosObject form)

@@ -38,9 +38,9 @@ namespace App.Buffering
         internal volatile bool isCancelled;
         internal volatile bool isCompleted;
         private bool renderForPrinting;
-        private GraphicsState2 initialState;
-        private GraphicsState2 savedState;
-        private Stack<GraphicsState2> stateStack;
+        private ContentInterpreterGraphicsState initialState;
+        private ContentInterpreterGraphicsState savedState;
+        private Stack<ContentInterpreterGraphicsState> stateStack;
         private List<ContentItem> items;
 
         private double currentX;
@@ -63,7 +63,7 @@ namespace App.Buffering
         /// <summary>
         /// When no local font table is passed, the interpreter makes its own and owns it.
         /// </summary>
-        internal ContentInterpreter(byte[] content, bool renderForPrinting, PDFDictionary resources, Hashtable sharedFonts, Hashtable localFonts, GraphicsState2 state, List<ContentItem> items, bool hideOptionalContent)
+        internal ContentInterpreter(byte[] content, bool renderForPrinting, PDFDictionary resources, Hashtable sharedFonts, Hashtable localFonts, ContentInterpreterGraphicsState state, List<ContentItem> items, bool hideOptionalContent)
         {
             this.renderForPrinting = renderForPrinting;
             this.resources = resources;
@@ -87,7 +87,7 @@ namespace App.Buffering
             this.imageCache = new Hashtable();
             this.currentX = this.currentY = 0;
             this.path = new GraphicsPath();
-            this.stateStack = new Stack<GraphicsState2>();
+            this.stateStack = new Stack<ContentInterpreterGraphicsState>();
             this.initialState = state;
 
             // The starting state is pushed first, so the stack is never empty when CurrentState is

@@ -7,7 +7,7 @@ using GARSALIX.Components.PDFRender4NET.Exceptions;
 
 namespace App.Buffering
 {
-    partial class GraphicsState2 : IDisposable
+    partial class ContentInterpreterGraphicsState : IDisposable
     {
         bool initialized;
         int nestingLevel;
@@ -68,7 +68,7 @@ namespace App.Buffering
         /// Initial state is black gray fill and stroke, a width of 1, identity matrices, normal
         /// blending, full opacity and 100 percent horizontal scaling.
         /// </summary>
-        internal GraphicsState2()
+        internal ContentInterpreterGraphicsState()
 	    {
             this.strokeColorSpace = new ColorSpaces.DeviceGrayColorSpace("/DeviceGray");
             // One component per colour, matching the single channel of DeviceGray; 0 is black.
@@ -129,7 +129,7 @@ namespace App.Buffering
         /// Copy constructor used when the state is saved, so changes to the copy leave the source
         /// untouched.
         /// </summary>
-        internal GraphicsState2(GraphicsState2 source)
+        internal ContentInterpreterGraphicsState(ContentInterpreterGraphicsState source)
         {
             // Matrices are copied into new instances so that translating the copy cannot move the
             // saved state.
@@ -157,7 +157,7 @@ namespace App.Buffering
         /// <summary>
         /// Copies the scalar and text fields after the arrays and colours above have been copied.
         /// </summary>
-        private void extracted(GraphicsState2 source)
+        private void extracted(ContentInterpreterGraphicsState source)
         {
             this.strokeColorSet = true;
             this.lineWidth = source.GetLineWidth();

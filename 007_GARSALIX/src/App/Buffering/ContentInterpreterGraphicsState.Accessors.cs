@@ -2,7 +2,7 @@ using System.Collections.Generic;
 
 namespace App.Buffering
 {
-    partial class GraphicsState2
+    partial class ContentInterpreterGraphicsState
     {
         internal ColorSpaces.PdfMatrix GetTransform() { return this.transform; }
         internal ColorSpaces.PdfMatrix GetClipTransform() { return this.clipTransform; }
