@@ -3,7 +3,7 @@ using System.IO;
 using App.Digest;
 using Cloning;
 using Content;
-using GraphicsState2 = Content.GraphicsState2;
+using CanvasGraphicsState = Content.CanvasGraphicsState;
 using ByteGrids;
 using Grouping;
 using CanvasTextLayout;
@@ -38,14 +38,14 @@ namespace GARSALIX.Components.PDF4NET.Graphics
         /// The bottom entry of this stack is never popped. ResetClipRegion and RestoreGraphicState
         /// both require more than one entry, so ActiveCanvasState always has a state to return.
         /// </summary>
-        private System.Collections.Generic.Stack<GraphicsState2> canvasStateStack;
+        private System.Collections.Generic.Stack<CanvasGraphicsState> canvasStateStack;
         #endregion Fields
 
         #region Internal Methods
         internal PDFBasicCanvas(PDFGraphicsContainer graphicsContainer) {
             this.graphicsContainer  = graphicsContainer;
-            this.canvasStateStack   = new System.Collections.Generic.Stack<GraphicsState2>();
-            this.canvasStateStack.Push(new GraphicsState2());
+            this.canvasStateStack   = new System.Collections.Generic.Stack<CanvasGraphicsState>();
+            this.canvasStateStack.Push(new CanvasGraphicsState());
             this.rawStream          = new PDFCosObject();
             this.rawStream.InternalStream = new MemoryStream();
         }
@@ -103,7 +103,7 @@ namespace GARSALIX.Components.PDF4NET.Graphics
                 }
             }
         }
-        internal GraphicsState2 ActiveCanvasState {
+        internal CanvasGraphicsState ActiveCanvasState {
             get { return this.canvasStateStack.Peek(); }
         }        
 
@@ -123,7 +123,7 @@ namespace GARSALIX.Components.PDF4NET.Graphics
             // stream as content.
             this.coordinateSystemAdjustMarker = 0;
             this.canvasStateStack.Clear();
-            this.canvasStateStack.Push(new GraphicsState2());
+            this.canvasStateStack.Push(new CanvasGraphicsState());
         }
         #endregion Internal Methods
 
@@ -2752,7 +2752,7 @@ namespace GARSALIX.Components.PDF4NET.Graphics
             // The pushed state is paired with the save operator written below. ResetClipRegion
             // pops both together, which keeps the managed stack and the stream's save/restore
             // nesting in step.
-            GraphicsState2 newState = new GraphicsState2(this.ActiveCanvasState);
+            CanvasGraphicsState newState = new CanvasGraphicsState(this.ActiveCanvasState);
             this.canvasStateStack.Push(newState);
             
             ColorSpaceInfo.SaveState(this.RawStream.InternalStream);
@@ -2781,7 +2781,7 @@ namespace GARSALIX.Components.PDF4NET.Graphics
         /// Save the current graphic state onto graphic engine operator stack.
         /// </summary>
         public void SaveGraphicState() {
-            GraphicsState2 newState = new GraphicsState2(this.ActiveCanvasState);
+            CanvasGraphicsState newState = new CanvasGraphicsState(this.ActiveCanvasState);
             this.canvasStateStack.Push(newState);
             ColorSpaceInfo.SaveState(this.RawStream.InternalStream);
         }

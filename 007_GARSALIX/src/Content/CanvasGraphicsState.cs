@@ -3,7 +3,7 @@ using GARSALIX.Components.PDF4NET.Graphics.ColorSpaces;
 
 namespace Content
 {
-	internal partial class GraphicsState2
+	internal partial class CanvasGraphicsState
 	{
 		private GARSALIX.Components.PDF4NET.Graphics.PDFXAxisDirection xAxisDirection;
 		private GARSALIX.Components.PDF4NET.Graphics.PDFYAxisDirection yAxisDirection;
@@ -22,7 +22,7 @@ namespace Content
         /// Defaults: gray stroke and fill at level 0, flat caps, miter joins, no dash pattern, unit
         /// scale, x running left to right and y top to bottom.
         /// </summary>
-        internal GraphicsState2()
+        internal CanvasGraphicsState()
 		{
 			this._strokeColor = new GARSALIX.Components.PDF4NET.Graphics.PDFGrayColor();
 			this._fillColor = new GARSALIX.Components.PDF4NET.Graphics.PDFGrayColor();
@@ -37,7 +37,7 @@ namespace Content
 			this.yAxisDirection = GARSALIX.Components.PDF4NET.Graphics.PDFYAxisDirection.TopToBottom;
 		}
 
-        internal GraphicsState2(GraphicsState2 source)
+        internal CanvasGraphicsState(CanvasGraphicsState source)
 		{
 			// Colours and the dash array are cloned, so changing the copy leaves the source
 			// untouched. The source colours must be non-null.

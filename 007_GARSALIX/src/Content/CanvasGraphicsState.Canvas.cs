@@ -8,7 +8,7 @@ namespace Content
 	/// The state of a PDF4NET canvas: what the content stream has set so far, so that a pen or a
 	/// brush writes only the operators whose values differ.
 	/// </summary>
-	internal partial class GraphicsState2
+	internal partial class CanvasGraphicsState
 	{
 		internal PDFXAxisDirection XAxisDirection
 		{
