@@ -19,13 +19,13 @@ protected PDFGraphicsContainer graphicsContainer;
 protected long streamOffset;
 protected double[] boundingBox;
 private PdfStreamObject content;
-private Stack<GraphicsState2>states;
+private Stack<ContentWriterGraphicsState>states;
 internal ContentWriter(PDFGraphicsContainer container)
 {
 graphicsContainer=container;
-states=new Stack<GraphicsState2>();
+states=new Stack<ContentWriterGraphicsState>();
 // The stack always holds at least one state, so CurrentState can call Peek safely.
-states.Push(new GraphicsState2());
+states.Push(new ContentWriterGraphicsState());
 content=new PdfStreamObject();
 content.SetStreamBuffer(new MemoryStream());
 }
@@ -72,7 +72,7 @@ boundingBox=bbox.ToDoubleArray();
 }
 }
 }
-internal GraphicsState2 CurrentState()
+internal ContentWriterGraphicsState CurrentState()
 {
 return(states.Peek());
 }
@@ -90,7 +90,7 @@ streamOffset=0;
 // The tracked state is reset together with the stream; otherwise settings would be skipped in the
 // new stream on the assumption that they had already been written.
 states.Clear();
-states.Push(new GraphicsState2());
+states.Push(new ContentWriterGraphicsState());
 }
 internal void DrawLine(StrokeStyle stroke,double x1,double y1,double x2,double y2)
 {

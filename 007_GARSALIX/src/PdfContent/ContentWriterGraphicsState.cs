@@ -8,7 +8,7 @@ namespace PdfContent
 /// The last stroke and fill settings written to the stream, compared against each request so that
 /// only changed operators are emitted.
 /// </summary>
-internal class GraphicsState2
+internal class ContentWriterGraphicsState
 {
 private PDFXAxisDirection xAxisDirection;
 private PDFYAxisDirection yAxisDirection;
@@ -22,7 +22,7 @@ private LineJoinStyle lineJoin;
 private StrokeDashStyle dashPattern;
 private double dashPhase;
 private double[]dashArray;
-internal GraphicsState2()
+internal ContentWriterGraphicsState()
 {
 fillColor=new PDFGrayColor();
 strokeColor=new PDFGrayColor();
