@@ -700,7 +700,7 @@ namespace Fonts
 							type1Parser.Parse();
 							memoryStream.Close();
 							memoryStream = null;
-							Type1GlyphSource2 type1Source = new Type1GlyphSource2(type1Parser);
+							Type1FontGlyphSource type1Source = new Type1FontGlyphSource(type1Parser);
 							font.Program = type1Source;
 							font.Program.Encoding = font.EncodingType;
 

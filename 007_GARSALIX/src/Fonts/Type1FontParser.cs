@@ -35,7 +35,7 @@ namespace Fonts
 			lenIV = 4;
 			encoding = new string[256];
 			for (int i = 0; i < encoding.Length; i++) encoding[i] = ".notdef";
-			string[] codes = Type1GlyphSource2.StandardGlyphNames.Split('|');
+			string[] codes = Type1FontGlyphSource.StandardGlyphNames.Split('|');
 			for (int i = 0; i < codes.Length; i++)
 			{
 				if (codes[i].Length > 0)

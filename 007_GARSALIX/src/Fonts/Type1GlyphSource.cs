@@ -884,17 +884,17 @@ namespace Fonts
                 // Glyph codes are looked up as "*N|" markers in the name list. The name is the
                 // text between the preceding '|' and the '*', so "|xyz*65|" gives "xyz" for code
                 // 65.
-                int index = Type1GlyphSource2.StandardGlyphNames.IndexOf("*" + aSubrIndex.ToString() + "|");
+                int index = Type1FontGlyphSource.StandardGlyphNames.IndexOf("*" + aSubrIndex.ToString() + "|");
                 if(index != -1)
                 {
-                    int num = Type1GlyphSource2.StandardGlyphNames.LastIndexOf("|", index);
-                    aKey = Type1GlyphSource2.StandardGlyphNames.Substring(num + 1, index - num - 1);
+                    int num = Type1FontGlyphSource.StandardGlyphNames.LastIndexOf("|", index);
+                    aKey = Type1FontGlyphSource.StandardGlyphNames.Substring(num + 1, index - num - 1);
                 }
-                index = Type1GlyphSource2.StandardGlyphNames.IndexOf("*" + bSubrIndex.ToString() + "|");
+                index = Type1FontGlyphSource.StandardGlyphNames.IndexOf("*" + bSubrIndex.ToString() + "|");
                 if(index != -1)
                 {
-                    int num = Type1GlyphSource2.StandardGlyphNames.LastIndexOf("|", index);
-                    bKey = Type1GlyphSource2.StandardGlyphNames.Substring(num + 1, index - num - 1);
+                    int num = Type1FontGlyphSource.StandardGlyphNames.LastIndexOf("|", index);
+                    bKey = Type1FontGlyphSource.StandardGlyphNames.Substring(num + 1, index - num - 1);
                 }
                 // Both component names must resolve, otherwise neither glyph is fetched and
                 // EndChar draws nothing.

@@ -10,7 +10,7 @@ namespace Fonts
 	/*
 	 * Builds glyph outlines by interpreting Type 1 charstrings.
 	 */
-	internal class Type1GlyphSource2 : GlyphProvider
+	internal class Type1FontGlyphSource : GlyphProvider
 	{
 		private object syncRoot;
 		private Type1FontParser parser;
@@ -18,7 +18,7 @@ namespace Fonts
 		private PDFPoint[] flexPoints;
 		private int flexIndex;
 
-		internal Type1GlyphSource2(Type1FontParser parser)
+		internal Type1FontGlyphSource(Type1FontParser parser)
 		{
 			this.parser = parser;
 			GlyphPaths = new Hashtable();
