@@ -5,7 +5,7 @@ namespace App.Utilities
     #endregion
 
     #region forms
-    internal class Matrix2x2 : ColorValue
+    internal class CmykColorValue : ColorValue
     {
         #region Object Fields
         private double cyan;
@@ -15,14 +15,14 @@ namespace App.Utilities
         #endregion
 
         #region Object Constructors
-        public Matrix2x2()
+        public CmykColorValue()
         {
             this.cyan = this.magenta = this.yellow = 0;
             // With no arguments this is the value 0 0 0 1, which is black in CMYK.
             this.black = 1;
         }
 
-        public Matrix2x2(double cyan, double magenta, double yellow, double black)
+        public CmykColorValue(double cyan, double magenta, double yellow, double black)
         {
             this.cyan = cyan;
             this.magenta = magenta;
