@@ -7,10 +7,10 @@ namespace WaveletFilters
 	internal class DctTransform : TransformBase
 	{
 		[System.Runtime.CompilerServices.SpecialName]
-		internal override int iya() { return 4; }
+		internal override int GetDataType() { return 4; }
 
 		[System.Runtime.CompilerServices.SpecialName]
-		internal override bool jlv() { return false; }
+		internal override bool IsReversible() { return false; }
 
 		/// <summary>
 		/// Writes numX + numY interleaved samples into low with stride lowStep, even positions from
@@ -202,13 +202,13 @@ namespace WaveletFilters
 			}
 		}
 
-		internal override void jly(object src, int xoffset, int numX, int srcinc, object dst, int yoffset, int numY, int dstinc, object low, int lowOffset, int lowStep)
+		internal override void TransformLine(object src, int xoffset, int numX, int srcinc, object dst, int yoffset, int numY, int dstinc, object low, int lowOffset, int lowStep)
 		{
 			// The casts throw InvalidCastException when an argument is not a double array.
 			ForwardTransform((double[])src, xoffset, numX, srcinc, (double[])dst, yoffset, numY, dstinc, (double[])low, lowOffset, lowStep);
 		}
 
-		internal override void jlz(object low, int lowOffset, int numX, int lowStep, object dst, int dstOffset, int numY, int dstinc, object src, int srcOffset, int srcinc)
+		internal override void InverseTransformLine(object low, int lowOffset, int numX, int lowStep, object dst, int dstOffset, int numY, int dstinc, object src, int srcOffset, int srcinc)
 		{
 			InverseTransform((double[])low, lowOffset, numX, lowStep, (double[])dst, dstOffset, numY, dstinc, (double[])src, srcOffset, srcinc);
 		}
