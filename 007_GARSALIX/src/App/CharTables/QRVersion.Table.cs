@@ -6,7 +6,7 @@ namespace App.CharTables
 		/// The 40 versions with the block layout of each error correction level, in the order L,
 		/// M, Q, H, as the QR code package holds them.
 		/// </summary>
-		private static QRVersion[] aabz()
+		private static QRVersion[] BuildVersions()
 		{
 			ZXing.QrCode.Internal.ErrorCorrectionLevel[] levels = { ZXing.QrCode.Internal.ErrorCorrectionLevel.L, ZXing.QrCode.Internal.ErrorCorrectionLevel.M, ZXing.QrCode.Internal.ErrorCorrectionLevel.Q, ZXing.QrCode.Internal.ErrorCorrectionLevel.H };
 			QRVersion[] result = new QRVersion[40];
@@ -29,14 +29,14 @@ namespace App.CharTables
 
 		internal sealed partial class ErrorCorrectionBlocks
 		{
-			internal int zis() => codewordsPerBlock;
-			internal QRVersion.ErrorCorrectionBlock[] aaqm() => blockGroups;
+			internal int GetCodewordsPerBlock() => codewordsPerBlock;
+			internal QRVersion.ErrorCorrectionBlock[] GetBlockGroups() => blockGroups;
 		}
 
 		internal sealed partial class ErrorCorrectionBlock
 		{
-			internal int zix() => blockCount;
-			internal int ziy() => dataCodewordCount;
+			internal int GetCount() => blockCount;
+			internal int GetDataCodewords() => dataCodewordCount;
 		}
 	}
 }
