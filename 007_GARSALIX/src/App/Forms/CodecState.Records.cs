@@ -17,67 +17,67 @@ namespace App.Forms
 		{
 			private int[] yzf;
 			private CodecState outer;
-			private void yzi(CodecState outerInstance) => outer = outerInstance;
+			private void SetOuter(CodecState outerInstance) => outer = outerInstance;
 		}
 
 		internal partial class ChannelState
 		{
 			private int[] yzt;
 			private CodecState outer;
-			private void yzv(CodecState outerInstance) => outer = outerInstance;
+			private void SetOuter(CodecState outerInstance) => outer = outerInstance;
 			public object Clone() => MemberwiseClone();
 		}
 
 		internal partial class ScaleTable
 		{
 			private CodecState outer;
-			private void zaa(CodecState outerInstance) => outer = outerInstance;
+			private void SetOuter(CodecState outerInstance) => outer = outerInstance;
 		}
 
 		internal partial class WindowState
 		{
 			private CodecState outer;
-			private void zaf(CodecState outerInstance) => outer = outerInstance;
+			private void SetOuter(CodecState outerInstance) => outer = outerInstance;
 		}
 
 		internal partial class FrameCache
 		{
 			private CodecState outer;
-			private void zao(CodecState outerInstance) => outer = outerInstance;
+			private void SetOuter(CodecState outerInstance) => outer = outerInstance;
 		}
 
 		internal partial class RangeTracker
 		{
 			private int zat, zav;
 			private CodecState outer;
-			private void bid(CodecState outerInstance) => outer = outerInstance;
+			private void SetOuter(CodecState outerInstance) => outer = outerInstance;
 		}
 
 		internal partial class RangeWindow
 		{
 			private int zaz, zbb;
 			private CodecState outer;
-			private void bid(CodecState outerInstance) => outer = outerInstance;
+			private void SetOuter(CodecState outerInstance) => outer = outerInstance;
 		}
 
 		internal partial class HuffmanTable
 		{
 			private CodecState outer;
-			private void zbh(CodecState outerInstance) => outer = outerInstance;
+			private void SetOuter(CodecState outerInstance) => outer = outerInstance;
 		}
 
 		internal partial class StereoState
 		{
 			private int zbz, zca, zcb;
 			private CodecState outer;
-			private void bid(CodecState outerInstance) => outer = outerInstance;
+			private void SetOuter(CodecState outerInstance) => outer = outerInstance;
 			public object Clone() => MemberwiseClone();
 		}
 
 		internal partial class ReorderBuffer
 		{
 			private CodecState outer;
-			private void zcj(CodecState outerInstance) => outer = outerInstance;
+			private void SetOuter(CodecState outerInstance) => outer = outerInstance;
 		}
 	}
 }

@@ -24,10 +24,10 @@ namespace App.Forms
 		{
 			internal BlockBuffer(CodecState outerInstance)
 			{
-				// yzf is allocated before yzi runs, so yzi gets the outer instance with a
+				// yzf is allocated before SetOuter runs, so SetOuter gets the outer instance with a
 				// one-element array already in place. ChannelState does the same with yzt.
 				yzf = new int[1];
-				yzi(outerInstance);
+				SetOuter(outerInstance);
 			}
 		}
 
@@ -36,34 +36,34 @@ namespace App.Forms
 			internal ChannelState(CodecState outerInstance)
 			{
 				yzt = new int[1];
-				yzv(outerInstance);
+				SetOuter(outerInstance);
 			}
 		}
 
 		internal partial class ScaleTable
 		{
-			internal ScaleTable(CodecState outerInstance) => zaa(outerInstance);
+			internal ScaleTable(CodecState outerInstance) => SetOuter(outerInstance);
 		}
 
 		internal partial class WindowState
 		{
-			internal WindowState(CodecState outerInstance) => zaf(outerInstance);
+			internal WindowState(CodecState outerInstance) => SetOuter(outerInstance);
 		}
 
 		internal partial class FrameCache
 		{
-			internal FrameCache(CodecState outerInstance) => zao(outerInstance);
+			internal FrameCache(CodecState outerInstance) => SetOuter(outerInstance);
 		}
 
 		internal partial class RangeTracker
 		{
 			internal RangeTracker(CodecState outerInstance)
 			{
-				// The -1 starting values are set before bid runs, so bid sees -1 rather than the
+				// The -1 starting values are set before SetOuter runs, so SetOuter sees -1 rather than the
 				// default 0.
 				zat = -1;
 				zav = -1;
-				bid(outerInstance);
+				SetOuter(outerInstance);
 			}
 		}
 
@@ -73,13 +73,13 @@ namespace App.Forms
 			{
 				zaz = -1;
 				zbb = -1;
-				bid(outerInstance);
+				SetOuter(outerInstance);
 			}
 		}
 
 		internal partial class HuffmanTable
 		{
-			internal HuffmanTable(CodecState outerInstance) => zbh(outerInstance);
+			internal HuffmanTable(CodecState outerInstance) => SetOuter(outerInstance);
 		}
 
 		internal partial class StereoState : ICloneable
@@ -89,13 +89,13 @@ namespace App.Forms
 				zbz = -1;
 				zca = -1;
 				zcb = -1;
-				bid(outerInstance);
+				SetOuter(outerInstance);
 			}
 		}
 
 		internal partial class ReorderBuffer
 		{
-			internal ReorderBuffer(CodecState outerInstance) => zcj(outerInstance);
+			internal ReorderBuffer(CodecState outerInstance) => SetOuter(outerInstance);
 		}
 	}
 }
