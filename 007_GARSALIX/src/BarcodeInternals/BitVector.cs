@@ -2,13 +2,13 @@ namespace BarcodeInternals
 {
 	/// <summary>
 	/// An encoded QR code: the module grid the encoder fills (1 dark, 0 light), which the writer
-	/// scales and pads (mqx gives the grid).
+	/// scales and pads (GetMatrix gives the grid).
 	/// </summary>
 	internal sealed class BitVector
 	{
 		internal CellMatrix Matrix;
 
-		internal CellMatrix mqx()
+		internal CellMatrix GetMatrix()
 		{
 			return Matrix;
 		}

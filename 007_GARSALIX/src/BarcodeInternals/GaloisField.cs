@@ -29,7 +29,7 @@ namespace BarcodeInternals
 		/// <summary>
 		/// 2 to the power a.
 		/// </summary>
-		internal int mnw(int a)
+		internal int Exp(int a)
 		{
 			return expTable[a % 255];
 		}

@@ -24,7 +24,7 @@ namespace BarcodeInternals
 		/// <summary>
 		/// The coefficients, highest degree first.
 		/// </summary>
-		internal int[] mob()
+		internal int[] GetCoefficients()
 		{
 			return coefficients;
 		}
@@ -67,7 +67,7 @@ namespace BarcodeInternals
 		/// <summary>
 		/// This polynomial times coefficient · x^degree.
 		/// </summary>
-		internal GenericGFPoly mog(int degree, int coefficient)
+		internal GenericGFPoly MultiplyByMonomial(int degree, int coefficient)
 		{
 			if (coefficient == 0)
 				return new GenericGFPoly(field, new int[] { 0 });
@@ -80,7 +80,7 @@ namespace BarcodeInternals
 		/// <summary>
 		/// Long division: { quotient, remainder }.
 		/// </summary>
-		internal GenericGFPoly[] moh(GenericGFPoly divisor)
+		internal GenericGFPoly[] Divide(GenericGFPoly divisor)
 		{
 			GenericGFPoly quotient = new GenericGFPoly(field, new int[] { 0 });
 			GenericGFPoly remainder = this;
@@ -89,8 +89,8 @@ namespace BarcodeInternals
 			{
 				int degreeDifference = remainder.Degree - divisor.Degree;
 				int scale = field.Multiply(remainder.Coefficient(remainder.Degree), inverseLead);
-				quotient = quotient.Add(new GenericGFPoly(field, new int[] { 1 }).mog(degreeDifference, scale));
-				remainder = remainder.Add(divisor.mog(degreeDifference, scale));
+				quotient = quotient.Add(new GenericGFPoly(field, new int[] { 1 }).MultiplyByMonomial(degreeDifference, scale));
+				remainder = remainder.Add(divisor.MultiplyByMonomial(degreeDifference, scale));
 			}
 			return new GenericGFPoly[] { quotient, remainder };
 		}

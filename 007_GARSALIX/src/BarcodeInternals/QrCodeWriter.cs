@@ -152,7 +152,7 @@ namespace BarcodeInternals
         // 0 == black, 255 == white (i.e. an 8 bit greyscale bitmap).
         private static CellMatrix RenderMatrix(BitVector qrCode, int width, int height)
         {
-            CellMatrix input = qrCode.mqx();
+            CellMatrix input = qrCode.GetMatrix();
             int inputWidth = input.Width();
             int inputHeight = input.Height();
             // Four quiet-zone cells are added on each side before scaling, so the quiet zone grows

@@ -25,13 +25,13 @@ namespace BarcodeInternals
         {
             // Generators are built once and cached, so a later call with the same or a lower
             // degree costs nothing. Each new degree multiplies the previous one by a factor with
-            // coefficients 1 and field.mnw(d - 1).
+            // coefficients 1 and field.Exp(d - 1).
             if (degree >= this.cachedGenerators.Count)
             {
                 GenericGFPoly lastGenerator = this.cachedGenerators[this.cachedGenerators.Count - 1];
                 for (int d = this.cachedGenerators.Count; d <= degree; d++)
                 {
-                    GenericGFPoly nextGenerator = lastGenerator.Multiply(new GenericGFPoly(this.field, new int[] { 1, this.field.mnw(d - 1) }));
+                    GenericGFPoly nextGenerator = lastGenerator.Multiply(new GenericGFPoly(this.field, new int[] { 1, this.field.Exp(d - 1) }));
                     this.cachedGenerators.Add(nextGenerator);
                     lastGenerator = nextGenerator;
                 }
@@ -62,12 +62,12 @@ namespace BarcodeInternals
             System.Array.Copy(toEncode, 0, infoCoefficients, 0, dataBytes);
 
             GenericGFPoly info = new GenericGFPoly(this.field, infoCoefficients);
-            info = info.mog(ecBytes, 1);
+            info = info.MultiplyByMonomial(ecBytes, 1);
 
-            // The second element of the moh result supplies the check coefficients.
-            GenericGFPoly remainder = info.moh(generator)[1];
+            // The second element of the Divide result supplies the check coefficients.
+            GenericGFPoly remainder = info.Divide(generator)[1];
 
-            int[] coefficients = remainder.mob();
+            int[] coefficients = remainder.GetCoefficients();
             // A remainder shorter than ecBytes is padded with leading zeros, so the check bytes
             // stay right-aligned. With ecBytes 10 and 8 coefficients, slots dataBytes and
             // dataBytes + 1 become 0.
