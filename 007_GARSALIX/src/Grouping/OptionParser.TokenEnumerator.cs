@@ -8,8 +8,8 @@ namespace Grouping
 			{
 				// Delimiters are space, tab, newline, carriage return and form feed. A null source
 				// throws NullReferenceException at ToCharArray.
-				zpp = " \t\n\r\f";
-				zpn = source.ToCharArray();
+				delimiters = " \t\n\r\f";
+				chars = source.ToCharArray();
 				zpq = false;
 			}
 		}

@@ -18,8 +18,8 @@ namespace Grouping
 
 		internal partial class TokenEnumerator
 		{
-			private string zpp;
-			private char[] zpn;
+			private string delimiters;
+			private char[] chars;
 			private bool zpq;
 			private int position;
 			private string current;
@@ -27,21 +27,21 @@ namespace Grouping
 			internal bool HasMoreTokens()
 			{
 				int i = position;
-				while (i < zpn.Length && zpp.IndexOf(zpn[i]) >= 0)
+				while (i < chars.Length && delimiters.IndexOf(chars[i]) >= 0)
 					i++;
-				return i < zpn.Length;
+				return i < chars.Length;
 			}
 
 			internal string NextToken()
 			{
-				while (position < zpn.Length && zpp.IndexOf(zpn[position]) >= 0)
+				while (position < chars.Length && delimiters.IndexOf(chars[position]) >= 0)
 					position++;
-				if (position >= zpn.Length)
+				if (position >= chars.Length)
 					throw new System.InvalidOperationException("No more tokens");
 				int start = position;
-				while (position < zpn.Length && zpp.IndexOf(zpn[position]) < 0)
+				while (position < chars.Length && delimiters.IndexOf(chars[position]) < 0)
 					position++;
-				return new string(zpn, start, position - start);
+				return new string(chars, start, position - start);
 			}
 
 			public object Current
