@@ -348,27 +348,27 @@ namespace ViewerRendering
 
 				if (si < text.Length)
 				{
-					String sjt = textRuns[i].GetNormalizedText().ToLower();
-					for (int sji = 0; sji < sjt.Length; sji++)
+					String runText = textRuns[i].GetNormalizedText().ToLower();
+					for (int runPos = 0; runPos < runText.Length; runPos++)
 					{
-						if (sjt[sji] == text[si])
+						if (runText[runPos] == text[si])
 						{
 							if (pt == null)
 							{
 								pt = new TextRunSet();
 								pt.Start = i;
-								pt.End = sji;
+								pt.End = runPos;
 							}
 
 							bool fi = true;
 							// Compares as much of the query as this run still holds. A query
 							// longer than the rest of the run is continued in the next run through
 							// si.
-							int actualN = Math.Min(sjt.Length - sji, text.Length - si);
+							int actualN = Math.Min(runText.Length - runPos, text.Length - si);
 
 							for (int j = 0; j < actualN; j++)
 							{
-								if (sjt[sji + j] != text[si + j])
+								if (runText[runPos + j] != text[si + j])
 								{
 									fi = false;
 									pt = null;
@@ -380,7 +380,7 @@ namespace ViewerRendering
 
 							if (fi)
 							{
-								sji = sji + actualN - 1;
+								runPos = runPos + actualN - 1;
 
 								// The whole rest of the query fit in this run, so the match is
 								// complete. The state is reset so later matches are found too, and
@@ -399,7 +399,7 @@ namespace ViewerRendering
 						{
 							// After a failed partial match the current character is checked again
 							// as the possible first character of a new match.
-							if (pt != null) sji--;
+							if (pt != null) runPos--;
 
 							si = 0;
 							pt = null;
@@ -428,11 +428,11 @@ namespace ViewerRendering
 			{
 				int ns = text.Length;
 				String st = text.ToLower();
-				int tlo = matches[i].End;
+				int runStart = matches[i].End;
 
 				for (int j = matches[i].Start; j < textRuns.Count; j++)
 				{
-					TextRun tr = textRuns[j].Slice(tlo, ns);
+					TextRun tr = textRuns[j].Slice(runStart, ns);
 
 					if (tr != null)
 					{
@@ -450,7 +450,7 @@ namespace ViewerRendering
 							if (newTr.Length > 0)
 							{
 								ns = newTr.Length;
-								tr = textRuns[j].Slice(tlo, ns);
+								tr = textRuns[j].Slice(runStart, ns);
 							}
 						}
 						st = st.Substring(ji1 + tr.Text.Length);
@@ -462,8 +462,8 @@ namespace ViewerRendering
 
 					// The characters this run supplied come off the remainder. Later runs are
 					// sliced from their start.
-					ns -= textRuns[j].Text.Length - tlo;
-					tlo = 0;
+					ns -= textRuns[j].Text.Length - runStart;
+					runStart = 0;
 
 					if (ns <= 0 || st.Length == 0)
 					{
