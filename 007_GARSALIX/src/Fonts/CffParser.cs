@@ -40,7 +40,7 @@ namespace Fonts
 		/// <summary>
 		/// Parses the font: its first Top DICT, the charset, the encoding and the subroutines.
 		/// </summary>
-		internal void gqk()
+		internal void Parse()
 		{
 			int position = data[2];
 			ReadIndex(ref position);
@@ -68,12 +68,12 @@ namespace Fonts
 		/// <summary>
 		/// The scale of the font matrix across: 1 for the usual 1000 units to the em.
 		/// </summary>
-		internal double gqi()
+		internal double GetScaleX()
 		{
 			return fontMatrix[0] * 1000.0;
 		}
 
-		internal double gqj()
+		internal double GetScaleY()
 		{
 			return fontMatrix[3] * 1000.0;
 		}
@@ -82,7 +82,7 @@ namespace Fonts
 		/// The charstring of a glyph: by glyph name, or for a CID font by CID (a number). fd gives
 		/// the font dictionary whose subroutines it calls, -1 for the font's own.
 		/// </summary>
-		internal byte[] gqz(string name, out int fd)
+		internal byte[] GetCharString(string name, out int fd)
 		{
 			fd = -1;
 			int glyph;
@@ -106,13 +106,13 @@ namespace Fonts
 		/// <summary>
 		/// A local subroutine: of font dictionary fd, or of the font's Private DICT when fd is -1.
 		/// </summary>
-		internal byte[] grb(int fd, int number, bool biased)
+		internal byte[] GetLocalSubroutine(int fd, int number, bool biased)
 		{
 			byte[][] subrs = fd >= 0 && fdSubrs != null && fd < fdSubrs.Length ? fdSubrs[fd] : localSubrs;
 			return Subroutine(subrs, number, biased);
 		}
 
-		internal byte[] gra(int number, bool biased)
+		internal byte[] GetGlobalSubroutine(int number, bool biased)
 		{
 			return Subroutine(globalSubrs, number, biased);
 		}

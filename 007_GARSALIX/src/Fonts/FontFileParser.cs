@@ -90,7 +90,7 @@ namespace Fonts
 		internal CffParser GetCffParser()
 		{
 			CffParser parser = new CffParser(new MemoryStream(GetTableData("CFF ")), false);
-			parser.gqk();
+			parser.Parse();
 			return parser;
 		}
 

@@ -638,7 +638,7 @@ namespace Fonts
 								try
 								{
 									CffParser cffParser = new CffParser(fontStream3, false);
-									cffParser.gqk();
+									cffParser.Parse();
 									fontStream3.Close();
 									fontStream3 = null;
 									if (string.IsNullOrEmpty(encodingName))
@@ -761,7 +761,7 @@ namespace Fonts
 								{
 									bool knownSubsetFont = baseFont.IndexOf("ArialMT") != -1 || baseFont.IndexOf("Arial-BoldMT") != -1 || baseFont == "/ENJGYE+TimesNewRomanPS-ItalicMT" || baseFont == "/ENJGYE+TimesNewRomanPS-BoldMT" || baseFont == "/PGGJBI+TimesNewRomanPS-BoldMT" || baseFont == "/NQMXZM+TimesNewRomanPS-ItalicMT" || baseFont == "/ENJGYE+Wingdings";
 									CffParser cffParser = new CffParser(fontStream3, knownSubsetFont);
-									cffParser.gqk();
+									cffParser.Parse();
 									fontStream3.Close();
 									fontStream3 = null;
 									if (string.IsNullOrEmpty(encodingName))

@@ -43,12 +43,12 @@ namespace Fonts
 
         internal override double LineSpacing
         {
-            get { return fontFile.gqi(); }
+            get { return fontFile.GetScaleX(); }
         }
 
         internal override double Height
         {
-            get { return fontFile.gqj(); }
+            get { return fontFile.GetScaleY(); }
         }
 
         internal override double GetCharWidth(char code)
@@ -83,7 +83,7 @@ namespace Fonts
                 if(grf == null && name != ".notdef")
                 {
                     int asc = -1;
-                    byte[] charString = fontFile.gqz(name, out asc);
+                    byte[] charString = fontFile.GetCharString(name, out asc);
                     try
                     {
                         PathBuilder gvl = ParseCharString(charString, asc);
@@ -134,7 +134,7 @@ namespace Fonts
             if(name != ".notdef")
             {
                 int asc = -1;
-                byte[] charString = fontFile.gqz(name, out asc);
+                byte[] charString = fontFile.GetCharString(name, out asc);
                 try
                 {
                     tg = ParseCharString(charString, asc);
@@ -901,8 +901,8 @@ namespace Fonts
                 if(aKey.Length > 0 && bKey.Length > 0)
                 {
                     int asc = 0;
-                    aCharString = fontFile.gqz(aKey, out asc);
-                    bCharString = fontFile.gqz(bKey, out asc);
+                    aCharString = fontFile.GetCharString(aKey, out asc);
+                    bCharString = fontFile.GetCharString(bKey, out asc);
                 }
             }
         }
@@ -917,7 +917,7 @@ namespace Fonts
                 return;
             // A null result means no such subroutine and the call is ignored. The callee shares
             // the same operand stack, stem count and path.
-            byte[] charString = fontFile.grb(codeId, subNumber, true);
+            byte[] charString = fontFile.GetLocalSubroutine(codeId, subNumber, true);
             if(charString != null)
             {
                 callDepth++;
@@ -937,7 +937,7 @@ namespace Fonts
             int subNumber = (int)operators.Pop();
             if(callDepth >= MaxCallDepth)
                 return;
-            byte[] charString = fontFile.gra(subNumber, true);
+            byte[] charString = fontFile.GetGlobalSubroutine(subNumber, true);
             if(charString != null)
             {
                 callDepth++;
