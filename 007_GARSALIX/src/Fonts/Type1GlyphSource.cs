@@ -167,7 +167,7 @@ namespace Fonts
             // Tracks whether the leading advance width may still be present. The first stem or
             // move operator clears it only when it actually finds and drops an extra operand;
             // otherwise it stays true for the next one.
-            bool bxc = true;
+            bool firstCall = true;
             int b0 = 0;
             double value = 0;
             for(int index = 0; index < aCharString.Length; ++index)
@@ -237,13 +237,13 @@ namespace Fonts
                             index += 4;
                             break;
                         case 1:
-                            HStem(operators, ref argumentCount, ref bxc);
+                            HStem(operators, ref argumentCount, ref firstCall);
                             break;
                         case 3:
-                            VStem(operators, ref argumentCount, ref bxc);
+                            VStem(operators, ref argumentCount, ref firstCall);
                             break;
                         case 4:
-                            VMoveTo(operators, graphics, ref bxc);
+                            VMoveTo(operators, graphics, ref firstCall);
                             break;
                         case 5:
                             RLineTo(operators, graphics);
@@ -347,25 +347,25 @@ namespace Fonts
                             CallGlobalSubroutine(codeId, operators, ref argumentCount, graphics);
                             break;
                         case 23:
-                            VStem(operators, ref argumentCount, ref bxc);
+                            VStem(operators, ref argumentCount, ref firstCall);
                             break;
                         case 18:
-                            HStem(operators, ref argumentCount, ref bxc);
+                            HStem(operators, ref argumentCount, ref firstCall);
                             break;
                         case 19:
                             // Hint and counter masks are followed by inline mask bytes that are
                             // not operators. The returned byte count is added to the index so the
                             // loop resumes after them.
-                            index += HintMask(operators, ref argumentCount, ref bxc);
+                            index += HintMask(operators, ref argumentCount, ref firstCall);
                             break;
                         case 20:
-                            index += CounterMask(operators, ref argumentCount, ref bxc);
+                            index += CounterMask(operators, ref argumentCount, ref firstCall);
                             break;
                         case 21:
-                            RMoveTo(operators, graphics, ref bxc);
+                            RMoveTo(operators, graphics, ref firstCall);
                             break;
                         case 22:
-                            HMoveTo(operators, graphics, ref bxc);
+                            HMoveTo(operators, graphics, ref firstCall);
                             break;
                         case 24:
                             RCurveLine(operators, graphics);
