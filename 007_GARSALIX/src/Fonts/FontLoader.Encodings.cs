@@ -19,7 +19,7 @@ namespace Fonts
 		/// Names by which each standard font (in PdfFilterHelper.FontNames order) may be asked
 		/// for, each followed by '*'.
 		/// </summary>
-		internal static readonly string[] gzj =
+		internal static readonly string[] StandardFontAliases =
 		{
 			"Helvetica*Arial*ArialMT*", "Helvetica-Bold*Arial,Bold*Arial-BoldMT*", "Helvetica-Oblique*Arial,Italic*Arial-ItalicMT*", "Helvetica-BoldOblique*Arial,BoldItalic*Arial-BoldItalicMT*",
 			"Times-Roman*TimesNewRoman*TimesNewRomanPSMT*", "Times-Bold*TimesNewRoman,Bold*TimesNewRomanPS-BoldMT*", "Times-Italic*TimesNewRoman,Italic*TimesNewRomanPS-ItalicMT*", "Times-BoldItalic*TimesNewRoman,BoldItalic*TimesNewRomanPS-BoldItalicMT*",
@@ -31,10 +31,10 @@ namespace Fonts
 		/// The standard font names, as PdfFilterHelper.FontNames without the slash, and their
 		/// ascents, descents and cap heights.
 		/// </summary>
-		internal static readonly string[] gzk = Array.ConvertAll(PdfFilterHelper.FontNames, name => name.Substring(1));
-		internal static readonly double[] gzm = PdfFilterHelper.Ascents;
-		internal static readonly double[] gzn = PdfFilterHelper.Descents;
-		internal static readonly double[] gzo = PdfFilterHelper.CapHeights;
+		internal static readonly string[] StandardFontNames = Array.ConvertAll(PdfFilterHelper.FontNames, name => name.Substring(1));
+		internal static readonly double[] StandardAscents = PdfFilterHelper.Ascents;
+		internal static readonly double[] StandardDescents = PdfFilterHelper.Descents;
+		internal static readonly double[] StandardCapHeights = PdfFilterHelper.CapHeights;
 
 		// Installed TrueType fonts that draw the standard fonts, by the same index: the Windows
 		// core fonts, Liberation, then DejaVu. The glyph source draws TrueType outlines.
@@ -60,10 +60,10 @@ namespace Fonts
 		private static readonly ushort[] ExtraCodes = { 0x2044, 0xFB01, 0xFB02, 0x0131, 0x0141, 0x0142, 0x02DA, 0x02D8, 0x02D9, 0x02DD, 0x02DB, 0x02C7, 0x2212, 0x00A4 };
 
 		/// <summary>
-		/// Glyph names (gyw) and their Unicode values (gyx), entry by entry.
+		/// Glyph names (GlyphNames) and their Unicode values (GlyphUnicodes), entry by entry.
 		/// </summary>
-		internal static readonly string[] gyw;
-		internal static readonly ushort[] gyx;
+		internal static readonly string[] GlyphNames;
+		internal static readonly ushort[] GlyphUnicodes;
 
 		private static readonly Dictionary<FontType, string[]> encodings = new Dictionary<FontType, string[]>();
 
@@ -83,14 +83,14 @@ namespace Fonts
 			}
 			names.AddRange(ExtraNames);
 			codes.AddRange(ExtraCodes);
-			gyw = names.ToArray();
-			gyx = codes.ToArray();
+			GlyphNames = names.ToArray();
+			GlyphUnicodes = codes.ToArray();
 		}
 
 		/// <summary>
 		/// The kind of encoding an /Encoding name gives.
 		/// </summary>
-		internal static FontType hak(string encodingName)
+		internal static FontType GetEncodingType(string encodingName)
 		{
 			switch (encodingName)
 			{
@@ -109,7 +109,7 @@ namespace Fonts
 		/// The glyph name of each code 0 to 255 in an encoding (WinAnsi, MacRoman, else
 		/// StandardEncoding); codes without one are ".notdef".
 		/// </summary>
-		internal static string[] had(FontType encoding)
+		internal static string[] GetEncodingNames(FontType encoding)
 		{
 			if (encoding != FontType.Winansi && encoding != FontType.MacRoman)
 				encoding = FontType.Standard;
@@ -128,9 +128,9 @@ namespace Fonts
 						System.Text.Encoding mac = System.Text.Encoding.GetEncoding(10000);
 						for (int code = 32; code < 256; code++)
 						{
-							int index = Array.IndexOf(gyx, (ushort)mac.GetChars(new byte[] { (byte)code })[0]);
+							int index = Array.IndexOf(GlyphUnicodes, (ushort)mac.GetChars(new byte[] { (byte)code })[0]);
 							if (index >= 0)
-								names[code] = gyw[index];
+								names[code] = GlyphNames[index];
 						}
 					}
 					else
@@ -151,7 +151,7 @@ namespace Fonts
 		/// Applies a /Differences array to the glyph names: a number sets the next code, each name
 		/// after it replaces the name of that code and moves on.
 		/// </summary>
-		internal static string[] hae(string fontName, string[] names, PdfArray differences)
+		internal static string[] ApplyDifferences(string fontName, string[] names, PdfArray differences)
 		{
 			string[] result = (string[])names.Clone();
 			int code = 0;
@@ -170,7 +170,7 @@ namespace Fonts
 		/// <summary>
 		/// The widths of a standard font for each code, by the glyph name the code has.
 		/// </summary>
-		internal static double[] haf(int standardFontIndex, string[] names)
+		internal static double[] GetStandardWidths(int standardFontIndex, string[] names)
 		{
 			double[] widths = new double[256];
 			double[] byAnsiCode = PdfFilterHelper.CharWidths[standardFontIndex];
@@ -186,7 +186,7 @@ namespace Fonts
 		/// The text of each glyph name: by the name table, "uniXXXX" or "uXXXX[XX]"; a one-letter
 		/// name stands for itself. Other names give null.
 		/// </summary>
-		internal static string[] hag(string[] names)
+		internal static string[] GetGlyphTexts(string[] names)
 		{
 			string[] result = new string[names.Length];
 			for (int i = 0; i < names.Length; i++)
@@ -197,10 +197,10 @@ namespace Fonts
 				int dot = name.IndexOf('.');
 				if (dot > 0)
 					name = name.Substring(0, dot);
-				int index = Array.IndexOf(gyw, name);
+				int index = Array.IndexOf(GlyphNames, name);
 				int value;
 				if (index >= 0)
-					result[i] = ((char)gyx[index]).ToString();
+					result[i] = ((char)GlyphUnicodes[index]).ToString();
 				else if (name.StartsWith("uni") && name.Length >= 7 && int.TryParse(name.Substring(3, 4), NumberStyles.HexNumber, CultureInfo.InvariantCulture, out value))
 					result[i] = ((char)value).ToString();
 				else if (name.StartsWith("u") && name.Length >= 5 && name.Length <= 7 && int.TryParse(name.Substring(1), NumberStyles.HexNumber, CultureInfo.InvariantCulture, out value) && value <= 0x10FFFF)
@@ -215,7 +215,7 @@ namespace Fonts
 		/// The widths of a CID font's /W array ("[c [w1 w2 ...] cfirst clast w ...]"), keyed
 		/// "CID:" and the CID as the renderers and text extraction look them up.
 		/// </summary>
-		internal static Hashtable haj(string wArray, double defaultWidth)
+		internal static Hashtable ParseCidWidths(string wArray, double defaultWidth)
 		{
 			Hashtable widths = new Hashtable();
 			List<object> items = new List<object>();
@@ -273,7 +273,7 @@ namespace Fonts
 		/// a file named after the font, or else Times (serif fonts, flag 2) or Helvetica. Null when
 		/// none is installed.
 		/// </summary>
-		internal static string hai(string fontName, int flags, string ordering, out FontSourceKind kind)
+		internal static string FindFontFile(string fontName, int flags, string ordering, out FontSourceKind kind)
 		{
 			kind = FontSourceKind.None;
 			lock (typeof(FontLoader))
@@ -285,8 +285,8 @@ namespace Fonts
 			if (name.Length > 7 && name[6] == '+')
 				name = name.Substring(7);
 			List<string> wanted = new List<string>();
-			for (int i = 0; i < gzj.Length; i++)
-				if (gzj[i].IndexOf(name + "*", StringComparison.OrdinalIgnoreCase) >= 0)
+			for (int i = 0; i < StandardFontAliases.Length; i++)
+				if (StandardFontAliases[i].IndexOf(name + "*", StringComparison.OrdinalIgnoreCase) >= 0)
 					wanted.AddRange(StandardFiles[i]);
 			wanted.Add(name);
 			wanted.AddRange(StandardFiles[(flags & 2) != 0 ? 4 : 0]);
@@ -307,10 +307,10 @@ namespace Fonts
 		/// The installed font file that draws a font, read into memory; a sans font stands in
 		/// when there is no better match.
 		/// </summary>
-		internal static Stream hah(string fontName, int index)
+		internal static Stream OpenFontFile(string fontName, int index)
 		{
 			FontSourceKind kind;
-			string path = hai(fontName, 0, null, out kind);
+			string path = FindFontFile(fontName, 0, null, out kind);
 			return path != null ? new MemoryStream(File.ReadAllBytes(path)) : GetResourceFromBase(fontName, index);
 		}
 	}

@@ -9,13 +9,13 @@ namespace Fonts
 	/// </summary>
 	internal static class GlyphNameTable
 	{
-		internal static readonly string[] GlyphNames = FontLoader.gyw;
+		internal static readonly string[] GlyphNames = FontLoader.GlyphNames;
 		internal static readonly int[] StandardCodes = CodesIn(FontType.MacRoman);
 		internal static readonly int[] AlternateCodes = CodesIn(FontType.Winansi);
 
 		private static int[] CodesIn(FontType encoding)
 		{
-			string[] names = FontLoader.had(encoding);
+			string[] names = FontLoader.GetEncodingNames(encoding);
 			int[] codes = new int[GlyphNames.Length];
 			for (int i = 0; i < codes.Length; i++)
 				codes[i] = Array.IndexOf(names, GlyphNames[i]);
@@ -27,7 +27,7 @@ namespace Fonts
 		/// </summary>
 		internal static int GlyphNameToCode(string name)
 		{
-			string[] text = FontLoader.hag(new string[] { name });
+			string[] text = FontLoader.GetGlyphTexts(new string[] { name });
 			return text[0] != null && text[0].Length == 1 ? text[0][0] : 0;
 		}
 	}

@@ -395,7 +395,7 @@ namespace Fonts
 				if(encodingObject != null)
 				{
 					encodingName = StreamFilters.StreamDecoder.DecodeName(param0.GetObjectText("/Encoding", ""));
-					font.EncodingType = FontLoader.hak(encodingName);
+					font.EncodingType = FontLoader.GetEncodingType(encodingName);
 				}
 				else
 				{
@@ -439,7 +439,7 @@ namespace Fonts
 						}
 						// An encoding dictionary without a base encoding name is treated as
 						// StandardEncoding before any /Differences are applied.
-						font.EncodingType = FontLoader.hak(string.IsNullOrEmpty(encodingName) ? "/StandardEncoding" : encodingName);
+						font.EncodingType = FontLoader.GetEncodingType(string.IsNullOrEmpty(encodingName) ? "/StandardEncoding" : encodingName);
 						differences = encodingDict.GetArray("/Differences", null);
 					}
 				}
@@ -471,7 +471,7 @@ namespace Fonts
 				}
 			}
 
-			string[] names = FontLoader.had(font.EncodingType);
+			string[] names = FontLoader.GetEncodingNames(font.EncodingType);
 			int flags = 0;
 			int standardFontIndex = -1;
 			if (subtype == "TrueType" || subtype == "CIDFontType2")
@@ -515,7 +515,7 @@ namespace Fonts
 
 								if (!parsed)
 								{
-									Stream resourceStream = FontLoader.hah(font.FontName, 0);
+									Stream resourceStream = FontLoader.OpenFontFile(font.FontName, 0);
 									try
 									{
 										parser = new FontFileParser(resourceStream, baseFont);
@@ -546,7 +546,7 @@ namespace Fonts
 
                                         if (differences != null)
                                         {
-                                            glyphSource.SetGlyphNames(FontLoader.hae(font.FontName, names, differences));
+                                            glyphSource.SetGlyphNames(FontLoader.ApplyDifferences(font.FontName, names, differences));
                                         }
 
                                         // Differences are applied to the glyph source here, so
@@ -678,9 +678,9 @@ namespace Fonts
 					flags = descriptor.GetInt("/Flags", 0);
 					if (descriptor["/FontFile"] == null && descriptor["/FontFile3"] == null)
 					{
-						for (int i = 0; i < FontLoader.gzj.Length; i++)
+						for (int i = 0; i < FontLoader.StandardFontAliases.Length; i++)
 						{
-							if (FontLoader.gzj[i].IndexOf(font.FontName + "*") != -1)
+							if (FontLoader.StandardFontAliases[i].IndexOf(font.FontName + "*") != -1)
 							{
 								standardFontIndex = i;
 								break;
@@ -791,9 +791,9 @@ namespace Fonts
 				else
 				{
 					//predefined Fonts
-					for (int n = 0; n < FontLoader.gzj.Length; n++)
+					for (int n = 0; n < FontLoader.StandardFontAliases.Length; n++)
 					{
-						if (FontLoader.gzj[n].IndexOf(font.FontName + "*") != -1)
+						if (FontLoader.StandardFontAliases[n].IndexOf(font.FontName + "*") != -1)
 						{
 							standardFontIndex = n;
 							break;
@@ -802,13 +802,13 @@ namespace Fonts
 
 					if (standardFontIndex >= 0)
 					{
-						font.Ascent = (double)FontLoader.gzm[standardFontIndex];
-						font.Descent = (double)FontLoader.gzn[standardFontIndex];
-						font.CapHeight = (double)FontLoader.gzo[standardFontIndex];
+						font.Ascent = (double)FontLoader.StandardAscents[standardFontIndex];
+						font.Descent = (double)FontLoader.StandardDescents[standardFontIndex];
+						font.CapHeight = (double)FontLoader.StandardCapHeights[standardFontIndex];
 						if(param1)
 						{
-							font.FontName = FontLoader.gzk[standardFontIndex];
-							Stream manifestResourceStream = FontLoader.hah(font.FontName, 0);
+							font.FontName = FontLoader.StandardFontNames[standardFontIndex];
+							Stream manifestResourceStream = FontLoader.OpenFontFile(font.FontName, 0);
 							FontFileParser standardParser = null;
 							try
 							{
@@ -946,7 +946,7 @@ namespace Fonts
                         string fontPath = null;
                         Stream stream = null;
                         FontSourceKind sourceKind;
-                        fontPath = FontLoader.hai(font.FontName, flags, ordering, out sourceKind);
+                        fontPath = FontLoader.FindFontFile(font.FontName, flags, ordering, out sourceKind);
                         try
                         {
                             fallbackParser = new FontFileParser(stream, fontPath, sourceKind);
@@ -982,7 +982,7 @@ namespace Fonts
 			font.LastChar = param0.GetInt("/LastChar", 0);
 			if (differences != null)
 			{
-				names = FontLoader.hae(font.FontName, names, differences);
+				names = FontLoader.ApplyDifferences(font.FontName, names, differences);
 				font.HasDifferences = true;
 			}
 
@@ -990,10 +990,10 @@ namespace Fonts
 			{
 				// A known standard font takes its widths from the built-in tables, looked up by
 				// the final glyph names after /Differences.
-				font.Widths = FontLoader.haf(standardFontIndex, names);
+				font.Widths = FontLoader.GetStandardWidths(standardFontIndex, names);
 			}
 
-			string[] unicodeNames = FontLoader.hag(names);
+			string[] unicodeNames = FontLoader.GetGlyphTexts(names);
 
 			//widths
 			if (subtype == "CIDFontType0")
@@ -1001,7 +1001,7 @@ namespace Fonts
 				font.DefaultWidth = param0.GetSingle("/DW", 1000);
 				if (param0["/W"] != null)
 				{
-					cidWidths = FontLoader.haj(param0["/W"].ToString(), font.DefaultWidth);
+					cidWidths = FontLoader.ParseCidWidths(param0["/W"].ToString(), font.DefaultWidth);
 				}
 
 				PdfStreamObject cidToGidStream = param0["/CIDToGIDMap"] as PdfStreamObject;
@@ -1017,7 +1017,7 @@ namespace Fonts
 					font.DefaultWidth = param0.GetSingle("/DW", 1000);
 					if (param0["/W"] != null)
 					{
-						cidWidths = FontLoader.haj(param0["/W"].ToString(), font.DefaultWidth);
+						cidWidths = FontLoader.ParseCidWidths(param0["/W"].ToString(), font.DefaultWidth);
 					}
 
 					PdfStreamObject cidToGidStream = param0["/CIDToGIDMap"] as PdfStreamObject;
@@ -1124,7 +1124,7 @@ namespace Fonts
 			}
 			else
 			{
-				font.UnicodeMap = FontLoader.hag(names);
+				font.UnicodeMap = FontLoader.GetGlyphTexts(names);
 			}
 
 			//fix char codes to unicode
@@ -1230,10 +1230,10 @@ namespace Fonts
 							if (token[j] < encodingNames.Length)
 							{
 								string glyphName = encodingNames[(int)token[j]];
-								int nameIndex = Array.IndexOf<string>(FontLoader.gyw, glyphName);
-								if (nameIndex != -1 && nameIndex < FontLoader.gyx.Length)
+								int nameIndex = Array.IndexOf<string>(FontLoader.GlyphNames, glyphName);
+								if (nameIndex != -1 && nameIndex < FontLoader.GlyphUnicodes.Length)
 								{
-									ushort unicode = FontLoader.gyx[nameIndex];
+									ushort unicode = FontLoader.GlyphUnicodes[nameIndex];
 									stringBuilder.Append(Convert.ToChar(unicode));
 								}
 							}

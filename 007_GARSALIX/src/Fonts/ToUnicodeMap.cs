@@ -430,9 +430,9 @@ namespace Fonts
 					if(charCodes[k] < encodingData.Length) 
 					{
 						string ch = encodingData[(int)charCodes[k]];
-						int index = Array.IndexOf(FontLoader.gyw, ch);
-						if(index != -1 && index < FontLoader.gyx.Length)
-							sb.Append((char)FontLoader.gyx[index]);
+						int index = Array.IndexOf(FontLoader.GlyphNames, ch);
+						if(index != -1 && index < FontLoader.GlyphUnicodes.Length)
+							sb.Append((char)FontLoader.GlyphUnicodes[index]);
 					}
 				} 
 				else if(fontEncoding == FontType.Font_2ByteIdentityH ||

@@ -63,7 +63,7 @@ namespace Fonts
             // code is past the end of the table, the character itself is used as the name.
             if(ActiveEncoding == FontType.Standard)
             {
-                string[] data = FontLoader.had(ActiveEncoding);
+                string[] data = FontLoader.GetEncodingNames(ActiveEncoding);
                 if((int)code < data.Length)
                     grf = data[(int)code];
             }
@@ -106,7 +106,7 @@ namespace Fonts
             string grf = Convert.ToString(code);
             if(ActiveEncoding == FontType.Standard)
             {
-                string[] data = FontLoader.had(ActiveEncoding);
+                string[] data = FontLoader.GetEncodingNames(ActiveEncoding);
                 if((int)code < data.Length)
                     grf = data[(int)code];
             }
