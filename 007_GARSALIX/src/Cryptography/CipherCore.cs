@@ -16,7 +16,7 @@ namespace Cryptography
 		private byte[] iv;
 		private MemoryStream input = new MemoryStream();
 
-		internal void gix(bool forEncryption, byte[] iv, byte[] key)
+		internal void Init(bool forEncryption, byte[] iv, byte[] key)
 		{
 			this.encrypting = forEncryption;
 			this.iv = iv;
@@ -27,12 +27,12 @@ namespace Cryptography
 		/// <summary>
 		/// Output of an update: none, all of it comes from the final call.
 		/// </summary>
-		internal int giz(int length)
+		internal int GetUpdateOutputSize(int length)
 		{
 			return 0;
 		}
 
-		internal int gjb(byte[] src, int offset, int length, byte[] dest, int destOffset)
+		internal int ProcessBytes(byte[] src, int offset, int length, byte[] dest, int destOffset)
 		{
 			input.Write(src, offset, length);
 			return 0;
@@ -41,12 +41,12 @@ namespace Cryptography
 		/// <summary>
 		/// The most the final call can give, for length more bytes of input.
 		/// </summary>
-		internal int giy(int length)
+		internal int GetOutputSize(int length)
 		{
 			return (int)input.Length + length + 16;
 		}
 
-		internal int gjc(byte[] dest, int offset)
+		internal int DoFinal(byte[] dest, int offset)
 		{
 			byte[] data = input.ToArray();
 			input.SetLength(0);

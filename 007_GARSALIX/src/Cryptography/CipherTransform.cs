@@ -8,21 +8,21 @@ namespace Cryptography
     /// </summary>
     internal class CipherTransform
     {
-        CipherCore gge;
+        CipherCore cipher;
         byte[] ggf = new byte[16];
         
         public CipherTransform(bool forEncryption, byte[] key, byte[] state)
         {
-            gge = new CipherCore();
+            cipher = new CipherCore();
             // The cipher is set up with the state and key before any data is processed.
-            gge.gix(forEncryption, state, key);
+            cipher.Init(forEncryption, state, key);
             if (forEncryption)
                Update(state, 0, state.Length);
         }
 
         private byte[] Update(byte[] src, int srcOff, int len)
         {
-            int outLen = gge.giz(len);
+            int outLen = cipher.GetUpdateOutputSize(len);
             byte[] dest = null;
 
             // When the cipher reports no output, dest stays null and the null is passed on to the
@@ -32,18 +32,18 @@ namespace Cryptography
             else
                 outLen = 0;
            
-            gge.gjb(src, srcOff, len, dest, 0);
+            cipher.ProcessBytes(src, srcOff, len, dest, 0);
 
             return dest;
         }
 
         private byte[] TransformFinalBlock()
         {
-            int n        = gge.giy(0);
+            int n        = cipher.GetOutputSize(0);
             byte[] dest  = new byte[n];
             int       len      = 0;
             
-            len = gge.gjc(dest, 0);
+            len = cipher.DoFinal(dest, 0);
             // The final output can be shorter than the size the cipher predicted, so it is cut to
             // the real length.
             if (len != dest.Length)
