@@ -668,32 +668,32 @@ namespace GARSALIX.Components.PDFView4NET.Annotations
 			if( text_vertical_pos < 0 ) text_vertical_pos = 1;
 
 			double ty = text_vertical_pos;
-			double txx = borderWidth + 2;
-			double txd = 0;
+			double tx = borderWidth + 2;
+			double previousTx = 0;
 				
 			for( int i = 0; i < text_lines.Count; i++ )
 			{
 				switch( this.Align )
 				{
 					case PDFFieldTextAlign.Left:
-						txx = borderWidth + 2;
+						tx = borderWidth + 2;
 						break;
 
 					case PDFFieldTextAlign.Center:
 						// Centred lines ignore the border inset. Lines wider than the box get a
 						// negative x.
-						txx = ( rect.Width - txt_font.MeasureString( text_lines[i] ) ) / 2;
+						tx = ( rect.Width - txt_font.MeasureString( text_lines[i] ) ) / 2;
 						break;
 
 					case PDFFieldTextAlign.Right:
-						txx = rect.Width - txt_font.MeasureString( text_lines[i] ) - borderWidth - 2;
+						tx = rect.Width - txt_font.MeasureString( text_lines[i] ) - borderWidth - 2;
 						break;
 				}
 
 				// Td moves relative to the previous line start, so the x value is the difference
 				// from the previous x. The first line's y is absolute, and later lines step down
 				// by one line height.
-				string s = string.Format( CultureInfo.InvariantCulture, "{0:0.######} {1:0.######} Td\n", txx - txd, ty );
+				string s = string.Format( CultureInfo.InvariantCulture, "{0:0.######} {1:0.######} Td\n", tx - previousTx, ty );
 				StreamFilters.StreamDecoder.WriteString( appearance.GetAppearanceData().GetContent().GetStreamBuffer(), s );
 
 				byte[] b = txt_font.EncodeText( text_lines[i].TrimEnd( '\r', '\n' ) );
@@ -701,7 +701,7 @@ namespace GARSALIX.Components.PDFView4NET.Annotations
 
 				StreamFilters.StreamDecoder.WriteString( appearance.GetAppearanceData().GetContent().GetStreamBuffer(), " Tj\n" );
 
-				txd = txx;
+				previousTx = tx;
 				// After the first line, y holds only the downward step, not an absolute position.
 				ty = -txt_font.Size * lineLeadMul;
 			}
