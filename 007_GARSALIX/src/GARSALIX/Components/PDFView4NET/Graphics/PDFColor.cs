@@ -226,8 +226,8 @@ namespace GARSALIX.Components.PDFView4NET.Graphics
 		    // The invariant culture keeps the decimal point as '.', which PDF content requires in
 		    // any locale. Up to eight decimals are written.
 		    const string format = "{0:0.########} {1:0.########} {2:0.########} {3:0.########}";
-		    object[] pom = {cyan, magenta, yellow, black};
-		    return String.Format(inv, format, pom);
+		    object[] args = {cyan, magenta, yellow, black};
+		    return String.Format(inv, format, args);
 		}
 
 		/// <summary>
@@ -388,8 +388,8 @@ namespace GARSALIX.Components.PDFView4NET.Graphics
 			CultureInfo inv = CultureInfo.InvariantCulture;
 			// Six decimals are written here, compared with eight for the RGB and CMYK colours.
 			const string format = "{0:0.######}";
-			object[] pom = {gray};
-			return String.Format(inv, format, pom);
+			object[] args = {gray};
+			return String.Format(inv, format, args);
 		}
 
 		/// <summary>
@@ -399,10 +399,10 @@ namespace GARSALIX.Components.PDFView4NET.Graphics
 		/// <returns>True if equal, else false.</returns>
 		public override bool Equals(object obj)
 		{
-			PDFGrayColor pom = obj as PDFGrayColor;
-			if (pom == null)
+			PDFGrayColor other = obj as PDFGrayColor;
+			if (other == null)
 				return false;
-			return pom.gray == this.gray;
+			return other.gray == this.gray;
 		}
 
 		/// <summary>
@@ -531,8 +531,8 @@ namespace GARSALIX.Components.PDFView4NET.Graphics
 			CultureInfo inv = CultureInfo.InvariantCulture;
 			const string format = "{0:0.########} {1:0.########} {2:0.########}";
 			// Byte components are scaled to 0..1 for PDF operators. Example: 128 gives 0.50196078.
-			object[] pom = {red/255.0, green/255.0, blue/255.0};
-			return String.Format(inv, format, pom);
+			object[] args = {red/255.0, green/255.0, blue/255.0};
+			return String.Format(inv, format, args);
 		}
 
 
@@ -543,10 +543,10 @@ namespace GARSALIX.Components.PDFView4NET.Graphics
 		/// <returns>True if equal, else false.</returns>
 		public override bool Equals(object obj)
 		{
-			PDFRgbColor pom = obj as PDFRgbColor;
-			if (pom == null)
+			PDFRgbColor other = obj as PDFRgbColor;
+			if (other == null)
 				return false;
-			return (pom.R == this.red) && (pom.G == this.green) && (pom.B == this.blue);
+			return (other.R == this.red) && (other.G == this.green) && (other.B == this.blue);
 		}
 		/// <summary>
 		/// Gets the HashCode of the object.
