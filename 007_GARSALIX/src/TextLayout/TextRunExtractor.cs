@@ -436,9 +436,9 @@ namespace TextLayout
         {
             byte[] textBytes = (byte[])(m_StackObjects.Pop());
             TextRun run = new TextRun();
-            System.Collections.Generic.List<int> nls = new System.Collections.Generic.List<int>();
+            System.Collections.Generic.List<int> extraSpaces = new System.Collections.Generic.List<int>();
             if (this.CurrentState().GetFont() != null)
-                run.Text = this.CurrentState().GetFont().DecodeText(textBytes, nls);
+                run.Text = this.CurrentState().GetFont().DecodeText(textBytes, extraSpaces);
             if (!string.IsNullOrEmpty(run.Text))
             {
                 run.FontName = this.CurrentState().GetFont().BaseName;
@@ -451,9 +451,9 @@ namespace TextLayout
                 charBounds.RemoveAt(0);
                 this.CurrentState().GetTextLineMatrix().Translate(run.Bounds.Width, 0);
 
-                for (int i = 0; i < nls.Count; i++)
-                    if (nls[i] <= charBounds.Count)
-                        charBounds.Insert(nls[i], new PdfRectangle(0, 0, 0, 0));
+                for (int i = 0; i < extraSpaces.Count; i++)
+                    if (extraSpaces[i] <= charBounds.Count)
+                        charBounds.Insert(extraSpaces[i], new PdfRectangle(0, 0, 0, 0));
 
                 run.GlyphBounds = charBounds.ToArray();
                 run.RecalculateGlyphBounds();
