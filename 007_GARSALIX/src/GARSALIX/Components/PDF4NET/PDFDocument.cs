@@ -503,9 +503,9 @@ namespace GARSALIX.Components.PDF4NET
 
         private void InitOpenAction()
         {
-            GARSALIX.Components.PDF4NET.Cos.PDFDictionary apd = this.File.Parser.DocumentCatalog.Dictionary.GetDictionary("/OpenAction", null);
-            if (apd != null)
-                fOpenAction = GARSALIX.Components.PDF4NET.Actions.PDFAction.FromDictionary(apd);
+            GARSALIX.Components.PDF4NET.Cos.PDFDictionary openActionDictionary = this.File.Parser.DocumentCatalog.Dictionary.GetDictionary("/OpenAction", null);
+            if (openActionDictionary != null)
+                fOpenAction = GARSALIX.Components.PDF4NET.Actions.PDFAction.FromDictionary(openActionDictionary);
 
             GARSALIX.Components.PDF4NET.Cos.PDFDictionary aad = this.File.Parser.DocumentCatalog.Dictionary.GetDictionary("/AA", null);
             if (aad != null)
