@@ -11,7 +11,7 @@ namespace ColorSpaceModels
         private int[] Encode;
         private int bps;
         private int components;
-        private double[] ddd;
+        private double[] decode;
         private double[] rangeDefault;
         private byte[] stream;
         private double[] v;
@@ -19,13 +19,13 @@ namespace ColorSpaceModels
 
         #region Object Constructors
         public SampledFunction(int[] encode, int bps, int components,
-            double[] ddd, double[] rangeDefault,
+            double[] decode, double[] rangeDefault,
             byte[] stream)
         {
             this.Encode = encode;
             this.bps = bps;
             this.components = components;
-            this.ddd = ddd;
+            this.decode = decode;
             this.rangeDefault = rangeDefault;
             this.stream = stream;
         }
