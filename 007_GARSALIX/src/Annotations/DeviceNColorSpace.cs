@@ -10,7 +10,7 @@ namespace Annotations
         #region Object Fields
         private GARSALIX.Components.PDFEngine.PDFObjects.PDFArray decode;
         private ColorSpace @base;
-        private string blab;
+        private string baseName;
         private FunctionBase fun;
         private System.Collections.Generic.Dictionary<double, App.Utilities.ColorValue> patterns;
         #endregion
@@ -24,7 +24,7 @@ namespace Annotations
             // Element 1 of the definition array is taken as a PDFArray and stored in decode.
             this.decode = defs[1] as GARSALIX.Components.PDFEngine.PDFObjects.PDFArray;
             // The base name stays "/DeviceCMYK" unless element 2 supplies a base space.
-            this.blab = "/DeviceCMYK";
+            this.baseName = "/DeviceCMYK";
             if (defs.Count > 2)
             {
                 var basecs = defs[2];
@@ -34,7 +34,7 @@ namespace Annotations
                     this.@base = ColorSpace.Create("", b1);
                 else
                     this.@base = ColorSpace.Create("", basecs);
-                this.blab = this.@base.GetName();
+                this.baseName = this.@base.GetName();
                 // Element 3, if present, is the tint transform function. It is read only when a
                 // base space exists.
                 if (defs.Count > 3)
