@@ -58,16 +58,16 @@ namespace Fonts
 
         internal override GraphicsPath GetCharPath(char code)
         {
-            string grf = Convert.ToString(code);
+            string name = Convert.ToString(code);
             // Only the standard encoding maps the code to a glyph name. Otherwise, or when the
             // code is past the end of the table, the character itself is used as the name.
             if(ActiveEncoding == FontType.Standard)
             {
                 string[] data = FontLoader.GetEncodingNames(ActiveEncoding);
                 if((int)code < data.Length)
-                    grf = data[(int)code];
+                    name = data[(int)code];
             }
-            return GetTextPath(grf, -1);
+            return GetTextPath(name, -1);
         }
 
         internal override GraphicsPath GetTextPath(string name, int codeId)
@@ -77,40 +77,40 @@ namespace Fonts
                 // Paths and glyph builders share one table keyed by name. The as-cast misses an
                 // entry of the other type, so asking for a name in the other form rebuilds it and
                 // replaces the cached entry.
-                GraphicsPath grf = GlyphPaths[name] as GraphicsPath;
+                GraphicsPath path = GlyphPaths[name] as GraphicsPath;
                 // .notdef is never parsed and returns null. A glyph whose parse throws is not
                 // cached, so each later request parses it again and again returns null.
-                if(grf == null && name != ".notdef")
+                if(path == null && name != ".notdef")
                 {
                     int asc = -1;
                     byte[] charString = fontFile.GetCharString(name, out asc);
                     try
                     {
-                        PathBuilder gvl = ParseCharString(charString, asc);
-                        if(gvl != null)
+                        PathBuilder glyph = ParseCharString(charString, asc);
+                        if(glyph != null)
                         {
-                            grf = gvl.ToGraphicsPath();
-                            GlyphPaths[name] = grf;
+                            path = glyph.ToGraphicsPath();
+                            GlyphPaths[name] = path;
                         }
                     }
                     catch(Exception)
                     {
                     }
                 }
-                return grf;
+                return path;
             }
         }
 
         internal override PathBuilder GetCharGlyph(char code)
         {
-            string grf = Convert.ToString(code);
+            string name = Convert.ToString(code);
             if(ActiveEncoding == FontType.Standard)
             {
                 string[] data = FontLoader.GetEncodingNames(ActiveEncoding);
                 if((int)code < data.Length)
-                    grf = data[(int)code];
+                    name = data[(int)code];
             }
-            return GetTextGlyphs(grf, -1);
+            return GetTextGlyphs(name, -1);
         }
 
         internal override PathBuilder GetTextGlyphs(string name, int codeId)
