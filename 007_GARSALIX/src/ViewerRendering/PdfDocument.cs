@@ -1410,10 +1410,10 @@ namespace ViewerRendering
 
 			// The destination rectangle is in points, so the unit is forced to points while
 			// drawing and then put back.
-			GraphicsUnit gru = graphics.PageUnit;
+			GraphicsUnit savedUnit = graphics.PageUnit;
 			graphics.PageUnit = GraphicsUnit.Point;
 			graphics.DrawImage(bm1, dr);
-			graphics.PageUnit = gru;
+			graphics.PageUnit = savedUnit;
 
 			bm1.Dispose();
 		}
