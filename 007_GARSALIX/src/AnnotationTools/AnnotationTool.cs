@@ -127,13 +127,13 @@ namespace AnnotationTools
             this.SetStartPoint(point);
         }
         //-----
-        internal void DrawIfEnabled(Graphics gndr)
+        internal void DrawIfEnabled(Graphics graphics)
         {
             if (this.handle)
-                this.DrawContent(gndr);
+                this.DrawContent(graphics);
         }
         //-----
-        protected virtual void DrawContent(Graphics gndr)
+        protected virtual void DrawContent(Graphics graphics)
         {
 
         }

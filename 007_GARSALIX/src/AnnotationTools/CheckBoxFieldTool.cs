@@ -19,7 +19,7 @@ namespace AnnotationTools
             base.Points[1] = point;
         }
         //--------------------------------
-        protected override void DrawContent(Graphics gndr)
+        protected override void DrawContent(Graphics graphics)
         {
             Point pt1 = base.GetConverter().ToDisplayPoint(base.Points[0]);
             Point pt2 = base.GetConverter().ToDisplayPoint(base.Points[1]);
@@ -31,11 +31,11 @@ namespace AnnotationTools
             {
                 using (Pen pen = new Pen(Color.LightGray, 1.0f))
                 {
-                    gndr.DrawRectangle(pen, start_x, start_y, width, height);
+                    graphics.DrawRectangle(pen, start_x, start_y, width, height);
                 }
-                gndr.TranslateTransform(start_x, start_y, MatrixOrder.Prepend);
-                gndr.ScaleTransform(width / 11.83f, height / 11.426f);
-                gndr.TranslateTransform(-1.3007812f, -1.4000387f);
+                graphics.TranslateTransform(start_x, start_y, MatrixOrder.Prepend);
+                graphics.ScaleTransform(width / 11.83f, height / 11.426f);
+                graphics.TranslateTransform(-1.3007812f, -1.4000387f);
                 using (GraphicsPath gdrPath = new GraphicsPath())
                 {
                     gdrPath.AddLine(12.867188f, 1.4000387f, 13.130859f, 1.85707f);
@@ -52,7 +52,7 @@ namespace AnnotationTools
                     gdrPath.AddLine(4.1396484f, 9.644179f, 4.4560547f, 10.347304f);
                     gdrPath.AddBezier(4.4560547f, 10.347304f, 5.493164f, 8.489882f, 6.7456055f, 6.778945f, 8.213379f, 5.214492f);
                     gdrPath.AddBezier(8.213379f, 5.214492f, 9.681152f, 3.6500387f, 11.232422f, 2.3785543f, 12.867188f, 1.4000387f);
-                    gndr.FillPath(System.Drawing.Brushes.LightGray, gdrPath);
+                    graphics.FillPath(System.Drawing.Brushes.LightGray, gdrPath);
                 }
             }
         }

@@ -18,7 +18,7 @@ namespace AnnotationTools
             base.Points[1] = point;
         }
         //-----------------------------------
-        protected override void DrawContent(Graphics gndr)
+        protected override void DrawContent(Graphics graphics)
         {
             Point pt1 = base.GetConverter().ToDisplayPoint(base.Points[0]);
             Point pt2 = base.GetConverter().ToDisplayPoint(base.Points[1]);
@@ -31,7 +31,7 @@ namespace AnnotationTools
             {
                 using (SolidBrush brush = new SolidBrush(base.InteriorColor))
                 {
-                    gndr.FillEllipse(brush, start_x, start_y, width, height);
+                    graphics.FillEllipse(brush, start_x, start_y, width, height);
                 }
             }
 
@@ -39,7 +39,7 @@ namespace AnnotationTools
             {
                 using (Pen pen = new Pen(base.GetBorderColor(), (float)base.GetBorderWidth()))
                 {
-                    gndr.DrawEllipse(pen, start_x, start_y, width, height);
+                    graphics.DrawEllipse(pen, start_x, start_y, width, height);
                 }
             }
         }

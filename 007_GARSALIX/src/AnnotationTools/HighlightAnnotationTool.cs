@@ -18,7 +18,7 @@ namespace AnnotationTools
             base.Points[1] = point;
         }
         //-------------------
-        protected override void DrawContent(Graphics gndr)
+        protected override void DrawContent(Graphics graphics)
         {
             Point pt1 = base.GetConverter().ToDisplayPoint(base.Points[0]);
             Point pt2 = base.GetConverter().ToDisplayPoint(base.Points[1]);
@@ -31,7 +31,7 @@ namespace AnnotationTools
             {
                 using (Brush brush = new SolidBrush(base.InteriorColor))
                 {
-                    gndr.FillRectangle(brush, start_x, start_y, width, height);
+                    graphics.FillRectangle(brush, start_x, start_y, width, height);
                 }
             }
         }

@@ -17,7 +17,7 @@ namespace AnnotationTools
             base.Points[1] = point;
         }
         //-------------------
-        protected override void DrawContent(Graphics gndr)
+        protected override void DrawContent(Graphics graphics)
         {
             Point pt1 = base.GetConverter().ToDisplayPoint(base.Points[0]);
             Point pt2 = base.GetConverter().ToDisplayPoint(base.Points[1]);
@@ -26,7 +26,7 @@ namespace AnnotationTools
             {
                 using (Pen pen = new Pen(base.GetBorderColor(), 1.0f))
                 {
-                    gndr.DrawLine(pen, pt1, pt2);
+                    graphics.DrawLine(pen, pt1, pt2);
                 }
             }
         }

@@ -18,7 +18,7 @@ namespace AnnotationTools
                 base.Points.Add(point);
         }
         //-------------------
-        protected override void DrawContent(Graphics gndr)
+        protected override void DrawContent(Graphics graphics)
         {
             Point[] points = new Point[base.Points.Count];
             for (int index = 0; index < points.Length; ++index)
@@ -28,7 +28,7 @@ namespace AnnotationTools
             {
                 using (Pen pen = new Pen(base.GetBorderColor(), 1.0f))
                 {
-                    gndr.DrawLines(pen, points);
+                    graphics.DrawLines(pen, points);
                 }
             }
         }
