@@ -53,13 +53,13 @@ namespace BarcodeInternals
 				backColor = new PaintSource(backGround);
 			
 			// The font size is used as the height of the background box; fsize gives its width.
-			double ams = font.Size;
+			double boxHeight = font.Size;
 			
 			//top left corner
 			if(align==TextAlignment.TopLeft)
 			{
 				// The background box is drawn before the text so the text is painted over it.
-				_writer.DrawLine((StrokeStyle)null,backColor,x,y,fsize,ams,0);
+				_writer.DrawLine((StrokeStyle)null,backColor,x,y,fsize,boxHeight,0);
                 _writer.DrawText(text, font, (StrokeStyle)null, textColor, x, y, 0, align);
 			}
 
@@ -68,59 +68,59 @@ namespace BarcodeInternals
 			if(align == TextAlignment.TopCenter)
 			{
 				// Centering halves both widths, e.g. x=0, cx=100, fsize=20 puts the box at 40.
-				_writer.DrawLine((StrokeStyle)null, backColor,(x+cx/2-fsize/2),y,fsize,ams,0);
+				_writer.DrawLine((StrokeStyle)null, backColor,(x+cx/2-fsize/2),y,fsize,boxHeight,0);
                 _writer.DrawText(text, font, (StrokeStyle)null, textColor, x + cx / 2, y, 0, align);
 			}
 
 			//top right
 			if(align == TextAlignment.TopRight)
 			{
-				_writer.DrawLine((StrokeStyle)null, backColor,(x + cx - fsize),y,fsize,ams,0);
+				_writer.DrawLine((StrokeStyle)null, backColor,(x + cx - fsize),y,fsize,boxHeight,0);
                 _writer.DrawText(text, font, (StrokeStyle)null, textColor, x + cx, y, 0, align);
 			}
 
 			// middle left
 			if(align == TextAlignment.MiddleLeft)
 			{		
-				_writer.DrawLine((StrokeStyle)null, backColor,x, y + cy/2 - ams/2,fsize,ams,0);
+				_writer.DrawLine((StrokeStyle)null, backColor,x, y + cy/2 - boxHeight/2,fsize,boxHeight,0);
                 _writer.DrawText(text, font, (StrokeStyle)null, textColor, x, y + cy / 2, 0, align);
 			}
 
 			// middle center
 			if(align == TextAlignment.MiddleCenter)
 			{
-				_writer.DrawLine((StrokeStyle)null, backColor,x + cx/2 - fsize/2, y + cy/2 - ams/2 ,fsize,ams,0);
+				_writer.DrawLine((StrokeStyle)null, backColor,x + cx/2 - fsize/2, y + cy/2 - boxHeight/2 ,fsize,boxHeight,0);
                 _writer.DrawText(text, font, (StrokeStyle)null, textColor, x + cx / 2, y + cy / 2, 0, align);
 			}
 
 			// middle right
 			if(align == TextAlignment.MiddleRight)
 			{
-				_writer.DrawLine((StrokeStyle)null, backColor,x + cx - fsize, y + cy/2 - ams/2,fsize,ams,0);
+				_writer.DrawLine((StrokeStyle)null, backColor,x + cx - fsize, y + cy/2 - boxHeight/2,fsize,boxHeight,0);
                 _writer.DrawText(text, font, (StrokeStyle)null, textColor, x + cx, y + cy / 2, 0, align);
 			}
 
 			//bottom left
 			if(align== TextAlignment.BottomLeft)
 			{				
-				_writer.DrawLine((StrokeStyle)null, backColor, x, y + cy - ams, fsize, ams, 0);
+				_writer.DrawLine((StrokeStyle)null, backColor, x, y + cy - boxHeight, fsize, boxHeight, 0);
                 // The bottom rows put the text anchor one tenth of the font size above the bottom
                 // edge.
-                _writer.DrawText(text, font, (StrokeStyle)null, textColor, x, y + cy - ams * 0.1f, 0, align);
+                _writer.DrawText(text, font, (StrokeStyle)null, textColor, x, y + cy - boxHeight * 0.1f, 0, align);
 			}
 
 			//bottom center
 			if(align == TextAlignment.BottomCenter)
 			{
-				_writer.DrawLine((StrokeStyle)null, backColor, x + cx / 2 - fsize / 2, y + cy - ams, fsize, ams, 0);
-                _writer.DrawText(text, font, (StrokeStyle)null, textColor, x + cx / 2, y + cy - ams * 0.1f, 0, align);
+				_writer.DrawLine((StrokeStyle)null, backColor, x + cx / 2 - fsize / 2, y + cy - boxHeight, fsize, boxHeight, 0);
+                _writer.DrawText(text, font, (StrokeStyle)null, textColor, x + cx / 2, y + cy - boxHeight * 0.1f, 0, align);
 			}
 
 			//bottom right
 			if(align == TextAlignment.BottomRight)
 			{
-				_writer.DrawLine((StrokeStyle)null, backColor,x + cx - fsize, y + cy - ams, fsize, ams, 0);
-                _writer.DrawText(text, font, (StrokeStyle)null, textColor, x + cx, y + cy - ams * 0.1f, 0, align);
+				_writer.DrawLine((StrokeStyle)null, backColor,x + cx - fsize, y + cy - boxHeight, fsize, boxHeight, 0);
+                _writer.DrawText(text, font, (StrokeStyle)null, textColor, x + cx, y + cy - boxHeight * 0.1f, 0, align);
 			}			
 		}			
 		#endregion Methods
