@@ -473,13 +473,13 @@ namespace Cryptography
 			// AES-256 in CBC mode with an IV of zero
 			byte[] IV = new byte[16];
 
-			AesCbcEncryptor sic = new AesCbcEncryptor();
-			sic.Init(true, IV, validationSalt);
+			AesCbcEncryptor cipher = new AesCbcEncryptor();
+			cipher.Init(true, IV, validationSalt);
 
 			// Encrypt tempKey
 			this.userEncryptionKey = new byte[32];
-			sic.ProcessBlock(tempKey, 0, this.userEncryptionKey, 0);
-			sic.ProcessBlock(tempKey, 16, this.userEncryptionKey, 16);
+			cipher.ProcessBlock(tempKey, 0, this.userEncryptionKey, 0);
+			cipher.ProcessBlock(tempKey, 16, this.userEncryptionKey, 16);
 		}
 
 		/// <summary>Create the /O and /OE entries.</summary>
@@ -532,13 +532,13 @@ namespace Cryptography
 			// AES-256 in CBC mode with an IV of zero
 			byte[] IV = new byte[16];
 
-			AesCbcEncryptor sic = new AesCbcEncryptor();
-			sic.Init(true, IV, validationSalt);
+			AesCbcEncryptor cipher = new AesCbcEncryptor();
+			cipher.Init(true, IV, validationSalt);
 
 			// Encrypt tempKey
 			this.ownerEncryptionKey = new byte[32];
-			sic.ProcessBlock(tempKey, 0, this.ownerEncryptionKey, 0);
-			sic.ProcessBlock(tempKey, 16, this.ownerEncryptionKey, 16);
+			cipher.ProcessBlock(tempKey, 0, this.ownerEncryptionKey, 0);
+			cipher.ProcessBlock(tempKey, 16, this.ownerEncryptionKey, 16);
 		}
 
 		/// <summary>Create the /Perms entry.</summary>
@@ -1054,12 +1054,12 @@ namespace Cryptography
 			// AES-256 in CBC mode with an IV of zero
 			byte[] IV = new byte[16];
 
-			AesCbcEncryptor sic = new AesCbcEncryptor();
-			sic.Init(false, IV, hash);
+			AesCbcEncryptor cipher = new AesCbcEncryptor();
+			cipher.Init(false, IV, hash);
 
 			this.fileEncryptionKey = new byte[32];
-			sic.ProcessBlock(cryptFilter, 0, this.fileEncryptionKey, 0);
-			sic.ProcessBlock(cryptFilter, 16, this.fileEncryptionKey, 16);
+			cipher.ProcessBlock(cryptFilter, 0, this.fileEncryptionKey, 0);
+			cipher.ProcessBlock(cryptFilter, 16, this.fileEncryptionKey, 16);
 
 			// Decrypt /Perms with the file encryption key
 			AesEcbEncryptor disaes256 = new AesEcbEncryptor();
