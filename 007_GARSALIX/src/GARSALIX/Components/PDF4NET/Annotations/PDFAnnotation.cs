@@ -1091,11 +1091,11 @@ namespace GARSALIX.Components.PDF4NET.Annotations
 
             // The radius is kept and the point is re-placed at angle + sweep; for example, a sweep
             // of 90 moves a point straight above the origin to its right.
-            double hip = Math.Sqrt((x - ox) * (x - ox) + (oy - y) * (oy - y));
+            double radius = Math.Sqrt((x - ox) * (x - ox) + (oy - y) * (oy - y));
             // calculating the rotated point
 
-            x = ox + hip * Math.Sin(angle + sweepAngle * Math.PI / 180);
-            y = oy - hip * Math.Cos(angle + sweepAngle * Math.PI / 180);
+            x = ox + radius * Math.Sin(angle + sweepAngle * Math.PI / 180);
+            y = oy - radius * Math.Cos(angle + sweepAngle * Math.PI / 180);
 
             return new PDFPoint(x, y);
         }
