@@ -423,21 +423,21 @@ namespace GARSALIX.Components.PDF4NET.Forms.XFA
             {
                 if (element is XFAArea)
                 {
-                    XFAArea ara = (XFAArea)element;
+                    XFAArea area = (XFAArea)element;
                     XFAAreaCollection collection = null;
-                    if (((XFAElement)ara).Parent is XFAExtendedContainer)
+                    if (((XFAElement)area).Parent is XFAExtendedContainer)
                     {
-                        XFAExtendedContainer parent = (XFAExtendedContainer)((XFAElement)ara).Parent;
+                        XFAExtendedContainer parent = (XFAExtendedContainer)((XFAElement)area).Parent;
                         collection = parent.Areas;
                     }
                     string index = "";
-                    if (ara.Name.Length > 0)
+                    if (area.Name.Length > 0)
                     {
-                        ara.RelativeIndex = this.GetRelativeIndex(collection, ara);
-                        index = string.Format("{0}[{1}]", ara.Name.Replace(".", "\\."), ((XFAElement)ara).RelativeIndex);
+                        area.RelativeIndex = this.GetRelativeIndex(collection, area);
+                        index = string.Format("{0}[{1}]", area.Name.Replace(".", "\\."), ((XFAElement)area).RelativeIndex);
                     }
                     else
-                        index = string.Format("#area[{0}]", collection.IndexOf(ara));
+                        index = string.Format("#area[{0}]", collection.IndexOf(area));
                     acroFieldName = index + "." + acroFieldName;
                 }
 
