@@ -1303,8 +1303,8 @@ namespace Fax
         private void ApplyLabColors(byte[] pixels, PixelFormat format, int width, int height, int stride, Bitmap bitmap, LabColorSpace lab)
         {
             double lScale = 0.39215686274509803;
-            double aScale = (double)(lab.GetRange()[1] - lab.GetRange()[0]) / 255.0;
-            double bScale = (double)(lab.GetRange()[3] - lab.GetRange()[2]) / 255.0;
+            double aScale = (lab.GetRange()[1] - lab.GetRange()[0]) / 255.0;
+            double bScale = (lab.GetRange()[3] - lab.GetRange()[2]) / 255.0;
             if (format == PixelFormat.Format8bppIndexed)
             {
                 ColorPalette palette = bitmap.Palette;
@@ -1319,8 +1319,8 @@ namespace Fax
                         double[] value = new double[]
                         {
                             lScale * (double)color.R, 
-                            aScale * (double)color.G + (double)lab.GetRange()[0], 
-                            bScale * (double)color.B + (double)lab.GetRange()[2]
+                            aScale * (double)color.G + lab.GetRange()[0], 
+                            bScale * (double)color.B + lab.GetRange()[2]
                         };
                         color = lab.ToColor(value).ToGdiColor();
                         colors[index] = color;
@@ -1342,8 +1342,8 @@ namespace Fax
                         double[] value = new double[]
                         {
                             lScale * (double)pixels[offset + 2], 
-                            aScale * (double)pixels[offset + 1] + (double)lab.GetRange()[0], 
-                            bScale * (double)pixels[offset] + (double)lab.GetRange()[2]
+                            aScale * (double)pixels[offset + 1] + lab.GetRange()[0], 
+                            bScale * (double)pixels[offset] + lab.GetRange()[2]
                         };
                         Color color = lab.ToColor(value).ToGdiColor();
                         pixels[offset] = color.B;
