@@ -473,8 +473,8 @@ namespace AnnotationRendering
                 // Unlike StartAnnotationRender, this runs synchronously on the caller's thread and
                 // then raises renderFinished with sender "annotation".
                 m_annotationImage.RebuildAppearance(this.page.Document.GetObjectCache(), this.resourceCache, true);
-                m_annotationImage.RenderImage((double)this.currentZoom, (double)this.resolutionX, (double)this.resolutionY, true);
-                m_annotationImage.UpdateBounds((double)this.currentZoom, (double)this.resolutionX, (double)this.resolutionY);
+                m_annotationImage.RenderImage(this.currentZoom, (double)this.resolutionX, (double)this.resolutionY, true);
+                m_annotationImage.UpdateBounds(this.currentZoom, (double)this.resolutionX, (double)this.resolutionY);
                 OnRenderCompleted("annotation", new EventArgs());
             }
         }
@@ -535,7 +535,7 @@ namespace AnnotationRendering
                 }
                 // completedEventRequired comes from UpdateLayout's zoomedIn, which is true
                 // whenever a new page bitmap was created.
-                this.annotationViews[index].RenderImage((double)zoom, (double)this.resolutionX, (double)this.resolutionY, completedEventRequired);
+                this.annotationViews[index].RenderImage(zoom, (double)this.resolutionX, (double)this.resolutionY, completedEventRequired);
             }
             this.annotationRenderingDone = true;
             // Raised even after a stop, so renderFinished can fire for an incomplete pass.
