@@ -141,13 +141,13 @@ namespace App.Buffering
 
             // Colour values are cloned for the same reason; the fill colour may be null and is
             // then kept null.
-            this.strokeColor = (App.Utilities.ColorValue)source.GetStrokeColor().Clone();
+            this.strokeColor = source.GetStrokeColor().Clone();
 
             this.fillComponents = new double[source.GetFillComponents().Length];
             Array.Copy(source.GetFillComponents(), this.fillComponents, this.fillComponents.Length);
 
             if (source.GetFillColor() != null)
-                this.fillColor = (App.Utilities.ColorValue)source.GetFillColor().Clone();
+                this.fillColor = source.GetFillColor().Clone();
             else
                 this.fillColor = null;
 
@@ -177,8 +177,8 @@ namespace App.Buffering
 
             // Colour spaces, the font and the transfer functions are shared with the source, not
             // deep copied.
-            this.strokeColorSpace = (Annotations.ColorSpace)source.GetStrokeColorSpace();
-            this.fillColorSpace = (Annotations.ColorSpace)source.GetFillColorSpace();
+            this.strokeColorSpace = source.GetStrokeColorSpace();
+            this.fillColorSpace = source.GetFillColorSpace();
             this.textRenderingMode = source.GetTextRenderingMode();
             this.font = source.GetFont();
             this.fontSize = source.GetFontSize();
