@@ -802,9 +802,9 @@ namespace Fonts
 
 					if (standardFontIndex >= 0)
 					{
-						font.Ascent = (double)FontLoader.StandardAscents[standardFontIndex];
-						font.Descent = (double)FontLoader.StandardDescents[standardFontIndex];
-						font.CapHeight = (double)FontLoader.StandardCapHeights[standardFontIndex];
+						font.Ascent = FontLoader.StandardAscents[standardFontIndex];
+						font.Descent = FontLoader.StandardDescents[standardFontIndex];
+						font.CapHeight = FontLoader.StandardCapHeights[standardFontIndex];
 						if(param1)
 						{
 							font.FontName = FontLoader.StandardFontNames[standardFontIndex];
@@ -1250,7 +1250,7 @@ namespace Fonts
 								// Identity encodings read two bytes per code, big-endian; a token
 								// with an even total length leaves an odd byte at the end and
 								// token[k + 1] then runs past the array.
-								int code = (int)(token[k] * 256 + token[k + 1]);
+								int code = token[k] * 256 + token[k + 1];
 								stringBuilder.Append(Convert.ToChar(code));
 							}
 						}
