@@ -195,7 +195,7 @@ namespace Fonts
                     int b1 = aCharString[index + 1];
                     // Two-byte negative operand, the mirror of the positive form: bytes 251,0 give
                     // -108 and 254,255 give -1131.
-                    value = -(int)(b0 - 251) * 256 - b1 - 108;
+                    value = -(b0 - 251) * 256 - b1 - 108;
                     operators.Push(value);
                     index++;
                 }
