@@ -101,7 +101,7 @@ namespace GARSALIX.Components.PDF4NET.Functions
 			{
 				double[] domain = null;
 				//Get the domain array.
-				PDFArray domainArray = (PDFArray)this.RawFunction.Dictionary.GetArray("/Domain",(PDFArray)null);
+				PDFArray domainArray = this.RawFunction.Dictionary.GetArray("/Domain",(PDFArray)null);
 				if (domainArray != null)
 				{
 					domain = domainArray.ToDoubleArray();
@@ -132,7 +132,7 @@ namespace GARSALIX.Components.PDF4NET.Functions
 			{
 		        double[] range = null;
 				//Get the Range array.
-				PDFArray rangeArray = (PDFArray)this.RawFunction.Dictionary.GetArray("/Range",(PDFArray)null);
+				PDFArray rangeArray = this.RawFunction.Dictionary.GetArray("/Range",(PDFArray)null);
 				if (rangeArray != null)
 				{
 					range = rangeArray.ToDoubleArray();
