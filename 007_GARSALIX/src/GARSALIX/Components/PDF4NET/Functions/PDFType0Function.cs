@@ -116,7 +116,7 @@ namespace GARSALIX.Components.PDF4NET.Functions
 			{
 				int[] size = null;
 				//Get the size array.
-				PDFArray sizeArray = (PDFArray)this.RawFunction.Dictionary.GetArray("/Size", (PDFArray)null);
+				PDFArray sizeArray = this.RawFunction.Dictionary.GetArray("/Size", (PDFArray)null);
 				if (sizeArray != null)
 				{
 					size = sizeArray.ToIntArray();
@@ -150,7 +150,7 @@ namespace GARSALIX.Components.PDF4NET.Functions
 			{
 				double[] encode = null;
 				//Get the Encode array.
-				PDFArray encodeArray = (PDFArray)this.RawFunction.Dictionary.GetArray("/Encode",(PDFArray)null);
+				PDFArray encodeArray = this.RawFunction.Dictionary.GetArray("/Encode",(PDFArray)null);
 				if (encodeArray != null)
 				{
 					encode = encodeArray.ToDoubleArray();
@@ -186,7 +186,7 @@ namespace GARSALIX.Components.PDF4NET.Functions
 			{
 				double[] decode = null;
 				//Get the Decode array.
-				PDFArray decodeArray = (PDFArray)this.RawFunction.Dictionary.GetArray("/Decode",(PDFArray)null);
+				PDFArray decodeArray = this.RawFunction.Dictionary.GetArray("/Decode",(PDFArray)null);
 				if (decodeArray != null)
 				{
 					decode = decodeArray.ToDoubleArray();
@@ -286,7 +286,7 @@ namespace GARSALIX.Components.PDF4NET.Functions
 				// Stride per dimension: N samples for the first dimension, times each earlier Size
 				// for the rest. With N=3 and Size [4,5], index (2,1) is at bit (3*2 + 12*1) * bps.
 				if (i == 0) q = N;
-				else q *= (int)this.Size[i - 1];
+				else q *= this.Size[i - 1];
                 // Rounds to the nearest sample, so interpolation between neighbours does not
                 // happen here.
                 p += (q * (int)Math.Round(vEncode[i]) * this.BitsPerSample);
@@ -304,12 +304,12 @@ namespace GARSALIX.Components.PDF4NET.Functions
 				if (M == 1) //Select only one of the values
 				{
 					factor = input[0];
-					tscale = (int)sizes[0];
+					tscale = sizes[0];
 				}
 				else if (M==N) // If the output count is equal to input count.
 				{
 					factor = input[k];
-					tscale = (int)sizes[k];
+					tscale = sizes[k];
 				}
 
 				// Advances p by one sample, so the N outputs are read one after another from the
