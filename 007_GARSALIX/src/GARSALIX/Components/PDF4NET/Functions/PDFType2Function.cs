@@ -77,7 +77,7 @@ namespace GARSALIX.Components.PDF4NET.Functions
 			{
 				double[] c0 = null;
 				//Get the C0 array.
-				PDFArray c0Array = (PDFArray)this.RawFunction.Dictionary.GetArray("/C0",(PDFArray)null);
+				PDFArray c0Array = this.RawFunction.Dictionary.GetArray("/C0",(PDFArray)null);
 				if (c0Array != null)
 				{
 					c0 = c0Array.ToDoubleArray();
@@ -111,7 +111,7 @@ namespace GARSALIX.Components.PDF4NET.Functions
 			{
 				double[] c1 = null;
 				//Get the C1 array.
-				PDFArray c1Array = (PDFArray)this.RawFunction.Dictionary.GetArray("/C1",(PDFArray)null);
+				PDFArray c1Array = this.RawFunction.Dictionary.GetArray("/C1",(PDFArray)null);
 				if (c1Array != null)
 				{
 					c1 = c1Array.ToDoubleArray();
@@ -178,7 +178,7 @@ namespace GARSALIX.Components.PDF4NET.Functions
 			double[] vY = new double[N];// Create the results.
 
 			for (int i=0; i<N; i++) //Calculate by the number of output.
-				vY[i] = c0[i] + (double)Math.Pow(input[0], exponent) * (c1[i] - c0[i]);
+				vY[i] = c0[i] + Math.Pow(input[0], exponent) * (c1[i] - c0[i]);
 
 			return vY;
 	
