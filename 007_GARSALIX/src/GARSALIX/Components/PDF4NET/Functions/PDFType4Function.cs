@@ -132,7 +132,7 @@ namespace GARSALIX.Components.PDF4NET.Functions
 			}
 
 			for(int i=0; i<N; i++)
-				vY[N-1-i]=(double)stack.Pop();
+				vY[N-1-i]=stack.Pop();
 
 			return vY;
 		}
