@@ -192,7 +192,7 @@ namespace GARSALIX.Components.PDF4NET.Graphics.ColorSpaces
 					colorComponents[i] = (int)(255 * Math.Pow((colorComponents[i]/255), gammaValues[i]) + 0.5);
 
 					// and back to 0..1
-					colorComponents[i] = (double) colorComponents[i]/255;
+					colorComponents[i] = colorComponents[i]/255;
 				}
 
 				// get the cie->xyz matrix
@@ -218,7 +218,7 @@ namespace GARSALIX.Components.PDF4NET.Graphics.ColorSpaces
 				{
 					gsValues[i] = ( gsValues[i] <= 0.0031308 ) 
 						? 12.92 * gsValues[i] 
-						: 1.055 * Math.Pow(gsValues[i], (double)(1.0/2.4)) - 0.055 ;
+						: 1.055 * Math.Pow(gsValues[i], 1.0/2.4) - 0.055 ;
 
 					// Clamped to 0-1 so the byte conversion stays within 0-255.
 					gsValues[i] = gsValues[i] > 1 ? 1: gsValues[i] < 0? 0 : gsValues[i];
