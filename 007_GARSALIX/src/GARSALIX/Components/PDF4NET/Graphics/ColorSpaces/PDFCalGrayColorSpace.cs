@@ -148,7 +148,7 @@ namespace GARSALIX.Components.PDF4NET.Graphics.ColorSpaces
 					// sRGB transfer curve: linear below 0.0031308, power 1/2.4 above it.
 					gsValues[i] = ( gsValues[i] <= 0.0031308 ) 
 						? 12.92 * gsValues[i] 
-						: 1.055 * Math.Pow(gsValues[i], (double)(1.0/2.4)) - 0.055 ;
+						: 1.055 * Math.Pow(gsValues[i], 1.0/2.4) - 0.055 ;
 
 					// Clamped to 0-1 before scaling, so the byte cast cannot overflow.
 					gsValues[i] = gsValues[i] > 1 ? 1: gsValues[i] < 0? 0 : gsValues[i];
