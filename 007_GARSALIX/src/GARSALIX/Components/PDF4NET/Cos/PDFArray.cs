@@ -146,7 +146,7 @@ namespace GARSALIX.Components.PDF4NET.Cos
 				{
 					throw new ArgumentOutOfRangeException("index");
 				}
-				return (PDFObject)_items[index];
+				return _items[index];
 			}
 			set
 			{
@@ -236,7 +236,7 @@ namespace GARSALIX.Components.PDF4NET.Cos
 				throw new ArgumentOutOfRangeException("index");
 			}
 
-			return (PDFObject)_items[index];
+			return _items[index];
 		}
 
 		internal PDFArray GetArray(int index)
@@ -354,7 +354,7 @@ namespace GARSALIX.Components.PDF4NET.Cos
 				}
 				else
 				{
-					((PDFObject)_items[i]).SaveObject(saveSession, sm, objectId);
+					_items[i].SaveObject(saveSession, sm, objectId);
 
 					WriteValueToStream(saveSession.DestinationStream, " ");
 				}
@@ -369,7 +369,7 @@ namespace GARSALIX.Components.PDF4NET.Cos
 			// Nested items are released first, then the list is emptied.
 			for (int i = 0; i < _items.Count; i++)
 			{
-				((PDFObject)_items[i]).Finish();
+				_items[i].Finish();
 			}
 
 			_items.Clear();
@@ -383,7 +383,7 @@ namespace GARSALIX.Components.PDF4NET.Cos
 			PDFArray copy = new PDFArray();
 			for (int i = 0; i < _items.Count; i++)
 			{
-				copy.Add(((PDFObject)_items[i]).GetSelf());
+				copy.Add(_items[i].GetSelf());
 			}
 			return copy;
 		}
