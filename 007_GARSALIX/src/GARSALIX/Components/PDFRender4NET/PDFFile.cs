@@ -525,8 +525,8 @@ namespace GARSALIX.Components.PDFRender4NET
 
 				// The progress report gives the 1-based number of the last rendered page, the
 				// count of slots consumed and the total slot count, which includes any padding.
-				PrintProgressEventArgs l_PrintProgressArgs = new PrintProgressEventArgs((Int32)m_PagesToPrint[m_CurrentPage - 1] + 1,
-																						 (Int32)m_CurrentPage, m_PagesToPrint.Length);
+				PrintProgressEventArgs l_PrintProgressArgs = new PrintProgressEventArgs(m_PagesToPrint[m_CurrentPage - 1] + 1,
+																						 m_CurrentPage, m_PagesToPrint.Length);
 				if (m_PrintProgressEvent != null)
 				{
 					m_PrintProgressEvent.Invoke(this, l_PrintProgressArgs);
