@@ -259,7 +259,7 @@ namespace GARSALIX.Components.PDFView4NET
 			if (document == null)
 				return;
 
-			int page = GetPageAtPoint((int)e.X, (int)e.Y);
+			int page = GetPageAtPoint(e.X, e.Y);
 
 			rDragRectangle = Rectangle.Empty;
 
@@ -461,7 +461,7 @@ namespace GARSALIX.Components.PDFView4NET
 						if (rectangle.IntersectsWith(rectA))
 							selected.Add(i);
 
-						y += (int)ThumbnailExpectedHeight + iPageNumberToTextSpace + 5;
+						y += ThumbnailExpectedHeight + iPageNumberToTextSpace + 5;
 					}
 
 					SelectedPages = selected.ToArray();
@@ -641,7 +641,7 @@ namespace GARSALIX.Components.PDFView4NET
 		/// <param name="e"></param>
 		protected override void OnMouseClick(MouseEventArgs e)
 		{
-			int page = GetPageAtPoint((int)e.X, (int)e.Y);
+			int page = GetPageAtPoint(e.X, e.Y);
 
 			if (page != -1)
 			{
