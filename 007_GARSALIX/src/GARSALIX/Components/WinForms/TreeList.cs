@@ -245,7 +245,7 @@ namespace GARSALIX.Components.WinForms
 			{
 				// This branch is reached only after OnMouseDown has seen a valid resizingColumn,
 				// so the index is inside the column range.
-				TreeListColumn column = (TreeListColumn)columns[resizingColumn];
+				TreeListColumn column = columns[resizingColumn];
 				// Width changes by the pointer's movement since the last event, and currentMouseX
 				// then moves to the new position.
 				column.Width = column.Width + (e.X - currentMouseX);
@@ -271,7 +271,7 @@ namespace GARSALIX.Components.WinForms
 		{
 			if (mouseDown)
 			{
-				TreeListColumn column = (TreeListColumn)columns[resizingColumn];
+				TreeListColumn column = columns[resizingColumn];
 				column.Width = column.Width + (e.X - currentMouseX);
 				currentMouseX = e.X;
 
@@ -512,7 +512,7 @@ namespace GARSALIX.Components.WinForms
 					int x = 0;
 					for (int j = 0; j < columns.Count; j++)
 					{
-						if ((drawPosition.X + ((TreeListColumn)columns[j]).RealWidth + x > 0) &&
+						if ((drawPosition.X + columns[j].RealWidth + x > 0) &&
 							((drawPosition.X + x) < Width))
 						{
 							int drawX = drawPosition.X + x;
