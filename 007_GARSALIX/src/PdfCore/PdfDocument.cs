@@ -191,7 +191,7 @@ namespace PdfCore
 
         public void WriteXref(int writeKey, Stream stream, long objectCount)
         {
-            string str = string.Format(CultureInfo.InvariantCulture, "xref\n0 {0}\n0000000000 65535 f \n", (long)objectCount);
+            string str = string.Format(CultureInfo.InvariantCulture, "xref\n0 {0}\n0000000000 65535 f \n", objectCount);
             this.xrefOffset = (int)stream.Position;
             byte[] bytes = System.Text.Encoding.ASCII.GetBytes(str);
             stream.Write(bytes, 0, bytes.Length);
