@@ -1827,7 +1827,7 @@ namespace PdfRendering
                         else
                             if (code * 2 < font.CidToGidMap.Length)
                             {
-                                int glyphId = (int)(font.CidToGidMap[code * 2] * 256 + font.CidToGidMap[code * 2 + 1]);
+                                int glyphId = font.CidToGidMap[code * 2] * 256 + font.CidToGidMap[code * 2 + 1];
                                 glyphName = "CID2GID:" + (glyphId).ToString(CultureInfo.InvariantCulture);
                             }
                         advance = -1;
