@@ -79,14 +79,14 @@ namespace PdfRendering
 			deviceMatrix = new PDFMatrix(source.DeviceMatrix);
 			strokeColorComponents = new double[source.StrokeColorComponents.Length];
 			Array.Copy(source.StrokeColorComponents, strokeColorComponents, strokeColorComponents.Length);
-			strokeColor = (PdfColor)source.StrokeColor.Clone();
+			strokeColor = source.StrokeColor.Clone();
 			fillColorComponents = new double[source.FillColorComponents.Length];
 			Array.Copy(source.FillColorComponents, fillColorComponents, fillColorComponents.Length);
 			// A null fill colour stays null. CreateBrush needs a fill colour when no pattern is
 			// set.
 			if (source.FillColor != null)
 			{
-				fillColor = (PdfColor)source.FillColor.Clone();
+				fillColor = source.FillColor.Clone();
 			}
 			else
 			{
