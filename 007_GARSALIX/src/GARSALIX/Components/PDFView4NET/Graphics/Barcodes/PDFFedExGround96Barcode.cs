@@ -61,11 +61,11 @@ namespace GARSALIX.Components.PDFView4NET.Graphics.Barcodes
             {
                 if (i % 2 == 0)
                 {
-                    num += (int)(text[i] - '0');
+                    num += text[i] - '0';
                 }
                 else
                 {
-                    num2 += (int)(text[i] - '0') * 3;
+                    num2 += (text[i] - '0') * 3;
                 }
             }
             int num3 = (num + num2) % 10;
@@ -420,7 +420,7 @@ namespace GARSALIX.Components.PDFView4NET.Graphics.Barcodes
             };
             for (int i = 0; i < data.Length; i++)
             {
-                num += (int)(data[i] - '0') * array2[i % 2];
+                num += (data[i] - '0') * array2[i % 2];
             }
             num %= 10;
             num = (10 - num) % 10;
@@ -690,7 +690,7 @@ namespace GARSALIX.Components.PDFView4NET.Graphics.Barcodes
             };
             for (int i = 0; i < data.Length; i++)
             {
-                num += (int)(data[i] - '0') * array2[i % 2];
+                num += (data[i] - '0') * array2[i % 2];
             }
             num %= 10;
             num = (10 - num) % 10;
@@ -992,7 +992,7 @@ namespace GARSALIX.Components.PDFView4NET.Graphics.Barcodes
                 int num2 = 2;
                 for (int i = data.Length - 1; i >= 0; i--)
                 {
-                    int num3 = (int)(data[i] - '0');
+                    int num3 = data[i] - '0';
                     num += num3 * num2;
                     num2++;
                     if (num2 > 7)
@@ -1266,7 +1266,7 @@ namespace GARSALIX.Components.PDFView4NET.Graphics.Barcodes
                 // the sum is 15, so the check digit is 5.
                 for (int i = data.Length - 1; i >= 0; i--)
                 {
-                    int num2 = (int)(data[i] - '0');
+                    int num2 = data[i] - '0';
                     num += num2;
                 }
                 if (num % 10 == 0)
@@ -1409,7 +1409,7 @@ namespace GARSALIX.Components.PDFView4NET.Graphics.Barcodes
                 // '5'.
                 for (int i = data.Length - 1; i >= 0; i--)
                 {
-                    int num2 = (int)(data[i] - '0');
+                    int num2 = data[i] - '0';
                     num += num2;
                 }
                 if (num % 10 == 0)
@@ -1552,7 +1552,7 @@ namespace GARSALIX.Components.PDFView4NET.Graphics.Barcodes
                 for (int i = data.Length - 1; i >= 0; i--)
                 {
                     int num2 = flag ? 3 : 1;
-                    int num3 = (int)(data[i] - '0');
+                    int num3 = data[i] - '0';
                     num += num3 * num2;
                     flag = !flag;
                 }
