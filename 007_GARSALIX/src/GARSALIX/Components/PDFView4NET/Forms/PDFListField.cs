@@ -46,15 +46,15 @@ namespace GARSALIX.Components.PDFView4NET.Forms
 			{
 				int flags = Flags;
 				// Bit 20 of /Ff, counting from 1 as the PDF spec does (0x80000), marks Sort.
-				return (flags & (1 << 19)) == (1 << 19);
+				return (flags & (int)PDFFormFlags.Sort) == (int)PDFFormFlags.Sort;
 			}
 			set
 			{
 				int flags = Flags;
 				if (value)
-					flags = flags | (1 << 19);
+					flags = flags | (int)PDFFormFlags.Sort;
 				else
-					flags = flags & ~(1 << 19);
+					flags = flags & ~(int)PDFFormFlags.Sort;
 				Flags = flags;
 			}
 		}
@@ -67,15 +67,15 @@ namespace GARSALIX.Components.PDFView4NET.Forms
 			{
 				int flags = Flags;
 				// Bit 27 of /Ff (0x4000000) marks CommitOnSelChange.
-				return (flags & (1 << 26)) == (1 << 26);
+				return (flags & (int)PDFFormFlags.CommitOnSelChange) == (int)PDFFormFlags.CommitOnSelChange;
 			}
 			set
 			{
 				int flags = Flags;
 				if (value)
-					flags = flags | (1 << 26);
+					flags = flags | (int)PDFFormFlags.CommitOnSelChange;
 				else
-					flags = flags & ~(1 << 26);
+					flags = flags & ~(int)PDFFormFlags.CommitOnSelChange;
 				Flags = flags;
 			}
 		}
@@ -307,7 +307,7 @@ namespace GARSALIX.Components.PDFView4NET.Forms
 			primDictionary.SetName("/FT", "/Ch");
 			primDictionary.SetName("/Type", "/Annot");
 			// Bit 18 of /Ff makes the choice field a combo box rather than a list box.
-			primDictionary.SetInt("/Ff", 1 << 17);
+			primDictionary.SetInt("/Ff", (int)PDFFormFlags.Combo);
 			primDictionary.SetName("/Subtype", "/Widget");
 			double[] rectValue = { 0, 0, 0, 0 };
 			PdfArray rectArray = new PdfArray(rectValue);
@@ -378,15 +378,15 @@ namespace GARSALIX.Components.PDFView4NET.Forms
 				int flags = Flags;
 				// Bit 23 of /Ff is DoNotSpellCheck, so the stored flag is the inverse of this
 				// property.
-				return !((flags & (1 << 22)) == (1 << 22));
+				return !((flags & (int)PDFFormFlags.DontSpellCheck) == (int)PDFFormFlags.DontSpellCheck);
 			}
 			set
 			{
 				int flags = Flags;
 				if (value)
-					flags = flags & ~(1 << 22);
+					flags = flags & ~(int)PDFFormFlags.DontSpellCheck;
 				else
-					flags = flags | (1 << 22);
+					flags = flags | (int)PDFFormFlags.DontSpellCheck;
 				Flags = flags;
 			}
 		}
@@ -405,24 +405,24 @@ namespace GARSALIX.Components.PDFView4NET.Forms
 			if (fdfField.GetLeft() != long.MaxValue)
 			{
 				Edit = (fdfField.GetLeft() & (1L << 18)) == (1L << 18) ? true : false;
-				Sort = (fdfField.GetLeft() & (1L << 19)) == (1L << 19) ? true : false;
-				CheckSpelling = (fdfField.GetLeft() & (1L << 22)) == (1L << 22) ? false : true;
-				CommitOnSelChange = (fdfField.GetLeft() & (1L << 26)) == (1L << 26) ? true : false;
+				Sort = (fdfField.GetLeft() & (int)PDFFormFlags.Sort) == (int)PDFFormFlags.Sort ? true : false;
+				CheckSpelling = (fdfField.GetLeft() & (int)PDFFormFlags.DontSpellCheck) == (int)PDFFormFlags.DontSpellCheck ? false : true;
+				CommitOnSelChange = (fdfField.GetLeft() & (int)PDFFormFlags.CommitOnSelChange) == (int)PDFFormFlags.CommitOnSelChange ? true : false;
 				return;
 			}
 			else if (fdfField.GetTop() != Int64.MaxValue)
 			{
 				if ((fdfField.GetTop() & (1L << 18)) == (1L << 18)) Edit = true;
-				if ((fdfField.GetTop() & (1L << 19)) == (1L << 19)) Sort = true;
-				if ((fdfField.GetTop() & (1L << 22)) == (1L << 22)) CheckSpelling = false;
-				if ((fdfField.GetTop() & (1L << 26)) == (1L << 26)) CommitOnSelChange = true;
+				if ((fdfField.GetTop() & (int)PDFFormFlags.Sort) == (int)PDFFormFlags.Sort) Sort = true;
+				if ((fdfField.GetTop() & (int)PDFFormFlags.DontSpellCheck) == (int)PDFFormFlags.DontSpellCheck) CheckSpelling = false;
+				if ((fdfField.GetTop() & (int)PDFFormFlags.CommitOnSelChange) == (int)PDFFormFlags.CommitOnSelChange) CommitOnSelChange = true;
 			}
 			if (fdfField.GetRight() != Int64.MaxValue)
 			{
 				if ((fdfField.GetRight() & (1L << 18)) == (1L << 18)) Edit = false;
-				if ((fdfField.GetRight() & (1L << 19)) == (1L << 19)) Sort = false;
-				if ((fdfField.GetRight() & (1L << 22)) == (1L << 22)) CheckSpelling = true;
-				if ((fdfField.GetRight() & (1L << 26)) == (1L << 26)) CommitOnSelChange = false;
+				if ((fdfField.GetRight() & (int)PDFFormFlags.Sort) == (int)PDFFormFlags.Sort) Sort = false;
+				if ((fdfField.GetRight() & (int)PDFFormFlags.DontSpellCheck) == (int)PDFFormFlags.DontSpellCheck) CheckSpelling = true;
+				if ((fdfField.GetRight() & (int)PDFFormFlags.CommitOnSelChange) == (int)PDFFormFlags.CommitOnSelChange) CommitOnSelChange = false;
 			}
 		}
 	}
