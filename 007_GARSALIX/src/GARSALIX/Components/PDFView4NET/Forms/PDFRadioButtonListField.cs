@@ -49,7 +49,7 @@ namespace GARSALIX.Components.PDFView4NET.Forms
 			GetPdfObject().GetDictionary().SetName("/V", "/Off");
 			// Field flag bit 32768 marks this button field as a radio group. Bit 16384 is
 			// NoToggleToOff.
-			GetPdfObject().GetDictionary().SetInt("/Ff", 32768);
+			GetPdfObject().GetDictionary().SetInt("/Ff", (int)PDFFormFlags.Radio);
 
 			PdfArray kids = new PdfArray();
 			GetPdfObject().GetDictionary().SetArray("/Kids", kids);
