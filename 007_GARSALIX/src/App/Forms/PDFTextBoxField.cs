@@ -136,8 +136,7 @@ namespace GARSALIX.Components.PDF4NET.Forms
 			get
 			{
 				int fieldFlags = Flags;
-				bool multiLine = (fieldFlags & FFMultiline) == FFMultiline;
-				return multiLine;
+				return (fieldFlags & FFMultiline) == FFMultiline;
 			}
 			set
 			{
@@ -166,8 +165,7 @@ namespace GARSALIX.Components.PDF4NET.Forms
             {
                 int fieldFlags = Flags;
                 // The stored bit means do-not-scroll, so true means the bit is clear.
-                bool retVal = (fieldFlags & FFDoNotScroll) != FFDoNotScroll;
-                return retVal;
+                return (fieldFlags & FFDoNotScroll) != FFDoNotScroll;
             }
             set
             {
@@ -188,8 +186,7 @@ namespace GARSALIX.Components.PDF4NET.Forms
             get
             {
                 int fieldFlags = Flags;
-                bool returnFlags = (fieldFlags & FFDoNotSpellCheck) != FFDoNotSpellCheck;
-                return returnFlags;
+                return (fieldFlags & FFDoNotSpellCheck) != FFDoNotSpellCheck;
             }
             set
             {
@@ -210,8 +207,7 @@ namespace GARSALIX.Components.PDF4NET.Forms
 			get
 			{
 				int fieldFlags = Flags;
-				bool password = (fieldFlags & FFPassword) == FFPassword;
-				return password;
+				return (fieldFlags & FFPassword) == FFPassword;
 			}
 			set
 			{
@@ -237,8 +233,7 @@ namespace GARSALIX.Components.PDF4NET.Forms
 			get
 			{
 				int fieldFlags = Flags;
-				bool password = (fieldFlags & FFComb) == FFComb;
-				return password;
+				return (fieldFlags & FFComb) == FFComb;
 			}
 			set
 			{
@@ -264,8 +259,7 @@ namespace GARSALIX.Components.PDF4NET.Forms
 			get
 			{
 				int fieldFlags = Flags;
-				bool fileSelect = (fieldFlags & FFFileSelect) == FFFileSelect;
-				return fileSelect;
+				return (fieldFlags & FFFileSelect) == FFFileSelect;
 			}
 			set
 			{
@@ -295,8 +289,7 @@ namespace GARSALIX.Components.PDF4NET.Forms
 		{
 			get
 			{
-				string retVal = this.FieldObject.Dictionary.GetText("/DV", null);
-				return retVal;
+				return this.FieldObject.Dictionary.GetText("/DV", null);
 			}
 			set
 			{
@@ -318,8 +311,7 @@ namespace GARSALIX.Components.PDF4NET.Forms
 			get
 			{
 				int fieldFlags = Flags;
-				bool richText = (fieldFlags & FFRichText) == FFRichText;
-				return richText;
+				return (fieldFlags & FFRichText) == FFRichText;
 			}
 			set
 			{
@@ -340,8 +332,7 @@ namespace GARSALIX.Components.PDF4NET.Forms
 			get
 			{
 				// A missing /MaxLen reads as 0.
-				int maxLength = this.FieldObject.Dictionary.GetInt("/MaxLen", 0);
-				return maxLength;
+				return this.FieldObject.Dictionary.GetInt("/MaxLen", 0);
 			}
 			set
 			{
