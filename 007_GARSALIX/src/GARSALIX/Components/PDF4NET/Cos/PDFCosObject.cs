@@ -162,8 +162,7 @@ namespace GARSALIX.Components.PDF4NET.Cos
             {
                 // When no /Filter is present, an empty filter list is passed to the decoder.
                 string filters = this.dictionary.GetText("/Filter", "");
-                byte[] decodedData = global::StreamFilters.StreamDecoder.Decode(this.Stream, filters);
-                return decodedData;
+                return global::StreamFilters.StreamDecoder.Decode(this.Stream, filters);
             }
         }
 
