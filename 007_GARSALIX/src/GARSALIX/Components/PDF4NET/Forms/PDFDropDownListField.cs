@@ -93,8 +93,7 @@ namespace GARSALIX.Components.PDF4NET.Forms
 			get
 			{
 				int fieldFlags = Flags;
-				bool edit = (fieldFlags & FFEditable) == FFEditable;
-				return edit;
+				return (fieldFlags & FFEditable) == FFEditable;
 			}
 			set
 			{
@@ -120,8 +119,7 @@ namespace GARSALIX.Components.PDF4NET.Forms
                 int fieldFlags = Flags;
                 // The stored bit means do-not-spell-check, so this property is its inverse: a
                 // clear bit reads as true.
-                bool returnFlags = (fieldFlags & FFDoNotSpellCheck) != FFDoNotSpellCheck;
-                return returnFlags;
+                return (fieldFlags & FFDoNotSpellCheck) != FFDoNotSpellCheck;
             }
             set
             {
