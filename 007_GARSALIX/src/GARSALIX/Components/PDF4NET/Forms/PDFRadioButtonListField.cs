@@ -143,8 +143,7 @@ namespace GARSALIX.Components.PDF4NET.Forms
 			{
 				if (this.SelectedIndex != -1)
 				{
-					string value = (this.Widgets[this.SelectedIndex] as PDFCheckWidget).ExportValue;
-					return value;
+					return (this.Widgets[this.SelectedIndex] as PDFCheckWidget).ExportValue;
 				}
 				return null;
 			}
