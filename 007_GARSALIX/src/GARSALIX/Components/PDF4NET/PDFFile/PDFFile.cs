@@ -653,8 +653,7 @@ namespace GARSALIX.Components.PDF4NET.PDFFile
             if( bleedBoxArr != null )
                 bleedBox = new PDFRectangle( bleedBoxArr );
             
-            PDFImportedPageInfo pageInfo = new PDFImportedPageInfo( rotationMode, pageSize, cropBox, artBox, trimBox, bleedBox, sepInfo );
-            return pageInfo;
+            return new PDFImportedPageInfo( rotationMode, pageSize, cropBox, artBox, trimBox, bleedBox, sepInfo );
         }
 
         /// <summary>
