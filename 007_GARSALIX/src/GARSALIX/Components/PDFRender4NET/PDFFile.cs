@@ -106,8 +106,7 @@ namespace GARSALIX.Components.PDFRender4NET
             bool l_IsValid = l_PDFDocument != null;
 
             if (l_IsValid) {
-                PDFFile l_PDFFile = new PDFFile(l_PDFDocument, p_FileName, p_Stream);
-                return l_PDFFile;
+                return new PDFFile(l_PDFDocument, p_FileName, p_Stream);
             } else {
                 // The handler path sets this flag when a user password callback ran and the open
                 // still failed. In that case null is returned instead of throwing, and the flag is
