@@ -514,8 +514,7 @@ namespace GARSALIX.Components.PDFView4NET.Annotations
 		{
 			get
 			{
-				string val = this.GetDictionary().GetObjectText("/Contents", "");
-				return val;
+				return this.GetDictionary().GetObjectText("/Contents", "");
 			}
 			set
 			{
