@@ -203,8 +203,7 @@ namespace GARSALIX.Components.PDFView4NET.Forms
 			{
 				if (SelectedIndex != -1)
 				{
-					string ret = (Widgets[SelectedIndex] as PDFCheckWidget).ExportValue;
-					return ret;
+					return (Widgets[SelectedIndex] as PDFCheckWidget).ExportValue;
 				}
 
 				return null;
