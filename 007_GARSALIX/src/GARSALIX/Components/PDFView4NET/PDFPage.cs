@@ -702,8 +702,7 @@ namespace GARSALIX.Components.PDFView4NET
                 double left = dims[0];
                 double right = dims[2];
 
-                double w = Math.Abs(right - left);
-                return w;
+                return Math.Abs(right - left);
             }
         }
 
@@ -715,8 +714,7 @@ namespace GARSALIX.Components.PDFView4NET
                 double bottom = dims[1];
                 double top = dims[3];
 
-                double h = Math.Abs(top - bottom);
-                return h;
+                return Math.Abs(top - bottom);
             }
         }
         #endregion
