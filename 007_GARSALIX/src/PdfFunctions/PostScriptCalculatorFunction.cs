@@ -22,8 +22,7 @@ namespace PdfFunctions
 		{
 			PdfStreamObject stream = pdfObject as PdfStreamObject;
 			byte[] decoded = StreamFilters.StreamDecoder.Decode(stream.GetRawStream(), stream.GetDictionary().GetObjectText("/Filter", ""));
-			PostScriptCalculatorFunction function = new PostScriptCalculatorFunction(decoded);
-			return function;
+			return new PostScriptCalculatorFunction(decoded);
 		}
 
 		internal override double[] Evaluate(double[] inputs)
