@@ -1340,7 +1340,7 @@ namespace GARSALIX.Components.PDF4NET.Graphics
             // and for KeepHeight the computed width.
             double scale = -1;
             // The ratio is width over height in image units. Example: 200x100 gives 2.
-            double ratio = (double) (image.Width * 1.0 / image.Height);
+            double ratio = image.Width * 1.0 / image.Height;
             double newHeight;
 
             switch (keepAspectRatio) {
