@@ -41,7 +41,7 @@ namespace GARSALIX.Components.PDF4NET.Forms
             PDFArray rectangleArray = new PDFArray(rectanglePoints);
             this.FieldObject.Dictionary.SetArray("/Rect", rectangleArray);
 			// /F 4 is the annotation print flag, so the widget prints with the page.
-			this.FieldObject.Dictionary.SetInteger("/F", 4);
+			this.FieldObject.Dictionary.SetInteger("/F", (int)PDFAnnotationFlags.Print);
 			this.FieldObject.Dictionary.SetText("/T", name);
 			// An empty /Opt array is written so the items list exists before any item is added.
 			this.FieldObject.Dictionary.SetArray("/Opt", new PDFArray());
