@@ -313,7 +313,7 @@ namespace GARSALIX.Components.PDFView4NET.Forms
 			PdfArray rectArray = new PdfArray(rectValue);
 			primDictionary.SetArray("/Rect", rectArray);
 			// Annotation flag 4 is Print.
-			primDictionary.SetInt("/F", 4);
+			primDictionary.SetInt("/F", (int)PDFAnnotationFlags.Print);
 			primDictionary.SetString("/T", name);
 			primDictionary.SetArray("/Opt", new PdfArray());
 			// The field hierarchy must be built before LoadWidgets, because Widgets[0] is used
