@@ -739,7 +739,7 @@ namespace GARSALIX.Components.PDFView4NET.Forms
             PdfArray rect = new PdfArray(arr);
             this.GetPdfObject().GetDictionary().SetArray("/Rect", rect);
             // An /F value of 4 sets the annotation print flag.
-            this.GetPdfObject().GetDictionary().SetInt("/F", 4);
+            this.GetPdfObject().GetDictionary().SetInt("/F", (int)PDFAnnotationFlags.Print);
             PdfDictionary normalDict = new PdfDictionary();
             // /Yes starts as a null placeholder under /N. The appearance objects assigned below
             // fill in the checked and unchecked looks.
