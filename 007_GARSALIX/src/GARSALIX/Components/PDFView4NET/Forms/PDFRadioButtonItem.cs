@@ -35,7 +35,7 @@ namespace GARSALIX.Components.PDFView4NET.Forms
 			GetDictionary().SetArray("/Rect", rect);
 
 			// print flag
-			GetDictionary().SetInt("/F", 4);
+			GetDictionary().SetInt("/F", (int)PDFAnnotationFlags.Print);
 
 			// The /N appearance dictionary gets a placeholder null entry keyed by the export
 			// value. This entry is created before ExportValue is set to "Yes" further down.
