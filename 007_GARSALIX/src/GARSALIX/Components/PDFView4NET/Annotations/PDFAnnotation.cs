@@ -64,7 +64,7 @@ namespace GARSALIX.Components.PDFView4NET.Annotations
 
 			GetDictionary().SetName("/Type", "/Annot");
 			// Sets the Print flag (bit 3) of the PDF annotation flags.
-			GetDictionary().SetInt("/F", 4);
+			GetDictionary().SetInt("/F", (int)PDFAnnotationFlags.Print);
 			GetDictionary().SetDate("/M", DateTime.Now);
 			// Each new annotation gets a GUID in /NM, which the ID property returns.
 			GetDictionary().SetString("/NM", Guid.NewGuid().ToString("D"));
