@@ -68,7 +68,7 @@ namespace GARSALIX.Components.PDF4NET.Forms
 			Double[] rectanglePoints = new Double[4];
             PDFArray rectangleArray = new PDFArray(rectanglePoints);
             this.FieldObject.Dictionary.SetArray("/Rect", rectangleArray);
-			this.FieldObject.Dictionary.SetInteger("/F", 4);
+			this.FieldObject.Dictionary.SetInteger("/F", (int)PDFAnnotationFlags.Print);
 			this.FieldObject.Dictionary.SetText("/T", name);
 
             // New text boxes start with the do-not-scroll bit cleared.
