@@ -67,7 +67,7 @@ namespace GARSALIX.Components.PDF4NET.Annotations
             RawAnnotation.SetName("/Type", "/Annot");
             // Flag value 4 is written as the default on every new annotation; the Flags property
             // reads and replaces it.
-            RawAnnotation.SetInteger("/F", 4);
+            RawAnnotation.SetInteger("/F", (int)PDFAnnotationFlags.Print);
             RawAnnotation.SetDate("/M", DateTime.Now);
             // A fresh GUID in "D" format gives each new annotation a distinct /NM name, so two
             // annotations created in one session do not share an ID.

@@ -46,7 +46,7 @@ namespace GARSALIX.Components.PDF4NET.Forms
 
             FieldObject.Dictionary.SetArray("/Rect", rect);
             // Annotation flag 4 is the Print flag.
-            FieldObject.Dictionary.SetInteger("/F", 4);
+            FieldObject.Dictionary.SetInteger("/F", (int)PDFAnnotationFlags.Print);
 
             // /Yes becomes the on-state name of the widget; its appearance is filled in later.
             PDFDictionary ap_n = new PDFDictionary();

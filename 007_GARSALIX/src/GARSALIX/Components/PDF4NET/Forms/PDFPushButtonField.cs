@@ -33,7 +33,7 @@ namespace GARSALIX.Components.PDF4NET.Forms
 			this.FieldObject.Dictionary.SetArray("/Rect", rectangle);
 			// Flag 4 makes the annotation print; field flag 65536 marks the button field as a push
 			// button.
-			this.FieldObject.Dictionary.SetInteger("/F", 4);
+			this.FieldObject.Dictionary.SetInteger("/F", (int)PDFAnnotationFlags.Print);
 			this.FieldObject.Dictionary.SetInteger("/Ff", 65536);
 
 			// The top parent is taken from the field object itself, so the field is its own root.

@@ -27,7 +27,7 @@ namespace GARSALIX.Components.PDFView4NET.Forms
 			double[] rect = new double[4];
 			PdfArray widgetRect = new PdfArray(rect);
 			this.GetPdfObject().GetDictionary().SetArray("/Rect", widgetRect);
-			this.GetPdfObject().GetDictionary().SetInt("/F", 4);
+			this.GetPdfObject().GetDictionary().SetInt("/F", (int)PDFAnnotationFlags.Print);
 			this.GetPdfObject().GetDictionary().SetString("/T", name);
             this.GetPdfObject().GetDictionary().SetArray("/Opt", new PdfArray());
 

@@ -1,5 +1,6 @@
 using System;
 using GARSALIX.Components.PDFEngine.PDFObjects;
+using GARSALIX.Components.PDFView4NET.Annotations;
 using PdfFormInternals;
 
 namespace GARSALIX.Components.PDFView4NET.Forms
@@ -52,7 +53,7 @@ namespace GARSALIX.Components.PDFView4NET.Forms
             GetPdfObject().GetDictionary().SetName("/Type", "/Annot");
             GetPdfObject().GetDictionary().SetName("/Subtype", "/Widget");
             GetPdfObject().GetDictionary().SetArray("/Rect", new PdfArray(new double[] { 0, 0, 0, 0 }));
-            GetPdfObject().GetDictionary().SetInt("/F", 4);
+            GetPdfObject().GetDictionary().SetInt("/F", (int)PDFAnnotationFlags.Print);
 
             SetAnnotationObject(FormFieldHelper.BuildFieldHierarchy(GetPdfObject()));
             LoadWidgets();
