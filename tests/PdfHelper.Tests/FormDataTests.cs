@@ -1,6 +1,5 @@
 using System;
 using System.IO;
-using System.Text;
 using GARSALIX.Components.PDF4NET;
 using GARSALIX.Components.PDF4NET.Forms;
 using GARSALIX.Components.PDF4NET.Forms.XFA;
@@ -38,20 +37,7 @@ namespace PdfHelper.Tests
                 "<< /Parent 10 0 R /Rect [340 619 360 639]" + widget + string.Format(states, "opt#201") + " >>",
                 "<< /Length 0 /BBox [0 0 20 20] /Subtype /Form >>\nstream\n\nendstream",
                 "<< /T (mail[0]) /FT /Tx /Parent 5 0 R /Rect [72 475 288 497]" + widget + " >>" };
-            var pdf = new StringBuilder("%PDF-1.7\n");
-            var offsets = new int[objects.Length];
-            for (int i = 0; i < objects.Length; i++)
-            {
-                offsets[i] = pdf.Length;
-                pdf.Append(i + 1).Append(" 0 obj\n").Append(xfa ? objects[i] : objects[i].Replace(" /XFA 7 0 R", "")).Append("\nendobj\n");
-            }
-            int xref = pdf.Length;
-            pdf.Append("xref\n0 ").Append(objects.Length + 1).Append("\n0000000000 65535 f \n");
-            foreach (int offset in offsets)
-                pdf.Append(offset.ToString("D10")).Append(" 00000 n \n");
-            pdf.Append("trailer\n<< /Size ").Append(objects.Length + 1).Append(" /Root 1 0 R >>\nstartxref\n").Append(xref).Append("\n%%EOF\n");
-            File.WriteAllText(PathOf(name), pdf.ToString(), System.Text.Encoding.ASCII);
-            return PathOf(name);
+            return HandPdf(name, xfa ? objects : Array.ConvertAll(objects, o => o.Replace(" /XFA 7 0 R", "")));
         }
 
         private string Saved(PDFDocument document, string name)

@@ -1,6 +1,4 @@
 using System.Drawing;
-using System.IO;
-using System.Text;
 using GARSALIX.Components.PDFRender4NET;
 using Xunit;
 using RenderPasswordException = GARSALIX.Components.PDFRender4NET.Exceptions.InvalidPasswordException;
@@ -29,21 +27,6 @@ namespace PdfHelper.Tests
                     Assert.True(HasRed(image));  // the evaluation notice
                 }
             }
-        }
-
-        /// <summary>A PDF written by hand from its objects, numbered from 1; the first is the catalog.</summary>
-        string HandPdf(string name, params string[] objects)
-        {
-            var pdf = new StringBuilder("%PDF-1.4\n");
-            var xref = new StringBuilder("xref\n0 " + (objects.Length + 1) + "\n0000000000 65535 f \n");
-            for (int i = 0; i < objects.Length; i++)
-            {
-                xref.Append(pdf.Length.ToString("D10")).Append(" 00000 n \n");
-                pdf.Append(i + 1).Append(" 0 obj\n").Append(objects[i]).Append("\nendobj\n");
-            }
-            pdf.Append(xref).Append("trailer\n<< /Size " + (objects.Length + 1) + " /Root 1 0 R >>\nstartxref\n").Append(pdf.Length - xref.Length).Append("\n%%EOF\n");
-            File.WriteAllText(PathOf(name), pdf.ToString(), System.Text.Encoding.ASCII);
-            return PathOf(name);
         }
 
         static string Stream(string entries, string content)

@@ -93,6 +93,25 @@ namespace PdfHelper.Tests
                 return new Bitmap(image);
         }
 
+        /// <summary>A PDF written by hand from its objects, numbered from 1; the first is the catalog.</summary>
+        protected string HandPdf(string name, params string[] objects)
+        {
+            var pdf = new System.Text.StringBuilder("%PDF-1.7\n");
+            var offsets = new int[objects.Length];
+            for (int i = 0; i < objects.Length; i++)
+            {
+                offsets[i] = pdf.Length;
+                pdf.Append(i + 1).Append(" 0 obj\n").Append(objects[i]).Append("\nendobj\n");
+            }
+            int xref = pdf.Length;
+            pdf.Append("xref\n0 ").Append(objects.Length + 1).Append("\n0000000000 65535 f \n");
+            foreach (int offset in offsets)
+                pdf.Append(offset.ToString("D10")).Append(" 00000 n \n");
+            pdf.Append("trailer\n<< /Size ").Append(objects.Length + 1).Append(" /Root 1 0 R >>\nstartxref\n").Append(xref).Append("\n%%EOF\n");
+            File.WriteAllText(PathOf(name), pdf.ToString(), System.Text.Encoding.ASCII);
+            return PathOf(name);
+        }
+
         /// <summary>A PDF written by Ghostscript from PostScript: a line of Helvetica text on each A4 page.</summary>
         protected string GhostscriptPdf(string name, string password, params string[] pageTexts)
         {

@@ -37,24 +37,11 @@ namespace PdfHelper.Tests
         [Fact]
         public void ListBoxEditorOpens_WithDoubledSpacesInTheDA_AndAnEmptyBackground()
         {
-            string pdf = PathOf("choice.pdf");
             string[] objects = { "<< /Type /Catalog /Pages 2 0 R /AcroForm << /Fields [4 0 R] >> >>", "<< /Type /Pages /Kids [3 0 R] /Count 1 >>",
                 "<< /Type /Page /Parent 2 0 R /MediaBox [0 0 612 792] /Annots [4 0 R] >>",
                 "<< /Type /Annot /Subtype /Widget /P 3 0 R /T (pick) /FT /Ch /Opt [(Red) (Green)] /V (Red) /Rect [72 600 216 660]" +
                 " /DA (/Helv 10  Tf 0  g) /MK << /BG [] /BC [] >> >>" };
-            var text = new System.Text.StringBuilder("%PDF-1.7\n");
-            var offsets = new int[objects.Length];
-            for (int i = 0; i < objects.Length; i++)
-            {
-                offsets[i] = text.Length;
-                text.Append(i + 1).Append(" 0 obj\n").Append(objects[i]).Append("\nendobj\n");
-            }
-            int xref = text.Length;
-            text.Append("xref\n0 ").Append(objects.Length + 1).Append("\n0000000000 65535 f \n");
-            foreach (int offset in offsets)
-                text.Append(offset.ToString("D10")).Append(" 00000 n \n");
-            text.Append("trailer\n<< /Size ").Append(objects.Length + 1).Append(" /Root 1 0 R >>\nstartxref\n").Append(xref).Append("\n%%EOF\n");
-            File.WriteAllText(pdf, text.ToString());
+            string pdf = HandPdf("choice.pdf", objects);
             var document = new PDFDocument();
             var view = new PDFPageView { Dock = DockStyle.Fill };
             using (var form = new Form { Width = 900, Height = 700 })
