@@ -54,6 +54,23 @@ namespace PdfHelper.Tests
                 }
         }
 
+        // A transparency-group form drawn at half opacity: its three squares share one state, and each comes out at pdftoppm's half tint
+        [Fact]
+        public void Render4Net_PageImage_PaintsAHalfOpaqueGroupFormAsPdftoppmDoes()
+        {
+            string pdf = HandPdf("group.pdf", "<< /Type /Catalog /Pages 2 0 R >>", "<< /Type /Pages /Kids [3 0 R] /Count 1 >>",
+                "<< /Type /Page /Parent 2 0 R /MediaBox [0 0 612 792] /Contents 4 0 R /Resources << /ExtGState << /GS0 << /ca 0.5 >> >> /XObject << /Fm0 5 0 R >> >> >>",
+                Stream("", "/GS0 gs /Fm0 Do"),
+                Stream("/Type /XObject /Subtype /Form /BBox [0 0 612 792] /Group << /S /Transparency >>", "0 0 1 rg 72 600 100 100 re f 222 600 100 100 re f 372 600 100 100 re f"));
+            using (PDFFile file = PDFFile.Open(pdf))
+            using (Bitmap expected = Poppler(pdf, 72), image = file.GetPageImage(0, 72))
+                foreach (int x in new[] { 122, 272, 422 })
+                {
+                    Color c = expected.GetPixel(x, 142);
+                    AssertColor(image, x, 142, c.R, c.G, c.B);
+                }
+        }
+
         [Fact]
         public void Render4Net_WrongPassword_RaisesInvalidPasswordException()
         {

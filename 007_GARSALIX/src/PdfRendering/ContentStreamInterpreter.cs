@@ -1132,6 +1132,8 @@ namespace PdfRendering
             formInterpreter.Dispose();
             if (group != null)
             {
+                // Consecutive operations can share one state, which is scaled only once.
+                HashSet<PdfGraphicsState> scaledStates = new HashSet<PdfGraphicsState>();
                 for (int index = firstOperation; index < operations.Count; index++)
                 {
                     switch (operations[index].Operator)
@@ -1146,15 +1148,21 @@ namespace PdfRendering
                         case Operator.CloseFillStrokeEvenOdd:
                         {
                             PathOperation pathOperation = operations[index] as PathOperation;
-                            pathOperation.State.FillAlpha = pathOperation.State.FillAlpha * fillAlpha;
-                            pathOperation.State.StrokeAlpha = pathOperation.State.StrokeAlpha * strokeAlpha;
+                            if (scaledStates.Add(pathOperation.State))
+                            {
+                                pathOperation.State.FillAlpha = pathOperation.State.FillAlpha * fillAlpha;
+                                pathOperation.State.StrokeAlpha = pathOperation.State.StrokeAlpha * strokeAlpha;
+                            }
                             break;
                         }
                         case Operator.PaintXObject:
                         {
                             ImageOperation imageOperation = operations[index] as ImageOperation;
-                            imageOperation.GraphicsState.FillAlpha = imageOperation.GraphicsState.FillAlpha * fillAlpha;
-                            imageOperation.GraphicsState.StrokeAlpha = imageOperation.GraphicsState.StrokeAlpha * strokeAlpha;
+                            if (scaledStates.Add(imageOperation.GraphicsState))
+                            {
+                                imageOperation.GraphicsState.FillAlpha = imageOperation.GraphicsState.FillAlpha * fillAlpha;
+                                imageOperation.GraphicsState.StrokeAlpha = imageOperation.GraphicsState.StrokeAlpha * strokeAlpha;
+                            }
                             break;
                         }
                         default:
