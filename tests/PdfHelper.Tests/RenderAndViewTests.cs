@@ -71,6 +71,18 @@ namespace PdfHelper.Tests
                 }
         }
 
+        // Two lines stroked in a row under the Multiply blend share one state, and come out alike
+        [Fact]
+        public void Render4Net_PageImage_DrawsMultiplyStrokesAlike()
+        {
+            string pdf = HandPdf("multiply.pdf", "<< /Type /Catalog /Pages 2 0 R >>", "<< /Type /Pages /Kids [3 0 R] /Count 1 >>",
+                "<< /Type /Page /Parent 2 0 R /MediaBox [0 0 612 792] /Contents 4 0 R /Resources << /ExtGState << /GS0 << /BM /Multiply >> >> >> >>",
+                Stream("", "/GS0 gs 0 0 1 RG 10 w 72 600 m 272 600 l S 72 500 m 272 500 l S"));
+            using (PDFFile file = PDFFile.Open(pdf))
+            using (Bitmap image = file.GetPageImage(0, 72))
+                Assert.Equal(image.GetPixel(172, 192), image.GetPixel(172, 292));
+        }
+
         [Fact]
         public void Render4Net_WrongPassword_RaisesInvalidPasswordException()
         {

@@ -679,11 +679,11 @@ namespace PdfRendering
 		internal Pen CreatePen()
 		{
 			double multiplyAlpha = strokeAlpha;
-			// Under the Multiply blend this writes to the strokeAlpha field itself, so the change
-			// outlives this call. The pen colour still uses the value read before that write.
+			// Under the Multiply blend, unless blending is disabled, the stroke is drawn fully
+			// transparent.
 			if (!blendDisabled && blendMode == "/Multiply")
 			{
-				strokeAlpha = 0;
+				multiplyAlpha = 0;
 			}
 			Color penColor = strokeColor.ToGdiColor((float)multiplyAlpha);
 
