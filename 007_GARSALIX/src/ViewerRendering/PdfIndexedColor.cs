@@ -25,8 +25,8 @@ namespace ViewerRendering
 
         public void SetColorIndex(int value)
         {
-            // This check tests the index that is already stored, not the new value.
-            if (colorIndex < 0 || colorIndex > colorSpace.GetHighValue())
+            // The new index must lie between 0 and the colour space's high value.
+            if (value < 0 || value > colorSpace.GetHighValue())
             {
                 throw new ArgumentOutOfRangeException("ColorIndex", value, "ColorIndex cannot be less than zero or greater than the number of samples in the base colorspace.");
             }
@@ -51,8 +51,7 @@ namespace ViewerRendering
 
         internal override PdfColor Clone()
         {
-            // Copies through SetColorIndex, so the range check runs against the new object's
-            // starting index of 0.
+            // Copies through SetColorIndex, so the copied index is range-checked.
             var indexedColor = new PdfIndexedColor(colorSpace);
             indexedColor.SetColorIndex(colorIndex);
             return indexedColor;
