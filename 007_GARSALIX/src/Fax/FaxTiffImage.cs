@@ -81,6 +81,7 @@ namespace Fax
                 // The hand-built TIFF is loaded by GDI+ when direct decoding threw one of the two
                 // caught exceptions.
                 WriteTiffHeader(ms);
+                ms.Position = 0;
                 b = new Bitmap(ms);
                 System.Drawing.Imaging.ColorPalette grayPalette = b.Palette;
                 // The stream must stay open while a stream-loaded Bitmap is used, so its bits are
