@@ -225,6 +225,19 @@ namespace PdfHelper.Tests
             Assert.DoesNotContain("Ghost one", Text(PathOf("extracted.pdf")));
         }
 
+        // a string that stays bytes, as a PDFDocEncoding em dash (\204) does, comes along with the extracted page
+        [Fact]
+        public void ExtractPage_KeepsAStringHeldAsBytes()
+        {
+            string note = HandPdf("note.pdf", "<< /Type /Catalog /Pages 2 0 R >>", "<< /Type /Pages /Kids [3 0 R] /Count 1 >>",
+                "<< /Type /Page /Parent 2 0 R /MediaBox [0 0 612 792] /Annots [4 0 R] >>",
+                "<< /Type /Annot /Subtype /Text /Rect [50 700 70 720] /Contents (Pages 2\\2044) >>");
+            var extracted = new PDFDocument();
+            extracted.Pages.Add(PDFFile.FromFile(note).ExtractPage(0));
+            extracted.Save(PathOf("extracted.pdf"));
+            Assert.Contains("/Contents (Pages 2\u00844)", Raw(PathOf("extracted.pdf")));
+        }
+
         [Fact]
         public void Security_PasswordsProtectTheSavedFile()
         {

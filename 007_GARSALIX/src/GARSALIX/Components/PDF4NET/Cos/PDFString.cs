@@ -195,6 +195,8 @@ using System.Collections.Generic;
         internal override PDFObject Clone(ObjectDictionary cloningCache)
         {
             PDFString clone = new PDFString();
+            // Value is set first, because setting it clears the binary form.
+            clone.Value = this.Value;
             // The binary data is copied into a new array, so the clone does not share a buffer
             // with this string.
             if (this.BinaryValue != null)
@@ -204,9 +206,6 @@ using System.Collections.Generic;
                 clone.BinaryValue = binValue;
 
             }
-            // Setting Value clears the binary form, so a binary-only string comes out of Clone
-            // with null binary data.
-            clone.Value = this.Value;
 
             return clone;
         }
