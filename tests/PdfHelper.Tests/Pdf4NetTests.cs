@@ -96,6 +96,20 @@ namespace PdfHelper.Tests
             }
         }
 
+        // the underline of <u> is a path, drawn after the text object is closed, not inside BT ... ET
+        [Fact]
+        public void DrawHtmlText_DrawsTheUnderlineOutsideTheTextObject()
+        {
+            var document = new PDFDocument();
+            document.AddPage().Canvas.DrawHTMLText("Plain <u>under</u>", new PDFFont(PDFFontFace.Helvetica, 24), null, Black, 72, 100, 0, PDFTextAlign.TopLeft);
+            string file = PathOf("html.pdf");
+            document.Save(file);
+            string content = System.Text.Encoding.ASCII.GetString(PDFFile.FromFile(file).ExtractPage(0).ContentStream);
+            Assert.DoesNotMatch(@"\sS\s", Regex.Match(content, @"\sBT\s.*?\sET\s", RegexOptions.Singleline).Value);
+            using (Bitmap image = Poppler(file, 72))
+                AssertColor(image, 150, 119, 0, 0, 0);  // the underline
+        }
+
         static Bitmap Filled(Color color)
         {
             var bitmap = new Bitmap(20, 10);

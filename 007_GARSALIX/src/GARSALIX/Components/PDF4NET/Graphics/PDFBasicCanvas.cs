@@ -1952,6 +1952,8 @@ namespace GARSALIX.Components.PDF4NET.Graphics
                 }
             }
 
+            ColorSpaceInfo.EndText(this.RawStream.InternalStream);
+
             // Decorations are drawn after the text object and reuse the running x of each segment.
             double curX = x;
             for(int i = 0; i < chunks.Count; i++) {
@@ -1998,8 +2000,6 @@ namespace GARSALIX.Components.PDF4NET.Graphics
                 }
                 curX += chunks[i].TextWidth;
             }
-          
-            ColorSpaceInfo.EndText(this.RawStream.InternalStream);
 
             // Each link covers its segment from the baseline up by the font height, rotated with
             // the text. Annotations are added only on pages.
