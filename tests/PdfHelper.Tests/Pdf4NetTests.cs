@@ -110,6 +110,25 @@ namespace PdfHelper.Tests
                 AssertColor(image, 150, 119, 0, 0, 0);  // the underline
         }
 
+        // a hidden layer inside a visible one is listed in /OFF, so viewers leave its drawing out
+        [Fact]
+        public void Layers_AHiddenLayerInAVisibleOne_IsNotDrawn()
+        {
+            var document = new PDFDocument();
+            PDFLayer parent = document.AddPage().Canvas.Layers.Add("Parent");
+            parent.Canvas.DrawRectangle(new PDFBrush(new PDFRgbColor(255, 0, 0)), 50, 50, 100, 100);
+            PDFLayer child = parent.Canvas.Layers.Add("Child");
+            child.Visible = false;
+            child.Canvas.DrawRectangle(new PDFBrush(new PDFRgbColor(0, 0, 255)), 200, 50, 100, 100);
+            string file = PathOf("layers.pdf");
+            document.Save(file);
+            using (Bitmap image = Poppler(file, 72))
+            {
+                AssertColor(image, 100, 100, 255, 0, 0);
+                AssertColor(image, 250, 100, 255, 255, 255);
+            }
+        }
+
         static Bitmap Filled(Color color)
         {
             var bitmap = new Bitmap(20, 10);

@@ -158,14 +158,12 @@ namespace GARSALIX.Components.PDF4NET.Graphics
 
             for (int i = 0; i < this.Count; i++)
             {
-                // A missing /Visible counts as hidden here. Children are visited only under
-                // visible parents.
+                // A missing /Visible counts as hidden here. Children are visited whatever the
+                // parent's state, so each layer is listed by its own /Visible.
                 if (this[i].LayerObject.Dictionary.GetBoolean("/Visible", false))
-                {
                     arr.Add(this[i].LayerObject);
-                    PDFArray childArr = this[i].Canvas.Layers.GetVisibleLayerObjects();
-                    for (int j = 0; j < childArr.Length; j++) arr.Add(childArr.GetItem(j));
-                }
+                PDFArray childArr = this[i].Canvas.Layers.GetVisibleLayerObjects();
+                for (int j = 0; j < childArr.Length; j++) arr.Add(childArr.GetItem(j));
             }
 
             return arr;
@@ -177,14 +175,12 @@ namespace GARSALIX.Components.PDF4NET.Graphics
 
             for (int i = 0; i < this.Count; i++)
             {
-                // Only children of hidden parents are visited, so a visible child of a hidden
-                // parent is in neither list.
+                // Children are visited whatever the parent's state, so each layer is listed by
+                // its own /Visible.
                 if (!this[i].LayerObject.Dictionary.GetBoolean("/Visible", false))
-                {
                     arr.Add(this[i].LayerObject);
-                    PDFArray childArr = this[i].Canvas.Layers.GetHiddenLayerObjects();
-                    for (int j = 0; j < childArr.Length; j++) arr.Add(childArr.GetItem(j));
-                }
+                PDFArray childArr = this[i].Canvas.Layers.GetHiddenLayerObjects();
+                for (int j = 0; j < childArr.Length; j++) arr.Add(childArr.GetItem(j));
             }
 
             return arr;
