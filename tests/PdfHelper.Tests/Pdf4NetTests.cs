@@ -271,6 +271,19 @@ namespace PdfHelper.Tests
             Assert.Contains("/Contents (Pages 2\u00844)", Raw(PathOf("extracted.pdf")));
         }
 
+        // a short script set after a long, compressed one is stored without the long one's /Filter
+        [Fact]
+        public void JavaScript_AShortScriptAfterALongOne_ReadsBack()
+        {
+            PDFDocument document = TextDocument("Scripted");
+            var script = new PDFJavaScript("app.alert('A script long enough to be compressed');") { Name = "start" };
+            document.JavaScripts.Add(script);
+            script.Script = "var a = 1;";
+            string file = PathOf("script.pdf");
+            document.Save(file);
+            Assert.Contains("var a = 1;", Info(file, "-js"));
+        }
+
         [Fact]
         public void Security_PasswordsProtectTheSavedFile()
         {

@@ -125,12 +125,14 @@ namespace GARSALIX.Components.PDF4NET
                 PDFCosObject jsObject = _javaScriptObject.Dictionary.GetCosObject("/JS", null);
 
                 // Scripts longer than 32 bytes after encoding are compressed and marked
-                // /FlateDecode; shorter ones are stored raw.
+                // /FlateDecode; shorter ones are stored raw, without a /Filter.
                 if (jsscript.Length  > 32)
                 {
                     jsscript  = global::ByteGrids.CharacterMap.EncodeStream(jsscript);
                     jsObject.Dictionary.SetName("/Filter", "/FlateDecode");
                 }
+                else
+                    jsObject.Dictionary.RemoveItem("/Filter");
 
                 jsObject.Stream = jsscript;
             }
