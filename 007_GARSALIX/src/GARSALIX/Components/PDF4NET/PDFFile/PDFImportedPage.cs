@@ -255,7 +255,8 @@ namespace GARSALIX.Components.PDF4NET.PDFFile
                         }
                         if (founded)
                         {
-                            j += length;
+                            // The loop's j++ steps over the last matched character.
+                            j += length - 1;
                             if (length == searchText.Length - searchTextIndex)
                             {
                                 textRunResults.Add(searchResult);
