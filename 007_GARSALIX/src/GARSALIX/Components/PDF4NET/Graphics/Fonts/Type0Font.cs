@@ -150,13 +150,25 @@ namespace GARSALIX.Components.PDF4NET.Graphics.Fonts
 
         public override double GetCharWidth(char charCode)
         {
-            double width = 0;
-
-            // The char value is used directly as the array index, with no /FirstChar offset; a
-            // missing /Widths array gives a width of 0.
-            PDFArray widthArray = FontDictionaryObject.Dictionary["/Widths"] as PDFArray;
-            if (widthArray != null)
-                width = widthArray.GetDouble((int)charCode);
+            // The char value is the CID (GetEncodedBytes writes it as the two-byte code). Its width
+            // is in the descendant font's /W, as "first [w1 w2 ...]" or "first last w" entries,
+            // else /DW, which is 1000 when absent.
+            PDFDictionary descFont = FontDictionaryObject.Dictionary.GetArray("/DescendantFonts", (PDFArray)null).GetDictionary(0);
+            double width = descFont.GetDouble("/DW", 1000);
+            PDFArray widthArray = descFont.GetArray("/W", null);
+            for (int i = 0; widthArray != null && i + 1 < widthArray.Length; i += 2)
+            {
+                int first = widthArray.GetInt(i);
+                PDFArray widths = widthArray.GetArray(i + 1);
+                if (widths == null)
+                {
+                    if (first <= charCode && charCode <= widthArray.GetDouble(i + 1))
+                        return widthArray.GetDouble(i + 2);
+                    i++;
+                }
+                else if (first <= charCode && charCode < first + widths.Length)
+                    return widths.GetDouble(charCode - first);
+            }
 
             return width;
         }
