@@ -121,6 +121,25 @@ namespace PdfHelper.Tests
             Assert.Equal("rectangle", loaded.Pages[0].Annotations.Cast<PDFAnnotation>().First(a => a.Type == PDFAnnotationType.Rectangle).Contents);
         }
 
+        // a centred field whose /DA font is a composite font is centred by the widths of the descendant's /W and /DW
+        [Fact]
+        public void TextField_InACompositeFont_IsCentredByTheDescendantWidths()
+        {
+            string pdf = HandPdf("type0.pdf", "<< /Type /Catalog /Pages 2 0 R /AcroForm << /Fields [4 0 R] /DR << /Font << /F1 5 0 R >> >> >> >>",
+                "<< /Type /Pages /Kids [3 0 R] /Count 1 >>", "<< /Type /Page /Parent 2 0 R /MediaBox [0 0 612 792] /Annots [4 0 R] >>",
+                "<< /Type /Annot /Subtype /Widget /P 3 0 R /FT /Tx /T (name) /Rect [100 600 400 630] /Q 1 /DA (/F1 12 Tf 0 g) >>",
+                "<< /Type /Font /Subtype /Type0 /BaseFont /Helvetica /Encoding /Identity-H /DescendantFonts [6 0 R] >>",
+                "<< /Type /Font /Subtype /CIDFontType2 /BaseFont /Helvetica /CIDSystemInfo << /Registry (Adobe) /Ordering (Identity) /Supplement 0 >>" +
+                " /FontDescriptor 7 0 R /DW 500 /W [72 [600] 76 79 700] >>",
+                "<< /Type /FontDescriptor /FontName /Helvetica /Flags 32 /FontBBox [0 -200 1000 900] /ItalicAngle 0 /Ascent 900 /Descent -200 /CapHeight 700 /StemV 80 >>");
+            ViewDocument document = Load(pdf);
+            document.Form.Fields["name"].Value = "HOLA";
+            document.Save(PathOf("type0-saved.pdf"));
+            double[] box = WordBox(PathOf("type0-saved.pdf"), "HOLA");
+            Assert.InRange(box[0], 234, 236);  // (300 - 12 * (600 + 700 + 700 + 500) / 1000) / 2 into the field
+            Assert.InRange(box[2], 264, 266);
+        }
+
         // an ink annotation drawn again on its page keeps only the new strokes in the saved /InkList
         [Fact]
         public void InkAnnotation_DrawnAgain_SavesOnlyTheNewStrokes()

@@ -117,16 +117,23 @@ namespace GARSALIX.Components.PDFView4NET.Graphics.Fonts
         /// <param name="charCode">The character.</param>
         public override double GetCharWidth(char charCode)
         {
-            double retval = 0;
+            // The character is the CID (EncodeText writes it as the code). Its width is taken
+            // from the descendant font's /W, whose entries are "first [w1 w2 ...]" or
+            // "first last w"; a CID not listed there has the /DW width, 1000 when absent.
+            PdfDictionary descendant = this.GetFontObject().GetDictionary().GetArray("/DescendantFonts", null).GetDictionary(0);
+            PdfArray w = descendant.GetArray("/W", null);
+            for (int k = 0; w != null && k + 1 < w.Length; k += 2)
+            {
+                PdfArray widths = w.GetArray(k + 1);
+                if (widths != null && charCode >= w.GetNumber(k) && charCode < w.GetNumber(k) + widths.Length)
+                    return widths.GetNumber(charCode - (int)w.GetNumber(k));
+                if (widths == null && charCode >= w.GetNumber(k) && charCode <= w.GetNumber(k + 1))
+                    return w.GetNumber(k + 2);
+                if (widths == null)
+                    k++;
+            }
 
-            // Widths are indexed by the raw character code with no /FirstChar offset; a font
-            // without /Widths reports width 0.
-            PdfArray widths = this.GetFontObject().GetDictionary()["/Widths"] as PdfArray;
-            
-            if (widths != null)
-                retval = widths.GetNumber(charCode);
-
-            return retval;
+            return descendant.GetNumber("/DW", 1000);
         }
 
         #endregion
