@@ -33,6 +33,43 @@ namespace PdfHelper.Tests
                 Application.DoEvents();
         }
 
+        class DropThumbnails : PDFPageThumbnailView
+        {
+            public void Drop(IDataObject data, Point screenPoint)
+            {
+                var e = new DragEventArgs(data, 0, screenPoint.X, screenPoint.Y, DragDropEffects.Copy, DragDropEffects.Copy);
+                OnDragOver(e);
+                OnDragDrop(e);
+            }
+        }
+
+        // an image file dropped on the thumbnails becomes a new page where it is dropped
+        [Fact]
+        public void ImageFileDroppedOnTheThumbnails_BecomesAPage()
+        {
+            string png = PathOf("drop.png"), saved = PathOf("dropped.pdf");
+            using (var image = new Bitmap(60, 80))
+            {
+                using (var g = System.Drawing.Graphics.FromImage(image))
+                    g.Clear(Color.Red);
+                image.Save(png);
+            }
+            var document = new PDFDocument();
+            var thumbnails = new DropThumbnails { Dock = DockStyle.Fill, AllowDrop = true, Document = document };
+            using (var form = new Form { Width = 300, Height = 600 })
+            {
+                form.Controls.Add(thumbnails);
+                document.Load(GhostscriptPdf("one.pdf", null, "One"));
+                form.Show();
+                thumbnails.Drop(new DataObject(DataFormats.FileDrop, new[] { png }), thumbnails.PointToScreen(new Point(100, 5)));
+                Assert.Equal(2, document.PageCount);
+                document.Save(saved);
+            }
+            Assert.Matches(@"Page    1 size:\s+612 x 792", Info(saved, "-f 1 -l 2"));
+            using (Bitmap first = Poppler(saved, 10))
+                AssertColor(first, 42, 55, 255, 0, 0);  // the image fills the new first page
+        }
+
         // the editor of a list box opens when its /DA has doubled spaces and its /MK an empty background
         [Fact]
         public void ListBoxEditorOpens_WithDoubledSpacesInTheDA_AndAnEmptyBackground()

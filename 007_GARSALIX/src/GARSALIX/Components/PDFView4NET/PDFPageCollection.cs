@@ -105,7 +105,7 @@ namespace GARSALIX.Components.PDFView4NET
 			ChangeType ct = (index == this.Count)?ChangeType.Add:ChangeType.Insert;
 			if (this.ignoreObjects == false)
 			{
-				newItem.Document.GetEngineDocument().RefreshPage(newItem.Document.Pages.IndexOf(newItem));
+				newItem.Document?.GetEngineDocument().RefreshPage(newItem.Document.Pages.IndexOf(newItem));
 				
 				// The engine page list, the catalog Pages list and the root /Kids array all
 				// receive the page at the same index to stay aligned.
