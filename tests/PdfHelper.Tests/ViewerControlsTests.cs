@@ -70,6 +70,41 @@ namespace PdfHelper.Tests
                 AssertColor(first, 42, 55, 255, 0, 0);  // the image fills the new first page
         }
 
+        class DragView : PDFPageView
+        {
+            public void Drag(Point from, Point to)
+            {
+                OnMouseDown(new MouseEventArgs(MouseButtons.Left, 1, from.X, from.Y, 0));
+                OnMouseMove(new MouseEventArgs(MouseButtons.Left, 0, to.X, to.Y, 0));
+                OnMouseUp(new MouseEventArgs(MouseButtons.Left, 1, to.X, to.Y, 0));
+            }
+        }
+
+        // text selected on a page turned by /Rotate 90 has spaces only where its runs have gaps, as the page's text has
+        [Fact]
+        public void TextSelection_OnARotatedPage_SpacesOnlyTheGaps()
+        {
+            string content = "BT /F1 12 Tf 0 1 -1 0 300 100 Tm (Hello) Tj 0 1 -1 0 300 146 Tm (World) Tj 0 1 -1 0 300 200 Tm (Sep) Tj 0 1 -1 0 300 221.6 Tm (arate) Tj ET";
+            string pdf = HandPdf("rotated.pdf", "<< /Type /Catalog /Pages 2 0 R >>", "<< /Type /Pages /Kids [3 0 R] /Count 1 >>",
+                "<< /Type /Page /Parent 2 0 R /MediaBox [0 0 612 792] /Rotate 90 /Contents 4 0 R /Resources << /Font << /F1 5 0 R >> >> >>",
+                "<< /Length " + content.Length + " >>\nstream\n" + content + "\nendstream", "<< /Type /Font /Subtype /Type1 /BaseFont /Courier >>");
+            var document = new PDFDocument();
+            var view = new DragView { Dock = DockStyle.Fill, WorkMode = UserInteractiveWorkMode.TextSelect };
+            string selected = null;
+            view.AfterTextSelect += (s, e) => selected = e.TextSelection.Text;
+            using (var form = new Form { Width = 900, Height = 700 })
+            {
+                form.Controls.Add(view);
+                view.Document = document;
+                document.Load(pdf);
+                form.Show();
+                // from the H of Hello to the last e of arate, 7.2 points a character
+                view.Drag(view.ConvertPDFPointToScreenPoint(0, new PDFPoint(296, 103)), view.ConvertPDFPointToScreenPoint(0, new PDFPoint(296, 254)));
+            }
+            Assert.Equal("Hello World Separate", selected);
+            Assert.Equal(selected, document.Pages[0].ExtractText());
+        }
+
         // the editor of a list box opens when its /DA has doubled spaces and its /MK an empty background
         [Fact]
         public void ListBoxEditorOpens_WithDoubledSpacesInTheDA_AndAnEmptyBackground()

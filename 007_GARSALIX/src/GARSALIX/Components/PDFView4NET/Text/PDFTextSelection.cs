@@ -62,8 +62,8 @@ namespace GARSALIX.Components.PDFView4NET.Text
 			int rotation = (int)page.Rotation;
 			PDFMatrix pageRotation = new PDFMatrix();
 			ViewerRendering.PageGeometry.ApplyPageRotation(cropBox[0], cropBox[1], cropBox[2], cropBox[3], rotation, pageRotation);
-			// This is a copy of the page rotation matrix, used below as the transform into page
-			// space.
+			// A copy of the page rotation matrix: the runs are compared in the rotated view, as
+			// the page's ExtractText compares them.
 			PDFMatrix invPageRotation = new PDFMatrix(pageRotation);
 
 			for (int i = 0; i < selectedTextRuns.Count; i++)
@@ -86,7 +86,9 @@ namespace GARSALIX.Components.PDFView4NET.Text
 				}
 				sb.Append(SelectedTextRuns[i].ToString());
 				lastTextMatrix = SelectedTextRuns[i].TextRun.TextMatrix;
-				lastTextRunWidth = SelectedTextRuns[i].TextRun.Bounds.Width;
+				// The run's advance, as ExtractText takes it: the source run's box lies along the
+				// run, while the PDFTextRun box is turned to the page axes.
+				lastTextRunWidth = SelectedTextRuns[i].TextRun.GetSourceRun().Bounds.Width;
 			}
 			return sb.ToString();
 		}
