@@ -111,7 +111,7 @@ namespace GARSALIX.Components.PDFView4NET.Forms
 			PDFFontBase font = PDFFontBase.CreatePDFFont(this.Font, encodedName, documentFonts);
 			if (font != Font)
 			{
-				font.AddGlyphWidths(DropDownField.SelectedItem.Name);
+				font.AddGlyphWidths(encodedName);
 			}
 
 			PdfDictionary formResources = appearance.GetAnnotationDictionary().GetDictionary().GetSubDictionary("/Resources", null);
