@@ -121,6 +121,34 @@ namespace PdfHelper.Tests
             Assert.Equal("rectangle", loaded.Pages[0].Annotations.Cast<PDFAnnotation>().First(a => a.Type == PDFAnnotationType.Rectangle).Contents);
         }
 
+        // XML form data: a field whose name is no XML name goes out as a field element with xfdf:original and reads back
+        [Fact]
+        public void XmlExport_OfANameWithASpace_ImportsBack()
+        {
+            string form = PathOf("form.pdf"), xml = PathOf("data.xml");
+            var maker = new Maker.PDFDocument();
+            Maker.PDFPage makerPage = maker.AddPage();
+            foreach (string name in new[] { "first name", "plain" })
+            {
+                var box = new Maker.Forms.PDFTextBoxField(name);
+                box.Widgets[0].DisplayRectangle = new Maker.DisplayRectangle(50, name.Length * 10, 200, 20);
+                makerPage.Fields.Add(box);
+            }
+            maker.Save(form);
+
+            ViewDocument document = Load(form);
+            document.Form.Fields["first name"].Value = "Ann";
+            document.Form.Fields["plain"].Value = "Text";
+            document.Form.ExportData(xml, PDFFormDataFormat.XML, PDFExportDataOptions.FormData, form);
+            string written = File.ReadAllText(xml);
+            Assert.Contains("<field xfdf:original=\"first name\">Ann</field>", written);
+            Assert.Contains("<plain>Text</plain>", written);
+            ViewDocument imported = Load(form);
+            imported.Form.ImportData(xml, PDFFormDataFormat.XML);
+            Assert.Equal("Ann", imported.Form.Fields["first name"].Value);
+            Assert.Equal("Text", imported.Form.Fields["plain"].Value);
+        }
+
         // a centred field whose /DA font is a composite font is centred by the widths of the descendant's /W and /DW
         [Fact]
         public void TextField_InACompositeFont_IsCentredByTheDescendantWidths()

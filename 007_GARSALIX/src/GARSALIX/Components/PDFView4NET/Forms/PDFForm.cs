@@ -822,9 +822,9 @@ namespace GARSALIX.Components.PDFView4NET.Forms
 			// A node with no name is skipped along with its subtree.
 			if (fieldName != "")
 			{
-				// A name that starts with a digit or '#', or that has brackets, is not a valid XML
-				// element name. It goes into a field element with xfdf:original, and import reads
-				// that attribute back.
+				// A name that starts with a digit or '#', or that has brackets, a space or any other
+				// character not allowed in an XML element name, goes into a field element with
+				// xfdf:original, and import reads that attribute back.
 				if (Char.IsDigit(fieldName[0]))
 				{
 					writer.WriteStartElement("field");
@@ -835,7 +835,7 @@ namespace GARSALIX.Components.PDFView4NET.Forms
 					writer.WriteStartElement("field");
 					writer.WriteAttributeString("xfdf:original", fieldName);
 				}
-				else if (fieldName.Contains("[") || fieldName.Contains("]"))
+				else if (XmlConvert.EncodeLocalName(fieldName) != fieldName)
 				{
 					writer.WriteStartElement("field");
 					writer.WriteAttributeString("xfdf:original", fieldName);
