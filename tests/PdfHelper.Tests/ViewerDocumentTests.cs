@@ -149,6 +149,24 @@ namespace PdfHelper.Tests
             Assert.Equal("Text", imported.Form.Fields["plain"].Value);
         }
 
+        // an FDF's /ClrFf clears only the flags its mask names
+        [Fact]
+        public void FdfImport_ClearFlagsMask_LeavesTheFlagsItDoesNotName()
+        {
+            string form = PathOf("form.pdf"), fdf = PathOf("flags.fdf");
+            var maker = new Maker.PDFDocument();
+            var box = new Maker.Forms.PDFTextBoxField("name") { ReadOnly = true };
+            box.Widgets[0].DisplayRectangle = new Maker.DisplayRectangle(50, 50, 200, 20);
+            maker.AddPage().Fields.Add(box);
+            maker.Save(form);
+            File.WriteAllText(fdf, "%FDF-1.2\n1 0 obj\n<< /FDF << /Fields [<< /T (name) /V (x) /ClrFf 1 >>] >> >>\nendobj\ntrailer\n<< /Root 1 0 R >>\n%%EOF\n");
+
+            ViewDocument document = Load(form);
+            document.Form.ImportData(fdf, PDFFormDataFormat.FDF);
+            PDFField field = document.Form.Fields["name"];
+            Assert.Equal(new[] { false, false, false }, new[] { field.ReadOnly, field.Required, field.NoExport });
+        }
+
         // a centred field whose /DA font is a composite font is centred by the widths of the descendant's /W and /DW
         [Fact]
         public void TextField_InACompositeFont_IsCentredByTheDescendantWidths()
