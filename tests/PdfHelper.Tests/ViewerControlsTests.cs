@@ -2,6 +2,7 @@ using System;
 using System.Diagnostics;
 using System.Drawing;
 using System.IO;
+using System.Linq;
 using System.Windows.Forms;
 using GARSALIX.Components.PDFView4NET;
 using Xunit;
@@ -68,6 +69,39 @@ namespace PdfHelper.Tests
             Assert.Matches(@"Page    1 size:\s+612 x 792", Info(saved, "-f 1 -l 2"));
             using (Bitmap first = Poppler(saved, 10))
                 AssertColor(first, 42, 55, 255, 0, 0);  // the image fills the new first page
+        }
+
+        // pages moved and removed while the thumbnails are still being made: every thumbnail on screen is made in the end
+        [Fact]
+        public void PagesChangedWhileThumbnailsAreMade_EveryThumbnailIsMade()
+        {
+            // 30 red pages, each slowed down by 3000 small grey squares in its corner
+            var squares = new System.Text.StringBuilder("1 0 0 rg 0 0 200 100 re f 0.5 g");
+            for (int i = 0; i < 3000; i++)
+                squares.Append(' ').Append(i % 50).Append(' ').Append(i % 60).Append(" 3 3 re f");
+            var objects = new System.Collections.Generic.List<string> { "<< /Type /Catalog /Pages 2 0 R >>", "<< /Type /Pages /Kids [] /Count 30 >>",
+                "<< /Length " + squares.Length + " >>\nstream\n" + squares + "\nendstream" };
+            for (int k = 0; k < 30; k++)
+                objects.Add("<< /Type /Page /Parent 2 0 R /MediaBox [0 0 200 100] /Contents 3 0 R >>");
+            objects[1] = objects[1].Replace("[]", "[" + string.Join(" ", Enumerable.Range(4, 30).Select(k => k + " 0 R")) + "]");
+            var document = new PDFDocument();
+            var thumbnails = new PDFPageThumbnailView { Dock = DockStyle.Fill, Document = document };
+            using (var form = new Form { Width = 300, Height = 600 })
+            {
+                form.Controls.Add(thumbnails);
+                form.Show();
+                document.Load(HandPdf("many.pdf", objects.ToArray()));
+                for (int r = 0; r < 10; r++)
+                {
+                    System.Threading.Thread.Sleep(20);
+                    document.Pages.MoveItem(document.Pages[0], 5);
+                    document.Pages.RemoveAt(3);
+                }
+                // the middle of each of the first five rows, 85 pixels apart, is red once its thumbnail is made
+                Func<Bitmap, int> made = image => Enumerable.Range(0, 5).Count(row => image.GetPixel(image.Width / 2, 45 + 85 * row).R > 200 && image.GetPixel(image.Width / 2, 45 + 85 * row).G < 50);
+                Pump(() => made(Capture(thumbnails)) == 5);
+                Assert.Equal(5, made(Capture(thumbnails)));
+            }
         }
 
         class DragView : PDFPageView

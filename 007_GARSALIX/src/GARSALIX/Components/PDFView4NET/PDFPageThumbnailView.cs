@@ -669,7 +669,18 @@ namespace GARSALIX.Components.PDFView4NET
 				if (cancelAsync)
 					return;
 				if (thumbnails[i] == null)
-					thumbnails[i] = document.Pages[i].ConvertToImage(7d);
+				{
+					Bitmap bitmap = document.Pages[i].ConvertToImage(7d);
+					// A page change that came in while rendering may have moved this page, so its
+					// bitmap is dropped and made again when generation goes on.
+					if (cancelAsync)
+					{
+						if (bitmap != null)
+							bitmap.Dispose();
+						return;
+					}
+					thumbnails[i] = bitmap;
+				}
 				RefreshViewDelegate d = new RefreshViewDelegate(Draw);
 				// Runs on a thread-pool thread, so the repaint is marshalled to the UI thread
 				// instead of calling Refresh directly.
@@ -790,8 +801,10 @@ namespace GARSALIX.Components.PDFView4NET
 			this.AutoScrollMinSize = new Size(0, document.PageCount * (ThumbnailExpectedHeight + iPageNumberToTextSpace) + (document.PageCount + 1) * 5);
 
 			// Generation runs on a delegate's asynchronous call; generateAsync is kept so
-			// StopThumbnailGeneration can wait for it.
-			generateAsync = (new GenerateThumbnailsDelegate(GenerateBitmaps)).BeginInvoke(null, null);
+			// StopThumbnailGeneration can wait for it. A run still going is not doubled, as a page
+			// change made while it runs starts it again from the first page.
+			if (generateAsync == null || generateAsync.IsCompleted)
+				generateAsync = (new GenerateThumbnailsDelegate(GenerateBitmaps)).BeginInvoke(null, null);
 
 		   	Refresh();
 		}
@@ -965,6 +978,16 @@ namespace GARSALIX.Components.PDFView4NET
 		// The handler is supposed to modify thumbnails array
 		private void Pages_CollectionChanged(object sender, PDFCollectionChangedEventArgs<PDFPage> e)
 		{
+			// A running generation is paused while the bitmaps are changed, so the worker never
+			// writes into an array being replaced or shifted, and starts again from the first
+			// page at the end, filling the places the change moved behind it.
+			bool generating = generateAsync != null && !generateAsync.IsCompleted;
+			if (generating)
+			{
+				cancelAsync = true;
+				generateAsync.AsyncWaitHandle.WaitOne();
+				cancelAsync = false;
+			}
 			if (e.ChangeType == ChangeType.Add || e.ChangeType == ChangeType.Insert)
 			{
 				int correction = 0;
@@ -1038,6 +1061,8 @@ namespace GARSALIX.Components.PDFView4NET
 					}
 				}
 			}
+			if (generating)
+				generateAsync = (new GenerateThumbnailsDelegate(GenerateBitmaps)).BeginInvoke(null, null);
 		}
         #endregion
         
