@@ -158,5 +158,19 @@ namespace PdfHelper.Tests
             document.Load(GhostscriptPdf("twice.pdf", null, "Hello dodo"));
             Assert.Equal(2, document.Pages[0].SearchText("do").Count);
         }
+
+        // The space that ends the search text matches the line break after the first line's word, and the next line is searched too
+        [Fact]
+        public void View4Net_SearchText_TakesALineBreakForTheSpaceThatEndsTheText()
+        {
+            string content = "BT /F1 24 Tf 72 700 Td (Hello world) Tj 0 -30 Td (world again) Tj ET";
+            var document = new ViewDocument();
+            document.Load(HandPdf("lines.pdf", "<< /Type /Catalog /Pages 2 0 R >>", "<< /Type /Pages /Kids [3 0 R] /Count 1 >>",
+                "<< /Type /Page /Parent 2 0 R /MediaBox [0 0 612 792] /Contents 4 0 R /Resources << /Font << /F1 << /Type /Font /Subtype /Type1 /BaseFont /Helvetica >> >> >> >>",
+                Stream("", content)));
+            var results = document.Pages[0].SearchText("World ");
+            Assert.Equal(2, results.Count);
+            Assert.Equal("world", Assert.Single(results[0].TextRuns).Text);
+        }
     }
 }

@@ -70,6 +70,9 @@ namespace PdfHelper.Tests
             Assert.Equal("line", found[0].TextRuns[0].Text);
             Assert.InRange(found[0].TextRuns[0].DisplayBounds.Left, 72 + 7 * 6 - 1, 72 + 7 * 6 + 1);  // Courier: 6 points a character at 10
             Assert.Null(imported.SearchText("missing"));
+            var lineEnd = imported.SearchText("World ");  // its space is the line break
+            Assert.Equal("world", Assert.Single(Assert.Single(lineEnd).TextRuns).Text);
+            Assert.Null(imported.SearchText(""));
             Assert.Equal(2, PDFFile.FromFile(GhostscriptPdf("twice.pdf", null, "Hello dodo")).ExtractPage(0).SearchText("do").Count);  // a word right after itself
 
             Bitmap[] images = imported.ExtractImages();  // unlicensed: the notice the code draws on them is empty

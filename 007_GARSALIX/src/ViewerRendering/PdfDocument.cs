@@ -344,6 +344,13 @@ namespace ViewerRendering
 						pt = null;
 						si = 0;
 					}
+					// The break stood for the whitespace that ends the query: the match is complete.
+					else if (si == text.Length)
+					{
+						if (pt != null) bounds.Add(pt);
+						pt = null;
+						si = 0;
+					}
 				}
 
 				if (si < text.Length)
@@ -465,7 +472,7 @@ namespace ViewerRendering
 					ns -= textRuns[j].Text.Length - runStart;
 					runStart = 0;
 
-					if (ns <= 0 || st.Length == 0)
+					if (ns <= 0 || st.Trim().Length == 0)
 					{
 						break;
 					}

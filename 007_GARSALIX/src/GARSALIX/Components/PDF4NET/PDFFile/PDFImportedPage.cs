@@ -200,6 +200,8 @@ namespace GARSALIX.Components.PDF4NET.PDFFile
             int searchTextIndex = 0;
             SearchMatch searchResult = null;
             List<SearchMatch> textRunResults = new List<SearchMatch>();
+            if (searchText.Length == 0)
+                return textRunResults;
 
             for (int i = 0; i < textRuns.Count; i++)
             {
@@ -226,6 +228,14 @@ namespace GARSALIX.Components.PDF4NET.PDFFile
                 {
                     while (searchTextIndex < searchText.Length && (searchText[searchTextIndex] == ' ' || searchText[searchTextIndex] == '\r' || searchText[searchTextIndex] == '\n' || searchText[searchTextIndex] == '\t'))
                         searchTextIndex++;
+                    // The break stood for the whitespace that ends the search text: the match is complete.
+                    if (searchTextIndex == searchText.Length)
+                    {
+                        if (searchResult != null)
+                            textRunResults.Add(searchResult);
+                        searchResult = null;
+                        searchTextIndex = 0;
+                    }
                 }
 
                 string text = textRuns[i].Text.ToLower();
@@ -301,7 +311,7 @@ namespace GARSALIX.Components.PDF4NET.PDFFile
                     }
                     searchLength = searchLength - (textRuns[j].Text.Length - matchedIndex);
                     matchedIndex = 0;
-                    if (searchLength <= 0 || searchTextSubstring.Length == 0)
+                    if (searchLength <= 0 || searchTextSubstring.Trim().Length == 0)
                     {
                         break;
                     }
