@@ -82,6 +82,25 @@ namespace PdfHelper.Tests
             Assert.True(pixel.G > 200 && pixel.R < 60 && pixel.B < 60, pixel.ToString());
         }
 
+        // An image inside a form: found by each extraction, and the page saved after them is as it was
+        [Fact]
+        public void ExtractImages_InAForm_AgainAndAfterwardsSaved()
+        {
+            string image = "<< /Type /XObject /Subtype /Image /Width 2 /Height 2 /ColorSpace /DeviceRGB /BitsPerComponent 8 /Filter /ASCIIHexDecode /Length 25 >>\nstream\n00FF0000FF0000FF0000FF00>\nendstream";
+            string pdf = HandPdf("form.pdf", "<< /Type /Catalog /Pages 2 0 R >>", "<< /Type /Pages /Kids [3 0 R] /Count 1 >>",
+                "<< /Type /Page /Parent 2 0 R /MediaBox [0 0 612 792] /Contents 4 0 R /Resources << /XObject << /Fm0 5 0 R >> >> >>",
+                "<< /Length 8 >>\nstream\n/Fm0 Do\nendstream",
+                "<< /Type /XObject /Subtype /Form /BBox [0 0 612 792] /Resources << /XObject << /Im0 6 0 R >> >> /Length 28 >>\nstream\n100 0 0 100 72 600 cm /Im0 Do\nendstream",
+                image);
+            var page = PDFFile.FromFile(pdf).ExtractPage(0);
+            Assert.Single(page.ExtractImages());
+            Assert.Single(page.ExtractImages());
+            var document = new PDFDocument();
+            document.Pages.Add(page);
+            document.Save(PathOf("saved.pdf"));
+            Assert.DoesNotContain("/Visited", System.Text.Encoding.ASCII.GetString(File.ReadAllBytes(PathOf("saved.pdf"))));
+        }
+
         [Fact]
         public void ExtractTextRuns_OnARotatedPage_StandWherePopplerShowsThem()
         {

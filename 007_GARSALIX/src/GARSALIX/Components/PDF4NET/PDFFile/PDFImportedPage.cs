@@ -339,6 +339,7 @@ namespace GARSALIX.Components.PDF4NET.PDFFile
                             PDFDictionary formResources = xObject.Dictionary.GetDictionary("/Resources", null);
                             if (formResources != null)
                                 ExtractImagesFromResourcesDictionary(formResources, images);
+                            xObject.Dictionary.RemoveItem("/Visited");
                         }
                         else
                         {
