@@ -101,6 +101,17 @@ namespace PdfHelper.Tests
             Assert.DoesNotContain("/Visited", System.Text.Encoding.ASCII.GetString(File.ReadAllBytes(PathOf("saved.pdf"))));
         }
 
+        // The parser's stream wrapper seeks from the end as any stream does: back by a negative offset
+        [Fact]
+        public void ParserStream_SeeksBackFromTheEnd()
+        {
+            var type = typeof(PDFFile).Assembly.GetType("PdfCore.ThreadPositionStream");
+            var stream = (Stream)Activator.CreateInstance(type, System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance, null,
+                new object[] { new MemoryStream(System.Text.Encoding.ASCII.GetBytes("%PDF-1.7 startxref 9")) }, null);
+            Assert.Equal(19, stream.Seek(-1, SeekOrigin.End));
+            Assert.Equal('9', stream.ReadByte());
+        }
+
         [Fact]
         public void ExtractTextRuns_OnARotatedPage_StandWherePopplerShowsThem()
         {

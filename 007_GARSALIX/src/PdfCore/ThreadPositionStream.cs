@@ -137,9 +137,9 @@ namespace PdfCore
 					this.Position += offset;
 					break;
 				case SeekOrigin.End:
-					// End subtracts the offset from the length, so a positive offset moves back
-					// from the end: with length 100, offset 10 gives position 90.
-					this.Position = baseStream.Length - offset;
+					// End adds the offset to the length, so a negative offset moves back from the
+					// end: with length 100, offset -10 gives position 90.
+					this.Position = baseStream.Length + offset;
 					break;
 			}
 			return this.Position;
