@@ -54,14 +54,16 @@ namespace PdfHelper.Tests
                 }
         }
 
-        // A transparency-group form drawn at half opacity: its three squares share one state, and each comes out at pdftoppm's half tint
-        [Fact]
-        public void Render4Net_PageImage_PaintsAHalfOpaqueGroupFormAsPdftoppmDoes()
+        // A form drawn at half opacity, a transparency group or not: its three squares share one state, and each comes out at pdftoppm's half tint
+        [Theory]
+        [InlineData(" /Group << /S /Transparency >>")]
+        [InlineData("")]
+        public void Render4Net_PageImage_PaintsAHalfOpaqueFormAsPdftoppmDoes(string group)
         {
             string pdf = HandPdf("group.pdf", "<< /Type /Catalog /Pages 2 0 R >>", "<< /Type /Pages /Kids [3 0 R] /Count 1 >>",
                 "<< /Type /Page /Parent 2 0 R /MediaBox [0 0 612 792] /Contents 4 0 R /Resources << /ExtGState << /GS0 << /ca 0.5 >> >> /XObject << /Fm0 5 0 R >> >> >>",
                 Stream("", "/GS0 gs /Fm0 Do"),
-                Stream("/Type /XObject /Subtype /Form /BBox [0 0 612 792] /Group << /S /Transparency >>", "0 0 1 rg 72 600 100 100 re f 222 600 100 100 re f 372 600 100 100 re f"));
+                Stream("/Type /XObject /Subtype /Form /BBox [0 0 612 792]" + group, "0 0 1 rg 72 600 100 100 re f 222 600 100 100 re f 372 600 100 100 re f"));
             using (PDFFile file = PDFFile.Open(pdf))
             using (Bitmap expected = Poppler(pdf, 72), image = file.GetPageImage(0, 72))
                 foreach (int x in new[] { 122, 272, 422 })
@@ -69,6 +71,25 @@ namespace PdfHelper.Tests
                     Color c = expected.GetPixel(x, 142);
                     AssertColor(image, x, 142, c.R, c.G, c.B);
                 }
+        }
+
+        // The page bitmap the viewer's thumbnails are drawn from paints a form drawn at half opacity at pdftoppm's half tint
+        [Fact]
+        public void View4Net_PageBitmap_PaintsAHalfOpaqueFormAsPdftoppmDoes()
+        {
+            string pdf = HandPdf("form.pdf", "<< /Type /Catalog /Pages 2 0 R >>", "<< /Type /Pages /Kids [3 0 R] /Count 1 >>",
+                "<< /Type /Page /Parent 2 0 R /MediaBox [0 0 612 792] /Contents 4 0 R /Resources << /ExtGState << /GS0 << /ca 0.5 >> >> /XObject << /Fm0 5 0 R >> >> >>",
+                Stream("", "/GS0 gs /Fm0 Do"),
+                Stream("/Type /XObject /Subtype /Form /BBox [0 0 612 792]", "0 0 1 rg 72 600 100 100 re f"));
+            var document = new ViewDocument();
+            document.Load(pdf);
+            const System.Reflection.BindingFlags Internal = System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance;
+            object engine = typeof(ViewDocument).GetMethod("GetEngineDocument", Internal).Invoke(document, null);
+            using (Bitmap expected = Poppler(pdf, 72), image = (Bitmap)engine.GetType().GetMethod("CreatePageBitmap", Internal).Invoke(engine, new object[] { 0, 72d, false }))
+            {
+                Color c = expected.GetPixel(122, 142);
+                AssertColor(image, 122, 142, c.R, c.G, c.B);
+            }
         }
 
         // Two lines stroked in a row under the Multiply blend share one state, and come out alike

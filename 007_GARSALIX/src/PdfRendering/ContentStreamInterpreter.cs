@@ -1121,8 +1121,12 @@ namespace PdfRendering
             PdfGraphicsState formState = new PdfGraphicsState(CurrentState());
             double fillAlpha = formState.FillAlpha;
             double strokeAlpha = formState.StrokeAlpha;
-            formState.FillAlpha = 1d;
-            formState.StrokeAlpha = 1d;
+            // A group's content starts opaque and is scaled by the alpha below; a form without a group paints with it.
+            if (group != null)
+            {
+                formState.FillAlpha = 1d;
+                formState.StrokeAlpha = 1d;
+            }
             int firstOperation = operations.Count;
             ContentStreamInterpreter formInterpreter = new ContentStreamInterpreter(formContent, false, formResources, this.sharedCache, this.fontCache, formState, operations, this.isVisible);
             formInterpreter.activeForms = this.activeForms;

@@ -1083,6 +1083,11 @@ namespace ViewerRendering
             {
                 alpha = 0.5;
             }
+            // The form paints at the current fill alpha, as in ContentInterpreter.
+            if (this.CurrentState().GetFillAlpha() < 1)
+            {
+                alpha = this.CurrentState().GetFillAlpha();
+            }
             var processer = new ContentInterpreter(content, formResources, this.fontCache, this.graphics, alpha, this.CurrentState().GetLineWidthOffset(), true, this.isPrinting);
             processer.Execute();
 
