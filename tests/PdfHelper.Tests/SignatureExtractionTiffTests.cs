@@ -180,15 +180,20 @@ namespace PdfHelper.Tests
             }
         }
 
+        // Modified Huffman frames are written with /K 0 and /EncodedByteAlign: rows that start on byte boundaries
         [Fact]
-        public void ExtractImages_DecodesCcittGroup3AndGroup4()
+        public void ExtractImages_DecodesCcittGroup3Group4AndModifiedHuffman()
         {
-            string pdf = FramesPdf(BitMiracle.LibTiff.Classic.Compression.CCITTFAX4, BitMiracle.LibTiff.Classic.Compression.CCITTFAX3);
+            string pdf = FramesPdf(BitMiracle.LibTiff.Classic.Compression.CCITTFAX4, BitMiracle.LibTiff.Classic.Compression.CCITTFAX3,
+                BitMiracle.LibTiff.Classic.Compression.CCITTRLE);
             PDFFile file = PDFFile.FromFile(pdf);
             Assert.Equal(4, file.ExtractPage(0).ExtractImages().Length);  // a strip each
-            Bitmap image = Assert.Single(file.ExtractPage(1).ExtractImages());
-            AssertColor(image, 104, 50, 0, 0, 0);
-            AssertColor(image, 4, 50, 255, 255, 255);
+            for (int frame = 1; frame < 3; frame++)
+            {
+                Bitmap image = Assert.Single(file.ExtractPage(frame).ExtractImages());
+                AssertColor(image, 56 + 48 * frame, 50, 0, 0, 0);
+                AssertColor(image, 4, 50, 255, 255, 255);
+            }
         }
     }
 }

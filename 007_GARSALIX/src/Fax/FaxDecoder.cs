@@ -15,6 +15,7 @@ namespace Fax
 		private byte[] data;
 		private int k;
 		private bool byteAlign;
+		private bool endOfLine;
 		private bool lsbFirst;
 		private int width;
 		private int height;
@@ -25,6 +26,7 @@ namespace Fax
 			this.data = data;
 			this.k = k;
 			this.byteAlign = byteAlign;
+			this.endOfLine = endOfLine;
 			this.lsbFirst = lsbFirst;
 			this.width = width;
 			this.height = height;
@@ -49,6 +51,9 @@ namespace Fax
 				writer.SetField(TiffTag.FILLORDER, lsbFirst ? FillOrder.LSB2MSB : FillOrder.MSB2LSB);
 				if (k < 0)
 					writer.SetField(TiffTag.COMPRESSION, TiffCompression.CCITTFAX4);
+				// One-dimensional rows that start on byte boundaries without end-of-line codes are TIFF's modified Huffman.
+				else if (k == 0 && byteAlign && !endOfLine)
+					writer.SetField(TiffTag.COMPRESSION, TiffCompression.CCITTRLE);
 				else
 				{
 					writer.SetField(TiffTag.COMPRESSION, TiffCompression.CCITTFAX3);

@@ -902,9 +902,8 @@ namespace Fax
                          if (j == null) j = (decodeParms[i] as PdfStreamObject).GetDictionary();
                          ccitt.InvertColors = j.GetBool("/BlackIs1", false);
                          if ((d[0] as PdfNumber).Value == 1.0) ccitt.InvertColors = !ccitt.InvertColors;
-                         ccitt.LsbFirst = j.GetBool("/EncodedByteAlign", false);
-                         ccitt.PadRows = j.GetBool("/EndOfLine", false);
-                         ccitt.EolPresent = j.GetBool("/EndOfBlock", true);
+                         ccitt.PadRows = j.GetBool("/EncodedByteAlign", false);
+                         ccitt.EolPresent = j.GetBool("/EndOfLine", false);
                          int K = j.GetInt("/K", 0);
                          if (K < 0) ccitt.Compression = FaxCompression.TWODIMENSIONAL;
                          if (K == 0) ccitt.Compression = FaxCompression.ONEDIMENSIONAL;
