@@ -111,8 +111,8 @@ namespace Fax
 
 			int photometricInterp = 0;
 			int comp = 4;
-			// Both RLE and 1D G3 are written as compression 3. G3 1D sets T4Options to 5 rather
-			// than 4.
+			// Both RLE and 1D G3 are written as compression 3. 1D G3 sets T4Options to 4; mixed
+			// (2D) G3 sets bit 0 too, giving 5.
 			if((int)compression == (int)FaxCompression.ONEDIMENSIONAL || compression == FaxCompression.MIXEDDIMENSIONAL)
 			{
 				comp = 3;

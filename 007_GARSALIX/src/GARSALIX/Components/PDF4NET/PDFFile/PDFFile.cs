@@ -83,8 +83,8 @@ namespace GARSALIX.Components.PDF4NET.PDFFile
         {
             get
             {
-                // Only the direct /Kids of the root page tree are counted. In a nested page tree
-                // this is the number of top-level nodes, not necessarily the number of leaf pages.
+                // The direct /Kids of the root page tree are counted: the parser flattens a nested
+                // page tree on load, so they are the leaf pages.
                 // Throws if the catalog has no /Pages dictionary.
                 PDFDictionary pageTree = _parser.DocumentCatalog.Dictionary.GetDictionary("/Pages", null);
                 PDFArray kids = pageTree.GetArray("/Kids", null);
