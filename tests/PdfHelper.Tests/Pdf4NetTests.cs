@@ -205,6 +205,16 @@ namespace PdfHelper.Tests
                 Assert.Contains(expected, read);
         }
 
+        // a false if drops its procedure, so a later ifelse runs its own two
+        [Fact]
+        public void Type4Function_AnIfelseAfterAFalseIf_RunsItsOwnProcedures()
+        {
+            var function = new PDFType4Function(System.Text.Encoding.ASCII.GetBytes("{ 0 { 5 } if 1 { 7 } { 9 } ifelse }"))
+                { Domain = new double[] { 0, 1 }, Range = new double[] { 0, 10, 0, 10 } };
+            var evaluate = typeof(PDFType4Function).GetMethod("Evaluate4", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance);
+            Assert.Equal(new double[] { 0.5, 7 }, (double[])evaluate.Invoke(function, new object[] { new double[] { 0.5 } }));
+        }
+
         [Fact]
         public void SeparationColours_WriteTheInk_AndRenderInItsProcessColour()
         {

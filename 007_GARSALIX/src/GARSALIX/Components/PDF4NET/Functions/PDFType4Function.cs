@@ -359,14 +359,14 @@ namespace GARSALIX.Components.PDF4NET.Functions
 				else if(op== "if") 
 				{
 					int test = (int)stack.Pop();
-					// Only exactly 1 counts as true; any other value skips the procedure and
-					// leaves the stored bodies in place.
+					// Only exactly 1 counts as true; any other value skips the procedure. The
+					// stored bodies are cleared either way.
 					if (test == 1 && operationProcedures.Count>0) 
 					{
 						byte[] psSubCode= CharacterMap.TextEncoding.GetBytes(operationProcedures[0]);
 						RunProcedure(psSubCode, stack);
-						operationProcedures.Clear();
 					}
+					operationProcedures.Clear();
 				} 
 				else if(op== "ifelse") 
 				{
