@@ -87,17 +87,19 @@ namespace PdfHelper.Tests
         }
 
         // Planet's digits are PostNet's with the tall and short bars swapped: the weights 7, 4, 2, 1, 0 of the short
-        // bars add up to the digit (11 to 0), between two tall frame bars
+        // bars add up to the digit (11 to 0), between two tall frame bars; 11 or 13 digits and the check digit make 12 or 14,
+        // in PDF4NET's class and in the viewer's
         [Fact]
         public void Planet_DrawsTheUspsTable()
         {
-            using (Bitmap image = Draw(new PDFPlanetBarcode("123456789012")))
+            Assert.Equal("1234567890123", new Viewer.PDFPlanetBarcode("1234567890123").Data);
+            using (Bitmap image = Draw(new PDFPlanetBarcode("12345678901")))
             {
                 List<int[]> bars = Bars(image, 40);
                 int middle = (bars.Min(b => b[0]) + bars.Max(b => b[0])) / 2;
                 bool[] low = bars.Select(b => b[0] > middle).ToArray();
                 Assert.False(low[0] || low.Last());
-                Assert.Equal("1234567890122", string.Concat(Enumerable.Range(0, (low.Length - 2) / 5)
+                Assert.Equal("123456789014", string.Concat(Enumerable.Range(0, (low.Length - 2) / 5)
                     .Select(d => new[] { 7, 4, 2, 1, 0 }.Where((w, i) => low[1 + 5 * d + i]).Sum() % 11)));
             }
         }

@@ -55,8 +55,8 @@ namespace GARSALIX.Components.PDF4NET.Graphics.Barcodes
 			this.stopSymbol = '*';
 			this.enableCheckSum = true;
 			this.allowedSymbols = "0123456789";
-			// Only 12 or 14 data digits are accepted, before the check digit is added.
-			this.requiredLength = new int[]{12, 14};
+			// Only 11 or 13 data digits are accepted; the check digit makes 12 or 14.
+			this.requiredLength = new int[]{11, 13};
 
 			// Set the symbols for each character
 			this.barcodeSymbols['0'] = new StandardBarcodeSymbol('0', 0, new byte[]{1, 1, 2, 2, 2});

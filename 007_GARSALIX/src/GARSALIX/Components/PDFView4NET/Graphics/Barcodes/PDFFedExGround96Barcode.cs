@@ -1164,11 +1164,11 @@ namespace GARSALIX.Components.PDFView4NET.Graphics.Barcodes
             this.startSymbol = (this.stopSymbol = '*');
             this.enableCheckSum = true;
             this.allowedSymbols = "0123456789";
-            // Only 12- or 14-digit inputs are accepted. The check digit comes on top of these.
+            // Only 11- or 13-digit inputs are accepted. The check digit makes 12 or 14.
             this.requiredLength = new int[]
             {
-                12,
-                14
+                11,
+                13
             };
             this.barcodeSymbols['0'] = new BarcodeInternals.HeightBarSymbol('0', 0, new byte[]
             {
