@@ -215,6 +215,26 @@ namespace PdfHelper.Tests
             Assert.Equal(new double[] { 0.5, 7 }, (double[])evaluate.Invoke(function, new object[] { new double[] { 0.5 } }));
         }
 
+        // a field's simple TrueType font of base encoding MacRoman gets the MacRoman codes, in PDF4NET's document and in the viewer's
+        [Fact]
+        public void FieldValue_InAMacRomanTrueTypeFont_KeepsItsAccents()
+        {
+            string form = HandPdf("form.pdf", "<< /Type /Catalog /Pages 2 0 R /AcroForm << /Fields [4 0 R] /DR << /Font << /F1 5 0 R >> >> >> >>",
+                "<< /Type /Pages /Kids [3 0 R] /Count 1 >>", "<< /Type /Page /Parent 2 0 R /MediaBox [0 0 612 792] /Annots [4 0 R] >>",
+                "<< /Type /Annot /Subtype /Widget /FT /Tx /T (name) /Rect [50 700 300 720] /P 3 0 R /DA (/F1 12 Tf 0 g) >>",
+                "<< /Type /Font /Subtype /TrueType /BaseFont /Arial /Encoding /MacRomanEncoding /FontDescriptor 6 0 R >>",
+                "<< /Type /FontDescriptor /FontName /Arial /Flags 32 /FontBBox [-665 -325 2000 1006] /ItalicAngle 0 /Ascent 905 /Descent -212 /CapHeight 716 /StemV 80 >>");
+            var document = new PDFDocument(form);
+            document.Form.Fields["name"].Value = "Caf\u00e9";
+            document.Save(PathOf("filled.pdf"));
+            var viewer = new GARSALIX.Components.PDFView4NET.PDFDocument();
+            viewer.Load(form);
+            viewer.Form.Fields["name"].Value = "Caf\u00e9";
+            viewer.Save(PathOf("viewer.pdf"));
+            Assert.Contains("Caf\u00e9", Text(PathOf("filled.pdf")));
+            Assert.Contains("Caf\u00e9", Text(PathOf("viewer.pdf")));
+        }
+
         [Fact]
         public void SeparationColours_WriteTheInk_AndRenderInItsProcessColour()
         {

@@ -408,7 +408,8 @@ namespace GARSALIX.Components.PDFView4NET.Graphics.Fonts
 
 			if(IsTrueType() == true)
 			{
-				// Simple TrueType fonts draw a literal string of single bytes in code page 1252.
+				// Simple TrueType fonts draw a literal string of single bytes in code page 1252, or
+				// in MacRoman when that is the base encoding.
 				text				= "(" + this.EscapeText(text) + ")";
 				System.Text.Encoding winEnc		= System.Text.Encoding.GetEncoding(1252);
 				bytesToDraw			= winEnc.GetBytes(text);
@@ -422,6 +423,7 @@ namespace GARSALIX.Components.PDFView4NET.Graphics.Fonts
 
 				if(BaseEncoding == "/MacRomanEncoding")
 				{
+					bytesToDraw			= System.Text.Encoding.GetEncoding(10000).GetBytes(text);
 				}
 			}
 			else
