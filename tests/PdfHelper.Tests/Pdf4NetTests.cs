@@ -341,5 +341,27 @@ namespace PdfHelper.Tests
                 Assert.IsType<PDFInvalidPasswordException>(error.InnerException);
             }
         }
+
+        // the keys have the length of the key size a change of algorithm brings
+        [Fact]
+        public void Security_KeySizeChangedByTheAlgorithm_OpensWithThePassword()
+        {
+            var managers = new[]
+            {
+                new PDFSecurityManager { KeySize = EncryptionKeySize.Use40BitKey },
+                new PDFSecurityManager { EncryptionAlgorithm = EncryptionAlgorithm.AesEnhanced, KeySize = EncryptionKeySize.Use256BitKey },
+            };
+            managers[0].EncryptionAlgorithm = EncryptionAlgorithm.AES;
+            managers[1].EncryptionAlgorithm = EncryptionAlgorithm.RC4;
+            for (int i = 0; i < managers.Length; i++)
+            {
+                string file = PathOf("secured" + i + ".pdf");
+                PDFDocument document = TextDocument("Secret text");
+                managers[i].UserPassword = System.Text.Encoding.ASCII.GetBytes("user");
+                document.SecurityManager = managers[i];
+                document.Save(file);
+                Assert.Contains("Secret text", Text(file, "user"));
+            }
+        }
     }
 }

@@ -113,8 +113,8 @@ namespace GARSALIX.Components.PDF4NET.Security
                     this._algorithm = value;
                     // Switching to AES always falls back to 128-bit, even from 256-bit; callers
                     // wanting 256-bit must set KeySize after the algorithm.
-                    if (this._algorithm == EncryptionAlgorithm.AES) this._encryptionKeySize = EncryptionKeySize.Use128BitKey;
-                    if (this._algorithm == EncryptionAlgorithm.RC4 && this._encryptionKeySize == EncryptionKeySize.Use256BitKey) this._encryptionKeySize = EncryptionKeySize.Use128BitKey;
+                    if (this._algorithm == EncryptionAlgorithm.AES) this.KeySize = EncryptionKeySize.Use128BitKey;
+                    if (this._algorithm == EncryptionAlgorithm.RC4 && this._encryptionKeySize == EncryptionKeySize.Use256BitKey) this.KeySize = EncryptionKeySize.Use128BitKey;
                 }
             }
         }
