@@ -342,14 +342,16 @@ namespace PdfHelper.Tests
             }
         }
 
-        // the keys have the length of the key size a change of algorithm brings
+        // the keys have the length of the key size a change of algorithm brings, and RC4 with metadata left clear the 128 bits its
+        // V4 dictionary declares
         [Fact]
-        public void Security_KeySizeChangedByTheAlgorithm_OpensWithThePassword()
+        public void Security_KeySizeChangedByTheAlgorithm_OrMetadataLeftClear_OpensWithThePassword()
         {
             var managers = new[]
             {
                 new PDFSecurityManager { KeySize = EncryptionKeySize.Use40BitKey },
                 new PDFSecurityManager { EncryptionAlgorithm = EncryptionAlgorithm.AesEnhanced, KeySize = EncryptionKeySize.Use256BitKey },
+                new PDFSecurityManager { KeySize = EncryptionKeySize.Use40BitKey, EncryptMetadata = false },
             };
             managers[0].EncryptionAlgorithm = EncryptionAlgorithm.AES;
             managers[1].EncryptionAlgorithm = EncryptionAlgorithm.RC4;

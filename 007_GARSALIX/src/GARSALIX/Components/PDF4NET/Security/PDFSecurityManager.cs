@@ -321,6 +321,10 @@ namespace GARSALIX.Components.PDF4NET.Security
         internal void SetupEncryption(byte[] ownerKey)
 		{
             _md5Hasher = new Md5Hasher();
+            // RC4 with unencrypted metadata is written as V4/R4 with a 128-bit key (see
+            // BuildEncryptDictionary), so the keys of a save are derived at that size; a file
+            // read (ownerKey given) keeps the size of its /Length.
+            if (ownerKey == null && this._algorithm == EncryptionAlgorithm.RC4 && !this.encryptMetadata) this.KeySize = EncryptionKeySize.Use128BitKey;
 			if (this._encryptionKeySize != EncryptionKeySize.Use256BitKey)
 			{
 				ConcatenatePasswords();
