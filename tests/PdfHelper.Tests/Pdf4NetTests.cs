@@ -364,6 +364,12 @@ namespace PdfHelper.Tests
                 document.Save(file);
                 Assert.Contains("Secret text", Text(file, "user"));
             }
+            var viewer = new GARSALIX.Components.PDFView4NET.PDFDocument();  // the viewer's own security
+            viewer.Load(GhostscriptPdf("clear.pdf", null, "Secret text"));
+            viewer.SecurityManager = new GARSALIX.Components.PDFView4NET.PDFSecurityManager
+                { UserPassword = System.Text.Encoding.ASCII.GetBytes("user"), KeySize = GARSALIX.Components.PDFView4NET.EncryptionKeySize.Use40BitKey, EncryptMetadata = false };
+            viewer.Save(PathOf("viewer.pdf"));
+            Assert.Contains("Secret text", Text(PathOf("viewer.pdf"), "user"));
         }
     }
 }

@@ -399,6 +399,10 @@ namespace Cryptography
 		internal void ComputeEncryptionKeys(byte[] ownerValue)
 		{
 			this.md5 = new SymmetricTransform();
+			// RC4 with unencrypted metadata is written as V4/R4 with a 128-bit key (see
+			// BuildEncryptDictionary), so the keys of a save are derived at that size; a file
+			// read (ownerValue given) keeps the size of its /Length.
+			if (ownerValue == null && this.localEncryptionAlgo == EncryptionMethod.RC4 && !this.localizeMetadata) this.KeySize = KeyBits.Bits128;
 
 			if (this.localKeySize != KeyBits.Bits256)
 			{
