@@ -2,6 +2,7 @@ using System;
 using System.Drawing;
 using System.Drawing.Imaging;
 using System.IO;
+using System.Linq;
 using System.Text.RegularExpressions;
 using GARSALIX.Components.PDF4NET;
 using GARSALIX.Components.PDF4NET.Forms;
@@ -299,6 +300,22 @@ namespace PdfHelper.Tests
             extracted.Pages.Add(PDFFile.FromFile(note).ExtractPage(0));
             extracted.Save(PathOf("extracted.pdf"));
             Assert.Contains("/Contents (Pages 2\u00844)", Raw(PathOf("extracted.pdf")));
+        }
+
+        // a page's rectilinear measure is read with its number formats
+        [Fact]
+        public void ExtractPage_ReadsTheRectilinearMeasureOfAViewport()
+        {
+            string measured = HandPdf("measured.pdf", "<< /Type /Catalog /Pages 2 0 R >>", "<< /Type /Pages /Kids [3 0 R] /Count 1 >>",
+                "<< /Type /Page /Parent 2 0 R /MediaBox [0 0 612 792] /VP [<< /Type /Viewport /BBox [0 0 300 300] /Measure << /Type /Measure " +
+                "/Subtype /RL /R (1 in = 1 mi) /X [<< /Type /NumberFormat /U (mi) /C 0.0002 >>] /D [<< /U (mi) /C 1 >> << /U (ft) /C 5280 >>] " +
+                "/A [<< /U (sq mi) /C 1 >>] >> >>] >>");
+            var measure = Assert.IsType<GARSALIX.Components.PDF4NET.Measures.PDFRectilinearMeasure>(PDFFile.FromFile(measured).ExtractPage(0).Viewports[0].Measure);
+            Assert.Equal("1 in = 1 mi", measure.ScaleRatio);
+            Assert.Equal("mi", measure.X[0].Unit);
+            Assert.Equal(new[] { "mi", "ft" }, measure.Distance.Select(f => f.Unit));
+            Assert.Equal("sq mi", measure.Area[0].Unit);
+            Assert.Null(measure.Y);
         }
 
         // a short script set after a long, compressed one is stored without the long one's /Filter

@@ -33,7 +33,7 @@ namespace GARSALIX.Components.PDF4NET.Measures
 		}
 
 		/// <summary>
-		/// Only the /GEO subtype is recognised; any other subtype, or a missing one, gives null.
+		/// Only the /GEO and /RL subtypes are recognised; any other subtype, or a missing one, gives null.
 		/// </summary>
 		internal static PDFMeasure CreateMeasure(PDFDictionary cosMeasure)
 		{
@@ -42,6 +42,8 @@ namespace GARSALIX.Components.PDF4NET.Measures
 			if(subtype!=null)
 				if(subtype.Value=="/GEO")
 					measure=new PDFGeospatialMeasure(cosMeasure);
+				else if(subtype.Value=="/RL")
+					measure=new PDFRectilinearMeasure(cosMeasure);
 			
 			return measure;
 		}

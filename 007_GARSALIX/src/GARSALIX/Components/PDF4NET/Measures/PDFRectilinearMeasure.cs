@@ -36,9 +36,15 @@ namespace GARSALIX.Components.PDF4NET.Measures
         /// </summary>
         internal PDFRectilinearMeasure(Cos.PDFDictionary cosMeasure)
         {
-            // The format collection fields are not filled from the dictionary, so X, Y, Distance,
-            // Area, Angle and Slope read null after loading.
+            // The format collections are loaded from the arrays present; an absent one reads null.
             this.cosMeasure = new Cos.PDFCosObject(cosMeasure);
+            Cos.PDFArray cosFormats;
+            if ((cosFormats = cosMeasure.GetArray("/X", null)) != null) xCoordinates = new PDFNumberFormatCollection(cosFormats);
+            if ((cosFormats = cosMeasure.GetArray("/Y", null)) != null) yCoordinates = new PDFNumberFormatCollection(cosFormats);
+            if ((cosFormats = cosMeasure.GetArray("/D", null)) != null) distances = new PDFNumberFormatCollection(cosFormats);
+            if ((cosFormats = cosMeasure.GetArray("/A", null)) != null) areas = new PDFNumberFormatCollection(cosFormats);
+            if ((cosFormats = cosMeasure.GetArray("/T", null)) != null) angles = new PDFNumberFormatCollection(cosFormats);
+            if ((cosFormats = cosMeasure.GetArray("/S", null)) != null) slopes = new PDFNumberFormatCollection(cosFormats);
         }
 
         /// <summary>
