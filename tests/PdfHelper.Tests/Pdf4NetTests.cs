@@ -338,6 +338,7 @@ namespace PdfHelper.Tests
             {
                 Tuple.Create(EncryptionAlgorithm.RC4, EncryptionKeySize.Use40BitKey), Tuple.Create(EncryptionAlgorithm.RC4, EncryptionKeySize.Use128BitKey),
                 Tuple.Create(EncryptionAlgorithm.AES, EncryptionKeySize.Use128BitKey), Tuple.Create(EncryptionAlgorithm.AesEnhanced, EncryptionKeySize.Use256BitKey),
+                Tuple.Create(EncryptionAlgorithm.AesEnhanced, EncryptionKeySize.Use128BitKey),
             };
             byte[] user = System.Text.Encoding.ASCII.GetBytes("user");
             foreach (var setting in settings)

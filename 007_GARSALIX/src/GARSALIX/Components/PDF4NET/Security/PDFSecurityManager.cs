@@ -42,8 +42,8 @@ namespace GARSALIX.Components.PDF4NET.Security
 			0x2e, 0x2e, 0x00, 0xb6, 0xd0, 0x68, 0x3e, 0x80, 0x2f, 0x0c, 0xa9, 0xfe, 0x64, 0x53, 0x69, 0x7a};
 
         /// <summary>
-        /// Appended to the MD5 input only when the algorithm is AES, so AES-128 and RC4 derive
-        /// different object keys from the same file key.
+        /// Appended to the MD5 input only when the algorithm is AES (enhanced too), so AES-128 and
+        /// RC4 derive different object keys from the same file key.
         /// </summary>
         private byte[] salt = new byte[] { 0x73, 0x41, 0x6C, 0x54 /* sAlT */ };
         /// <summary>
@@ -893,7 +893,7 @@ namespace GARSALIX.Components.PDF4NET.Security
 			MemoryStream stream=new MemoryStream();
 			stream.Write(this.encryptionKeySource,0,this.encryptionKeySource.Length);
 			stream.Write(buffer,0,buffer.Length);
-			if (this._algorithm == EncryptionAlgorithm.AES) stream.Write(this.salt,0,this.salt.Length);
+			if (this._algorithm != EncryptionAlgorithm.RC4) stream.Write(this.salt,0,this.salt.Length);
 			byte[] tmp=this._md5Hasher.ComputeMD5Hash(stream.ToArray());
 			byte[] ret=new byte[objectKeyLength];
 			Array.Copy(tmp,0,ret,0,objectKeyLength);
