@@ -360,8 +360,8 @@ namespace PdfHelper.Tests
             }
         }
 
-        // the keys have the length of the key size a change of algorithm brings, and RC4 with metadata left clear the 128 bits its
-        // V4 dictionary declares
+        // the keys have the length of the key size a change of algorithm brings (AES, enhanced too, takes no 40 bits), and RC4
+        // with metadata left clear the 128 bits its V4 dictionary declares
         [Fact]
         public void Security_KeySizeChangedByTheAlgorithm_OrMetadataLeftClear_OpensWithThePassword()
         {
@@ -370,9 +370,12 @@ namespace PdfHelper.Tests
                 new PDFSecurityManager { KeySize = EncryptionKeySize.Use40BitKey },
                 new PDFSecurityManager { EncryptionAlgorithm = EncryptionAlgorithm.AesEnhanced, KeySize = EncryptionKeySize.Use256BitKey },
                 new PDFSecurityManager { KeySize = EncryptionKeySize.Use40BitKey, EncryptMetadata = false },
+                new PDFSecurityManager { KeySize = EncryptionKeySize.Use40BitKey },
             };
             managers[0].EncryptionAlgorithm = EncryptionAlgorithm.AES;
             managers[1].EncryptionAlgorithm = EncryptionAlgorithm.RC4;
+            managers[3].EncryptionAlgorithm = EncryptionAlgorithm.AesEnhanced;
+            Assert.Throws<ArgumentOutOfRangeException>(() => managers[3].KeySize = EncryptionKeySize.Use40BitKey);
             for (int i = 0; i < managers.Length; i++)
             {
                 string file = PathOf("secured" + i + ".pdf");

@@ -115,6 +115,7 @@ namespace GARSALIX.Components.PDF4NET.Security
                     // wanting 256-bit must set KeySize after the algorithm.
                     if (this._algorithm == EncryptionAlgorithm.AES) this.KeySize = EncryptionKeySize.Use128BitKey;
                     if (this._algorithm == EncryptionAlgorithm.RC4 && this._encryptionKeySize == EncryptionKeySize.Use256BitKey) this.KeySize = EncryptionKeySize.Use128BitKey;
+                    if (this._algorithm == EncryptionAlgorithm.AesEnhanced && this._encryptionKeySize == EncryptionKeySize.Use40BitKey) this.KeySize = EncryptionKeySize.Use128BitKey;
                 }
             }
         }
@@ -163,7 +164,7 @@ namespace GARSALIX.Components.PDF4NET.Security
             get { return this._encryptionKeySize; }
             set
             {
-                if (this._algorithm == EncryptionAlgorithm.AES && value == EncryptionKeySize.Use40BitKey) throw new ArgumentOutOfRangeException("KeySize", "AES encryption supports only 128bit and 256bit keys.");
+                if (this._algorithm != EncryptionAlgorithm.RC4 && value == EncryptionKeySize.Use40BitKey) throw new ArgumentOutOfRangeException("KeySize", "AES encryption supports only 128bit and 256bit keys.");
                 if (this._algorithm == EncryptionAlgorithm.RC4 && value == EncryptionKeySize.Use256BitKey) throw new ArgumentOutOfRangeException("KeySize", "RC4 encryption supports only 40bit and 128bit keys.");
                 this._encryptionKeySize = value;
                 // Key size enum values are bit counts, so 128 gives a 16-byte key and 40 gives 5.
