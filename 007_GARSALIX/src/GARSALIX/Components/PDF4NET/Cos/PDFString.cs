@@ -215,9 +215,9 @@ using System.Collections.Generic;
             PDFString strObj = objectToMatch as PDFString;
             if (strObj == null)
                 return false;
-            // Only the text is compared, so two binary-only strings, whose Value is null, always
-            // match.
-            return strObj.Value == this.Value;
+            // The bytes are compared as well as the text, so two binary-only strings, whose Value
+            // is null, match only when their bytes are equal.
+            return strObj.Value == this.Value && PDFCosObject.EqualBytes(strObj.BinaryValue, this.BinaryValue);
         }
 
         internal override PDFObject GetSelf()
