@@ -6,6 +6,8 @@ using GARSALIX.Components.PDF4NET.Forms;
 using GARSALIX.Components.PDF4NET.Graphics;
 using GARSALIX.Components.PDF4NET.Graphics.Fonts;
 using Xunit;
+using ViewDocument = GARSALIX.Components.PDFView4NET.PDFDocument;
+using ViewListBoxField = GARSALIX.Components.PDFView4NET.Forms.PDFListBoxField;
 
 namespace PdfHelper.Tests
 {
@@ -85,6 +87,35 @@ namespace PdfHelper.Tests
             string file = PathOf("typed.pdf");
             document.Save(file);
             Assert.Equal("Typed", ((PDFDropDownListField)new PDFDocument(file).Form.Fields["drop"]).SelectedValue);
+        }
+
+        // removing an item before the selected one keeps the selection on its item, also through a save;
+        // removing the selected item leaves nothing selected; in both products
+        [Fact]
+        public void ListItems_Removed_SelectionFollowsItsItem()
+        {
+            var document = new PDFDocument();
+            var list = Place(new PDFListBoxField("list"), document.AddPage(), 50, 50, 150, 60);
+            foreach (string name in new[] { "A", "B", "C" })
+                list.Items.Add(new PDFListItem(name, name.ToLower()));
+            list.SelectedIndex = 2;
+            string file = PathOf("list.pdf"), saved = PathOf("saved.pdf");
+            document.Save(file);
+            list.Items.RemoveAt(0);
+            Assert.Equal("c", list.SelectedValue);
+            list.Items.RemoveAt(1);
+            Assert.Null(list.SelectedValue);
+
+            var view = new ViewDocument();
+            view.Load(file);
+            var viewList = (ViewListBoxField)view.Form.Fields["list"];
+            viewList.Items.RemoveAt(0);
+            view.Save(saved);
+            viewList.Items.RemoveAt(1);
+            Assert.Null(viewList.SelectedItem);
+            view = new ViewDocument();
+            view.Load(saved);
+            Assert.Equal("c", ((ViewListBoxField)view.Form.Fields["list"]).SelectedValue);
         }
 
         [Fact]

@@ -84,6 +84,7 @@ namespace GARSALIX.Components.PDF4NET.Forms
 		protected override void RemoveItem(int index)
 		{
 			PDFListItem item = Items[index];
+			int selectedIndex = parent.SelectedIndex;
 
 			if (!isLoading)
 			{
@@ -93,6 +94,12 @@ namespace GARSALIX.Components.PDF4NET.Forms
 				opt.RemoveAt(index);
 			}
 			base.RemoveItem(index);
+			// The selection follows its item: it is cleared when the selected item goes and moves
+			// up one place when an item before it goes.
+			if (index == selectedIndex)
+				parent.SelectedIndex = -1;
+			else if (index < selectedIndex)
+				parent.SelectedIndex = selectedIndex - 1;
 		}
 
 		/// <summary>

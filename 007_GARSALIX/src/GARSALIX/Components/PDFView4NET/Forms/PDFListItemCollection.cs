@@ -57,6 +57,7 @@ namespace GARSALIX.Components.PDFView4NET.Forms
 		protected override void RemoveItem(int index)
 		{
 			PDFListItem item = this.Items[index];
+			int selectedIndex = this.parent.SelectedIndex;
 			if (!readOnly)
             {
                 PdfArray arr = this.parent.GetPdfObject().GetDictionary().GetArray("/Opt", null);
@@ -64,6 +65,12 @@ namespace GARSALIX.Components.PDFView4NET.Forms
             }
 
 			base.RemoveItem(index);
+			// The selection follows its item: it is cleared when the selected item goes and moves
+			// up one place when an item before it goes.
+			if (index == selectedIndex)
+				this.parent.SelectedIndex = -1;
+			else if (index < selectedIndex)
+				this.parent.SelectedIndex = selectedIndex - 1;
 		}
 
         /// <summary>
