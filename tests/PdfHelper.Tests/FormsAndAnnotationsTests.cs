@@ -90,9 +90,9 @@ namespace PdfHelper.Tests
         }
 
         // removing an item before the selected one keeps the selection on its item, also through a save;
-        // removing the selected item leaves nothing selected; in both products
+        // removing the selected item, or clearing the items, leaves nothing selected; in both products
         [Fact]
-        public void ListItems_Removed_SelectionFollowsItsItem()
+        public void ListItems_RemovedOrCleared_SelectionFollowsItsItem()
         {
             var document = new PDFDocument();
             var list = Place(new PDFListBoxField("list"), document.AddPage(), 50, 50, 150, 60);
@@ -105,6 +105,9 @@ namespace PdfHelper.Tests
             Assert.Equal("c", list.SelectedValue);
             list.Items.RemoveAt(1);
             Assert.Null(list.SelectedValue);
+            list.SelectedIndex = 0;
+            list.Items.Clear();
+            Assert.Null(list.SelectedItem);
 
             var view = new ViewDocument();
             view.Load(file);
@@ -113,6 +116,9 @@ namespace PdfHelper.Tests
             view.Save(saved);
             viewList.Items.RemoveAt(1);
             Assert.Null(viewList.SelectedItem);
+            viewList.SelectedIndex = 0;
+            viewList.Items.Clear();
+            Assert.Null(viewList.SelectedValue);
             view = new ViewDocument();
             view.Load(saved);
             Assert.Equal("c", ((ViewListBoxField)view.Form.Fields["list"]).SelectedValue);

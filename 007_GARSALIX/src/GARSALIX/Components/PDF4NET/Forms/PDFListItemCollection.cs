@@ -113,6 +113,9 @@ namespace GARSALIX.Components.PDF4NET.Forms
 				opt.Clear();
 			}
 			base.ClearItems();
+			// With no items left nothing stays selected; a typed value of an editable field stays.
+			if (parent.SelectedIndex != -1)
+				parent.SelectedIndex = -1;
 		}
 
 	}

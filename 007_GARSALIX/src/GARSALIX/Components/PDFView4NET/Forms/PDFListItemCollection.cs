@@ -88,6 +88,9 @@ namespace GARSALIX.Components.PDFView4NET.Forms
             }
 
             base.ClearItems();
+            // With no items left nothing stays selected; a typed value of an editable field stays.
+            if (this.parent.SelectedIndex != -1)
+                this.parent.SelectedIndex = -1;
         }
     }
 }
