@@ -5,6 +5,7 @@ using GARSALIX.Components.PDF4NET.Annotations;
 using GARSALIX.Components.PDF4NET.Forms;
 using GARSALIX.Components.PDF4NET.Graphics;
 using GARSALIX.Components.PDF4NET.Graphics.Fonts;
+using GARSALIX.Components.PDF4NET.Graphics.Shapes;
 using Xunit;
 using ViewDocument = GARSALIX.Components.PDFView4NET.PDFDocument;
 using ViewListBoxField = GARSALIX.Components.PDFView4NET.Forms.PDFListBoxField;
@@ -122,6 +123,23 @@ namespace PdfHelper.Tests
             view = new ViewDocument();
             view.Load(saved);
             Assert.Equal("c", ((ViewListBoxField)view.Form.Fields["list"]).SelectedValue);
+        }
+
+        // a push button's icon is drawn as its layout mode says, also without a caption
+        [Fact]
+        public void PushButton_Icon_DrawnByItsLayout()
+        {
+            var document = new PDFDocument();
+            PDFPage page = document.AddPage();
+            var icon = new PDFFormXObject { Width = 30, Height = 30 };
+            icon.Canvas.DrawRectangle(new PDFBrush(new PDFRgbColor(0, 0, 255)), 0, 0, 30, 30);
+            var widget = (PDFPushButtonWidget)Place(new PDFPushButtonField("only"), page, 50, 100, 100, 80).Widgets[0];
+            widget.Icon = icon;
+            widget.IconLayoutMode = PDFPushButtonIconLayoutMode.IconOnly;
+            string file = PathOf("buttons.pdf");
+            document.Save(file);
+            using (Bitmap image = Poppler(file, 72))
+                AssertColor(image, 100, 140, 0, 0, 255);
         }
 
         [Fact]

@@ -464,9 +464,9 @@ namespace GARSALIX.Components.PDF4NET.Forms
 
 			// draw caption
 			string caption = this.Caption;
-			// With no font or no caption the appearance keeps only background and border. The icon
-			// is not drawn either, even when one is set.
-			if(this.Font == null || string.IsNullOrEmpty(caption))
+			// With no font, or with neither caption nor icon, the appearance keeps only background
+			// and border.
+			if(this.Font == null || (string.IsNullOrEmpty(caption) && this.icon == null))
 				return;
 			Dictionary<string, object> sharedFonts = this.Field.Form != null ? this.Field.Form.Document.SharedObjectsCache : null;
 			PDFFontBase textFont = CharacterMap.GetEncodedFontForText(this.Font, caption, sharedFonts);
