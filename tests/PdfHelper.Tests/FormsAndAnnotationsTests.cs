@@ -125,7 +125,8 @@ namespace PdfHelper.Tests
             Assert.Equal("c", ((ViewListBoxField)view.Form.Fields["list"]).SelectedValue);
         }
 
-        // a push button's icon is drawn as its layout mode says, also without a caption
+        // a push button's icon is drawn as its layout mode says, also without a caption; icon on top puts the
+        // caption below the icon, icon at the bottom above it, both inside the box
         [Fact]
         public void PushButton_Icon_DrawnByItsLayout()
         {
@@ -133,13 +134,32 @@ namespace PdfHelper.Tests
             PDFPage page = document.AddPage();
             var icon = new PDFFormXObject { Width = 30, Height = 30 };
             icon.Canvas.DrawRectangle(new PDFBrush(new PDFRgbColor(0, 0, 255)), 0, 0, 30, 30);
-            var widget = (PDFPushButtonWidget)Place(new PDFPushButtonField("only"), page, 50, 100, 100, 80).Widgets[0];
-            widget.Icon = icon;
-            widget.IconLayoutMode = PDFPushButtonIconLayoutMode.IconOnly;
+            var modes = new[] { PDFPushButtonIconLayoutMode.IconOnly, PDFPushButtonIconLayoutMode.IconTop, PDFPushButtonIconLayoutMode.IconBottom };
+            string[] captions = { "", "Below", "Above" };
+            for (int i = 0; i < 3; i++)
+            {
+                var widget = (PDFPushButtonWidget)Place(new PDFPushButtonField("b" + i), page, 50 + 150 * i, 100, 100, 80).Widgets[0];
+                widget.Caption = captions[i];
+                widget.Icon = icon;
+                widget.IconLayoutMode = modes[i];
+            }
             string file = PathOf("buttons.pdf");
             document.Save(file);
             using (Bitmap image = Poppler(file, 72))
+            {
                 AssertColor(image, 100, 140, 0, 0, 255);
+                int[] top = new int[3], bottom = new int[3];
+                for (int i = 1; i < 3; i++)
+                    for (int y = 100; y < 180; y++)
+                        if (image.GetPixel(100 + 150 * i, y).B > 200 && image.GetPixel(100 + 150 * i, y).R < 60)
+                        {
+                            top[i] = top[i] == 0 ? y : top[i];
+                            bottom[i] = y;
+                        }
+                double[] below = WordBox(file, "Below"), above = WordBox(file, "Above");
+                Assert.InRange((below[1] + below[3]) / 2, bottom[1], 180);
+                Assert.InRange((above[1] + above[3]) / 2, 100, top[2]);
+            }
         }
 
         [Fact]

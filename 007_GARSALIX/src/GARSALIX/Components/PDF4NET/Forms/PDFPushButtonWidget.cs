@@ -542,14 +542,14 @@ namespace GARSALIX.Components.PDF4NET.Forms
 				{
 					case PDFPushButtonIconLayoutMode.NoIcon:
 						break;
-					case PDFPushButtonIconLayoutMode.IconTop:
+					case PDFPushButtonIconLayoutMode.IconBottom:
 						double tempY = (logicalBounds.Height - this.Font.AbsoluteHeight - this.iconSize.Height) / 2;
 						appearance.Canvas.DrawFormXObject(this.icon, (appearance.Width - this.iconSize.Width) / 2, tempY, this.iconSize.Width, this.iconSize.Height, 0, PDFContentMirroring.NoMirroring);
 						// The icon and text are centred together as one block, with the text
 						// baseline placed above the icon.
-						y = tempY + this.iconSize.Height + this.Font.AbsoluteHeight + 1;
+						y = tempY + this.iconSize.Height + 1;
 						break;
-					case PDFPushButtonIconLayoutMode.IconBottom:
+					case PDFPushButtonIconLayoutMode.IconTop:
 						double tempY1 = (logicalBounds.Height - this.Font.AbsoluteHeight - this.iconSize.Height) / 2 + this.Font.AbsoluteHeight + 1;
 						appearance.Canvas.DrawFormXObject(this.icon, (appearance.Width - this.iconSize.Width) / 2, tempY1, this.iconSize.Width, this.iconSize.Height, 0, PDFContentMirroring.NoMirroring);
 						y = tempY1 - this.Font.AbsoluteHeight;
