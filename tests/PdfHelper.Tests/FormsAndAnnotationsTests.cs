@@ -1,3 +1,4 @@
+using System;
 using System.Drawing;
 using GARSALIX.Components.PDF4NET;
 using GARSALIX.Components.PDF4NET.Actions;
@@ -125,8 +126,8 @@ namespace PdfHelper.Tests
             Assert.Equal("c", ((ViewListBoxField)view.Form.Fields["list"]).SelectedValue);
         }
 
-        // a push button's icon is drawn as its layout mode says, also without a caption; icon on top puts the
-        // caption below the icon, icon at the bottom above it, both inside the box
+        // a push button's icon is drawn upright as its layout mode says, also without a caption; icon on top puts
+        // the caption below the icon, icon at the bottom above it, both inside the box
         [Fact]
         public void PushButton_Icon_DrawnByItsLayout()
         {
@@ -134,6 +135,7 @@ namespace PdfHelper.Tests
             PDFPage page = document.AddPage();
             var icon = new PDFFormXObject { Width = 30, Height = 30 };
             icon.Canvas.DrawRectangle(new PDFBrush(new PDFRgbColor(0, 0, 255)), 0, 0, 30, 30);
+            icon.Canvas.DrawRectangle(new PDFBrush(new PDFRgbColor(255, 0, 0)), 0, 0, 30, 10);
             var modes = new[] { PDFPushButtonIconLayoutMode.IconOnly, PDFPushButtonIconLayoutMode.IconTop, PDFPushButtonIconLayoutMode.IconBottom };
             string[] captions = { "", "Below", "Above" };
             for (int i = 0; i < 3; i++)
@@ -149,13 +151,16 @@ namespace PdfHelper.Tests
             {
                 AssertColor(image, 100, 140, 0, 0, 255);
                 int[] top = new int[3], bottom = new int[3];
-                for (int i = 1; i < 3; i++)
+                for (int i = 0; i < 3; i++)
+                {
                     for (int y = 100; y < 180; y++)
-                        if (image.GetPixel(100 + 150 * i, y).B > 200 && image.GetPixel(100 + 150 * i, y).R < 60)
+                        if (Math.Abs(image.GetPixel(100 + 150 * i, y).B - image.GetPixel(100 + 150 * i, y).R) > 200)
                         {
                             top[i] = top[i] == 0 ? y : top[i];
                             bottom[i] = y;
                         }
+                    AssertColor(image, 100 + 150 * i, top[i] + 2, 255, 0, 0); // the icon's red band on top
+                }
                 double[] below = WordBox(file, "Below"), above = WordBox(file, "Above");
                 Assert.InRange((below[1] + below[3]) / 2, bottom[1], 180);
                 Assert.InRange((above[1] + above[3]) / 2, 100, top[2]);

@@ -535,7 +535,8 @@ namespace GARSALIX.Components.PDF4NET.Forms
 					break;
 			}
 			// An icon is only drawn if it has a positive size. Setting IconSize to zero hides it
-			// while keeping /MK /I.
+			// while keeping /MK /I. The appearance stream has its origin at the bottom left, so the
+			// icon is mirrored about the x axis to stand upright, its bottom edge at the given y.
 			if(this.icon != null && this.iconSize.Width > 0 && this.iconSize.Height > 0)
 			{
 				switch(this.IconLayoutMode)
@@ -544,14 +545,14 @@ namespace GARSALIX.Components.PDF4NET.Forms
 						break;
 					case PDFPushButtonIconLayoutMode.IconBottom:
 						double tempY = (logicalBounds.Height - this.Font.AbsoluteHeight - this.iconSize.Height) / 2;
-						appearance.Canvas.DrawFormXObject(this.icon, (appearance.Width - this.iconSize.Width) / 2, tempY, this.iconSize.Width, this.iconSize.Height, 0, PDFContentMirroring.NoMirroring);
+						appearance.Canvas.DrawFormXObject(this.icon, (appearance.Width - this.iconSize.Width) / 2, tempY, this.iconSize.Width, this.iconSize.Height, 0, PDFContentMirroring.XAxisMirroring);
 						// The icon and text are centred together as one block, with the text
 						// baseline placed above the icon.
 						y = tempY + this.iconSize.Height + 1;
 						break;
 					case PDFPushButtonIconLayoutMode.IconTop:
 						double tempY1 = (logicalBounds.Height - this.Font.AbsoluteHeight - this.iconSize.Height) / 2 + this.Font.AbsoluteHeight + 1;
-						appearance.Canvas.DrawFormXObject(this.icon, (appearance.Width - this.iconSize.Width) / 2, tempY1, this.iconSize.Width, this.iconSize.Height, 0, PDFContentMirroring.NoMirroring);
+						appearance.Canvas.DrawFormXObject(this.icon, (appearance.Width - this.iconSize.Width) / 2, tempY1, this.iconSize.Width, this.iconSize.Height, 0, PDFContentMirroring.XAxisMirroring);
 						y = tempY1 - this.Font.AbsoluteHeight;
 						break;
 					case PDFPushButtonIconLayoutMode.IconLeft:
@@ -559,17 +560,17 @@ namespace GARSALIX.Components.PDF4NET.Forms
 						switch(this.Align)
 						{
 							case PDFFieldTextAlign.Left:
-								appearance.Canvas.DrawFormXObject(this.icon, x, tempY2, this.iconSize.Width, this.iconSize.Height, 0, PDFContentMirroring.NoMirroring);
+								appearance.Canvas.DrawFormXObject(this.icon, x, tempY2, this.iconSize.Width, this.iconSize.Height, 0, PDFContentMirroring.XAxisMirroring);
 								// Left alignment draws the icon at the caption start and moves the
 								// text right by the icon width plus a 1-unit gap.
 								x = x + this.iconSize.Width + 1;
 								break;
 							case PDFFieldTextAlign.Center:
-								appearance.Canvas.DrawFormXObject(this.icon, x - this.iconSize.Width / 2, tempY2, this.iconSize.Width, this.iconSize.Height, 0, PDFContentMirroring.NoMirroring);
+								appearance.Canvas.DrawFormXObject(this.icon, x - this.iconSize.Width / 2, tempY2, this.iconSize.Width, this.iconSize.Height, 0, PDFContentMirroring.XAxisMirroring);
 								x = x + this.iconSize.Width / 2 + 1;
 								break;
 							case PDFFieldTextAlign.Right:
-								appearance.Canvas.DrawFormXObject(this.icon, x - this.iconSize.Width - 1, tempY2, this.iconSize.Width, this.iconSize.Height, 0, PDFContentMirroring.NoMirroring);								
+								appearance.Canvas.DrawFormXObject(this.icon, x - this.iconSize.Width - 1, tempY2, this.iconSize.Width, this.iconSize.Height, 0, PDFContentMirroring.XAxisMirroring);								
 								break;
 						}
 						break;
@@ -578,23 +579,23 @@ namespace GARSALIX.Components.PDF4NET.Forms
 						switch(this.Align)
 						{
 							case PDFFieldTextAlign.Left:
-								appearance.Canvas.DrawFormXObject(this.icon, x + this.Font.MeasureString(caption) + 1, tempY3, this.iconSize.Width, this.iconSize.Height, 0, PDFContentMirroring.NoMirroring);								
+								appearance.Canvas.DrawFormXObject(this.icon, x + this.Font.MeasureString(caption) + 1, tempY3, this.iconSize.Width, this.iconSize.Height, 0, PDFContentMirroring.XAxisMirroring);								
 								break;
 							case PDFFieldTextAlign.Center:
 								// Shifts the caption left by half the icon width, so caption and
 								// icon are centred together as a pair.
 								x -= this.iconSize.Width / 2;
-								appearance.Canvas.DrawFormXObject(this.icon, x + this.Font.MeasureString(caption) + 1, tempY3, this.iconSize.Width, this.iconSize.Height, 0, PDFContentMirroring.NoMirroring);								
+								appearance.Canvas.DrawFormXObject(this.icon, x + this.Font.MeasureString(caption) + 1, tempY3, this.iconSize.Width, this.iconSize.Height, 0, PDFContentMirroring.XAxisMirroring);								
 								break;
 							case PDFFieldTextAlign.Right:
 								x -= this.iconSize.Width;
-								appearance.Canvas.DrawFormXObject(this.icon, x + this.Font.MeasureString(caption) + 1, tempY3, this.iconSize.Width, this.iconSize.Height, 0, PDFContentMirroring.NoMirroring);
+								appearance.Canvas.DrawFormXObject(this.icon, x + this.Font.MeasureString(caption) + 1, tempY3, this.iconSize.Width, this.iconSize.Height, 0, PDFContentMirroring.XAxisMirroring);
 								break;
 						}
 						break;
 					case PDFPushButtonIconLayoutMode.IconOnly :
                     case PDFPushButtonIconLayoutMode.IconOverlay:
-						appearance.Canvas.DrawFormXObject(this.icon, (appearance.Width - this.iconSize.Width) / 2, (appearance.Height - this.iconSize.Height) / 2, this.iconSize.Width, this.iconSize.Height, 0, PDFContentMirroring.NoMirroring);
+						appearance.Canvas.DrawFormXObject(this.icon, (appearance.Width - this.iconSize.Width) / 2, (appearance.Height - this.iconSize.Height) / 2, this.iconSize.Width, this.iconSize.Height, 0, PDFContentMirroring.XAxisMirroring);
 						break;
 				}
 			}
