@@ -91,10 +91,10 @@ namespace PdfHelper.Tests
             Assert.Equal("Typed", ((PDFDropDownListField)new PDFDocument(file).Form.Fields["drop"]).SelectedValue);
         }
 
-        // removing an item before the selected one keeps the selection on its item, also through a save;
-        // removing the selected item, or clearing the items, leaves nothing selected; in both products
+        // inserting or removing an item before the selected one keeps the selection on its item, also through a
+        // save; removing the selected item, or clearing the items, leaves nothing selected; in both products
         [Fact]
-        public void ListItems_RemovedOrCleared_SelectionFollowsItsItem()
+        public void ListItems_InsertedRemovedOrCleared_SelectionFollowsItsItem()
         {
             var document = new PDFDocument();
             var list = Place(new PDFListBoxField("list"), document.AddPage(), 50, 50, 150, 60);
@@ -103,6 +103,9 @@ namespace PdfHelper.Tests
             list.SelectedIndex = 2;
             string file = PathOf("list.pdf"), saved = PathOf("saved.pdf");
             document.Save(file);
+            list.Items.Insert(0, new PDFListItem("Z", "z"));
+            Assert.Equal("c", list.SelectedValue);
+            list.Items.RemoveAt(0);
             list.Items.RemoveAt(0);
             Assert.Equal("c", list.SelectedValue);
             list.Items.RemoveAt(1);
@@ -114,6 +117,9 @@ namespace PdfHelper.Tests
             var view = new ViewDocument();
             view.Load(file);
             var viewList = (ViewListBoxField)view.Form.Fields["list"];
+            viewList.Items.Insert(2, new GARSALIX.Components.PDFView4NET.Forms.PDFListItem("Z", "z"));
+            Assert.Equal("c", viewList.SelectedValue);
+            viewList.Items.RemoveAt(2);
             viewList.Items.RemoveAt(0);
             view.Save(saved);
             viewList.Items.RemoveAt(1);

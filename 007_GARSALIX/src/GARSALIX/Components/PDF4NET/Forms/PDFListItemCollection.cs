@@ -51,6 +51,9 @@ namespace GARSALIX.Components.PDF4NET.Forms
 				opt.Insert(index, item);
 			}
 			base.InsertItem(index, newItem);
+			// The selection stays on its item when one is inserted at or before it.
+			if (index <= parent.SelectedIndex)
+				parent.SelectedIndex = parent.SelectedIndex + 1;
 		}
 
 		/// <summary>

@@ -37,6 +37,9 @@ namespace GARSALIX.Components.PDFView4NET.Forms
             }
 
 			base.InsertItem(index, newItem);
+			// The selection stays on its item when one is inserted at or before it.
+			if (index <= this.parent.SelectedIndex)
+				this.parent.SelectedIndex = this.parent.SelectedIndex + 1;
 		}
 
 		protected override void SetItem(int index, PDFListItem newItem)
