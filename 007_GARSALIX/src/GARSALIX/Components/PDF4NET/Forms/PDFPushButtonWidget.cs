@@ -607,7 +607,7 @@ namespace GARSALIX.Components.PDF4NET.Forms
 				// whatever the thread culture is.
 				string textPoint = string.Format(CultureInfo.InvariantCulture, "{0:0.######} {1:0.######} Td\n", x, y);
 				global::StreamFilters.StreamDecoder.WriteString(appearance.Canvas.RawStream.InternalStream, textPoint);				
-				byte[] captionBuffer = this.Font.GetEncodedBytes(caption);
+				byte[] captionBuffer = textFont.GetEncodedBytes(caption);
 				appearance.Canvas.RawStream.InternalStream.Write(captionBuffer, 0, captionBuffer.Length);				
 				global::StreamFilters.StreamDecoder.WriteString(appearance.Canvas.RawStream.InternalStream, " Tj\n");
 				global::StreamFilters.StreamDecoder.WriteString(appearance.Canvas.RawStream.InternalStream, "ET\n");
