@@ -754,8 +754,7 @@ namespace brarenia.DocumentWorker.Config
             }
             Log.DebugFormat("Start creating outputfile '{0}'.", tempOutputFile);
             // File.Create truncates an existing file before anything is written. If the save below
-            // throws, the error is only logged: the created file stays, possibly empty, and the
-            // method returns normally.
+            // throws, the error is logged and passed on: the created file stays, possibly empty.
             using (System.IO.Stream stream = System.IO.File.Create(tempOutputFile))
             {
                 try
@@ -824,6 +823,7 @@ namespace brarenia.DocumentWorker.Config
                 catch (Exception e)
                 {
                     Log.Error(e);
+                    throw;
                 }
             }
             Log.InfoFormat("New file will be storaged at '{0}'", workerValues.OutputFileName);
@@ -922,8 +922,8 @@ namespace brarenia.DocumentWorker.Config
             }
             catch
             {
-                // Mapped to -11 by FullService(string). A failed save inside CreateOutPutFile is
-                // already caught there and does not reach this.
+                // Mapped to -11 by FullService(string), also when the save inside CreateOutPutFile
+                // fails.
                 throw new Exception("ErrorCreateOutputFile");
             }
         }

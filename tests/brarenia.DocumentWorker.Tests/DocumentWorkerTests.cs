@@ -262,6 +262,12 @@ namespace brarenia.DocumentWorker.Tests
             File.Copy(template, values.InputFile);
             Assert.Equal(-11, RunJob(values.ToJsonString()));
 
+            // A letter the PDF export cannot write fails the save: both service overloads report it.
+            values = Values("umlaut.pdf", brareniaOutPutFileType.pdf);
+            values.TextValues[0].FieldValueString = "J\u00fcrgen";
+            Assert.Equal(-11, RunJob(values.ToJsonString()));
+            Assert.Equal(-10, new brareniaDocumentWorkerBase().FullService(values, false));
+
             Assert.Throws<ArgumentNullException>(() => new brareniaDocumentWorkerBase().ReplaceText());
         }
 
