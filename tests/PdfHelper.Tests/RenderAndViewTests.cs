@@ -73,6 +73,16 @@ namespace PdfHelper.Tests
                 }
         }
 
+        // The page bitmap the viewer's thumbnails are drawn from
+        static Bitmap PageBitmap(string pdf)
+        {
+            var document = new ViewDocument();
+            document.Load(pdf);
+            const System.Reflection.BindingFlags Internal = System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance;
+            object engine = typeof(ViewDocument).GetMethod("GetEngineDocument", Internal).Invoke(document, null);
+            return (Bitmap)engine.GetType().GetMethod("CreatePageBitmap", Internal).Invoke(engine, new object[] { 0, 72d, false });
+        }
+
         // The page bitmap the viewer's thumbnails are drawn from paints a form drawn at half opacity at pdftoppm's half tint
         [Fact]
         public void View4Net_PageBitmap_PaintsAHalfOpaqueFormAsPdftoppmDoes()
@@ -81,11 +91,42 @@ namespace PdfHelper.Tests
                 "<< /Type /Page /Parent 2 0 R /MediaBox [0 0 612 792] /Contents 4 0 R /Resources << /ExtGState << /GS0 << /ca 0.5 >> >> /XObject << /Fm0 5 0 R >> >> >>",
                 Stream("", "/GS0 gs /Fm0 Do"),
                 Stream("/Type /XObject /Subtype /Form /BBox [0 0 612 792]", "0 0 1 rg 72 600 100 100 re f"));
-            var document = new ViewDocument();
-            document.Load(pdf);
-            const System.Reflection.BindingFlags Internal = System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance;
-            object engine = typeof(ViewDocument).GetMethod("GetEngineDocument", Internal).Invoke(document, null);
-            using (Bitmap expected = Poppler(pdf, 72), image = (Bitmap)engine.GetType().GetMethod("CreatePageBitmap", Internal).Invoke(engine, new object[] { 0, 72d, false }))
+            using (Bitmap expected = Poppler(pdf, 72), image = PageBitmap(pdf))
+            {
+                Color c = expected.GetPixel(122, 142);
+                AssertColor(image, 122, 142, c.R, c.G, c.B);
+            }
+        }
+
+        // A form's fill by palette index 2 of an /Indexed space (blue) and in /Lab with a negative a* (green), as pdftoppm paints them
+        string ColourPdf(string fill)
+        {
+            return HandPdf("colour.pdf", "<< /Type /Catalog /Pages 2 0 R >>", "<< /Type /Pages /Kids [3 0 R] /Count 1 >>",
+                "<< /Type /Page /Parent 2 0 R /MediaBox [0 0 612 792] /Contents 4 0 R /Resources << /XObject << /Fm0 5 0 R >> >> >>",
+                Stream("", "/Fm0 Do"),
+                Stream("/Type /XObject /Subtype /Form /BBox [0 0 612 792] /Resources << /ColorSpace << /CS0 [/Indexed /DeviceRGB 2 <FF000000FF000000FF>]"
+                    + " /CS1 [/Lab << /WhitePoint [0.9505 1 1.089] /Range [-100 100 -100 100] >>] >> >>", fill + " 72 600 100 100 re f"));
+        }
+
+        [Theory]
+        [InlineData("/CS0 cs 2 sc")]
+        [InlineData("/CS1 cs 50 -60 30 sc")]
+        public void Render4Net_PageImage_PaintsIndexedAndLabFillsAsPdftoppmDoes(string fill)
+        {
+            string pdf = ColourPdf(fill);
+            using (PDFFile file = PDFFile.Open(pdf))
+            using (Bitmap expected = Poppler(pdf, 72), image = file.GetPageImage(0, 72))
+            {
+                Color c = expected.GetPixel(122, 142);
+                AssertColor(image, 122, 142, c.R, c.G, c.B);
+            }
+        }
+
+        [Fact]
+        public void View4Net_PageBitmap_PaintsALabFillAsPdftoppmDoes()
+        {
+            string pdf = ColourPdf("/CS1 cs 50 -60 30 sc");
+            using (Bitmap expected = Poppler(pdf, 72), image = PageBitmap(pdf))
             {
                 Color c = expected.GetPixel(122, 142);
                 AssertColor(image, 122, 142, c.R, c.G, c.B);

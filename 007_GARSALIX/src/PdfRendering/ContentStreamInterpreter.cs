@@ -754,15 +754,9 @@ namespace PdfRendering
                 double value = DateFormatter.ParseNumber((byte[])this.operandStack.Peek());
 
                 this.operandStack.Pop();
-                if (value < 0d)
-                    value = -value;
                 components.Insert(0, value);
             }
             double[] values = (double[])components.ToArray(typeof(double));
-
-            for (int index = 0; index < values.Length; index++)
-                if (values[index] > 1)
-                    values[index] = values[index] / 255;
 
             this.CurrentState().FillColorComponents = values;
             this.CurrentState().PatternName = "";

@@ -484,8 +484,6 @@ namespace ViewerRendering
 
                 double dirty = StreamFilters.DateFormatter.ParseNumber((byte[])operands.Peek());
                 operands.Pop();
-                if (dirty < 0)
-                    dirty = -dirty;
                 pool.Insert(0, dirty);
             }
             double[] arr = (double[])pool.ToArray(typeof(double));
