@@ -66,13 +66,19 @@ namespace PdfHelper.Tests
             Assert.Contains("1234567890123456789017", Run("zbarimg", "-q --raw \"" + PathOf("barcodes.png") + "\"").Split('\n'));
         }
 
-        // MSI Plessey's mod 11 check value 10 is drawn as the digits 1 and 0
+        // MSI Plessey's mod 11 check value 10 is drawn as the digits 1 and 0, also by the viewer's class
         [Fact]
         public void MsiPlesseyCheckValueTen_ReadByZXing()
         {
+            var document = new GARSALIX.Components.PDFView4NET.PDFDocument();
+            document.Load(GhostscriptPdf("page.pdf", null, " "));
+            document.Pages[0].Annotations.Add(new PDFBarcodeAnnotation
+                { DisplayRectangle = new GARSALIX.Components.PDFView4NET.DisplayRectangle(40, 100, 10, 10), Barcode = new Viewer.PDFMSIPlesseyBarcode("123451") });
+            document.Save(PathOf("viewer.pdf"));
             var reader = new ZXing.BarcodeReader { Options = { PossibleFormats = new[] { ZXing.BarcodeFormat.MSI }, TryHarder = true } };
-            using (Bitmap image = Draw(new PDFMSIPlesseyBarcode("123451")))
-                Assert.Equal("12345110", reader.Decode(image)?.Text);
+            foreach (Bitmap image in new[] { Draw(new PDFMSIPlesseyBarcode("123451")), Poppler(PathOf("viewer.pdf"), 300) })
+                using (image)
+                    Assert.Equal("12345110", reader.Decode(image)?.Text);
         }
 
         // No reader knows RM4SCC, so the bars are read here by their heights

@@ -987,7 +987,8 @@ namespace GARSALIX.Components.PDFView4NET.Graphics.Barcodes
                 char[] array = new char[1];
                 int num = 0;
                 // Weights run 2,3,4,5,6,7 from the rightmost digit and then wrap back to 2. The
-                // check digit is 11 minus the remainder mod 11, or '0' when the remainder is 0.
+                // check digit is 11 minus the remainder mod 11, or '0' when the remainder is 0. A remainder
+                // of 1 gives the check value 10, written as the digits '1' and '0'.
                 // For "1234": 4*2+3*3+2*4+1*5=30, 30 % 11 = 8, so the check digit is '3'.
                 int num2 = 2;
                 for (int i = data.Length - 1; i >= 0; i--)
@@ -1003,6 +1004,10 @@ namespace GARSALIX.Components.PDFView4NET.Graphics.Barcodes
                 if (num % 11 == 0)
                 {
                     array[0] = '0';
+                }
+                else if (num % 11 == 1)
+                {
+                    array = new char[] { '1', '0' };
                 }
                 else
                 {
