@@ -73,6 +73,8 @@ namespace PdfHelper.Tests
             var lineEnd = imported.SearchText("World ");  // its space is the line break
             Assert.Equal("world", Assert.Single(Assert.Single(lineEnd).TextRuns).Text);
             Assert.Null(imported.SearchText(""));
+            var spanning = Assert.Single(imported.SearchText("world second line"));  // across the break, and not into the run after
+            Assert.Equal(new[] { "world", "Second line" }, System.Linq.Enumerable.Select(spanning.TextRuns, r => r.Text));
             Assert.Equal(2, PDFFile.FromFile(GhostscriptPdf("twice.pdf", null, "Hello dodo")).ExtractPage(0).SearchText("do").Count);  // a word right after itself
 
             Bitmap[] images = imported.ExtractImages();  // unlicensed: the notice the code draws on them is empty

@@ -306,7 +306,7 @@ namespace GARSALIX.Components.PDF4NET.PDFFile
                     if (subRun != null)
                     {
                         searchResults[i].TextRuns.Add(subRun);
-                        int startIndex = searchTextSubstring.IndexOf(subRun.Text);
+                        int startIndex = searchTextSubstring.IndexOf(subRun.Text.ToLower());
                         searchTextSubstring = searchTextSubstring.Substring(startIndex + subRun.Text.Length);
                     }
                     searchLength = searchLength - (textRuns[j].Text.Length - matchedIndex);
