@@ -196,6 +196,22 @@ namespace PdfHelper.Tests
                 AssertColor(image, 56 + 48 * frame, 50, 0, 0, 0);
                 AssertColor(image, 4, 50, 255, 255, 255);
             }
+            // When the data ends before the last row, the frame goes to the TIFF built for GDI+: its rows must be labelled modified Huffman
+            byte[] rows;
+            using (LibTiff tiff = LibTiff.Open(PathOf("frames.tif"), "r"))
+            {
+                tiff.SetDirectory(2);
+                rows = new byte[tiff.RawStripSize(0)];
+                tiff.ReadRawStrip(0, rows, 0, rows.Length);
+            }
+            object ccitt = Activator.CreateInstance(typeof(PDFFile).Assembly.GetType("Fax.FaxTiffImage"), true);
+            Action<string, object> set = (name, value) => ccitt.GetType().GetProperty(name, System.Reflection.BindingFlags.Instance
+                | System.Reflection.BindingFlags.Public | System.Reflection.BindingFlags.NonPublic).SetValue(ccitt, value);
+            set("Width", 200); set("Height", 100); set("ImageData", rows); set("PadRows", true);
+            var tiffStream = new MemoryStream();
+            ccitt.GetType().GetMethod("WriteTiffHeader").Invoke(ccitt, new object[] { tiffStream });
+            tiffStream.Position = 0;
+            AssertColor(new Bitmap(tiffStream), 152, 50, 0, 0, 0);
         }
     }
 }

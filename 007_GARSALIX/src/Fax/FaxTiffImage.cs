@@ -111,13 +111,14 @@ namespace Fax
 
 			int photometricInterp = 0;
 			int comp = 4;
-			// Both RLE and 1D G3 are written as compression 3. 1D G3 sets T4Options to 4; mixed
-			// (2D) G3 sets bit 0 too, giving 5.
+			// 1D G3 is written as compression 3 with T4Options 4; mixed (2D) G3 sets bit 0 too,
+			// giving 5. Byte-aligned 1D rows without EOL codes are modified Huffman, compression 2.
 			if((int)compression == (int)FaxCompression.ONEDIMENSIONAL || compression == FaxCompression.MIXEDDIMENSIONAL)
 			{
 				comp = 3;
 				photometricInterp = 4;
 				if(compression == FaxCompression.MIXEDDIMENSIONAL) photometricInterp++;
+				else if(padRows && !eolPresent) { comp = 2; photometricInterp = 0; }
 			}
 
 			// Byte order mark "II", meaning little-endian, which BinaryWriter always produces.
